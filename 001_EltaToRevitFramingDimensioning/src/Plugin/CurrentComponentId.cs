@@ -1,0 +1,6 @@
+namespace EltaTo.Revit.FramingDimensioning.Plugin;
+
+internal class CurrentComponentId
+{
+    public static string Id = "CCC";
+}

@@ -1,0 +1,14 @@
+using EltaTo.Revit.FramingDimensioning.UI.Interfaces;
+using System;
+
+namespace EltaTo.Revit.FramingDimensioning.UI.Base;
+
+public class ViewModelBase : ObservableObject, IClosableViewModel
+{
+    public event Action<bool> Close;
+
+    public void CloseView(bool result)
+    {
+        Close?.Invoke(result);
+    }
+}

@@ -1,0 +1,14 @@
+using System.Windows.Controls;
+
+namespace EltaTo.Revit.FramingDimensioning.UI.Views;
+public partial class MeasureDetailsView : UserControl
+{
+    /// <summary>
+    /// The visual tree comes from the paired XAML, so InitializeComponent must run before anything
+    /// touches named elements.
+    /// </summary>
+    public MeasureDetailsView()
+    {
+        InitializeComponent();
+    }
+}

@@ -1,0 +1,5 @@
+namespace EltaTo.SmartBrowser.Mui;
+
+public class SmartBrowserMuiHack
+{
+}

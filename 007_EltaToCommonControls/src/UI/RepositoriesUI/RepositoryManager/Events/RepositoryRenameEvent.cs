@@ -1,0 +1,11 @@
+using Prism.Events;
+
+namespace EltaTo.CommonControls.UI.RepositoriesUI.RepositoryManager.Events;
+
+/// <summary>
+/// Payload is the configuration concerned.
+/// </summary>
+public class RepositoryRenameEvent<T> : PubSubEvent<T>
+{
+
+}

@@ -1,0 +1,14 @@
+namespace EltaTo.CommonControls.UI.TreeConfiguration.Classes
+{
+    /// <summary>
+    /// Numbering starts at 1, so a default(0) value matches no named colour.
+    /// </summary>
+    public enum CustomTabControlHeaderColor
+    {
+        Standart = 1,
+        Empty = 2,
+        Ready = 3,
+        Set = 4,
+        NewItem = 5
+    }
+}

@@ -1,0 +1,7 @@
+namespace EltaTo.Revit.Extentions.BIDGUI.Interfaces
+{
+    public interface ITreeViewController
+    {
+        void UpdateTree();
+    }
+}

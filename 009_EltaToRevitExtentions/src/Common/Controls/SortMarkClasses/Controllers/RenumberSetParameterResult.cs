@@ -1,0 +1,9 @@
+namespace EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers
+{
+    public enum RenumberSetParameterResult
+    {
+        Ok,
+        NoParameter,
+        WasNotSet
+    }
+}

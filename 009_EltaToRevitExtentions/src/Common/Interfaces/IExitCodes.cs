@@ -1,0 +1,7 @@
+namespace EltaTo.Revit.Extentions.Common.Interfaces
+{
+    public interface IExitCodes
+    {
+        void CloseDataRefresh();
+    }
+}

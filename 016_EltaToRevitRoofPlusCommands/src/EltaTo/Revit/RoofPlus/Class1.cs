@@ -1,0 +1,9 @@
+namespace EltaTo.Revit.RoofPlus {
+    /// <summary>
+    /// No members beyond an empty constructor.
+    /// </summary>
+    public class Class1
+    {
+        public Class1() { }
+    }
+}

@@ -1,0 +1,53 @@
+using System;
+using Ac.Mui;
+using Autodesk.Revit.Attributes;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+
+namespace EltaTo.Revit.RoofPlus.Commands
+{
+	[Regeneration(RegenerationOption.Manual)]
+	[Transaction(TransactionMode.Manual)]
+	public class cAllignStudsByTwoExternal : IExternalCommand
+	{
+		public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+		{
+			return Execute(commandData.Application);
+		}
+
+		public static Result Execute(UIApplication uiApp)
+		{
+			var aCore = new Core
+			{
+				UiApp = uiApp,
+				Action = nameof(cAllignStudsByTwoExternal),
+				TransactionName = Localization.GetString(nameof(cAllignStudsByTwoExternal))
+			};
+			aCore.Start();
+
+			return aCore.Result;
+		}
+
+		/// <summary>
+		/// Passing checkForLicence false starts the engine through StartProtected instead of Start.
+		/// </summary>
+		public Result Start(UIApplication uiApp, Action calledFromCLT = null, bool checkForLicence = true)
+		{
+			var aCore = new Core
+			{
+				UiApp = uiApp,
+				Action = nameof(cAllignStudsByTwoExternal),
+				TransactionName = Localization.GetString(nameof(cAllignStudsByTwoExternal))
+			};
+
+			aCore.CalledFromCLT = calledFromCLT;
+
+			if (checkForLicence)
+				aCore.Start();
+			else
+				aCore.StartProtected();
+
+			return aCore.Result;
+		}
+	}
+}

@@ -1,0 +1,46 @@
+namespace EltaTo.Revit.RoofPlus.Commands
+{
+	#region Namespaces Autodesk
+	using Autodesk.Revit.DB;
+	using Autodesk.Revit.UI;
+	using Autodesk.Revit.Attributes;
+	#endregion
+
+	#region Namespaces Ac
+	using Ac.Mui;
+	#endregion
+
+
+	[Transaction(TransactionMode.Manual), Regeneration(RegenerationOption.Manual)]
+    public class cCopyFramesToSimmilarReplaceAllLayers : IExternalCommand
+	{
+		//-----------------------------------------------------------
+
+		public Result Execute(
+		  ExternalCommandData commandData,
+		  ref string message,
+		  ElementSet elements)
+		{
+			return Execute(commandData.Application);
+
+		} // Execute
+
+		public static Result Execute(UIApplication uiApp)
+		{
+			Core core = new ()
+			{
+				UiApp = uiApp,
+				Action = nameof(cCopyFramesToSimmilarReplaceAllLayers),
+				TransactionName = Localization.GetString(nameof(cCopyFramesToSimmilarReplaceAllLayers))
+			};
+
+			core.Start();
+            
+			return core.Result;
+
+		} // Execute
+
+		//-----------------------------------------------------------
+
+	} // cCopyFramesToSimmilarReplaceAllLayers
+} // EltaTo.Revit.RoofPlus.Commands

@@ -1,0 +1,62 @@
+namespace EltaTo.Revit.RoofPlus.Commands
+{
+	using System;
+	#region Namespaces Autodesk
+	using Autodesk.Revit.DB;
+	using Autodesk.Revit.UI;
+	using Autodesk.Revit.Attributes;
+
+	#endregion
+
+	#region Namespaces Ac
+	using Ac.Mui;
+	#endregion
+
+	[Transaction(TransactionMode.Manual), Regeneration(RegenerationOption.Manual)]
+
+	public class cInsertHipValleyBetweenTwoRoofs: IExternalCommand
+	{
+		//-----------------------------------------------------------
+
+		public Result Execute(
+			ExternalCommandData commandData,
+			ref string message,
+			ElementSet elements)
+		{
+			Core core = new ()
+			{
+				UiApp = commandData.Application,
+				Action = nameof(cInsertHipValleyBetweenTwoRoofs),
+				TransactionName = Localization.GetString(nameof(cInsertHipValleyBetweenTwoRoofs), "Insert H/V Rafter between Roof Faces")
+			};
+
+			core.Start();
+
+			return core.Result;
+		} // Execute
+
+		//-----------------------------------------------------------
+
+		public Result Start(UIApplication uiApp, Action calledFromCLT = null, bool checkForLicence = true)
+		{
+			Core core = new ()
+			{
+				UiApp = uiApp,
+				Action = nameof(cInsertHipValleyBetweenTwoRoofs),
+				TransactionName = Localization.GetString(nameof(cInsertHipValleyBetweenTwoRoofs)),
+				CalledFromCLT = calledFromCLT
+			};
+
+			if (checkForLicence == true)
+				core.Start();
+			else
+				core.StartProtected();
+			
+			return core.Result;
+
+		} // Start
+
+		//-----------------------------------------------------------
+
+	} // cInsertHipValleyBetweenTwoRoofs
+} // EltaTo.Revit.RoofPlus.Commands

@@ -1,0 +1,34 @@
+using Autodesk.Revit.Attributes;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using EltaTo.Revit.FramingDimensioning.Plugin.Starts;
+using Ac.Mui;
+
+namespace EltaTo.Revit.RoofPlus.Commands
+{
+    [Transaction(TransactionMode.Manual), Regeneration(RegenerationOption.Manual)]
+    public class cInverseCuts : IExternalCommand
+    {
+        public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+        {
+            return Execute(commandData.Application);
+        }
+
+        /// <summary>
+        /// Static so other code can invert cuts directly, using the same action and title as a
+        /// ribbon click.
+        /// </summary>
+        public static Result Execute(UIApplication uiApp)
+        {
+            var core = new Core
+            {
+                UiApp = uiApp,
+                Action = nameof(cInverseCuts),
+                TransactionName = Localization.GetString(nameof(cInverseCuts))
+            };
+
+            core.Start();
+            return core.Result;
+        }
+    }
+}

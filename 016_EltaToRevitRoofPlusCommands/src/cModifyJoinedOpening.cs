@@ -1,0 +1,38 @@
+using Autodesk.Revit.Attributes;
+using Autodesk.Revit.UI;
+using Ac.Progress;
+using Ac.Reporting;
+using Ac.Mui;
+using Autodesk.Revit.DB;
+using EltaTo.Revit.FramingExtentions.RoofPlusExtenders;
+using EltaTo.Revit.Extentions;
+using EltaTo.Revit.Selection;
+using EltaTo.Utilities;
+using EltaTo.Framing.Core;
+using EltaTo.Revit.SmartTags.FramingTags;
+using EltaTo.Revit.FramingExtentions.CuttingAssist;
+using EltaTo.Revit.Framing;
+using System.Windows;
+
+namespace EltaTo.Revit.RoofPlus.Commands
+{
+    [Regeneration(RegenerationOption.Manual)]
+    [TransactionAttribute(TransactionMode.Manual)]
+    public class cModifyJoinedOpening : IExternalCommand
+    {
+        /// <summary>
+        /// Has no static entry point, so this action can only be started as a Revit command.
+        /// </summary>
+        public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+        {
+            Core core = new Core
+            {
+                UiApp = commandData.Application,
+                Action = nameof(cModifyJoinedOpening),
+                TransactionName = Localization.GetString("cModifyJoinedOpening"),
+            };
+            core.Start();
+            return core.Result;
+        }
+    }
+}

@@ -1,0 +1,45 @@
+using Autodesk.Revit.Attributes;
+using Autodesk.Revit.UI;
+using Ac.Progress;
+using Ac.Reporting;
+using Ac.Mui;
+using Autodesk.Revit.DB;
+using EltaTo.Revit.FramingExtentions.RoofPlusExtenders;
+using EltaTo.Revit.Extentions;
+using EltaTo.Revit.Selection;
+using EltaTo.Utilities;
+using EltaTo.Framing.Core;
+using EltaTo.Revit.SmartTags.FramingTags;
+using EltaTo.Revit.FramingExtentions.CuttingAssist;
+using EltaTo.Revit.Framing;
+using System.Windows;
+using EltaTo.Wpf.ApplicationHighlighters.Hosts;
+
+namespace EltaTo.Revit.RoofPlus.Commands
+{
+    [Regeneration(RegenerationOption.Manual)]
+    [TransactionAttribute(TransactionMode.Manual)]
+    public class cSelectAll : IExternalCommand
+    {
+        /// <summary>
+        /// Forwards to the static Execute, the one place where Core is configured for this command.
+        /// </summary>
+        public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+        {
+            return Execute(commandData.Application);
+        }
+
+        public static Result Execute(UIApplication uiApp)
+        {
+            Core core = new Core
+            {
+                UiApp = uiApp,
+                Action = nameof(cSelectAll),
+                TransactionName = Localization.GetString("cSelectAll"),
+                
+            };
+            core.Start();
+            return core.Result;
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using System;
+
+using Autodesk.Revit.Attributes;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+
+using static EltaTo.Utilities.StringUtils.String;
+
+using Ac.Mui;
+using Ac.Products;
+using Ac.Products.Licence;
+
+using EltaTo.Revit.RoofPlus.Properties;
+
+using EltaTo.Revit.Extentions.Backup;
+using EltaTo.Revit.Extentions.Licencing;
+using EltaTo.Revit.Extentions.Configurations;
+using EltaTo.Revit.Extentions.Exceptions;
+using EltaTo.Revit.Extentions.Logging;
+using EltaTo.Revit.Extentions.RevitWork;
+using EltaTo.Utilities.ProgressBarExceptions;
+
+using EltaTo.Revit.RoofPlus;
+
+namespace EltaTo.Revit.RoofPlus.Commands
+{
+    /// <summary>
+    /// A partial assembly update, selected only by its own Action key. The surrounding wiring is
+    /// the same as cUpdateAssemblies.
+    /// </summary>
+    [Regeneration(RegenerationOption.Manual)]
+	[Transaction(TransactionMode.Manual)]
+	public class cUpdateAssembliesPartially : IExternalCommand
+	{
+		public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+		{
+			// The Action key and the localized transaction name share the text
+			// "cUpdateAssembliesPartially".
+			var core = new Core { UiApp = commandData.Application, Action = "cUpdateAssembliesPartially", TransactionName = Localization.GetString("cUpdateAssembliesPartially") };
+			core.Start();
+			return core.Result;
+		}
+	}
+}

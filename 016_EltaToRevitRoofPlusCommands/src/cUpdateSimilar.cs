@@ -1,0 +1,44 @@
+using Autodesk.Revit.Attributes;
+using Autodesk.Revit.UI;
+using Ac.Progress;
+using Ac.Reporting;
+using Ac.Mui;
+using Autodesk.Revit.DB;
+using EltaTo.Revit.FramingExtentions.RoofPlusExtenders;
+using EltaTo.Revit.Extentions;
+using EltaTo.Revit.Selection;
+using EltaTo.Utilities;
+using EltaTo.Framing.Core;
+using EltaTo.Revit.SmartTags.FramingTags;
+using EltaTo.Revit.FramingExtentions.CuttingAssist;
+using EltaTo.Revit.Framing;
+using System.Windows;
+
+namespace EltaTo.Revit.RoofPlus.Commands
+{
+    [Regeneration(RegenerationOption.Manual)]
+    [TransactionAttribute(TransactionMode.Manual)]
+    public class cUpdateSimilar : IExternalCommand
+    {
+        /// <summary>
+        /// Forwards to the static overload, letting other code run the same update with only a
+        /// UIApplication.
+        /// </summary>
+        public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+        {
+            return Execute(commandData.Application);
+        }
+
+        public static Result Execute(UIApplication uiApp)
+        {
+            Core core = new Core
+            {
+                UiApp = uiApp,
+                Action = nameof(cUpdateSimilar),
+                TransactionName = Localization.GetString("cUpdateSimilar"),
+            };
+            core.Start();
+            return core.Result;
+        }
+    }
+}

@@ -1,0 +1,3 @@
+namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.OpeningElementUpdaters
+{
+}

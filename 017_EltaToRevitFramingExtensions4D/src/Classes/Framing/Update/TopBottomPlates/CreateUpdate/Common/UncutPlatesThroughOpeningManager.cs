@@ -1,0 +1,4 @@
+namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.CreateUpdate.Common;
+public class UncutPlatesThroughOpeningManager
+{
+}

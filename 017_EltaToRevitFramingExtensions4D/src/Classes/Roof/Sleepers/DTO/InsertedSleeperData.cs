@@ -1,0 +1,30 @@
+using EltaTo.BimCore.Models.Parameters;
+using EltaTo.Common.InstanceCreators.Interfaces;
+using EltaTo.Common.ValueModifiers.Interfaces;
+using EltaTo.Common.ValueObjects.DataContainers;
+using EltaTo.Common.ValueProviders.Interfaces;
+using EltaTo.SplitExtentions.Models;
+using Autodesk.Revit.DB;
+using EltaTo.Geometry;
+using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Framing.DTO;
+
+namespace EltaTo.Revit.FramingExtensions4D.Classes.Roof.Sleepers.DTO;
+
+public class InsertedSleeperData
+{
+    public FamilyInstance Sleeper { get; set; }
+
+    /// <summary>
+    /// Falls back to curve-driven structural when the sleeper, its symbol or family is missing.
+    /// </summary>
+    public FamilyPlacementType PlacementType => Sleeper?.Symbol?.Family?.FamilyPlacementType ?? FamilyPlacementType.CurveDrivenStructural;
+
+    public HostSplitM HostModel { get; set; }
+
+    /// <summary>
+    /// Written to the "Sleeper Number" parameter; starts at 1.
+    /// </summary>
+    public int SleeperIndex { get; set; } = 1;
+
+    public Curve LC { get; set; }
+}

@@ -1,0 +1,11 @@
+using Prism.Events;
+
+namespace EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Events
+{
+    /// <summary>
+    /// Carries no payload; subscribers reread the details order themselves.
+    /// </summary>
+    public class MeasureDetailsOrderChangeEvent : PubSubEvent
+    {
+    }
+}

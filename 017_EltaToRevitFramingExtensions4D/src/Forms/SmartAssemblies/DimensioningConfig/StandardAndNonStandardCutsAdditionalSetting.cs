@@ -1,0 +1,61 @@
+namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningConfig
+{
+    public class StandardAndNonStandardCutsAdditionalSettings
+    {
+        public CutsAdditionalSettings Standard { get; set; } = new CutsAdditionalSettings();
+        public CutsAdditionalSettings NonStandard { get; set; } = new CutsAdditionalSettings();
+
+        public StandardAndNonStandardCutsAdditionalSettings()
+        {
+        }
+
+        /// <summary>
+        /// returns true if changed 
+        /// </summary>
+        /// <returns></returns>
+        public bool PositioningRuleChangedToTopLeftBottomRight()
+        {
+            // Both calls run before the results are combined, so each side always gets its flags
+            // reset.
+            var res1 = Standard.PositioningRuleChangedToTopLeftBottomRight();
+            var res2 = NonStandard.PositioningRuleChangedToTopLeftBottomRight();
+
+            // The non-short-circuit | is safe here because both results are already computed. The
+            // result is true if either side changed.
+            return res1 | res2;
+        }
+    }
+
+    public class CutsAdditionalSettings
+    {
+        public CutsAdditionalSettings()
+        {
+        }
+
+        public bool CreateHorizontalDimensions { get; set; } = true;
+        public bool CreateVerticalDimensions { get; set; } = true;
+
+        /// <summary>
+        /// returns true if changed 
+        /// </summary>
+        /// <returns></returns>
+        public bool PositioningRuleChangedToTopLeftBottomRight()
+        {
+            var res = false;
+
+            if (CreateHorizontalDimensions == false)
+            {
+                res = true;
+                CreateHorizontalDimensions = true;
+            }
+
+            if (CreateVerticalDimensions == false)
+            {
+                res = true;
+                CreateVerticalDimensions = true;
+            }
+
+            return res;
+        }
+    }
+}

@@ -1,0 +1,53 @@
+namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Converters
+{
+    using EltaTo.CollectionExtensions;
+    using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Model;
+    using Autodesk.Revit.DB;
+    using System.Collections.Generic;
+    using System.Linq;
+
+    public static class InsertedDetailsUtils
+    {
+        /// <summary>
+        /// Collects every detail recorded on the element's persisted host data. If the host info is
+        /// null, the result is an empty list rather than null.
+        /// </summary>
+        public static List<Element> GetInsertedElements(Element element)
+        {
+            var infoVar = Maybe<SmartDetailHost>.Some(element.GetPersisteDetailHost());
+            var insertedElements = new List<Element>();
+            infoVar.Do(
+                info =>
+                {
+                    info.HostInfo?.GetAllInsertedConfigurations().ForEach(insertedConfig =>
+                    {
+                        insertedConfig.InsertedElementsToHost.ForEach(rule =>
+                        {
+                            // Runs once per entry in InsertedElementsToHost, so the details of one
+                            // configuration are appended that many times.
+                            insertedElements.AddRange(insertedConfig.GetInsertedDetails(element.Document));
+                        });
+                    });
+                });
+            
+            return insertedElements;
+        }
+
+        /// <summary>
+        /// A null list gives an empty result. SelectMany flattens the per-element lists into one
+        /// list.
+        /// </summary>
+        public static List<Element> GetInsertedElements(List<Element> elements)
+        {
+            var insertedElements = new List<Element>();
+            if (elements != null)
+            {
+                insertedElements = elements
+                    .SelectMany(GetInsertedElements) //2025.0.5 return not doulbe collection
+                    .ToList();
+            }
+
+            return insertedElements;
+        }
+    }
+}

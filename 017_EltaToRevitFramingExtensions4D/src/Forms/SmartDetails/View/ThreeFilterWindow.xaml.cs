@@ -1,0 +1,32 @@
+using System.Windows;
+using System.Windows.Controls;
+using EltaTo.Commons.Checks;
+using EltaTo.Wpf.Preload;
+using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM;
+using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Filter;
+
+namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.View;
+
+/// <summary>
+/// Interaction logic for ThreeFilterWindow.xaml
+/// </summary>
+public partial class ThreeFilterWindow : Window
+{
+  public ThreeFilterWindow()
+  {
+    Preloader.Load();
+    InitializeComponent();
+  }
+
+  private void OkClick(object sender, RoutedEventArgs e)
+  {
+    // DialogResult true marks the filter as accepted by the user.
+    DialogResult = true;
+    Close();
+  }
+  
+  private void CancelClick(object sender, RoutedEventArgs e)
+  {
+    Close();
+  }
+}

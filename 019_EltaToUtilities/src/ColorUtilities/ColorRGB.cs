@@ -1,0 +1,143 @@
+using System;
+using System.Drawing;
+
+namespace EltaTo.Utilities.ColorUtilities
+{
+	/// <summary>
+	/// Mutable RGBA colour with byte channels; converts implicitly to System.Drawing.Color and
+	/// explicitly back.
+	/// </summary>
+	public class ColorRGB
+	{
+		public byte R;
+
+		public byte G;
+
+		public byte B;
+
+		public byte A;
+
+		/// <summary>
+		/// Defaults to opaque white, not the all-zero transparent black that a struct would give.
+		/// </summary>
+		public ColorRGB()
+		{
+			R = byte.MaxValue;
+			G = byte.MaxValue;
+			B = byte.MaxValue;
+			A = byte.MaxValue;
+		}
+
+		public ColorRGB(Color value)
+		{
+			R = value.R;
+			G = value.G;
+			B = value.B;
+			A = value.A;
+		}
+
+		public static implicit operator Color(ColorRGB rgb)
+		{
+			Color result = Color.FromArgb((int)rgb.A, (int)rgb.R, (int)rgb.G, (int)rgb.B);
+			return result;
+		}
+
+		public static explicit operator ColorRGB(Color c)
+		{
+			ColorRGB result = new ColorRGB(c);
+			return result;
+		}
+
+		public static ColorRGB FromHSL(double H, double S, double L)
+		{
+			return FromHSLA(H, S, L, 1.0);
+		}
+
+		/// <summary>
+		/// H, S, L and A are fractions in 0..1; only A is clamped, and only from above.
+		/// </summary>
+		public static ColorRGB FromHSLA(double H, double S, double L, double A)
+		{
+			if (A > 1.0)
+			{
+				A = 1.0;
+			}
+			double num = L;
+			double num2 = L;
+			double num3 = L;
+			// Upper bound of the channel range. Example: L=0.25, S=1 gives 0.5; L=0.75, S=1 gives
+			// 1.0.
+			double num4 = (L <= 0.5) ? (L * (1.0 + S)) : (L + S - L * S);
+			// With zero saturation or L=0 the value is 0 and all three channels stay at L, giving
+			// grey.
+			if (num4 > 0.0)
+			{
+				double num5 = L + L - num4;
+				double num6 = (num4 - num5) / num4;
+				// Scales hue to six sextants; the integer part picks the case, the fraction
+				// interpolates. H=1.0 gives sextant 6, which matches no case and leaves grey.
+				H *= 6.0;
+				int num7 = (int)H;
+				double num8 = H - (double)num7;
+				double num9 = num4 * num6 * num8;
+				double num10 = num5 + num9;
+				double num11 = num4 - num9;
+				switch (num7)
+				{
+				case 0:
+					num = num4;
+					num2 = num10;
+					num3 = num5;
+					break;
+				case 1:
+					num = num11;
+					num2 = num4;
+					num3 = num5;
+					break;
+				case 2:
+					num = num5;
+					num2 = num4;
+					num3 = num10;
+					break;
+				case 3:
+					num = num5;
+					num2 = num11;
+					num3 = num4;
+					break;
+				case 4:
+					num = num10;
+					num2 = num5;
+					num3 = num4;
+					break;
+				case 5:
+					num = num4;
+					num2 = num5;
+					num3 = num11;
+					break;
+				}
+			}
+			// Convert.ToByte rounds and throws OverflowException outside 0..255, so a negative A
+			// or an out-of-range S or L throws here.
+			return new ColorRGB
+			{
+				R = Convert.ToByte(num * 255.0),
+				G = Convert.ToByte(num2 * 255.0),
+				B = Convert.ToByte(num3 * 255.0),
+				A = Convert.ToByte(A * 255.0)
+			};
+		}
+
+		/// <summary>
+		/// Color.GetHue returns degrees, so dividing by 360 gives the same 0..1 scale that FromHSLA
+		/// takes.
+		/// </summary>
+		public float H => ((Color)this).GetHue() / 360f;
+
+		public float S => ((Color)this).GetSaturation();
+
+		/// <summary>
+		/// GetBrightness is the HSL lightness, not the HSV value.
+		/// </summary>
+		public float L => ((Color)this).GetBrightness();
+	}
+}

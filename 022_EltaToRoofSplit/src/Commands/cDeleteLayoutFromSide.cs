@@ -1,0 +1,72 @@
+using System.Text;
+
+using Autodesk.Revit.UI;
+using Autodesk.Revit.Attributes;
+using Autodesk.Revit.DB;
+
+
+using EltaTo.Common.Enums;
+
+using EltaTo.Common.Licensing;
+using EltaTo.Common.Licensing.Enums;
+using EltaTo.Common.Licensing.Interfaces;
+
+
+using EltaTo.Common.Interfaces;
+
+using EltaTo.Common.UI.Interfaces;
+
+namespace EltaTo.RoofSplit.Commands
+{
+  /// <summary>
+  /// Manual transaction mode; Core opens the transaction that removes the side layout.
+  /// </summary>
+  [Transaction(TransactionMode.Manual)]
+  [Regeneration(RegenerationOption.Manual)]
+  public class cDeleteLayoutFromSide : Autodesk.Revit.UI.IExternalCommand, Ac.AppApi.Controllers.Interfaces.ISmartRevitAppWithResult
+  {
+    // ================================================================================================
+    public Result Execute(ExternalCommandData commandData, ref string message, Autodesk.Revit.DB.ElementSet elements)
+    {
+      return Start(commandData.Application);
+    }
+    // ================================================================================================
+    /// <summary>
+    /// Executes the specified application data.
+    /// </summary>
+    /// <param name="UiApp">The application data.</param>
+    public static Result Execute(UIApplication UiApp)
+    {
+      // A fresh instance for each call, independent of the instance Revit creates.
+      cDeleteLayoutFromSide command = new cDeleteLayoutFromSide();
+      return command.Start(UiApp);
+    }
+    // ================================================================================================
+    public Result Start(UIApplication UiApp)
+    {
+      // The action string must match Core's dispatch key and the localization key for the undo
+      // label.
+      Core core = new Core(
+        )
+      {
+        uiApp = UiApp,
+        action = "cDeleteLayoutFromSide",
+        TransactionName = Ac.Mui.Localization.GetString("cDeleteLayoutFromSide"),
+        actionParam = ""
+      };
+
+      core.Start();
+
+      return core.Result;
+
+    }
+
+    // ================================================================================================
+    public bool IsCommandAvailable(UIApplication applicationData, Autodesk.Revit.DB.CategorySet selectedCategories)
+    {
+      // Always enabled; Core must handle a side that has no layout.
+      return true;
+    }
+    // ================================================================================================
+  }
+}

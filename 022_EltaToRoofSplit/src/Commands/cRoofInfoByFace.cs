@@ -1,0 +1,64 @@
+using System.Text;
+
+using Autodesk.Revit.UI;
+using Autodesk.Revit.Attributes;
+
+
+using EltaTo.Common.Enums;
+
+using EltaTo.Common.Licensing;
+using EltaTo.Common.Licensing.Enums;
+using EltaTo.Common.Licensing.Interfaces;
+
+
+using EltaTo.Common.Interfaces;
+
+using EltaTo.Common.UI.Interfaces;
+
+namespace EltaTo.RoofSplit.Commands
+{
+  /// <summary>
+  /// Manual transaction mode; the query opens a transaction only if Core starts one.
+  /// </summary>
+  [Transaction(TransactionMode.Manual)]
+  [Regeneration(RegenerationOption.Manual)]
+  public class cRoofInfoByFace : Autodesk.Revit.UI.IExternalCommand, Ac.AppApi.Controllers.Interfaces.ISmartRevitAppWithResult
+  {
+    // ================================================================================================
+    public Result Execute(ExternalCommandData commandData, ref string message, Autodesk.Revit.DB.ElementSet elements)
+    {
+      return Start(commandData.Application);
+    }
+
+    // ================================================================================================
+    /// <summary>
+    /// Executes the specified application data.
+    /// </summary>
+    /// <param name="UiApp">The application data.</param>
+    public Result Start(UIApplication UiApp)
+    {
+      // This command has no static Execute; the action string must match Core's dispatch key and
+      // the localization key.
+      Core core = new Core(
+        )
+      {
+        uiApp = UiApp,
+        action = "cRoofInfoByFace",
+        TransactionName = Ac.Mui.Localization.GetString("cRoofInfoByFace"),
+        actionParam = ""
+      };
+
+      core.Start();
+
+      return core.Result;
+
+    }
+    // ================================================================================================
+    public bool IsCommandAvailable(UIApplication applicationData, Autodesk.Revit.DB.CategorySet selectedCategories)
+    {
+      // Always enabled; Core must handle a pick that is not a roof face.
+      return true;
+    }
+    // ================================================================================================
+  }
+}
