@@ -1,0 +1,44 @@
+using System.Windows;
+using System.Windows.Media;
+
+namespace EltaTo.Wpf.Styles
+{
+    /// <summary>
+    /// Hands out the resources of the current theme; a key the theme lacks comes from the common
+    /// resources.
+    /// </summary>
+    public static class Theme
+    {
+        private static readonly AvailableThemeResources Resources = new AvailableThemeResources();
+
+        public static ThemeType CurrentTheme { get; set; } = ThemeType.Light;
+
+        /// <summary>
+        /// A colour comes back as a frozen SolidColorBrush, a thickness as Thickness; an unknown
+        /// key gives null.
+        /// </summary>
+        public static object GetResource(ThemeResourceKey key)
+        {
+            IThemeResources theme;
+            Resources.ThemesResources.TryGetValue(CurrentTheme, out theme);
+            foreach (IThemeResources resources in new[] { theme, Resources.CommonResources })
+            {
+                if (resources == null)
+                {
+                    continue;
+                }
+                if (resources.Brushes.TryGetValue(key, out string color))
+                {
+                    var brush = new SolidColorBrush((Color)ColorConverter.ConvertFromString(color));
+                    brush.Freeze();
+                    return brush;
+                }
+                if (resources.Thicknesses.TryGetValue(key, out string thickness))
+                {
+                    return (Thickness)new ThicknessConverter().ConvertFromInvariantString(thickness);
+                }
+            }
+            return null;
+        }
+    }
+}

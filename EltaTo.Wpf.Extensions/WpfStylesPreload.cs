@@ -1,0 +1,9 @@
+namespace EltaTo.Wpf.Extensions
+{
+    /// <summary>
+    /// Constructed at start-up so that this assembly is loaded before the first window opens.
+    /// </summary>
+    public class WpfStylesPreload
+    {
+    }
+}
