@@ -1,0 +1,28 @@
+using Autodesk.Revit.DB;
+
+namespace EltaTo.Geometry
+{
+  /// <summary>
+  /// Helpers for straight lines.
+  /// </summary>
+  public static class LineUtils
+  {
+    /// <summary>
+    /// Lines are equal when their start points and their end points coincide within the host's
+    /// tolerance; a reversed line is not equal.
+    /// </summary>
+    public static bool AreLinesEqual(Line line1, Line line2)
+    {
+      if (ReferenceEquals(line1, line2))
+      {
+        return true;
+      }
+      if (line1 == null || line2 == null)
+      {
+        return false;
+      }
+      return CurveUtils.GetEndPoint(line1, 0).IsAlmostEqualTo(CurveUtils.GetEndPoint(line2, 0))
+             && CurveUtils.GetEndPoint(line1, 1).IsAlmostEqualTo(CurveUtils.GetEndPoint(line2, 1));
+    }
+  }
+}

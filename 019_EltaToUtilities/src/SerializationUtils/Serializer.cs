@@ -1,0 +1,43 @@
+using System;
+using System.IO;
+using System.Xml;
+using System.Xml.Serialization;
+
+namespace EltaTo.Utilities.SerializationUtils
+{
+    /// <summary>
+    /// XML serialization of settings objects to and from files.
+    /// </summary>
+    public static class Serializer
+    {
+        /// <summary>
+        /// Writes the object as XML to the file, replacing its content.
+        /// </summary>
+        public static void SerializeXml(object oSerializationObject, string fileName)
+        {
+            XmlSerializer serializer = new XmlSerializer(oSerializationObject.GetType());
+            using (StreamWriter writer = new StreamWriter(fileName, false))
+            {
+                serializer.Serialize(writer, oSerializationObject);
+            }
+        }
+
+        /// <summary>
+        /// Reads an object of the given type from the XML file. With useCanDeserializeToCheck a file
+        /// whose root does not match the type gives null instead of an exception.
+        /// </summary>
+        public static object DeserializeXml(Type oSerializationClass, string fileName, bool useXmlTextReader = true, bool useCanDeserializeToCheck = false)
+        {
+            XmlSerializer serializer = new XmlSerializer(oSerializationClass);
+            using (FileStream stream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read))
+            using (XmlReader reader = useXmlTextReader ? new XmlTextReader(stream) : XmlReader.Create(stream))
+            {
+                if (useCanDeserializeToCheck && !serializer.CanDeserialize(reader))
+                {
+                    return null;
+                }
+                return serializer.Deserialize(reader);
+            }
+        }
+    }
+}
