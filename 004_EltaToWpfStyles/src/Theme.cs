@@ -4,14 +4,12 @@ using System.Windows.Media;
 namespace EltaTo.Wpf.Styles
 {
     /// <summary>
-    /// Hands out the resources of the current theme; a key the theme lacks comes from the common
+    /// Hands out the resources of the light theme; a key the theme lacks comes from the common
     /// resources.
     /// </summary>
     public static class Theme
     {
         private static readonly AvailableThemeResources Resources = new AvailableThemeResources();
-
-        public static ThemeType CurrentTheme { get; set; } = ThemeType.Light;
 
         /// <summary>
         /// A colour comes back as a frozen SolidColorBrush, a thickness as Thickness; an unknown
@@ -20,7 +18,7 @@ namespace EltaTo.Wpf.Styles
         public static object GetResource(ThemeResourceKey key)
         {
             IThemeResources theme;
-            Resources.ThemesResources.TryGetValue(CurrentTheme, out theme);
+            Resources.ThemesResources.TryGetValue(ThemeType.Light, out theme);
             foreach (IThemeResources resources in new[] { theme, Resources.CommonResources })
             {
                 if (resources == null)
