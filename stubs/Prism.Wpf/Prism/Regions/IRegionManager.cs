@@ -1,0 +1,8 @@
+// Stand-in for the package Prism.Wpf, not served here (Prism.Regions): the parts import this namespace and call none of its members; this type
+// only gives the namespace a member.
+namespace Prism.Regions
+{
+    public interface IRegionManager
+    {
+    }
+}
