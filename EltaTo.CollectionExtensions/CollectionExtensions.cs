@@ -1,0 +1,31 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace EltaTo.CollectionExtensions
+{
+    /// <summary>
+    /// Extensions for sequences and lists.
+    /// </summary>
+    public static class CollectionExtensions
+    {
+        /// <summary>
+        /// Runs the action on every item, in order.
+        /// </summary>
+        public static void ForEachExt<T>(this IEnumerable<T> source, Action<T> action)
+        {
+            foreach (var item in source)
+            {
+                action(item);
+            }
+        }
+
+        /// <summary>
+        /// True when the sequence is not null and holds at least one item.
+        /// </summary>
+        public static bool IsNotEmpty<T>(this IEnumerable<T> source)
+        {
+            return source != null && source.Any();
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace EltaTo.Common.Filtering.Interfaces
+{
+    /// <summary>
+    /// Compares a value read from an element (through its source, e.g. a parameter) against a criterion.
+    /// </summary>
+    public interface ICriteriaComparer<T, TSource, TValue>
+    {
+    }
+}
