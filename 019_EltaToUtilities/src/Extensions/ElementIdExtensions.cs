@@ -1,0 +1,15 @@
+using Autodesk.Revit.DB;
+
+namespace EltaTo.Utilities.Extensions
+{
+    public static class ElementIdExtensions
+    {
+        /// <summary>
+        /// The id's numeric value as a long, whether the host keeps ids as int or as long.
+        /// </summary>
+        public static long IntOrLong(this ElementId id)
+        {
+            return id.Value;
+        }
+    }
+}

@@ -1,0 +1,46 @@
+using System.Linq;
+using System.Reflection;
+
+namespace EltaTo.Utilities
+{
+    public static class ReflectionUtils
+    {
+        /// <summary>
+        /// Sets every writable property of target marked with MatchParent to the value of the named
+        /// readable property of source. A name that source lacks is skipped. Properties are looked up
+        /// on the source's runtime type and the interfaces it implements, so explicitly implemented
+        /// members are found too.
+        /// </summary>
+        public static void CopyPropertiesByMachParentAttribute<TSource, TTarget>(TSource source, TTarget target)
+        {
+            if (source == null || target == null)
+            {
+                return;
+            }
+
+            var sourceType = source.GetType();
+
+            foreach (var targetProperty in target.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
+            {
+                var attribute = targetProperty.GetCustomAttribute<MatchParentAttribute>();
+                if (attribute == null || !targetProperty.CanWrite)
+                {
+                    continue;
+                }
+
+                var sourceProperty = sourceType.GetProperty(attribute.ParentPropertyName, BindingFlags.Public | BindingFlags.Instance)
+                    ?? typeof(TSource).GetInterfaces().Concat(new[] { typeof(TSource) })
+                        .Select(t => t.GetProperty(attribute.ParentPropertyName))
+                        .FirstOrDefault(p => p != null);
+
+                if (sourceProperty == null || !sourceProperty.CanRead
+                    || !targetProperty.PropertyType.IsAssignableFrom(sourceProperty.PropertyType))
+                {
+                    continue;
+                }
+
+                targetProperty.SetValue(target, sourceProperty.GetValue(source));
+            }
+        }
+    }
+}

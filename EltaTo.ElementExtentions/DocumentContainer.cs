@@ -1,0 +1,9 @@
+namespace EltaTo.ElementExtentions
+{
+    /// <summary>
+    /// Holds the open document (and the application it belongs to) that a tool works on.
+    /// </summary>
+    public class DocumentContainer
+    {
+    }
+}
