@@ -1,0 +1,50 @@
+using System.IO;
+using EltaTo.Repository.Data.Xml.Implemantations;
+
+namespace EltaTo.Repository.Configuration
+{
+    /// <summary>
+    /// Stores the name of the default configuration in a file within a configuration folder.
+    /// </summary>
+    public class DefaultConfigurationNameProvider
+    {
+        public static string FileName { get; set; } = "_Default_Configuration.xml";
+
+        public string ConfigurationName { get; set; } = "";
+
+        public DefaultConfigurationNameProvider()
+        {
+        }
+
+        /// <summary>
+        /// Errors are swallowed, so a failed write leaves the previous file or none.
+        /// </summary>
+        public void Persist(string path)
+        {
+            try
+            {
+                XmlFullReader<DefaultConfigurationNameProvider>.Create(Path.Combine(path, FileName)).SerializeItem(this);
+            }
+            catch
+            {
+            }
+        }
+
+        /// <summary>
+        /// A missing or unreadable file gives a new instance with an empty name, never null.
+        /// </summary>
+        public static DefaultConfigurationNameProvider GetDefaultConfigInfo(string path)
+        {
+            try
+            {
+                var result = XmlFullReader<DefaultConfigurationNameProvider>.Create(Path.Combine(path, FileName)).DeserializeItem();
+                if (result != null)
+                    return result;
+            }
+            catch
+            {
+            }
+            return new DefaultConfigurationNameProvider();
+        }
+    }
+}

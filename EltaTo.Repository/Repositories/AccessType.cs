@@ -1,0 +1,8 @@
+namespace EltaTo.Repository.Repositories
+{
+    public enum AccessType
+    {
+        ReadWrite,
+        User
+    }
+}
