@@ -1,5 +1,6 @@
 using EltaTo.Revit.Extentions.Utilities;
 using EltaTo.Utilities;
+using EltaTo.Utilities.SerializationUtils;
 using System;
 using System.Collections.Generic;
 using System.IO;
