@@ -1,0 +1,18 @@
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.Attributes.RegenerationAttribute.
+using System;
+using System.Collections.Generic;
+using Autodesk.Revit.DB;
+
+namespace Autodesk.Revit.Attributes
+{
+    [AttributeUsage(AttributeTargets.Class, Inherited = false, AllowMultiple = false)]
+    public class RegenerationAttribute : Attribute
+    {
+        public RegenerationAttribute(RegenerationOption mode)
+        {
+            Mode = mode;
+        }
+
+        public RegenerationOption Mode { get; }
+    }
+}

@@ -1,0 +1,15 @@
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Architecture.Room.
+using System;
+using System.Collections.Generic;
+using Autodesk.Revit.DB;
+
+namespace Autodesk.Revit.DB.Architecture
+{
+    public class Room : SpatialElement
+    {
+        public Room(Document document)
+            : base(document)
+        {
+        }
+    }
+}

@@ -1,0 +1,15 @@
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Architecture.RoomTag.
+using System;
+using System.Collections.Generic;
+using Autodesk.Revit.DB;
+
+namespace Autodesk.Revit.DB.Architecture
+{
+    public class RoomTag : SpatialElementTag
+    {
+        public RoomTag(Document document)
+            : base(document)
+        {
+        }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.ChangePriority.
+namespace Autodesk.Revit.DB
+{
+    public enum ChangePriority
+    {
+        GridsLevelsReferencePlanes = 0,
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Events.RevitAPIPreEventArgs.
+using System;
+using System.Collections.Generic;
+using Autodesk.Revit.DB;
+
+namespace Autodesk.Revit.DB.Events
+{
+    public class RevitAPIPreEventArgs : RevitAPIEventArgs
+    {
+    }
+}

@@ -1,0 +1,14 @@
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.SpatialElement.
+using System;
+using System.Collections.Generic;
+
+namespace Autodesk.Revit.DB
+{
+    public class SpatialElement : Element
+    {
+        public SpatialElement(Document document)
+            : base(document)
+        {
+        }
+    }
+}

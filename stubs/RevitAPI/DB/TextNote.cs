@@ -1,0 +1,14 @@
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.TextNote.
+using System;
+using System.Collections.Generic;
+
+namespace Autodesk.Revit.DB
+{
+    public class TextNote : TextElement
+    {
+        public TextNote(Document document)
+            : base(document)
+        {
+        }
+    }
+}
