@@ -32,6 +32,9 @@ namespace Ac.Mui
         public static string GetString(string key, params object[] args)
             => GetString(Assembly.GetCallingAssembly(), key, null, args, false, false);
 
+        public static string GetString(Assembly assembly, string key, string defaultValue)
+            => GetString(assembly, key, defaultValue, null, false, false);
+
         /// <summary>
         /// Looks the key up in the assembly's MUI resources in <see cref="Language"/>; falls back to the
         /// default text, then to the key itself. With arguments the text is formatted with them.
