@@ -1,5 +1,6 @@
 // Stand-in for the maker's platform library Ac.Products: the product description. It is read from
-// the plain file "Package.xml" beside the calling assembly:
+// the plain file "Package.xml" beside the calling assembly (stubs/Ac.Products/Package.xml is copied
+// beside every assembly that references this one):
 //   <Package Id="..." DisplayName="..." VersionMajor="1" VersionMinor="0" VersionBuild="0" Language="en">
 //     <Parameter Key="RibbonTabName" Value="..." />
 //     <Component Id="..." DisplayName="..." VersionMajor="1">
