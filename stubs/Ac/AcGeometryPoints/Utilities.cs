@@ -1,0 +1,8 @@
+// Stand-in for the maker's geometry helpers (AcGeometryPoints.Utilities): two parts' files import
+// its members with "using static"; no member of it is called yet, so it holds none.
+namespace AcGeometryPoints
+{
+    public static class Utilities
+    {
+    }
+}
