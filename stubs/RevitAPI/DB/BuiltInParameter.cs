@@ -4,5 +4,6 @@ namespace Autodesk.Revit.DB
     public enum BuiltInParameter
     {
         INVALID = -1,
+        STRUCTURAL_MATERIAL_TYPE = -1001330,
     }
 }
