@@ -33,7 +33,7 @@ public class ParamInfo : IParamInfo, IParamInfoFilter, IEquatable<IParamInfo>
     public string NameSource { 
         get
         { 
-            if (Source == ParameterSource.Standard)
+            if (Source == ParameterSource.NotDefined)
             {
                 return Name ?? "";
             }

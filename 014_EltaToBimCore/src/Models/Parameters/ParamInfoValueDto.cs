@@ -2,6 +2,7 @@ using Autodesk.Revit.DB;
 using EltaTo.BimCore.Enums;
 using EltaTo.BimCore.ExtensionMethods;
 using EltaTo.BimCore.Models.BimElement;
+using EltaTo.CollectionExtensions;
 using EltaTo.LoggingUtility;
 using EltaTo.Utilities.Extensions;
 using System.Collections.Generic;
