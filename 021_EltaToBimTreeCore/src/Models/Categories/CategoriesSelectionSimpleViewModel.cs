@@ -1,6 +1,4 @@
-using EltaTo.BimTreeCore.Common;
 using EltaTo.BimCore.Events;
-using EltaTo.BimTreeCore.Common.Filters;
 
 using Autodesk.Revit.DB;
 

@@ -1,6 +1,4 @@
-using EltaTo.BimTreeCore.Common;
 using EltaTo.BimCore.Events;
-using EltaTo.BimTreeCore.Common.Filters;
 
 using Autodesk.Revit.DB;
 
@@ -17,13 +15,9 @@ using System.Windows;
 using System.Windows.Documents;
 using Prism.Events;
 using Autodesk.Revit.UI;
-using EltaTo.Utilities.Exceptions;
-using EltaTo.Utilities.ExceptionHandling;
 using EltaTo.ElementUtils;
-using EltaTo.ElementUtils.SharedParams;
 using EltaTo.Wpf.Extensions.Base;
 using EltaTo.CollectionExtensions;
-using EltaTo.Wpf.Extensions.Controls;
 using System.Drawing.Design;
 
 namespace EltaTo.BimTreeCore.Models.Categories
