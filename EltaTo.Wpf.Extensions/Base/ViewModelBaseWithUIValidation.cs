@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Windows.Controls;
 
 namespace EltaTo.Wpf.Extensions.Base
 {
@@ -11,9 +10,9 @@ namespace EltaTo.Wpf.Extensions.Base
     public abstract class ViewModelBaseWithUIValidation : BindableBase
     {
         /// <summary>
-        /// Validation errors currently shown in the view.
+        /// Messages of the validation errors currently shown in the view.
         /// </summary>
-        protected readonly List<ValidationError> _uiErrors = new List<ValidationError>();
+        protected readonly List<string> _uiErrors = new List<string>();
 
         private UiState _uiStatus = UiState.Normall;
 

@@ -62,7 +62,7 @@ public static class AlternativeParamInfoHelper
             // Uid.
             result.AlternativeUids  = internalParameters.Select(x => x.Uid).ToList();
             result.BiP = firstParam.BiP;
-            result.IsReadOnly = !parameters.Any(p => p.IsReadOnly);
+            result.IsReadOnly = parameters.Any(p => p.IsReadOnly);
             result.ValueConverterFromApi = firstParam.ValueConverterFromApi;
             result.ValueChecker = firstParam.ValueChecker;
             result.UT = firstParam.UT;
