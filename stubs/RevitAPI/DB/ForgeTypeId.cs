@@ -1,13 +1,13 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.ForgeTypeId, a string identifier of a spec, unit or group.
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.ForgeTypeId, a versioned identifier of a spec, unit or group.
 using System;
 
 namespace Autodesk.Revit.DB
 {
-    public class ForgeTypeId : IEquatable<ForgeTypeId>
+    public class ForgeTypeId : APIObject, IEquatable<ForgeTypeId>
     {
         public ForgeTypeId()
+            : this(string.Empty)
         {
-            TypeId = string.Empty;
         }
 
         public ForgeTypeId(string typeId)
@@ -15,9 +15,17 @@ namespace Autodesk.Revit.DB
             TypeId = typeId ?? string.Empty;
         }
 
-        public string TypeId { get; set; }
+        public string TypeId { get; }
 
-        public bool Empty() => string.IsNullOrEmpty(TypeId);
+        public bool Empty() => TypeId.Length == 0;
+
+        public static bool operator ==(ForgeTypeId left, ForgeTypeId right) =>
+            ReferenceEquals(left, right) || (!(left is null) && left.Equals(right));
+
+        public static bool operator !=(ForgeTypeId left, ForgeTypeId right) => !(left == right);
+
+        /// <summary>Same type, whatever the version suffix.</summary>
+        public bool SameTypeIdAs(ForgeTypeId other) => !(other is null) && Unversioned(TypeId) == Unversioned(other.TypeId);
 
         public bool Equals(ForgeTypeId other) => !(other is null) && TypeId == other.TypeId;
 
@@ -25,9 +33,12 @@ namespace Autodesk.Revit.DB
 
         public override int GetHashCode() => TypeId.GetHashCode();
 
-        public static bool operator ==(ForgeTypeId left, ForgeTypeId right) =>
-            ReferenceEquals(left, right) || (!(left is null) && left.Equals(right));
+        public override string ToString() => TypeId;
 
-        public static bool operator !=(ForgeTypeId left, ForgeTypeId right) => !(left == right);
+        private static string Unversioned(string typeId)
+        {
+            int dash = typeId.LastIndexOf('-');
+            return dash > 0 ? typeId.Substring(0, dash) : typeId;
+        }
     }
 }
