@@ -1,0 +1,11 @@
+using System.Windows;
+
+namespace EltaTo.HelpWindow.ToolTipModlessWindow
+{
+    /// <summary>
+    /// Base of the windows that offer the modeless help window.
+    /// </summary>
+    public class HelpWindowBase : Window
+    {
+    }
+}
