@@ -1,14 +1,13 @@
-using System;
 using System.Collections.Generic;
 using System.Windows.Controls;
 
 namespace EltaTo.Wpf.Extensions.Base
 {
     /// <summary>
-    /// Base of dialog view models: keeps the validation errors the view reports, its busy state, and
-    /// asks the view to close with a result.
+    /// Base of dialog view models that also keeps the validation errors the view reports and its
+    /// busy state.
     /// </summary>
-    public abstract class ViewModelBaseWithUIValidation : BindableBase
+    public abstract class ViewModelBaseWithUIValidation : ViewModelBase
     {
         /// <summary>
         /// Validation errors currently shown in the view.
@@ -21,23 +20,6 @@ namespace EltaTo.Wpf.Extensions.Base
         {
             get => _uiStatus;
             set => SetProperty(ref _uiStatus, value);
-        }
-
-        /// <summary>
-        /// Raised when the view should close; the argument is the dialog result.
-        /// </summary>
-        public event Action<bool> Close;
-
-        /// <summary>
-        /// Called by the view once it has loaded.
-        /// </summary>
-        public virtual void ViewLoaded()
-        {
-        }
-
-        protected void CloseView(bool result)
-        {
-            Close?.Invoke(result);
         }
     }
 }
