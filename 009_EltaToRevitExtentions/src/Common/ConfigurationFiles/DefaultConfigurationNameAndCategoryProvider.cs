@@ -40,7 +40,7 @@ namespace EltaTo.Revit.Extentions.Common.ConfigurationFiles
             {
                 // Errors are swallowed, so a failed write leaves the previous file or no file at
                 // all.
-                ApplicationData.SerializeXmlWithPath(this, path + "\\" + _fileName);
+                ApplicationData.SerializeXmlWithPath(this, System.IO.Path.Combine(path, _fileName));
             }
             catch { }
         }
