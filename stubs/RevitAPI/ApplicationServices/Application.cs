@@ -1,5 +1,8 @@
 // Stand-in for the host API (RevitAPI): Autodesk.Revit.ApplicationServices.Application, the running host session.
 using System.Collections.Generic;
+using System;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Events;
 
 namespace Autodesk.Revit.ApplicationServices
 {
@@ -13,12 +16,50 @@ namespace Autodesk.Revit.ApplicationServices
 
         public string VersionBuild { get; set; } = "24.0.0.0";
 
+        public string SubVersionNumber { get; set; } = "2024.0";
+
+        public LanguageType Language { get; set; } = LanguageType.English_USA;
+
+        public ProductType Product { get; set; } = ProductType.Revit;
+
         public string Username { get; set; } = "user";
 
+        public string SharedParametersFilename { get; set; } = string.Empty;
+
         public double ShortCurveTolerance => 1.0 / 256.0;
+
+        public double VertexTolerance => 0.0005233832795;
+
+        public double AngleTolerance => 0.00174532925199433;
+
+        public DocumentSet Documents { get; } = new DocumentSet();
+
+        public event EventHandler<DocumentClosingEventArgs> DocumentClosing;
+
+        public event EventHandler<DocumentClosedEventArgs> DocumentClosed;
+
+        /// <summary>Raises the closing and closed events around a document's close; false when a handler cancels it.</summary>
+        internal bool CloseDocument(Document document)
+        {
+            var closing = new DocumentClosingEventArgs(document);
+            DocumentClosing?.Invoke(this, closing);
+            if (closing.IsCancelled())
+                return false;
+            Documents.Erase(document);
+            DocumentClosed?.Invoke(this, new DocumentClosedEventArgs(document.GetHashCode()));
+            return true;
+        }
 
         public IDictionary<string, string> GetLibraryPaths() => new Dictionary<string, string>(_libraryPaths);
 
         public void SetLibraryPaths(IDictionary<string, string> paths) => _libraryPaths = new Dictionary<string, string>(paths);
+
+        public Document NewProjectDocument(UnitSystem unitSystem) =>
+            new Document(this) { DisplayUnitSystem = unitSystem == UnitSystem.Metric ? DisplayUnit.METRIC : DisplayUnit.IMPERIAL };
+
+        public Document NewProjectDocument(string templateFileName) => new Document(this);
+
+        public Document OpenDocumentFile(string fileName) =>
+            new Document(this) { PathName = fileName, Title = System.IO.Path.GetFileNameWithoutExtension(fileName) };
     }
 }

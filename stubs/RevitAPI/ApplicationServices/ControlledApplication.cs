@@ -14,7 +14,13 @@ namespace Autodesk.Revit.ApplicationServices
 
         public string VersionBuild { get; set; } = "24.0.0.0";
 
-        public string Language { get; set; } = "English_USA";
+        public string SubVersionNumber { get; set; } = "2024.0";
+
+        public LanguageType Language { get; set; } = LanguageType.English_USA;
+
+        public ProductType Product { get; set; } = ProductType.Revit;
+
+        public string SharedParametersFilename { get; set; } = string.Empty;
 
         public IDictionary<string, string> GetLibraryPaths() => new Dictionary<string, string>(_libraryPaths);
 

@@ -1,6 +1,6 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.AssemblyInstance.
-using System;
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.AssemblyInstance, an assembly of elements.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Autodesk.Revit.DB
 {
@@ -9,6 +9,64 @@ namespace Autodesk.Revit.DB
         public AssemblyInstance(Document document)
             : base(document)
         {
+        }
+
+        private readonly List<ElementId> _members = new List<ElementId>();
+
+        public string AssemblyTypeName
+        {
+            get => Name;
+            set => Name = value;
+        }
+
+        public ElementId NamingCategoryId { get; set; } = ElementId.InvalidElementId;
+
+        public Transform Transform { get; set; } = Transform.Identity;
+
+        public static AssemblyInstance Create(Document document, ICollection<ElementId> assemblyMemberIds, ElementId namingCategoryId)
+        {
+            var assembly = new AssemblyInstance(document) { NamingCategoryId = namingCategoryId, Category = Category.GetCategory(document, BuiltInCategory.OST_Assemblies) };
+            assembly.AddMemberIds(assemblyMemberIds);
+            return assembly;
+        }
+
+        public ICollection<ElementId> GetMemberIds() => _members.ToList();
+
+        public void SetMemberIds(ICollection<ElementId> memberIds)
+        {
+            foreach (ElementId id in _members)
+                SetAssembly(id, ElementId.InvalidElementId);
+            _members.Clear();
+            AddMemberIds(memberIds);
+        }
+
+        public void AddMemberIds(ICollection<ElementId> memberIds)
+        {
+            foreach (ElementId id in memberIds.Where(i => !_members.Contains(i)))
+            {
+                _members.Add(id);
+                SetAssembly(id, Id);
+            }
+        }
+
+        public void RemoveMemberIds(ICollection<ElementId> memberIds)
+        {
+            foreach (ElementId id in memberIds)
+            {
+                _members.Remove(id);
+                SetAssembly(id, ElementId.InvalidElementId);
+            }
+        }
+
+        public Transform GetTransform() => Transform;
+
+        public void SetTransform(Transform transform) => Transform = transform;
+
+        private void SetAssembly(ElementId memberId, ElementId assemblyId)
+        {
+            Element member = Document.GetElement(memberId);
+            if (member != null)
+                member.AssemblyInstanceId = assemblyId;
         }
     }
 }

@@ -1,10 +1,47 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Categories.
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Categories, the categories of a document, made as they are asked for.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 
 namespace Autodesk.Revit.DB
 {
-    public class Categories : APIObject
+    public class Categories : APIObject, IEnumerable
     {
+        private readonly Dictionary<BuiltInCategory, Category> _items = new Dictionary<BuiltInCategory, Category>();
+
+        public int Size => _items.Count;
+
+        public bool IsEmpty => _items.Count == 0;
+
+        public Category get_Item(BuiltInCategory categoryId)
+        {
+            if (categoryId == BuiltInCategory.INVALID)
+                return null;
+            if (!_items.TryGetValue(categoryId, out Category category))
+            {
+                string name = categoryId.ToString();
+                if (name.StartsWith("OST_", StringComparison.Ordinal))
+                    name = name.Substring(4);
+                CategoryType type = name.EndsWith("Tags", StringComparison.Ordinal) || name == "Dimensions" || name == "TextNotes"
+                    ? CategoryType.Annotation
+                    : CategoryType.Model;
+                category = new Category(categoryId, name, type);
+                _items[categoryId] = category;
+            }
+
+            return category;
+        }
+
+        public Category get_Item(string name)
+        {
+            foreach (Category category in _items.Values)
+                if (category.Name == name)
+                    return category;
+            return null;
+        }
+
+        public bool Contains(string name) => get_Item(name) != null;
+
+        public IEnumerator GetEnumerator() => _items.Values.GetEnumerator();
     }
 }

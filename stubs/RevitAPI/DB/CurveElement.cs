@@ -1,7 +1,4 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.CurveElement.
-using System;
-using System.Collections.Generic;
-
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.CurveElement, an element drawn along a curve.
 namespace Autodesk.Revit.DB
 {
     public class CurveElement : Element
@@ -10,5 +7,11 @@ namespace Autodesk.Revit.DB
             : base(document)
         {
         }
+
+        public Curve GeometryCurve { get; set; }
+
+        public SketchPlane SketchPlane { get; set; }
+
+        public Element LineStyle { get; set; }
     }
 }

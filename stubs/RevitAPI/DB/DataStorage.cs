@@ -1,7 +1,4 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.DataStorage.
-using System;
-using System.Collections.Generic;
-
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.DataStorage, an element that only carries extensible-storage data.
 namespace Autodesk.Revit.DB
 {
     public class DataStorage : Element
@@ -10,5 +7,7 @@ namespace Autodesk.Revit.DB
             : base(document)
         {
         }
+
+        public static DataStorage Create(Document document) => new DataStorage(document);
     }
 }

@@ -1,7 +1,4 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.DatumPlane.
-using System;
-using System.Collections.Generic;
-
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.DatumPlane, the base of levels and grids.
 namespace Autodesk.Revit.DB
 {
     public class DatumPlane : Element

@@ -1,9 +1,9 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.DisplayUnit.
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.DisplayUnit, the unit system a document displays.
 namespace Autodesk.Revit.DB
 {
     public enum DisplayUnit
     {
-        METRIC = 0,
-        IMPERIAL = 1,
+        IMPERIAL = 0,
+        METRIC = 1,
     }
 }

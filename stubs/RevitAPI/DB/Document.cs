@@ -1,27 +1,186 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Document, a model that keeps its elements in memory.
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Document, a model that keeps its elements in memory and hands
+// out their ids.
+using System;
 using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.ApplicationServices;
 
 namespace Autodesk.Revit.DB
 {
-    public class Document : System.IDisposable
+    public class Document : IDisposable
     {
         private readonly Dictionary<ElementId, Element> _elements = new Dictionary<ElementId, Element>();
         private long _nextId = 1;
+        private ProjectInfo _projectInformation;
+        private Creation.Document _create;
+
+        public Document()
+            : this(null)
+        {
+        }
+
+        public Document(Application application)
+        {
+            Application = application ?? new Application();
+            Application.Documents.Insert(this);
+        }
+
+        public Application Application { get; }
+
+        public Creation.Document Create => _create ?? (_create = new Creation.Document(this));
 
         public string Title { get; set; } = "Project1";
 
         public string PathName { get; set; } = string.Empty;
 
-        public bool IsValidObject => true;
+        public bool IsFamilyDocument { get; set; }
+
+        public bool IsWorkshared { get; set; }
+
+        public bool IsLinked { get; set; }
+
+        public bool IsReadOnly { get; set; }
+
+        public bool IsModified { get; internal set; }
+
+        public bool IsValidObject { get; private set; } = true;
+
+        /// <summary>True while a transaction (or group's transaction) is open on the document.</summary>
+        public bool IsModifiable => OpenTransactions > 0;
+
+        internal int OpenTransactions { get; set; }
+
+        internal int OpenTransactionGroups { get; set; }
+
+        public View ActiveView { get; set; }
+
+        public Settings Settings { get; } = new Settings();
+
+        public DisplayUnit DisplayUnitSystem { get; set; } = DisplayUnit.METRIC;
+
+        public Family OwnerFamily { get; set; }
+
+        public ProjectInfo ProjectInformation => _projectInformation ?? (_projectInformation = new ProjectInfo(this) { Name = "Project Information" });
+
+        /// <summary>Every element the document holds, in id order.</summary>
+        public IEnumerable<Element> AllElements => _elements.Values.Where(e => e.IsValidObject).OrderBy(e => e.Id.Value);
 
         internal ElementId AddElement(Element element)
         {
             var id = new ElementId(_nextId++);
             _elements[id] = element;
+            IsModified = true;
             return id;
         }
 
-        public Element GetElement(ElementId id) => id != null && _elements.TryGetValue(id, out Element element) ? element : null;
+        public Element GetElement(ElementId id) =>
+            id != null && _elements.TryGetValue(id, out Element element) && element.IsValidObject ? element : null;
+
+        public Element GetElement(string uniqueId) => AllElements.FirstOrDefault(e => e.UniqueId == uniqueId);
+
+        public Element GetElement(Reference reference) => reference == null ? null : GetElement(reference.ElementId);
+
+        public ICollection<ElementId> Delete(ElementId elementId) => Delete(new List<ElementId> { elementId });
+
+        public ICollection<ElementId> Delete(ICollection<ElementId> elementIds)
+        {
+            var deleted = new List<ElementId>();
+            var queue = new Queue<ElementId>(elementIds);
+            while (queue.Count > 0)
+            {
+                ElementId id = queue.Dequeue();
+                Element element = GetElement(id);
+                if (element == null || deleted.Contains(id))
+                    continue;
+                element.IsValidObject = false;
+                deleted.Add(id);
+                // Elements hosted by or owned by a deleted element go with it.
+                foreach (Element dependent in AllElements.Where(e => e.OwnerOf == id).ToList())
+                    queue.Enqueue(dependent.Id);
+            }
+
+            if (deleted.Count > 0)
+                IsModified = true;
+            return deleted;
+        }
+
+        public void Regenerate()
+        {
+        }
+
+        public bool AutoJoinElements() => true;
+
+        public StorageType get_TypeOfStorage(BuiltInParameter parameterId) => BuiltInParameters.StorageTypeOf(parameterId);
+
+        public Units GetUnits() => new Units(DisplayUnitSystem == DisplayUnit.METRIC ? UnitSystem.Metric : UnitSystem.Imperial);
+
+        public bool LoadFamily(string filename) => LoadFamily(filename, out Family _);
+
+        public bool LoadFamily(string filename, out Family family)
+        {
+            string name = System.IO.Path.GetFileNameWithoutExtension(filename);
+            family = AllElements.OfType<Family>().FirstOrDefault(f => f.Name == name);
+            if (family != null)
+                return false;
+            if (!System.IO.File.Exists(filename))
+            {
+                family = null;
+                return false;
+            }
+
+            family = new Family(this) { Name = name };
+            return true;
+        }
+
+        public bool LoadFamily(string filename, IFamilyLoadOptions familyLoadOptions, out Family family) => LoadFamily(filename, out family);
+
+        public bool LoadFamilySymbol(string filename, string name) => LoadFamilySymbol(filename, name, out FamilySymbol _);
+
+        public bool LoadFamilySymbol(string filename, string name, out FamilySymbol symbol)
+        {
+            string familyName = System.IO.Path.GetFileNameWithoutExtension(filename);
+            symbol = AllElements.OfType<FamilySymbol>().FirstOrDefault(s => s.Name == name && s.FamilyName == familyName);
+            if (symbol != null)
+                return false;
+            if (!LoadFamily(filename, out Family family) && family == null)
+                return false;
+            family = family ?? AllElements.OfType<Family>().First(f => f.Name == familyName);
+            symbol = new FamilySymbol(this) { Name = name, Family = family };
+            return true;
+        }
+
+        public bool LoadFamilySymbol(string filename, string name, IFamilyLoadOptions familyLoadOptions, out FamilySymbol symbol) =>
+            LoadFamilySymbol(filename, name, out symbol);
+
+        public Document EditFamily(Family loadedFamily) => new Document(Application) { IsFamilyDocument = true, Title = loadedFamily.Name, OwnerFamily = loadedFamily };
+
+        public Family LoadFamily(Document targetDocument) => targetDocument.AllElements.OfType<Family>().FirstOrDefault(f => f.Name == Title)
+            ?? new Family(targetDocument) { Name = Title };
+
+        public Family LoadFamily(Document targetDocument, IFamilyLoadOptions familyLoadOptions) => LoadFamily(targetDocument);
+
+        public bool Close() => Close(true);
+
+        public bool Close(bool saveModified)
+        {
+            if (!Application.CloseDocument(this))
+                return false;
+            IsValidObject = false;
+            return true;
+        }
+
+        public void Save() => IsModified = false;
+
+        public void SaveAs(string filepath)
+        {
+            PathName = filepath;
+            Title = System.IO.Path.GetFileNameWithoutExtension(filepath);
+            IsModified = false;
+        }
+
+        public void SaveAs(string filepath, SaveAsOptions options) => SaveAs(filepath);
+
+        public bool Equals(Document other) => ReferenceEquals(this, other);
 
         public void Dispose()
         {

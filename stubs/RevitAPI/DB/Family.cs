@@ -1,6 +1,6 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Family.
-using System;
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Family, a loaded family.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Autodesk.Revit.DB
 {
@@ -10,5 +10,22 @@ namespace Autodesk.Revit.DB
             : base(document)
         {
         }
+
+        public FamilyPlacementType FamilyPlacementType { get; set; } = FamilyPlacementType.OneLevelBased;
+
+        public Category FamilyCategory
+        {
+            get => Category;
+            set => Category = value;
+        }
+
+        public bool IsEditable { get; set; } = true;
+
+        public bool IsInPlace { get; set; }
+
+        public Structure.StructuralMaterialType StructuralMaterialType { get; set; }
+
+        public ISet<ElementId> GetFamilySymbolIds() =>
+            new HashSet<ElementId>(Document.AllElements.OfType<FamilySymbol>().Where(s => s.Family == this).Select(s => s.Id));
     }
 }

@@ -1,6 +1,7 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.FamilyInstance.
-using System;
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.FamilyInstance, a placed family symbol.
 using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB.Structure;
 
 namespace Autodesk.Revit.DB
 {
@@ -9,6 +10,81 @@ namespace Autodesk.Revit.DB
         public FamilyInstance(Document document)
             : base(document)
         {
+        }
+
+        public FamilySymbol Symbol
+        {
+            get => Document?.GetElement(GetTypeId()) as FamilySymbol;
+            set
+            {
+                TypeId = value?.Id ?? ElementId.InvalidElementId;
+                if (value != null && Category == null)
+                    Category = value.Category;
+            }
+        }
+
+        public Element Host { get; set; }
+
+        public Reference HostFace { get; set; }
+
+        public XYZ HandOrientation { get; set; } = XYZ.BasisX;
+
+        public XYZ FacingOrientation { get; set; } = XYZ.BasisY;
+
+        public bool HandFlipped { get; private set; }
+
+        public bool FacingFlipped { get; private set; }
+
+        public bool Mirrored { get; set; }
+
+        public bool CanFlipHand { get; set; } = true;
+
+        public bool CanFlipFacing { get; set; } = true;
+
+        public bool CanFlipWorkPlane { get; set; } = true;
+
+        public bool IsWorkPlaneFlipped { get; set; }
+
+        public bool CanRotate => true;
+
+        public StructuralType StructuralType { get; set; } = StructuralType.NonStructural;
+
+        public StructuralInstanceUsage StructuralUsage { get; set; } = StructuralInstanceUsage.Undefined;
+
+        public StructuralMaterialType StructuralMaterialType { get; set; } = StructuralMaterialType.Undefined;
+
+        public ElementId StructuralMaterialId { get; set; } = ElementId.InvalidElementId;
+
+        public Element SuperComponent { get; set; }
+
+        public Mechanical.Space Space { get; set; }
+
+        public Architecture.Room Room { get; set; }
+
+        internal Architecture.Room FromRoom { get; set; }
+
+        internal Architecture.Room ToRoom { get; set; }
+
+        public Architecture.Room get_FromRoom(Phase phase) => FromRoom;
+
+        public Architecture.Room get_ToRoom(Phase phase) => ToRoom;
+
+        public bool flipHand()
+        {
+            if (!CanFlipHand)
+                return false;
+            HandFlipped = !HandFlipped;
+            HandOrientation = HandOrientation.Negate();
+            return true;
+        }
+
+        public bool flipFacing()
+        {
+            if (!CanFlipFacing)
+                return false;
+            FacingFlipped = !FacingFlipped;
+            FacingOrientation = FacingOrientation.Negate();
+            return true;
         }
     }
 }

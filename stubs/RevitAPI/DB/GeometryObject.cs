@@ -9,6 +9,5 @@ namespace Autodesk.Revit.DB
 
         public bool IsElementGeometry { get; set; }
 
-        public Visibility Visibility { get; set; } = Visibility.Visible;
     }
 }

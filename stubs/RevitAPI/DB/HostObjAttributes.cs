@@ -1,7 +1,4 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.HostObjAttributes.
-using System;
-using System.Collections.Generic;
-
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.HostObjAttributes, the type of a host object, with its layers.
 namespace Autodesk.Revit.DB
 {
     public class HostObjAttributes : ElementType
@@ -10,5 +7,11 @@ namespace Autodesk.Revit.DB
             : base(document)
         {
         }
+
+        private CompoundStructure _structure;
+
+        public CompoundStructure GetCompoundStructure() => _structure;
+
+        public void SetCompoundStructure(CompoundStructure structure) => _structure = structure;
     }
 }

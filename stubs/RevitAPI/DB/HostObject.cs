@@ -1,6 +1,6 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.HostObject.
-using System;
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.HostObject, an element that hosts others (walls, floors, roofs).
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Autodesk.Revit.DB
 {
@@ -10,5 +10,8 @@ namespace Autodesk.Revit.DB
             : base(document)
         {
         }
+
+        public IList<ElementId> FindInserts(bool addRectOpenings, bool includeShadows, bool includeEmbeddedWalls, bool includeSharedEmbeddedInserts) =>
+            Document.AllElements.OfType<FamilyInstance>().Where(i => i.Host == this).Select(i => i.Id).ToList();
     }
 }

@@ -1,7 +1,4 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.InsertableObject.
-using System;
-using System.Collections.Generic;
-
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.InsertableObject, a type that can be placed.
 namespace Autodesk.Revit.DB
 {
     public class InsertableObject : ElementType

@@ -1,10 +1,10 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Location.
-using System;
-using System.Collections.Generic;
-
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Location, where an element is placed.
 namespace Autodesk.Revit.DB
 {
     public class Location : APIObject
     {
+        public virtual bool Move(XYZ translation) => false;
+
+        public virtual bool Rotate(Line axis, double angle) => false;
     }
 }

@@ -1,7 +1,4 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Material.
-using System;
-using System.Collections.Generic;
-
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Material, a material.
 namespace Autodesk.Revit.DB
 {
     public class Material : Element
@@ -10,5 +7,13 @@ namespace Autodesk.Revit.DB
             : base(document)
         {
         }
+
+        public Color Color { get; set; } = new Color(127, 127, 127);
+
+        public string MaterialClass { get; set; } = string.Empty;
+
+        public string MaterialCategory { get; set; } = string.Empty;
+
+        public static ElementId Create(Document document, string name) => new Material(document) { Name = name }.Id;
     }
 }

@@ -1,7 +1,4 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.ModelCurve.
-using System;
-using System.Collections.Generic;
-
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.ModelCurve, a model line or arc.
 namespace Autodesk.Revit.DB
 {
     public class ModelCurve : CurveElement

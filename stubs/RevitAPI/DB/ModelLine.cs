@@ -1,7 +1,4 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.ModelLine.
-using System;
-using System.Collections.Generic;
-
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.ModelLine, a straight model line.
 namespace Autodesk.Revit.DB
 {
     public class ModelLine : ModelCurve

@@ -1,10 +1,119 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Parameter.
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Parameter, a value on an element, kept in memory.
 using System;
-using System.Collections.Generic;
+using System.Globalization;
 
 namespace Autodesk.Revit.DB
 {
     public class Parameter : APIObject
     {
+        private object _value;
+
+        public Parameter(Element element, Definition definition, StorageType storageType)
+        {
+            Element = element;
+            Definition = definition;
+            StorageType = storageType;
+        }
+
+        public Element Element { get; }
+
+        public Definition Definition { get; }
+
+        public StorageType StorageType { get; private set; }
+
+        public bool HasValue => _value != null;
+
+        public override bool IsReadOnly => ReadOnly;
+
+        /// <summary>Whether the parameter refuses new values.</summary>
+        public bool ReadOnly { get; set; }
+
+        public bool UserModifiable { get; set; } = true;
+
+        public bool IsShared => Definition is ExternalDefinition;
+
+        public Guid GUID => Definition is ExternalDefinition external ? external.GUID : throw new Exceptions.InvalidOperationException("The parameter is not shared.");
+
+        public ElementId Id => Definition is InternalDefinition internalDefinition ? internalDefinition.Id : new ElementId(Math.Abs(Definition.Name.GetHashCode() % 1000000) + 1000000);
+
+        public bool IsInformational => false;
+
+        public double AsDouble() => _value is double d ? d : _value is int i ? i : 0.0;
+
+        public int AsInteger() => _value is int i ? i : _value is double d ? (int)d : 0;
+
+        public string AsString() => StorageType == StorageType.String ? _value as string : null;
+
+        public ElementId AsElementId() => _value as ElementId ?? ElementId.InvalidElementId;
+
+        public string AsValueString() => AsValueString(null);
+
+        public string AsValueString(FormatOptions formatOptions)
+        {
+            switch (StorageType)
+            {
+                case StorageType.Double:
+                    ForgeTypeId spec = Definition.GetDataType();
+                    double value = AsDouble();
+                    if (spec == SpecTypeId.Angle)
+                        return UnitUtils.ConvertFromInternalUnits(value, UnitTypeId.Degrees).ToString("0.##", CultureInfo.CurrentCulture) + "°";
+                    if (spec == SpecTypeId.Length)
+                        return UnitUtils.ConvertFromInternalUnits(value, UnitTypeId.Millimeters).ToString("0", CultureInfo.CurrentCulture);
+                    return value.ToString("0.###", CultureInfo.CurrentCulture);
+                case StorageType.Integer:
+                    if (Definition.GetDataType() == SpecTypeId.Boolean.YesNo)
+                        return AsInteger() != 0 ? "Yes" : "No";
+                    return AsInteger().ToString(CultureInfo.CurrentCulture);
+                case StorageType.ElementId:
+                    return Element?.Document?.GetElement(AsElementId())?.Name ?? string.Empty;
+                case StorageType.String:
+                    return AsString();
+                default:
+                    return null;
+            }
+        }
+
+        public ForgeTypeId GetUnitTypeId() => Definition.GetDataType() == SpecTypeId.Angle ? UnitTypeId.Radians : UnitTypeId.Feet;
+
+        public bool Set(double value) => Store(StorageType.Double, value);
+
+        public bool Set(int value) => Store(StorageType.Integer, value);
+
+        public bool Set(string value) => Store(StorageType.String, value);
+
+        public bool Set(ElementId value) => Store(StorageType.ElementId, value);
+
+        public bool SetValueString(string valueString)
+        {
+            if (StorageType != StorageType.Double && StorageType != StorageType.Integer)
+                return false;
+            if (!double.TryParse(valueString, NumberStyles.Float, CultureInfo.CurrentCulture, out double value))
+                return false;
+            if (StorageType == StorageType.Integer)
+                return Set((int)value);
+            return Set(Definition.GetDataType() == SpecTypeId.Length ? UnitUtils.ConvertToInternalUnits(value, UnitTypeId.Millimeters) : value);
+        }
+
+        public bool ClearValue()
+        {
+            _value = null;
+            return true;
+        }
+
+        private bool Store(StorageType storageType, object value)
+        {
+            if (ReadOnly)
+                throw new Exceptions.InvalidOperationException("The parameter is read-only.");
+            if (StorageType == StorageType.None)
+                StorageType = storageType;
+            if (StorageType == StorageType.Double && value is int i)
+                value = (double)i;
+            else if (StorageType == StorageType.Integer && value is double d)
+                value = (int)Math.Round(d);
+            else if (StorageType != storageType)
+                throw new Exceptions.InvalidOperationException("The parameter's storage type is " + StorageType + ".");
+            _value = value;
+            return true;
+        }
     }
 }

@@ -1,6 +1,6 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Part.
-using System;
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Part, a part divided from a host element's layer.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Autodesk.Revit.DB
 {
@@ -10,5 +10,19 @@ namespace Autodesk.Revit.DB
             : base(document)
         {
         }
+
+        private readonly Dictionary<Face, double> _faceOffsets = new Dictionary<Face, double>();
+
+        public ElementId OriginalCategoryId { get; set; } = ElementId.InvalidElementId;
+
+        public bool Excluded { get; set; }
+
+        public ICollection<ElementId> GetSourceElementOriginalCategoryIds() => new List<ElementId> { OriginalCategoryId };
+
+        public bool CanOffsetFace(Face face) => face is PlanarFace;
+
+        public double GetFaceOffset(Face face) => _faceOffsets.TryGetValue(face, out double offset) ? offset : 0;
+
+        public void SetFaceOffset(Face face, double offset) => _faceOffsets[face] = offset;
     }
 }

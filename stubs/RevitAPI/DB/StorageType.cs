@@ -1,12 +1,12 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.StorageType.
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.StorageType, how a parameter keeps its value.
 namespace Autodesk.Revit.DB
 {
     public enum StorageType
     {
-        String = 0,
-        ElementId = 1,
+        None = 0,
+        Integer = 1,
         Double = 2,
-        Integer = 3,
-        None = 4,
+        String = 3,
+        ElementId = 4,
     }
 }

@@ -1,7 +1,4 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.TableView.
-using System;
-using System.Collections.Generic;
-
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.TableView, a view shown as a table.
 namespace Autodesk.Revit.DB
 {
     public class TableView : View

@@ -1,7 +1,4 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.View3D.
-using System;
-using System.Collections.Generic;
-
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.View3D, a 3D view.
 namespace Autodesk.Revit.DB
 {
     public class View3D : View
@@ -9,6 +6,20 @@ namespace Autodesk.Revit.DB
         public View3D(Document document)
             : base(document)
         {
+        }
+
+        private BoundingBoxXYZ _sectionBox = new BoundingBoxXYZ();
+
+        public bool IsSectionBoxActive { get; set; }
+
+        public bool IsPerspective { get; set; }
+
+        public BoundingBoxXYZ GetSectionBox() => _sectionBox;
+
+        public void SetSectionBox(BoundingBoxXYZ boundingBox)
+        {
+            _sectionBox = boundingBox;
+            IsSectionBoxActive = true;
         }
     }
 }

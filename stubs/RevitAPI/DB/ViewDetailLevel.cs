@@ -3,6 +3,9 @@ namespace Autodesk.Revit.DB
 {
     public enum ViewDetailLevel
     {
-        Fine = 0,
+        Undefined = 0,
+        Coarse = 1,
+        Medium = 2,
+        Fine = 3,
     }
 }

@@ -1,6 +1,6 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.ViewSheet.
-using System;
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.ViewSheet, a sheet.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Autodesk.Revit.DB
 {
@@ -10,5 +10,10 @@ namespace Autodesk.Revit.DB
             : base(document)
         {
         }
+
+        public string SheetNumber { get; set; } = string.Empty;
+
+        public static ViewSheet Create(Document document, ElementId titleBlockTypeId) =>
+            new ViewSheet(document) { ViewType = ViewType.DrawingSheet };
     }
 }

@@ -1,7 +1,4 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Viewport.
-using System;
-using System.Collections.Generic;
-
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Viewport, a view placed on a sheet.
 namespace Autodesk.Revit.DB
 {
     public class Viewport : Element
@@ -10,5 +7,16 @@ namespace Autodesk.Revit.DB
             : base(document)
         {
         }
+
+        public ElementId SheetId { get; set; } = ElementId.InvalidElementId;
+
+        public ElementId ViewId { get; set; } = ElementId.InvalidElementId;
+
+        private XYZ BoxCenter { get; set; } = XYZ.Zero;
+
+        public static Viewport Create(Document document, ElementId viewSheetId, ElementId viewId, XYZ point) =>
+            new Viewport(document) { SheetId = viewSheetId, ViewId = viewId, BoxCenter = point, OwnerViewId = viewSheetId };
+
+        public static bool CanAddViewToSheet(Document document, ElementId viewSheetId, ElementId viewId) => true;
     }
 }

@@ -1,7 +1,4 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.WallType.
-using System;
-using System.Collections.Generic;
-
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.WallType, a wall type.
 namespace Autodesk.Revit.DB
 {
     public class WallType : HostObjAttributes
@@ -10,5 +7,17 @@ namespace Autodesk.Revit.DB
             : base(document)
         {
         }
+
+        public WallKind Kind { get; set; } = WallKind.Basic;
+
+        public WallFunction Function { get; set; } = WallFunction.Exterior;
+
+        public double Width
+        {
+            get => GetCompoundStructure()?.GetWidth() ?? _width;
+            set => _width = value;
+        }
+
+        private double _width;
     }
 }

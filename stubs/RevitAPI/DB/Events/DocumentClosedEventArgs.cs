@@ -1,11 +1,13 @@
 // Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Events.DocumentClosedEventArgs.
-using System;
-using System.Collections.Generic;
-using Autodesk.Revit.DB;
-
 namespace Autodesk.Revit.DB.Events
 {
     public class DocumentClosedEventArgs : RevitAPIPostEventArgs
     {
+        public DocumentClosedEventArgs(int documentId)
+        {
+            DocumentId = documentId;
+        }
+
+        public int DocumentId { get; }
     }
 }

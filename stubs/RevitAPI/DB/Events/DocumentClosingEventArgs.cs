@@ -1,11 +1,13 @@
 // Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Events.DocumentClosingEventArgs.
-using System;
-using System.Collections.Generic;
-using Autodesk.Revit.DB;
-
 namespace Autodesk.Revit.DB.Events
 {
     public class DocumentClosingEventArgs : RevitAPIPreDocEventArgs
     {
+        public DocumentClosingEventArgs(Document document)
+            : base(document)
+        {
+        }
+
+        public int DocumentId => Document.GetHashCode();
     }
 }

@@ -1,11 +1,10 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Events.RevitAPIEventArgs.
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Events.RevitAPIEventArgs, the base of the host's event arguments.
 using System;
-using System.Collections.Generic;
-using Autodesk.Revit.DB;
 
 namespace Autodesk.Revit.DB.Events
 {
-    public class RevitAPIEventArgs : System.EventArgs
+    public class RevitAPIEventArgs : EventArgs
     {
+        public bool Cancellable { get; protected set; }
     }
 }

@@ -3,11 +3,13 @@ namespace Autodesk.Revit.DB.Structure
 {
     public enum StructuralMaterialType
     {
-        Steel = 0,
-        Concrete = 1,
-        Wood = 2,
-        Other = 3,
-        PrecastConcrete = 4,
-        Undefined = 5,
+        Undefined = 0,
+        Steel = 1,
+        Concrete = 2,
+        PrecastConcrete = 3,
+        Wood = 4,
+        Other = 5,
+        Aluminum = 6,
+        Generic = 7,
     }
 }

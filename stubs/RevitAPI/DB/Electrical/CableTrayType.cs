@@ -1,0 +1,15 @@
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Electrical.CableTrayType.
+using System;
+using System.Collections.Generic;
+using Autodesk.Revit.DB;
+
+namespace Autodesk.Revit.DB.Electrical
+{
+    public class CableTrayType : MEPCurveType
+    {
+        public CableTrayType(Document document)
+            : base(document)
+        {
+        }
+    }
+}

@@ -1,0 +1,88 @@
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.FilteredElementCollector, finds elements of a document by
+// class, category, ids, view and filters.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Autodesk.Revit.DB
+{
+    public class FilteredElementCollector : APIObject, IEnumerable<Element>
+    {
+        private readonly Document _document;
+        private IEnumerable<Element> _elements;
+
+        public FilteredElementCollector(Document document)
+        {
+            _document = document;
+            _elements = document.AllElements;
+        }
+
+        public FilteredElementCollector(Document document, ElementId viewId)
+        {
+            _document = document;
+            // Elements seen in a view: model elements and the view's own annotation, not types nor other views' elements.
+            _elements = document.AllElements.Where(e => !(e is ElementType) && (e.OwnerViewId == ElementId.InvalidElementId || e.OwnerViewId == viewId) && !e.HiddenInViews.Contains(viewId));
+        }
+
+        public FilteredElementCollector(Document document, ICollection<ElementId> elementIds)
+        {
+            _document = document;
+            var ids = new HashSet<ElementId>(elementIds);
+            _elements = document.AllElements.Where(e => ids.Contains(e.Id));
+        }
+
+        public FilteredElementCollector OfClass(Type type) => WherePasses(new ElementClassFilter(type));
+
+        public FilteredElementCollector OfCategory(BuiltInCategory category) => WherePasses(new ElementCategoryFilter(category));
+
+        public FilteredElementCollector OfCategoryId(ElementId categoryId) => WherePasses(new ElementCategoryFilter(categoryId));
+
+        public FilteredElementCollector WhereElementIsElementType() => WherePasses(new ElementIsElementTypeFilter());
+
+        public FilteredElementCollector WhereElementIsNotElementType() => WherePasses(new ElementIsElementTypeFilter(true));
+
+        public FilteredElementCollector WhereElementIsViewIndependent() => WherePasses(new ElementOwnerViewFilter(ElementId.InvalidElementId));
+
+        public FilteredElementCollector WhereElementIsCurveDriven() => WherePasses(new ElementIsCurveDrivenFilter());
+
+        public FilteredElementCollector OwnedByView(ElementId viewId) => WherePasses(new ElementOwnerViewFilter(viewId));
+
+        public FilteredElementCollector Excluding(ICollection<ElementId> idsToExclude) => WherePasses(new ExclusionFilter(idsToExclude));
+
+        public FilteredElementCollector WherePasses(ElementFilter filter)
+        {
+            IEnumerable<Element> previous = _elements;
+            _elements = previous.Where(filter.PassesFilter);
+            return this;
+        }
+
+        public FilteredElementCollector IntersectWith(FilteredElementCollector other)
+        {
+            IEnumerable<Element> previous = _elements;
+            _elements = previous.Where(e => other.Contains(e)).ToList();
+            return this;
+        }
+
+        public FilteredElementCollector UnionWith(FilteredElementCollector other)
+        {
+            IEnumerable<Element> previous = _elements;
+            _elements = previous.Union(other).OrderBy(e => e.Id.Value).ToList();
+            return this;
+        }
+
+        public IList<Element> ToElements() => _elements.ToList();
+
+        public ICollection<ElementId> ToElementIds() => _elements.Select(e => e.Id).ToList();
+
+        public Element FirstElement() => _elements.FirstOrDefault();
+
+        public ElementId FirstElementId() => FirstElement()?.Id ?? ElementId.InvalidElementId;
+
+        public int GetElementCount() => _elements.Count();
+
+        public IEnumerator<Element> GetEnumerator() => _elements.ToList().GetEnumerator();
+
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+}

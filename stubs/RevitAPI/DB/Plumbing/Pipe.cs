@@ -1,0 +1,15 @@
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Plumbing.Pipe.
+using System;
+using System.Collections.Generic;
+using Autodesk.Revit.DB;
+
+namespace Autodesk.Revit.DB.Plumbing
+{
+    public class Pipe : MEPCurve
+    {
+        public Pipe(Document document)
+            : base(document)
+        {
+        }
+    }
+}
