@@ -7,7 +7,7 @@ namespace Autodesk.Revit.DB
     {
         public virtual bool IsReadOnly => false;
 
-        public void Dispose()
+        public virtual void Dispose()
         {
         }
     }

@@ -1,10 +1,19 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.AddInId.
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.AddInId, the id of an add-in.
 using System;
-using System.Collections.Generic;
 
 namespace Autodesk.Revit.DB
 {
-    public class AddInId : APIObject
+    public class AddInId
     {
+        private readonly Guid _guid;
+
+        public AddInId(Guid val)
+        {
+            _guid = val;
+        }
+
+        public Guid GetGUID() => _guid;
+
+        public string GetAddInName() => _guid.ToString();
     }
 }

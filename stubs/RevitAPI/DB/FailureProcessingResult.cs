@@ -4,6 +4,8 @@ namespace Autodesk.Revit.DB
     public enum FailureProcessingResult
     {
         Continue = 0,
-        ProceedWithCommit = 1,
+        ProceedWithRollBack = 1,
+        ProceedWithCommit = 2,
+        WaitForUserInput = 3,
     }
 }

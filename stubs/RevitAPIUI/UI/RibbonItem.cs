@@ -1,11 +1,51 @@
-// Stand-in for the host API (RevitAPIUI): Autodesk.Revit.UI.RibbonItem.
-using System;
-using System.Collections.Generic;
-using Autodesk.Revit.DB;
-
+// Stand-in for the host API (RevitAPIUI): Autodesk.Revit.UI.RibbonItem, an item on a ribbon panel.
 namespace Autodesk.Revit.UI
 {
-    public class RibbonItem
+    public abstract class RibbonItem
     {
+        public string Name { get; protected set; }
+
+        public string ItemText { get; set; }
+
+        public string ToolTip { get; set; }
+
+        public string LongDescription { get; set; }
+
+        public System.Windows.Media.ImageSource ToolTipImage { get; set; }
+
+        public bool Visible { get; set; } = true;
+
+        public bool Enabled { get; set; } = true;
+
+        /// <summary>Whether the item stands in a stack of two or three.</summary>
+        public bool IsStacked { get; internal set; }
+
+        internal ContextualHelp ContextualHelp { get; private set; }
+
+        public void SetContextualHelp(ContextualHelp contextualHelp) => ContextualHelp = contextualHelp;
+
+        public ContextualHelp GetContextualHelp() => ContextualHelp;
+
+        internal static RibbonItem Create(RibbonItemData data)
+        {
+            RibbonItem item;
+            switch (data)
+            {
+                case PulldownButtonData pulldown:
+                    item = new PulldownButton(pulldown);
+                    break;
+                case PushButtonData push:
+                    item = new PushButton(push);
+                    break;
+                default:
+                    throw new Exceptions.ArgumentException("This kind of item cannot be added: " + data.GetType().Name);
+            }
+
+            item.ToolTip = data.ToolTip;
+            item.LongDescription = data.LongDescription;
+            item.ToolTipImage = data.ToolTipImage;
+            item.ContextualHelp = data.ContextualHelp;
+            return item;
+        }
     }
 }

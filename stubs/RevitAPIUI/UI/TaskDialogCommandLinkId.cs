@@ -3,7 +3,9 @@ namespace Autodesk.Revit.UI
 {
     public enum TaskDialogCommandLinkId
     {
-        CommandLink1 = 0,
-        CommandLink2 = 1,
+        CommandLink1 = 1001,
+        CommandLink2 = 1002,
+        CommandLink3 = 1003,
+        CommandLink4 = 1004,
     }
 }

@@ -1,11 +1,17 @@
 // Stand-in for the host API (RevitAPIUI): Autodesk.Revit.UI.TaskDialogCommonButtons.
+using System;
+
 namespace Autodesk.Revit.UI
 {
+    [Flags]
     public enum TaskDialogCommonButtons
     {
-        Ok = 0,
-        Cancel = 1,
+        None = 0,
+        Ok = 1,
         Yes = 2,
-        No = 3,
+        No = 4,
+        Cancel = 8,
+        Retry = 16,
+        Close = 32,
     }
 }

@@ -3,6 +3,10 @@ namespace Autodesk.Revit.UI
 {
     public enum TaskDialogIcon
     {
-        TaskDialogIconInformation = 0,
+        TaskDialogIconNone = 0,
+        TaskDialogIconWarning = 1,
+        TaskDialogIconError = 2,
+        TaskDialogIconInformation = 3,
+        TaskDialogIconShield = 4,
     }
 }

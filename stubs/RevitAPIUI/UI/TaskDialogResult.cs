@@ -3,13 +3,16 @@ namespace Autodesk.Revit.UI
 {
     public enum TaskDialogResult
     {
-        CommandLink1 = 0,
-        CommandLink2 = 1,
-        Yes = 2,
-        No = 3,
-        Ok = 4,
-        Cancel = 5,
-        Retry = 6,
-        None = 7,
+        None = 0,
+        Ok = 1,
+        Cancel = 2,
+        Retry = 4,
+        Yes = 6,
+        No = 7,
+        Close = 8,
+        CommandLink1 = 1001,
+        CommandLink2 = 1002,
+        CommandLink3 = 1003,
+        CommandLink4 = 1004,
     }
 }

@@ -1,0 +1,28 @@
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.FailureMessageAccessor, one failure of a transaction.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Autodesk.Revit.DB
+{
+    public class FailureMessageAccessor : APIObject
+    {
+        private readonly FailureSeverity _severity;
+        private readonly string _description;
+        private readonly List<ElementId> _failingElementIds;
+
+        public FailureMessageAccessor(FailureSeverity severity, string description, IEnumerable<ElementId> failingElementIds)
+        {
+            _severity = severity;
+            _description = description;
+            _failingElementIds = failingElementIds?.ToList() ?? new List<ElementId>();
+        }
+
+        public FailureSeverity GetSeverity() => _severity;
+
+        public string GetDescriptionText() => _description;
+
+        public ICollection<ElementId> GetFailingElementIds() => _failingElementIds.ToList();
+
+        public bool HasResolutions() => _severity != FailureSeverity.Warning;
+    }
+}
