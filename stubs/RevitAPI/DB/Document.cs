@@ -56,6 +56,9 @@ namespace Autodesk.Revit.DB
 
         public Settings Settings { get; } = new Settings();
 
+        /// <summary>Joins and cuts between elements.</summary>
+        internal ElementRelations Relations { get; } = new ElementRelations();
+
         public DisplayUnit DisplayUnitSystem { get; set; } = DisplayUnit.METRIC;
 
         public Family OwnerFamily { get; set; }

@@ -9,8 +9,8 @@ namespace Autodesk.Revit.DB
 {
     public class Element : IDisposable
     {
-        private readonly List<Parameter> _parameters = new List<Parameter>();
-        private readonly Dictionary<Guid, Entity> _entities = new Dictionary<Guid, Entity>();
+        private List<Parameter> _parameters = new List<Parameter>();
+        private Dictionary<Guid, Entity> _entities = new Dictionary<Guid, Entity>();
         private string _name = string.Empty;
 
         public Element(Document document)
@@ -118,7 +118,11 @@ namespace Autodesk.Revit.DB
 
         public virtual ElementId GetTypeId() => TypeId;
 
-        public virtual void ChangeTypeId(ElementId typeId) => TypeId = typeId;
+        public ElementId ChangeTypeId(ElementId typeId)
+        {
+            TypeId = typeId;
+            return Id;
+        }
 
         public ICollection<ElementId> ChangeTypeId(ICollection<ElementId> elementIds, ElementId typeId)
         {
@@ -166,6 +170,18 @@ namespace Autodesk.Revit.DB
         internal ElementId OwnerOf { get; set; } = ElementId.InvalidElementId;
 
         public ElementOnPhaseStatus GetPhaseStatus(ElementId phaseId) => ElementOnPhaseStatus.Existing;
+
+        /// <summary>A copy of the element with a new id in the document: parameters, entities and location copied.</summary>
+        internal Element CopyInto(Document document)
+        {
+            var copy = (Element)MemberwiseClone();
+            copy.Id = document.AddElement(copy);
+            copy.UniqueId = Guid.NewGuid().ToString() + "-" + copy.Id.Value.ToString("x8");
+            copy._parameters = _parameters.Select(p => p.CopyFor(copy)).ToList();
+            copy._entities = _entities.ToDictionary(e => e.Key, e => new Entity(e.Value));
+            copy.Location = Location is LocationCurve curve ? new LocationCurve(curve.Curve) : Location is LocationPoint point ? new LocationPoint(point.Point, point.Rotation) : Location;
+            return copy;
+        }
 
         public static ChangeType GetChangeTypeAny() => ChangeType.Any;
 

@@ -75,6 +75,8 @@ namespace Autodesk.Revit.DB
 
         public ForgeTypeId GetUnitTypeId() => Definition.GetDataType() == SpecTypeId.Angle ? UnitTypeId.Radians : UnitTypeId.Feet;
 
+        internal Parameter CopyFor(Element element) => new Parameter(element, Definition, StorageType) { _value = _value, ReadOnly = ReadOnly, UserModifiable = UserModifiable };
+
         public bool Set(double value) => Store(StorageType.Double, value);
 
         public bool Set(int value) => Store(StorageType.Integer, value);

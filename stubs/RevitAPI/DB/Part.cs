@@ -17,6 +17,14 @@ namespace Autodesk.Revit.DB
 
         public bool Excluded { get; set; }
 
+        /// <summary>The host or part this part was made from.</summary>
+        internal ElementId SourceId { get; set; } = ElementId.InvalidElementId;
+
+        /// <summary>The part maker that made this part.</summary>
+        internal ElementId MakerId { get; set; } = ElementId.InvalidElementId;
+
+        public ICollection<LinkElementId> GetSourceElementIds() => new List<LinkElementId> { new LinkElementId(SourceId) };
+
         public ICollection<ElementId> GetSourceElementOriginalCategoryIds() => new List<ElementId> { OriginalCategoryId };
 
         public bool CanOffsetFace(Face face) => face is PlanarFace;

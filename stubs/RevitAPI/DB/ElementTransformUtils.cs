@@ -1,0 +1,43 @@
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.ElementTransformUtils, moves, rotates and copies elements.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Autodesk.Revit.DB
+{
+    public static class ElementTransformUtils
+    {
+        public static void MoveElement(Document document, ElementId elementToMove, XYZ translation) =>
+            document.GetElement(elementToMove)?.Location?.Move(translation);
+
+        public static void MoveElements(Document document, ICollection<ElementId> elementsToMove, XYZ translation)
+        {
+            foreach (ElementId id in elementsToMove)
+                MoveElement(document, id, translation);
+        }
+
+        public static void RotateElement(Document document, ElementId elementToRotate, Line axis, double angle) =>
+            document.GetElement(elementToRotate)?.Location?.Rotate(axis, angle);
+
+        public static void RotateElements(Document document, ICollection<ElementId> elementsToRotate, Line axis, double angle)
+        {
+            foreach (ElementId id in elementsToRotate)
+                RotateElement(document, id, axis, angle);
+        }
+
+        public static ICollection<ElementId> CopyElement(Document document, ElementId elementToCopy, XYZ translation) =>
+            CopyElements(document, new List<ElementId> { elementToCopy }, translation);
+
+        public static ICollection<ElementId> CopyElements(Document document, ICollection<ElementId> elementsToCopy, XYZ translation)
+        {
+            var copies = new List<ElementId>();
+            foreach (Element element in elementsToCopy.Select(document.GetElement).Where(e => e != null))
+            {
+                Element copy = element.CopyInto(document);
+                copy.Location?.Move(translation);
+                copies.Add(copy.Id);
+            }
+
+            return copies;
+        }
+    }
+}

@@ -1,0 +1,14 @@
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Floor.
+using System;
+using System.Collections.Generic;
+
+namespace Autodesk.Revit.DB
+{
+    public class Floor : CeilingAndFloor
+    {
+        public Floor(Document document)
+            : base(document)
+        {
+        }
+    }
+}

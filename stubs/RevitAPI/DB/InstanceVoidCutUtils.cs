@@ -1,0 +1,26 @@
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.InstanceVoidCutUtils, cuts of elements by void family instances (kept as relations).
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Autodesk.Revit.DB
+{
+    public static class InstanceVoidCutUtils
+    {
+        private const string Kind = "voidcut";
+
+        public static void AddInstanceVoidCut(Document document, Element element, Element cuttingInstance) =>
+            document.Relations.Add(Kind, element.Id, cuttingInstance.Id);
+
+        public static void RemoveInstanceVoidCut(Document document, Element element, Element cuttingInstance) =>
+            document.Relations.Remove(Kind, element.Id, cuttingInstance.Id);
+
+        public static bool InstanceVoidCutExists(Element element, Element cuttingInstance) =>
+            element.Document.Relations.Contains(Kind, element.Id, cuttingInstance.Id);
+
+        public static bool IsVoidInstanceCuttingElement(Element element) => element.Document.Relations.Firsts(Kind, element.Id).Any();
+
+        public static ICollection<ElementId> GetCuttingVoidInstances(Element element) => element.Document.Relations.Seconds(Kind, element.Id).ToList();
+
+        public static ICollection<ElementId> GetElementsBeingCut(Element element) => element.Document.Relations.Firsts(Kind, element.Id).ToList();
+    }
+}

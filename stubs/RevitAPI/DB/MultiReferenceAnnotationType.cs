@@ -1,0 +1,14 @@
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.MultiReferenceAnnotationType.
+using System;
+using System.Collections.Generic;
+
+namespace Autodesk.Revit.DB
+{
+    public class MultiReferenceAnnotationType : ElementType
+    {
+        public MultiReferenceAnnotationType(Document document)
+            : base(document)
+        {
+        }
+    }
+}
