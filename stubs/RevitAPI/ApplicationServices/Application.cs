@@ -24,6 +24,10 @@ namespace Autodesk.Revit.ApplicationServices
 
         public string Username { get; set; } = "user";
 
+        public string LoginUserId { get; set; } = string.Empty;
+
+        public AddInId ActiveAddInId { get; set; } = new AddInId(Guid.Empty);
+
         public string SharedParametersFilename { get; set; } = string.Empty;
 
         public double ShortCurveTolerance => 1.0 / 256.0;

@@ -45,6 +45,7 @@ namespace Autodesk.Revit.DB
         OST_Assemblies = -2000267,
         OST_Levels = -2000240,
         OST_Grids = -2000220,
+        OST_Dimensions = -2000260,
         OST_Ramps = -2000180,
         OST_CurtainWallMullions = -2000171,
         OST_CurtainWallPanels = -2000170,

@@ -1,11 +1,11 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.ConnectorProfileType.
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.ConnectorProfileType, the profile of a connector.
 namespace Autodesk.Revit.DB
 {
     public enum ConnectorProfileType
     {
-        Rectangular = 0,
-        Round = 1,
+        Invalid = -1,
+        Round = 0,
+        Rectangular = 1,
         Oval = 2,
-        Invalid = 3,
     }
 }

@@ -1,6 +1,6 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.FabricationPart.
-using System;
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.FabricationPart, a fabrication part.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Autodesk.Revit.DB
 {
@@ -10,5 +10,28 @@ namespace Autodesk.Revit.DB
             : base(document)
         {
         }
+
+        public int ServiceId { get; set; }
+
+        public ConnectorManager ConnectorManager { get; } = new ConnectorManager();
+
+        public FabricationRodInfo RodInfo { get; } = new FabricationRodInfo();
+
+        public FabricationHostedInfo HostedInfo { get; } = new FabricationHostedInfo();
+
+        public List<FabricationAncillaryUsage> AncillaryUsages { get; } = new List<FabricationAncillaryUsage>();
+
+        public static FabricationPart CreateHanger(Document document, FabricationServiceButton button, ElementId hostId, Connector connector, double distance, bool attachToStructure)
+        {
+            var hanger = new FabricationPart(document) { ServiceId = button.ServiceId, Category = Category.GetCategory(document, BuiltInCategory.OST_FabricationHangers) };
+            hanger.HostedInfo.HostId = hostId;
+            return hanger;
+        }
+
+        public FabricationRodInfo GetRodInfo() => RodInfo;
+
+        public FabricationHostedInfo GetHostedInfo() => HostedInfo;
+
+        public IList<FabricationAncillaryUsage> GetPartAncillaryUsage() => AncillaryUsages.ToList();
     }
 }

@@ -17,6 +17,11 @@ namespace Autodesk.Revit.DB
             _failingElementIds = failingElementIds?.ToList() ?? new List<ElementId>();
         }
 
+        /// <summary>The kind of the failure.</summary>
+        public FailureDefinitionId FailureDefinitionId { get; set; } = new FailureDefinitionId(System.Guid.Empty);
+
+        public FailureDefinitionId GetFailureDefinitionId() => FailureDefinitionId;
+
         public FailureSeverity GetSeverity() => _severity;
 
         public string GetDescriptionText() => _description;

@@ -1,7 +1,4 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.IndependentTag.
-using System;
-using System.Collections.Generic;
-
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.IndependentTag, a tag of an element.
 namespace Autodesk.Revit.DB
 {
     public class IndependentTag : Element
@@ -10,5 +7,17 @@ namespace Autodesk.Revit.DB
             : base(document)
         {
         }
+
+        public XYZ TagHeadPosition { get; set; } = XYZ.Zero;
+
+        public TagOrientation TagOrientation { get; set; } = TagOrientation.Horizontal;
+
+        public bool HasLeader { get; set; }
+
+        public LeaderEndCondition LeaderEndCondition { get; set; } = LeaderEndCondition.Attached;
+
+        public ElementId TaggedLocalElementId { get; set; } = ElementId.InvalidElementId;
+
+        public string TagText { get; set; } = string.Empty;
     }
 }

@@ -1,10 +1,23 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.MultiReferenceAnnotationOptions.
-using System;
-using System.Collections.Generic;
-
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.MultiReferenceAnnotationOptions, how a multi-reference annotation is made.
 namespace Autodesk.Revit.DB
 {
     public class MultiReferenceAnnotationOptions : APIObject
     {
+        public MultiReferenceAnnotationOptions(MultiReferenceAnnotationType type)
+        {
+            MultiReferenceAnnotationType = type;
+        }
+
+        public MultiReferenceAnnotationType MultiReferenceAnnotationType { get; }
+
+        public XYZ DimensionLineOrigin { get; set; } = XYZ.Zero;
+
+        public XYZ DimensionLineDirection { get; set; } = XYZ.BasisX;
+
+        public XYZ DimensionPlaneNormal { get; set; } = XYZ.BasisZ;
+
+        public bool TagHasLeader { get; set; }
+
+        public XYZ TagHeadPosition { get; set; } = XYZ.Zero;
     }
 }

@@ -1,7 +1,4 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.SpatialElementTag.
-using System;
-using System.Collections.Generic;
-
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.SpatialElementTag, a tag of a room, area or space.
 namespace Autodesk.Revit.DB
 {
     public class SpatialElementTag : Element
@@ -10,5 +7,11 @@ namespace Autodesk.Revit.DB
             : base(document)
         {
         }
+
+        public XYZ TagHeadPosition { get; set; } = XYZ.Zero;
+
+        public TagOrientation TagOrientation { get; set; } = TagOrientation.Horizontal;
+
+        public bool HasLeader { get; set; }
     }
 }

@@ -38,6 +38,10 @@ namespace Autodesk.Revit.UI
         {
         }
 
+        public void ShowElements(ElementSet elements)
+        {
+        }
+
         public void ShowElements(Element element)
         {
         }

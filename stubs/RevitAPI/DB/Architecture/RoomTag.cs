@@ -11,5 +11,7 @@ namespace Autodesk.Revit.DB.Architecture
             : base(document)
         {
         }
+
+        public Room Room { get; set; }
     }
 }

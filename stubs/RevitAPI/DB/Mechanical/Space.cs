@@ -7,5 +7,7 @@ namespace Autodesk.Revit.DB.Mechanical
             : base(document)
         {
         }
+
+        public Architecture.Room Room { get; set; }
     }
 }
