@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 using EltaTo.BimCore.Comparers;
@@ -89,6 +90,34 @@ namespace Program.Tests._014
             Assert.False(pi.IsValidForElement(null));
             Assert.False(new ParamInfo("uid", "Width").IsValidForElement(new TestBimElement(e)));
             Assert.Null(new ParamInfo("uid", "Width")[new TestBimElement(e)]);
+        }
+
+        [Fact]
+        public void ACalculatedParameterMatchesARealOneByAlternativeNameAndStandsForItOnceAttached()
+        {
+            var e = ElementWith(doc, "Width", StorageType.Double, 2.0);
+            var bim = new TestBimElement(e);
+            var real = ParamInfoOf(e.GetParameters("Width")[0], "width", ParameterSource.Instance);
+            var calculated = new ParamInfoCustom
+            {
+                Uid = "calculated-width",
+                Name = "Calculated width",
+                Source = ParameterSource.CalculatedInstance,
+                AlternativeNames = new List<string> { "Width" },
+                PropertyValueProvider = b => 7.0,
+            };
+
+            Assert.True(calculated.Equals(real));
+            real.Source = ParameterSource.Type;
+            Assert.False(calculated.Equals(real));
+            Assert.Equal(7.0, calculated[bim]);
+
+            calculated.SetActualParamInfo(real);
+
+            Assert.Equal(2.0, calculated[bim]);
+            Assert.Equal("width", calculated.Uid);
+            Assert.True(real.SameOrAlternativeUid("calculated-width"));
+            Assert.Equal("Width*", calculated.NameSource);
         }
 
         private class Scale : IValueConverter<object, object>
