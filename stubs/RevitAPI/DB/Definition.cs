@@ -1,17 +1,22 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Definition, the name and group of a parameter.
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Definition, the name and data type of a parameter.
 namespace Autodesk.Revit.DB
 {
     public abstract class Definition : APIObject
     {
-        protected Definition(string name, ForgeTypeId groupTypeId)
+        protected Definition(string name, ForgeTypeId dataType)
         {
             Name = name;
-            GroupTypeId = groupTypeId ?? new ForgeTypeId();
+            DataType = dataType ?? new ForgeTypeId();
         }
 
         public string Name { get; }
 
-        private ForgeTypeId GroupTypeId { get; }
+        /// <summary>The spec of the value (length, angle, text, ...).</summary>
+        public ForgeTypeId DataType { get; set; }
+
+        public ForgeTypeId GroupTypeId { get; set; } = new ForgeTypeId();
+
+        public ForgeTypeId GetDataType() => DataType;
 
         public ForgeTypeId GetGroupTypeId() => GroupTypeId;
     }

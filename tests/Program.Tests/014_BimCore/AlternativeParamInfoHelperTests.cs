@@ -65,7 +65,7 @@ namespace Program.Tests._014
         public void AnEnumFirstParameterGivesAnEnumAlternativeWithTheEnumMembers()
         {
             var e = new Element(doc);
-            var material = AddParameter(e, new InternalDefinition("Structural Material", BuiltInParameter.STRUCTURAL_MATERIAL_TYPE), StorageType.Integer, 3);
+            var material = AddParameter(e, new InternalDefinition(BuiltInParameter.STRUCTURAL_MATERIAL_TYPE), StorageType.Integer, 3);
             var first = ParamInfoOf(new ParamInfoEnum(typeof(StructuralMaterialType)), material, "material");
 
             var alternative = AlternativeParamInfoHelper.Create(new List<IParamInfo> { first });

@@ -19,7 +19,7 @@ namespace Program.Tests._014
         {
             var wall = ElementWith(doc, "Width", StorageType.Double, 2.5);
             var beam = ElementWith(doc, "Width", StorageType.Double, 0.2);
-            var mark = AddParameter(beam, new InternalDefinition("Mark"), StorageType.String, "B1");
+            var mark = AddParameter(beam, new InternalDefinition("Mark", null), StorageType.String, "B1");
 
             var widthOfWall = ParamInfoOf(wall.GetParameters("Width")[0], "width");
             var widthOfBeam = ParamInfoOf(beam.GetParameters("Width")[0], "width");

@@ -104,7 +104,7 @@ namespace Program.Tests._021
         {
             var walls = Vm(BuiltInCategory.OST_Walls);
             var doors = Vm(BuiltInCategory.OST_Doors);
-            var notes = Vm(BuiltInCategory.OST_TextNotes, CategoryType.Annotation);
+            var notes = Vm(BuiltInCategory.OST_DoorTags, CategoryType.Annotation);
             var members = Vm(BuiltInCategory.OST_AnalyticalMember, CategoryType.AnalyticalModel);
             var vm = CategoriesSelectionWithGroupingViewModel.InitByExisting(null,
                 new List<long> { (long)BuiltInCategory.OST_AnalyticalMember }, new List<CategoryVM> { walls, notes, doors, members });
@@ -120,7 +120,7 @@ namespace Program.Tests._021
 
             notes.IsSelected = true;
             walls.IsSelected = true;
-            Assert.Equal(new List<BuiltInCategory> { BuiltInCategory.OST_Walls, BuiltInCategory.OST_TextNotes, BuiltInCategory.OST_AnalyticalMember },
+            Assert.Equal(new List<BuiltInCategory> { BuiltInCategory.OST_Walls, BuiltInCategory.OST_DoorTags, BuiltInCategory.OST_AnalyticalMember },
                 vm.SelectedBuiltInCategories);
             Assert.True(vm.AnnotationCategories.AllSelected);
             Assert.Equal(4, vm.AllCategories.Count);
@@ -131,7 +131,7 @@ namespace Program.Tests._021
         {
             var walls = Vm(BuiltInCategory.OST_Walls);
             var doors = Vm(BuiltInCategory.OST_Doors);
-            var notes = Vm(BuiltInCategory.OST_TextNotes, CategoryType.Annotation);
+            var notes = Vm(BuiltInCategory.OST_DoorTags, CategoryType.Annotation);
             var vm = CategoriesSelectionWithGroupingViewModel.InitByExisting(null, null, new List<CategoryVM> { walls, doors, notes });
             vm.OnlyOneCategory = true;
             vm.ViewLoaded();
@@ -140,7 +140,7 @@ namespace Program.Tests._021
             notes.IsSelected = true;
             doors.IsSelected = true;
 
-            Assert.Equal(new List<BuiltInCategory> { BuiltInCategory.OST_Doors, BuiltInCategory.OST_TextNotes }, vm.SelectedBuiltInCategories);
+            Assert.Equal(new List<BuiltInCategory> { BuiltInCategory.OST_Doors, BuiltInCategory.OST_DoorTags }, vm.SelectedBuiltInCategories);
         }
     }
 }

@@ -9,11 +9,11 @@ namespace EltaTo.BimCore.Services.Parameters.ParameterValues
     /// Reads and writes the value of the parameter its ParameterProvider finds on an element, in the
     /// form the parameter stores it (double, int, string or ElementId).
     /// </summary>
-    public class ParameterValueProvider : IValueGeterAndSetter<Element, Parameter, object>
+    public class ByParamValueProvider : IValueGeterAndSetter<Element, Parameter, object>
     {
         public IValueProvider<Element, Parameter> ParameterProvider { get; set; }
 
-        public ParameterValueProvider(IValueProvider<Element, Parameter> parameterProvider)
+        public ByParamValueProvider(IValueProvider<Element, Parameter> parameterProvider)
         {
             ParameterProvider = parameterProvider;
         }
