@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Windows.Controls;
 
 namespace EltaTo.Wpf.Extensions.Base
 {
@@ -10,9 +9,9 @@ namespace EltaTo.Wpf.Extensions.Base
     public abstract class ViewModelBaseWithUIValidation : ViewModelBase
     {
         /// <summary>
-        /// Validation errors currently shown in the view.
+        /// Messages of the validation errors currently shown in the view.
         /// </summary>
-        protected readonly List<ValidationError> _uiErrors = new List<ValidationError>();
+        protected readonly List<string> _uiErrors = new List<string>();
 
         private UiState _uiStatus = UiState.Normall;
 

@@ -1,3 +1,5 @@
+using EltaTo.Common.ValueProviders.Interfaces;
+
 namespace EltaTo.Common.Filtering.Interfaces
 {
     /// <summary>
@@ -5,5 +7,8 @@ namespace EltaTo.Common.Filtering.Interfaces
     /// </summary>
     public interface ICriteriaComparer<T, TSource, TValue>
     {
+        string Guid { get; }
+
+        bool MeetsCriteria(T element, IValueGeterAndSetter<T, TSource, TValue> valueProvider, TValue criteria);
     }
 }

@@ -12,7 +12,7 @@ namespace EltaTo.Repository.Repositories.Implementations
     /// The XML configurations of one folder (GetPath), with the name of the default one kept
     /// beside them. Init reads the folder; ReLoad reads it again.
     /// </summary>
-    public abstract class GenericRepository<T> where T : class
+    public abstract class GenericRepository<T>
     {
         private readonly XmlRepositoryFullReaderFactory<T> _fileRepFactory = new XmlRepositoryFullReaderFactory<T>();
 

@@ -2,7 +2,6 @@ using Ac.Mui;
 using EltaTo.BimCore.Filtering.FiltersBy;
 using EltaTo.Common.Filtering.Implementations;
 using EltaTo.Common.Filtering.Implementations.CriteriaComparers;
-using EltaTo.Common.Filtering.Implementations.CriteriaValueConverters;
 using EltaTo.Common.Filtering.Interfaces;
 using EltaTo.Common.Filtering.Model;
 using EltaTo.CommonControls.Filtering.Implementations.Persistance;
@@ -12,7 +11,6 @@ using Autodesk.Revit.DB;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
-using FilteringStrings = EltaTo.CommonControls.Filtering.Resources.Locale.Strings;
 
 namespace EltaTo.CommonControls.Filtering.Implementations.RecursiveFilter.Model
 {

@@ -1,0 +1,11 @@
+namespace EltaTo.Common.Filtering.Model
+{
+    /// <summary>
+    /// How the rules of a filter are joined.
+    /// </summary>
+    public enum FilterBooleanOperation
+    {
+        And,
+        Or
+    }
+}
