@@ -1,3 +1,5 @@
+using Autodesk.Revit.DB;
+
 namespace EltaTo.ElementExtentions
 {
     /// <summary>
@@ -5,5 +7,6 @@ namespace EltaTo.ElementExtentions
     /// </summary>
     public class DocumentContainer
     {
+        public Document Doc { get; set; }
     }
 }

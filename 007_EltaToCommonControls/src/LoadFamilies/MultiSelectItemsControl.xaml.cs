@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using Ac.Mui;
-using EltaTo.Common.Loaders;
 
 namespace EltaTo.CommonControls.LoadFamilies
 {

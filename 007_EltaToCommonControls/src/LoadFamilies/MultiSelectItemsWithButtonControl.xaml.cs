@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using EltaTo.Common.Loaders;
 
 namespace EltaTo.CommonControls.LoadFamilies
 {

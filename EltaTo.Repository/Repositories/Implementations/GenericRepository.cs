@@ -77,7 +77,8 @@ namespace EltaTo.Repository.Repositories.Implementations
 
         public T GetConfiguration(string name)
         {
-            return Configurations.FirstOrDefault(x => GetName(x.Item) == name)?.Item;
+            var configuration = Configurations.FirstOrDefault(x => GetName(x.Item) == name);
+            return configuration != null ? configuration.Item : default;
         }
 
         private static string GetName(T item)

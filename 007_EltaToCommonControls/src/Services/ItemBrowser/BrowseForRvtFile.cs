@@ -1,7 +1,4 @@
 using System.Windows.Forms;
-using EltaTo.Common.DTO.InteropCommunication.Base;
-using EltaTo.Common.DTO.InteropCommunication.ObjectImpl;
-using EltaTo.Common.DTO.Paths.Implementations;
 using EltaTo.Utilities;
 using Ac.Mui;
 using MessageBox = EltaTo.Utilities.MessageBox;

@@ -1,6 +1,5 @@
 using EltaTo.CommonControls.Resources;
 using EltaTo.CommonControls.UI.TreeConfiguration.Classes;
-using EltaTo.GlobalConstants;
 using EltaTo.Repository.Configuration;
 using EltaTo.Wpf.Styles;
 using System;

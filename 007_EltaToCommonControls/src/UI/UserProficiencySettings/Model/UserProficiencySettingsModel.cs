@@ -1,9 +1,6 @@
 using System;
 using System.Windows.Media;
 using EltaTo.CommonControls.Resources;
-using EltaTo.GlobalConstants;
-using EltaTo.Repository.Core;
-using EltaTo.Repository.Core.Configuration;
 
 namespace EltaTo.CommonControls.UI.UserProficiencySettings.Model
 {

@@ -1,7 +1,7 @@
 #region Imports
 
 using System.Windows.Media;
-using Tallenex.Mui;
+using Ac.Mui;
 using EltaTo.Common;
 using EltaTo.CommonControls.Services;
 using EltaTo.CommonControls.Services.ItemBrowser;

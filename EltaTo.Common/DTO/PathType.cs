@@ -1,0 +1,13 @@
+namespace EltaTo.Common.DTO
+{
+    /// <summary>
+    /// Kind of a configuration files' location.
+    /// </summary>
+    public enum PathType
+    {
+        Personal,
+        Shared,
+        SharedNetwork,
+        Auto
+    }
+}
