@@ -12,7 +12,7 @@ namespace EltaTo.Repository.Repositories.Implementations
     /// The XML configurations of one folder (GetPath), with the name of the default one kept
     /// beside them. Init reads the folder; ReLoad reads it again.
     /// </summary>
-    public abstract class GenericRepository<T> where T : class
+    public abstract class GenericRepository<T>
     {
         private readonly XmlRepositoryFullReaderFactory<T> _fileRepFactory = new XmlRepositoryFullReaderFactory<T>();
 
@@ -77,7 +77,8 @@ namespace EltaTo.Repository.Repositories.Implementations
 
         public T GetConfiguration(string name)
         {
-            return Configurations.FirstOrDefault(x => GetName(x.Item) == name)?.Item;
+            var configuration = Configurations.FirstOrDefault(x => GetName(x.Item) == name);
+            return configuration != null ? configuration.Item : default;
         }
 
         private static string GetName(T item)

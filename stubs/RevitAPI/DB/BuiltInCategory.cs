@@ -4,6 +4,7 @@ namespace Autodesk.Revit.DB
     public enum BuiltInCategory
     {
         INVALID = -1,
+        OST_AnalyticalMember = -2009657,
         OST_StructConnections = -2009030,
         OST_Rebar = -2009000,
         OST_Conduit = -2008132,

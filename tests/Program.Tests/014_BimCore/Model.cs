@@ -14,13 +14,13 @@ namespace Program.Tests._014
         public static Element ElementWith(Document doc, string name, StorageType storageType, object value)
         {
             var e = new Element(doc);
-            AddParameter(e, new InternalDefinition(name), storageType, value);
+            AddParameter(e, new InternalDefinition(name, null), storageType, value);
             return e;
         }
 
         public static Parameter AddParameter(Element e, Definition definition, StorageType storageType, object value)
         {
-            var p = new Parameter(e, definition, storageType);
+            var p = e.AddParameter(definition, storageType);
             switch (value)
             {
                 case double d: p.Set(d); break;
