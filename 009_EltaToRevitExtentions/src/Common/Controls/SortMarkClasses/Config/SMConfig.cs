@@ -10,7 +10,6 @@ using EltaTo.ElementExtentions;
 using EltaTo.ElementUtils;
 using EltaTo.Repository.Configuration.Interfaces;
 using EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Controls;
-using EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.SMUtils;
 using EltaTo.Utilities;
 using EltaTo.Utilities.Extensions;
 using Autodesk.Revit.DB;
@@ -33,7 +32,7 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Config
 
     #region SortMark types and Configuration
 
-    SmConfigType _type = SmConfigType.ForNumbering;
+    SmConfigType _type = SmConfigType.Marking;
 
     public SmConfigType Type
     {
@@ -111,7 +110,7 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Config
 
     /// <summary>Specific element collector types for different LOB</summary>
     [XmlIgnore]
-    public SMNumberingType NumberingType = SMNumberingType.Default;
+    public SMNumberingType NumberingType = SMNumberingType.Standard;
 
     #endregion //NumberingType
 

@@ -2,7 +2,6 @@ using EltaTo.Common.Filtering.Interfaces;
 using EltaTo.Common.Filtering.Model;
 using EltaTo.Common.ValueConverter;
 using EltaTo.Common.ValueProviders.Interfaces;
-using EltaTo.ElementExtentions.FilterExtension.ValueProviders;
 using Autodesk.Revit.DB;
 using System.Xml.Serialization;
 

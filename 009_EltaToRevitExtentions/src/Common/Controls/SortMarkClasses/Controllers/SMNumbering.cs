@@ -366,9 +366,9 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers
                             config.PredefinedParameters.ParameterSortMark,
                             row[config.PredefinedParameters.ParameterSortMark.ID().Value]);
 
-                        // Anything other than Updated is reported to the caller, but the last-sort
+                        // Anything other than Ok is reported to the caller, but the last-sort
                         // data is still saved and the element still counts as sorted.
-                        if (setParameterResult != RenumberSetParameterResult.Updated)
+                        if (setParameterResult != RenumberSetParameterResult.Ok)
                         {
                             notSortedElements.Add(new Tuple<Element, RenumberSetParameterResult>(element, setParameterResult));
                         }

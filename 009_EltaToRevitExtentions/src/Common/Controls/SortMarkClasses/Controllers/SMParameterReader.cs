@@ -83,9 +83,8 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers
 			{
 				switch (param.Type)
 				{
-					case SMParameter.ParameterType.Numbering:
-					case SMParameter.ParameterType.BiP:
-					case SMParameter.ParameterType.GUID:
+					case SMParameter.ParameterType.Parameter:
+					case SMParameter.ParameterType.BuildInParameter:
 						{
 							//Ieskoma ir randama parametro reikme
 							Parameter parameter = param[source, false, isShared, true];
@@ -425,8 +424,8 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers
 			{
 				switch (param.Type)
 				{
-					case SMParameter.ParameterType.Numbering:
-					case SMParameter.ParameterType.BiP:
+					case SMParameter.ParameterType.Parameter:
+					case SMParameter.ParameterType.BuildInParameter:
 						{
 							//Ieskoma ir randama parametro reikme
 							Parameter parameter = param[source, false, isShared, true];

@@ -46,7 +46,7 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers
 				else
 				{
 					// Other storage types, such as ElementId, are never written, so the result
-					// stays false and reports NoAccess.
+					// stays false and reports WasNotSet.
 					switch (p.StorageType)
 					{
 						case StorageType.Double:
@@ -63,7 +63,7 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers
 					}
 				}
 
-				result = setParameterResult ? RenumberSetParameterResult.Ok : RenumberSetParameterResult.NoAccess;
+				result = setParameterResult ? RenumberSetParameterResult.Ok : RenumberSetParameterResult.WasNotSet;
 			}
 			else
 			{
