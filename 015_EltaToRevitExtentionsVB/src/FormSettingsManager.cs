@@ -1,4 +1,6 @@
-using EltaTo.Revit.Extentions.VB.PelreLiaSerialization;
+using zaltezaFormData = EltaTo.Revit.Extentions.Common.FormSettings.FormData;
+using EltaTo.Utilities.SerializationUtils;
+using AppDomainUtils = EltaTo.Utilities.AppDomainUtils;
 using EltaTo.Utilities;
 using System;
 using System.Windows.Forms;
