@@ -20,7 +20,8 @@ namespace EltaTo.Utilities.AppDomainUtils
 			None,
 			Delete,
 			DeleteOrAddIndex,
-			AddIndex
+			AddIndex,
+			CreateNew
 		}
 
 		public static string GetFileName(string FileName, bool DeleteIfExist)

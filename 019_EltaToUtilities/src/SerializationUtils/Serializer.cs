@@ -39,5 +39,31 @@ namespace EltaTo.Utilities.SerializationUtils
                 return serializer.Deserialize(reader);
             }
         }
+
+        /// <summary>
+        /// The object as XML text.
+        /// </summary>
+        public static string SerializeXml(object oSerializationObject)
+        {
+            XmlSerializer serializer = new XmlSerializer(oSerializationObject.GetType());
+            using (StringWriter writer = new StringWriter())
+            {
+                serializer.Serialize(writer, oSerializationObject);
+                return writer.ToString();
+            }
+        }
+
+        /// <summary>
+        /// Reads an object of the given type from XML text.
+        /// </summary>
+        public static object DeserializeXml(string xml, Type oSerializationClass, bool useXmlTextReader)
+        {
+            XmlSerializer serializer = new XmlSerializer(oSerializationClass);
+            using (StringReader text = new StringReader(xml))
+            using (XmlReader reader = useXmlTextReader ? new XmlTextReader(text) : XmlReader.Create(text))
+            {
+                return serializer.Deserialize(reader);
+            }
+        }
     }
 }
