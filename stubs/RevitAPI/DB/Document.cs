@@ -65,6 +65,13 @@ namespace Autodesk.Revit.DB
         /// <summary>Every element the document holds, in id order.</summary>
         public IEnumerable<Element> AllElements => _elements.Values.Where(e => e.IsValidObject).OrderBy(e => e.Id.Value);
 
+        /// <summary>The id the next element added gets; the host sets it to keep the ids of a model it reads.</summary>
+        public long NextElementId
+        {
+            get => _nextId;
+            set => _nextId = value;
+        }
+
         internal ElementId AddElement(Element element)
         {
             var id = new ElementId(_nextId++);

@@ -1,11 +1,11 @@
 // Stand-in for the host API (RevitAPIUI): Autodesk.Revit.UI.RibbonButton.
-using System;
-using System.Collections.Generic;
-using Autodesk.Revit.DB;
-
 namespace Autodesk.Revit.UI
 {
     public class RibbonButton : RibbonItem
     {
+        internal RibbonButton(ButtonData buttonData)
+            : base(buttonData)
+        {
+        }
     }
 }

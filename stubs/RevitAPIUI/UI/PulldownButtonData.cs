@@ -1,0 +1,11 @@
+// Stand-in for the host API (RevitAPIUI): Autodesk.Revit.UI.PulldownButtonData.
+namespace Autodesk.Revit.UI
+{
+    public class PulldownButtonData : ButtonData
+    {
+        public PulldownButtonData(string name, string text)
+            : base(name, text)
+        {
+        }
+    }
+}

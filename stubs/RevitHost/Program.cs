@@ -1,0 +1,158 @@
+// Stands in for the host (Revit): the program's start. It reads the .addin manifests, loads the add-in assemblies, calls
+// OnStartup of each application and prints the ribbon they built, runs a named command on a document read from a model
+// file (with its selection), and calls OnShutdown at the end.
+//   RevitHost.exe <addins folder or .addin file> ... [--model <model.xml>] [--command <FullClassName or name>]
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Autodesk.Revit.ApplicationServices;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+
+namespace RevitHost
+{
+    internal static class Program
+    {
+        private static int Main(string[] args)
+        {
+            var sources = new List<string>();
+            string modelPath = null;
+            string commandName = null;
+            for (int i = 0; i < args.Length; i++)
+            {
+                if (args[i] == "--model" && i + 1 < args.Length)
+                    modelPath = args[++i];
+                else if (args[i] == "--command" && i + 1 < args.Length)
+                    commandName = args[++i];
+                else if (!args[i].StartsWith("--", StringComparison.Ordinal))
+                    sources.Add(args[i]);
+                else
+                    return Usage();
+            }
+
+            if (sources.Count == 0)
+                return Usage();
+
+            AppDomain.CurrentDomain.AssemblyResolve += AddInManifest.Resolve;
+
+            List<AddInManifest> addIns = sources.SelectMany(AddInManifest.Read).ToList();
+            Console.WriteLine("Add-ins:");
+            foreach (AddInManifest addIn in addIns)
+                Console.WriteLine($"  {addIn.Type} \"{addIn.Name}\" {addIn.FullClassName} ({addIn.AssemblyPath})");
+
+            var application = new Application();
+            var uiControlledApplication = new UIControlledApplication(new ControlledApplication());
+
+            Console.WriteLine("Startup:");
+            var started = new List<KeyValuePair<AddInManifest, IExternalApplication>>();
+            foreach (AddInManifest addIn in addIns.Where(a => a.Type == "Application"))
+            {
+                try
+                {
+                    var externalApplication = (IExternalApplication)addIn.CreateInstance();
+                    Result result = externalApplication.OnStartup(uiControlledApplication);
+                    Console.WriteLine($"  {addIn.FullClassName}.OnStartup: {result}");
+                    if (result != Result.Failed)
+                        started.Add(new KeyValuePair<AddInManifest, IExternalApplication>(addIn, externalApplication));
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine($"  {addIn.FullClassName}.OnStartup: {Describe(e)}");
+                }
+            }
+
+            Console.WriteLine("Ribbon:");
+            RibbonPrinter.Print(uiControlledApplication, addIns.Where(a => a.Type == "Command").ToList());
+
+            int exitCode = 0;
+            if (commandName != null)
+                exitCode = RunCommand(commandName, addIns, uiControlledApplication, application, modelPath);
+
+            Console.WriteLine("Shutdown:");
+            foreach (KeyValuePair<AddInManifest, IExternalApplication> addIn in started)
+            {
+                try
+                {
+                    Console.WriteLine($"  {addIn.Key.FullClassName}.OnShutdown: {addIn.Value.OnShutdown(uiControlledApplication)}");
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine($"  {addIn.Key.FullClassName}.OnShutdown: {Describe(e)}");
+                }
+            }
+
+            return exitCode;
+        }
+
+        /// <summary>Runs a command found by class or name among the manifests' commands and the ribbon's buttons.</summary>
+        private static int RunCommand(string commandName, IList<AddInManifest> addIns, UIControlledApplication uiControlledApplication,
+                                      Application application, string modelPath)
+        {
+            AddInManifest declared = addIns.FirstOrDefault(a => a.Type == "Command" && (a.FullClassName == commandName || a.Name == commandName));
+            PushButton button = RibbonPrinter.Buttons(uiControlledApplication)
+                .FirstOrDefault(b => b.ClassName == commandName || b.Name == commandName);
+            string assemblyPath = declared?.AssemblyPath ?? button?.AssemblyName;
+            string className = declared?.FullClassName ?? button?.ClassName;
+            if (assemblyPath == null)
+            {
+                Console.WriteLine($"Command {commandName}: no manifest or ribbon button runs it.");
+                return 2;
+            }
+
+            Document document;
+            IList<ElementId> selectedIds = new List<ElementId>();
+            try
+            {
+                document = modelPath != null ? ModelFile.Read(modelPath, application, out selectedIds) : new Document(application);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine($"Model {modelPath}: {Describe(e)}");
+                return 2;
+            }
+
+            var uiApplication = new UIApplication(application);
+            uiApplication.ActiveUIDocument = new UIDocument(document);
+            uiApplication.ActiveUIDocument.Selection.SetElementIds(selectedIds);
+            Console.WriteLine($"Command {className} on \"{document.Title}\" ({document.AllElements.Count()} elements, {selectedIds.Count} selected):");
+
+            var commandData = new ExternalCommandData
+            {
+                Application = uiApplication,
+                View = document.ActiveView,
+                JournalData = new Dictionary<string, string>(),
+            };
+            string message = string.Empty;
+            var elements = new ElementSet();
+            try
+            {
+                var command = (IExternalCommand)Activator.CreateInstance(AddInManifest.LoadAssembly(Path.GetFullPath(assemblyPath)).GetType(className, true));
+                Result result = command.Execute(commandData, ref message, elements);
+                Console.WriteLine($"  Result: {result}");
+                Console.WriteLine($"  Message: {message}");
+                if (!elements.IsEmpty)
+                    Console.WriteLine("  Elements: " + string.Join(" ", elements.Cast<Element>().Select(e => e.Id)));
+                return result == Result.Failed ? 1 : 0;
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine($"  {Describe(e)}");
+                return 1;
+            }
+        }
+
+        /// <summary>The exception an add-in threw, unwrapped from the one that made its object.</summary>
+        private static string Describe(Exception exception)
+        {
+            Exception inner = exception is System.Reflection.TargetInvocationException && exception.InnerException != null ? exception.InnerException : exception;
+            return inner.GetType().Name + ": " + inner.Message;
+        }
+
+        private static int Usage()
+        {
+            Console.Error.WriteLine("Usage: RevitHost.exe <addins folder or .addin file> ... [--model <model.xml>] [--command <FullClassName or name>]");
+            return 2;
+        }
+    }
+}
