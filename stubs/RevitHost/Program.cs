@@ -113,16 +113,10 @@ namespace RevitHost
             }
 
             var uiApplication = new UIApplication(application);
-            uiApplication.ActiveUIDocument = new UIDocument(document);
-            uiApplication.ActiveUIDocument.Selection.SetElementIds(selectedIds);
+            uiApplication.OpenAndActivateDocument(document).Selection.SetElementIds(selectedIds);
             Console.WriteLine($"Command {className} on \"{document.Title}\" ({document.AllElements.Count()} elements, {selectedIds.Count} selected):");
 
-            var commandData = new ExternalCommandData
-            {
-                Application = uiApplication,
-                View = document.ActiveView,
-                JournalData = new Dictionary<string, string>(),
-            };
+            var commandData = new ExternalCommandData(uiApplication);
             string message = string.Empty;
             var elements = new ElementSet();
             try

@@ -11,14 +11,21 @@ namespace RevitHost
     {
         public static void Print(UIControlledApplication application, IList<AddInManifest> commands)
         {
-            foreach (string tabName in application.GetRibbonTabNames())
+            foreach (string tabName in application.TabNames.Where(t => application.GetRibbonPanels(t).Count > 0))
             {
                 Console.WriteLine($"  Tab \"{tabName}\"");
                 foreach (RibbonPanel panel in application.GetRibbonPanels(tabName))
                 {
                     Console.WriteLine($"    Panel \"{panel.Name}\" \"{panel.Title}\"");
-                    foreach (RibbonItem item in panel.GetItems())
-                        PrintItem(item, "      ");
+                    IList<RibbonItem> items = panel.GetItems();
+                    for (int i = 0; i < items.Count; i++)
+                    {
+                        if (i == panel.SlideOutIndex)
+                            Console.WriteLine("      -- slide-out --");
+                        else if (panel.Separators.Contains(i))
+                            Console.WriteLine("      --");
+                        PrintItem(items[i], "      ");
+                    }
                 }
             }
 
@@ -32,7 +39,7 @@ namespace RevitHost
 
         /// <summary>Every push button of the ribbon, those in pulldowns included.</summary>
         public static IEnumerable<PushButton> Buttons(UIControlledApplication application) =>
-            application.GetRibbonTabNames()
+            application.TabNames
                 .SelectMany(application.GetRibbonPanels)
                 .SelectMany(panel => panel.GetItems())
                 .SelectMany(item => item is PulldownButton pulldown ? pulldown.GetItems().Cast<RibbonItem>() : new[] { item })
@@ -40,7 +47,7 @@ namespace RevitHost
 
         private static void PrintItem(RibbonItem item, string indent)
         {
-            string hidden = item.Visible ? string.Empty : " (hidden)";
+            string hidden = (item.IsStacked ? " (stacked)" : string.Empty) + (item.Visible ? string.Empty : " (hidden)");
             string command = item is PushButton button ? " -> " + button.ClassName : string.Empty;
             Console.WriteLine($"{indent}{item.GetType().Name} \"{item.Name}\" \"{item.ItemText}\"{command}{hidden}");
             if (item is PulldownButton pulldown)

@@ -1,29 +1,25 @@
-// Stand-in for the host API (RevitAPIUI): Autodesk.Revit.UI.PulldownButton, a button that keeps the push buttons added
-// to it.
+// Stand-in for the host API (RevitAPIUI): Autodesk.Revit.UI.PulldownButton, a button that opens a list of push buttons.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Autodesk.Revit.UI
 {
     public class PulldownButton : RibbonButton
     {
-        private readonly List<PushButton> _items = new List<PushButton>();
+        private readonly List<RibbonItem> _items = new List<RibbonItem>();
 
-        internal PulldownButton(PulldownButtonData pulldownButtonData)
-            : base(pulldownButtonData)
+        internal PulldownButton(PulldownButtonData data)
+            : base(data)
         {
         }
 
         public PushButton AddPushButton(PushButtonData buttonData)
         {
-            var button = new PushButton(buttonData);
+            var button = (PushButton)Create(buttonData);
             _items.Add(button);
             return button;
         }
 
-        public void AddSeparator()
-        {
-        }
-
-        public IList<PushButton> GetItems() => new List<PushButton>(_items);
+        public IList<PushButton> GetItems() => _items.OfType<PushButton>().ToList();
     }
 }

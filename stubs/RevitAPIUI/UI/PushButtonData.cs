@@ -1,4 +1,4 @@
-// Stand-in for the host API (RevitAPIUI): Autodesk.Revit.UI.PushButtonData, a push button's name, text and command class.
+// Stand-in for the host API (RevitAPIUI): Autodesk.Revit.UI.PushButtonData, the data of a push button that runs a command class.
 namespace Autodesk.Revit.UI
 {
     public class PushButtonData : ButtonData
@@ -13,5 +13,7 @@ namespace Autodesk.Revit.UI
         public string AssemblyName { get; set; }
 
         public string ClassName { get; set; }
+
+        public string AvailabilityClassName { get; set; } = string.Empty;
     }
 }

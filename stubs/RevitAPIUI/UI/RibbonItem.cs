@@ -1,30 +1,58 @@
-// Stand-in for the host API (RevitAPIUI): Autodesk.Revit.UI.RibbonItem, an item a ribbon panel shows.
+// Stand-in for the host API (RevitAPIUI): Autodesk.Revit.UI.RibbonItem, an item on a ribbon panel.
 namespace Autodesk.Revit.UI
 {
-    public class RibbonItem
+    public abstract class RibbonItem
     {
-        internal RibbonItem(RibbonItemData itemData)
-        {
-            Name = itemData.Name;
-            ItemText = itemData.Text;
-        }
-
-        public string Name { get; }
+        public string Name { get; protected set; }
 
         public string ItemText { get; set; }
+
+        public string ToolTip { get; set; }
+
+        public string LongDescription { get; set; }
+
+        // Images are kept as objects, so that the type loads where WPF is absent (the host program runs under Mono).
+        private object _toolTipImage;
+
+        public System.Windows.Media.ImageSource ToolTipImage
+        {
+            get => (System.Windows.Media.ImageSource)_toolTipImage;
+            set => _toolTipImage = value;
+        }
 
         public bool Visible { get; set; } = true;
 
         public bool Enabled { get; set; } = true;
 
-        /// <summary>The item a panel makes from the data: a pulldown for pulldown data, a push button for push-button data.</summary>
-        internal static RibbonItem Create(RibbonItemData itemData)
+        /// <summary>Whether the item stands in a stack of two or three.</summary>
+        public bool IsStacked { get; internal set; }
+
+        internal ContextualHelp ContextualHelp { get; private set; }
+
+        public void SetContextualHelp(ContextualHelp contextualHelp) => ContextualHelp = contextualHelp;
+
+        public ContextualHelp GetContextualHelp() => ContextualHelp;
+
+        internal static RibbonItem Create(RibbonItemData data)
         {
-            if (itemData is PulldownButtonData pulldownButtonData)
-                return new PulldownButton(pulldownButtonData);
-            if (itemData is PushButtonData pushButtonData)
-                return new PushButton(pushButtonData);
-            return new RibbonItem(itemData);
+            RibbonItem item;
+            switch (data)
+            {
+                case PulldownButtonData pulldown:
+                    item = new PulldownButton(pulldown);
+                    break;
+                case PushButtonData push:
+                    item = new PushButton(push);
+                    break;
+                default:
+                    throw new Exceptions.ArgumentException("This kind of item cannot be added: " + data.GetType().Name);
+            }
+
+            item.ToolTip = data.ToolTip;
+            item.LongDescription = data.LongDescription;
+            item._toolTipImage = data.ToolTipImageValue;
+            item.ContextualHelp = data.ContextualHelp;
+            return item;
         }
     }
 }

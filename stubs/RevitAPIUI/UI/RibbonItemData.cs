@@ -1,15 +1,32 @@
-// Stand-in for the host API (RevitAPIUI): Autodesk.Revit.UI.RibbonItemData, what a ribbon item is made from.
+// Stand-in for the host API (RevitAPIUI): Autodesk.Revit.UI.RibbonItemData, the data a ribbon item is made from.
 namespace Autodesk.Revit.UI
 {
-    public class RibbonItemData
+    public abstract class RibbonItemData
     {
         protected RibbonItemData(string name)
         {
             Name = name;
         }
 
-        public string Name { get; set; }
+        public string Name { get; }
 
-        public string Text { get; set; }
+        public string ToolTip { get; set; } = string.Empty;
+
+        public string LongDescription { get; set; } = string.Empty;
+
+        // Images are kept as objects, so that the type loads where WPF is absent (the host program runs under Mono).
+        internal object ToolTipImageValue;
+
+        public System.Windows.Media.ImageSource ToolTipImage
+        {
+            get => (System.Windows.Media.ImageSource)ToolTipImageValue;
+            set => ToolTipImageValue = value;
+        }
+
+        internal ContextualHelp ContextualHelp { get; private set; }
+
+        public void SetContextualHelp(ContextualHelp contextualHelp) => ContextualHelp = contextualHelp;
+
+        public ContextualHelp GetContextualHelp() => ContextualHelp;
     }
 }

@@ -1,5 +1,4 @@
-// Stand-in for the host API (RevitAPIUI): Autodesk.Revit.UI.RibbonPanel, a panel of a ribbon tab that keeps the items
-// added to it.
+// Stand-in for the host API (RevitAPIUI): Autodesk.Revit.UI.RibbonPanel, a panel on a ribbon tab; it keeps the items added to it.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -9,7 +8,7 @@ namespace Autodesk.Revit.UI
     {
         private readonly List<RibbonItem> _items = new List<RibbonItem>();
 
-        internal RibbonPanel(string name)
+        public RibbonPanel(string name)
         {
             Name = name;
             Title = name;
@@ -23,29 +22,36 @@ namespace Autodesk.Revit.UI
 
         public bool Enabled { get; set; } = true;
 
+        /// <summary>Items from this index on stand in the slide-out; -1 when the panel has none.</summary>
+        public int SlideOutIndex { get; private set; } = -1;
+
+        /// <summary>Separator positions: a separator stands before the item of that index.</summary>
+        public IList<int> Separators { get; } = new List<int>();
+
         public RibbonItem AddItem(RibbonItemData itemData)
         {
-            if (itemData == null || string.IsNullOrEmpty(itemData.Name) || _items.Any(i => i.Name == itemData.Name))
-                throw new Exceptions.ArgumentException("The item has no name or an item of that name is already on the panel.");
             RibbonItem item = RibbonItem.Create(itemData);
             _items.Add(item);
             return item;
         }
 
-        public IList<RibbonItem> AddStackedItems(RibbonItemData item1, RibbonItemData item2) =>
-            new List<RibbonItem> { AddItem(item1), AddItem(item2) };
+        public IList<RibbonItem> AddStackedItems(RibbonItemData item1, RibbonItemData item2) => AddStacked(new[] { item1, item2 });
 
-        public IList<RibbonItem> AddStackedItems(RibbonItemData item1, RibbonItemData item2, RibbonItemData item3) =>
-            new List<RibbonItem> { AddItem(item1), AddItem(item2), AddItem(item3) };
+        public IList<RibbonItem> AddStackedItems(RibbonItemData item1, RibbonItemData item2, RibbonItemData item3) => AddStacked(new[] { item1, item2, item3 });
 
-        public void AddSeparator()
+        public void AddSeparator() => Separators.Add(_items.Count);
+
+        public void AddSlideOut() => SlideOutIndex = _items.Count;
+
+        public IList<RibbonItem> GetItems() => _items.ToList();
+
+        private IList<RibbonItem> AddStacked(IEnumerable<RibbonItemData> data)
         {
+            List<RibbonItem> items = data.Select(RibbonItem.Create).ToList();
+            foreach (RibbonItem item in items)
+                item.IsStacked = true;
+            _items.AddRange(items);
+            return items;
         }
-
-        public void AddSlideOut()
-        {
-        }
-
-        public IList<RibbonItem> GetItems() => new List<RibbonItem>(_items);
     }
 }

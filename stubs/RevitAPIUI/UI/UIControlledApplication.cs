@@ -1,5 +1,5 @@
-// Stand-in for the host API (RevitAPIUI): Autodesk.Revit.UI.UIControlledApplication, what an add-in gets at start-up.
-// It records the ribbon tabs and panels the add-ins create, for the host to show.
+// Stand-in for the host API (RevitAPIUI): Autodesk.Revit.UI.UIControlledApplication, what an add-in gets at start-up; it records the ribbon tabs, panels and buttons the add-in creates.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.ApplicationServices;
@@ -8,10 +8,11 @@ namespace Autodesk.Revit.UI
 {
     public class UIControlledApplication
     {
-        /// <summary>The tab that panels made without a tab name go to.</summary>
+        /// <summary>The host's own tab that panels go to when no tab is named.</summary>
         public const string AddInsTabName = "Add-Ins";
 
-        private readonly List<KeyValuePair<string, List<RibbonPanel>>> _tabs = new List<KeyValuePair<string, List<RibbonPanel>>>();
+        private readonly Dictionary<string, List<RibbonPanel>> _tabs = new Dictionary<string, List<RibbonPanel>>();
+        private readonly List<string> _tabOrder = new List<string>();
 
         public UIControlledApplication()
             : this(new ControlledApplication())
@@ -21,29 +22,33 @@ namespace Autodesk.Revit.UI
         public UIControlledApplication(ControlledApplication controlledApplication)
         {
             ControlledApplication = controlledApplication;
+            _tabs[AddInsTabName] = new List<RibbonPanel>();
+            _tabOrder.Add(AddInsTabName);
         }
 
         public ControlledApplication ControlledApplication { get; }
 
+        /// <summary>Tab names in the order they were created, the host's Add-Ins tab first.</summary>
+        public IList<string> TabNames => _tabOrder.ToList();
+
         public void CreateRibbonTab(string tabName)
         {
-            if (string.IsNullOrWhiteSpace(tabName) || Panels(tabName) != null)
-                throw new Exceptions.ArgumentException("The tab name is empty or a tab of that name already exists.");
-            _tabs.Add(new KeyValuePair<string, List<RibbonPanel>>(tabName, new List<RibbonPanel>()));
+            if (string.IsNullOrWhiteSpace(tabName) || _tabs.ContainsKey(tabName))
+                throw new Exceptions.ArgumentException("The tab name is empty or already used: " + tabName);
+            _tabs[tabName] = new List<RibbonPanel>();
+            _tabOrder.Add(tabName);
         }
 
-        public RibbonPanel CreateRibbonPanel(string panelName)
-        {
-            if (Panels(AddInsTabName) == null)
-                _tabs.Insert(0, new KeyValuePair<string, List<RibbonPanel>>(AddInsTabName, new List<RibbonPanel>()));
-            return CreateRibbonPanel(AddInsTabName, panelName);
-        }
+        public RibbonPanel CreateRibbonPanel(string panelName) => CreateRibbonPanel(AddInsTabName, panelName);
+
+        public RibbonPanel CreateRibbonPanel(Tab tab, string panelName) => CreateRibbonPanel(AddInsTabName, panelName);
 
         public RibbonPanel CreateRibbonPanel(string tabName, string panelName)
         {
-            List<RibbonPanel> panels = Panels(tabName) ?? throw new Exceptions.ArgumentException("No tab named " + tabName + ".");
-            if (string.IsNullOrWhiteSpace(panelName) || panels.Any(p => p.Name == panelName))
-                throw new Exceptions.ArgumentException("The panel name is empty or a panel of that name already exists.");
+            if (!_tabs.TryGetValue(tabName, out List<RibbonPanel> panels))
+                throw new Exceptions.ArgumentException("No tab is named " + tabName + ".");
+            if (panels.Any(p => p.Name == panelName))
+                throw new Exceptions.ArgumentException("The tab already has a panel named " + panelName + ".");
             var panel = new RibbonPanel(panelName);
             panels.Add(panel);
             return panel;
@@ -51,12 +56,13 @@ namespace Autodesk.Revit.UI
 
         public List<RibbonPanel> GetRibbonPanels() => GetRibbonPanels(AddInsTabName);
 
+        public List<RibbonPanel> GetRibbonPanels(Tab tab) => GetRibbonPanels(AddInsTabName);
+
         public List<RibbonPanel> GetRibbonPanels(string tabName) =>
-            new List<RibbonPanel>(Panels(tabName) ?? throw new Exceptions.ArgumentException("No tab named " + tabName + "."));
+            _tabs.TryGetValue(tabName, out List<RibbonPanel> panels) ? panels.ToList() : throw new Exceptions.ArgumentException("No tab is named " + tabName + ".");
 
-        /// <summary>The tabs made so far, in the order they were made (the Add-Ins tab first once it has a panel).</summary>
-        public IList<string> GetRibbonTabNames() => _tabs.Select(t => t.Key).ToList();
-
-        private List<RibbonPanel> Panels(string tabName) => _tabs.FirstOrDefault(t => t.Key == tabName).Value;
+        public void RegisterDockablePane(DockablePaneId id, string title, IDockablePaneProvider provider)
+        {
+        }
     }
 }

@@ -1,5 +1,5 @@
-// Stand-in for the host API (RevitAPIUI): Autodesk.Revit.UI.Selection.Selection, the elements selected in a document.
-// The selection belongs to the document, so every UIDocument made on it sees the same one.
+// Stand-in for the host API (RevitAPIUI): Autodesk.Revit.UI.Selection.Selection, the selected element ids. Picks take
+// the selected elements (that the filter allows) in place of the user's clicks; with none, the user has cancelled.
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
@@ -12,21 +12,71 @@ namespace Autodesk.Revit.UI.Selection
         private static readonly ConditionalWeakTable<Document, List<ElementId>> SelectedIds = new ConditionalWeakTable<Document, List<ElementId>>();
 
         private readonly Document _document;
+        private List<ElementId> _ownIds = new List<ElementId>();
 
-        internal Selection(Document document)
+        public Selection(Document document)
         {
             _document = document;
         }
 
-        /// <summary>The selected ids of elements the document still holds.</summary>
-        public ICollection<ElementId> GetElementIds() =>
-            SelectedIds.GetOrCreateValue(_document).Where(id => _document.GetElement(id) != null).ToList();
-
-        public void SetElementIds(ICollection<ElementId> elementIds)
+        /// <summary>The selection belongs to the document: every UIDocument made on it sees the same one.</summary>
+        private List<ElementId> Ids
         {
-            List<ElementId> selected = SelectedIds.GetOrCreateValue(_document);
-            selected.Clear();
-            selected.AddRange(elementIds.Distinct());
+            get => _document != null ? SelectedIds.GetOrCreateValue(_document) : _ownIds;
+            set
+            {
+                if (_document == null)
+                {
+                    _ownIds = value;
+                    return;
+                }
+
+                SelectedIds.Remove(_document);
+                SelectedIds.Add(_document, value);
+            }
+        }
+
+        public ICollection<ElementId> GetElementIds() => Ids.ToList();
+
+        public void SetElementIds(ICollection<ElementId> elementIds) => Ids = elementIds.Distinct().ToList();
+
+        public IList<Reference> GetReferences() => Ids.Select(id => new Reference(_document.GetElement(id))).ToList();
+
+        public Reference PickObject(ObjectType objectType) => PickObject(objectType, null, string.Empty);
+
+        public Reference PickObject(ObjectType objectType, string statusPrompt) => PickObject(objectType, null, statusPrompt);
+
+        public Reference PickObject(ObjectType objectType, ISelectionFilter selectionFilter) => PickObject(objectType, selectionFilter, string.Empty);
+
+        public Reference PickObject(ObjectType objectType, ISelectionFilter selectionFilter, string statusPrompt) =>
+            Picks(selectionFilter).FirstOrDefault() ?? throw new Exceptions.OperationCanceledException("The user cancelled the pick.");
+
+        public IList<Reference> PickObjects(ObjectType objectType) => PickObjects(objectType, null, string.Empty);
+
+        public IList<Reference> PickObjects(ObjectType objectType, string statusPrompt) => PickObjects(objectType, null, statusPrompt);
+
+        public IList<Reference> PickObjects(ObjectType objectType, ISelectionFilter selectionFilter) => PickObjects(objectType, selectionFilter, string.Empty);
+
+        public IList<Reference> PickObjects(ObjectType objectType, ISelectionFilter selectionFilter, string statusPrompt)
+        {
+            List<Reference> picks = Picks(selectionFilter).ToList();
+            return picks.Count > 0 ? picks : throw new Exceptions.OperationCanceledException("The user cancelled the pick.");
+        }
+
+        public IList<Element> PickElementsByRectangle(ISelectionFilter selectionFilter, string statusPrompt) =>
+            Picks(selectionFilter).Select(r => _document.GetElement(r)).ToList();
+
+        private IEnumerable<Reference> Picks(ISelectionFilter filter)
+        {
+            foreach (ElementId id in Ids)
+            {
+                Element element = _document.GetElement(id);
+                if (element == null || (filter != null && !filter.AllowElement(element)))
+                    continue;
+                var reference = new Reference(element);
+                if (filter == null || filter.AllowReference(reference, reference.GlobalPoint))
+                    yield return reference;
+            }
         }
     }
 }
