@@ -62,6 +62,9 @@ namespace RevitHost
             }
         }
 
+        /// <summary>The add-in's id; an empty one when the manifest gives none that reads as a GUID.</summary>
+        public Autodesk.Revit.DB.AddInId GetAddInId() => new Autodesk.Revit.DB.AddInId(Guid.TryParse(AddInId, out Guid id) ? id : Guid.Empty);
+
         /// <summary>Loads the add-in's assembly (once) and makes an object of its class.</summary>
         public object CreateInstance()
         {

@@ -42,56 +42,67 @@ namespace RevitHost
                 Console.WriteLine($"  {addIn.Type} \"{addIn.Name}\" {addIn.FullClassName} ({addIn.AssemblyPath})");
 
             var application = new Application();
-            var uiControlledApplication = new UIControlledApplication(new ControlledApplication());
+            var ribbon = new UIControlledApplication(new ControlledApplication());
 
+            // Each application gets the ribbon under its own add-in id; the buttons it adds are its own.
             Console.WriteLine("Startup:");
-            var started = new List<KeyValuePair<AddInManifest, IExternalApplication>>();
+            var started = new List<(AddInManifest AddIn, IExternalApplication Application, UIControlledApplication UIControlled)>();
+            var buttonOwners = new Dictionary<PushButton, AddInManifest>();
             foreach (AddInManifest addIn in addIns.Where(a => a.Type == "Application"))
             {
+                var uiControlledApplication = new UIControlledApplication(ribbon, addIn.GetAddInId());
                 try
                 {
                     var externalApplication = (IExternalApplication)addIn.CreateInstance();
                     Result result = externalApplication.OnStartup(uiControlledApplication);
                     Console.WriteLine($"  {addIn.FullClassName}.OnStartup: {result}");
                     if (result != Result.Failed)
-                        started.Add(new KeyValuePair<AddInManifest, IExternalApplication>(addIn, externalApplication));
+                        started.Add((addIn, externalApplication, uiControlledApplication));
                 }
                 catch (Exception e)
                 {
                     Console.WriteLine($"  {addIn.FullClassName}.OnStartup: {Describe(e)}");
                 }
+
+                foreach (PushButton button in RibbonPrinter.Buttons(ribbon).Where(b => !buttonOwners.ContainsKey(b)).ToList())
+                    buttonOwners[button] = addIn;
             }
 
             Console.WriteLine("Ribbon:");
-            RibbonPrinter.Print(uiControlledApplication, addIns.Where(a => a.Type == "Command").ToList());
+            RibbonPrinter.Print(ribbon, addIns.Where(a => a.Type == "Command").ToList());
 
             int exitCode = 0;
             if (commandName != null)
-                exitCode = RunCommand(commandName, addIns, uiControlledApplication, application, modelPath);
+            {
+                var uiApplication = new UIApplication(application);
+                foreach (var addIn in started)
+                    uiApplication.LoadedApplications.Add(addIn.Application);
+                exitCode = RunCommand(commandName, addIns, buttonOwners, uiApplication, modelPath);
+            }
 
             Console.WriteLine("Shutdown:");
-            foreach (KeyValuePair<AddInManifest, IExternalApplication> addIn in started)
+            foreach (var addIn in started)
             {
                 try
                 {
-                    Console.WriteLine($"  {addIn.Key.FullClassName}.OnShutdown: {addIn.Value.OnShutdown(uiControlledApplication)}");
+                    Console.WriteLine($"  {addIn.AddIn.FullClassName}.OnShutdown: {addIn.Application.OnShutdown(addIn.UIControlled)}");
                 }
                 catch (Exception e)
                 {
-                    Console.WriteLine($"  {addIn.Key.FullClassName}.OnShutdown: {Describe(e)}");
+                    Console.WriteLine($"  {addIn.AddIn.FullClassName}.OnShutdown: {Describe(e)}");
                 }
             }
 
             return exitCode;
         }
 
-        /// <summary>Runs a command found by class or name among the manifests' commands and the ribbon's buttons.</summary>
-        private static int RunCommand(string commandName, IList<AddInManifest> addIns, UIControlledApplication uiControlledApplication,
-                                      Application application, string modelPath)
+        /// <summary>Runs a command found by class or name among the manifests' commands and the ribbon's buttons, under the
+        /// add-in id of the manifest or of the application that made the button.</summary>
+        private static int RunCommand(string commandName, IList<AddInManifest> addIns, IDictionary<PushButton, AddInManifest> buttonOwners,
+                                      UIApplication uiApplication, string modelPath)
         {
             AddInManifest declared = addIns.FirstOrDefault(a => a.Type == "Command" && (a.FullClassName == commandName || a.Name == commandName));
-            PushButton button = RibbonPrinter.Buttons(uiControlledApplication)
-                .FirstOrDefault(b => b.ClassName == commandName || b.Name == commandName);
+            PushButton button = buttonOwners.Keys.FirstOrDefault(b => b.ClassName == commandName || b.Name == commandName);
             string assemblyPath = declared?.AssemblyPath ?? button?.AssemblyName;
             string className = declared?.FullClassName ?? button?.ClassName;
             if (assemblyPath == null)
@@ -100,6 +111,8 @@ namespace RevitHost
                 return 2;
             }
 
+            uiApplication.ActiveAddInId = (declared ?? buttonOwners[button]).GetAddInId();
+            Application application = uiApplication.Application;
             Document document;
             IList<ElementId> selectedIds = new List<ElementId>();
             try
@@ -112,7 +125,6 @@ namespace RevitHost
                 return 2;
             }
 
-            var uiApplication = new UIApplication(application);
             uiApplication.OpenAndActivateDocument(document).Selection.SetElementIds(selectedIds);
             Console.WriteLine($"Command {className} on \"{document.Title}\" ({document.AllElements.Count()} elements, {selectedIds.Count} selected):");
 

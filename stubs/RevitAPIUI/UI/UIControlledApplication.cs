@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.ApplicationServices;
+using Autodesk.Revit.DB;
 
 namespace Autodesk.Revit.UI
 {
@@ -26,7 +27,18 @@ namespace Autodesk.Revit.UI
             _tabOrder.Add(AddInsTabName);
         }
 
+        /// <summary>The same ribbon as another add-in sees it at start-up: the host makes one for each add-in it starts.</summary>
+        public UIControlledApplication(UIControlledApplication ribbon, AddInId activeAddInId)
+            : this(ribbon.ControlledApplication)
+        {
+            _tabs = ribbon._tabs;
+            _tabOrder = ribbon._tabOrder;
+            ActiveAddInId = activeAddInId;
+        }
+
         public ControlledApplication ControlledApplication { get; }
+
+        public AddInId ActiveAddInId { get; } = new AddInId(Guid.Empty);
 
         /// <summary>Tab names in the order they were created, the host's Add-Ins tab first.</summary>
         public IList<string> TabNames => _tabOrder.ToList();
