@@ -7,6 +7,10 @@
 //   </Element>
 //   <Selection>101 102</Selection>
 // </Model>
+// class: a host API element class (Element when left out); category: a BuiltInCategory, "OST_" may be left out. A parameter
+// named after a BuiltInParameter is that built-in one, any other a project parameter (shared when it has a guid); type:
+// Double, Integer, String or ElementId (String, or the built-in one's, when left out); doubles in internal units (feet,
+// radians). Ids left out follow the highest so far; the first view is the active one; Selection lists the selected ids.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
