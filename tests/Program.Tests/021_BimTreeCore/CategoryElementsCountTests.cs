@@ -31,7 +31,7 @@ namespace Program.Tests._021
             using (var done = new ManualResetEventSlim())
             {
                 vm.PropertyChanged += (s, e) => { if (e.PropertyName == nameof(CategoryVM.ElementsCount)) done.Set(); };
-                var first = vm.ElementsCount;
+                _ = vm.ElementsCount;
                 Assert.True(done.Wait(TimeSpan.FromSeconds(10)));
                 return vm.ElementsCount;
             }
@@ -40,7 +40,20 @@ namespace Program.Tests._021
         [Fact]
         public void ACategoryCountsItsElementsInTheBackground()
         {
+            var context = SynchronizationContext.Current;
             SynchronizationContext.SetSynchronizationContext(null);
+            try
+            {
+                CountsOfWallsAndDoors();
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(context);
+            }
+        }
+
+        private static void CountsOfWallsAndDoors()
+        {
             var doc = new Document();
             var provider = new ElementsByCategory(new Dictionary<BuiltInCategory, IBimElement[]>
             {
