@@ -1,0 +1,15 @@
+using Autodesk.Revit.DB;
+
+namespace EltaTo.Geometry
+{
+    public static class AngleUtils
+    {
+        /// <summary>
+        /// Angle between the two vectors, 0 to PI.
+        /// </summary>
+        public static double GetRealAngle(XYZ a, XYZ b)
+        {
+            return a.AngleTo(b);
+        }
+    }
+}

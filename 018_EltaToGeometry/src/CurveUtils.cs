@@ -1,0 +1,89 @@
+using System.Collections.Generic;
+using Autodesk.Revit.DB;
+
+namespace EltaTo.Geometry
+{
+    public static class CurveUtils
+    {
+        /// <summary>
+        /// End point 0 or 1 of a bound curve; null for a missing or unbound curve.
+        /// </summary>
+        public static XYZ GetEndPoint(Curve c, int index)
+        {
+            try
+            {
+                if (c != null && c.IsBound)
+                    return c.GetEndPoint(index);
+            }
+            catch
+            {
+            }
+
+            return null;
+        }
+
+        public static XYZ GetMiddlePointOfCurve(Curve c)
+        {
+            return c.Evaluate(0.5, true);
+        }
+
+        /// <summary>
+        /// The point lies on the curve within the tolerance.
+        /// </summary>
+        public static bool IsOnCurve(this Curve c, XYZ p, double tolerance)
+        {
+            return p != null && c.Distance(p) <= tolerance;
+        }
+
+        /// <summary>
+        /// Curve other lies on curve c: its end points and its middle are on c within the
+        /// tolerance.
+        /// </summary>
+        public static bool IsOnCurve(this Curve c, Curve other, double tolerance)
+        {
+            if (c == null || other == null)
+                return false;
+
+            return IsOnCurve(c, other.GetEndPoint(0), tolerance)
+                && IsOnCurve(c, other.GetEndPoint(1), tolerance)
+                && IsOnCurve(c, GetMiddlePointOfCurve(other), tolerance);
+        }
+
+        /// <summary>
+        /// Same end points in either order and the same middle, within the tolerance.
+        /// </summary>
+        public static bool AreEqualInAnyDirection(this Curve c, Curve other, double tolerance)
+        {
+            if (c == null || other == null)
+                return false;
+
+            var a0 = c.GetEndPoint(0);
+            var a1 = c.GetEndPoint(1);
+            var b0 = other.GetEndPoint(0);
+            var b1 = other.GetEndPoint(1);
+
+            bool ends = (a0.IsTwoPointsEqualByDoubleComparison(b0, tolerance) && a1.IsTwoPointsEqualByDoubleComparison(b1, tolerance))
+                     || (a0.IsTwoPointsEqualByDoubleComparison(b1, tolerance) && a1.IsTwoPointsEqualByDoubleComparison(b0, tolerance));
+
+            return ends && GetMiddlePointOfCurve(c).IsTwoPointsEqualByDoubleComparison(GetMiddlePointOfCurve(other), tolerance);
+        }
+
+        /// <summary>
+        /// Both lists hold the same curves in the same order (each compared in any direction,
+        /// tolerance 0.0001).
+        /// </summary>
+        public static bool AreEqual(this List<Curve> curves, List<Curve> other)
+        {
+            if (curves == null || other == null || curves.Count != other.Count)
+                return false;
+
+            for (int i = 0; i < curves.Count; i++)
+            {
+                if (!AreEqualInAnyDirection(curves[i], other[i], 0.0001))
+                    return false;
+            }
+
+            return true;
+        }
+    }
+}

@@ -1,0 +1,68 @@
+using System;
+using System.Collections.Generic;
+using Autodesk.Revit.DB;
+
+namespace EltaTo.Geometry
+{
+    public static class IntersectionUtils
+    {
+        /// <summary>
+        /// Point where the line meets the plane. With projection the line counts as unbound;
+        /// without it the point must lie between the line's ends. Null for a line parallel to the
+        /// plane, a miss, or a curve that is not a line.
+        /// </summary>
+        public static XYZ CurvePlaneIntersection(Curve c, Plane p, bool projection)
+        {
+            if (c is not Line line || p == null)
+                return null;
+
+            var origin = line.IsBound ? line.GetEndPoint(0) : line.Origin;
+            var direction = line.Direction.Normalize();
+            double denominator = p.Normal.DotProduct(direction);
+
+            if (Math.Abs(denominator) < 1e-9)
+                return null;
+
+            double t = p.Normal.DotProduct(p.Origin - origin) / denominator;
+
+            if (!projection && line.IsBound && (t < -1e-9 || t > line.Length + 1e-9))
+                return null;
+
+            return origin + direction * t;
+        }
+
+        /// <summary>
+        /// Unbound line where the two planes meet; null for parallel planes.
+        /// </summary>
+        public static Line PlanePlaneIntersection(Plane a, Plane b)
+        {
+            var direction = a.Normal.CrossProduct(b.Normal);
+
+            if (direction.GetLength() < 1e-9)
+                return null;
+
+            // the point of both planes nearest to the world origin
+            double d1 = a.Normal.DotProduct(a.Origin);
+            double d2 = b.Normal.DotProduct(b.Origin);
+            var point = (b.Normal.CrossProduct(direction) * d1 + direction.CrossProduct(a.Normal) * d2) / direction.DotProduct(direction);
+
+            return Line.CreateUnbound(point, direction.Normalize());
+        }
+
+        /// <summary>
+        /// Points where the curve meets the face; empty when they do not meet.
+        /// </summary>
+        public static List<XYZ> FindIntersectionMethod(Curve c, Face f)
+        {
+            var points = new List<XYZ>();
+
+            if (f.Intersect(c, out IntersectionResultArray results) == SetComparisonResult.Overlap && results != null)
+            {
+                foreach (IntersectionResult r in results)
+                    points.Add(r.XYZPoint);
+            }
+
+            return points;
+        }
+    }
+}
