@@ -2,39 +2,49 @@ using Autodesk.Revit.DB;
 
 namespace EltaTo.Geometry
 {
-    public static class LineUtils
+  /// <summary>
+  /// Helpers for straight lines.
+  /// </summary>
+  public static class LineUtils
+  {
+    /// <summary>
+    /// Lines are equal when their start points and their end points coincide within the host's
+    /// tolerance; a reversed line is not equal.
+    /// </summary>
+    public static bool AreLinesEqual(Line line1, Line line2)
     {
-        /// <summary>
-        /// Bound line from start to end; null when the points are missing or too close.
-        /// </summary>
-        public static Line NewLineBound(XYZ start, XYZ end)
-        {
-            try
-            {
-                if (start != null && end != null && !start.IsAlmostEqualTo(end))
-                    return Line.CreateBound(start, end);
-            }
-            catch
-            {
-            }
-
-            return null;
-        }
-
-        /// <summary>
-        /// Same start and same end point (almost equal); two missing lines are equal.
-        /// </summary>
-        public static bool AreLinesEqual(Line a, Line b)
-        {
-            if (a == null || b == null)
-                return a == null && b == null;
-
-            return a.GetEndPoint(0).IsAlmostEqualTo(b.GetEndPoint(0)) && a.GetEndPoint(1).IsAlmostEqualTo(b.GetEndPoint(1));
-        }
-
-        public static Line NewLineUnbound(XYZ origin, XYZ direction)
-        {
-            return Line.CreateUnbound(origin, direction);
-        }
+      if (ReferenceEquals(line1, line2))
+      {
+        return true;
+      }
+      if (line1 == null || line2 == null)
+      {
+        return false;
+      }
+      return CurveUtils.GetEndPoint(line1, 0).IsAlmostEqualTo(CurveUtils.GetEndPoint(line2, 0))
+             && CurveUtils.GetEndPoint(line1, 1).IsAlmostEqualTo(CurveUtils.GetEndPoint(line2, 1));
     }
+
+    /// <summary>
+    /// Bound line from start to end; null when the points are missing or too close.
+    /// </summary>
+    public static Line NewLineBound(XYZ start, XYZ end)
+    {
+        try
+        {
+            if (start != null && end != null && !start.IsAlmostEqualTo(end))
+                return Line.CreateBound(start, end);
+        }
+        catch
+        {
+        }
+
+        return null;
+    }
+
+    public static Line NewLineUnbound(XYZ origin, XYZ direction)
+    {
+        return Line.CreateUnbound(origin, direction);
+    }
+  }
 }
