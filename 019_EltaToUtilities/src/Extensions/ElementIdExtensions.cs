@@ -5,11 +5,11 @@ namespace EltaTo.Utilities.Extensions
     public static class ElementIdExtensions
     {
         /// <summary>
-        /// The id's value as a long, whatever width the host keeps it in; -1 for a null id.
+        /// The id's numeric value as a long, whether the host keeps ids as int or as long.
         /// </summary>
         public static long IntOrLong(this ElementId id)
         {
-            return id == null ? -1 : id.Value;
+            return id.Value;
         }
     }
 }
