@@ -2,7 +2,6 @@ using EltaTo.Geometry;
 using EltaTo.GeometryAnalyzer.Enums;
 using EltaTo.GeometryAnalyzer.Models;
 using EltaTo.GeometryAnalyzer.ValueObjects;
-using EltaTo.Repository.RepositoryDomain;
 using EltaTo.Utilities;
 using System;
 using Autodesk.Revit.DB;

@@ -1,4 +1,3 @@
-using EltaTo.Geometry.Models;
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using EltaTo.GeometryAnalyzer.Models;

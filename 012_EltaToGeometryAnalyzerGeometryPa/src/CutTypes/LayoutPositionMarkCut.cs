@@ -1,6 +1,5 @@
 using EltaTo.GeometryAnalyzer.Enums;
 using EltaTo.GeometryAnalyzer.Models;
-using EltaTo.Repository.RepositoryDomain;
 using EltaTo.Utilities;
 using System;
 using Autodesk.Revit.DB;

@@ -1,7 +1,5 @@
 using EltaTo.Geometry;
-using EltaTo.Geometry.Models;
 using EltaTo.GeometryAnalyzer.Enums;
-using EltaTo.GeometryAnalyzer.Helpers;
 using EltaTo.GeometryAnalyzer.Models;
 using EltaTo.Utilities;
 using System;

@@ -1,7 +1,6 @@
 using EltaTo.Geometry;
 using EltaTo.GeometryAnalyzer.Enums;
 using EltaTo.GeometryAnalyzer.Models;
-using EltaTo.Repository.RepositoryDomain;
 using EltaTo.Utilities;
 using System;
 using Autodesk.Revit.DB;

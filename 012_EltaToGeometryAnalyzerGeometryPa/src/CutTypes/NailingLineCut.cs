@@ -1,5 +1,4 @@
 using EltaTo.Geometry.Extensions;
-using EltaTo.Geometry.Models;
 using EltaTo.GeometryAnalyzer.Enums;
 using EltaTo.GeometryAnalyzer.Models;
 using EltaTo.Utilities;

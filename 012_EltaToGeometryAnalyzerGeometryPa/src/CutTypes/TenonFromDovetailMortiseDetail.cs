@@ -2,7 +2,6 @@ using Autodesk.Revit.DB;
 using EltaTo.Geometry;
 using EltaTo.GeometryAnalyzer.Enums;
 using EltaTo.GeometryAnalyzer.Models;
-using EltaTo.Repository;
 using EltaTo.Utilities;
 using System;
 

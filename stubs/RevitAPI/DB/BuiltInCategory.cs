@@ -4,5 +4,6 @@ namespace Autodesk.Revit.DB
     public enum BuiltInCategory
     {
         INVALID = -1,
+        OST_StructuralFraming = -2001320,
     }
 }

@@ -21,6 +21,9 @@ namespace Autodesk.Revit.DB
             return id;
         }
 
+        /// <summary>All elements the document holds, in the order they were added.</summary>
+        internal IEnumerable<Element> Elements => _elements.Values;
+
         public Element GetElement(ElementId id) => id != null && _elements.TryGetValue(id, out Element element) ? element : null;
 
         public void Dispose()

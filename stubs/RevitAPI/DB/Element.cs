@@ -1,8 +1,13 @@
 // Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Element, the base of everything a document holds.
+using System.Collections.Generic;
+using System.Linq;
+
 namespace Autodesk.Revit.DB
 {
     public class Element : System.IDisposable
     {
+        private readonly List<Parameter> _parameters = new List<Parameter>();
+
         public Element(Document document)
         {
             Document = document;
@@ -16,6 +21,46 @@ namespace Autodesk.Revit.DB
         public virtual string Name { get; set; } = string.Empty;
 
         public bool IsValidObject { get; internal set; } = true;
+
+        public string UniqueId { get; set; } = System.Guid.NewGuid().ToString();
+
+        public Category Category { get; set; }
+
+        public Location Location { get; set; }
+
+        /// <summary>Id of the element's type; set when the element is placed.</summary>
+        public ElementId TypeId { get; set; } = ElementId.InvalidElementId;
+
+        /// <summary>The element's geometry, returned whatever the options.</summary>
+        public GeometryElement Geometry { get; set; }
+
+        /// <summary>Ids of the materials the element is made of.</summary>
+        public List<ElementId> MaterialIds { get; } = new List<ElementId>();
+
+        /// <summary>Instances cutting this element with their voids (InstanceVoidCutUtils).</summary>
+        internal List<ElementId> CuttingVoidInstances { get; } = new List<ElementId>();
+
+        /// <summary>Elements cutting this element with their solids (SolidSolidCutUtils).</summary>
+        internal List<ElementId> CuttingSolids { get; } = new List<ElementId>();
+
+        public ElementId GetTypeId() => TypeId;
+
+        public GeometryElement get_Geometry(Options options) => Geometry;
+
+        public GeometryObject GetGeometryObjectFromReference(Reference reference) => null;
+
+        public ICollection<ElementId> GetMaterialIds(bool returnPaintMaterials) => MaterialIds.ToList();
+
+        public Parameter LookupParameter(string name) => _parameters.FirstOrDefault(p => p.Name == name);
+
+        /// <summary>Gives the element a parameter (the host gets them from the family and the project).</summary>
+        public Parameter AddParameter(string name)
+        {
+            var parameter = LookupParameter(name) ?? new Parameter(name);
+            if (!_parameters.Contains(parameter))
+                _parameters.Add(parameter);
+            return parameter;
+        }
 
         public void Dispose()
         {

@@ -1,0 +1,7 @@
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Location, where an element is placed.
+namespace Autodesk.Revit.DB
+{
+    public class Location : APIObject
+    {
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.ShellLayerType.
+namespace Autodesk.Revit.DB
+{
+    public enum ShellLayerType
+    {
+        Exterior,
+        Interior
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.View.
+namespace Autodesk.Revit.DB
+{
+    public class View : Element
+    {
+        public View(Document document)
+            : base(document)
+        {
+        }
+    }
+}

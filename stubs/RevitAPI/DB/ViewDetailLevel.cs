@@ -1,0 +1,11 @@
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.ViewDetailLevel.
+namespace Autodesk.Revit.DB
+{
+    public enum ViewDetailLevel
+    {
+        Undefined,
+        Coarse,
+        Medium,
+        Fine
+    }
+}
