@@ -51,16 +51,23 @@ namespace Autodesk.Revit.DB
 
         public ICollection<ElementId> GetMaterialIds(bool returnPaintMaterials) => MaterialIds.ToList();
 
-        public Parameter LookupParameter(string name) => _parameters.FirstOrDefault(p => p.Name == name);
+        /// <summary>The first parameter of the given name, or null.</summary>
+        public Parameter LookupParameter(string name) => _parameters.FirstOrDefault(p => p.Definition?.Name == name);
 
-        /// <summary>Gives the element a parameter (the host gets them from the family and the project).</summary>
-        public Parameter AddParameter(string name)
-        {
-            var parameter = LookupParameter(name) ?? new Parameter(name);
-            if (!_parameters.Contains(parameter))
-                _parameters.Add(parameter);
-            return parameter;
-        }
+        internal void AddParameter(Parameter parameter) => _parameters.Add(parameter);
+
+        /// <summary>
+        /// The element's built-in parameter, or null when it has none of that id.
+        /// </summary>
+        public Parameter get_Parameter(BuiltInParameter parameterId) =>
+            parameterId == BuiltInParameter.INVALID
+                ? null
+                : _parameters.FirstOrDefault(p => p.Definition is InternalDefinition d && d.BuiltInParameter == parameterId);
+
+        /// <summary>
+        /// Every parameter of the given name.
+        /// </summary>
+        public IList<Parameter> GetParameters(string name) => _parameters.Where(p => p.Definition?.Name == name).ToList();
 
         public void Dispose()
         {

@@ -15,7 +15,7 @@ namespace Autodesk.Revit.DB
             TypeId = typeId ?? string.Empty;
         }
 
-        public string TypeId { get; }
+        public string TypeId { get; set; }
 
         public bool Empty() => TypeId.Length == 0;
 

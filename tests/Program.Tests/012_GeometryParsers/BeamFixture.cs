@@ -18,7 +18,7 @@ namespace Program.Tests._012_GeometryParsers
         public BeamFixture(bool beamIsFamilyInstance = true)
         {
             E = beamIsFamilyInstance ? new FamilyInstance(Doc) : new Wall(Doc);
-            E.Category = new Category(BuiltInCategory.OST_StructuralFraming, "Structural Framing");
+            E.Category = new Category(BuiltInCategory.OST_StructuralFraming, "Structural Framing", CategoryType.Model);
         }
 
         public Element E { get; }
@@ -45,6 +45,12 @@ namespace Program.Tests._012_GeometryParsers
         public bool IsCncCommandConnectorAndInsideBoundings(Element element) => false;
 
         /// <summary>
+        /// Gives the element its BVX command (text parameter "CNC Command BVX").
+        /// </summary>
+        public static void CommandParameter(Element e, string command) =>
+            new Parameter(e, new InternalDefinition("CNC Command BVX"), StorageType.String).Set(command);
+
+        /// <summary>
         /// A detail family instance whose BVX command is command, placed at x along the beam.
         /// </summary>
         public FamilyInstance Detail(string command, Element host = null, Element superComponent = null, double x = 5, XYZ facing = null)
@@ -56,7 +62,7 @@ namespace Program.Tests._012_GeometryParsers
                 Location = new LocationPoint(new XYZ(x, 0, 0)),
                 FacingOrientation = facing ?? XYZ.BasisZ
             };
-            fi.AddParameter("CNC Command BVX").Set(command);
+            CommandParameter(fi, command);
             return fi;
         }
     }

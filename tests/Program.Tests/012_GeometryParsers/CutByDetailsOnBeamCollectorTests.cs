@@ -97,7 +97,7 @@ namespace Program.Tests._012_GeometryParsers
         {
             var beam = new BeamFixture();
             var framingSlot = beam.Detail("slot", host: beam.E);
-            framingSlot.Category = new Category(BuiltInCategory.OST_StructuralFraming, "Structural Framing");
+            framingSlot.Category = new Category(BuiltInCategory.OST_StructuralFraming, "Structural Framing", CategoryType.Model);
             beam.Detail("slot", host: beam.E);
 
             Collect(beam);

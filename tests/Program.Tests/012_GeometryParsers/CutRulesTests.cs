@@ -40,10 +40,10 @@ namespace Program.Tests._012_GeometryParsers
         {
             var doc = new Document();
             var detail = new FamilyInstance(doc);
-            detail.AddParameter("CNC Command BVX").Set("Block House Half Lap");
+            BeamFixture.CommandParameter(detail, "Block House Half Lap");
             var byType = new FamilyInstance(doc);
             var type = new FamilyInstance(doc);
-            type.AddParameter("CNC Command BVX").Set("block house half lap");
+            BeamFixture.CommandParameter(type, "block house half lap");
             byType.TypeId = type.Id;
 
             Assert.True(BlockHouseHalfLapBTL.IsBlockHouseHalfLapElement(detail));
