@@ -59,14 +59,17 @@ namespace Program.Tests._012_GeometryParsers
             var across = beam.Detail("dovetail rectangle mortise", host: other, x: 5, facing: XYZ.BasisY);
             foreach (var d in new[] { atStart, atEnd, across })
                 InstanceVoidCutUtils.AddInstanceVoidCut(beam.Doc, beam.E, d);
+            var hostedInside = beam.Detail("dovetail rectangle mortise", host: beam.E, x: 5, facing: XYZ.BasisY);
+            beam.Detail("dovetail rectangle mortise", host: beam.E, x: 20, facing: XYZ.BasisY);
 
             Collect(beam);
 
             Assert.Equal(
-                new[] { (CutType.DovetailRectangleTenon, CutPosition.Left), (CutType.DovetailRectangleTenon, CutPosition.Right), (CutType.DovetailRectangleMortise, CutPosition.None) },
+                new[] { (CutType.DovetailRectangleTenon, CutPosition.Left), (CutType.DovetailRectangleTenon, CutPosition.Right), (CutType.DovetailRectangleMortise, CutPosition.None), (CutType.DovetailRectangleMortise, CutPosition.None) },
                 beam.InitialCutouts.Select(c => (c.Type, c.Position)));
             Assert.Equal(new Element[] { atStart }, beam.DetailsOnStart());
             Assert.Equal(new Element[] { atEnd }, beam.DetailsOnEnd());
+            Assert.Same(hostedInside, beam.InitialCutouts[3].CuttingElement);
         }
 
         [Fact]
