@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Autodesk.Revit.DB;
 
 namespace EltaTo.GeometryAnalyzer.ExtensionMethods
@@ -33,12 +34,11 @@ namespace EltaTo.GeometryAnalyzer.ExtensionMethods
             var y = pf.YVector * BoundingHalfSize;
             var corners = new[] { pf.Origin - x - y, pf.Origin + x - y, pf.Origin + x + y, pf.Origin - x + y };
 
-            var loop = new EdgeArray();
+            var loop = new List<Curve>();
             for (int i = 0; i < corners.Length; i++)
-                loop.Append(new Edge(Line.CreateBound(corners[i], corners[(i + 1) % corners.Length])));
+                loop.Add(Line.CreateBound(corners[i], corners[(i + 1) % corners.Length]));
 
-            var face = new PlanarFace(pf.Origin, pf.FaceNormal, pf.XVector);
-            face.EdgeLoops.Append(loop);
+            var face = new PlanarFace(Plane.CreateByOriginAndBasis(pf.Origin, pf.XVector, pf.YVector), new List<CurveLoop>() { CurveLoop.Create(loop) });
             return face;
         }
     }

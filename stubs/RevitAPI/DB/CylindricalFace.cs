@@ -1,42 +1,33 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.CylindricalFace, a face on a cylinder given by its axis and radius.
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.CylindricalFace, a face on a cylinder.
 using System;
+using System.Collections.Generic;
 
 namespace Autodesk.Revit.DB
 {
     public class CylindricalFace : Face
     {
-        private readonly XYZ[] _radius;
-
-        public CylindricalFace(XYZ origin, XYZ axis, XYZ radiusVector)
+        public CylindricalFace(XYZ origin, XYZ axis, XYZ radiusX, XYZ radiusY, IList<CurveLoop> loops)
+            : base(loops)
         {
             Origin = origin;
             Axis = axis.Normalize();
-            _radius = new[] { radiusVector, Axis.CrossProduct(radiusVector) };
+            RadiusX = radiusX;
+            RadiusY = radiusY;
         }
 
         public XYZ Origin { get; }
 
         public XYZ Axis { get; }
 
-        public XYZ get_Radius(int index) => _radius[index];
+        private XYZ RadiusX { get; }
 
-        public override XYZ ComputeNormal(UV point) =>
-            (_radius[0] * Math.Cos(point.U) + _radius[1] * Math.Sin(point.U)).Normalize();
+        private XYZ RadiusY { get; }
 
-        public override IntersectionResult Project(XYZ point)
-        {
-            XYZ onAxis = Origin + Axis * Axis.DotProduct(point - Origin);
-            XYZ radial = point - onAxis;
-            if (radial.IsZeroLength())
-                return null;
-            XYZ hit = onAxis + radial.Normalize() * _radius[0].GetLength();
-            return new IntersectionResult { XYZPoint = hit, Distance = hit.DistanceTo(point) };
-        }
+        public XYZ get_Radius(int index) => index == 0 ? RadiusX : RadiusY;
 
-        public override SetComparisonResult Intersect(Curve curve, out IntersectionResultArray results)
-        {
-            results = new IntersectionResultArray();
-            return SetComparisonResult.Disjoint;
-        }
+        public override XYZ Evaluate(UV params1) =>
+            Origin + RadiusX * Math.Cos(params1.U) + RadiusY * Math.Sin(params1.U) + Axis * params1.V;
+
+        public override XYZ ComputeNormal(UV point) => (RadiusX * Math.Cos(point.U) + RadiusY * Math.Sin(point.U)).Normalize();
     }
 }

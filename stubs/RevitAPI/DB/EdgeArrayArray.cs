@@ -1,4 +1,4 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.EdgeArrayArray, a list of EdgeArray objects.
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.EdgeArrayArray, the edge loops of a face.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -12,9 +12,22 @@ namespace Autodesk.Revit.DB
 
         public bool IsEmpty => _items.Count == 0;
 
+        [System.Runtime.CompilerServices.IndexerName("Items")]
+        public EdgeArray this[int index]
+        {
+            get => _items[index];
+            set => _items[index] = value;
+        }
+
         public EdgeArray get_Item(int index) => _items[index];
 
+        public void set_Item(int index, EdgeArray value) => _items[index] = value;
+
         public void Append(EdgeArray item) => _items.Add(item);
+
+        public void Insert(EdgeArray item, int index) => _items.Insert(index, item);
+
+        public void Clear() => _items.Clear();
 
         public IEnumerator GetEnumerator() => _items.GetEnumerator();
 

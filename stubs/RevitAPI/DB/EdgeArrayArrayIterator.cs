@@ -1,4 +1,4 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.EdgeArrayArrayIterator, a forward iterator over a EdgeArrayArray.
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.EdgeArrayArrayIterator.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -6,10 +6,10 @@ namespace Autodesk.Revit.DB
 {
     public class EdgeArrayArrayIterator : APIObject, IEnumerator
     {
-        private readonly List<EdgeArray> _items;
+        private readonly IList<EdgeArray> _items;
         private int _index = -1;
 
-        internal EdgeArrayArrayIterator(List<EdgeArray> items)
+        internal EdgeArrayArrayIterator(IList<EdgeArray> items)
         {
             _items = items;
         }

@@ -1,4 +1,4 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.EdgeArrayIterator, a forward iterator over a EdgeArray.
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.EdgeArrayIterator.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -6,10 +6,10 @@ namespace Autodesk.Revit.DB
 {
     public class EdgeArrayIterator : APIObject, IEnumerator
     {
-        private readonly List<Edge> _items;
+        private readonly IList<Edge> _items;
         private int _index = -1;
 
-        internal EdgeArrayIterator(List<Edge> items)
+        internal EdgeArrayIterator(IList<Edge> items)
         {
             _items = items;
         }

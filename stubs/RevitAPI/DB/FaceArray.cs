@@ -1,4 +1,4 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.FaceArray, a list of Face objects.
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.FaceArray, the faces of a solid.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -12,9 +12,22 @@ namespace Autodesk.Revit.DB
 
         public bool IsEmpty => _items.Count == 0;
 
+        [System.Runtime.CompilerServices.IndexerName("Items")]
+        public Face this[int index]
+        {
+            get => _items[index];
+            set => _items[index] = value;
+        }
+
         public Face get_Item(int index) => _items[index];
 
+        public void set_Item(int index, Face value) => _items[index] = value;
+
         public void Append(Face item) => _items.Add(item);
+
+        public void Insert(Face item, int index) => _items.Insert(index, item);
+
+        public void Clear() => _items.Clear();
 
         public IEnumerator GetEnumerator() => _items.GetEnumerator();
 

@@ -1,4 +1,4 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.FaceArrayIterator, a forward iterator over a FaceArray.
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.FaceArrayIterator.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -6,10 +6,10 @@ namespace Autodesk.Revit.DB
 {
     public class FaceArrayIterator : APIObject, IEnumerator
     {
-        private readonly List<Face> _items;
+        private readonly IList<Face> _items;
         private int _index = -1;
 
-        internal FaceArrayIterator(List<Face> items)
+        internal FaceArrayIterator(IList<Face> items)
         {
             _items = items;
         }

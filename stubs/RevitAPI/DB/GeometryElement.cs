@@ -11,17 +11,18 @@ namespace Autodesk.Revit.DB
 
         public GeometryElement(IEnumerable<GeometryObject> objects)
         {
-            _objects = objects.ToList();
+            _objects = objects?.ToList() ?? new List<GeometryObject>();
         }
 
-        /// <summary>The same objects with the transform added to every instance (solids and curves are kept as they are).</summary>
+        public Material MaterialElement { get; set; }
+
         public GeometryElement GetTransformed(Transform transform) =>
-            new GeometryElement(_objects.Select(o => o is GeometryInstance gi
-                ? new GeometryInstance(gi.SymbolGeometry, transform.Multiply(gi.Transform))
-                : o));
+            new GeometryElement(_objects.Select(o => GeometryTransforms.Transformed(o, transform)));
+
+        public BoundingBoxXYZ GetBoundingBox() => GeometryTransforms.BoxOf(_objects);
 
         public IEnumerator<GeometryObject> GetEnumerator() => _objects.GetEnumerator();
 
-        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => _objects.GetEnumerator();
     }
 }

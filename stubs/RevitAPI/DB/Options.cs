@@ -1,4 +1,4 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Options, what geometry to read from an element.
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Options, what geometry of an element is asked for.
 namespace Autodesk.Revit.DB
 {
     public class Options : APIObject

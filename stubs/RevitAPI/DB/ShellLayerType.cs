@@ -3,7 +3,7 @@ namespace Autodesk.Revit.DB
 {
     public enum ShellLayerType
     {
-        Exterior,
-        Interior
+        Exterior = 0,
+        Interior = 1,
     }
 }

@@ -3,9 +3,9 @@ namespace Autodesk.Revit.DB
 {
     public enum ViewDetailLevel
     {
-        Undefined,
-        Coarse,
-        Medium,
-        Fine
+        Undefined = 0,
+        Coarse = 1,
+        Medium = 2,
+        Fine = 3,
     }
 }

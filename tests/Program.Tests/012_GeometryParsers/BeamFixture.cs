@@ -48,7 +48,7 @@ namespace Program.Tests._012_GeometryParsers
         /// Gives the element its BVX command (text parameter "CNC Command BVX").
         /// </summary>
         public static void CommandParameter(Element e, string command) =>
-            new Parameter(e, new InternalDefinition("CNC Command BVX"), StorageType.String).Set(command);
+            e.AddParameter(new InternalDefinition("CNC Command BVX", new ForgeTypeId()), StorageType.String).Set(command);
 
         /// <summary>
         /// A detail family instance whose BVX command is command, placed at x along the beam.

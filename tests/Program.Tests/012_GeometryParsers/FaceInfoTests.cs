@@ -10,11 +10,11 @@ namespace Program.Tests._012_GeometryParsers
     {
         private static FaceInfo Square(XYZ normal, params XYZ[] corners)
         {
-            var loop = new EdgeArray();
+            var loop = new List<Curve>();
             for (int i = 0; i < corners.Length; i++)
-                loop.Append(new Edge(Line.CreateBound(corners[i], corners[(i + 1) % corners.Length])));
-            var face = new PlanarFace(corners[0], normal, corners[1] - corners[0]);
-            face.EdgeLoops.Append(loop);
+                loop.Add(Line.CreateBound(corners[i], corners[(i + 1) % corners.Length]));
+            var xVector = (corners[1] - corners[0]).Normalize();
+            var face = new PlanarFace(Plane.CreateByOriginAndBasis(corners[0], xVector, normal.CrossProduct(xVector)), new List<CurveLoop>() { CurveLoop.Create(loop) });
             return new FaceInfo() { F = face };
         }
 
