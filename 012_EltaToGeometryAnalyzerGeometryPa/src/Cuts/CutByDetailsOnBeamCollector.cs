@@ -1,6 +1,7 @@
 using Autodesk.Revit.DB;
 using EltaTo.Common;
 using EltaTo.Common.ResultMonad;
+using EltaTo.ElementExtentions;
 using EltaTo.ElementUtils;
 using EltaTo.ElementUtils.Extensions;
 using EltaTo.Geometry;
