@@ -59,6 +59,12 @@ namespace Autodesk.Revit.DB
         /// <summary>The element type's id, for elements that have one.</summary>
         public ElementId TypeId { get; set; } = ElementId.InvalidElementId;
 
+        /// <summary>Instances cutting this element with their voids (InstanceVoidCutUtils).</summary>
+        internal List<ElementId> CuttingVoidInstances { get; } = new List<ElementId>();
+
+        /// <summary>Elements cutting this element with their solids (SolidSolidCutUtils).</summary>
+        internal List<ElementId> CuttingSolids { get; } = new List<ElementId>();
+
         /// <summary>Hidden in these views.</summary>
         internal HashSet<ElementId> HiddenInViews { get; } = new HashSet<ElementId>();
 
@@ -150,6 +156,12 @@ namespace Autodesk.Revit.DB
         public BoundingBoxXYZ get_BoundingBox(View view) => BoundingBox;
 
         public GeometryElement get_Geometry(Options options) => Geometry;
+
+        /// <summary>The face (of the element's solids) the reference points to; null when there is none.</summary>
+        public GeometryObject GetGeometryObjectFromReference(Reference reference) =>
+            reference == null || Geometry == null
+                ? null
+                : Geometry.OfType<Solid>().SelectMany(s => s.Faces.Cast<Face>()).FirstOrDefault(f => f.Reference != null && f.Reference.EqualTo(reference));
 
         public bool CanBeHidden(View view) => !(this is View);
 
