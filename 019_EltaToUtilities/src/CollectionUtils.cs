@@ -1,4 +1,5 @@
-using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace EltaTo.Utilities
 {
@@ -7,9 +8,9 @@ namespace EltaTo.Utilities
         /// <summary>
         /// True when the list is null or holds no items.
         /// </summary>
-        public static bool IsNullOrEmptyIList(this IList list)
+        public static bool IsNullOrEmptyIList<T>(this IEnumerable<T> list)
         {
-            return list == null || list.Count == 0;
+            return list == null || !list.Any();
         }
     }
 }
