@@ -155,6 +155,12 @@ namespace Autodesk.Revit.DB
 
         public GeometryElement get_Geometry(Options options) => Geometry;
 
+        /// <summary>The face (of the element's solids) the reference points to; null when there is none.</summary>
+        public GeometryObject GetGeometryObjectFromReference(Reference reference) =>
+            reference == null || Geometry == null
+                ? null
+                : Geometry.OfType<Solid>().SelectMany(s => s.Faces.Cast<Face>()).FirstOrDefault(f => f.Reference != null && f.Reference.EqualTo(reference));
+
         public bool CanBeHidden(View view) => !(this is View);
 
         public bool IsHidden(View view) => view != null && HiddenInViews.Contains(view.Id);

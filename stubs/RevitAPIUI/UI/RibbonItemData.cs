@@ -14,7 +14,14 @@ namespace Autodesk.Revit.UI
 
         public string LongDescription { get; set; } = string.Empty;
 
-        public System.Windows.Media.ImageSource ToolTipImage { get; set; }
+        // Images are kept as objects, so that the type loads where WPF is absent (the host program runs under Mono).
+        internal object ToolTipImageValue;
+
+        public System.Windows.Media.ImageSource ToolTipImage
+        {
+            get => (System.Windows.Media.ImageSource)ToolTipImageValue;
+            set => ToolTipImageValue = value;
+        }
 
         internal ContextualHelp ContextualHelp { get; private set; }
 

@@ -2,25 +2,45 @@
 // the selected elements (that the filter allows) in place of the user's clicks; with none, the user has cancelled.
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using Autodesk.Revit.DB;
 
 namespace Autodesk.Revit.UI.Selection
 {
     public class Selection
     {
+        private static readonly ConditionalWeakTable<Document, List<ElementId>> SelectedIds = new ConditionalWeakTable<Document, List<ElementId>>();
+
         private readonly Document _document;
-        private List<ElementId> _ids = new List<ElementId>();
+        private List<ElementId> _ownIds = new List<ElementId>();
 
         public Selection(Document document)
         {
             _document = document;
         }
 
-        public ICollection<ElementId> GetElementIds() => _ids.ToList();
+        /// <summary>The selection belongs to the document: every UIDocument made on it sees the same one.</summary>
+        private List<ElementId> Ids
+        {
+            get => _document != null ? SelectedIds.GetOrCreateValue(_document) : _ownIds;
+            set
+            {
+                if (_document == null)
+                {
+                    _ownIds = value;
+                    return;
+                }
 
-        public void SetElementIds(ICollection<ElementId> elementIds) => _ids = elementIds.Distinct().ToList();
+                SelectedIds.Remove(_document);
+                SelectedIds.Add(_document, value);
+            }
+        }
 
-        public IList<Reference> GetReferences() => _ids.Select(id => new Reference(_document.GetElement(id))).ToList();
+        public ICollection<ElementId> GetElementIds() => Ids.ToList();
+
+        public void SetElementIds(ICollection<ElementId> elementIds) => Ids = elementIds.Distinct().ToList();
+
+        public IList<Reference> GetReferences() => Ids.Select(id => new Reference(_document.GetElement(id))).ToList();
 
         public Reference PickObject(ObjectType objectType) => PickObject(objectType, null, string.Empty);
 
@@ -48,7 +68,7 @@ namespace Autodesk.Revit.UI.Selection
 
         private IEnumerable<Reference> Picks(ISelectionFilter filter)
         {
-            foreach (ElementId id in _ids)
+            foreach (ElementId id in Ids)
             {
                 Element element = _document.GetElement(id);
                 if (element == null || (filter != null && !filter.AllowElement(element)))
