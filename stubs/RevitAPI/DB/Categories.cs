@@ -13,6 +13,12 @@ namespace Autodesk.Revit.DB
 
         public bool IsEmpty => _items.Count == 0;
 
+        [System.Runtime.CompilerServices.IndexerName("Items")]
+        public Category this[BuiltInCategory categoryId] => get_Item(categoryId);
+
+        [System.Runtime.CompilerServices.IndexerName("Items")]
+        public Category this[string name] => get_Item(name);
+
         public Category get_Item(BuiltInCategory categoryId)
         {
             if (categoryId == BuiltInCategory.INVALID)

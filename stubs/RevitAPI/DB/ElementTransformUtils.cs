@@ -24,6 +24,21 @@ namespace Autodesk.Revit.DB
                 RotateElement(document, id, axis, angle);
         }
 
+        public static void MirrorElements(Document document, ICollection<ElementId> elementsToMirror, Plane plane, bool mirrorCopies)
+        {
+            Transform reflection = Transform.CreateReflection(plane);
+            foreach (Element element in elementsToMirror.Select(document.GetElement).Where(e => e != null).ToList())
+            {
+                Element target = mirrorCopies ? element.CopyInto(document) : element;
+                if (target.Location is LocationCurve curve)
+                    curve.Curve = curve.Curve.CreateTransformed(reflection);
+                else if (target.Location is LocationPoint point)
+                    point.Point = reflection.OfPoint(point.Point);
+                if (target is FamilyInstance instance)
+                    instance.Mirrored = !instance.Mirrored;
+            }
+        }
+
         public static ICollection<ElementId> CopyElement(Document document, ElementId elementToCopy, XYZ translation) =>
             CopyElements(document, new List<ElementId> { elementToCopy }, translation);
 

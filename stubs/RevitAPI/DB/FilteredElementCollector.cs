@@ -12,24 +12,24 @@ namespace Autodesk.Revit.DB
         private readonly Document _document;
         private IEnumerable<Element> _elements;
 
-        public FilteredElementCollector(Document document)
+        public FilteredElementCollector(Document doc)
         {
-            _document = document;
-            _elements = document.AllElements;
+            _document = doc;
+            _elements = doc.AllElements;
         }
 
-        public FilteredElementCollector(Document document, ElementId viewId)
+        public FilteredElementCollector(Document doc, ElementId ownerViewId)
         {
-            _document = document;
+            _document = doc;
             // Elements seen in a view: model elements and the view's own annotation, not types nor other views' elements.
-            _elements = document.AllElements.Where(e => !(e is ElementType) && (e.OwnerViewId == ElementId.InvalidElementId || e.OwnerViewId == viewId) && !e.HiddenInViews.Contains(viewId));
+            _elements = doc.AllElements.Where(e => !(e is ElementType) && (e.OwnerViewId == ElementId.InvalidElementId || e.OwnerViewId == ownerViewId) && !e.HiddenInViews.Contains(ownerViewId));
         }
 
-        public FilteredElementCollector(Document document, ICollection<ElementId> elementIds)
+        public FilteredElementCollector(Document doc, ICollection<ElementId> elementIds)
         {
-            _document = document;
+            _document = doc;
             var ids = new HashSet<ElementId>(elementIds);
-            _elements = document.AllElements.Where(e => ids.Contains(e.Id));
+            _elements = doc.AllElements.Where(e => ids.Contains(e.Id));
         }
 
         public FilteredElementCollector OfClass(Type type) => WherePasses(new ElementClassFilter(type));

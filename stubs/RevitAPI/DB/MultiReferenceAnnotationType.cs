@@ -10,5 +10,9 @@ namespace Autodesk.Revit.DB
             : base(document)
         {
         }
+
+        public ElementId TagTypeId { get; set; } = ElementId.InvalidElementId;
+
+        public ElementId DimensionStyleId { get; set; } = ElementId.InvalidElementId;
     }
 }

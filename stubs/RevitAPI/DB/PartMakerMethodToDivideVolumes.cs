@@ -5,6 +5,8 @@ namespace Autodesk.Revit.DB
     {
         public double DivisionGap { get; set; }
 
+        public ElementId DivisionRuleId { get; set; } = ElementId.InvalidElementId;
+
         public bool DivisionPatternMirror { get; set; }
 
         public double DivisionRotationAngle { get; set; }

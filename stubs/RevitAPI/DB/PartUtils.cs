@@ -25,16 +25,16 @@ namespace Autodesk.Revit.DB
         public static PartMaker GetAssociatedPartMaker(Document document, ElementId elementId) =>
             document.AllElements.OfType<PartMaker>().FirstOrDefault(m => m.SourceIds.Contains(elementId));
 
-        public static ICollection<ElementId> GetAssociatedParts(Document document, ElementId elementId, bool includePartsWithAssociatedParts, bool includeAllChildren)
+        public static ICollection<ElementId> GetAssociatedParts(Document document, ElementId elementId, bool includeChildren, bool includeNestedChildren)
         {
             var parts = new List<ElementId>();
             foreach (Part part in document.AllElements.OfType<Part>().Where(p => p.SourceId == elementId))
             {
                 bool hasChildren = document.AllElements.OfType<Part>().Any(p => p.SourceId == part.Id);
-                if (!hasChildren || includePartsWithAssociatedParts)
+                if (!hasChildren || includeChildren)
                     parts.Add(part.Id);
-                if (includeAllChildren)
-                    parts.AddRange(GetAssociatedParts(document, part.Id, includePartsWithAssociatedParts, true));
+                if (includeNestedChildren)
+                    parts.AddRange(GetAssociatedParts(document, part.Id, includeChildren, true));
             }
 
             return parts;

@@ -77,6 +77,27 @@ namespace Autodesk.Revit.DB
 
         public bool IsValidCombinedParameters(IList<TableCellCombinedParameterData> data) => data != null && data.Count > 0;
 
+        public ScheduleField InsertCombinedParameterField(IList<TableCellCombinedParameterData> data, string name, int index)
+        {
+            var field = new ScheduleField(new ScheduleFieldId(_nextFieldId++), new SchedulableField(ScheduleFieldType.CombinedParameter), name);
+            _fields.Insert(index, field);
+            return field;
+        }
+
+        public bool CanFilter() => true;
+
+        public void SetFilters(IList<ScheduleFilter> filters)
+        {
+            _filters.Clear();
+            _filters.AddRange(filters);
+        }
+
+        public void SetSortGroupFields(IList<ScheduleSortGroupField> fields)
+        {
+            _sortGroupFields.Clear();
+            _sortGroupFields.AddRange(fields);
+        }
+
         public void AddSortGroupField(ScheduleSortGroupField sortGroupField) => _sortGroupFields.Add(sortGroupField);
 
         public int GetSortGroupFieldCount() => _sortGroupFields.Count;
