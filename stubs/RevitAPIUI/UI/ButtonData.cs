@@ -11,8 +11,21 @@ namespace Autodesk.Revit.UI
 
         public string Text { get; set; }
 
-        public System.Windows.Media.ImageSource Image { get; set; }
+        // Images are kept as objects, so that the type loads where WPF is absent (the host program runs under Mono).
+        internal object ImageValue;
 
-        public System.Windows.Media.ImageSource LargeImage { get; set; }
+        public System.Windows.Media.ImageSource Image
+        {
+            get => (System.Windows.Media.ImageSource)ImageValue;
+            set => ImageValue = value;
+        }
+
+        internal object LargeImageValue;
+
+        public System.Windows.Media.ImageSource LargeImage
+        {
+            get => (System.Windows.Media.ImageSource)LargeImageValue;
+            set => LargeImageValue = value;
+        }
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for the host API (RevitAPIUI): Autodesk.Revit.UI.UIApplication, the running host session as a command sees it: it hands on the active document.
 using System;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI.Events;
@@ -9,6 +10,8 @@ namespace Autodesk.Revit.UI
 {
     public class UIApplication
     {
+        private static readonly ConditionalWeakTable<Application, UIDocument> ActiveDocuments = new ConditionalWeakTable<Application, UIDocument>();
+
         private readonly Dictionary<Guid, DockablePane> _panes = new Dictionary<Guid, DockablePane>();
 
         public UIApplication(Application application)
@@ -18,7 +21,17 @@ namespace Autodesk.Revit.UI
 
         public Application Application { get; }
 
-        public UIDocument ActiveUIDocument { get; set; }
+        /// <summary>The active document belongs to the application: every UIApplication made on it sees the same one.</summary>
+        public UIDocument ActiveUIDocument
+        {
+            get => ActiveDocuments.TryGetValue(Application, out UIDocument document) ? document : null;
+            set
+            {
+                ActiveDocuments.Remove(Application);
+                if (value != null)
+                    ActiveDocuments.Add(Application, value);
+            }
+        }
 
         public AddInId ActiveAddInId { get; set; } = new AddInId(Guid.Empty);
 
