@@ -1,0 +1,12 @@
+using Autodesk.Revit.DB;
+
+namespace EltaTo.ElementExtentions
+{
+    /// <summary>
+    /// Holds the open document (and the application it belongs to) that a tool works on.
+    /// </summary>
+    public class DocumentContainer
+    {
+        public Document Doc { get; set; }
+    }
+}
