@@ -57,6 +57,12 @@ namespace Autodesk.Revit.DB
 
         public Element SuperComponent { get; set; }
 
+        /// <summary>Ids of the instances nested in this one (whose SuperComponent is this).</summary>
+        public ICollection<ElementId> GetSubComponentIds() =>
+            Document == null
+                ? new List<ElementId>()
+                : Document.AllElements.OfType<FamilyInstance>().Where(fi => fi.SuperComponent != null && fi.SuperComponent.Id == Id).Select(fi => fi.Id).ToList();
+
         public Mechanical.Space Space { get; set; }
 
         public Architecture.Room Room { get; set; }
