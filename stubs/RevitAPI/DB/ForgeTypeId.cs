@@ -15,9 +15,9 @@ namespace Autodesk.Revit.DB
             TypeId = typeId ?? string.Empty;
         }
 
-        public string TypeId { get; }
+        public string TypeId { get; set; }
 
-        public bool Empty() => TypeId.Length == 0;
+        public bool Empty() => string.IsNullOrEmpty(TypeId);
 
         public static bool operator ==(ForgeTypeId left, ForgeTypeId right) =>
             ReferenceEquals(left, right) || (!(left is null) && left.Equals(right));

@@ -1,7 +1,4 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.TextNoteType.
-using System;
-using System.Collections.Generic;
-
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.TextNoteType, the type of a text note.
 namespace Autodesk.Revit.DB
 {
     public class TextNoteType : ElementType
