@@ -6,7 +6,7 @@ namespace Autodesk.Revit.DB
         internal static StorageType StorageTypeOf(BuiltInParameter parameter)
         {
             string name = parameter.ToString();
-            if (name == "ID_PARAM" || name.EndsWith("_ID_PARAM") || name == "ELEM_TYPE_PARAM" || name == "ELEM_FAMILY_PARAM"
+            if (name == "ID_PARAM" || name == "ELEM_CATEGORY_PARAM" || name == "ELEM_CATEGORY_PARAM_MT" || name.EndsWith("_ID_PARAM") || name == "ELEM_TYPE_PARAM" || name == "ELEM_FAMILY_PARAM"
                 || name == "ELEM_FAMILY_AND_TYPE_PARAM" || name.EndsWith("LEVEL_PARAM") || name == "ELEM_PARTITION_PARAM"
                 || name.Contains("_TYPE_PARAM") || name.EndsWith("KEY_REF_PARAM") || name.EndsWith("_PHASE") || name.EndsWith("TEMPLATE_ID"))
                 return StorageType.ElementId;

@@ -93,7 +93,28 @@ namespace Autodesk.Revit.DB
                 _parameters.Add(parameter);
             }
 
+            ElementId derived = DerivedId(parameterId);
+            if (derived != null)
+                parameter.SetDerived(derived);
             return parameter;
+        }
+
+        /// <summary>The values the host keeps itself: the element's id, category, type and family.</summary>
+        private ElementId DerivedId(BuiltInParameter parameterId)
+        {
+            switch (parameterId)
+            {
+                case BuiltInParameter.ID_PARAM:
+                    return Id;
+                case BuiltInParameter.ELEM_CATEGORY_PARAM:
+                    return Category?.Id ?? ElementId.InvalidElementId;
+                case BuiltInParameter.ELEM_TYPE_PARAM:
+                    return GetTypeId();
+                case BuiltInParameter.ELEM_FAMILY_PARAM:
+                    return (this as FamilySymbol)?.Family?.Id ?? (this as FamilyInstance)?.Symbol?.Family?.Id ?? ElementId.InvalidElementId;
+                default:
+                    return null;
+            }
         }
 
         public Parameter get_Parameter(Definition definition) =>

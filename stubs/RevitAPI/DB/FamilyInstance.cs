@@ -23,6 +23,13 @@ namespace Autodesk.Revit.DB
             }
         }
 
+        /// <summary>An instance is named after its type.</summary>
+        public override string Name
+        {
+            get => Symbol?.Name ?? base.Name;
+            set => base.Name = value;
+        }
+
         public Element Host { get; set; }
 
         public Reference HostFace { get; set; }

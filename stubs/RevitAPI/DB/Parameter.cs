@@ -75,6 +75,13 @@ namespace Autodesk.Revit.DB
 
         public ForgeTypeId GetUnitTypeId() => Definition.GetDataType() == SpecTypeId.Angle ? UnitTypeId.Radians : UnitTypeId.Feet;
 
+        /// <summary>Sets a value the host derives from the element; the user cannot change it.</summary>
+        internal void SetDerived(ElementId value)
+        {
+            _value = value;
+            ReadOnly = true;
+        }
+
         internal Parameter CopyFor(Element element) => new Parameter(element, Definition, StorageType) { _value = _value, ReadOnly = ReadOnly, UserModifiable = UserModifiable };
 
         public bool Set(double value) => Store(StorageType.Double, value);
