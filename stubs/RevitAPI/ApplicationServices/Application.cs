@@ -22,8 +22,6 @@ namespace Autodesk.Revit.ApplicationServices
 
         public ProductType Product { get; set; } = ProductType.Revit;
 
-        public string Username { get; set; } = "user";
-
         public string LoginUserId { get; set; } = string.Empty;
 
         public AddInId ActiveAddInId { get; set; } = new AddInId(Guid.Empty);
@@ -31,10 +29,6 @@ namespace Autodesk.Revit.ApplicationServices
         public string SharedParametersFilename { get; set; } = string.Empty;
 
         public double ShortCurveTolerance => 1.0 / 256.0;
-
-        public double VertexTolerance => 0.0005233832795;
-
-        public double AngleTolerance => 0.00174532925199433;
 
         public DocumentSet Documents { get; } = new DocumentSet();
 

@@ -13,7 +13,5 @@ namespace Autodesk.Revit.DB
         }
 
         public Guid GetGUID() => _guid;
-
-        public string GetAddInName() => _guid.ToString();
     }
 }

@@ -32,14 +32,6 @@ namespace Autodesk.Revit.DB
 
         public ICollection<ElementId> GetMemberIds() => _members.ToList();
 
-        public void SetMemberIds(ICollection<ElementId> memberIds)
-        {
-            foreach (ElementId id in _members)
-                SetAssembly(id, ElementId.InvalidElementId);
-            _members.Clear();
-            AddMemberIds(memberIds);
-        }
-
         public void AddMemberIds(ICollection<ElementId> memberIds)
         {
             foreach (ElementId id in memberIds.Where(i => !_members.Contains(i)))
@@ -49,18 +41,7 @@ namespace Autodesk.Revit.DB
             }
         }
 
-        public void RemoveMemberIds(ICollection<ElementId> memberIds)
-        {
-            foreach (ElementId id in memberIds)
-            {
-                _members.Remove(id);
-                SetAssembly(id, ElementId.InvalidElementId);
-            }
-        }
-
         public Transform GetTransform() => Transform;
-
-        public void SetTransform(Transform transform) => Transform = transform;
 
         private void SetAssembly(ElementId memberId, ElementId assemblyId)
         {

@@ -18,9 +18,5 @@ namespace Autodesk.Revit.DB
                     return new Solid(null, null, Math.Min(0, solid0.Volume));
             }
         }
-
-        public static void ExecuteBooleanOperationModifyingOriginalSolid(Solid solid0, Solid solid1, BooleanOperationsType booleanType)
-        {
-        }
     }
 }

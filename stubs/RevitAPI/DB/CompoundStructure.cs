@@ -17,8 +17,6 @@ namespace Autodesk.Revit.DB
 
         public int LayerCount => _layers.Count;
 
-        public int StructuralMaterialIndex { get; set; } = -1;
-
         public static CompoundStructure CreateSimpleCompoundStructure(IList<CompoundStructureLayer> layers) => new CompoundStructure(layers);
 
         public IList<CompoundStructureLayer> GetLayers() => _layers.ToList();
@@ -30,12 +28,6 @@ namespace Autodesk.Revit.DB
         }
 
         public double GetWidth() => _layers.Sum(l => l.Width);
-
-        public double GetLayerWidth(int layerIdx) => _layers[layerIdx].Width;
-
-        public MaterialFunctionAssignment GetLayerFunction(int layerIdx) => _layers[layerIdx].Function;
-
-        public ElementId GetMaterialId(int layerIdx) => _layers[layerIdx].MaterialId;
 
         /// <summary>Index of the first core layer.</summary>
         public int GetFirstCoreLayerIndex()
@@ -50,10 +42,5 @@ namespace Autodesk.Revit.DB
             int index = _layers.FindLastIndex(l => l.Function == MaterialFunctionAssignment.Structure);
             return index < 0 ? _layers.Count - 1 : index;
         }
-
-        public int GetNumberOfShellLayers(ShellLayerType shellLayerType) =>
-            shellLayerType == ShellLayerType.Exterior ? GetFirstCoreLayerIndex() : _layers.Count - 1 - GetLastCoreLayerIndex();
-
-        public bool IsCoreLayer(int layerIdx) => layerIdx >= GetFirstCoreLayerIndex() && layerIdx <= GetLastCoreLayerIndex();
     }
 }

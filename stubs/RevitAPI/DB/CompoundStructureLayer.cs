@@ -21,9 +21,5 @@ namespace Autodesk.Revit.DB
         public ElementId MaterialId { get; set; } = ElementId.InvalidElementId;
 
         public int LayerId { get; internal set; }
-
-        public bool LayerCapFlag { get; set; }
-
-        public bool IsStructuralDeck { get; set; }
     }
 }

@@ -55,8 +55,6 @@ namespace Autodesk.Revit.DB
             _ => throw new ArgumentOutOfRangeException(nameof(index)),
         };
 
-        public Reference GetEndPointReference(int index) => new Reference(null) { GlobalPoint = GetEndPoint(index) };
-
         public XYZ Evaluate(double parameter, bool normalized) =>
             PointAt(normalized ? ComputeRawParameter(parameter) : parameter);
 
@@ -89,15 +87,6 @@ namespace Autodesk.Revit.DB
             if (Math.Abs(parameter - StartParameter) < 1e-9) end = 0;
             else if (Math.Abs(parameter - EndParameter) < 1e-9) end = 1;
             return IsInside(parameter);
-        }
-
-        public void MakeBound(double startParameter, double endParameter)
-        {
-            if (endParameter <= startParameter)
-                throw new Exceptions.ArgumentsInconsistentException("The end parameter must be greater than the start parameter.");
-            StartParameter = startParameter;
-            EndParameter = endParameter;
-            IsBound = true;
         }
 
         public virtual void MakeUnbound()
@@ -136,8 +125,6 @@ namespace Autodesk.Revit.DB
         }
 
         public double Distance(XYZ point) => Project(point).Distance;
-
-        public void SetGraphicsStyleId(ElementId id) => GraphicsStyleId = id;
 
         public SetComparisonResult Intersect(Curve curve) => Intersect(curve, out _);
 

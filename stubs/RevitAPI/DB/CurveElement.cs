@@ -11,7 +11,5 @@ namespace Autodesk.Revit.DB
         public Curve GeometryCurve { get; set; }
 
         public SketchPlane SketchPlane { get; set; }
-
-        public Element LineStyle { get; set; }
     }
 }

@@ -14,8 +14,6 @@ namespace Autodesk.Revit.DB
         {
         }
 
-        public int NumberOfCurves() => _curves.Count;
-
         public static CurveLoop Create(IList<Curve> curves)
         {
             var loop = new CurveLoop();
@@ -29,9 +27,6 @@ namespace Autodesk.Revit.DB
         public static CurveLoop CreateViaTransform(CurveLoop loop, Transform transform) =>
             Create(loop._curves.Select(c => c.CreateTransformed(transform)).ToList());
 
-        public static CurveLoop CreateViaOffset(CurveLoop original, double offsetDist, XYZ normal) =>
-            Create(original._curves.Select(c => c.CreateOffset(offsetDist, normal)).ToList());
-
         public void Append(Curve curve)
         {
             if (_curves.Count > 0 && !_curves[_curves.Count - 1].GetEndPoint(1).IsAlmostEqualTo(curve.GetEndPoint(0), 1.0e-6))
@@ -40,10 +35,6 @@ namespace Autodesk.Revit.DB
         }
 
         public bool IsOpen() => _curves.Count == 0 || !_curves[_curves.Count - 1].GetEndPoint(1).IsAlmostEqualTo(_curves[0].GetEndPoint(0), 1.0e-6);
-
-        public double GetExactLength() => _curves.Sum(c => c.Length);
-
-        public bool HasPlane() => GetPlane() != null;
 
         public Plane GetPlane()
         {
@@ -81,8 +72,6 @@ namespace Autodesk.Revit.DB
             for (int i = 0; i < _curves.Count; i++)
                 _curves[i] = _curves[i].CreateTransformed(transform);
         }
-
-        public CurveLoopIterator GetCurveLoopIterator() => new CurveLoopIterator(_curves);
 
         public IEnumerator<Curve> GetEnumerator() => _curves.GetEnumerator();
 

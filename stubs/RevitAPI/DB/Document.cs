@@ -35,8 +35,6 @@ namespace Autodesk.Revit.DB
 
         public bool IsFamilyDocument { get; set; }
 
-        public bool IsWorkshared { get; set; }
-
         public bool IsLinked { get; set; }
 
         public bool IsReadOnly { get; set; }
@@ -127,8 +125,6 @@ namespace Autodesk.Revit.DB
         {
         }
 
-        public bool AutoJoinElements() => true;
-
         public StorageType get_TypeOfStorage(BuiltInParameter parameterId) => BuiltInParameters.StorageTypeOf(parameterId);
 
         public Units GetUnits() => new Units(DisplayUnitSystem == DisplayUnit.METRIC ? UnitSystem.Metric : UnitSystem.Imperial);
@@ -170,8 +166,6 @@ namespace Autodesk.Revit.DB
 
         public bool LoadFamilySymbol(string filename, string name, IFamilyLoadOptions familyLoadOptions, out FamilySymbol symbol) =>
             LoadFamilySymbol(filename, name, out symbol);
-
-        public Document EditFamily(Family loadedFamily) => new Document(Application) { IsFamilyDocument = true, Title = loadedFamily.Name, OwnerFamily = loadedFamily };
 
         public Family LoadFamily(Document targetDocument) => targetDocument.AllElements.OfType<Family>().FirstOrDefault(f => f.Name == Title)
             ?? new Family(targetDocument) { Name = Title };

@@ -18,8 +18,6 @@ namespace Autodesk.Revit.DB
 
         public Curve AsCurve() => _curve?.Clone();
 
-        public Curve AsCurveFollowingFace(Face faceForDir) => AsCurve();
-
         public XYZ Evaluate(double param) => _curve.Evaluate(param, true);
 
         public IList<XYZ> Tessellate() => _curve?.Tessellate() ?? new List<XYZ>();

@@ -46,13 +46,7 @@ namespace Autodesk.Revit.DB
 
         public ElementId OwnerViewId { get; set; } = ElementId.InvalidElementId;
 
-        public bool ViewSpecific => OwnerViewId != ElementId.InvalidElementId;
-
         public ElementId AssemblyInstanceId { get; set; } = ElementId.InvalidElementId;
-
-        public ElementId CreatedPhaseId { get; set; } = ElementId.InvalidElementId;
-
-        public ElementId DemolishedPhaseId { get; set; } = ElementId.InvalidElementId;
 
         public WorksetId WorksetId { get; set; } = WorksetId.InvalidWorksetId;
 
@@ -80,8 +74,6 @@ namespace Autodesk.Revit.DB
         }
 
         public IList<Parameter> GetOrderedParameters() => _parameters.ToList();
-
-        public static bool IsExternalParameterName(string name) => !string.IsNullOrEmpty(name);
 
         /// <summary>A built-in parameter: made on first use, empty until set.</summary>
         public Parameter get_Parameter(BuiltInParameter parameterId)
@@ -152,8 +144,6 @@ namespace Autodesk.Revit.DB
             return new List<ElementId>(elementIds);
         }
 
-        public bool IsValidType(ElementId typeId) => true;
-
         public ICollection<ElementId> GetValidTypes() => new List<ElementId>();
 
         public Entity GetEntity(Schema schema) =>
@@ -167,8 +157,6 @@ namespace Autodesk.Revit.DB
         }
 
         public bool DeleteEntity(Schema schema) => schema != null && _entities.Remove(schema.GUID);
-
-        public IList<Guid> GetEntitySchemaGuids() => _entities.Keys.ToList();
 
         internal void EraseEntities(Guid schemaGuid) => _entities.Remove(schemaGuid);
 
@@ -188,15 +176,8 @@ namespace Autodesk.Revit.DB
 
         public ICollection<ElementId> GetMaterialIds(bool returnPaintMaterials) => new List<ElementId>();
 
-        public IList<ElementId> GetDependentElements(ElementFilter filter) =>
-            Document == null
-                ? new List<ElementId>()
-                : Document.AllElements.Where(e => e != this && (e.OwnerOf == Id) && (filter == null || filter.PassesFilter(e))).Select(e => e.Id).ToList();
-
         /// <summary>The element that owns this one (a host, a group, an assembly), for dependent-element lookups.</summary>
         internal ElementId OwnerOf { get; set; } = ElementId.InvalidElementId;
-
-        public ElementOnPhaseStatus GetPhaseStatus(ElementId phaseId) => ElementOnPhaseStatus.Existing;
 
         /// <summary>A copy of the element with a new id in the document: parameters, entities and location copied.</summary>
         internal Element CopyInto(Document document)

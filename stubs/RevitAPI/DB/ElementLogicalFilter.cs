@@ -13,8 +13,6 @@ namespace Autodesk.Revit.DB
 
         internal List<ElementFilter> Filters { get; }
 
-        public IList<ElementFilter> GetFilters() => Filters.ToList();
-
         public void SetFilters(IList<ElementFilter> filters)
         {
             Filters.Clear();

@@ -30,8 +30,6 @@ namespace Autodesk.Revit.DB
             _categoryIds = categoryIds.ToList();
         }
 
-        public ICollection<ElementId> GetCategoryIds() => _categoryIds.ToList();
-
         internal override bool Matches(Element element) => element.Category != null && _categoryIds.Contains(element.Category.Id);
     }
 }

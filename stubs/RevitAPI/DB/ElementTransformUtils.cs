@@ -9,12 +9,6 @@ namespace Autodesk.Revit.DB
         public static void MoveElement(Document document, ElementId elementToMove, XYZ translation) =>
             document.GetElement(elementToMove)?.Location?.Move(translation);
 
-        public static void MoveElements(Document document, ICollection<ElementId> elementsToMove, XYZ translation)
-        {
-            foreach (ElementId id in elementsToMove)
-                MoveElement(document, id, translation);
-        }
-
         public static void RotateElement(Document document, ElementId elementToRotate, Line axis, double angle) =>
             document.GetElement(elementToRotate)?.Location?.Rotate(axis, angle);
 

@@ -10,10 +10,6 @@ namespace Autodesk.Revit.DB
 
         public virtual string FamilyName { get; set; } = string.Empty;
 
-        public bool CanBeDeleted => true;
-
-        public bool CanBeRenamed => true;
-
         public virtual ElementType Duplicate(string name)
         {
             var copy = (ElementType)System.Activator.CreateInstance(GetType(), Document);

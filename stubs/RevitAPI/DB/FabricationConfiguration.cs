@@ -14,7 +14,5 @@ namespace Autodesk.Revit.DB
             Configurations.TryGetValue(document, out FabricationConfiguration configuration) ? configuration : (Configurations[document] = new FabricationConfiguration());
 
         public IList<FabricationService> GetAllLoadedServices() => Services.ToList();
-
-        public IList<FabricationService> GetAllServices() => Services.ToList();
     }
 }

@@ -19,10 +19,6 @@ namespace Autodesk.Revit.DB
 
         public ElementId MaterialElementId { get; set; } = ElementId.InvalidElementId;
 
-        public bool IsTwoSided { get; set; }
-
-        public bool OrientationMatchesSurfaceOrientation { get; set; } = true;
-
         public virtual double Area => 0;
 
         public EdgeArrayArray EdgeLoops
@@ -69,8 +65,6 @@ namespace Autodesk.Revit.DB
             result = null;
             return FaceIntersectionFaceResult.NonIntersecting;
         }
-
-        public Surface GetSurface() => null;
 
         public Mesh Triangulate() => new Mesh();
 

@@ -14,30 +14,10 @@ namespace Autodesk.Revit.DB
             return this;
         }
 
-        public IFailuresPreprocessor GetFailuresPreprocessor() => _preprocessor;
-
         public FailureHandlingOptions SetClearAfterRollback(bool clearAfterRollback)
         {
             _clearAfterRollback = clearAfterRollback;
             return this;
         }
-
-        public bool GetClearAfterRollback() => _clearAfterRollback;
-
-        public FailureHandlingOptions SetForcedModalHandling(bool forcedModal)
-        {
-            _forcedModalHandling = forcedModal;
-            return this;
-        }
-
-        public bool GetForcedModalHandling() => _forcedModalHandling;
-
-        public FailureHandlingOptions SetDelayedMiniWarnings(bool delayedMiniWarnings)
-        {
-            _delayedMiniWarnings = delayedMiniWarnings;
-            return this;
-        }
-
-        public bool GetDelayedMiniWarnings() => _delayedMiniWarnings;
     }
 }

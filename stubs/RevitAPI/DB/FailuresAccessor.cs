@@ -33,8 +33,6 @@ namespace Autodesk.Revit.DB
                 _messages.Remove(failure);
         }
 
-        public void DeleteAllWarnings() => _messages.RemoveAll(m => m.GetSeverity() == FailureSeverity.Warning);
-
         public void ResolveFailure(FailureMessageAccessor failure) => _messages.Remove(failure);
     }
 }

@@ -19,10 +19,6 @@ namespace Autodesk.Revit.DB
             set => Category = value;
         }
 
-        public bool IsEditable { get; set; } = true;
-
-        public bool IsInPlace { get; set; }
-
         public Structure.StructuralMaterialType StructuralMaterialType { get; set; }
 
         public ISet<ElementId> GetFamilySymbolIds() =>

@@ -52,15 +52,11 @@ namespace Autodesk.Revit.DB
 
         public bool IsWorkPlaneFlipped { get; set; }
 
-        public bool CanRotate => true;
-
         public StructuralType StructuralType { get; set; } = StructuralType.NonStructural;
 
         public StructuralInstanceUsage StructuralUsage { get; set; } = StructuralInstanceUsage.Undefined;
 
         public StructuralMaterialType StructuralMaterialType { get; set; } = StructuralMaterialType.Undefined;
-
-        public ElementId StructuralMaterialId { get; set; } = ElementId.InvalidElementId;
 
         public Element SuperComponent { get; set; }
 

@@ -42,11 +42,7 @@ namespace Autodesk.Revit.DB
 
         public FilteredElementCollector WhereElementIsNotElementType() => WherePasses(new ElementIsElementTypeFilter(true));
 
-        public FilteredElementCollector WhereElementIsViewIndependent() => WherePasses(new ElementOwnerViewFilter(ElementId.InvalidElementId));
-
         public FilteredElementCollector WhereElementIsCurveDriven() => WherePasses(new ElementIsCurveDrivenFilter());
-
-        public FilteredElementCollector OwnedByView(ElementId viewId) => WherePasses(new ElementOwnerViewFilter(viewId));
 
         public FilteredElementCollector Excluding(ICollection<ElementId> idsToExclude) => WherePasses(new ExclusionFilter(idsToExclude));
 
@@ -64,20 +60,11 @@ namespace Autodesk.Revit.DB
             return this;
         }
 
-        public FilteredElementCollector UnionWith(FilteredElementCollector other)
-        {
-            IEnumerable<Element> previous = _elements;
-            _elements = previous.Union(other).OrderBy(e => e.Id.Value).ToList();
-            return this;
-        }
-
         public IList<Element> ToElements() => _elements.ToList();
 
         public ICollection<ElementId> ToElementIds() => _elements.Select(e => e.Id).ToList();
 
         public Element FirstElement() => _elements.FirstOrDefault();
-
-        public ElementId FirstElementId() => FirstElement()?.Id ?? ElementId.InvalidElementId;
 
         public int GetElementCount() => _elements.Count();
 

@@ -24,9 +24,6 @@ namespace Autodesk.Revit.DB
 
         public static bool operator !=(ForgeTypeId left, ForgeTypeId right) => !(left == right);
 
-        /// <summary>Same type, whatever the version suffix.</summary>
-        public bool SameTypeIdAs(ForgeTypeId other) => !(other is null) && Unversioned(TypeId) == Unversioned(other.TypeId);
-
         public bool Equals(ForgeTypeId other) => !(other is null) && TypeId == other.TypeId;
 
         public override bool Equals(object obj) => obj is ForgeTypeId other && Equals(other);

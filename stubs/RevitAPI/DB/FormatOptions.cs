@@ -20,7 +20,5 @@ namespace Autodesk.Revit.DB
         public bool UseDefault { get; set; }
 
         public ForgeTypeId GetUnitTypeId() => _unitTypeId;
-
-        public void SetUnitTypeId(ForgeTypeId unitTypeId) => _unitTypeId = unitTypeId;
     }
 }

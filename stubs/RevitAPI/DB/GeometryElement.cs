@@ -14,8 +14,6 @@ namespace Autodesk.Revit.DB
             _objects = objects?.ToList() ?? new List<GeometryObject>();
         }
 
-        public Material MaterialElement { get; set; }
-
         public GeometryElement GetTransformed(Transform transform) =>
             new GeometryElement(_objects.Select(o => GeometryTransforms.Transformed(o, transform)));
 

@@ -15,8 +15,6 @@ namespace Autodesk.Revit.DB
 
         public Element Symbol { get; set; }
 
-        public GeometryElement SymbolGeometry => _symbolGeometry;
-
         public GeometryElement GetSymbolGeometry() => _symbolGeometry;
 
         public GeometryElement GetSymbolGeometry(Transform transform) => _symbolGeometry.GetTransformed(transform);

@@ -7,7 +7,5 @@ namespace Autodesk.Revit.DB
 
         public int Id { get; set; }
 
-        public bool IsElementGeometry { get; set; }
-
     }
 }

@@ -15,9 +15,5 @@ namespace Autodesk.Revit.DB
         public bool HasLeader { get; set; }
 
         public LeaderEndCondition LeaderEndCondition { get; set; } = LeaderEndCondition.Attached;
-
-        public ElementId TaggedLocalElementId { get; set; } = ElementId.InvalidElementId;
-
-        public string TagText { get; set; } = string.Empty;
     }
 }

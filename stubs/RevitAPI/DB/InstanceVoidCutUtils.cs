@@ -11,16 +11,8 @@ namespace Autodesk.Revit.DB
         public static void AddInstanceVoidCut(Document document, Element element, Element cuttingInstance) =>
             document.Relations.Add(Kind, element.Id, cuttingInstance.Id);
 
-        public static void RemoveInstanceVoidCut(Document document, Element element, Element cuttingInstance) =>
-            document.Relations.Remove(Kind, element.Id, cuttingInstance.Id);
-
-        public static bool InstanceVoidCutExists(Element element, Element cuttingInstance) =>
-            element.Document.Relations.Contains(Kind, element.Id, cuttingInstance.Id);
-
         public static bool IsVoidInstanceCuttingElement(Element element) => element.Document.Relations.Firsts(Kind, element.Id).Any();
 
         public static ICollection<ElementId> GetCuttingVoidInstances(Element element) => element.Document.Relations.Seconds(Kind, element.Id).ToList();
-
-        public static ICollection<ElementId> GetElementsBeingCut(Element element) => element.Document.Relations.Firsts(Kind, element.Id).ToList();
     }
 }

@@ -19,8 +19,6 @@ namespace Autodesk.Revit.DB
 
         public ElementId Id => BuiltInParameter != BuiltInParameter.INVALID ? new ElementId(BuiltInParameter) : new ElementId(System.Math.Abs(Name.GetHashCode() % 1000000) + 1000000);
 
-        public bool VariesAcrossGroups { get; set; }
-
         public bool Visible { get; set; } = true;
     }
 }

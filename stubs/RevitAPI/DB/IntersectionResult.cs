@@ -10,9 +10,5 @@ namespace Autodesk.Revit.DB
         public double Parameter { get; set; }
 
         public double Distance { get; set; }
-
-        public Edge EdgeObject { get; set; }
-
-        public double EdgeParameter { get; set; }
     }
 }

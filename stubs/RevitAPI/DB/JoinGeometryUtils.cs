@@ -15,19 +15,7 @@ namespace Autodesk.Revit.DB
             document.Relations.Add(Kind, firstElement.Id, secondElement.Id);
         }
 
-        public static void UnjoinGeometry(Document document, Element firstElement, Element secondElement)
-        {
-            if (!document.Relations.Remove(Kind, firstElement.Id, secondElement.Id) && !document.Relations.Remove(Kind, secondElement.Id, firstElement.Id))
-                throw new Exceptions.ArgumentException("The elements are not joined.");
-        }
-
         public static bool AreElementsJoined(Document document, Element firstElement, Element secondElement) =>
             document.Relations.Contains(Kind, firstElement.Id, secondElement.Id) || document.Relations.Contains(Kind, secondElement.Id, firstElement.Id);
-
-        public static ICollection<ElementId> GetJoinedElements(Document document, Element element) => document.Relations.Partners(Kind, element.Id).ToList();
-
-        public static void SwitchJoinOrder(Document document, Element firstElement, Element secondElement)
-        {
-        }
     }
 }

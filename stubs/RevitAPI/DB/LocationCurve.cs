@@ -16,8 +16,6 @@ namespace Autodesk.Revit.DB
 
         public ElementArray get_ElementsAtJoin(int end) => _joined.TryGetValue(end, out ElementArray elements) ? elements : (_joined[end] = new ElementArray());
 
-        public void set_ElementsAtJoin(int end, ElementArray elements) => _joined[end] = elements;
-
         public override bool Move(XYZ translation)
         {
             Curve = Curve.CreateTransformed(Transform.CreateTranslation(translation));

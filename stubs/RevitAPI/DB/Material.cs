@@ -12,8 +12,6 @@ namespace Autodesk.Revit.DB
 
         public string MaterialClass { get; set; } = string.Empty;
 
-        public string MaterialCategory { get; set; } = string.Empty;
-
         public static ElementId Create(Document document, string name) => new Material(document) { Name = name }.Id;
     }
 }

@@ -12,10 +12,6 @@ namespace Autodesk.Revit.DB
 
         public XYZ DimensionLineOrigin { get; set; } = XYZ.Zero;
 
-        public XYZ DimensionLineDirection { get; set; } = XYZ.BasisX;
-
-        public XYZ DimensionPlaneNormal { get; set; } = XYZ.BasisZ;
-
         public bool TagHasLeader { get; set; }
 
         public XYZ TagHeadPosition { get; set; } = XYZ.Zero;

@@ -12,7 +12,5 @@ namespace Autodesk.Revit.DB
         }
 
         public ElementId TagTypeId { get; set; } = ElementId.InvalidElementId;
-
-        public ElementId DimensionStyleId { get; set; } = ElementId.InvalidElementId;
     }
 }

@@ -40,15 +40,10 @@ namespace Autodesk.Revit.DB
             && point.Y >= MinimumPoint.Y - tolerance && point.Y <= MaximumPoint.Y + tolerance
             && point.Z >= MinimumPoint.Z - tolerance && point.Z <= MaximumPoint.Z + tolerance;
 
-        public bool ContainsOtherOutline(Outline other, double tolerance) =>
-            Contains(other.MinimumPoint, tolerance) && Contains(other.MaximumPoint, tolerance);
-
         public bool Intersects(Outline other, double tolerance) =>
             other.MinimumPoint.X <= MaximumPoint.X + tolerance && other.MaximumPoint.X >= MinimumPoint.X - tolerance
             && other.MinimumPoint.Y <= MaximumPoint.Y + tolerance && other.MaximumPoint.Y >= MinimumPoint.Y - tolerance
             && other.MinimumPoint.Z <= MaximumPoint.Z + tolerance && other.MaximumPoint.Z >= MinimumPoint.Z - tolerance;
-
-        public double GetDiagonalLength() => MinimumPoint.DistanceTo(MaximumPoint);
 
         public void Scale(double scaleFactor)
         {

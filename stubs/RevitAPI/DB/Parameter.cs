@@ -36,8 +36,6 @@ namespace Autodesk.Revit.DB
 
         public ElementId Id => Definition is InternalDefinition internalDefinition ? internalDefinition.Id : new ElementId(Math.Abs(Definition.Name.GetHashCode() % 1000000) + 1000000);
 
-        public bool IsInformational => false;
-
         public double AsDouble() => _value is double d ? d : _value is int i ? i : 0.0;
 
         public int AsInteger() => _value is int i ? i : _value is double d ? (int)d : 0;
@@ -91,23 +89,6 @@ namespace Autodesk.Revit.DB
         public bool Set(string value) => Store(StorageType.String, value);
 
         public bool Set(ElementId value) => Store(StorageType.ElementId, value);
-
-        public bool SetValueString(string valueString)
-        {
-            if (StorageType != StorageType.Double && StorageType != StorageType.Integer)
-                return false;
-            if (!double.TryParse(valueString, NumberStyles.Float, CultureInfo.CurrentCulture, out double value))
-                return false;
-            if (StorageType == StorageType.Integer)
-                return Set((int)value);
-            return Set(Definition.GetDataType() == SpecTypeId.Length ? UnitUtils.ConvertToInternalUnits(value, UnitTypeId.Millimeters) : value);
-        }
-
-        public bool ClearValue()
-        {
-            _value = null;
-            return true;
-        }
 
         private bool Store(StorageType storageType, object value)
         {

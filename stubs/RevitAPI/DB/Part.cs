@@ -23,10 +23,6 @@ namespace Autodesk.Revit.DB
         /// <summary>The part maker that made this part.</summary>
         internal ElementId MakerId { get; set; } = ElementId.InvalidElementId;
 
-        public ICollection<LinkElementId> GetSourceElementIds() => new List<LinkElementId> { new LinkElementId(SourceId) };
-
-        public ICollection<ElementId> GetSourceElementOriginalCategoryIds() => new List<ElementId> { OriginalCategoryId };
-
         public bool CanOffsetFace(Face face) => face is PlanarFace;
 
         public double GetFaceOffset(Face face) => _faceOffsets.TryGetValue(face, out double offset) ? offset : 0;

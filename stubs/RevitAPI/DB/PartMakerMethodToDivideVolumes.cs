@@ -11,10 +11,6 @@ namespace Autodesk.Revit.DB
 
         public double DivisionRotationAngle { get; set; }
 
-        public XYZ DivisionPatternOffset { get; set; } = XYZ.Zero;
-
-        public ElementId DivisionPattern { get; set; } = ElementId.InvalidElementId;
-
         public double ProfileOffset { get; set; }
 
         public bool ProfileFlipAcross { get; set; }

@@ -19,9 +19,6 @@ namespace Autodesk.Revit.DB
             }
         }
 
-        public static bool AreElementsValidForCreateParts(Document document, ICollection<ElementId> elementIds) =>
-            elementIds.All(id => document.GetElement(id) is HostObject && GetAssociatedPartMaker(document, id) == null);
-
         public static PartMaker GetAssociatedPartMaker(Document document, ElementId elementId) =>
             document.AllElements.OfType<PartMaker>().FirstOrDefault(m => m.SourceIds.Contains(elementId));
 
@@ -39,8 +36,6 @@ namespace Autodesk.Revit.DB
 
             return parts;
         }
-
-        public static bool HasAssociatedParts(Document document, ElementId elementId) => document.AllElements.OfType<Part>().Any(p => p.SourceId == elementId);
 
         public static PartMaker DivideParts(Document document, ICollection<ElementId> elementIdsToDivide, ICollection<ElementId> intersectingReferenceIds, IList<Curve> curveArray, ElementId sketchPlaneId)
         {
@@ -86,8 +81,6 @@ namespace Autodesk.Revit.DB
             PartMaker maker = part.Document.GetElement(part.MakerId) as PartMaker;
             return maker != null && maker.Merges ? maker.SourceIds.ToList() : new List<ElementId>();
         }
-
-        public static bool IsPartDerivedFromLink(Part part) => false;
 
         private static Part NewPart(Document document, PartMaker maker, Element source)
         {

@@ -51,8 +51,6 @@ namespace Autodesk.Revit.DB
             return new Plane(point1, x, n.CrossProduct(x).Normalize(), n);
         }
 
-        public static Plane Create(Frame frame) => new Plane(frame.Origin, frame.BasisX, frame.BasisY, frame.BasisZ);
-
         public override void Project(XYZ point, out UV uv, out double distance)
         {
             XYZ v = point.Subtract(Origin);
@@ -63,7 +61,5 @@ namespace Autodesk.Revit.DB
         public override XYZ Evaluate(UV parameters) => Origin.Add(XVec.Multiply(parameters.U)).Add(YVec.Multiply(parameters.V));
 
         public double SignedDistanceTo(XYZ point) => point.Subtract(Origin).DotProduct(Normal);
-
-        public Frame GetFrame() => new Frame(Origin, XVec, YVec, Normal);
     }
 }

@@ -10,20 +10,8 @@ namespace Autodesk.Revit.DB
 
         public string Number { get; set; } = string.Empty;
 
-        public string ClientName { get; set; } = string.Empty;
-
-        public string Address { get; set; } = string.Empty;
-
         public string Status { get; set; } = string.Empty;
 
-        public string IssueDate { get; set; } = string.Empty;
-
-        public string BuildingName { get; set; } = string.Empty;
-
         public string Author { get; set; } = string.Empty;
-
-        public string OrganizationName { get; set; } = string.Empty;
-
-        public string OrganizationDescription { get; set; } = string.Empty;
     }
 }

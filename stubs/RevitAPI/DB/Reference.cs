@@ -26,9 +26,6 @@ namespace Autodesk.Revit.DB
         public Reference CreateLinkReference(RevitLinkInstance linkInstance) =>
             new Reference(null) { ElementId = linkInstance.Id, LinkedElementId = ElementId, GlobalPoint = GlobalPoint };
 
-        public Reference CreateReferenceInLink() =>
-            new Reference(null) { ElementId = LinkedElementId, GlobalPoint = GlobalPoint };
-
         public bool EqualTo(Reference other) => other != null && ElementId == other.ElementId && LinkedElementId == other.LinkedElementId;
     }
 }

@@ -22,12 +22,6 @@ namespace Autodesk.Revit.DB
 
         public bool IsItemized { get; set; } = true;
 
-        public bool ShowGrandTotal { get; set; }
-
-        public bool ShowHeaders { get; set; } = true;
-
-        public bool IncludeLinkedFiles { get; set; }
-
         /// <summary>Count, and every parameter the category's elements in the document carry.</summary>
         public IList<SchedulableField> GetSchedulableFields()
         {
@@ -59,8 +53,6 @@ namespace Autodesk.Revit.DB
         public ScheduleField GetField(int index) => _fields[index];
 
         public ScheduleField GetField(ScheduleFieldId fieldId) => _fields.FirstOrDefault(f => f.FieldId.Equals(fieldId));
-
-        public ScheduleFieldId GetFieldId(int index) => _fields[index].FieldId;
 
         public IList<ScheduleFieldId> GetFieldOrder() => _fields.Select(f => f.FieldId).ToList();
 
@@ -102,13 +94,9 @@ namespace Autodesk.Revit.DB
 
         public int GetSortGroupFieldCount() => _sortGroupFields.Count;
 
-        public ScheduleSortGroupField GetSortGroupField(int index) => _sortGroupFields[index];
-
         public void ClearSortGroupFields() => _sortGroupFields.Clear();
 
         public void AddFilter(ScheduleFilter filter) => _filters.Add(filter);
-
-        public int GetFilterCount() => _filters.Count;
 
         public ScheduleFilter GetFilter(int index) => _filters[index];
 

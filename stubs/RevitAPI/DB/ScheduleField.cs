@@ -40,8 +40,6 @@ namespace Autodesk.Revit.DB
 
         public string GetName() => Name;
 
-        public SchedulableField GetSchedulableField() => new SchedulableField(FieldType, ParameterId);
-
         public IList<TableCellCombinedParameterData> GetCombinedParameters() => new List<TableCellCombinedParameterData>();
     }
 }

@@ -44,20 +44,6 @@ namespace Autodesk.Revit.DB
         /// <summary>The value compared with.</summary>
         internal object Value { get; private set; }
 
-        public bool IsStringValue => Value is string;
-
-        public bool IsDoubleValue => Value is double;
-
-        public bool IsIntegerValue => Value is int;
-
-        public bool IsElementIdValue => Value is ElementId;
-
         public string GetStringValue() => Value as string;
-
-        public double GetDoubleValue() => Value is double d ? d : 0;
-
-        public int GetIntegerValue() => Value is int i ? i : 0;
-
-        public ElementId GetElementIdValue() => Value as ElementId ?? ElementId.InvalidElementId;
     }
 }

@@ -23,9 +23,5 @@ namespace Autodesk.Revit.DB
         public ScheduleSortOrder SortOrder { get; set; } = ScheduleSortOrder.Ascending;
 
         public bool ShowHeader { get; set; }
-
-        public bool ShowFooter { get; set; }
-
-        public bool ShowBlankLine { get; set; }
     }
 }

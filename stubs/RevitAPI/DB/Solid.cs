@@ -20,8 +20,6 @@ namespace Autodesk.Revit.DB
 
         public double Volume { get; }
 
-        public double SurfaceArea => FaceList.Sum(f => f.Area);
-
         public FaceArray Faces
         {
             get
@@ -53,7 +51,5 @@ namespace Autodesk.Revit.DB
         }
 
         public BoundingBoxXYZ GetBoundingBox() => GeometryTransforms.BoxOf(EdgeList.Select(e => (GeometryObject)e.AsCurve()).Where(c => c != null));
-
-        public SolidCurveIntersection IntersectWithCurve(Curve curve, SolidCurveIntersectionOptions options) => new SolidCurveIntersection();
     }
 }

@@ -14,27 +14,6 @@ namespace Autodesk.Revit.DB
         public static void AddCutBetweenSolids(Document document, Element solidToBeCut, Element cuttingSolid, bool splitFacesOfCuttingSolid) =>
             AddCutBetweenSolids(document, solidToBeCut, cuttingSolid);
 
-        public static void RemoveCutBetweenSolids(Document document, Element first, Element second)
-        {
-            document.Relations.Remove(Kind, first.Id, second.Id);
-            document.Relations.Remove(Kind, second.Id, first.Id);
-        }
-
-        public static bool CutExistsBetweenElements(Element first, Element second, out bool firstCutsSecond)
-        {
-            Document document = first.Document;
-            firstCutsSecond = document.Relations.Contains(Kind, second.Id, first.Id);
-            return firstCutsSecond || document.Relations.Contains(Kind, first.Id, second.Id);
-        }
-
-        public static bool CanElementCutElement(Element cuttingElement, Element cutElement, out CutFailureReason reason)
-        {
-            reason = CutFailureReason.CutAllowed;
-            return cuttingElement.Id != cutElement.Id;
-        }
-
         public static ICollection<ElementId> GetCuttingSolids(Element element) => element.Document.Relations.Seconds(Kind, element.Id).ToList();
-
-        public static ICollection<ElementId> GetSolidsBeingCut(Element element) => element.Document.Relations.Firsts(Kind, element.Id).ToList();
     }
 }

@@ -14,8 +14,6 @@ namespace Autodesk.Revit.DB
 
         public static Solid Clone(Solid solid) => new Solid(solid.FaceList, solid.EdgeList, solid.Volume);
 
-        public static IList<Solid> SplitVolumes(Solid solid) => new List<Solid> { solid };
-
         private static Face TransformedFace(Face face, Transform transform)
         {
             List<CurveLoop> loops = face.Loops.Select(l => CurveLoop.CreateViaTransform(l, transform)).ToList();

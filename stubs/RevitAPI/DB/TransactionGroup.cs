@@ -18,8 +18,6 @@ namespace Autodesk.Revit.DB
             _name = name;
         }
 
-        public bool IsFailureHandlingForcedModal { get; set; }
-
         public TransactionStatus Start()
         {
             if (_status == TransactionStatus.Started)

@@ -31,41 +31,12 @@ namespace Autodesk.Revit.DB
 
         public XYZ BasisZ { get; set; }
 
-        public XYZ get_Basis(int index) => index switch
-        {
-            0 => BasisX,
-            1 => BasisY,
-            2 => BasisZ,
-            _ => throw new ArgumentOutOfRangeException(nameof(index)),
-        };
-
-        public void set_Basis(int index, XYZ value)
-        {
-            switch (index)
-            {
-                case 0: BasisX = value; break;
-                case 1: BasisY = value; break;
-                case 2: BasisZ = value; break;
-                default: throw new ArgumentOutOfRangeException(nameof(index));
-            }
-        }
-
         public double Determinant => BasisX.TripleProduct(BasisY, BasisZ);
 
         public double Scale => BasisX.GetLength();
 
-        public bool IsIdentity => IsTranslation && Origin.IsZeroLength();
-
         public bool IsTranslation =>
             BasisX.IsAlmostEqualTo(XYZ.BasisX) && BasisY.IsAlmostEqualTo(XYZ.BasisY) && BasisZ.IsAlmostEqualTo(XYZ.BasisZ);
-
-        public bool HasReflection => Determinant < 0;
-
-        public bool IsConformal =>
-            Math.Abs(BasisX.DotProduct(BasisY)) < XYZ.Tolerance && Math.Abs(BasisY.DotProduct(BasisZ)) < XYZ.Tolerance
-            && Math.Abs(BasisZ.DotProduct(BasisX)) < XYZ.Tolerance
-            && Math.Abs(BasisX.GetLength() - BasisY.GetLength()) < XYZ.Tolerance
-            && Math.Abs(BasisY.GetLength() - BasisZ.GetLength()) < XYZ.Tolerance;
 
         public Transform Inverse
         {
@@ -121,15 +92,5 @@ namespace Autodesk.Revit.DB
 
         public Transform Multiply(Transform right) =>
             new Transform(OfPoint(right.Origin), OfVector(right.BasisX), OfVector(right.BasisY), OfVector(right.BasisZ));
-
-        public Transform ScaleBasis(double scale) =>
-            new Transform(Origin, BasisX.Multiply(scale), BasisY.Multiply(scale), BasisZ.Multiply(scale));
-
-        public Transform ScaleBasisAndOrigin(double scale) =>
-            new Transform(Origin.Multiply(scale), BasisX.Multiply(scale), BasisY.Multiply(scale), BasisZ.Multiply(scale));
-
-        public bool AlmostEqual(Transform right) =>
-            Origin.IsAlmostEqualTo(right.Origin) && BasisX.IsAlmostEqualTo(right.BasisX)
-            && BasisY.IsAlmostEqualTo(right.BasisY) && BasisZ.IsAlmostEqualTo(right.BasisZ);
     }
 }

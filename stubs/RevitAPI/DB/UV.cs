@@ -24,10 +24,6 @@ namespace Autodesk.Revit.DB
 
         public static UV Zero => new UV(0, 0);
 
-        public static UV BasisU => new UV(1, 0);
-
-        public static UV BasisV => new UV(0, 1);
-
         public static UV operator +(UV a, UV b) => a.Add(b);
 
         public static UV operator -(UV a, UV b) => a.Subtract(b);

@@ -32,8 +32,6 @@ namespace Autodesk.Revit.DB
         public static double Convert(double value, ForgeTypeId currentUnitTypeId, ForgeTypeId desiredUnitTypeId) =>
             value * FactorOf(currentUnitTypeId) / FactorOf(desiredUnitTypeId);
 
-        public static bool IsUnit(ForgeTypeId unitTypeId) => unitTypeId != null && Factors.ContainsKey(unitTypeId.TypeId);
-
         private static double FactorOf(ForgeTypeId unitTypeId)
         {
             if (unitTypeId == null || !Factors.TryGetValue(unitTypeId.TypeId, out double factor))

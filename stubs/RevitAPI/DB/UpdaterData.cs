@@ -26,7 +26,5 @@ namespace Autodesk.Revit.DB
         public ICollection<ElementId> GetDeletedElementIds() => _deleted.ToList();
 
         public ICollection<ElementId> GetModifiedElementIds() => _modified.ToList();
-
-        public bool IsChangeTriggered(ElementId id, ChangeType changeType) => _added.Contains(id) || _deleted.Contains(id) || _modified.Contains(id);
     }
 }

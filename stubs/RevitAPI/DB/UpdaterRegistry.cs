@@ -47,17 +47,5 @@ namespace Autodesk.Revit.DB
 
         public static void AddTrigger(UpdaterId id, Document document, ICollection<ElementId> elements, ChangeType change) =>
             AddTrigger(id, new ElementIdSetFilter(elements), change);
-
-        public static void RemoveAllTriggers(UpdaterId id) => Triggers.RemoveAll(t => t.Id.Equals(id));
-
-        public static void EnableUpdater(UpdaterId id)
-        {
-        }
-
-        public static void DisableUpdater(UpdaterId id)
-        {
-        }
-
-        public static bool IsUpdaterEnabled(UpdaterId id) => Updaters.ContainsKey(id);
     }
 }

@@ -12,8 +12,6 @@ namespace Autodesk.Revit.DB
 
         public bool IsSectionBoxActive { get; set; }
 
-        public bool IsPerspective { get; set; }
-
         public BoundingBoxXYZ GetSectionBox() => _sectionBox;
 
         public void SetSectionBox(BoundingBoxXYZ boundingBox)

@@ -16,7 +16,5 @@ namespace Autodesk.Revit.DB
 
         public static Viewport Create(Document document, ElementId viewSheetId, ElementId viewId, XYZ point) =>
             new Viewport(document) { SheetId = viewSheetId, ViewId = viewId, BoxCenter = point, OwnerViewId = viewSheetId };
-
-        public static bool CanAddViewToSheet(Document document, ElementId viewSheetId, ElementId viewId) => true;
     }
 }

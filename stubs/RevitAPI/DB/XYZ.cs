@@ -53,9 +53,6 @@ namespace Autodesk.Revit.DB
 
         public static XYZ operator /(XYZ a, double value) => a.Divide(value);
 
-        public static bool IsWithinLengthLimits(XYZ point) =>
-            point != null && Math.Abs(point.X) < 1.0e6 && Math.Abs(point.Y) < 1.0e6 && Math.Abs(point.Z) < 1.0e6;
-
         public XYZ Add(XYZ source) => new XYZ(X + source.X, Y + source.Y, Z + source.Z);
 
         public XYZ Subtract(XYZ source) => new XYZ(X - source.X, Y - source.Y, Z - source.Z);

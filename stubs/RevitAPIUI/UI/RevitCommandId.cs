@@ -11,7 +11,5 @@ namespace Autodesk.Revit.UI
         public string Name { get; }
 
         public static RevitCommandId LookupPostableCommandId(PostableCommand postableCommand) => new RevitCommandId(postableCommand.ToString());
-
-        public static RevitCommandId LookupCommandId(string name) => new RevitCommandId(name);
     }
 }

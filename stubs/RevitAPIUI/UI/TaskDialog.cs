@@ -20,15 +20,9 @@ namespace Autodesk.Revit.UI
 
         public string MainContent { get; set; } = string.Empty;
 
-        public string ExpandedContent { get; set; } = string.Empty;
-
-        public string FooterText { get; set; } = string.Empty;
-
         public string VerificationText { get; set; } = string.Empty;
 
         public bool TitleAutoPrefix { get; set; } = true;
-
-        public bool AllowCancellation { get; set; } = true;
 
         public TaskDialogCommonButtons CommonButtons { get; set; } = TaskDialogCommonButtons.None;
 

@@ -77,8 +77,6 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
             _values.Remove(field.FieldName);
         }
 
-        public IList<Field> RecognizedFields() => Schema?.ListFields() ?? new List<Field>();
-
         private Field FieldOf(string fieldName)
         {
             if (Schema == null)

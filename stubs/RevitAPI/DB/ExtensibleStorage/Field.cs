@@ -31,12 +31,8 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
 
         public Guid SubSchemaGUID { get; }
 
-        public Schema SubSchema => SubSchemaGUID == Guid.Empty ? null : Schema.Lookup(SubSchemaGUID);
-
         public bool IsValidObject => true;
 
         private ForgeTypeId SpecTypeId { get; }
-
-        public ForgeTypeId GetSpecTypeId() => SpecTypeId ?? new ForgeTypeId();
     }
 }

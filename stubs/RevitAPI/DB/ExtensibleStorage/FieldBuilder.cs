@@ -32,19 +32,5 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
             Documentation = documentation ?? string.Empty;
             return this;
         }
-
-        public FieldBuilder SetSubSchemaGUID(Guid guid)
-        {
-            SubSchemaGUID = guid;
-            return this;
-        }
-
-        public FieldBuilder SetSpec(ForgeTypeId specTypeId)
-        {
-            SpecTypeId = specTypeId;
-            return this;
-        }
-
-        public bool NeedsUnits() => ValueType == typeof(double) || ValueType == typeof(float) || ValueType == typeof(XYZ) || ValueType == typeof(UV);
     }
 }

@@ -41,14 +41,6 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
 
         public static Schema Lookup(Guid guid) => Registered.TryGetValue(guid, out Schema schema) ? schema : null;
 
-        public static IList<Schema> ListSchemas() => Registered.Values.ToList();
-
-        public static void EraseSchemaAndAllEntities(Schema schema)
-        {
-            if (schema != null)
-                Registered.Remove(schema.GUID);
-        }
-
         public Field GetField(string fieldName) => _fields.FirstOrDefault(f => f.FieldName == fieldName);
 
         public IList<Field> ListFields() => _fields.ToList();

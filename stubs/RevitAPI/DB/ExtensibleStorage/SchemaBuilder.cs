@@ -53,15 +53,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
             return this;
         }
 
-        public SchemaBuilder SetApplicationGUID(Guid applicationGUID)
-        {
-            _applicationGuid = applicationGUID;
-            return this;
-        }
-
         public FieldBuilder AddSimpleField(string fieldName, Type fieldType) => Add(new FieldBuilder(fieldName, ContainerType.Simple, fieldType, null));
-
-        public FieldBuilder AddArrayField(string fieldName, Type fieldType) => Add(new FieldBuilder(fieldName, ContainerType.Array, fieldType, null));
 
         public FieldBuilder AddMapField(string fieldName, Type keyType, Type valueType) => Add(new FieldBuilder(fieldName, ContainerType.Map, valueType, keyType));
 

@@ -5,7 +5,7 @@ using Autodesk.Revit.DB;
 
 namespace Autodesk.Revit.DB.Visual
 {
-    public class Asset : AssetProperties
+    public class Asset : APIObject
     {
     }
 }

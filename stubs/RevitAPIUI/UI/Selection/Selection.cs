@@ -40,8 +40,6 @@ namespace Autodesk.Revit.UI.Selection
 
         public void SetElementIds(ICollection<ElementId> elementIds) => Ids = elementIds.Distinct().ToList();
 
-        public IList<Reference> GetReferences() => Ids.Select(id => new Reference(_document.GetElement(id))).ToList();
-
         public Reference PickObject(ObjectType objectType) => PickObject(objectType, null, string.Empty);
 
         public Reference PickObject(ObjectType objectType, string statusPrompt) => PickObject(objectType, null, statusPrompt);
@@ -62,9 +60,6 @@ namespace Autodesk.Revit.UI.Selection
             List<Reference> picks = Picks(selectionFilter).ToList();
             return picks.Count > 0 ? picks : throw new Exceptions.OperationCanceledException("The user cancelled the pick.");
         }
-
-        public IList<Element> PickElementsByRectangle(ISelectionFilter selectionFilter, string statusPrompt) =>
-            Picks(selectionFilter).Select(r => _document.GetElement(r)).ToList();
 
         private IEnumerable<Reference> Picks(ISelectionFilter filter)
         {
