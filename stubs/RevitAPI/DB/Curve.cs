@@ -55,6 +55,10 @@ namespace Autodesk.Revit.DB
             _ => throw new ArgumentOutOfRangeException(nameof(index)),
         };
 
+        /// <summary>A reference to an end of the curve, on the element the curve's own reference points to.</summary>
+        public Reference GetEndPointReference(int index) =>
+            new Reference(null) { ElementId = Reference?.ElementId ?? ElementId.InvalidElementId, GlobalPoint = GetEndPoint(index) };
+
         public XYZ Evaluate(double parameter, bool normalized) =>
             PointAt(normalized ? ComputeRawParameter(parameter) : parameter);
 
