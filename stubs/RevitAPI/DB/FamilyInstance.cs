@@ -23,6 +23,13 @@ namespace Autodesk.Revit.DB
             }
         }
 
+        /// <summary>An instance is named after its type.</summary>
+        public override string Name
+        {
+            get => Symbol?.Name ?? base.Name;
+            set => base.Name = value;
+        }
+
         public Element Host { get; set; }
 
         public Reference HostFace { get; set; }
@@ -45,15 +52,11 @@ namespace Autodesk.Revit.DB
 
         public bool IsWorkPlaneFlipped { get; set; }
 
-        public bool CanRotate => true;
-
         public StructuralType StructuralType { get; set; } = StructuralType.NonStructural;
 
         public StructuralInstanceUsage StructuralUsage { get; set; } = StructuralInstanceUsage.Undefined;
 
         public StructuralMaterialType StructuralMaterialType { get; set; } = StructuralMaterialType.Undefined;
-
-        public ElementId StructuralMaterialId { get; set; } = ElementId.InvalidElementId;
 
         public Element SuperComponent { get; set; }
 

@@ -15,17 +15,14 @@ namespace Autodesk.Revit.DB
             TypeId = typeId ?? string.Empty;
         }
 
-        public string TypeId { get; }
+        public string TypeId { get; set; }
 
-        public bool Empty() => TypeId.Length == 0;
+        public bool Empty() => string.IsNullOrEmpty(TypeId);
 
         public static bool operator ==(ForgeTypeId left, ForgeTypeId right) =>
             ReferenceEquals(left, right) || (!(left is null) && left.Equals(right));
 
         public static bool operator !=(ForgeTypeId left, ForgeTypeId right) => !(left == right);
-
-        /// <summary>Same type, whatever the version suffix.</summary>
-        public bool SameTypeIdAs(ForgeTypeId other) => !(other is null) && Unversioned(TypeId) == Unversioned(other.TypeId);
 
         public bool Equals(ForgeTypeId other) => !(other is null) && TypeId == other.TypeId;
 

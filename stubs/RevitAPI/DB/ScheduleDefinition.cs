@@ -22,12 +22,6 @@ namespace Autodesk.Revit.DB
 
         public bool IsItemized { get; set; } = true;
 
-        public bool ShowGrandTotal { get; set; }
-
-        public bool ShowHeaders { get; set; } = true;
-
-        public bool IncludeLinkedFiles { get; set; }
-
         /// <summary>Count, and every parameter the category's elements in the document carry.</summary>
         public IList<SchedulableField> GetSchedulableFields()
         {
@@ -60,8 +54,6 @@ namespace Autodesk.Revit.DB
 
         public ScheduleField GetField(ScheduleFieldId fieldId) => _fields.FirstOrDefault(f => f.FieldId.Equals(fieldId));
 
-        public ScheduleFieldId GetFieldId(int index) => _fields[index].FieldId;
-
         public IList<ScheduleFieldId> GetFieldOrder() => _fields.Select(f => f.FieldId).ToList();
 
         public void SetFieldOrder(IList<ScheduleFieldId> fieldIds)
@@ -77,17 +69,34 @@ namespace Autodesk.Revit.DB
 
         public bool IsValidCombinedParameters(IList<TableCellCombinedParameterData> data) => data != null && data.Count > 0;
 
+        public ScheduleField InsertCombinedParameterField(IList<TableCellCombinedParameterData> data, string name, int index)
+        {
+            var field = new ScheduleField(new ScheduleFieldId(_nextFieldId++), new SchedulableField(ScheduleFieldType.CombinedParameter), name);
+            _fields.Insert(index, field);
+            return field;
+        }
+
+        public bool CanFilter() => true;
+
+        public void SetFilters(IList<ScheduleFilter> filters)
+        {
+            _filters.Clear();
+            _filters.AddRange(filters);
+        }
+
+        public void SetSortGroupFields(IList<ScheduleSortGroupField> fields)
+        {
+            _sortGroupFields.Clear();
+            _sortGroupFields.AddRange(fields);
+        }
+
         public void AddSortGroupField(ScheduleSortGroupField sortGroupField) => _sortGroupFields.Add(sortGroupField);
 
         public int GetSortGroupFieldCount() => _sortGroupFields.Count;
 
-        public ScheduleSortGroupField GetSortGroupField(int index) => _sortGroupFields[index];
-
         public void ClearSortGroupFields() => _sortGroupFields.Clear();
 
         public void AddFilter(ScheduleFilter filter) => _filters.Add(filter);
-
-        public int GetFilterCount() => _filters.Count;
 
         public ScheduleFilter GetFilter(int index) => _filters[index];
 
