@@ -9,12 +9,6 @@ namespace Autodesk.Revit.DB
         public static void MoveElement(Document document, ElementId elementToMove, XYZ translation) =>
             document.GetElement(elementToMove)?.Location?.Move(translation);
 
-        public static void MoveElements(Document document, ICollection<ElementId> elementsToMove, XYZ translation)
-        {
-            foreach (ElementId id in elementsToMove)
-                MoveElement(document, id, translation);
-        }
-
         public static void RotateElement(Document document, ElementId elementToRotate, Line axis, double angle) =>
             document.GetElement(elementToRotate)?.Location?.Rotate(axis, angle);
 
@@ -22,6 +16,21 @@ namespace Autodesk.Revit.DB
         {
             foreach (ElementId id in elementsToRotate)
                 RotateElement(document, id, axis, angle);
+        }
+
+        public static void MirrorElements(Document document, ICollection<ElementId> elementsToMirror, Plane plane, bool mirrorCopies)
+        {
+            Transform reflection = Transform.CreateReflection(plane);
+            foreach (Element element in elementsToMirror.Select(document.GetElement).Where(e => e != null).ToList())
+            {
+                Element target = mirrorCopies ? element.CopyInto(document) : element;
+                if (target.Location is LocationCurve curve)
+                    curve.Curve = curve.Curve.CreateTransformed(reflection);
+                else if (target.Location is LocationPoint point)
+                    point.Point = reflection.OfPoint(point.Point);
+                if (target is FamilyInstance instance)
+                    instance.Mirrored = !instance.Mirrored;
+            }
         }
 
         public static ICollection<ElementId> CopyElement(Document document, ElementId elementToCopy, XYZ translation) =>

@@ -12,24 +12,24 @@ namespace Autodesk.Revit.DB
         private readonly Document _document;
         private IEnumerable<Element> _elements;
 
-        public FilteredElementCollector(Document document)
+        public FilteredElementCollector(Document doc)
         {
-            _document = document;
-            _elements = document.AllElements;
+            _document = doc;
+            _elements = doc.AllElements;
         }
 
-        public FilteredElementCollector(Document document, ElementId viewId)
+        public FilteredElementCollector(Document doc, ElementId ownerViewId)
         {
-            _document = document;
+            _document = doc;
             // Elements seen in a view: model elements and the view's own annotation, not types nor other views' elements.
-            _elements = document.AllElements.Where(e => !(e is ElementType) && (e.OwnerViewId == ElementId.InvalidElementId || e.OwnerViewId == viewId) && !e.HiddenInViews.Contains(viewId));
+            _elements = doc.AllElements.Where(e => !(e is ElementType) && (e.OwnerViewId == ElementId.InvalidElementId || e.OwnerViewId == ownerViewId) && !e.HiddenInViews.Contains(ownerViewId));
         }
 
-        public FilteredElementCollector(Document document, ICollection<ElementId> elementIds)
+        public FilteredElementCollector(Document doc, ICollection<ElementId> elementIds)
         {
-            _document = document;
+            _document = doc;
             var ids = new HashSet<ElementId>(elementIds);
-            _elements = document.AllElements.Where(e => ids.Contains(e.Id));
+            _elements = doc.AllElements.Where(e => ids.Contains(e.Id));
         }
 
         public FilteredElementCollector OfClass(Type type) => WherePasses(new ElementClassFilter(type));
@@ -42,11 +42,7 @@ namespace Autodesk.Revit.DB
 
         public FilteredElementCollector WhereElementIsNotElementType() => WherePasses(new ElementIsElementTypeFilter(true));
 
-        public FilteredElementCollector WhereElementIsViewIndependent() => WherePasses(new ElementOwnerViewFilter(ElementId.InvalidElementId));
-
         public FilteredElementCollector WhereElementIsCurveDriven() => WherePasses(new ElementIsCurveDrivenFilter());
-
-        public FilteredElementCollector OwnedByView(ElementId viewId) => WherePasses(new ElementOwnerViewFilter(viewId));
 
         public FilteredElementCollector Excluding(ICollection<ElementId> idsToExclude) => WherePasses(new ExclusionFilter(idsToExclude));
 
@@ -64,20 +60,11 @@ namespace Autodesk.Revit.DB
             return this;
         }
 
-        public FilteredElementCollector UnionWith(FilteredElementCollector other)
-        {
-            IEnumerable<Element> previous = _elements;
-            _elements = previous.Union(other).OrderBy(e => e.Id.Value).ToList();
-            return this;
-        }
-
         public IList<Element> ToElements() => _elements.ToList();
 
         public ICollection<ElementId> ToElementIds() => _elements.Select(e => e.Id).ToList();
 
         public Element FirstElement() => _elements.FirstOrDefault();
-
-        public ElementId FirstElementId() => FirstElement()?.Id ?? ElementId.InvalidElementId;
 
         public int GetElementCount() => _elements.Count();
 

@@ -19,28 +19,23 @@ namespace Autodesk.Revit.DB
             }
         }
 
-        public static bool AreElementsValidForCreateParts(Document document, ICollection<ElementId> elementIds) =>
-            elementIds.All(id => document.GetElement(id) is HostObject && GetAssociatedPartMaker(document, id) == null);
-
         public static PartMaker GetAssociatedPartMaker(Document document, ElementId elementId) =>
             document.AllElements.OfType<PartMaker>().FirstOrDefault(m => m.SourceIds.Contains(elementId));
 
-        public static ICollection<ElementId> GetAssociatedParts(Document document, ElementId elementId, bool includePartsWithAssociatedParts, bool includeAllChildren)
+        public static ICollection<ElementId> GetAssociatedParts(Document document, ElementId elementId, bool includeChildren, bool includeNestedChildren)
         {
             var parts = new List<ElementId>();
             foreach (Part part in document.AllElements.OfType<Part>().Where(p => p.SourceId == elementId))
             {
                 bool hasChildren = document.AllElements.OfType<Part>().Any(p => p.SourceId == part.Id);
-                if (!hasChildren || includePartsWithAssociatedParts)
+                if (!hasChildren || includeChildren)
                     parts.Add(part.Id);
-                if (includeAllChildren)
-                    parts.AddRange(GetAssociatedParts(document, part.Id, includePartsWithAssociatedParts, true));
+                if (includeNestedChildren)
+                    parts.AddRange(GetAssociatedParts(document, part.Id, includeChildren, true));
             }
 
             return parts;
         }
-
-        public static bool HasAssociatedParts(Document document, ElementId elementId) => document.AllElements.OfType<Part>().Any(p => p.SourceId == elementId);
 
         public static PartMaker DivideParts(Document document, ICollection<ElementId> elementIdsToDivide, ICollection<ElementId> intersectingReferenceIds, IList<Curve> curveArray, ElementId sketchPlaneId)
         {
@@ -86,8 +81,6 @@ namespace Autodesk.Revit.DB
             PartMaker maker = part.Document.GetElement(part.MakerId) as PartMaker;
             return maker != null && maker.Merges ? maker.SourceIds.ToList() : new List<ElementId>();
         }
-
-        public static bool IsPartDerivedFromLink(Part part) => false;
 
         private static Part NewPart(Document document, PartMaker maker, Element source)
         {
