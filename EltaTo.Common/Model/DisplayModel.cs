@@ -7,13 +7,13 @@ namespace EltaTo.Common.Model
     {
         public string Id { get; set; }
         public string Name { get; set; }
-        public T Item { get; set; }
+        public T Value { get; set; }
 
-        public DisplayModel(string id, string name, T item)
+        public DisplayModel(string id, string name, T value)
         {
             Id = id;
             Name = name;
-            Item = item;
+            Value = value;
         }
 
         public override string ToString()

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using EltaTo.Utilities;
 using Ac.Mui;
-using MessageBox = EltaTo.Utilities.MessageBox;
 
 namespace EltaTo.CommonControls.Services.ItemBrowser
 {

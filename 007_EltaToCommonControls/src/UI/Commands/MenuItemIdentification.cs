@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using Ac.Gui.MenuManipulators.Revit.CreateMode.Tasks;
 using Ac.Mui;
-using EltaTo.Common.Utils;
 
 namespace EltaTo.CommonControls.UI.Commands {
   /// <summary>

@@ -4,7 +4,6 @@ using EltaTo.ElementExtentions;
 using EltaTo.HelpWindow.ToolTipModlessWindow;
 using EltaTo.Wpf.Common;
 using EltaTo.Wpf.Controls;
-using EltaTo.Wpf.Controls.Windows;
 using EltaTo.Wpf.Extensions.ObservableCollections;
 using EltaTo.Wpf.Preload;
 using EltaTo.Wpf.Styles.CustomTemplates.Menus;

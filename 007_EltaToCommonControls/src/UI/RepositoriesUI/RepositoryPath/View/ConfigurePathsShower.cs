@@ -13,7 +13,7 @@ using EltaTo.Repository.Repositories.Interfaces;
 
 namespace EltaTo.CommonControls.UI.RepositoriesUI.RepositoryPath.View
 {
-    using DTO;
+    using EltaTo.Common.DTO;
 
     /// <summary>
     /// Fluent builder: each setter returns this instance, and ShowDialog builds the repository,
