@@ -1,91 +1,119 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Parameter, a value on an element that keeps what is set.
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Parameter, a value on an element, kept in memory.
+using System;
 using System.Globalization;
 
 namespace Autodesk.Revit.DB
 {
     public class Parameter : APIObject
     {
-        private readonly bool _isReadOnly;
         private object _value;
 
-        /// <summary>
-        /// The parameter is added to the element's parameters.
-        /// </summary>
-        public Parameter(Element element, Definition definition, StorageType storageType, bool isReadOnly = false)
+        public Parameter(Element element, Definition definition, StorageType storageType)
         {
             Element = element;
             Definition = definition;
             StorageType = storageType;
-            _isReadOnly = isReadOnly;
-            element?.AddParameter(this);
         }
 
         public Element Element { get; }
 
         public Definition Definition { get; }
 
-        public StorageType StorageType { get; }
-
-        public override bool IsReadOnly => _isReadOnly;
-
-        /// <summary>
-        /// Shared parameters have an external definition.
-        /// </summary>
-        public bool IsShared => Definition is ExternalDefinition;
+        public StorageType StorageType { get; private set; }
 
         public bool HasValue => _value != null;
 
-        public double AsDouble() => StorageType == StorageType.Double && _value is double d ? d : 0.0;
+        public override bool IsReadOnly => ReadOnly;
 
-        public int AsInteger() => StorageType == StorageType.Integer && _value is int i ? i : 0;
+        /// <summary>Whether the parameter refuses new values.</summary>
+        public bool ReadOnly { get; set; }
+
+        public bool UserModifiable { get; set; } = true;
+
+        public bool IsShared => Definition is ExternalDefinition;
+
+        public Guid GUID => Definition is ExternalDefinition external ? external.GUID : throw new Exceptions.InvalidOperationException("The parameter is not shared.");
+
+        public ElementId Id => Definition is InternalDefinition internalDefinition ? internalDefinition.Id : new ElementId(Math.Abs(Definition.Name.GetHashCode() % 1000000) + 1000000);
+
+        public bool IsInformational => false;
+
+        public double AsDouble() => _value is double d ? d : _value is int i ? i : 0.0;
+
+        public int AsInteger() => _value is int i ? i : _value is double d ? (int)d : 0;
 
         public string AsString() => StorageType == StorageType.String ? _value as string : null;
 
-        public ElementId AsElementId() => StorageType == StorageType.ElementId && _value is ElementId id ? id : ElementId.InvalidElementId;
+        public ElementId AsElementId() => _value as ElementId ?? ElementId.InvalidElementId;
 
-        /// <summary>
-        /// The value as text, without units.
-        /// </summary>
-        public string AsValueString()
+        public string AsValueString() => AsValueString(null);
+
+        public string AsValueString(FormatOptions formatOptions)
         {
             switch (StorageType)
             {
                 case StorageType.Double:
-                    return AsDouble().ToString(CultureInfo.InvariantCulture);
+                    ForgeTypeId spec = Definition.GetDataType();
+                    double value = AsDouble();
+                    if (spec == SpecTypeId.Angle)
+                        return UnitUtils.ConvertFromInternalUnits(value, UnitTypeId.Degrees).ToString("0.##", CultureInfo.CurrentCulture) + "°";
+                    if (spec == SpecTypeId.Length)
+                        return UnitUtils.ConvertFromInternalUnits(value, UnitTypeId.Millimeters).ToString("0", CultureInfo.CurrentCulture);
+                    return value.ToString("0.###", CultureInfo.CurrentCulture);
                 case StorageType.Integer:
-                    return AsInteger().ToString(CultureInfo.InvariantCulture);
+                    if (Definition.GetDataType() == SpecTypeId.Boolean.YesNo)
+                        return AsInteger() != 0 ? "Yes" : "No";
+                    return AsInteger().ToString(CultureInfo.CurrentCulture);
+                case StorageType.ElementId:
+                    return Element?.Document?.GetElement(AsElementId())?.Name ?? string.Empty;
                 case StorageType.String:
                     return AsString();
-                case StorageType.ElementId:
-                    return AsElementId().ToString();
                 default:
                     return null;
             }
         }
 
-        public bool Set(double value) => SetValue(StorageType.Double, value);
+        public ForgeTypeId GetUnitTypeId() => Definition.GetDataType() == SpecTypeId.Angle ? UnitTypeId.Radians : UnitTypeId.Feet;
 
-        public bool Set(int value) => SetValue(StorageType.Integer, value);
+        internal Parameter CopyFor(Element element) => new Parameter(element, Definition, StorageType) { _value = _value, ReadOnly = ReadOnly, UserModifiable = UserModifiable };
 
-        public bool Set(string value) => SetValue(StorageType.String, value);
+        public bool Set(double value) => Store(StorageType.Double, value);
 
-        public bool Set(ElementId value) => SetValue(StorageType.ElementId, value);
+        public bool Set(int value) => Store(StorageType.Integer, value);
 
-        /// <summary>
-        /// A read-only parameter throws; a value of another storage type is refused.
-        /// </summary>
-        private bool SetValue(StorageType storageType, object value)
+        public bool Set(string value) => Store(StorageType.String, value);
+
+        public bool Set(ElementId value) => Store(StorageType.ElementId, value);
+
+        public bool SetValueString(string valueString)
         {
-            if (_isReadOnly)
-            {
-                throw new Autodesk.Revit.Exceptions.InvalidOperationException("The parameter is read-only.");
-            }
-
-            if (storageType != StorageType)
-            {
+            if (StorageType != StorageType.Double && StorageType != StorageType.Integer)
                 return false;
-            }
+            if (!double.TryParse(valueString, NumberStyles.Float, CultureInfo.CurrentCulture, out double value))
+                return false;
+            if (StorageType == StorageType.Integer)
+                return Set((int)value);
+            return Set(Definition.GetDataType() == SpecTypeId.Length ? UnitUtils.ConvertToInternalUnits(value, UnitTypeId.Millimeters) : value);
+        }
 
+        public bool ClearValue()
+        {
+            _value = null;
+            return true;
+        }
+
+        private bool Store(StorageType storageType, object value)
+        {
+            if (ReadOnly)
+                throw new Exceptions.InvalidOperationException("The parameter is read-only.");
+            if (StorageType == StorageType.None)
+                StorageType = storageType;
+            if (StorageType == StorageType.Double && value is int i)
+                value = (double)i;
+            else if (StorageType == StorageType.Integer && value is double d)
+                value = (int)Math.Round(d);
+            else if (StorageType != storageType)
+                throw new Exceptions.InvalidOperationException("The parameter's storage type is " + StorageType + ".");
             _value = value;
             return true;
         }
