@@ -27,5 +27,13 @@ namespace EltaTo.CollectionExtensions
         {
             return source != null && source.Any();
         }
+
+        /// <summary>
+        /// True when the sequence is null or holds no item.
+        /// </summary>
+        public static bool IsEmpty<T>(this IEnumerable<T> source)
+        {
+            return source == null || !source.Any();
+        }
     }
 }

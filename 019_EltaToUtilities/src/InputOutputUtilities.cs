@@ -40,5 +40,57 @@ namespace EltaTo.Utilities
         {
             File.Copy(sourcePath, destinationPath, true);
         }
+
+        public static bool FileExists(string path)
+        {
+            return File.Exists(path);
+        }
+
+        /// <summary>
+        /// A path is valid when it is rooted and names an existing folder.
+        /// </summary>
+        public static bool IsValidPath(string path)
+        {
+            if (string.IsNullOrWhiteSpace(path))
+                return false;
+            try
+            {
+                return Path.IsPathRooted(path) && Directory.Exists(path);
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        public static void DeleteDirectory(string path)
+        {
+            if (Directory.Exists(path))
+                Directory.Delete(path, true);
+        }
+
+        public static void RenameDirectory(string path, string newPath)
+        {
+            if (Directory.Exists(path) && !Directory.Exists(newPath))
+                Directory.Move(path, newPath);
+        }
+
+        /// <summary>
+        /// Copies the folder's files and subfolders into the destination, creating folders as
+        /// needed.
+        /// </summary>
+        public static void CopyDirectoryAndSubDirectories(string sourcePath, string destinationPath, bool overwrite)
+        {
+            Directory.CreateDirectory(destinationPath);
+            foreach (var file in Directory.GetFiles(sourcePath))
+            {
+                File.Copy(file, Path.Combine(destinationPath, Path.GetFileName(file)), overwrite);
+            }
+
+            foreach (var directory in Directory.GetDirectories(sourcePath))
+            {
+                CopyDirectoryAndSubDirectories(directory, Path.Combine(destinationPath, Path.GetFileName(directory)), overwrite);
+            }
+        }
     }
 }

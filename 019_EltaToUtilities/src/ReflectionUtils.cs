@@ -42,5 +42,18 @@ namespace EltaTo.Utilities
                 targetProperty.SetValue(target, sourceProperty.GetValue(source));
             }
         }
+
+        /// <summary>
+        /// Copies the values of the public properties declared on TBase (and its bases) from
+        /// source to target; read-only or write-only properties are skipped.
+        /// </summary>
+        public static void CopyBaseClassValuesToDerivedClass<TBase, TDerived>(TBase source, TDerived target) where TDerived : TBase
+        {
+            foreach (var property in typeof(TBase).GetProperties(BindingFlags.Public | BindingFlags.Instance))
+            {
+                if (property.CanRead && property.CanWrite && property.GetIndexParameters().Length == 0)
+                    property.SetValue(target, property.GetValue(source));
+            }
+        }
     }
 }

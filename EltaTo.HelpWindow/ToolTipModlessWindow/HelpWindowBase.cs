@@ -1,3 +1,4 @@
+using System;
 using System.Windows;
 
 namespace EltaTo.HelpWindow.ToolTipModlessWindow
@@ -7,5 +8,21 @@ namespace EltaTo.HelpWindow.ToolTipModlessWindow
     /// </summary>
     public class HelpWindowBase : Window
     {
+        /// <summary>
+        /// The name under which the window's help is looked up.
+        /// </summary>
+        public string FormFunctionName { get; set; }
+
+        /// <summary>
+        /// Handlers the windows' XAML names for their size and place; no help window is kept beside
+        /// them here, so there is nothing to move.
+        /// </summary>
+        protected void TreeConfigMainWindow_OnSizeChanged(object sender, SizeChangedEventArgs e)
+        {
+        }
+
+        protected void TreeConfigMainWindow_OnLocationChanged(object sender, EventArgs e)
+        {
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Windows;
 
 namespace EltaTo.Wpf.Extensions.Base
 {
@@ -12,6 +13,18 @@ namespace EltaTo.Wpf.Extensions.Base
         /// Cancel until a command sets another result.
         /// </summary>
         public ViewModelResult VmResult { get; set; } = ViewModelResult.Cancel;
+
+        // Kept as object so that the view model itself loads where no WPF window type is at hand.
+        private object _parentUIWindow;
+
+        /// <summary>
+        /// The window that shows this view model, once it has loaded.
+        /// </summary>
+        public Window ParentUIWindow
+        {
+            get => (Window)_parentUIWindow;
+            set => _parentUIWindow = value;
+        }
 
         /// <summary>
         /// Raised when the view should close; the argument is the dialog result.

@@ -9,9 +9,11 @@ namespace EltaTo.Wpf.Extensions.Base
     public abstract class ViewModelBaseWithUIValidation : ViewModelBase
     {
         /// <summary>
-        /// Messages of the validation errors currently shown in the view.
+        /// Messages of the validation errors currently shown in the view, by property path.
         /// </summary>
-        protected readonly List<string> _uiErrors = new List<string>();
+        protected readonly Dictionary<string, string> _uiErrors = new Dictionary<string, string>();
+
+        protected Dictionary<string, string> UiErrors => _uiErrors;
 
         private UiState _uiStatus = UiState.Normall;
 
@@ -19,6 +21,19 @@ namespace EltaTo.Wpf.Extensions.Base
         {
             get => _uiStatus;
             set => SetProperty(ref _uiStatus, value);
+        }
+
+        /// <summary>
+        /// Records the error shown for the property, replacing an earlier one.
+        /// </summary>
+        public virtual void AddUIValidationError(string propertyPath, string errorContent)
+        {
+            _uiErrors[propertyPath] = errorContent;
+        }
+
+        public virtual void RemoveUIValidationError(string propertyPath)
+        {
+            _uiErrors.Remove(propertyPath);
         }
     }
 }

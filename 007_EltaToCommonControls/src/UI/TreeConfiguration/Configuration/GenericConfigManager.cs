@@ -18,7 +18,7 @@ using EltaTo.Utilities.AppDomainUtils;
 namespace EltaTo.CommonControls.UI.TreeConfiguration.Configuration
 {
     public partial class GenericConfigManager<T, Y> : IConfigManagerVM<Y>
-        where T : IXmlConfiguration, IXmlConfigurationWithPersistance<T>, new()
+        where T : class, IXmlConfiguration, IXmlConfigurationWithPersistance<T>, new()
         where Y : TreeWindowVM
     {
         #region Events

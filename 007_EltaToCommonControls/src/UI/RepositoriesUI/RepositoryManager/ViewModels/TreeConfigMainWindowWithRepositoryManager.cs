@@ -4,6 +4,7 @@ using EltaTo.CommonControls.UI.TreeConfiguration;
 using EltaTo.CommonControls.UI.TreeConfiguration.Classes;
 using EltaTo.CommonControls.UI.TreeConfiguration.Configuration;
 using EltaTo.ElementExtentions;
+using EltaTo.Repository.Common;
 using EltaTo.Repository.Configuration;
 using EltaTo.Repository.Configuration.Interfaces;
 using Prism.Events;
@@ -54,9 +55,9 @@ public class TreeConfigMainWindowWithRepositoryManager<TConfiguration, TConfigur
             CbConfigs = Window.cbConfigsA;
             DataTemplate dataTemplate = new();
             FrameworkElementFactory frameworkElementFactoryName = new(typeof(TextBlock));
-            // Items are GenericConfigDataWrapper instances, so the displayed text is the path
+            // Items are DeserializedObjectFromFile instances, so the displayed text is the path
             // Item.ConfigurationName.
-            frameworkElementFactoryName.SetBinding(TextBlock.TextProperty, new Binding(nameof(GenericConfigDataWrapper<TConfiguration>.Item) + "." + nameof(IConfiguration.ConfigurationName)));
+            frameworkElementFactoryName.SetBinding(TextBlock.TextProperty, new Binding(nameof(DeserializedObjectFromFile<TConfiguration>.Item) + "." + nameof(IConfiguration.ConfigurationName)));
             dataTemplate.VisualTree = frameworkElementFactoryName;
             CbConfigs.ItemTemplate = dataTemplate;
             CbConfigs.DataContext = _repository;

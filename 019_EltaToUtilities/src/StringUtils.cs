@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+
+namespace EltaTo.Utilities
+{
+    public static class StringUtils
+    {
+        /// <summary>
+        /// The name itself when no existing name equals it, else the first free "name (n)", n
+        /// counting from 1.
+        /// </summary>
+        public static string GetNameWithNumber(string name, List<string> existingNames)
+        {
+            if (existingNames == null || !existingNames.Contains(name))
+                return name;
+
+            var number = 1;
+            while (existingNames.Contains($"{name} ({number})"))
+                number++;
+            return $"{name} ({number})";
+        }
+    }
+}
