@@ -1,5 +1,6 @@
 using System;
 using EltaTo.Repository.Data.Factory.Interfaces;
+using EltaTo.Utilities.AppDomainUtils;
 
 namespace EltaTo.Common.DTO
 {
@@ -18,7 +19,8 @@ namespace EltaTo.Common.DTO
         }
 
         /// <summary>
-        /// Unless allowEmpty is set, a missing personal path makes Construct throw.
+        /// Unless allowEmpty is set, a missing personal path is replaced by the tool's application
+        /// data folder.
         /// </summary>
         public DefaultPathSettingsFactory(string initialPersonalPath, bool allowEmpty, string initialCompanyPath)
         {
@@ -29,16 +31,17 @@ namespace EltaTo.Common.DTO
 
         public static ConfigPaths Create(string initialPersonalPath)
         {
-            return new DefaultPathSettingsFactory(initialPersonalPath, true, string.Empty).Construct();
+            return new DefaultPathSettingsFactory(initialPersonalPath, false, string.Empty).Construct();
         }
 
         public ConfigPaths Construct()
         {
-            if (!_allowEmpty && string.IsNullOrWhiteSpace(_initialPersonalPath))
-                throw new ArgumentException("No personal path for the default locations.");
+            var personalPath = _initialPersonalPath;
+            if (!_allowEmpty && string.IsNullOrWhiteSpace(personalPath))
+                personalPath = ApplicationData.GetApplicationDataAndToolFolder();
 
             var result = new ConfigPaths();
-            result.Configs.Add(ConfigPath.Create(PathType.Personal, Guid.NewGuid(), true, _initialPersonalPath ?? string.Empty));
+            result.Configs.Add(ConfigPath.Create(PathType.Personal, Guid.NewGuid(), true, personalPath ?? string.Empty));
             result.Configs.Add(ConfigPath.Create(PathType.Shared, Guid.NewGuid(), false, _initialCompanyPath ?? string.Empty));
             return result;
         }
