@@ -11,5 +11,13 @@ namespace EltaTo.ElementUtils
         {
             return definition.GetGroupTypeId();
         }
+
+        /// <summary>
+        /// The built-in parameter of the element, or null when the element is missing or has none.
+        /// </summary>
+        public static Parameter GetParameter(Element element, BuiltInParameter builtInParameter)
+        {
+            return element?.get_Parameter(builtInParameter);
+        }
     }
 }

@@ -7,6 +7,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using EltaTo.ElementUtils;
 using Ac.Mui;
+using SearchRequestManager = EltaTo.Revit.Extentions.Forms.Moddles.UniversalBrowser2.MSearchRequestManager;
 
 namespace EltaTo.Revit.Extentions.Common.Controls
 {

@@ -1,0 +1,20 @@
+using Autodesk.Revit.DB;
+
+namespace EltaTo.ElementUtils
+{
+    /// <summary>
+    /// Elements looked up in a document.
+    /// </summary>
+    public static class CollectorUtils
+    {
+        /// <summary>
+        /// The element of that id, or null when the document or the id is missing or no element has it.
+        /// </summary>
+        public static Element GetElement(Document document, ElementId id)
+        {
+            if (document == null || id == null)
+                return null;
+            return document.GetElement(id);
+        }
+    }
+}
