@@ -19,5 +19,37 @@ namespace EltaTo.ElementUtils
         {
             return element?.get_Parameter(builtInParameter);
         }
+
+        /// <summary>
+        /// The built-in parameter that holds an element type's assembly code.
+        /// </summary>
+        public static BuiltInParameter GetAssemblyCode()
+        {
+            return BuiltInParameter.UNIFORMAT_CODE;
+        }
+
+        /// <summary>
+        /// The built-in parameter that holds an element type's assembly description.
+        /// </summary>
+        public static BuiltInParameter GetAssemblyDescription()
+        {
+            return BuiltInParameter.UNIFORMAT_DESCRIPTION;
+        }
+
+        /// <summary>
+        /// The built-in parameter that holds an element type's classification (OmniClass) number.
+        /// </summary>
+        public static BuiltInParameter GetClassificationCode()
+        {
+            return BuiltInParameter.OMNICLASS_CODE;
+        }
+
+        /// <summary>
+        /// The built-in parameter that holds an element type's classification (OmniClass) title.
+        /// </summary>
+        public static BuiltInParameter GetClassificationDescription()
+        {
+            return BuiltInParameter.OMNICLASS_DESCRIPTION;
+        }
     }
 }

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;
 using EltaTo.ElementUtils;
-using EltaTo.Revit.Extentions.Forms.Moddles.UniversalBrowser2;
 
 namespace EltaTo.Revit.Extentions.Forms
 {

@@ -1,5 +1,5 @@
 using Ac.Mui;
-using SearchRequestManager = EltaTo.Revit.Extentions.Forms.Moddles.UniversalBrowser2.MSearchRequestManager;
+using SearchRequestManager = EltaTo.Revit.Extentions.Forms.MSearchRequestManager;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using System;

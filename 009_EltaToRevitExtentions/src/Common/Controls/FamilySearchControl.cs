@@ -7,7 +7,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using EltaTo.ElementUtils;
 using Ac.Mui;
-using SearchRequestManager = EltaTo.Revit.Extentions.Forms.Moddles.UniversalBrowser2.MSearchRequestManager;
+using SearchRequestManager = EltaTo.Revit.Extentions.Forms.MSearchRequestManager;
 
 namespace EltaTo.Revit.Extentions.Common.Controls
 {

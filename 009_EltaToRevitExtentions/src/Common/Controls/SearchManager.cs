@@ -1,7 +1,6 @@
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using EltaTo.Revit.Extentions.Forms;
-using EltaTo.Revit.Extentions.Forms.Moddles.UniversalBrowser2;
 
 namespace EltaTo.Revit.Extentions.Common.Controls
 {
