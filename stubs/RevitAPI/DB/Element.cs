@@ -9,8 +9,8 @@ namespace Autodesk.Revit.DB
 {
     public class Element : IDisposable
     {
-        private readonly List<Parameter> _parameters = new List<Parameter>();
-        private readonly Dictionary<Guid, Entity> _entities = new Dictionary<Guid, Entity>();
+        private List<Parameter> _parameters = new List<Parameter>();
+        private Dictionary<Guid, Entity> _entities = new Dictionary<Guid, Entity>();
         private string _name = string.Empty;
 
         public Element(Document document)
@@ -58,12 +58,6 @@ namespace Autodesk.Revit.DB
 
         /// <summary>The element type's id, for elements that have one.</summary>
         public ElementId TypeId { get; set; } = ElementId.InvalidElementId;
-
-        /// <summary>Instances cutting this element with their voids (InstanceVoidCutUtils).</summary>
-        internal List<ElementId> CuttingVoidInstances { get; } = new List<ElementId>();
-
-        /// <summary>Elements cutting this element with their solids (SolidSolidCutUtils).</summary>
-        internal List<ElementId> CuttingSolids { get; } = new List<ElementId>();
 
         /// <summary>Hidden in these views.</summary>
         internal HashSet<ElementId> HiddenInViews { get; } = new HashSet<ElementId>();
@@ -124,7 +118,11 @@ namespace Autodesk.Revit.DB
 
         public virtual ElementId GetTypeId() => TypeId;
 
-        public virtual void ChangeTypeId(ElementId typeId) => TypeId = typeId;
+        public ElementId ChangeTypeId(ElementId typeId)
+        {
+            TypeId = typeId;
+            return Id;
+        }
 
         public ICollection<ElementId> ChangeTypeId(ICollection<ElementId> elementIds, ElementId typeId)
         {
@@ -178,6 +176,18 @@ namespace Autodesk.Revit.DB
         internal ElementId OwnerOf { get; set; } = ElementId.InvalidElementId;
 
         public ElementOnPhaseStatus GetPhaseStatus(ElementId phaseId) => ElementOnPhaseStatus.Existing;
+
+        /// <summary>A copy of the element with a new id in the document: parameters, entities and location copied.</summary>
+        internal Element CopyInto(Document document)
+        {
+            var copy = (Element)MemberwiseClone();
+            copy.Id = document.AddElement(copy);
+            copy.UniqueId = Guid.NewGuid().ToString() + "-" + copy.Id.Value.ToString("x8");
+            copy._parameters = _parameters.Select(p => p.CopyFor(copy)).ToList();
+            copy._entities = _entities.ToDictionary(e => e.Key, e => new Entity(e.Value));
+            copy.Location = Location is LocationCurve curve ? new LocationCurve(curve.Curve) : Location is LocationPoint point ? new LocationPoint(point.Point, point.Rotation) : Location;
+            return copy;
+        }
 
         public static ChangeType GetChangeTypeAny() => ChangeType.Any;
 

@@ -1,4 +1,4 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.InstanceVoidCutUtils, cuts of elements by the voids of family instances.
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.InstanceVoidCutUtils, cuts of elements by void family instances (kept as relations).
 using System.Collections.Generic;
 using System.Linq;
 
@@ -6,12 +6,21 @@ namespace Autodesk.Revit.DB
 {
     public static class InstanceVoidCutUtils
     {
-        public static void AddInstanceVoidCut(Document document, Element element, Element cuttingInstance)
-        {
-            if (!element.CuttingVoidInstances.Contains(cuttingInstance.Id))
-                element.CuttingVoidInstances.Add(cuttingInstance.Id);
-        }
+        private const string Kind = "voidcut";
 
-        public static ICollection<ElementId> GetCuttingVoidInstances(Element element) => element.CuttingVoidInstances.ToList();
+        public static void AddInstanceVoidCut(Document document, Element element, Element cuttingInstance) =>
+            document.Relations.Add(Kind, element.Id, cuttingInstance.Id);
+
+        public static void RemoveInstanceVoidCut(Document document, Element element, Element cuttingInstance) =>
+            document.Relations.Remove(Kind, element.Id, cuttingInstance.Id);
+
+        public static bool InstanceVoidCutExists(Element element, Element cuttingInstance) =>
+            element.Document.Relations.Contains(Kind, element.Id, cuttingInstance.Id);
+
+        public static bool IsVoidInstanceCuttingElement(Element element) => element.Document.Relations.Firsts(Kind, element.Id).Any();
+
+        public static ICollection<ElementId> GetCuttingVoidInstances(Element element) => element.Document.Relations.Seconds(Kind, element.Id).ToList();
+
+        public static ICollection<ElementId> GetElementsBeingCut(Element element) => element.Document.Relations.Firsts(Kind, element.Id).ToList();
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.SolidSolidCutUtils, cuts of one element's solid by another's.
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.SolidSolidCutUtils, cuts between solids of elements (kept as relations, no solid modelling).
 using System.Collections.Generic;
 using System.Linq;
 
@@ -6,12 +6,35 @@ namespace Autodesk.Revit.DB
 {
     public static class SolidSolidCutUtils
     {
-        public static void AddCutBetweenSolids(Document document, Element solidToBeCut, Element cuttingSolid)
+        private const string Kind = "solidcut";
+
+        public static void AddCutBetweenSolids(Document document, Element solidToBeCut, Element cuttingSolid) =>
+            document.Relations.Add(Kind, solidToBeCut.Id, cuttingSolid.Id);
+
+        public static void AddCutBetweenSolids(Document document, Element solidToBeCut, Element cuttingSolid, bool splitFacesOfCuttingSolid) =>
+            AddCutBetweenSolids(document, solidToBeCut, cuttingSolid);
+
+        public static void RemoveCutBetweenSolids(Document document, Element first, Element second)
         {
-            if (!solidToBeCut.CuttingSolids.Contains(cuttingSolid.Id))
-                solidToBeCut.CuttingSolids.Add(cuttingSolid.Id);
+            document.Relations.Remove(Kind, first.Id, second.Id);
+            document.Relations.Remove(Kind, second.Id, first.Id);
         }
 
-        public static ICollection<ElementId> GetCuttingSolids(Element element) => element.CuttingSolids.ToList();
+        public static bool CutExistsBetweenElements(Element first, Element second, out bool firstCutsSecond)
+        {
+            Document document = first.Document;
+            firstCutsSecond = document.Relations.Contains(Kind, second.Id, first.Id);
+            return firstCutsSecond || document.Relations.Contains(Kind, first.Id, second.Id);
+        }
+
+        public static bool CanElementCutElement(Element cuttingElement, Element cutElement, out CutFailureReason reason)
+        {
+            reason = CutFailureReason.CutAllowed;
+            return cuttingElement.Id != cutElement.Id;
+        }
+
+        public static ICollection<ElementId> GetCuttingSolids(Element element) => element.Document.Relations.Seconds(Kind, element.Id).ToList();
+
+        public static ICollection<ElementId> GetSolidsBeingCut(Element element) => element.Document.Relations.Firsts(Kind, element.Id).ToList();
     }
 }

@@ -7,12 +7,25 @@ namespace Autodesk.Revit.UI
         {
             Name = data.Name;
             ItemText = data.Text;
-            Image = data.Image;
-            LargeImage = data.LargeImage;
+            _image = data.ImageValue;
+            _largeImage = data.LargeImageValue;
         }
 
-        public System.Windows.Media.ImageSource Image { get; set; }
+        // Images are kept as objects, so that the type loads where WPF is absent (the host program runs under Mono).
+        private object _image;
 
-        public System.Windows.Media.ImageSource LargeImage { get; set; }
+        public System.Windows.Media.ImageSource Image
+        {
+            get => (System.Windows.Media.ImageSource)_image;
+            set => _image = value;
+        }
+
+        private object _largeImage;
+
+        public System.Windows.Media.ImageSource LargeImage
+        {
+            get => (System.Windows.Media.ImageSource)_largeImage;
+            set => _largeImage = value;
+        }
     }
 }

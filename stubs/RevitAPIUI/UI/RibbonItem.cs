@@ -11,7 +11,14 @@ namespace Autodesk.Revit.UI
 
         public string LongDescription { get; set; }
 
-        public System.Windows.Media.ImageSource ToolTipImage { get; set; }
+        // Images are kept as objects, so that the type loads where WPF is absent (the host program runs under Mono).
+        private object _toolTipImage;
+
+        public System.Windows.Media.ImageSource ToolTipImage
+        {
+            get => (System.Windows.Media.ImageSource)_toolTipImage;
+            set => _toolTipImage = value;
+        }
 
         public bool Visible { get; set; } = true;
 
@@ -43,7 +50,7 @@ namespace Autodesk.Revit.UI
 
             item.ToolTip = data.ToolTip;
             item.LongDescription = data.LongDescription;
-            item.ToolTipImage = data.ToolTipImage;
+            item._toolTipImage = data.ToolTipImageValue;
             item.ContextualHelp = data.ContextualHelp;
             return item;
         }
