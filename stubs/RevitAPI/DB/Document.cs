@@ -35,8 +35,6 @@ namespace Autodesk.Revit.DB
 
         public bool IsFamilyDocument { get; set; }
 
-        public bool IsWorkshared { get; set; }
-
         public bool IsLinked { get; set; }
 
         public bool IsReadOnly { get; set; }
@@ -114,11 +112,18 @@ namespace Autodesk.Revit.DB
             return deleted;
         }
 
+        /// <summary>The space whose box holds the point (spaces have no boundaries here).</summary>
+        public Mechanical.Space GetSpaceAtPoint(XYZ point) => SpatialAt<Mechanical.Space>(point);
+
+        public Mechanical.Space GetSpaceAtPoint(XYZ point, Phase phase) => SpatialAt<Mechanical.Space>(point);
+
+        private T SpatialAt<T>(XYZ point)
+            where T : SpatialElement =>
+            AllElements.OfType<T>().FirstOrDefault(e => e.BoundingBox != null && Outline.Of(e.BoundingBox).Contains(point, 0.0));
+
         public void Regenerate()
         {
         }
-
-        public bool AutoJoinElements() => true;
 
         public StorageType get_TypeOfStorage(BuiltInParameter parameterId) => BuiltInParameters.StorageTypeOf(parameterId);
 
@@ -161,8 +166,6 @@ namespace Autodesk.Revit.DB
 
         public bool LoadFamilySymbol(string filename, string name, IFamilyLoadOptions familyLoadOptions, out FamilySymbol symbol) =>
             LoadFamilySymbol(filename, name, out symbol);
-
-        public Document EditFamily(Family loadedFamily) => new Document(Application) { IsFamilyDocument = true, Title = loadedFamily.Name, OwnerFamily = loadedFamily };
 
         public Family LoadFamily(Document targetDocument) => targetDocument.AllElements.OfType<Family>().FirstOrDefault(f => f.Name == Title)
             ?? new Family(targetDocument) { Name = Title };

@@ -46,13 +46,7 @@ namespace Autodesk.Revit.DB
 
         public ElementId OwnerViewId { get; set; } = ElementId.InvalidElementId;
 
-        public bool ViewSpecific => OwnerViewId != ElementId.InvalidElementId;
-
         public ElementId AssemblyInstanceId { get; set; } = ElementId.InvalidElementId;
-
-        public ElementId CreatedPhaseId { get; set; } = ElementId.InvalidElementId;
-
-        public ElementId DemolishedPhaseId { get; set; } = ElementId.InvalidElementId;
 
         public WorksetId WorksetId { get; set; } = WorksetId.InvalidWorksetId;
 
@@ -81,8 +75,6 @@ namespace Autodesk.Revit.DB
 
         public IList<Parameter> GetOrderedParameters() => _parameters.ToList();
 
-        public static bool IsExternalParameterName(string name) => !string.IsNullOrEmpty(name);
-
         /// <summary>A built-in parameter: made on first use, empty until set.</summary>
         public Parameter get_Parameter(BuiltInParameter parameterId)
         {
@@ -93,7 +85,28 @@ namespace Autodesk.Revit.DB
                 _parameters.Add(parameter);
             }
 
+            ElementId derived = DerivedId(parameterId);
+            if (derived != null)
+                parameter.SetDerived(derived);
             return parameter;
+        }
+
+        /// <summary>The values the host keeps itself: the element's id, category, type and family.</summary>
+        private ElementId DerivedId(BuiltInParameter parameterId)
+        {
+            switch (parameterId)
+            {
+                case BuiltInParameter.ID_PARAM:
+                    return Id;
+                case BuiltInParameter.ELEM_CATEGORY_PARAM:
+                    return Category?.Id ?? ElementId.InvalidElementId;
+                case BuiltInParameter.ELEM_TYPE_PARAM:
+                    return GetTypeId();
+                case BuiltInParameter.ELEM_FAMILY_PARAM:
+                    return (this as FamilySymbol)?.Family?.Id ?? (this as FamilyInstance)?.Symbol?.Family?.Id ?? ElementId.InvalidElementId;
+                default:
+                    return null;
+            }
         }
 
         public Parameter get_Parameter(Definition definition) =>
@@ -131,8 +144,6 @@ namespace Autodesk.Revit.DB
             return new List<ElementId>(elementIds);
         }
 
-        public bool IsValidType(ElementId typeId) => true;
-
         public ICollection<ElementId> GetValidTypes() => new List<ElementId>();
 
         public Entity GetEntity(Schema schema) =>
@@ -146,8 +157,6 @@ namespace Autodesk.Revit.DB
         }
 
         public bool DeleteEntity(Schema schema) => schema != null && _entities.Remove(schema.GUID);
-
-        public IList<Guid> GetEntitySchemaGuids() => _entities.Keys.ToList();
 
         internal void EraseEntities(Guid schemaGuid) => _entities.Remove(schemaGuid);
 
@@ -167,15 +176,8 @@ namespace Autodesk.Revit.DB
 
         public ICollection<ElementId> GetMaterialIds(bool returnPaintMaterials) => new List<ElementId>();
 
-        public IList<ElementId> GetDependentElements(ElementFilter filter) =>
-            Document == null
-                ? new List<ElementId>()
-                : Document.AllElements.Where(e => e != this && (e.OwnerOf == Id) && (filter == null || filter.PassesFilter(e))).Select(e => e.Id).ToList();
-
         /// <summary>The element that owns this one (a host, a group, an assembly), for dependent-element lookups.</summary>
         internal ElementId OwnerOf { get; set; } = ElementId.InvalidElementId;
-
-        public ElementOnPhaseStatus GetPhaseStatus(ElementId phaseId) => ElementOnPhaseStatus.Existing;
 
         /// <summary>A copy of the element with a new id in the document: parameters, entities and location copied.</summary>
         internal Element CopyInto(Document document)

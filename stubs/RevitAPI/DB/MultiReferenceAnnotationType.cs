@@ -10,5 +10,7 @@ namespace Autodesk.Revit.DB
             : base(document)
         {
         }
+
+        public ElementId TagTypeId { get; set; } = ElementId.InvalidElementId;
     }
 }

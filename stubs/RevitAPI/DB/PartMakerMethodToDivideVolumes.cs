@@ -5,13 +5,11 @@ namespace Autodesk.Revit.DB
     {
         public double DivisionGap { get; set; }
 
+        public ElementId DivisionRuleId { get; set; } = ElementId.InvalidElementId;
+
         public bool DivisionPatternMirror { get; set; }
 
         public double DivisionRotationAngle { get; set; }
-
-        public XYZ DivisionPatternOffset { get; set; } = XYZ.Zero;
-
-        public ElementId DivisionPattern { get; set; } = ElementId.InvalidElementId;
 
         public double ProfileOffset { get; set; }
 
