@@ -1,13 +1,15 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Structure.StructuralMaterialType.
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Structure.StructuralMaterialType, the structural material of a family.
 namespace Autodesk.Revit.DB.Structure
 {
     public enum StructuralMaterialType
     {
-        Steel = 0,
-        Concrete = 1,
-        Wood = 2,
-        Other = 3,
-        PrecastConcrete = 4,
-        Undefined = 5,
+        Undefined = 0,
+        Steel = 1,
+        Concrete = 2,
+        Wood = 3,
+        Other = 4,
+        PrecastConcrete = 5,
+        Generic = 6,
+        Aluminum = 7,
     }
 }
