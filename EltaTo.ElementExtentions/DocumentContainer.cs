@@ -1,3 +1,5 @@
+using Autodesk.Revit.DB;
+
 namespace EltaTo.ElementExtentions
 {
     /// <summary>
@@ -5,5 +7,11 @@ namespace EltaTo.ElementExtentions
     /// </summary>
     public class DocumentContainer
     {
+        public Document Doc { get; set; }
+
+        /// <summary>
+        /// The unit system the document shows its values in.
+        /// </summary>
+        public DisplayUnit DisplayUnitSystem => Doc.DisplayUnitSystem;
     }
 }

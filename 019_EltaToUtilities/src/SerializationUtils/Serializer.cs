@@ -39,5 +39,41 @@ namespace EltaTo.Utilities.SerializationUtils
                 return serializer.Deserialize(reader);
             }
         }
+        /// <summary>
+        /// The object written as XML text.
+        /// </summary>
+        public static string SerializeXml(object oSerializationObject)
+        {
+            XmlSerializer serializer = new XmlSerializer(oSerializationObject.GetType());
+            using (StringWriter writer = new StringWriter())
+            {
+                serializer.Serialize(writer, oSerializationObject);
+                return writer.ToString();
+            }
+        }
+
+        /// <summary>
+        /// Reads an object of the given type from XML text. With catchExceptions, text that does not
+        /// read gives null instead of an exception.
+        /// </summary>
+        public static object DeserializeXml(string xml, Type oSerializationClass, bool catchExceptions)
+        {
+            try
+            {
+                XmlSerializer serializer = new XmlSerializer(oSerializationClass);
+                using (StringReader reader = new StringReader(xml))
+                {
+                    return serializer.Deserialize(reader);
+                }
+            }
+            catch
+            {
+                if (!catchExceptions)
+                {
+                    throw;
+                }
+            }
+            return null;
+        }
     }
 }

@@ -9,6 +9,8 @@ namespace Autodesk.Revit.DB
         OST_Doors = -2000023,
         OST_Floors = -2000032,
         OST_Roofs = -2000035,
+        OST_GenericModel = -2000151,
+        OST_Lines = -2000051,
         OST_Dimensions = -2000260,
         OST_TextNotes = -2000300,
         OST_StructuralFraming = -2001320,

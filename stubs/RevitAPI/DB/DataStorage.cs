@@ -10,5 +10,7 @@ namespace Autodesk.Revit.DB
             : base(document)
         {
         }
+
+        public static DataStorage Create(Document document) => new DataStorage(document);
     }
 }

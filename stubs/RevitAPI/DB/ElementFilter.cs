@@ -6,5 +6,9 @@ namespace Autodesk.Revit.DB
 {
     public abstract class ElementFilter : APIObject
     {
+        /// <summary>
+        /// Whether the element passes; a filter that does not say lets every element pass.
+        /// </summary>
+        public virtual bool PassesFilter(Element element) => true;
     }
 }

@@ -6,7 +6,7 @@ namespace EltaTo.CncUtils.Model.FileNamimg.Providers
     /// <summary>
     /// A named strategy that produces a string from a source. The Guid is the key that is saved.
     /// </summary>
-    public interface INameProvider<in Source> : IValueProvider<Source, string>
+    public interface INameProvider<Source> : IValueProvider<Source, string>
     {
         string Name { get; set; }
         

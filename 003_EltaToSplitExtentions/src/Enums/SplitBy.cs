@@ -1,0 +1,21 @@
+namespace EltaTo.SplitExtentions.Enums
+{
+    /// <summary>
+    /// The rule a panel is split by.
+    /// </summary>
+    public enum SplitBy
+    {
+        Middle,
+        SartOffset,
+        EndOffset,
+        Both,
+        FreeBoth,
+        MaximalSpacing,
+        ByCountAndOffsets,
+        ByMiddleAndArray,
+        FromBothEnds,
+        ByMaximalSpacingWhenNecessary,
+        ByArrayFromMiddle,
+        ByMiddleAndArrayFromMiddle,
+    }
+}

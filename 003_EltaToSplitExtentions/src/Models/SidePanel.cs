@@ -1,0 +1,9 @@
+namespace EltaTo.SplitExtentions.Models
+{
+    /// <summary>
+    /// The record a created side panel carries, saved as XML in its created panel entity.
+    /// </summary>
+    public class SidePanel
+    {
+    }
+}

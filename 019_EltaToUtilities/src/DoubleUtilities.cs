@@ -1,0 +1,72 @@
+using System;
+using System.Linq;
+
+namespace EltaTo.Utilities
+{
+    /// <summary>
+    /// Comparisons of doubles within a tolerance.
+    /// </summary>
+    public static class DoubleUtilities
+    {
+        /// <summary>
+        /// Default tolerance of the comparisons.
+        /// </summary>
+        public const double Tolerance = 1e-6;
+
+        public static bool IsDoublesEqual(this double a, double b, double tolerance = Tolerance)
+        {
+            return Math.Abs(a - b) <= tolerance;
+        }
+
+        public static bool IsDoubleEqual(this double a, double b, double tolerance = Tolerance)
+        {
+            return IsDoublesEqual(a, b, tolerance);
+        }
+
+        /// <summary>
+        /// a is more than b or equal to it within the tolerance.
+        /// </summary>
+        public static bool IsMoreOrEqual(this double a, double b, double tolerance = Tolerance)
+        {
+            return a > b || IsDoublesEqual(a, b, tolerance);
+        }
+
+        /// <summary>
+        /// The two angles (radians) point along the same line: they differ by 0 or 180 degrees
+        /// (or a whole turn more).
+        /// </summary>
+        public static bool IsAngleDifference0Or180(this double a, double b, double tolerance = Tolerance)
+        {
+            double difference = Math.Abs(a - b) % Math.PI;
+            return difference <= tolerance || Math.PI - difference <= tolerance;
+        }
+
+        /// <summary>
+        /// a is less than b or equal to it within the tolerance.
+        /// </summary>
+        public static bool IsLessOrEqual(this double a, double b, double tolerance = Tolerance)
+        {
+            return a < b || IsDoublesEqual(a, b, tolerance);
+        }
+
+        /// <summary>
+        /// value lies between the two bounds (in either order), the bounds included within the
+        /// tolerance.
+        /// </summary>
+        public static bool IsBetween(this double value, double bound1, double bound2, double tolerance = Tolerance)
+        {
+            return value.IsMoreOrEqual(Math.Min(bound1, bound2), tolerance) &&
+                   value.IsLessOrEqual(Math.Max(bound1, bound2), tolerance);
+        }
+
+        public static double GetMin(params double[] values)
+        {
+            return values.Min();
+        }
+
+        public static double GetMax(params double[] values)
+        {
+            return values.Max();
+        }
+    }
+}

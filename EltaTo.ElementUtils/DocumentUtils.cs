@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB;
+
+namespace EltaTo.ElementUtils
+{
+    /// <summary>
+    /// Changes to a document's elements.
+    /// </summary>
+    public static class DocumentUtils
+    {
+        /// <summary>
+        /// Deletes the elements of the given UniqueIds that the document holds; ids it does not
+        /// hold are passed over. Needs an open transaction.
+        /// </summary>
+        public static void DeleteElements(Document doc, List<string> uniqueIds)
+        {
+            var ids = uniqueIds
+                .Select(doc.GetElement)
+                .Where(e => e != null)
+                .Select(e => e.Id)
+                .ToList();
+            if (ids.Any())
+            {
+                doc.Delete(ids);
+            }
+        }
+    }
+}

@@ -1,0 +1,16 @@
+namespace EltaTo.Revit.UnitUtilities
+{
+    /// <summary>
+    /// Values in the host's internal units (feet) turned into display units.
+    /// </summary>
+    public static class UnitsFromApiConversionExtensionMethods
+    {
+        /// <summary>
+        /// Feet to millimetres: 1 gives 304.8.
+        /// </summary>
+        public static double DUT_MILLIMETERS_FromApi(this double value)
+        {
+            return value * MyUnit.MillimetersInFoot;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.ExtensibleStorage.AccessLevel, who may read or write a schema's entities.
+namespace Autodesk.Revit.DB.ExtensibleStorage
+{
+    public enum AccessLevel
+    {
+        Public = 1,
+        Vendor = 2,
+        Application = 3,
+    }
+}
