@@ -1,7 +1,4 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.DataStorage.
-using System;
-using System.Collections.Generic;
-
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.DataStorage, an element that only carries extensible-storage data.
 namespace Autodesk.Revit.DB
 {
     public class DataStorage : Element

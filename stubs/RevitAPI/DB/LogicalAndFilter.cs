@@ -1,20 +1,21 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.LogicalAndFilter.
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.LogicalAndFilter, passes elements that pass all its filters.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Autodesk.Revit.DB
 {
     public class LogicalAndFilter : ElementLogicalFilter
     {
-        private readonly List<ElementFilter> _filters;
-
         public LogicalAndFilter(IList<ElementFilter> filters)
+            : base(filters)
         {
-            _filters = new List<ElementFilter>(filters);
         }
 
-        /// <summary>
-        /// An element passes when it passes every filter.
-        /// </summary>
-        public override bool PassesFilter(Element element) => _filters.TrueForAll(f => f.PassesFilter(element));
+        public LogicalAndFilter(ElementFilter filter1, ElementFilter filter2)
+            : base(new List<ElementFilter> { filter1, filter2 })
+        {
+        }
+
+        internal override bool Matches(Element element) => Filters.All(f => f.PassesFilter(element));
     }
 }

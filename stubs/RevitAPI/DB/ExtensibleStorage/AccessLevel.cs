@@ -1,4 +1,4 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.ExtensibleStorage.AccessLevel, who may read or write a schema's entities.
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.ExtensibleStorage.AccessLevel.
 namespace Autodesk.Revit.DB.ExtensibleStorage
 {
     public enum AccessLevel

@@ -1,31 +1,42 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.ExtensibleStorage.Field, one named value of a schema.
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.ExtensibleStorage.Field, a named, typed slot of a schema.
 using System;
-using Autodesk.Revit.DB;
 
 namespace Autodesk.Revit.DB.ExtensibleStorage
 {
     public class Field : APIObject
     {
-        internal Field(Schema schema, string fieldName, Type valueType, Type keyType, string documentation)
+        internal Field(Schema schema, FieldBuilder builder)
         {
             Schema = schema;
-            FieldName = fieldName;
-            ValueType = valueType;
-            KeyType = keyType;
-            Documentation = documentation;
+            FieldName = builder.FieldName;
+            ContainerType = builder.ContainerType;
+            ValueType = builder.ValueType;
+            KeyType = builder.KeyType;
+            Documentation = builder.Documentation;
+            SubSchemaGUID = builder.SubSchemaGUID;
+            SpecTypeId = builder.SpecTypeId;
         }
-
-        public Schema Schema { get; }
 
         public string FieldName { get; }
 
+        public ContainerType ContainerType { get; }
+
         public Type ValueType { get; }
 
-        /// <summary>
-        /// The key type of a map field; null for a simple field.
-        /// </summary>
         public Type KeyType { get; }
 
         public string Documentation { get; }
+
+        public Schema Schema { get; }
+
+        public Guid SubSchemaGUID { get; }
+
+        public Schema SubSchema => SubSchemaGUID == Guid.Empty ? null : Schema.Lookup(SubSchemaGUID);
+
+        public bool IsValidObject => true;
+
+        private ForgeTypeId SpecTypeId { get; }
+
+        public ForgeTypeId GetSpecTypeId() => SpecTypeId ?? new ForgeTypeId();
     }
 }

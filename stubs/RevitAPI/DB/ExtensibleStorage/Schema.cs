@@ -1,26 +1,26 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.ExtensibleStorage.Schema, the layout of the data kept on elements; schemas live for the session.
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.ExtensibleStorage.Schema, a registered layout of fields that
+// entities on elements follow. Schemas live for the session, as in the host.
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Autodesk.Revit.DB;
 
 namespace Autodesk.Revit.DB.ExtensibleStorage
 {
     public class Schema : APIObject
     {
-        private static readonly Dictionary<Guid, Schema> _schemas = new Dictionary<Guid, Schema>();
+        private static readonly Dictionary<Guid, Schema> Registered = new Dictionary<Guid, Schema>();
+        private readonly List<Field> _fields;
 
-        private readonly List<Field> _fields = new List<Field>();
-
-        internal Schema(Guid guid, string schemaName, string vendorId, string documentation,
-            AccessLevel readAccessLevel, AccessLevel writeAccessLevel)
+        internal Schema(Guid guid, string name, string vendorId, string documentation, AccessLevel readAccess, AccessLevel writeAccess, Guid applicationGuid, IEnumerable<FieldBuilder> fields)
         {
             GUID = guid;
-            SchemaName = schemaName;
+            SchemaName = name;
             VendorId = vendorId;
             Documentation = documentation;
-            ReadAccessLevel = readAccessLevel;
-            WriteAccessLevel = writeAccessLevel;
+            ReadAccessLevel = readAccess;
+            WriteAccessLevel = writeAccess;
+            ApplicationGUID = applicationGuid;
+            _fields = fields.Select(f => new Field(this, f)).ToList();
         }
 
         public Guid GUID { get; }
@@ -35,25 +35,28 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
 
         public AccessLevel WriteAccessLevel { get; }
 
-        /// <summary>
-        /// The schema of the guid built in this session, or null.
-        /// </summary>
-        public static Schema Lookup(Guid guid) => _schemas.TryGetValue(guid, out Schema schema) ? schema : null;
+        public Guid ApplicationGUID { get; }
 
-        /// <summary>
-        /// The field of the name, or null.
-        /// </summary>
+        public bool IsValidObject => Registered.ContainsKey(GUID);
+
+        public static Schema Lookup(Guid guid) => Registered.TryGetValue(guid, out Schema schema) ? schema : null;
+
+        public static IList<Schema> ListSchemas() => Registered.Values.ToList();
+
+        public static void EraseSchemaAndAllEntities(Schema schema)
+        {
+            if (schema != null)
+                Registered.Remove(schema.GUID);
+        }
+
         public Field GetField(string fieldName) => _fields.FirstOrDefault(f => f.FieldName == fieldName);
 
         public IList<Field> ListFields() => _fields.ToList();
 
-        internal void AddField(Field field) => _fields.Add(field);
+        public bool ReadAccessGranted() => true;
 
-        internal static void Register(Schema schema)
-        {
-            if (_schemas.ContainsKey(schema.GUID))
-                throw new InvalidOperationException("A schema with this guid already exists.");
-            _schemas[schema.GUID] = schema;
-        }
+        public bool WriteAccessGranted() => true;
+
+        internal static void Register(Schema schema) => Registered[schema.GUID] = schema;
     }
 }
