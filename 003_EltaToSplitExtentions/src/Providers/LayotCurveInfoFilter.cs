@@ -1,6 +1,5 @@
 using Autodesk.Revit.DB;
 using EltaTo.Common.Filtering.Interfaces;
-using EltaTo.Repository.Data.Infos;
 using EltaTo.SplitExtentions.Persistance.Schemas;
 using System;
 
