@@ -808,7 +808,7 @@ namespace EltaTo.SplitExtentions
 		/// </summary>
 		public SplitSettings Dupblicate()
 		{
-			byte[] serializedObject = Serializer.SerializeXml(this);
+			string serializedObject = Serializer.SerializeXml(this);
 			SplitSettings duplicatedSettings = Serializer.DeserializeXml(serializedObject, typeof(SplitSettings), true) as SplitSettings;
 			return duplicatedSettings;
 		}

@@ -5,16 +5,13 @@ using System.ComponentModel;
 using System.Xml.Serialization;
 using EltaTo.CollectionExtensions;
 using EltaTo.ElementExtentions;
-using EltaTo.Revit.Extentions.Delegates.Methods.Getters;
 using EltaTo.Revit.Extentions.Utilities;
-using EltaTo.Revit.Extentions.Utilities.ULogger;
 using EltaTo.Utilities;
 using EltaTo.Utilities.Comparers;
 using Ac.Mui;
 using System.Windows.Forms;
 using System.Linq;
 using System;
-using EltaTo.Repository.Base.CSV;
 
 namespace EltaTo.CncUtils.Model
 {
@@ -161,7 +158,7 @@ namespace EltaTo.CncUtils.Model
         {
             try
             {
-                var conf = AppDomainUtils.ApplicationData.DeserializeXml(typeof(SimpleCncExportConfiguration), FileName)
+                var conf = EltaTo.Utilities.AppDomainUtils.ApplicationData.DeserializeXml(typeof(SimpleCncExportConfiguration), FileName)
                 as SimpleCncExportConfiguration;
 
                 if (conf == null)

@@ -11,6 +11,7 @@ namespace EltaTo.SplitExtentions.Enums
         Both,
         FreeBoth,
         MaximalSpacing,
+        ArrayFromMiddle,
         ByCountAndOffsets,
         ByMiddleAndArray,
         FromBothEnds,

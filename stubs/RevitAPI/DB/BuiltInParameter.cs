@@ -70,5 +70,6 @@ namespace Autodesk.Revit.DB
         WALL_KEY_REF_PARAM = -5000064,
         WALL_STRUCTURAL_SIGNIFICANT = -5000065,
         WALL_USER_HEIGHT_PARAM = -5000066,
+        PROJECT_NUMBER = -5000067,
     }
 }

@@ -3,6 +3,7 @@ using EltaTo.ElementUtils.ExtensibleStorageUtils;
 using EltaTo.ElementUtils.PersistanceUtils;
 using EltaTo.SplitExtentions.Models;
 using EltaTo.Utilities;
+using SerializationUtils = EltaTo.Utilities.SerializationUtils;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.ExtensibleStorage;
 using System;

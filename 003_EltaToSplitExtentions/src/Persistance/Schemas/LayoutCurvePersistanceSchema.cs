@@ -1,5 +1,6 @@
 using EltaTo.SplitExtentions.Models;
 using EltaTo.Utilities;
+using SerializationUtils = EltaTo.Utilities.SerializationUtils;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.ExtensibleStorage;
 using System;

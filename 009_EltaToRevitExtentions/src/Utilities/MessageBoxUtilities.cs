@@ -1,0 +1,22 @@
+using System.Windows.Forms;
+
+namespace EltaTo.Revit.Extentions.Utilities
+{
+    /// <summary>
+    /// Messages shown to the user in a message box.
+    /// </summary>
+    public static class MessageBoxUtilities
+    {
+        /// <summary>
+        /// Shows the message with an OK button and the icon; with topMost the box stays above the
+        /// host's windows.
+        /// </summary>
+        public static void ShowMessage1(string message, MessageBoxIcon icon = MessageBoxIcon.Information, bool topMost = true)
+        {
+            using (var owner = new Form { TopMost = topMost })
+            {
+                MessageBox.Show(owner, message, string.Empty, MessageBoxButtons.OK, icon);
+            }
+        }
+    }
+}

@@ -1,0 +1,38 @@
+using Autodesk.Revit.DB;
+
+namespace EltaTo.Geometry
+{
+    public static class ProjectionUtils
+    {
+        public static XYZ ProjectOnPlane(Plane plane, XYZ p)
+        {
+            return p - plane.Normal * plane.Normal.DotProduct(p - plane.Origin);
+        }
+
+        /// <summary>
+        /// The curve projected onto the plane: a line gives the line between its projected ends, an
+        /// arc the arc through its projected ends and middle. Null when the ends project onto one
+        /// point or the arc's points onto one line.
+        /// </summary>
+        public static Curve CurveProjectionOnPlane(Curve curve, Plane plane)
+        {
+            XYZ start = ProjectOnPlane(plane, curve.GetEndPoint(0));
+            XYZ end = ProjectOnPlane(plane, curve.GetEndPoint(1));
+            try
+            {
+                if (curve is Arc)
+                {
+                    XYZ middle = ProjectOnPlane(plane, curve.Evaluate(0.5, true));
+                    return Arc.Create(start, end, middle);
+                }
+
+                return Line.CreateBound(start, end);
+            }
+            catch
+            {
+            }
+
+            return null;
+        }
+    }
+}
