@@ -39,8 +39,9 @@ namespace EltaTo.Utilities.SerializationUtils
                 return serializer.Deserialize(reader);
             }
         }
+
         /// <summary>
-        /// The object written as XML text.
+        /// The object as XML text.
         /// </summary>
         public static string SerializeXml(object oSerializationObject)
         {
@@ -53,27 +54,16 @@ namespace EltaTo.Utilities.SerializationUtils
         }
 
         /// <summary>
-        /// Reads an object of the given type from XML text. With catchExceptions, text that does not
-        /// read gives null instead of an exception.
+        /// Reads an object of the given type from XML text.
         /// </summary>
-        public static object DeserializeXml(string xml, Type oSerializationClass, bool catchExceptions)
+        public static object DeserializeXml(string xml, Type oSerializationClass, bool useXmlTextReader)
         {
-            try
+            XmlSerializer serializer = new XmlSerializer(oSerializationClass);
+            using (StringReader text = new StringReader(xml))
+            using (XmlReader reader = useXmlTextReader ? new XmlTextReader(text) : XmlReader.Create(text))
             {
-                XmlSerializer serializer = new XmlSerializer(oSerializationClass);
-                using (StringReader reader = new StringReader(xml))
-                {
-                    return serializer.Deserialize(reader);
-                }
+                return serializer.Deserialize(reader);
             }
-            catch
-            {
-                if (!catchExceptions)
-                {
-                    throw;
-                }
-            }
-            return null;
         }
     }
 }
