@@ -8,5 +8,10 @@ namespace EltaTo.ElementExtentions
     public class DocumentContainer
     {
         public Document Doc { get; set; }
+
+        /// <summary>
+        /// The unit system the document shows its values in.
+        /// </summary>
+        public DisplayUnit DisplayUnitSystem => Doc.DisplayUnitSystem;
     }
 }

@@ -10,6 +10,16 @@ namespace EltaTo.Revit.UnitUtilities
     /// </summary>
     public static class MyUnit
     {
+        /// <summary>
+        /// Millimetres in one foot.
+        /// </summary>
+        public const double MillimetersInFoot = 304.8;
+
+        public static double MillimetersToFeet(double millimeters)
+        {
+            return millimeters / MillimetersInFoot;
+        }
+
         private static FormatOptions LengthFormat(Document doc)
         {
             return doc.GetUnits().GetFormatOptions(SpecTypeId.Length);
