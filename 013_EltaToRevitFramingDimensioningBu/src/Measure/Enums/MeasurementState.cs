@@ -1,0 +1,7 @@
+namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Measure.Enums
+{
+    public enum MeasurementState
+    {
+        Standard
+    }
+}

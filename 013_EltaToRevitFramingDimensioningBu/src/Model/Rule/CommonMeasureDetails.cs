@@ -1,0 +1,16 @@
+using EltaTo.Common.Model;
+using EltaTo.CommonControls.Filtering.Implementations.Persistance;
+
+namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule
+{
+    /// <summary>
+    /// Settings shared by all tabs of a rule: the dimension type and the filter that picks the
+    /// measured elements.
+    /// </summary>
+    public class CommonMeasureDetails
+    {
+        public DisplayModel DimensionType { get; set; } = new DisplayModel();
+
+        public TypesFilter HostFilter { get; set; } = new TypesFilter();
+    }
+}

@@ -1,0 +1,12 @@
+namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule
+{
+    /// <summary>
+    /// What a dimensioning or tagging rule selects: a built-in category id (-1 when the rule picks
+    /// by group instead) and its group id.
+    /// </summary>
+    public interface IRuleTaggingMeasure
+    {
+        long Category { get; set; }
+        int GroupId { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule
+{
+    public static class RuleTaggingMeasureExtensions
+    {
+        /// <summary>
+        /// Group 1 holds the point and face based details, group 2 the point based details hosted
+        /// on other elements.
+        /// </summary>
+        public static bool IsFaceOrHostPointBasedDetails(this IRuleTaggingMeasure rule)
+        {
+            return rule.GroupId == 1 || rule.GroupId == 2;
+        }
+    }
+}
