@@ -1,0 +1,12 @@
+using EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
+
+namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Factories.Helpers
+{
+    public class ElementMeasureBuilderByConfigurationFactory : IElementMeasureBuilderFactory<MeasureConfiguration>
+    {
+        public IElementMeasureBuilder Create(MeasureConfiguration configuration)
+        {
+            return new ElementMeasureBuilderByConfiguration(configuration);
+        }
+    }
+}
