@@ -7,7 +7,6 @@ using EltaTo.Common.ValueProviders.Interfaces;
 using EltaTo.ElementUtils;
 using EltaTo.Geometry;
 using EltaTo.Repository.Repositories.Interfaces;
-using EltaTo.Revit.Extentions.SelectionExtensions;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.DataRepositories;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Factories;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Factories.Helpers;

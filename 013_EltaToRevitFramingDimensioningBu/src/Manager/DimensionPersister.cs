@@ -6,7 +6,6 @@ using EltaTo.BimCore.Services.ElementProviders;
 using EltaTo.Common.ValueProviders.Interfaces;
 using EltaTo.ElementUtils.PersistanceUtils;
 using EltaTo.Geometry;
-using EltaTo.Revit.Extentions.SelectionExtensions;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.DataRepositories;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.DTOs;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;

@@ -4,7 +4,6 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using EltaTo.BimCore.Services.ElementProviders;
 using EltaTo.ElementUtils.PersistanceUtils;
-using EltaTo.Revit.Extentions.SelectionExtensions;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.DataRepositories;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.DTOs;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;

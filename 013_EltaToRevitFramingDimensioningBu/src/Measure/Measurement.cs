@@ -4,7 +4,6 @@ using System.Linq;
 using EltaTo.Geometry;
 using EltaTo.Geometry.Comparers;
 using EltaTo.Geometry.Extensions;
-using EltaTo.Revit.Extentions;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Factories.NearestElement;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Manager;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Measure.Enums;

@@ -5,11 +5,8 @@ using EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
 using EltaTo.Revit.FramingDimensioning.DataAccess.Repositories;
 using Autodesk.Revit.DB;
 using EltaTo.Common.ValueProviders;
-using EltaTo.Common.ValueProviders.Builders;
 using EltaTo.Common.ValueProviders.Implementations;
 using EltaTo.Common.ValueProviders.Interfaces;
-using EltaTo.Revit.FramingDimensioning.BusinessLogic.Measure.Providers;
-using EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Views;
 
 namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Measure.ElementMeasurers
 {

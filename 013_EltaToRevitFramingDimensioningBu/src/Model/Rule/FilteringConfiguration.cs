@@ -2,10 +2,8 @@ using EltaTo.Common.Model;
 using EltaTo.CollectionExtensions;
 using EltaTo.Common.Filtering.Model;
 using EltaTo.CommonControls.Filtering.Implementations.Persistance;
-using EltaTo.Common.StringExtensions;
 using EltaTo.Common.Filtering.Implementations.CriteriaComparers.StringComparers;
 using EltaTo.ElementUtils;
-using EltaTo.BimCore.Models.ComputableUnits.Events;
 using System;
 
 namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using EltaTo.CollectionExtensions;
-using EltaTo.CollectionExtentions;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Enumerations;
 using EltaTo.Common.Model;
 using EltaTo.WorkshopDrawings.TextNote;

@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
-using EltaTo.BimCore.BuiltIn;
-using EltaTo.BimCore.Models.ComputableUnits.Events;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
-using EltaTo.Revit.Extentions.DataExtentions;
-using BimCore.BuiltIn;
 using EltaTo.CommonControls.Filtering.Implementations.Persistance;
 
 namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Services.Migration

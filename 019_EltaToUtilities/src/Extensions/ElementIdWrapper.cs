@@ -1,0 +1,15 @@
+using Autodesk.Revit.DB;
+
+namespace EltaTo.Utilities.Extensions
+{
+    /// <summary>
+    /// Creates element ids from stored numbers, whichever width the host keeps them in.
+    /// </summary>
+    public static class ElementIdWrapper
+    {
+        public static ElementId Create(long id)
+        {
+            return new ElementId(id);
+        }
+    }
+}

@@ -1,0 +1,47 @@
+using System;
+
+namespace EltaTo.CollectionExtensions
+{
+    /// <summary>
+    /// A value that may be missing. Some(null) is the missing value too.
+    /// </summary>
+    public struct Maybe<T>
+    {
+        private readonly T _value;
+
+        private Maybe(T value)
+        {
+            _value = value;
+            HasValue = value != null;
+        }
+
+        public static Maybe<T> Some(T value)
+        {
+            return new Maybe<T>(value);
+        }
+
+        public bool HasValue { get; }
+
+        /// <summary>
+        /// Throws when there is no value.
+        /// </summary>
+        public T Value
+        {
+            get
+            {
+                if (!HasValue)
+                    throw new InvalidOperationException("The value is missing.");
+                return _value;
+            }
+        }
+
+        /// <summary>
+        /// Runs the action on the value, only when there is one.
+        /// </summary>
+        public void Do(Action<T> action)
+        {
+            if (HasValue)
+                action(_value);
+        }
+    }
+}

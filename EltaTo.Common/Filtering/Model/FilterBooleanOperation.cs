@@ -1,0 +1,11 @@
+namespace EltaTo.Common.Filtering.Model
+{
+    /// <summary>
+    /// How a filter rule combines with the rule before it.
+    /// </summary>
+    public enum FilterBooleanOperation
+    {
+        And,
+        Or
+    }
+}
