@@ -21,6 +21,7 @@ using EltaTo.Utilities.Extensions;
 
 namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Manager
 {
+    using EltaTo.Revit.FramingDimensioning.BusinessLogic.DataRepositories;
     /// <summary>
     /// Rebuilds or removes saved dimension groups; the dimension, text-note and tag repositories
     /// are all keyed by the same group ID, so every operation touches all three.

@@ -1,4 +1,4 @@
-namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Enumerations
+namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule
 {
     /// <summary>
     /// Which references of the total measurement are added to the detail dimension line.

@@ -1,0 +1,81 @@
+using System;
+using Autodesk.Revit.DB;
+using Microsoft.VisualBasic;
+
+namespace EltaTo.Geometry
+{
+    public static class VectorUtils
+    {
+        /// <summary>
+        /// Unit vector from a to b.
+        /// </summary>
+        public static XYZ GetVector(XYZ a, XYZ b)
+        {
+            return (b - a).Normalize();
+        }
+
+        /// <summary>
+        /// Unit vector from the curve's start to its end.
+        /// </summary>
+        public static XYZ GetVectorOfCurve(Curve c)
+        {
+            return GetVector(c.GetEndPoint(0), c.GetEndPoint(1));
+        }
+
+        /// <summary>
+        /// The curve's vector turned, if needed, to the positive direction: positive X, or for a
+        /// vector across X positive Y, or for a vertical one positive Z.
+        /// </summary>
+        public static XYZ GetVectorOfCurveByToPositiveDirection(Curve c)
+        {
+            var v = GetVectorOfCurve(c);
+
+            double sign = Math.Abs(v.X) > 1e-9 ? v.X : Math.Abs(v.Y) > 1e-9 ? v.Y : v.Z;
+
+            return sign < 0 ? v.Negate() : v;
+        }
+
+        /// <summary>
+        /// Whether point lies to the left of the line from startPoint along direction, looking
+        /// down normal: True on the left, False on the right, UseDefault on the line.
+        /// </summary>
+        public static TriState isOnTheLeft(Document doc, XYZ startPoint, XYZ direction, XYZ normal, XYZ point)
+        {
+            double side = direction.CrossProduct(point - startPoint).DotProduct(normal);
+
+            if (side > 1e-9)
+                return TriState.True;
+            if (side < -1e-9)
+                return TriState.False;
+
+            return TriState.UseDefault;
+        }
+
+        /// <summary>
+        /// v turns to the left (counter-clockwise about normal) from vectorBy.
+        /// </summary>
+        public static bool isOnTheLeftByCrossProduct(XYZ v, XYZ vectorBy, XYZ normal)
+        {
+            return vectorBy.CrossProduct(v).DotProduct(normal) > 1e-9;
+        }
+
+        /// <summary>
+        /// The vectors are equal, or opposite, coordinate by coordinate within the tolerance.
+        /// </summary>
+        public static bool IsVectorsEqualAnySideByPointCompare(XYZ a, XYZ b, double tolerance)
+        {
+            return a.IsTwoPointsEqualByDoubleComparison(b, tolerance) || a.IsTwoPointsEqualByDoubleComparison(b.Negate(), tolerance);
+        }
+
+        /// <summary>
+        /// The vectors point the same way or opposite ways (unit vectors compared within the
+        /// host's tolerance).
+        /// </summary>
+        public static bool IsVectorsEqualAnySide(XYZ a, XYZ b)
+        {
+            var x = a.Normalize();
+            var y = b.Normalize();
+            return x.IsAlmostEqualTo(y) || x.IsAlmostEqualTo(y.Negate());
+        }
+    }
+}
