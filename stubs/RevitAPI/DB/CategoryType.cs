@@ -1,4 +1,4 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.CategoryType, the kind of a category.
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.CategoryType.
 namespace Autodesk.Revit.DB
 {
     public enum CategoryType

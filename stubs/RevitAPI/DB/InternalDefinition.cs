@@ -3,15 +3,24 @@ namespace Autodesk.Revit.DB
 {
     public class InternalDefinition : Definition
     {
-        public InternalDefinition(string name, BuiltInParameter builtInParameter = BuiltInParameter.INVALID, ForgeTypeId groupTypeId = null)
-            : base(name, groupTypeId)
+        public InternalDefinition(BuiltInParameter builtInParameter)
+            : base(builtInParameter.ToString(), BuiltInParameters.SpecOf(builtInParameter))
         {
             BuiltInParameter = builtInParameter;
         }
 
-        /// <summary>
-        /// INVALID for a parameter that is not built in.
-        /// </summary>
+        public InternalDefinition(string name, ForgeTypeId dataType)
+            : base(name, dataType)
+        {
+            BuiltInParameter = BuiltInParameter.INVALID;
+        }
+
         public BuiltInParameter BuiltInParameter { get; }
+
+        public ElementId Id => BuiltInParameter != BuiltInParameter.INVALID ? new ElementId(BuiltInParameter) : new ElementId(System.Math.Abs(Name.GetHashCode() % 1000000) + 1000000);
+
+        public bool VariesAcrossGroups { get; set; }
+
+        public bool Visible { get; set; } = true;
     }
 }
