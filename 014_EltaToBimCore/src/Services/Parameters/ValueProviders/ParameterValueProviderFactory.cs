@@ -27,7 +27,7 @@ namespace EltaTo.BimCore.Services.Parameters.ValueProviders
                 parameterProvider = new ParameterByParameterNameProviderAndSharedOrNot(p.Definition.Name, p.IsShared);
             }
 
-            return new ParameterValueProvider(parameterProvider);
+            return new ByParamValueProvider(parameterProvider);
         }
     }
 }
