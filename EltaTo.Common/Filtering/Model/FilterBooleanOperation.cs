@@ -1,7 +1,7 @@
 namespace EltaTo.Common.Filtering.Model
 {
     /// <summary>
-    /// How a filter rule combines with the rule before it.
+    /// How the rules of a filter are joined.
     /// </summary>
     public enum FilterBooleanOperation
     {
