@@ -1,30 +1,24 @@
 namespace EltaTo.Common.Model
 {
     /// <summary>
-    /// An item shown in a list: its id and its display name. A new one has empty texts.
+    /// An item as a list shows it: its id, the name shown and the item itself.
     /// </summary>
-    public class DisplayModel
+    public class DisplayModel<T>
     {
-        public DisplayModel() : this(string.Empty, string.Empty)
-        {
-        }
+        public string Id { get; set; }
+        public string Name { get; set; }
+        public T Item { get; set; }
 
-        public DisplayModel(string id, string name)
+        public DisplayModel(string id, string name, T item)
         {
             Id = id;
             Name = name;
+            Item = item;
         }
 
-        public string Id { get; set; }
-
-        public string Name { get; set; }
-
-        /// <summary>
-        /// The "None" item, with id "-1".
-        /// </summary>
-        public static DisplayModel GetNone()
+        public override string ToString()
         {
-            return new DisplayModel("-1", "None");
+            return Name;
         }
     }
 }
