@@ -1,0 +1,18 @@
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.MultiReferenceAnnotationType.
+using System;
+using System.Collections.Generic;
+
+namespace Autodesk.Revit.DB
+{
+    public class MultiReferenceAnnotationType : ElementType
+    {
+        public MultiReferenceAnnotationType(Document document)
+            : base(document)
+        {
+        }
+
+        public ElementId TagTypeId { get; set; } = ElementId.InvalidElementId;
+
+        public ElementId DimensionStyleId { get; set; } = ElementId.InvalidElementId;
+    }
+}
