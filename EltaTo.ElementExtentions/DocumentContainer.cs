@@ -1,4 +1,5 @@
 using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
 
 namespace EltaTo.ElementExtentions
 {
@@ -8,5 +9,7 @@ namespace EltaTo.ElementExtentions
     public class DocumentContainer
     {
         public Document Doc { get; set; }
+
+        public UIDocument UiDoc { get; set; }
     }
 }

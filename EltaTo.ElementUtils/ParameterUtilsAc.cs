@@ -11,5 +11,21 @@ namespace EltaTo.ElementUtils
         {
             return definition.GetGroupTypeId();
         }
+
+        /// <summary>
+        /// The built-in parameter that holds the assembly code of a type.
+        /// </summary>
+        public static BuiltInParameter GetAssemblyCode()
+        {
+            return BuiltInParameter.UNIFORMAT_CODE;
+        }
+
+        /// <summary>
+        /// The built-in parameter that holds the assembly description of a type.
+        /// </summary>
+        public static BuiltInParameter GetAssemblyDescription()
+        {
+            return BuiltInParameter.UNIFORMAT_DESCRIPTION;
+        }
     }
 }

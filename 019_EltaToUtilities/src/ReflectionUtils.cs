@@ -42,5 +42,34 @@ namespace EltaTo.Utilities
                 targetProperty.SetValue(target, sourceProperty.GetValue(source));
             }
         }
+
+        /// <summary>
+        /// Copies the public properties (readable and writable) and public fields that TBase
+        /// declares or inherits from source to target; members only the derived type has keep
+        /// their values.
+        /// </summary>
+        public static void CopyBaseClassValuesToDerivedClass<TBase, TDerived>(TBase source, TDerived target) where TDerived : TBase
+        {
+            if (source == null || target == null)
+            {
+                return;
+            }
+
+            foreach (var property in typeof(TBase).GetProperties(BindingFlags.Public | BindingFlags.Instance))
+            {
+                if (property.CanRead && property.CanWrite && property.GetIndexParameters().Length == 0)
+                {
+                    property.SetValue(target, property.GetValue(source));
+                }
+            }
+
+            foreach (var field in typeof(TBase).GetFields(BindingFlags.Public | BindingFlags.Instance))
+            {
+                if (!field.IsInitOnly)
+                {
+                    field.SetValue(target, field.GetValue(source));
+                }
+            }
+        }
     }
 }

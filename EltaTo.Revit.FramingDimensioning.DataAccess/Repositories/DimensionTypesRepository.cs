@@ -9,7 +9,7 @@ using EltaTo.Repository.Repositories.Interfaces;
 namespace EltaTo.Revit.FramingDimensioning.DataAccess.Repositories
 {
     /// <summary>
-    /// The linear dimension types of the provided document, as items with the element id as id.
+    /// The dimension types of the provided document, as items with the element id as id.
     /// </summary>
     public class DimensionTypesRepository : IGetRepositoryWithMaybe<DisplayModel>
     {
@@ -42,8 +42,7 @@ namespace EltaTo.Revit.FramingDimensioning.DataAccess.Repositories
         {
             return new FilteredElementCollector(_documentProvider.Provide())
                 .OfClass(typeof(DimensionType))
-                .Cast<DimensionType>()
-                .Where(t => t.StyleType == DimensionStyleType.Linear);
+                .Cast<DimensionType>();
         }
     }
 }
