@@ -6,9 +6,12 @@ using EltaTo.BimCore.Services.ElementProviders;
 using EltaTo.CollectionExtensions;
 using EltaTo.Common.ValueProviders.Implementations;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.DataRepositories;
+using EltaTo.Revit.FramingDimensioning.BusinessLogic.Factories.Helpers;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Filters;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Manager;
+using EltaTo.Revit.FramingDimensioning.BusinessLogic.Measure.ElementMeasurers;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.DTOs;
+using EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Enumerations;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Providers;
 using EltaTo.Revit.FramingDimensioning.Common.Factories;
@@ -90,7 +93,7 @@ namespace Program.Tests._013
             var tag = new IndependentTag(_doc);
 
             new TextNotesPersister(_config, notes).Save(new[] { note }, groupId);
-            new TagsPersister(_config, tags).Save(new[] { new EltaTo.Revit.FramingDimensioning.BusinessLogic.Measure.ElementMeasurers.DimensionAndTag(null, tag) }, groupId);
+            new TagsPersister(_config, tags).Save(new[] { new DimensionAndTag(null, tag) }, groupId);
 
             Assert.Equal(new[] { note.Id.Value }, notes.Groups[groupId].Dimensions);
             Assert.Equal(new[] { tag.Id.Value }, tags.Groups[groupId].Dimensions);
@@ -120,6 +123,56 @@ namespace Program.Tests._013
 
             Assert.Equal(new[] { first }, dimensions.Deleted);
             Assert.Equal(new[] { first }, notes.Deleted);
+        }
+
+        [Fact]
+        public void UpdateRebuildsAGroupFromItsElementsUnderANewId()
+        {
+            _doc.ActiveView = new View(_doc);
+            var beam = new FamilyInstance(_doc)
+            {
+                Category = _doc.Settings.Categories.get_Item(BuiltInCategory.OST_StructuralFraming),
+                Location = new LocationCurve(Line.CreateBound(new XYZ(0, 0, 0), new XYZ(4, 0, 0))),
+            };
+            var rule = new MeasureRule(new[] { EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Enumerations.ElementViewType.Horizontal }) { Category = (long)BuiltInCategory.OST_StructuralFraming };
+            rule.MeasureDetails[0].HorizontalDetails.Measure = true;
+            _config.Rules.Add(rule);
+            var dimensions = new GroupRepository();
+            var notes = new GroupRepository();
+            var tags = new GroupRepository();
+            var old = new DimensionGroup { ElementsInDocument = { new ElementInDocument(beam.Id.Value, null) } };
+            dimensions.Save(old);
+            var manager = new DimensionManager(new StoredIds(old.ID.ToString()), dimensions, notes, tags, null);
+
+            manager.Update(_config, new ElementMeasurerGeneric(new Autodesk.Revit.UI.UIDocument(_doc)),
+                new ElementMeasureBuilderByConfigurationFactory(), null);
+
+            var rebuilt = dimensions.Groups.Values.Single();
+            Assert.NotEqual(old.ID, rebuilt.ID);
+            Assert.Equal(new[] { old.ID }, tags.Deleted);
+            Assert.Equal(beam.Id.Value, rebuilt.ElementsInDocument.Single().ElementId);
+            var dimension = (Dimension)_doc.GetElement(new ElementId(rebuilt.Dimensions.Single()));
+            Assert.Equal(rebuilt.ID.ToString(), StoredGroupId(dimension));
+            // The note group is written even without notes; the tag group only with tags.
+            Assert.Empty(notes.Groups[rebuilt.ID].Dimensions);
+            Assert.Empty(tags.Groups);
+        }
+
+        [Fact]
+        public void DimensionSettingsAreKeptOnTheDimension()
+        {
+            var dimension = new Dimension(_doc);
+            var settings = new MeasurementSettingsFromDimensionConfig(VerticalDirection.Top, HorizontalDirection.ByElement,
+                new EltaTo.WorkshopDrawings.TextNote.TextNoteText(), new MainTextNoteSettings(), true, false, false, null, "DiagonalTotalInTab");
+            var persister = new DimensionSettingsPersister();
+
+            Assert.True(persister.SetValue(dimension, settings));
+
+            var read = persister.Provide(dimension);
+            Assert.Equal(HorizontalDirection.ByElement, read.HorizontalDirection);
+            Assert.True(read.IsTotalDimension);
+            Assert.Equal("DiagonalTotalInTab", read.Tag);
+            Assert.Null(persister.Provide(new Dimension(_doc)));
         }
     }
 }

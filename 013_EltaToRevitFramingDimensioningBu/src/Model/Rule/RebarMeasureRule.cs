@@ -8,10 +8,6 @@ namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule
     /// </summary>
     public class RebarMeasureRule : MeasureRule
     {
-        public RebarMeasureRule() : base()
-        {
-        }
-
         public RebarMeasureRule(IEnumerable<ElementViewType> availableViews) : base(availableViews)
         {
         }
