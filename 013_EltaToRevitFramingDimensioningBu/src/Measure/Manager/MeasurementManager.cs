@@ -55,8 +55,9 @@ namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Measure.Manager
         }
 
         /// <summary>
-        /// Moves the dimension line of a measurement off its points by the base offset of its
-        /// direction, to the side its settings ask for.
+        /// Moves the dimension line of a measurement by the base offset of its direction beyond the
+        /// outermost of its points (its projected points and its two measured ends), to the side
+        /// its settings ask for: top or right, else bottom or left.
         /// </summary>
         public void Place(Measurement measurement, bool isVertical)
         {
@@ -77,7 +78,9 @@ namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Measure.Manager
                 offsetDirection = settings.VerticalDirection == VerticalDirection.Top ? _view.UpDirection : -_view.UpDirection;
             }
 
-            var points = measurement.MeasureSegments.Keys.ToList();
+            var points = measurement.MeasureSegments.Keys
+                .Concat(new[] { measurement.FirstMeasureNonProjected, measurement.LastMeasureNonProjected })
+                .Where(p => p != null);
             var outermost = points.Max(p => p.DotProduct(offsetDirection));
             var lineOrigin = measurement.MeasureLine.Origin;
             var shift = outermost - lineOrigin.DotProduct(offsetDirection) + offset;
