@@ -125,8 +125,10 @@ namespace Program.Tests._013
             Assert.Equal(new[] { first }, notes.Deleted);
         }
 
-        [Fact]
-        public void UpdateRebuildsAGroupFromItsElementsUnderANewId()
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void UpdateRebuildsAGroupUnderANewIdFromItsElementsOrTheView(bool savedWithElements)
         {
             _doc.ActiveView = new View(_doc);
             var beam = new FamilyInstance(_doc)
@@ -140,7 +142,9 @@ namespace Program.Tests._013
             var dimensions = new GroupRepository();
             var notes = new GroupRepository();
             var tags = new GroupRepository();
-            var old = new DimensionGroup { ElementsInDocument = { new ElementInDocument(beam.Id.Value, null) } };
+            var old = new DimensionGroup();
+            if (savedWithElements)
+                old.ElementsInDocument.Add(new ElementInDocument(beam.Id.Value, null));
             dimensions.Save(old);
             var manager = new DimensionManager(new StoredIds(old.ID.ToString()), dimensions, notes, tags, null);
 
@@ -150,7 +154,7 @@ namespace Program.Tests._013
             var rebuilt = dimensions.Groups.Values.Single();
             Assert.NotEqual(old.ID, rebuilt.ID);
             Assert.Equal(new[] { old.ID }, tags.Deleted);
-            Assert.Equal(beam.Id.Value, rebuilt.ElementsInDocument.Single().ElementId);
+            Assert.Equal(savedWithElements ? new[] { beam.Id.Value } : new long[0], rebuilt.ElementsInDocument.Select(e => e.ElementId));
             var dimension = (Dimension)_doc.GetElement(new ElementId(rebuilt.Dimensions.Single()));
             Assert.Equal(rebuilt.ID.ToString(), StoredGroupId(dimension));
             // The note group is written even without notes; the tag group only with tags.
