@@ -4,7 +4,7 @@ namespace Autodesk.Revit.DB
     public class InternalDefinition : Definition
     {
         public InternalDefinition(BuiltInParameter builtInParameter)
-            : base(builtInParameter.ToString(), BuiltInParameters.SpecOf(builtInParameter))
+            : base(LabelUtils.GetLabelFor(builtInParameter), BuiltInParameters.SpecOf(builtInParameter))
         {
             BuiltInParameter = builtInParameter;
         }

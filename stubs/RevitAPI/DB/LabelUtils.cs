@@ -14,6 +14,9 @@ namespace Autodesk.Revit.DB
 
         public static string GetLabelFor(BuiltInParameter parameter)
         {
+            string label = BuiltInParameters.LabelOf(parameter);
+            if (label != null)
+                return label;
             string name = parameter.ToString();
             if (name.StartsWith("-"))
                 return name;
