@@ -160,7 +160,23 @@ namespace Autodesk.Revit.DB
 
         internal void EraseEntities(Guid schemaGuid) => _entities.Remove(schemaGuid);
 
-        public BoundingBoxXYZ get_BoundingBox(View view) => BoundingBox;
+        /// <summary>The box given to the element, else the box of its geometry, else of its location; null when it has none.</summary>
+        public BoundingBoxXYZ get_BoundingBox(View view)
+        {
+            if (BoundingBox != null)
+                return BoundingBox;
+            if (Geometry != null)
+                return Geometry.GetBoundingBox();
+            switch (Location)
+            {
+                case LocationPoint point:
+                    return new BoundingBoxXYZ { Min = point.Point, Max = point.Point };
+                case LocationCurve curve when curve.Curve != null && curve.Curve.IsBound:
+                    return GeometryTransforms.BoxOf(new GeometryObject[] { curve.Curve });
+                default:
+                    return null;
+            }
+        }
 
         public GeometryElement get_Geometry(Options options) => Geometry;
 

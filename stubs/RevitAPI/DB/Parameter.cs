@@ -56,7 +56,9 @@ namespace Autodesk.Revit.DB
                     if (spec == SpecTypeId.Angle)
                         return UnitUtils.ConvertFromInternalUnits(value, UnitTypeId.Degrees).ToString("0.##", CultureInfo.CurrentCulture) + "°";
                     if (spec == SpecTypeId.Length)
-                        return UnitUtils.ConvertFromInternalUnits(value, UnitTypeId.Millimeters).ToString("0", CultureInfo.CurrentCulture);
+                        return Element?.Document?.DisplayUnitSystem == DisplayUnit.IMPERIAL
+                            ? FeetAndInches(value)
+                            : UnitUtils.ConvertFromInternalUnits(value, UnitTypeId.Millimeters).ToString("0", CultureInfo.CurrentCulture);
                     return value.ToString("0.###", CultureInfo.CurrentCulture);
                 case StorageType.Integer:
                     if (Definition.GetDataType() == SpecTypeId.Boolean.YesNo)
@@ -69,6 +71,13 @@ namespace Autodesk.Revit.DB
                 default:
                     return null;
             }
+        }
+
+        private static string FeetAndInches(double feet)
+        {
+            double totalInches = Math.Round(Math.Abs(feet) * 12);
+            string sign = feet < 0 && totalInches > 0 ? "-" : string.Empty;
+            return sign + ((int)(totalInches / 12)).ToString(CultureInfo.InvariantCulture) + "' - " + (totalInches % 12).ToString(CultureInfo.InvariantCulture) + "\"";
         }
 
         public ForgeTypeId GetUnitTypeId() => Definition.GetDataType() == SpecTypeId.Angle ? UnitTypeId.Radians : UnitTypeId.Feet;
