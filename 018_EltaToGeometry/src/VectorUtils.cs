@@ -66,5 +66,16 @@ namespace EltaTo.Geometry
         {
             return a.IsTwoPointsEqualByDoubleComparison(b, tolerance) || a.IsTwoPointsEqualByDoubleComparison(b.Negate(), tolerance);
         }
+
+        /// <summary>
+        /// The vectors point the same way or opposite ways (unit vectors compared within the
+        /// host's tolerance).
+        /// </summary>
+        public static bool IsVectorsEqualAnySide(XYZ a, XYZ b)
+        {
+            var x = a.Normalize();
+            var y = b.Normalize();
+            return x.IsAlmostEqualTo(y) || x.IsAlmostEqualTo(y.Negate());
+        }
     }
 }
