@@ -1,7 +1,5 @@
 // Stand-in for the host API (RevitAPI): Autodesk.Revit.Attributes.RegenerationAttribute.
 using System;
-using System.Collections.Generic;
-using Autodesk.Revit.DB;
 
 namespace Autodesk.Revit.Attributes
 {

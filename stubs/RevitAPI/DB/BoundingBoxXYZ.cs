@@ -1,6 +1,4 @@
 // Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.BoundingBoxXYZ, a box given by two corners in its own transform.
-using System;
-
 namespace Autodesk.Revit.DB
 {
     public class BoundingBoxXYZ : APIObject

@@ -1,6 +1,4 @@
 // Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Category, a category of elements (walls, framing, tags, ...).
-using System.Collections.Generic;
-
 namespace Autodesk.Revit.DB
 {
     public class Category : APIObject

@@ -1,7 +1,4 @@
 // Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.CeilingType.
-using System;
-using System.Collections.Generic;
-
 namespace Autodesk.Revit.DB
 {
     public class CeilingType : HostObjAttributes

@@ -1,6 +1,4 @@
 // Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.ElementFilter, the base of element filters.
-using System.Collections.Generic;
-
 namespace Autodesk.Revit.DB
 {
     public abstract class ElementFilter : APIObject

@@ -1,5 +1,4 @@
 // Stand-in for the host API (RevitAPI): maps geometry objects by a transform and boxes them (used by the geometry containers).
-using System;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -1,5 +1,4 @@
 // Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.JoinGeometryUtils, joined geometry of elements (kept as relations, no solid modelling).
-using System.Collections.Generic;
 using System.Linq;
 
 namespace Autodesk.Revit.DB

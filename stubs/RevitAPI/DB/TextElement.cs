@@ -1,7 +1,4 @@
 // Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.TextElement.
-using System;
-using System.Collections.Generic;
-
 namespace Autodesk.Revit.DB
 {
     public class TextElement : Element

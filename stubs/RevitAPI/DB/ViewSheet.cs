@@ -1,5 +1,4 @@
 // Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.ViewSheet, a sheet.
-using System.Collections.Generic;
 using System.Linq;
 
 namespace Autodesk.Revit.DB

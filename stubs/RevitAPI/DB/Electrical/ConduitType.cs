@@ -1,6 +1,4 @@
 // Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Electrical.ConduitType.
-using System;
-using System.Collections.Generic;
 using Autodesk.Revit.DB;
 
 namespace Autodesk.Revit.DB.Electrical

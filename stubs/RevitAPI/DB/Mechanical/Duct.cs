@@ -1,6 +1,4 @@
 // Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Mechanical.Duct.
-using System;
-using System.Collections.Generic;
 using Autodesk.Revit.DB;
 
 namespace Autodesk.Revit.DB.Mechanical
