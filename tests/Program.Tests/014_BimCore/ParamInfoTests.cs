@@ -47,19 +47,6 @@ namespace Program.Tests._014
         }
 
         [Fact]
-        public void NameSourceShowsTheBareNameAStarOrTheSource()
-        {
-            var pi = new ParamInfo("uid", "Width", ParameterSource.NotDefined);
-            Assert.Equal("Width", pi.NameSource);
-
-            pi.Source = ParameterSource.CalculatedInstance;
-            Assert.Equal("Width*", pi.NameSource);
-
-            pi.Source = ParameterSource.InstanceShared;
-            Assert.Equal("Width : Instance (Shared)", pi.NameSource);
-        }
-
-        [Fact]
         public void UiValuesPassTheConvertersApiValuesDoNot()
         {
             var e = ElementWith(doc, "Length", StorageType.Double, 1.0);

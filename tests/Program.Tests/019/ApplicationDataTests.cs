@@ -15,9 +15,13 @@ namespace Program.Tests._019
     public class ApplicationDataTests : IDisposable
     {
         private readonly string product = "ProgramTests" + Guid.NewGuid().ToString("N");
+        private readonly string appData = Path.Combine(Path.GetTempPath(), "ProgramTests" + Guid.NewGuid().ToString("N"));
+        private readonly string configHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
 
         public ApplicationDataTests()
         {
+            // Under Mono the roaming application data folder follows XDG_CONFIG_HOME: kept in a temp folder.
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", appData);
             ConfigAppDomain.SetValue("ApplicationData_ProductG51", product);
             ConfigAppDomain.SetValue("ApplicationData_SubProductG51", "Sub");
         }
@@ -28,11 +32,14 @@ namespace Program.Tests._019
             {
                 ConfigAppDomain.SetValue(key, null);
             }
-            string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), product);
-            if (Directory.Exists(folder))
+            foreach (string folder in new[] { appData, Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), product) })
             {
-                Directory.Delete(folder, true);
+                if (Directory.Exists(folder))
+                {
+                    Directory.Delete(folder, true);
+                }
             }
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configHome);
         }
 
         [Fact]

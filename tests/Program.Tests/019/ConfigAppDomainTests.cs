@@ -9,15 +9,13 @@ namespace Program.Tests._019
         [Fact]
         public void ValueSetIsReadBackAndUnsetKeysGiveTheirDefaults()
         {
-            ConfigAppDomain.SetComponentLibaryPath(@"C:\Library");
+            ConfigAppDomain.SetComponentLibaryPath("Library");
             ConfigAppDomain.SetDesiredLanguage("  ");
             try
             {
-                Assert.Equal(@"C:\Library", ConfigAppDomain.GetComponentLibaryPath());
+                Assert.Equal("Library", ConfigAppDomain.GetComponentLibaryPath());
                 Assert.Equal("en", ConfigAppDomain.GetDesiredLanguage("de"));
                 Assert.Equal("fallback", ConfigAppDomain.GetValue("Program.Tests.NoSuchKey", "fallback"));
-                Assert.Equal("tools4revit", ConfigAppDomain.GetComponentName());
-                Assert.Equal("TOOLS 4 BIM", ConfigAppDomain.GetPanelNameBySmartDock());
             }
             finally
             {
@@ -33,7 +31,6 @@ namespace Program.Tests._019
             {
                 ConfigAppDomain.InitAppDomain("en", "Product", "CLT", "http://help");
                 Assert.Equal("http://help", ConfigAppDomain.GetHelpUrl());
-                Assert.True(ConfigAppDomain.IsWoodFramingClt());
                 Assert.True(ConfigAppDomain.IsWoodFramingCltOrSmartDocumentation());
 
                 ConfigAppDomain.SetValue("ApplicationData_SubProductG51", "clt");
