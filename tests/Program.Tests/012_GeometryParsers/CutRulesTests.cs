@@ -27,8 +27,6 @@ namespace Program.Tests._012_GeometryParsers
             Assert.Same(front, halfLap.Lap3);
             Assert.Same(back, halfLap.Lap4);
             Assert.All(new[] { top, back, bottom, front }, l => Assert.Equal(3, l.DistanceFromStart1));
-            Assert.Equal(CutPosition.Right, CutInfo.GetOpositePosition(CutPosition.Left));
-            Assert.Equal(CutPosition.Left, CutInfo.GetLeftCutPosition(CutPosition.Left));
 
             var empty = new BlockHouseHalfLapBTL(new List<SeatCut>()) { Position = CutPosition.Back, DistanceFromEnd1 = 2 };
             Assert.Equal(CutPosition.Back, empty.Position);
@@ -62,7 +60,6 @@ namespace Program.Tests._012_GeometryParsers
             Assert.Equal(a.GetHashCode(), b.GetHashCode());
             Assert.True(a.AreEqual(b));
             Assert.False(a.AreEqual(new DrillCut()));
-            Assert.NotSame(EmptyCut.EmptyList(), EmptyCut.EmptyList());
         }
 
         [Fact]

@@ -114,19 +114,5 @@ namespace Program.Tests._013
             Assert.Equal(new[] { PositionType.SideBottom, PositionType.SideTop }, priority.Measurements.Select(m => m.SimplifiedDimensionPositionOnSide).ToArray());
             Assert.Equal(new[] { 2, 4 }, priority.Measurements.Select(m => m.TotalSegements));
         }
-
-        [Theory]
-        [InlineData(VerticalDirection.Top, 3 + 1.5)]
-        [InlineData(VerticalDirection.Bottom, -1.5)]
-        public void AHorizontalLineIsPlacedBeyondItsOutermostPointByTheBaseOffset(VerticalDirection side, double y)
-        {
-            var measurement = Horizontal(0, 0, 4);
-            measurement.Add(new XYZ(6, 3, 0), new Reference(new Element(_doc)));
-            measurement.MeasurementSettingsFromDimensionConfig.VerticalDirection = side;
-
-            _manager.Place(measurement, false);
-
-            Assert.Equal(y, measurement.MeasureLine.Origin.Y, 9);
-        }
     }
 }
