@@ -41,23 +41,17 @@ namespace Program.Tests._003_SplitExtentions
         }
 
         [Fact]
-        public void Element_without_data_or_no_element_reads_null()
+        public void Element_without_data_no_element_or_a_schema_not_built_in_the_session_reads_nothing()
         {
             var schema = LayoutCurvePersistanceSchema.CreatePanelingLayoutCurveDataSchema();
             schema.GetOrCreateSchema();
+            var unsaved = new LayoutCurvePersistanceSchema { SchemaGuid = Guid.NewGuid(), SchemaName = "Unsaved", FieldName = "Info" };
 
             Assert.Null(schema.GetLayoutCurveInfoFromElement(SplitModel.NewLine(new Document())));
             Assert.Null(schema.GetLayoutCurveInfoFromElement(null));
             Assert.False(schema.HasHostInfo(null));
-        }
-
-        [Fact]
-        public void Schema_not_built_in_the_session_reads_nothing()
-        {
-            var schema = new LayoutCurvePersistanceSchema { SchemaGuid = Guid.NewGuid(), SchemaName = "Unsaved", FieldName = "Info" };
-
-            Assert.Null(schema.GetSchema());
-            Assert.False(schema.HasHostInfo(SplitModel.NewLine(new Document())));
+            Assert.Null(unsaved.GetSchema());
+            Assert.False(unsaved.HasHostInfo(SplitModel.NewLine(new Document())));
         }
 
         [Fact]

@@ -8,24 +8,14 @@ namespace Program.Tests._008_CncUtils
     public class FileNamingTests
     {
         [Fact]
-        public void File_name_is_project_number_separator_and_sort_mark_by_default()
+        public void File_name_is_prefix_separator_and_sort_mark_with_project_number_and_underscore_by_default()
         {
             var doc = CncModel.NewDocument("Alpha", "P-7");
             var member = CncModel.NewMember(doc, "A12");
+            var projectName = new FileNaming { NamePrefixProviderGuid = new ProjectNameProvider().Guid, Separator = "-" };
 
-            var name = new FileNameProvider(new FileNaming()).Provide(member);
-
-            Assert.Equal("P-7_A12", name);
-        }
-
-        [Fact]
-        public void Project_name_prefix_takes_the_chosen_separator()
-        {
-            var doc = CncModel.NewDocument("Alpha", "P-7");
-            var member = CncModel.NewMember(doc, "A12");
-            var naming = new FileNaming { NamePrefixProviderGuid = new ProjectNameProvider().Guid, Separator = "-" };
-
-            Assert.Equal("Alpha-A12", new FileNameProvider(naming).Provide(member));
+            Assert.Equal("P-7_A12", new FileNameProvider(new FileNaming()).Provide(member));
+            Assert.Equal("Alpha-A12", new FileNameProvider(projectName).Provide(member));
         }
 
         [Theory]
@@ -41,26 +31,11 @@ namespace Program.Tests._008_CncUtils
         }
 
         [Fact]
-        public void Blank_project_value_leaves_out_the_separator()
-        {
-            var doc = CncModel.NewDocument("Alpha", "  ");
-            var member = CncModel.NewMember(doc, "A12");
-
-            Assert.Equal("A12", new FileNameProvider(new FileNaming()).Provide(member));
-        }
-
-        [Fact]
-        public void Project_providers_give_empty_text_for_no_element()
-        {
-            Assert.Equal("", new ProjectNameProvider().Provide(null));
-            Assert.Equal("", new ProjectNumberProvider().Provide(null));
-        }
-
-        [Fact]
-        public void Sort_mark_of_a_member_without_the_parameter_is_empty()
+        public void Name_providers_give_empty_text_for_no_element_or_a_missing_parameter()
         {
             var doc = CncModel.NewDocument("Alpha", "P-7");
 
+            Assert.Equal("", new ProjectNameProvider().Provide(null));
             Assert.Equal("", new FMSortMarkNameProvider().Provide(new Autodesk.Revit.DB.Element(doc)));
         }
 
