@@ -9,9 +9,13 @@ using Xunit;
 
 namespace Program.Tests._008_CncUtils
 {
-    public class ExportWarningsTests
+    public class ExportWarningsTests : IDisposable
     {
         private static readonly CncCommandInfo Notch = new CncCommandInfo(CncCommand.Notch, "NOTCH", 10);
+
+        private readonly string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+
+        public void Dispose() => Directory.Delete(folder, true);
 
         private static CNCElement Member(string sortMark, params double[] notchCentres)
         {
@@ -46,7 +50,6 @@ namespace Program.Tests._008_CncUtils
         [Fact]
         public void Warning_file_lists_members_whose_run_reaches_the_limit()
         {
-            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
             var exportFile = Path.Combine(folder, "job.nc");
             var warnings = new ExportWarnings(new CNCElementCollection(new[] { Notch }));
 
@@ -62,7 +65,6 @@ namespace Program.Tests._008_CncUtils
         [Fact]
         public void No_warning_file_when_every_run_is_below_the_limit()
         {
-            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
             var warnings = new ExportWarnings(new CNCElementCollection(new[] { Notch }));
 
             warnings.CheckWarnings(new List<CNCElement> { Member("SHORT", 5, 40) }, 20, Path.Combine(folder, "job.nc"));
