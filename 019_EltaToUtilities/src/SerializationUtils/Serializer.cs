@@ -23,8 +23,9 @@ namespace EltaTo.Utilities.SerializationUtils
         }
 
         /// <summary>
-        /// Reads an object of the given type from the XML file. With useCanDeserializeToCheck a file
-        /// whose root does not match the type gives null instead of an exception.
+        /// Reads an object of the given type from the XML file. A file whose content does not fit
+        /// the type gives null, so callers can try another type; with useCanDeserializeToCheck the
+        /// root is checked before reading.
         /// </summary>
         public static object DeserializeXml(Type oSerializationClass, string fileName, bool useXmlTextReader = true, bool useCanDeserializeToCheck = false)
         {
@@ -36,7 +37,14 @@ namespace EltaTo.Utilities.SerializationUtils
                 {
                     return null;
                 }
-                return serializer.Deserialize(reader);
+                try
+                {
+                    return serializer.Deserialize(reader);
+                }
+                catch (InvalidOperationException)
+                {
+                    return null;
+                }
             }
         }
     }
