@@ -91,5 +91,26 @@ namespace Program.Tests._007
             rule.Criteria = "10 mm";
             Assert.Equal("by-Width-equals-10-And", rule.GetUid());
         }
+
+        [Fact]
+        public void ASavedRuleIsRestoredIntoItsViewModelOnlyWhileItsFilterByIsStillOffered()
+        {
+            var rule = Rule("Width", "10", FilterBooleanOperation.Or);
+            var vm = new FilterVmModelExtended<Item, string, object> { AvailableFilters = Available };
+
+            Assert.True(PersitedFilterWithBooleanOperationManager<Item, string>.SetValuesByConfig(vm, rule));
+            Assert.Equal(("by-Width", EqualsComparer.Id, "10", FilterBooleanOperation.Or),
+                (vm.CurrentFilter.Guid, vm.CurrentCriteria.Guid, vm.CurrentSearchTerm, vm.CurrentBooleanOperation));
+            Assert.Equal(rule.GetUid(), PersitedFilterWithBooleanOperationManager<Item, string>.Convert(vm).GetUid());
+
+            // A filter-by no longer offered falls back to the first one, with an empty search term.
+            var stale = new FilterVmModelExtended<Item, string, object> { AvailableFilters = Available };
+            Assert.False(PersitedFilterWithBooleanOperationManager<Item, string>.SetValuesByConfig(stale, Rule("Height", "3")));
+            Assert.Equal(("by-Mark", ""), (stale.CurrentFilter.Guid, stale.CurrentSearchTerm));
+            Assert.True(stale.Lodaded);
+
+            // A view model that cannot be read is saved as the empty rule.
+            Assert.True(PersitedFilterWithBooleanOperationManager<Item, string>.Convert(new FilterVmModelExtended<Item, string, object>()).IsEmpty());
+        }
     }
 }
