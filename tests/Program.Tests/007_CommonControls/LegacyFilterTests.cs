@@ -87,5 +87,23 @@ namespace Program.Tests._007
             Assert.Equal("A; C", model.GetActiveFilterName());
             Assert.Equal(new[] { "A10", "C10", "A5" }, Selected(Recursive(model)));
         }
+
+        [Fact]
+        public void TheScreenIsGivenThreeRuleSlotsOnlyWhereTheSetIsFlatOrOneRuleDeep()
+        {
+            var flat = new RecursiveFilterSetModel { Filters = { Rule("Mark", "A") }, RecursiveSets = new List<RecursiveFilterSetModel>() };
+            Assert.Equal(3, RecursiveFilterSetModel.FixModelFor3Filters(flat).Filters.Count);
+            Assert.Equal(1, flat.Filters.Count(f => !f.IsEmpty()));
+
+            var nested = new RecursiveFilterSetModel
+            {
+                Filters = { Rule("Mark", "A") },
+                RecursiveSets = new List<RecursiveFilterSetModel> { new RecursiveFilterSetModel { Filters = { Rule("Mark", "B") } } }
+            };
+            Assert.Equal(2, RecursiveFilterSetModel.FixModelFor3Filters(nested).Filters.Count);
+
+            nested.RecursiveSets[0].Filters.Add(Rule("Mark", "C"));
+            Assert.Equal(2, RecursiveFilterSetModel.FixModelFor3Filters(nested).Filters.Count);
+        }
     }
 }
