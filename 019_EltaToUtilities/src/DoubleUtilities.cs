@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 namespace EltaTo.Utilities
 {
@@ -38,6 +39,34 @@ namespace EltaTo.Utilities
         {
             double difference = Math.Abs(a - b) % Math.PI;
             return difference <= tolerance || Math.PI - difference <= tolerance;
+        }
+
+        /// <summary>
+        /// a is less than b or equal to it within the tolerance.
+        /// </summary>
+        public static bool IsLessOrEqual(this double a, double b, double tolerance = Tolerance)
+        {
+            return a < b || IsDoublesEqual(a, b, tolerance);
+        }
+
+        /// <summary>
+        /// value lies between the two bounds (in either order), the bounds included within the
+        /// tolerance.
+        /// </summary>
+        public static bool IsBetween(this double value, double bound1, double bound2, double tolerance = Tolerance)
+        {
+            return value.IsMoreOrEqual(Math.Min(bound1, bound2), tolerance) &&
+                   value.IsLessOrEqual(Math.Max(bound1, bound2), tolerance);
+        }
+
+        public static double GetMin(params double[] values)
+        {
+            return values.Min();
+        }
+
+        public static double GetMax(params double[] values)
+        {
+            return values.Max();
         }
     }
 }
