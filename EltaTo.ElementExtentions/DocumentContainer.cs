@@ -1,4 +1,5 @@
 using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
 
 namespace EltaTo.ElementExtentions
 {
@@ -13,5 +14,7 @@ namespace EltaTo.ElementExtentions
         /// The unit system the document shows its values in.
         /// </summary>
         public DisplayUnit DisplayUnitSystem => Doc.DisplayUnitSystem;
+
+        public UIDocument UiDoc { get; set; }
     }
 }

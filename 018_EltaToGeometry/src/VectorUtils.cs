@@ -76,5 +76,16 @@ namespace EltaTo.Geometry
             XYZ onPlane = vector - plane.Normal * plane.Normal.DotProduct(vector);
             return onPlane.IsZeroLength() ? XYZ.Zero : onPlane.Normalize();
         }
+
+        /// <summary>
+        /// The vectors point the same way or opposite ways (unit vectors compared within the
+        /// host's tolerance).
+        /// </summary>
+        public static bool IsVectorsEqualAnySide(XYZ a, XYZ b)
+        {
+            var x = a.Normalize();
+            var y = b.Normalize();
+            return x.IsAlmostEqualTo(y) || x.IsAlmostEqualTo(y.Negate());
+        }
     }
 }

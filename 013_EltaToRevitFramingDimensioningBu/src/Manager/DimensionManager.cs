@@ -7,7 +7,6 @@ using EltaTo.Common.ValueProviders.Interfaces;
 using EltaTo.ElementUtils;
 using EltaTo.Geometry;
 using EltaTo.Repository.Repositories.Interfaces;
-using EltaTo.Revit.Extentions.SelectionExtensions;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.DataRepositories;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Factories;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Factories.Helpers;
@@ -22,6 +21,7 @@ using EltaTo.Utilities.Extensions;
 
 namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Manager
 {
+    using EltaTo.Revit.FramingDimensioning.BusinessLogic.DataRepositories;
     /// <summary>
     /// Rebuilds or removes saved dimension groups; the dimension, text-note and tag repositories
     /// are all keyed by the same group ID, so every operation touches all three.
