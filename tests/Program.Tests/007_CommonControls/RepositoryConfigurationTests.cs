@@ -112,6 +112,30 @@ namespace Program.Tests._007
             Assert.Throws<ArgumentNullException>(() => new CurrentRepositoryProvider<TestConfiguration>(directory, null));
         }
 
+        [Fact]
+        public async Task InOkCancelModeTheChoiceIsRememberedOnlyOnOk()
+        {
+            var directory = new XmlDirectoryRepository<TestConfiguration>(Folder, new XmlFullReaderFactory<TestConfiguration>());
+            directory.Save("Steel", new TestConfiguration { ConfigurationName = "Steel", GUID = "steel-guid" });
+            directory.Save("Timber", new TestConfiguration { ConfigurationName = "Timber", GUID = "timber-guid" });
+            var current = new CurrentRepositoryProvider<TestConfiguration>(directory, new XmlRepositoryFullReaderFactory<CurrentRepository>());
+            current.Set("steel-guid", "Steel");
+
+            var vm = new RepositorySelectionViewModelFactory<TestConfiguration>().ConstructSelectionViewModel(
+                WorkMode.SelectOkCancel, null, _root, "Walls", new Defaults(), new GenericEmptyConfigsChecker<TestConfiguration>());
+            bool? closedWith = null;
+            vm.Close += result => closedWith = result;
+            await vm.LoadConfigurations();
+            Assert.Equal("Steel", vm.CurrentConfig.Item.ConfigurationName);
+
+            vm.CurrentConfig = vm.AvailableConfigurations.Single(x => x.Item.ConfigurationName == "Timber");
+            Assert.Equal("Steel", current.GetCurrentRepository().ConfigurationName);
+
+            vm.OkCommand.Execute(null);
+            Assert.Equal("Timber", current.GetCurrentRepository().ConfigurationName);
+            Assert.True(closedWith);
+        }
+
         public void Dispose()
         {
             if (Directory.Exists(_root))
