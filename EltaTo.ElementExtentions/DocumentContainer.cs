@@ -1,4 +1,5 @@
 using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
 
 namespace EltaTo.ElementExtentions
 {
@@ -8,5 +9,12 @@ namespace EltaTo.ElementExtentions
     public class DocumentContainer
     {
         public Document Doc { get; set; }
+
+        /// <summary>
+        /// The unit system the document shows its values in.
+        /// </summary>
+        public DisplayUnit DisplayUnitSystem => Doc.DisplayUnitSystem;
+
+        public UIDocument UiDoc { get; set; }
     }
 }
