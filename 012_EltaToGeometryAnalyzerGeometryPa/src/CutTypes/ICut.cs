@@ -18,7 +18,6 @@ namespace EltaTo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes
         double DistanceFromStart1 { get; }
         double DistanceFromEnd1 { get; }
         XYZ InsertionPoint { get; }
-        ICut AlternativeCut { get; }
         bool AreEqual(ICut other);
     }
 }

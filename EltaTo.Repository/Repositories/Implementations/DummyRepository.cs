@@ -28,7 +28,5 @@ namespace EltaTo.Repository.Repositories.Implementations
         }
 
         public void SetAccessMode(AccessType mode) => _accessMode = mode;
-
-        public AccessType GetAccessMode() => _accessMode;
     }
 }

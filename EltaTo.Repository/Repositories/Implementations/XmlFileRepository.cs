@@ -81,7 +81,5 @@ namespace EltaTo.Repository.Repositories.Implementations
         }
 
         public void SetAccessMode(AccessType mode) => _accessMode = mode;
-
-        public AccessType GetAccessMode() => _accessMode;
     }
 }

@@ -9,6 +9,5 @@ namespace EltaTo.Repository.Repositories.Interfaces
         bool Save(T item);
         bool Delete();
         void SetAccessMode(AccessType mode);
-        AccessType GetAccessMode();
     }
 }

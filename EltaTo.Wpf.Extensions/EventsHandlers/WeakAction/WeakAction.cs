@@ -26,8 +26,6 @@ namespace EltaTo.Wpf.Extensions.EventsHandlers.WeakAction
             }
         }
 
-        public bool IsAlive => _staticAction != null || _target.IsAlive;
-
         public void Execute(T parameter)
         {
             if (_staticAction != null)

@@ -4,6 +4,5 @@ namespace Spire.Pdf
     public enum FileFormat
     {
         PDF,
-        XPS,
     }
 }

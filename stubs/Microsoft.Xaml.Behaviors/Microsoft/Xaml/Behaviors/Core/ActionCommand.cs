@@ -1,32 +1,9 @@
-// Stand-in for the package Microsoft.Xaml.Behaviors.Wpf (not served here): a command that runs a
-// delegate.
-using System;
-using System.Windows.Input;
-
+// Stand-in for the package Microsoft.Xaml.Behaviors.Wpf (not served here), namespace
+// Microsoft.Xaml.Behaviors.Core: the parts import this namespace and call none of its members; this
+// type only gives the namespace a member.
 namespace Microsoft.Xaml.Behaviors.Core
 {
-    public sealed class ActionCommand : ICommand
+    public sealed class ActionCommand
     {
-        private readonly Action<object> _action;
-
-        public ActionCommand(Action action)
-            : this(_ => action())
-        {
-        }
-
-        public ActionCommand(Action<object> action)
-        {
-            _action = action;
-        }
-
-        public event EventHandler CanExecuteChanged
-        {
-            add { }
-            remove { }
-        }
-
-        public bool CanExecute(object parameter) => true;
-
-        public void Execute(object parameter) => _action?.Invoke(parameter);
     }
 }

@@ -5,6 +5,5 @@ namespace EltaTo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces
     /// </summary>
     public interface ICutsByDetailOnBeamCollector
     {
-        void SearchForStructuralConnectorsOnBeam(IParsedBeam parsedBeam, bool collectNails);
     }
 }

@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using EltaTo.GeometryAnalyzer.Models;
-
 namespace EltaTo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces
 {
     /// <summary>
@@ -8,6 +5,5 @@ namespace EltaTo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces
     /// </summary>
     public interface ICutsPrecollector
     {
-        List<CutInfo> CollectPossibleCuts(IParsedElement parsedElement, List<FaceInfo> allFacesCur);
     }
 }
