@@ -23,7 +23,6 @@ namespace EltaTo.CommonControls.UI.Progress
         public string Comment { get; private set; } = string.Empty;
         public int Maximum { get; private set; }
         public int Value { get; private set; }
-        public bool CancelButtonVisible { get; private set; }
 
         public IProgressReportService SetParentsUiState(IUiState iUiState)
         {
@@ -89,13 +88,11 @@ namespace EltaTo.CommonControls.UI.Progress
 
         public void ShowCancelButton()
         {
-            CancelButtonVisible = true;
             Raise(ProgressReportType.ShowCancelButton);
         }
 
         public void HideCancelButton()
         {
-            CancelButtonVisible = false;
             Raise(ProgressReportType.HideCancelButton);
         }
 

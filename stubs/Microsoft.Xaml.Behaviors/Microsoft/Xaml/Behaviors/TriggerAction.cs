@@ -5,8 +5,6 @@ namespace Microsoft.Xaml.Behaviors
 {
     public abstract class TriggerAction : DependencyObject
     {
-        public DependencyObject AssociatedObject { get; internal set; }
-
         internal void CallInvoke(object parameter) => Invoke(parameter);
 
         protected abstract void Invoke(object parameter);

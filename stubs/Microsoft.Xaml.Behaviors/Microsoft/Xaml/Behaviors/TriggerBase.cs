@@ -15,7 +15,6 @@ namespace Microsoft.Xaml.Behaviors
         public void Attach(DependencyObject dependencyObject)
         {
             AssociatedObject = dependencyObject;
-            Actions.AssociatedObject = dependencyObject;
             OnAttached();
         }
 
@@ -23,7 +22,6 @@ namespace Microsoft.Xaml.Behaviors
         {
             OnDetaching();
             AssociatedObject = null;
-            Actions.AssociatedObject = null;
         }
 
         protected virtual void OnAttached()
