@@ -1,18 +1,13 @@
 namespace EltaTo.ProgressBar
 {
     /// <summary>
-    /// The progress window shared by the commands of one process.
+    /// The progress window shared by the commands of one process. No window is drawn here, so
+    /// hiding its Cancel button does nothing.
     /// </summary>
     public static class Progress
     {
-        /// <summary>
-        /// Whether the window offers a Cancel button to the user.
-        /// </summary>
-        private static bool cancelButtonVisible = true;
-
         public static void HideCancelButton()
         {
-            cancelButtonVisible = false;
         }
     }
 }

@@ -8,7 +8,6 @@ namespace EltaTo.Repository.Repositories.Implementations
     public class DummyRepository<T> : IRepository<T>
     {
         private T _item;
-        private AccessType _accessMode = AccessType.ReadWrite;
 
         public T Load()
         {
@@ -27,6 +26,8 @@ namespace EltaTo.Repository.Repositories.Implementations
             return true;
         }
 
-        public void SetAccessMode(AccessType mode) => _accessMode = mode;
+        public void SetAccessMode(AccessType mode)
+        {
+        }
     }
 }

@@ -17,7 +17,6 @@ namespace EltaTo.Repository.Repositories.Implementations
         private IXmlReader<T> _reader;
         private IFactory<T> _defaultProvider;
         private Func<string, T> _legacyDeserializeFunc;
-        private AccessType _accessMode = AccessType.ReadWrite;
 
         public string FullPath => _fullPath;
 
@@ -80,6 +79,8 @@ namespace EltaTo.Repository.Repositories.Implementations
             }
         }
 
-        public void SetAccessMode(AccessType mode) => _accessMode = mode;
+        public void SetAccessMode(AccessType mode)
+        {
+        }
     }
 }
