@@ -16,5 +16,10 @@ namespace EltaTo.ElementExtentions
         public DisplayUnit DisplayUnitSystem => Doc.DisplayUnitSystem;
 
         public UIDocument UiDoc { get; set; }
+
+        /// <summary>
+        /// The document as the user interface shows it (the same as UiDoc).
+        /// </summary>
+        public UIDocument ActiveUiDocument => UiDoc;
     }
 }

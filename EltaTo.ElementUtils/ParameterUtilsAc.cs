@@ -1,3 +1,4 @@
+using System.Linq;
 using Autodesk.Revit.DB;
 
 namespace EltaTo.ElementUtils
@@ -18,6 +19,23 @@ namespace EltaTo.ElementUtils
         public static Parameter GetParameter(Element element, BuiltInParameter builtInParameter)
         {
             return element?.get_Parameter(builtInParameter);
+        }
+
+        /// <summary>
+        /// The element's parameter of that name, or null when the element is missing or has none.
+        /// </summary>
+        public static Parameter GetParameter(Element element, string name)
+        {
+            return element?.LookupParameter(name);
+        }
+
+        /// <summary>
+        /// The element's parameter of that name that is shared (shared set) or a project
+        /// parameter (shared not set); null when there is none.
+        /// </summary>
+        public static Parameter GetParameterProjectOrShared(Element element, string name, bool shared)
+        {
+            return element?.GetParameters(name).FirstOrDefault(p => p.IsShared == shared);
         }
 
         /// <summary>

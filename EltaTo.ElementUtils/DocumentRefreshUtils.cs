@@ -1,0 +1,16 @@
+using Autodesk.Revit.UI;
+
+namespace EltaTo.ElementUtils
+{
+    /// <summary>
+    /// Brings the model and the active view up to date with the changes made.
+    /// </summary>
+    public static class DocumentRefreshUtils
+    {
+        public static void RegenerateWithRefreshActiveView(UIDocument uiDoc)
+        {
+            uiDoc.Document.Regenerate();
+            uiDoc.RefreshActiveView();
+        }
+    }
+}

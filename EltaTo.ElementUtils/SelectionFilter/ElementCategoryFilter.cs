@@ -1,0 +1,49 @@
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI.Selection;
+
+namespace EltaTo.ElementUtils.SelectionFilter
+{
+    /// <summary>
+    /// Lets the user pick only elements of the allowed categories (only family instances when
+    /// CheckIfElementIsInstance is set) that the additional filter, if any, allows too.
+    /// </summary>
+    public class ElementCategoryFilter : ISelectionFilter
+    {
+        private readonly ISelectionFilter _additionalFilter;
+
+        public ElementCategoryFilter(BuiltInCategory[] allowedCategories, bool checkIfElementIsInstance, ISelectionFilter additionalFilter)
+        {
+            AllowedCategories = allowedCategories.ToList();
+            CheckIfElementIsInstance = checkIfElementIsInstance;
+            _additionalFilter = additionalFilter;
+        }
+
+        public List<BuiltInCategory> AllowedCategories { get; }
+
+        public bool CheckIfElementIsInstance { get; }
+
+        public virtual bool AllowElement(Element element)
+        {
+            if (element?.Category == null || element is ElementType)
+            {
+                return false;
+            }
+            if (!AllowedCategories.Any(c => (long)c == element.Category.Id.Value))
+            {
+                return false;
+            }
+            if (CheckIfElementIsInstance && !(element is FamilyInstance))
+            {
+                return false;
+            }
+            return _additionalFilter == null || _additionalFilter.AllowElement(element);
+        }
+
+        public virtual bool AllowReference(Reference reference, XYZ position)
+        {
+            return false;
+        }
+    }
+}

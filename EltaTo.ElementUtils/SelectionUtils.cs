@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.Exceptions;
+using Autodesk.Revit.UI;
+using Autodesk.Revit.UI.Selection;
+
+namespace EltaTo.ElementUtils
+{
+    /// <summary>
+    /// The selection of the active document: set, cleared, or asked of the user.
+    /// </summary>
+    public static class SelectionUtils
+    {
+        public static void ClearSelection(UIDocument uiDoc)
+        {
+            uiDoc.Selection.SetElementIds(new List<ElementId>());
+        }
+
+        /// <summary>
+        /// Selects the elements; when addToSelection is set, the ones already selected stay.
+        /// </summary>
+        public static void SelectElements(UIDocument uiDoc, ICollection<ElementId> elementIds, bool addToSelection)
+        {
+            List<ElementId> ids = new List<ElementId>();
+            if (addToSelection)
+            {
+                ids.AddRange(uiDoc.Selection.GetElementIds());
+            }
+            ids.AddRange(elementIds);
+            uiDoc.Selection.SetElementIds(ids);
+        }
+
+        /// <summary>
+        /// Asks the user to pick one element that the filter allows; null when the pick is cancelled.
+        /// When clearSelection is set, the selection is emptied first.
+        /// </summary>
+        public static Element PromptUserToSelectInModel(UIDocument uiDoc, ObjectType objectType, ISelectionFilter filter, string prompt, bool clearSelection = true)
+        {
+            if (clearSelection)
+            {
+                ClearSelection(uiDoc);
+            }
+            try
+            {
+                Reference reference = uiDoc.Selection.PickObject(objectType, filter, prompt);
+                return reference == null ? null : uiDoc.Document.GetElement(reference);
+            }
+            catch (OperationCanceledException)
+            {
+                return null;
+            }
+        }
+    }
+}
