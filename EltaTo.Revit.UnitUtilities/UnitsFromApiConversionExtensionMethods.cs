@@ -1,3 +1,5 @@
+using Autodesk.Revit.DB;
+
 namespace EltaTo.Revit.UnitUtilities
 {
     /// <summary>
@@ -11,6 +13,14 @@ namespace EltaTo.Revit.UnitUtilities
         public static double DUT_MILLIMETERS_FromApi(this double value)
         {
             return value * MyUnit.MillimetersInFoot;
+        }
+
+        /// <summary>
+        /// A length in feet turned into the length unit the document shows.
+        /// </summary>
+        public static double Document_Length_DUT_FromApi(this double value, Document document)
+        {
+            return UnitUtils.ConvertFromInternalUnits(value, document.GetUnits().GetFormatOptions(SpecTypeId.Length).GetUnitTypeId());
         }
     }
 }

@@ -117,6 +117,9 @@ namespace Autodesk.Revit.DB
 
         public Mechanical.Space GetSpaceAtPoint(XYZ point, Phase phase) => SpatialAt<Mechanical.Space>(point);
 
+        /// <summary>The room whose box holds the point (rooms have no boundaries here).</summary>
+        public Architecture.Room GetRoomAtPoint(XYZ point) => SpatialAt<Architecture.Room>(point);
+
         private T SpatialAt<T>(XYZ point)
             where T : SpatialElement =>
             AllElements.OfType<T>().FirstOrDefault(e => e.BoundingBox != null && Outline.Of(e.BoundingBox).Contains(point, 0.0));

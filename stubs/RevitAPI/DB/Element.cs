@@ -42,6 +42,8 @@ namespace Autodesk.Revit.DB
 
         public ElementId LevelId { get; set; } = ElementId.InvalidElementId;
 
+        public ElementId CreatedPhaseId { get; set; } = ElementId.InvalidElementId;
+
         public ElementId GroupId { get; set; } = ElementId.InvalidElementId;
 
         public ElementId OwnerViewId { get; set; } = ElementId.InvalidElementId;

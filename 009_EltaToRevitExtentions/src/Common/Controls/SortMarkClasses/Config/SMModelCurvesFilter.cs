@@ -1,5 +1,6 @@
 using Autodesk.Revit.DB;
 using EltaTo.ElementUtils.SelectionFilter;
+using ElementCategoryFilter = EltaTo.ElementUtils.SelectionFilter.ElementCategoryFilter;
 using EltaTo.Utilities.Extensions;
 
 namespace EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Config

@@ -1,3 +1,5 @@
+using System.Windows.Forms;
+
 namespace EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.HellperClasses
 {
     /// <summary>
@@ -5,5 +7,20 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.HellperClasses
     /// </summary>
     public class MyListBoxItems : List<MyListBoxItem>
     {
+        public void Add(object key, string text)
+        {
+            Add(new MyListBoxItem(key, text));
+        }
+
+        /// <summary>
+        /// Puts the entries into the list box's items, in their order.
+        /// </summary>
+        public void ToListBoxItems(ListBox.ObjectCollection items)
+        {
+            foreach (var item in this)
+            {
+                items.Add(item);
+            }
+        }
     }
 }
