@@ -17,6 +17,8 @@ namespace EltaTo.ElementExtentions
 
         public UIDocument UiDoc { get; set; }
 
+        public UIApplication UiApp { get; set; }
+
         /// <summary>
         /// The document as the user interface shows it (the same as UiDoc).
         /// </summary>

@@ -1,0 +1,16 @@
+using System.Linq;
+using Autodesk.Revit.DB;
+
+namespace EltaTo.ElementUtils
+{
+    public static class VolumeUtils
+    {
+        /// <summary>
+        /// The volume of all the element's solids, in internal units.
+        /// </summary>
+        public static double GetElementVolume(Element element)
+        {
+            return element.GetElementSolids().Sum(s => s.Volume);
+        }
+    }
+}
