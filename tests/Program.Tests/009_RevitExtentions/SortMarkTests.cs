@@ -1,0 +1,72 @@
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Architecture;
+using Autodesk.Revit.DB.Mechanical;
+using EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Config;
+using EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers;
+using Xunit;
+
+namespace Program.Tests._009_RevitExtentions
+{
+    public class SortMarkTests
+    {
+        private readonly Document _doc = new Document();
+        private readonly SMConfig _config = new SMConfig();
+
+        private FamilyInstance At(double x, double y = 0, double z = 0)
+        {
+            return new FamilyInstance(_doc) { Location = new LocationPoint(new XYZ(x, y, z)) };
+        }
+
+        private object Read(Element element, SMParameter parameter)
+        {
+            return SMParameterReader.Create().SetElement(element).GetParameterValue(element, parameter, _config, new List<Document>());
+        }
+
+        [Fact]
+        public void ElementsAreOrderedAlongTheAxisTheirConfigurationSortsBy()
+        {
+            var a = At(1);
+            var b = At(5);
+            var c = At(3);
+
+            var byMinusX = new List<Element> { a, b, c };
+            byMinusX.Sort(new SortMarkElementXYZ_ByDirectionComparer(_config.PredefinedParameters.ParameterPositionMinusX, _config));
+            var byX = new List<Element> { a, b, c };
+            byX.Sort(new SortMarkElementXYZ_ByDirectionComparer(_config.PredefinedParameters.ParameterPositionX, _config));
+
+            Assert.Equal(new Element[] { b, c, a }, byMinusX);
+            Assert.Equal(new Element[] { a, c, b }, byX);
+        }
+
+        [Theory]
+        [InlineData("Level 12", 12)]
+        [InlineData("L-2", -2)]
+        [InlineData("Roof", null)]
+        public void LevelNumberIsTheLastRunOfDigitsInTheLevelName(string levelName, int? expected)
+        {
+            var level = new Level(_doc) { Name = levelName };
+            var element = At(0);
+            element.LevelId = level.Id;
+
+            Assert.Equal(expected, Read(element, _config.PredefinedParameters.ParameterLevelNumber));
+        }
+
+        [Fact]
+        public void RoomNumberComesFromTheRoomAtTheElementElseFromTheSpacesAssociatedRoom()
+        {
+            var box = new BoundingBoxXYZ { Min = new XYZ(-1, -1, -1), Max = new XYZ(1, 1, 1) };
+            var element = At(0);
+            element.Space = new Space(_doc) { BoundingBox = box };
+            element.Space.get_Parameter(BuiltInParameter.SPACE_ASSOC_ROOM_NUMBER).Set("S-7");
+
+            Assert.Equal("S-7", Read(element, _config.PredefinedParameters.ParameterRoomNumber));
+
+            var room = new Room(_doc) { BoundingBox = box };
+            room.get_Parameter(BuiltInParameter.ROOM_NUMBER).Set("101");
+
+            Assert.Equal("101", Read(element, _config.PredefinedParameters.ParameterRoomNumber));
+        }
+    }
+}
