@@ -56,6 +56,23 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
+        /// The element's location point, or the middle of its location curve; null when it has
+        /// neither.
+        /// </summary>
+        public static XYZ GelLocationMiddlePoint(this Element element)
+        {
+            if (element.Location is LocationPoint locationPoint)
+            {
+                return locationPoint.Point;
+            }
+            if (element.Location is LocationCurve locationCurve && locationCurve.Curve != null)
+            {
+                return locationCurve.Curve.Evaluate(0.5, true);
+            }
+            return null;
+        }
+
+        /// <summary>
         /// The element's level; an assembly (isAssembly) takes the level of its first member that
         /// has one.
         /// </summary>

@@ -34,7 +34,7 @@ namespace EltaTo.ElementUtils
         /// Asks the user to pick one element that the filter allows; null when the pick is cancelled.
         /// When clearSelection is set, the selection is emptied first.
         /// </summary>
-        public static Element PromptUserToSelectInModel(UIDocument uiDoc, ObjectType objectType, ISelectionFilter filter, string prompt, bool clearSelection = true)
+        public static Element PromptUserToSelectInModel(this UIDocument uiDoc, ObjectType objectType, ISelectionFilter filter, string prompt, bool clearSelection = true)
         {
             if (clearSelection)
             {

@@ -52,7 +52,7 @@ namespace EltaTo.Geometry
         /// <summary>
         /// Same end points in either order and the same middle, within the tolerance.
         /// </summary>
-        public static bool AreEqualInAnyDirection(this Curve c, Curve other, double tolerance)
+        public static bool AreEqualInAnyDirection(this Curve c, Curve other, double tolerance = 0.0001)
         {
             if (c == null || other == null)
                 return false;

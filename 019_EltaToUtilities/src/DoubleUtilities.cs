@@ -50,6 +50,14 @@ namespace EltaTo.Utilities
         }
 
         /// <summary>
+        /// a is less than b and not equal to it within the tolerance.
+        /// </summary>
+        public static bool IsLessAndNotEqual(this double a, double b, double tolerance = Tolerance)
+        {
+            return a < b && !IsDoublesEqual(a, b, tolerance);
+        }
+
+        /// <summary>
         /// value lies between the two bounds (in either order), the bounds included within the
         /// tolerance.
         /// </summary>

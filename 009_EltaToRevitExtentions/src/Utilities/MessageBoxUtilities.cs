@@ -9,11 +9,11 @@ namespace EltaTo.Revit.Extentions.Utilities
     {
         /// <summary>
         /// Shows the message with an OK button and the icon; with topMost the box stays above the
-        /// host's windows.
+        /// host's windows, with showInTaskbar its owner window shows in the taskbar.
         /// </summary>
-        public static void ShowMessage1(string message, MessageBoxIcon icon = MessageBoxIcon.Information, bool topMost = true)
+        public static void ShowMessage1(string message, MessageBoxIcon icon = MessageBoxIcon.Information, bool topMost = true, bool showInTaskbar = false)
         {
-            using (var owner = new Form { TopMost = topMost })
+            using (var owner = new Form { TopMost = topMost, ShowInTaskbar = showInTaskbar })
             {
                 MessageBox.Show(owner, message, string.Empty, MessageBoxButtons.OK, icon);
             }

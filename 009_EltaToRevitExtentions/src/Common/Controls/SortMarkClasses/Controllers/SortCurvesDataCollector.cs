@@ -4,35 +4,21 @@ using EltaTo.BimCore.Models.BimElement;
 using EltaTo.BimCore.Models.Parameters;
 using EltaTo.ElementExtentions;
 using EltaTo.Common.ValueProviders.Interfaces;
-using EltaTo.CommonControls.UI.GetValueViews;
 using EltaTo.Common.Model;
-using EltaTo.Common.Parameters;
 using EltaTo.BimCore.Services.Parameters;
 using EltaTo.ElementUtils;
 using EltaTo.Geometry;
 using EltaTo.Geometry.Comparers;
 using EltaTo.Geometry.Extensions;
-using EltaTo.GeometryAnalyzer.Analyzers;
 using EltaTo.ProgressBar;
-using EltaTo.Repository.Data.Excel;
-using EltaTo.Repository.View.Excel.Base;
-using EltaTo.Repository.View.Excel.CellsMap;
 using EltaTo.Utilities;
 using EltaTo.Utilities.Comparers;
 using EltaTo.Utilities.Extensions;
-using EltaTo.Repository.ViewModel.Excel;
-using EltaTo.Repository.View.Excel.Ranges;
-using EltaTo.Utilities.Stopwatches;
-using EltaTo.Repository.View.Excel.Shapes;
-using EltaTo.Repository.ViewModel.Excel.Cells;
 using EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Config;
 using EltaTo.Revit.Extentions.Utilities;
 using Ac.Mui;
+using Localization = Ac.Mui.Localization;
 using EltaTo.Wpf.Extensions;
-using EltaTo.Common.Controls;
-using EltaTo.Repository.ViewModel.Excel.Shapes;
-using EltaTo.Repository.View.Excel.Common;
-using EltaTo.Repository.ViewModel.Excel.Common;
 using System.Windows.Interop;
 using System.Windows;
 using System.Xml.Serialization;
@@ -43,6 +29,8 @@ using System.Text;
 
 namespace EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers
 {
+	using ElementData = Config.ElementData;
+
 	/// <summary>
 	/// Assigns elements to a picked chain of model curves and numbers them curve by curve, then by
 	/// distance from each curve's start plane.
@@ -136,12 +124,12 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers
 			var levels = _docH.ActiveUiDocument.Document.GetAllLevels()
 				.OrderBy(l => l.Elevation).Select(l => l.Elevation);
 			var floor = levels
-				.Where(h => h.IsLesOrEqual(pp.Z)).DefaultIfEmpty(double.MinValue).LastOrDefault();
+				.Where(h => h.IsLessOrEqual(pp.Z)).DefaultIfEmpty(double.MinValue).LastOrDefault();
 			var ceiling = levels
 				.Where(h => pp.Z.IsLessAndNotEqual(h)).DefaultIfEmpty(double.MaxValue).FirstOrDefault();
-					return lp.Get2DDistance(pp).IsLesOrEqual(_tolerance) &&
+					return lp.Get2DDistance(pp).IsLessOrEqual(_tolerance) &&
 						lp.Z.IsLessAndNotEqual(ceiling) &&
-						floor.IsLesOrEqual(lp.Z);
+						floor.IsLessOrEqual(lp.Z);
 		}
 
 		private bool ProcessByPerpendicularProjection(Element e, XYZ lp, List<SortCurvesData> collectedCurves)
@@ -156,7 +144,7 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers
 					if (pp != null)
 					{
 						if (_levelToleranceCalc ?
-							IsWithinRectangleLevel(lp, pp) : lp.DistanceTo(pp).IsLesOrEqual(_tolerance))
+							IsWithinRectangleLevel(lp, pp) : lp.DistanceTo(pp).IsLessOrEqual(_tolerance))
 						{
 							var elementData = new ElementData()
 							{
@@ -189,7 +177,7 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers
 					{
 						// Only used without level tolerance; with level tolerance this step never
 						// matches and falls through.
-						if (!_levelToleranceCalc && lp.DistanceTo(pp).IsLesOrEqual(_tolerance))
+						if (!_levelToleranceCalc && lp.DistanceTo(pp).IsLessOrEqual(_tolerance))
 						{
 							var elementData = new ElementData()
 							{
@@ -225,7 +213,7 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers
 					{
 						var d = lp.DistanceTo(pp);
 						if (_levelToleranceCalc ?
-							IsWithinRectangleLevel(lp, pp) : d.IsLesOrEqual(_tolerance))
+							IsWithinRectangleLevel(lp, pp) : d.IsLessOrEqual(_tolerance))
 						{
 							var elementData = new ElementData()
 							{

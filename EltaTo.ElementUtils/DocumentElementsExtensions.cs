@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB;
+
+namespace EltaTo.ElementUtils
+{
+    /// <summary>
+    /// Elements of a document that many tools look up: its levels and its linked documents.
+    /// </summary>
+    public static class DocumentElementsExtensions
+    {
+        public static List<Level> GetAllLevels(this Document document)
+        {
+            return new FilteredElementCollector(document).OfClass(typeof(Level)).Cast<Level>().ToList();
+        }
+
+        /// <summary>
+        /// The loaded documents of the links placed in the document, each once.
+        /// </summary>
+        public static List<Document> GetLinkedDocuments(this Document document)
+        {
+            return new FilteredElementCollector(document)
+                .OfClass(typeof(RevitLinkInstance))
+                .Cast<RevitLinkInstance>()
+                .Select(link => link.GetLinkDocument())
+                .Where(linked => linked != null)
+                .Distinct()
+                .ToList();
+        }
+    }
+}
