@@ -25,6 +25,26 @@ namespace Program.Tests._009_RevitExtentions
         }
 
         [Fact]
+        public void SortMarksAreWrittenToTheElementsInTheOrderTheConfigurationSortsThemBy()
+        {
+            var definition = new ExternalDefinition("Sort Mark", SpecTypeId.String.Text, System.Guid.NewGuid());
+            var elements = new[] { At(1), At(5), At(3) };
+            foreach (var element in elements)
+            {
+                element.AddParameter(definition, StorageType.String);
+            }
+            _config.PredefinedParameters.ParameterSortMark.InternalName = "Sort Mark";
+            _config.ParamsSortBy.Add(_config.PredefinedParameters.ParameterPositionMinusX);
+            _config.ParamsNumberBy.Add(_config.PredefinedParameters.ParameterElementUniqueId);
+            _config.Mark.Add(new SMMarkPart { Parameter = _config.PredefinedParameters.ParameterSortMarkNumber, Prefix = "C-", StartNr = 1 });
+
+            SMNumbering.SortMarkElements(new EltaTo.ElementExtentions.DocumentContainer { Doc = _doc }, elements.Cast<Element>().ToList(), _config, out List<Element> sorted);
+
+            Assert.Equal(new Element[] { elements[1], elements[2], elements[0] }, sorted);
+            Assert.Equal(new[] { "C-3", "C-1", "C-2" }, elements.Select(e => e.LookupParameter("Sort Mark").AsString()));
+        }
+
+        [Fact]
         public void ElementsAreOrderedAlongTheAxisTheirConfigurationSortsBy()
         {
             var a = At(1);
