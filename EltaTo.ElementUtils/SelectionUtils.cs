@@ -32,14 +32,10 @@ namespace EltaTo.ElementUtils
 
         /// <summary>
         /// Asks the user to pick one element that the filter allows; null when the pick is cancelled.
-        /// When clearSelection is set, the selection is emptied first.
+        /// When clearSelectionAfterPick is set, the selection is emptied once the pick is made.
         /// </summary>
-        public static Element PromptUserToSelectInModel(this UIDocument uiDoc, ObjectType objectType, ISelectionFilter filter, string prompt, bool clearSelection = true)
+        public static Element PromptUserToSelectInModel(this UIDocument uiDoc, ObjectType objectType, ISelectionFilter filter, string prompt, bool clearSelectionAfterPick = true)
         {
-            if (clearSelection)
-            {
-                ClearSelection(uiDoc);
-            }
             try
             {
                 Reference reference = uiDoc.Selection.PickObject(objectType, filter, prompt);
@@ -48,6 +44,13 @@ namespace EltaTo.ElementUtils
             catch (OperationCanceledException)
             {
                 return null;
+            }
+            finally
+            {
+                if (clearSelectionAfterPick)
+                {
+                    ClearSelection(uiDoc);
+                }
             }
         }
     }

@@ -43,7 +43,7 @@ namespace EltaTo.ElementUtils.SelectionFilter
 
         public virtual bool AllowReference(Reference reference, XYZ position)
         {
-            return false;
+            return true;
         }
     }
 }

@@ -15,7 +15,7 @@ namespace EltaTo.ElementUtils.SelectionFilter
 
         public bool AllowReference(Reference reference, XYZ position)
         {
-            return false;
+            return true;
         }
     }
 }

@@ -3,6 +3,8 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Architecture;
 using Autodesk.Revit.DB.Mechanical;
+using Autodesk.Revit.UI;
+using EltaTo.ElementExtentions;
 using EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Config;
 using EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers;
 using Xunit;
@@ -38,7 +40,7 @@ namespace Program.Tests._009_RevitExtentions
             _config.ParamsNumberBy.Add(_config.PredefinedParameters.ParameterElementUniqueId);
             _config.Mark.Add(new SMMarkPart { Parameter = _config.PredefinedParameters.ParameterSortMarkNumber, Prefix = "C-", StartNr = 1 });
 
-            SMNumbering.SortMarkElements(new EltaTo.ElementExtentions.DocumentContainer { Doc = _doc }, elements.Cast<Element>().ToList(), _config, out List<Element> sorted);
+            SMNumbering.SortMarkElements(new DocumentContainer { Doc = _doc }, elements.Cast<Element>().ToList(), _config, out List<Element> sorted);
 
             Assert.Equal(new Element[] { elements[1], elements[2], elements[0] }, sorted);
             Assert.Equal(new[] { "C-3", "C-1", "C-2" }, elements.Select(e => e.LookupParameter("Sort Mark").AsString()));
@@ -58,6 +60,27 @@ namespace Program.Tests._009_RevitExtentions
 
             Assert.Equal(new Element[] { b, c, a }, byMinusX);
             Assert.Equal(new Element[] { a, c, b }, byX);
+        }
+
+        [Fact]
+        public void ElementsNearAPickedChainOfModelLinesAreOrderedCurveByCurveThenAlongEachCurve()
+        {
+            var first = new ModelCurve(_doc) { GeometryCurve = Line.CreateBound(new XYZ(0, 0, 0), new XYZ(10, 0, 0)) };
+            new ModelCurve(_doc) { GeometryCurve = Line.CreateBound(new XYZ(10, 10, 0), new XYZ(10, 0, 0)) };
+            var onSecond = At(10.4, 5);
+            var far = At(8, -0.3);
+            var near = At(2, 0.5);
+            var away = At(5, 4);
+            var uiDoc = new UIDocument(_doc);
+            uiDoc.Selection.SetElementIds(new List<ElementId> { first.Id });
+
+            var curves = new SortCurvesDataCollector(new DocumentContainer { Doc = _doc, UiDoc = uiDoc }, 1.0, false)
+                .Provide(new List<Element> { onSecond, far, near, away });
+
+            Assert.Equal(2, curves.Count);
+            Assert.Equal(new Element[] { near, far }, curves[0].Elements.Select(d => d.Element));
+            Assert.Equal(new Element[] { onSecond }, curves[1].Elements.Select(d => d.Element));
+            Assert.Equal(new[] { "00000-00000", "00000-00001", "00001-00000" }, curves.SelectMany(c => c.Elements).Select(d => d.SMmark));
         }
 
         [Theory]
