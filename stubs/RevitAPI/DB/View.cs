@@ -49,5 +49,11 @@ namespace Autodesk.Revit.DB
             foreach (ElementId id in elementIds)
                 Document.GetElement(id)?.HiddenInViews.Add(Id);
         }
+
+        public void UnhideElements(ICollection<ElementId> elementIds)
+        {
+            foreach (ElementId id in elementIds)
+                Document.GetElement(id)?.HiddenInViews.Remove(Id);
+        }
     }
 }
