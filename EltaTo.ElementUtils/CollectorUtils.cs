@@ -16,5 +16,15 @@ namespace EltaTo.ElementUtils
                 return null;
             return document.GetElement(id);
         }
+
+        /// <summary>
+        /// The category of that id in the document, or null when there is none.
+        /// </summary>
+        public static Category GetCategory(Document document, long id)
+        {
+            if (document == null)
+                return null;
+            return Category.GetCategory(document, new ElementId(id));
+        }
     }
 }

@@ -69,5 +69,41 @@ namespace EltaTo.ElementUtils
         {
             return BuiltInParameter.OMNICLASS_DESCRIPTION;
         }
+        /// <summary>
+        /// The parameters of the element.
+        /// </summary>
+        public static ParameterSet ParametersSet(Element element)
+        {
+            return element.Parameters;
+        }
+
+        /// <summary>
+        /// A built-in parameter the host keeps from the user's sight.
+        /// </summary>
+        public static bool IsParameterHidden(Definition definition)
+        {
+            return definition is InternalDefinition internalDefinition && !internalDefinition.Visible;
+        }
+
+        /// <summary>
+        /// The parameter of that name on the element, else on its type; instance comes back true
+        /// when it was found on the element.
+        /// </summary>
+        public static Parameter GetParameter_InstanceOrType(Element element, string name, ref bool instance)
+        {
+            var parameter = element.LookupParameter(name);
+            if (parameter != null)
+            {
+                instance = true;
+                return parameter;
+            }
+            var typeId = element.GetTypeId();
+            if (typeId == null || typeId == ElementId.InvalidElementId)
+                return null;
+            parameter = element.Document?.GetElement(typeId)?.LookupParameter(name);
+            if (parameter != null)
+                instance = false;
+            return parameter;
+        }
     }
 }

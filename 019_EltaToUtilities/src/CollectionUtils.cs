@@ -12,5 +12,13 @@ namespace EltaTo.Utilities
         {
             return list == null || !list.Any();
         }
+
+        /// <summary>
+        /// True when the list is null or holds no items.
+        /// </summary>
+        public static bool IsNullOrEmpty<T>(IEnumerable<T> list)
+        {
+            return list == null || !list.Any();
+        }
     }
 }
