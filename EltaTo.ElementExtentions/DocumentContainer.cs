@@ -8,6 +8,19 @@ namespace EltaTo.ElementExtentions
     /// </summary>
     public class DocumentContainer
     {
+        public DocumentContainer()
+        {
+        }
+
+        /// <summary>
+        /// The application's active document.
+        /// </summary>
+        public DocumentContainer(UIApplication uiApp, bool includeLinkedDocuments = false, bool activeDocumentOnly = false)
+        {
+            UiDoc = uiApp?.ActiveUIDocument;
+            Doc = UiDoc?.Document;
+        }
+
         public Document Doc { get; set; }
 
         /// <summary>
