@@ -2,13 +2,11 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using EltaTo.Revit.Extentions.UniformatClasificationReader.BidBrowserController;
 using EltaTo.Revit.Extentions.UniformatClasificationReader.Forms;
 using Xunit;
-
 namespace Program.Tests._009_RevitExtentions
 {
     public class UniformatReaderTests : IDisposable
