@@ -10,6 +10,8 @@ using System.Windows.Forms;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using EltaTo.Revit.Extentions;
+using EltaTo.Revit.Extentions.Common;
+using zaltezaFormData = EltaTo.Revit.Extentions.Common.FormSettings.FormData;
 using EltaTo.Revit.Extentions.Export;
 using EltaTo.ElementExtentions;
 using EltaTo.ElementUtils;

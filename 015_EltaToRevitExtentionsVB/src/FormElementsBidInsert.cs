@@ -17,6 +17,7 @@ using EltaTo.Common.Excecutors.AppDomainBasedStatic;
 using EltaTo.ElementExtentions;
 using EltaTo.ElementUtils;
 using EltaTo.Revit.Extentions.BIDGUI.ElementViewController;
+using EltaTo.Revit.Extentions.Common.FormSettings;
 using EltaTo.Revit.Extentions.Utilities;
 using EltaTo.Revit.Extentions.Utilities.CommonInterfaces;
 using EltaTo.Revit.Extentions.VB.PelreLiaSerialization;
@@ -24,6 +25,7 @@ using EltaTo.Revit.UnitUtilities;
 using EltaTo.Utilities;
 using EltaTo.Utilities.AppDomainUtils;
 using EltaTo.Utilities.Extensions;
+using EltaTo.Utilities.SerializationUtils;
 
 namespace EltaTo.Revit.Extentions.VB
 {
