@@ -1,0 +1,17 @@
+using System.Linq;
+using System.Windows.Forms;
+
+namespace EltaTo.Utilities
+{
+    public static class DgvUtils
+    {
+        /// <summary>
+        /// Writes into the label how many rows the grid shows: visible rows, without the row for
+        /// new entries.
+        /// </summary>
+        public static void SetDataGridViewRowCount(DataGridView dataGridView, Label label)
+        {
+            label.Text = dataGridView.Rows.Cast<DataGridViewRow>().Count(row => row.Visible && !row.IsNewRow).ToString();
+        }
+    }
+}
