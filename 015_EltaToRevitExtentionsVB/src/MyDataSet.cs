@@ -1,5 +1,8 @@
 using System;
+using System.Data;
 using System.Globalization;
+using System.Linq;
+using System.Windows.Forms;
 
 namespace EltaTo.Revit.Extentions.VB
 {
@@ -19,6 +22,27 @@ namespace EltaTo.Revit.Extentions.VB
                 return field + " IS NULL";
 
             return field + "='" + Convert.ToString(value, CultureInfo.InvariantCulture).Replace("'", "''") + "'";
+        }
+
+        /// <summary>
+        /// Narrows the grid's view to the rows that hold the selected cells' values: in each
+        /// column one of its selected values, in every column with a selected cell; the view's
+        /// filter so far stays in force.
+        /// </summary>
+        public static void FilterBySelectedData(ref ToolStripMenuItem menuItem, DataGridView dataGridView)
+        {
+            DataView view = dataGridView.DataSource as DataView ?? (dataGridView.DataSource as DataTable)?.DefaultView;
+            if (view == null || dataGridView.SelectedCells.Count == 0)
+                return;
+
+            var columnFilters = dataGridView.SelectedCells.Cast<DataGridViewCell>()
+                .GroupBy(cell => dataGridView.Columns[cell.ColumnIndex].DataPropertyName)
+                .Select(column => "(" + string.Join(" OR ", column.Select(cell => GetString4RowFilter(column.Key, cell.Value)).Distinct()) + ")")
+                .ToList();
+            if (!string.IsNullOrEmpty(view.RowFilter))
+                columnFilters.Insert(0, "(" + view.RowFilter + ")");
+
+            view.RowFilter = string.Join(" AND ", columnFilters);
         }
     }
 }

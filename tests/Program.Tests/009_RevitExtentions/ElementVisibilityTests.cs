@@ -27,7 +27,7 @@ namespace Program.Tests._009_RevitExtentions
             control.UnhideHiddenElements();
 
             Assert.Equal(0, control.HiddenElementCount);
-            Assert.False(others.Any(el => el.IsHidden(view)));
+            Assert.DoesNotContain(others, el => el.IsHidden(view));
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Linq;
+using System.Windows.Forms;
 using EltaTo.Revit.Extentions.VB;
 using Xunit;
 
@@ -35,6 +36,27 @@ namespace Program.Tests._015_RevitExtentionsVB
 
             Assert.Equal("[Level] IS NULL", filter);
             Assert.Equal(4, Assert.Single(view.Cast<DataRowView>())["Doors"]);
+        }
+
+        [Fact]
+        public void FilteringBySelectedCellsKeepsTheirValuesWithinTheFilterAlreadySet()
+        {
+            DataTable counts = Counts();
+            counts.Rows.Add("Level 1", 5);
+            counts.DefaultView.RowFilter = "[Doors] > 2";
+            using (var form = new Form())
+            using (var grid = new DataGridView { DataSource = counts })
+            {
+                form.Controls.Add(grid);
+                form.Show();
+                grid.ClearSelection();
+                grid.Rows.Cast<DataGridViewRow>().First(r => (int)r.Cells["Doors"].Value == 5).Cells["Level"].Selected = true;
+                var menuItem = new ToolStripMenuItem();
+
+                MyDataSet.FilterBySelectedData(ref menuItem, grid);
+
+                Assert.Equal(5, Assert.Single(counts.DefaultView.Cast<DataRowView>())["Doors"]);
+            }
         }
     }
 }
