@@ -1,0 +1,27 @@
+using System.Windows.Forms;
+
+namespace EltaTo.Revit.Extentions.Utilities
+{
+    public static class TranslationUtilities
+    {
+        /// <summary>
+        /// Sets the captions of the menu's items, sub-items included, from this library's strings
+        /// under the item's name; an item without a string keeps its caption.
+        /// </summary>
+        public static void Translate(this ToolStrip menu)
+        {
+            Translate(menu.Items);
+        }
+
+        private static void Translate(ToolStripItemCollection items)
+        {
+            foreach (ToolStripItem item in items)
+            {
+                if (!string.IsNullOrEmpty(item.Name))
+                    item.Text = Ac.Mui.Localization.GetString(typeof(TranslationUtilities).Assembly, item.Name, item.Text);
+                if (item is ToolStripDropDownItem dropDownItem)
+                    Translate(dropDownItem.DropDownItems);
+            }
+        }
+    }
+}
