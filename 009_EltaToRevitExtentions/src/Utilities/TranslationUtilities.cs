@@ -17,7 +17,7 @@ namespace EltaTo.Revit.Extentions.Utilities
         {
             foreach (ToolStripItem item in items)
             {
-                if (!string.IsNullOrEmpty(item.Name))
+                if (!string.IsNullOrEmpty(item.Name) && !(item is ToolStripSeparator))
                     item.Text = Ac.Mui.Localization.GetString(typeof(TranslationUtilities).Assembly, item.Name, item.Text);
                 if (item is ToolStripDropDownItem dropDownItem)
                     Translate(dropDownItem.DropDownItems);
