@@ -2,6 +2,7 @@ using System;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Architecture;
 using Autodesk.Revit.DB.Mechanical;
+using EltaTo.ElementUtils;
 
 namespace EltaTo.ElementExtentions
 {
@@ -83,9 +84,10 @@ namespace EltaTo.ElementExtentions
         }
 
         /// <summary>
-        /// Reads the element's values; with readHostData the host's values too.
+        /// Reads the element's values and its host's; with readLocation the space is looked up
+        /// at the element's location when the element does not name one.
         /// </summary>
-        public ElementInfoCS(Element element, bool readHostData)
+        public ElementInfoCS(Element element, bool readLocation)
         {
             Element = element;
             if (element == null)
@@ -97,24 +99,22 @@ namespace EltaTo.ElementExtentions
             Document = doc?.Title;
             Category = element.Category?.Name;
             Mark = ParameterText(element, BuiltInParameter.ALL_MODEL_MARK);
-            Phase = ParameterText(element, BuiltInParameter.ELEM_PARTITION_PARAM);
+            Phase = doc == null ? null : element.GetPhase()?.Name;
 
             var type = TypeOf(element);
             Type = type?.Name ?? (element is ElementType ? element.Name : null);
             Family = (type ?? element as ElementType)?.FamilyName;
             TypeMark = ParameterText(type ?? element, BuiltInParameter.ALL_MODEL_TYPE_MARK);
-            if (doc != null && element.LevelId != ElementId.InvalidElementId)
-                Level = doc.GetElement(element.LevelId)?.Name;
+            Level = doc == null ? null : element.GetLevelName(element is AssemblyInstance);
             if (string.IsNullOrEmpty(Level))
                 Level = ParameterText(element, BuiltInParameter.SCHEDULE_LEVEL_PARAM);
 
             if (element is FamilyInstance instance)
             {
                 Room = instance.Room;
-                Space = instance.Space;
-                if (readHostData)
-                    ReadHost(instance.Host);
+                ReadHost(instance.Host);
             }
+            Space = readLocation && doc != null ? element.GetSpace() : (element as FamilyInstance)?.Space;
             if (Room != null)
             {
                 RoomName = ParameterText(Room, BuiltInParameter.ROOM_NAME) ?? Room.Name;
