@@ -115,6 +115,9 @@ namespace EltaTo.ElementExtentions
                 if (readHostData)
                     ReadHost(instance.Host);
             }
+            // With the flag set, an element not in a space by itself gets the space at its location point.
+            if (Space == null && readHostData && doc != null && element.Location is LocationPoint locationPoint)
+                Space = doc.GetSpaceAtPoint(locationPoint.Point);
             if (Room != null)
             {
                 RoomName = ParameterText(Room, BuiltInParameter.ROOM_NAME) ?? Room.Name;
