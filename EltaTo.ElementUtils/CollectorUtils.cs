@@ -18,6 +18,14 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
+        /// The element of that id value, or null when the document is missing or no element has it.
+        /// </summary>
+        public static Element GetElement(Document document, long id)
+        {
+            return GetElement(document, new ElementId(id));
+        }
+
+        /// <summary>
         /// The category of that id in the document, or null when there is none.
         /// </summary>
         public static Category GetCategory(Document document, long id)
