@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.Exceptions;
 using Autodesk.Revit.UI;
@@ -28,6 +29,30 @@ namespace EltaTo.ElementUtils
             }
             ids.AddRange(elementIds);
             uiDoc.Selection.SetElementIds(ids);
+        }
+
+        /// <summary>
+        /// Selects the elements; when addToSelection is set, the ones already selected stay.
+        /// </summary>
+        public static void SelectElements(UIDocument uiDoc, ICollection<Element> elements, bool addToSelection)
+        {
+            SelectElements(uiDoc, elements.Select(element => element.Id).ToList(), addToSelection);
+        }
+
+        /// <summary>
+        /// Selects the elements of the set; when addToSelection is set, the ones already selected stay.
+        /// </summary>
+        public static void SelectElements(UIDocument uiDoc, ElementSet elements, bool addToSelection)
+        {
+            SelectElements(uiDoc, elements.Cast<Element>().ToList(), addToSelection);
+        }
+
+        /// <summary>
+        /// Selects the elements of these id values; when addToSelection is set, the ones already selected stay.
+        /// </summary>
+        public static void SelectElements(UIDocument uiDoc, ICollection<int> elementIds, bool addToSelection)
+        {
+            SelectElements(uiDoc, elementIds.Select(id => new ElementId(id)).ToList(), addToSelection);
         }
 
         /// <summary>
