@@ -3,6 +3,8 @@ using System.Data;
 using System.Linq;
 using Autodesk.Revit.DB;
 using EltaTo.ElementExtentions;
+using EltaTo.ElementExtentions.StorageClasses;
+using EltaTo.Revit.Extentions.BIDGUI.BidDataFormInfoPersistance;
 using EltaTo.Revit.Extentions.BIDGUI.BidDataTableBuilder;
 using Xunit;
 
@@ -60,6 +62,34 @@ namespace Program.Tests._009_RevitExtentions
             Assert.Contains(all, p => p.Name == "Finish");
             Assert.DoesNotContain(common, p => p.Name == "Finish");
             Assert.Contains(common, p => p.Name == "Fire Rating");
+        }
+
+        [Fact]
+        public void AParameterSelectedLaterIsAddedToTheRowsAndRemovedElementsLoseTheirRows()
+        {
+            var doors = new[] { Door("D-01", "Oak"), Door("D-02", "Ash") };
+            var table = Build(doors.Select(d => new ElementInfoCS(d, false)).ToList(), new List<ParameterInfo>(),
+                out _, out _, out _);
+            Assert.True(table.Rows[0].IsNull("Finish"));
+
+            TableBuilder.AddMissingValues(new List<ParameterInfo> { new ParameterInfo("Finish", StorageType.String, null) }, ref table);
+            Assert.Equal(new[] { "Oak", "Ash" }, table.Rows.Cast<DataRow>().Select(r => (string)r["Finish"]));
+            Assert.Contains((List<ParameterInfo>)table.Rows[1]["ParameterInfoList"], p => p.Name == "Finish");
+
+            TableBuilder.RemoveItemsFromDataTable(ref table, new List<long> { doors[0].Id.Value });
+            Assert.Equal("D-02", (string)table.Rows.Cast<DataRow>().Single()["Mark"]);
+        }
+
+        [Fact]
+        public void ASavedRowFilterLetsThroughOnlyElementsWithAllItsValues()
+        {
+            var filter = new SortFilterSerialization
+            {
+                RowFilter = new List<KeyValue> { new KeyValue("Family", "Single Door"), new KeyValue("Fire Rating", "EI30"), new KeyValue("Mark", "D-02") },
+            };
+
+            Assert.True(filter.CheckElement(new ElementInfoCS(Door("D-02"), false)));
+            Assert.False(filter.CheckElement(new ElementInfoCS(Door("D-03"), false)));
         }
     }
 }
