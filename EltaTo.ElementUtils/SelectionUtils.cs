@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.Exceptions;
 using Autodesk.Revit.UI;
@@ -31,15 +32,35 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
-        /// Asks the user to pick one element that the filter allows; null when the pick is cancelled.
-        /// When clearSelection is set, the selection is emptied first.
+        /// Selects the elements; when addToSelection is set, the ones already selected stay.
         /// </summary>
-        public static Element PromptUserToSelectInModel(this UIDocument uiDoc, ObjectType objectType, ISelectionFilter filter, string prompt, bool clearSelection = true)
+        public static void SelectElements(UIDocument uiDoc, ICollection<Element> elements, bool addToSelection)
         {
-            if (clearSelection)
-            {
-                ClearSelection(uiDoc);
-            }
+            SelectElements(uiDoc, elements.Select(element => element.Id).ToList(), addToSelection);
+        }
+
+        /// <summary>
+        /// Selects the elements of the set; when addToSelection is set, the ones already selected stay.
+        /// </summary>
+        public static void SelectElements(UIDocument uiDoc, ElementSet elements, bool addToSelection)
+        {
+            SelectElements(uiDoc, elements.Cast<Element>().ToList(), addToSelection);
+        }
+
+        /// <summary>
+        /// Selects the elements of these id values; when addToSelection is set, the ones already selected stay.
+        /// </summary>
+        public static void SelectElements(UIDocument uiDoc, ICollection<int> elementIds, bool addToSelection)
+        {
+            SelectElements(uiDoc, elementIds.Select(id => new ElementId(id)).ToList(), addToSelection);
+        }
+
+        /// <summary>
+        /// Asks the user to pick one element that the filter allows; null when the pick is cancelled.
+        /// When clearSelectionAfterPick is set, the selection is emptied once the pick is made.
+        /// </summary>
+        public static Element PromptUserToSelectInModel(this UIDocument uiDoc, ObjectType objectType, ISelectionFilter filter, string prompt, bool clearSelectionAfterPick = true)
+        {
             try
             {
                 Reference reference = uiDoc.Selection.PickObject(objectType, filter, prompt);
@@ -48,6 +69,13 @@ namespace EltaTo.ElementUtils
             catch (OperationCanceledException)
             {
                 return null;
+            }
+            finally
+            {
+                if (clearSelectionAfterPick)
+                {
+                    ClearSelection(uiDoc);
+                }
             }
         }
     }
