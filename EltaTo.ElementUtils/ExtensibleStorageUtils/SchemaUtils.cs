@@ -9,7 +9,7 @@ namespace EltaTo.ElementUtils.ExtensibleStorageUtils
     public static class SchemaUtils
     {
         /// <summary>
-        /// The schema of the guid when this session has it, otherwise a new one holding the one
+        /// The schema of the guid when the host already holds it, otherwise a new one holding the one
         /// text field.
         /// </summary>
         public static Schema GetOrCreateSchema(string schemaName, Guid schemaGuid, string fieldName, string documentation)
