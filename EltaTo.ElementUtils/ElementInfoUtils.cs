@@ -5,7 +5,7 @@ using Autodesk.Revit.DB;
 namespace EltaTo.ElementUtils
 {
     /// <summary>
-    /// What elements hold: the types of a family.
+    /// What elements hold: the types of a family, the type of an element.
     /// </summary>
     public static class ElementInfoUtils
     {
@@ -20,6 +20,20 @@ namespace EltaTo.ElementUtils
                 .Select(id => family.Document.GetElement(id))
                 .OfType<FamilySymbol>()
                 .ToList();
+        }
+
+        /// <summary>
+        /// The element's type as an element, read from typeDocument or, when that is null, from
+        /// the element's own document; null for a missing element or one without a type.
+        /// </summary>
+        public static Element GetObjectTypeAsElement(Element element, Document typeDocument)
+        {
+            if (element == null)
+                return null;
+            ElementId typeId = element.GetTypeId();
+            if (typeId == null || typeId == ElementId.InvalidElementId)
+                return null;
+            return (typeDocument ?? element.Document).GetElement(typeId);
         }
     }
 }

@@ -18,6 +18,17 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
+        /// The elements the user has selected in the active document.
+        /// </summary>
+        public static List<Element> GetSelectionElements(UIDocument uiDoc)
+        {
+            return uiDoc.Selection.GetElementIds()
+                .Select(id => uiDoc.Document.GetElement(id))
+                .Where(element => element != null)
+                .ToList();
+        }
+
+        /// <summary>
         /// Selects the elements; when addToSelection is set, the ones already selected stay.
         /// </summary>
         public static void SelectElements(UIDocument uiDoc, ICollection<ElementId> elementIds, bool addToSelection)

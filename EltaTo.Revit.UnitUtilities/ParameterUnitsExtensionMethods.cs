@@ -18,6 +18,16 @@ namespace EltaTo.Revit.UnitUtilities
         }
 
         /// <summary>
+        /// A value in the unit the document shows the parameter's kind of value in, converted to
+        /// internal units: the inverse of To_Parameter_Dut.
+        /// </summary>
+        public static double Parameter_DUT_ToApi(this double value, Parameter parameter)
+        {
+            var format = DisplayFormat(parameter);
+            return format == null ? value : UnitUtils.ConvertToInternalUnits(value, format.GetUnitTypeId());
+        }
+
+        /// <summary>
         /// The parameter's value in its display unit; when property is set it is also rounded to
         /// the display accuracy of the project's units.
         /// </summary>

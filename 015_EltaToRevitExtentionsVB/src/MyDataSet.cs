@@ -44,5 +44,30 @@ namespace EltaTo.Revit.Extentions.VB
 
             view.RowFilter = string.Join(" AND ", columnFilters);
         }
+
+        /// <summary>
+        /// Narrows the grid's view to one row for each distinct value of the selected cells'
+        /// column: the first row holding each value, in the view's order, told apart by its "Id";
+        /// the view's filter so far stays in force. Nothing changes unless the selected cells share
+        /// one column and the rows have an "Id".
+        /// </summary>
+        public static void DistinctFilter(ref ToolStripMenuItem menuItem, DataGridView dataGridView)
+        {
+            DataView view = dataGridView.DataSource as DataView ?? (dataGridView.DataSource as DataTable)?.DefaultView;
+            var columns = dataGridView.SelectedCells.Cast<DataGridViewCell>().Select(cell => dataGridView.Columns[cell.ColumnIndex].DataPropertyName).Distinct().ToList();
+            if (view == null || columns.Count != 1 || !view.Table.Columns.Contains(columns[0]) || !view.Table.Columns.Contains("Id"))
+                return;
+
+            string column = columns[0];
+            var firstRows = view.Cast<DataRowView>()
+                .GroupBy(row => GetString4RowFilter(column, row[column]))
+                .Select(group => GetString4RowFilter("Id", group.First()["Id"]))
+                .ToList();
+            var filters = new System.Collections.Generic.List<string>();
+            if (!string.IsNullOrEmpty(view.RowFilter))
+                filters.Add("(" + view.RowFilter + ")");
+            filters.Add(firstRows.Count == 0 ? "1=0" : "(" + string.Join(" OR ", firstRows) + ")");
+            view.RowFilter = string.Join(" AND ", filters);
+        }
     }
 }

@@ -12,6 +12,9 @@ namespace EltaTo.Revit.Extentions.VB
     {
         public List<zaltezaChoosedCategoryGroupingField> GroupingFields = new List<zaltezaChoosedCategoryGroupingField>();
 
+        /// <summary>The ids of the categories whose elements are analysed.</summary>
+        public List<Autodesk.Revit.DB.ElementId> CategoryIds = new List<Autodesk.Revit.DB.ElementId>();
+
         public string[] GetGroupingFieldsFieldNames()
         {
             return GroupingFields.Select(field => field.FieldName).ToArray();

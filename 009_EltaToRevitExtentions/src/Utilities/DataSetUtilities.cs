@@ -12,5 +12,14 @@ namespace EltaTo.Revit.Extentions.Utilities
 
             return Convert.ToString(value);
         }
+
+        /// <summary>
+        /// The text made fit to stand between single quotes in a DataView filter: each quote
+        /// doubled, so that "O'Neil" gives "O''Neil".
+        /// </summary>
+        public static string SqlEncode(this string value)
+        {
+            return (value ?? string.Empty).Replace("'", "''");
+        }
     }
 }
