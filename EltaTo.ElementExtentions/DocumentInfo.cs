@@ -1,3 +1,7 @@
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB;
+
 namespace EltaTo.ElementExtentions
 {
     /// <summary>
@@ -5,5 +9,22 @@ namespace EltaTo.ElementExtentions
     /// </summary>
     public class DocumentInfo
     {
+        /// <summary>
+        /// The link instance that places a linked model in the project.
+        /// </summary>
+        public RevitLinkInstance LinkDocInst { get; set; }
+
+        /// <summary>
+        /// The linked model the element belongs to, or null for an element of none of them.
+        /// </summary>
+        public static DocumentInfo GetLinkedDocument(List<DocumentInfo> linkedDocuments, Element element)
+        {
+            if (linkedDocuments == null || element == null)
+            {
+                return null;
+            }
+            return linkedDocuments.FirstOrDefault(info => info?.LinkDocInst?.GetLinkDocument() != null
+                                                          && info.LinkDocInst.GetLinkDocument().Equals(element.Document));
+        }
     }
 }

@@ -27,5 +27,14 @@ namespace EltaTo.ElementUtils
                 .Distinct()
                 .ToList();
         }
+    
+
+        /// <summary>
+        /// The instances (not the types) of the category in the document.
+        /// </summary>
+        public static List<Element> GetElementsOfCategory(this Document document, Category category)
+        {
+            return new FilteredElementCollector(document).OfCategoryId(category.Id).WhereElementIsNotElementType().ToElements().ToList();
+        }
     }
 }

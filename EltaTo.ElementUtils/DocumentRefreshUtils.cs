@@ -1,3 +1,4 @@
+using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 
 namespace EltaTo.ElementUtils
@@ -11,6 +12,11 @@ namespace EltaTo.ElementUtils
         {
             uiDoc.Document.Regenerate();
             uiDoc.RefreshActiveView();
+        }
+
+        public static void RegenerateDocument(this Document document)
+        {
+            document.Regenerate();
         }
     }
 }

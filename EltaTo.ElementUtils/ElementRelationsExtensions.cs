@@ -76,7 +76,7 @@ namespace EltaTo.ElementUtils
         /// The element's level; an assembly (isAssembly) takes the level of its first member that
         /// has one.
         /// </summary>
-        public static Level GetLevel(this Element element, bool isAssembly)
+        public static Level GetLevel(this Element element, bool isAssembly = false)
         {
             if (isAssembly && element is AssemblyInstance assembly)
             {

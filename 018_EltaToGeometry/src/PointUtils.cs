@@ -18,5 +18,22 @@ namespace EltaTo.Geometry
                 && Math.Abs(a.Y - b.Y) <= tolerance
                 && Math.Abs(a.Z - b.Z) <= tolerance;
         }
+    
+
+        /// <summary>
+        /// The point with its X and Y and the given Z.
+        /// </summary>
+        public static XYZ GetXYZWithZ(this XYZ point, double z)
+        {
+            return new XYZ(point.X, point.Y, z);
+        }
+
+        /// <summary>
+        /// The larger coordinate of the two points on each axis.
+        /// </summary>
+        public static XYZ GetXYZMax(this XYZ a, XYZ b)
+        {
+            return new XYZ(Math.Max(a.X, b.X), Math.Max(a.Y, b.Y), Math.Max(a.Z, b.Z));
+        }
     }
 }

@@ -9,7 +9,7 @@ namespace EltaTo.Geometry
         /// <summary>
         /// Unit vector from a to b.
         /// </summary>
-        public static XYZ GetVector(XYZ a, XYZ b)
+        public static XYZ GetVector(this XYZ a, XYZ b)
         {
             return (b - a).Normalize();
         }

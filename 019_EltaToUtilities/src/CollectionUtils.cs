@@ -16,7 +16,7 @@ namespace EltaTo.Utilities
         /// <summary>
         /// True when the list is null or holds no items.
         /// </summary>
-        public static bool IsNullOrEmpty<T>(IEnumerable<T> list)
+        public static bool IsNullOrEmpty<T>(this IEnumerable<T> list)
         {
             return list == null || !list.Any();
         }

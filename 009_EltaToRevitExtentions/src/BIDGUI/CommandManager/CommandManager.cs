@@ -60,7 +60,7 @@ namespace EltaTo.Revit.Extentions.BIDGUI.CommandManager
 		public Command(
 			string tag,
 			ExecuteHandler handlerExecute
-			, UpdateHandler handlerUpdate
+			, UpdateHandler handlerUpdate = null
 			)
 		{
 			// Created before the tag is assigned. The instance list only holds a back reference to

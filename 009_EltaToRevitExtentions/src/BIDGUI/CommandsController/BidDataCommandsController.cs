@@ -1,5 +1,4 @@
 using EltaTo.BimTreeCore;
-using EltaTo.BimTreeCore.GUI.UserControls;
 using EltaTo.Revit.Extentions.BIDGUI.CommandManager;
 using EltaTo.Revit.Extentions.BIDGUI.UserControls;
 using EltaTo.Revit.Extentions.Properties;
@@ -518,7 +517,7 @@ namespace EltaTo.Revit.Extentions.BIDGUI.CommandsController
             menuStripItem.Tag = commandName;
             if (addArrow)
             {
-                menuStripItem.Image = Resources.menuArrow;
+                menuStripItem.Image = Properties.Resources.menuArrow;
                 menuStripItem.ImageAlign = System.Drawing.ContentAlignment.MiddleRight;
                 menuStripItem.ImageScaling = ToolStripItemImageScaling.None;
             }
@@ -540,7 +539,7 @@ namespace EltaTo.Revit.Extentions.BIDGUI.CommandsController
             menuStripItem.Tag = menuItem.Tag.ToString();
             if (addArrow)
             {
-                menuStripItem.Image = Resources.menuArrow;
+                menuStripItem.Image = Properties.Resources.menuArrow;
                 menuStripItem.ImageAlign = System.Drawing.ContentAlignment.MiddleRight;
                 menuStripItem.ImageScaling = ToolStripItemImageScaling.None;
             }

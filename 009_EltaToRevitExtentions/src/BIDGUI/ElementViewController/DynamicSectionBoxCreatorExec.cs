@@ -13,7 +13,7 @@ using System.Linq;
 using System;
 using System.Data;
 using static Autodesk.Revit.DB.Color;
-using static EltaTo.Global;
+using EltaTo.Global;
 using static Ac.Mui.Localization;
 using EltaTo.Revit.Extentions.BIDGUI.Utils;
 

@@ -1,0 +1,50 @@
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+
+namespace EltaTo.ElementUtils
+{
+    /// <summary>
+    /// Shows elements in the active view of the document they belong to.
+    /// </summary>
+    public static class ViewUtils
+    {
+        public static void ShowElements(this List<Element> elements)
+        {
+            UIDocument uiDocument = GetUiDocument(elements);
+            uiDocument?.ShowElements(elements.Select(element => element.Id).ToList());
+        }
+
+        /// <summary>
+        /// Shows the elements and makes them the selection.
+        /// </summary>
+        public static void ShowAndSelectElements(this List<Element> elements)
+        {
+            UIDocument uiDocument = GetUiDocument(elements);
+            if (uiDocument == null)
+            {
+                return;
+            }
+            List<ElementId> ids = elements.Select(element => element.Id).ToList();
+            uiDocument.ShowElements(ids);
+            SelectionUtils.SelectElements(uiDocument, ids, false);
+        }
+
+        public static void HideElements(this View view, List<Element> elements)
+        {
+            view.HideElements(elements.Select(element => element.Id).ToList());
+        }
+
+        public static void UnHideElements(this View view, List<Element> elements)
+        {
+            view.UnhideElements(elements.Select(element => element.Id).ToList());
+        }
+
+        private static UIDocument GetUiDocument(List<Element> elements)
+        {
+            Document document = elements?.FirstOrDefault(element => element != null)?.Document;
+            return document == null ? null : new UIDocument(document);
+        }
+    }
+}
