@@ -359,6 +359,34 @@ namespace EltaTo.Revit.Extentions.VB
             }
         }
 
+        /// <summary>
+        /// The header line of a legend table: the selected legend elements are arrayed to the
+        /// right, one member per table column, and the column captions are written into their
+        /// text slots in column order.
+        /// </summary>
+        private void miArrayFields_Click(object sender, EventArgs e)
+        {
+            var selectionElements = SelectionUtils.GetSelectionElements(_uiApp.ActiveUIDocument);
+            double num2 = 500.0.DUT_MILLIMETERS_ToApi();
+            List<Element> array = TransformationUtils.ArrayElementsWithoutAssociation(_uiApp.ActiveUIDocument.ActiveView, selectionElements, _dataTable.Columns.Count, new XYZ(num2, 0.0, 0.0));
+            if (array == null)
+            {
+                return;
+            }
+
+            var areaElements = new Dictionary<int, Element>();
+            var dictionary = new Dictionary<int, Element>();
+            var oRoomLinkedElements = new Dictionary<int, Element>();
+            AnalyzeQuantities.GetLegendElements(_uiApp, array, ref areaElements, ref dictionary, ref oRoomLinkedElements);
+            var intNo = 0;
+            foreach (DataColumn column in _dataTable.Columns)
+            {
+                intNo = checked(intNo + 1);
+                string caption = dgData.Columns.Contains(column.ColumnName) ? dgData.Columns[column.ColumnName].HeaderText : column.ColumnName;
+                AnalyzeQuantities.SetLegendAnnotationParameters(ref dictionary, ref intNo, caption);
+            }
+        }
+
         private void miArrayTable_Click(object sender, EventArgs e)
         {
             _ = _uiApp.ActiveUIDocument.Document.ActiveView;

@@ -19,7 +19,6 @@ using EltaTo.ElementUtils;
 using EltaTo.Revit.Extentions.BIDGUI.ElementViewController;
 using EltaTo.Revit.Extentions.Common.FormSettings;
 using EltaTo.Revit.Extentions.Utilities;
-using EltaTo.Revit.Extentions.Utilities.CommonInterfaces;
 using EltaTo.Revit.Extentions.VB.PelreLiaSerialization;
 using EltaTo.Revit.UnitUtilities;
 using EltaTo.Utilities;
