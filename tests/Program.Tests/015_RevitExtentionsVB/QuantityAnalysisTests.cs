@@ -1,0 +1,71 @@
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using EltaTo.Revit.Extentions.VB;
+using Xunit;
+
+namespace Program.Tests._015_RevitExtentionsVB
+{
+    public class QuantityAnalysisTests
+    {
+        private readonly Document _doc = new Document();
+        private readonly UIApplication _uiApp;
+        private readonly Level _level1;
+        private readonly Level _level2;
+        private readonly FamilySymbol _typeA;
+        private readonly FamilySymbol _typeB;
+        private readonly List<FamilyInstance> _doors = new List<FamilyInstance>();
+        private readonly zaltezaChoosedCategories _categories = new zaltezaChoosedCategories();
+
+        public QuantityAnalysisTests()
+        {
+            _uiApp = new UIApplication(_doc.Application) { ActiveUIDocument = new UIDocument(_doc) };
+            _doc.ActiveView = new Autodesk.Revit.DB.View(_doc) { Name = "Plan" };
+            _level1 = new Level(_doc) { Name = "L1", Elevation = 0 };
+            _level2 = new Level(_doc) { Name = "L2", Elevation = 10 };
+            var family = new Family(_doc) { Name = "Door" };
+            _typeA = new FamilySymbol(_doc) { Name = "A", Family = family };
+            _typeB = new FamilySymbol(_doc) { Name = "B", Family = family };
+            Category doors = _doc.Settings.Categories.get_Item(BuiltInCategory.OST_Doors);
+            foreach (var (type, level) in new[] { (_typeA, _level1), (_typeA, _level1), (_typeB, _level1), (_typeA, _level2) })
+                _doors.Add(new FamilyInstance(_doc) { Category = doors, LevelId = level.Id, Symbol = type });
+
+            _categories.CategoryIds.Add(doors.Id);
+            _categories.GroupingFields.Add(new zaltezaChoosedCategoryGroupingField { FieldName = "Level" });
+        }
+
+        private FormAnalyseQuantity OpenForm(DataTable selectedIds = null)
+        {
+            var core = new AnalyzeQuantities { _uiApp = _uiApp, categoriesAndGroups = _categories };
+            core.LoadElementsFromModel();
+            core.CountElements();
+            core.FillGlobalDataSet();
+            var form = new FormAnalyseQuantity(core, _categories, "Quantities", selectedIds);
+            form.Show();
+            return form;
+        }
+
+        private static Dictionary<string, string> Row(DataGridView grid, string level)
+        {
+            DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["Level"].Value == level);
+            return grid.Columns.Cast<DataGridViewColumn>().ToDictionary(c => c.Name, c => System.Convert.ToString(row.Cells[c.Index].Value));
+        }
+
+        [Fact]
+        public void TheFormCountsTheChosenCategorysElementsPerTypeForEachGroupingValue()
+        {
+            using (var form = OpenForm())
+            {
+                Assert.Equal(new[] { "Level", "Door: A", "Door: B" }, form.dgData.Columns.Cast<DataGridViewColumn>().Select(c => c.Name));
+                Assert.Equal(new Dictionary<string, string> { ["Level"] = "L1", ["Door: A"] = "2", ["Door: B"] = "1" }, Row(form.dgData, "L1"));
+                Assert.Equal(new Dictionary<string, string> { ["Level"] = "L2", ["Door: A"] = "1", ["Door: B"] = "" }, Row(form.dgData, "L2"));
+
+                TreeNode root = form.tvFilterData.Nodes[0];
+                Assert.Equal(new[] { "L1", "L2" }, root.Nodes.Cast<TreeNode>().Select(n => n.Text));
+            }
+        }
+    }
+}
