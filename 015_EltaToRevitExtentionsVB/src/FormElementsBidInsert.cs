@@ -1537,6 +1537,34 @@ namespace EltaTo.Revit.Extentions.VB
 			}
 		}
 
+		/// <summary>
+		/// Opens the form on a category's elements: data holds the "Elements" table (a row per
+		/// element with its "Id", its "ElementObject" and a column per value shown) and the
+		/// "Parameters" table, whose columns name the values that may be edited. The tree groups
+		/// the elements by filterFields in order, under a root node named after the category.
+		/// </summary>
+		public FormElementsBidInsert(UIApplication uiApp, DataSet data, Autodesk.Revit.DB.Category category, List<string> filterFields, string capture, string transactionGroupName = "") : this()
+		{
+			Text = capture;
+			_uiApp = uiApp;
+			_transactionGroupName = transactionGroupName;
+			_data = data;
+			_elements = data.Tables["Elements"];
+			_category = category;
+			// filterFields is set before the grid is bound, because ColumnAdded reads it.
+			this.filterFields = filterFields;
+			dgElements.DataSource = _elements;
+			_mainNode = tvFilterData.Nodes.Add(category.Name);
+			_mainNode.Tag = "";
+			if (filterFields.Count > 0)
+			{
+				FormFilterTree(filterFields, 0, _mainNode);
+			}
+
+			// FormFilterTree leaves the view filtered to the last node it built.
+			_elements.DefaultView.RowFilter = "";
+		}
+
 		private void RemoveFilterToolStripMenuItem_Click(object sender, EventArgs e)
 		{
 			_data.Tables["Elements"].DefaultView.RowFilter = "";

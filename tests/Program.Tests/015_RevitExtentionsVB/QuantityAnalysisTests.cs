@@ -67,5 +67,79 @@ namespace Program.Tests._015_RevitExtentionsVB
                 Assert.Equal(new[] { "L1", "L2" }, root.Nodes.Cast<TreeNode>().Select(n => n.Text));
             }
         }
+
+        private static DataGridViewCell Cell(DataGridView grid, string level, string column) =>
+            grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["Level"].Value == level).Cells[column];
+
+        private static string[] ShownLevels(FormAnalyseQuantity form) =>
+            form.dgData.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells["Level"].Value).ToArray();
+
+        [Fact]
+        public void TheModelSelectionNarrowsTheCountsOnlyWhenFewerThanTenElementsArePassed()
+        {
+            var one = new DataTable();
+            one.Columns.Add("Id", typeof(int));
+            one.Rows.Add((int)_doors[3].Id.Value);
+            var ten = one.Clone();
+            for (int i = 0; i < 10; i++)
+                ten.Rows.Add((int)_doors[3].Id.Value);
+
+            using (var form = OpenForm(one))
+                Assert.Equal(new[] { "L2" }, ShownLevels(form));
+            using (var form = OpenForm(ten))
+                Assert.Equal(new[] { "L1", "L2" }, ShownLevels(form));
+        }
+
+        [Fact]
+        public void ATreeNodeFiltersTheCountsToItsGroup()
+        {
+            using (var form = OpenForm())
+            {
+                form.tvFilterData.SelectedNode = form.tvFilterData.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "L2");
+
+                Assert.Equal(new[] { "L2" }, ShownLevels(form));
+                Assert.Equal("1", form.labeNumberOfRowsValue.Text);
+            }
+        }
+
+        [Fact]
+        public void ASelectedCountCellStandsForItsRowInTheModelAndIsolatesOnlyItsOwnElementsUntilTheFormCloses()
+        {
+            UIDocument uiDoc = _uiApp.ActiveUIDocument;
+            Autodesk.Revit.DB.View view = _doc.ActiveView;
+            var form = OpenForm();
+            form.dgData.CurrentCell = Cell(form.dgData, "L1", "Door: B");
+
+            Assert.Equal(new[] { _doors[0].Id, _doors[1].Id, _doors[2].Id }, uiDoc.Selection.GetElementIds().OrderBy(id => id.Value));
+
+            form.miIsolateSelected.PerformClick();
+
+            Assert.False(_doors[2].IsHidden(view));
+            Assert.True(new[] { _doors[0], _doors[1], _doors[3] }.All(d => d.IsHidden(view)));
+
+            form.Close();
+
+            Assert.False(_doors.Any(d => d.IsHidden(view)));
+        }
+
+        [Fact]
+        public void TheTableIsWrittenIntoALegendRowByRowThroughArrayedCopiesOfTheSelectedTexts()
+        {
+            var legend = new Autodesk.Revit.DB.View(_doc) { Name = "Legend", ViewType = ViewType.Legend };
+            _doc.ActiveView = legend;
+            var texts = Enumerable.Range(0, 3).Select(x => TextNote.Create(_doc, legend.Id, new XYZ(x, 0, 0), "?", ElementId.InvalidElementId)).ToList();
+            _uiApp.ActiveUIDocument.Selection.SetElementIds(texts.Select(t => t.Id).ToList());
+
+            using (var form = OpenForm())
+            {
+                Assert.True(form.buttonUpdateLegend.Enabled);
+                form.ArrayTableToolStripMenuItem.PerformClick();
+            }
+
+            var lines = new FilteredElementCollector(_doc, legend.Id).OfClass(typeof(TextNote)).Cast<TextNote>()
+                .GroupBy(t => System.Math.Round(t.Coord.Y, 6)).OrderByDescending(g => g.Key)
+                .Select(g => string.Join("|", g.OrderBy(t => t.Coord.X).Select(t => t.Text)));
+            Assert.Equal(new[] { "L1|2|1", "L2|1|" }, lines);
+        }
     }
 }
