@@ -9,6 +9,7 @@ using Xunit;
 
 namespace Program.Tests._015_RevitExtentionsVB
 {
+    [Collection("Windows Forms")]
     public class QuantityAnalysisTests
     {
         private readonly Document _doc = new Document();
