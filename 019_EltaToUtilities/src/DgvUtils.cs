@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 
@@ -12,6 +13,25 @@ namespace EltaTo.Utilities
         public static void SetDataGridViewRowCount(DataGridView dataGridView, Label label)
         {
             label.Text = dataGridView.Rows.Cast<DataGridViewRow>().Count(row => row.Visible && !row.IsNewRow).ToString();
+        }
+
+        /// <summary>
+        /// Fits the visible columns (those named, or all when no names are given) to their header
+        /// and cells, each no wider than the given percent of the grid's width once the grid has
+        /// one.
+        /// </summary>
+        public static void SetAutoColumnWidths(DataGridView dataGridView, IList<string> columnNames, int maxWidthPercent)
+        {
+            int maxWidth = dataGridView.ClientSize.Width * maxWidthPercent / 100;
+            foreach (DataGridViewColumn column in dataGridView.Columns)
+            {
+                if (!column.Visible || (columnNames != null && !columnNames.Contains(column.Name)))
+                {
+                    continue;
+                }
+                int width = column.GetPreferredWidth(DataGridViewAutoSizeColumnMode.AllCells, true);
+                column.Width = maxWidth > 0 ? System.Math.Min(width, maxWidth) : width;
+            }
         }
     }
 }

@@ -21,7 +21,8 @@ namespace EltaTo.Utilities.AppDomainUtils
 			Delete,
 			DeleteOrAddIndex,
 			AddIndex,
-			CreateNew
+			CreateNew,
+			BackUpExistingFile
 		}
 
 		public static string GetFileName(string FileName, bool DeleteIfExist)
@@ -160,6 +161,11 @@ namespace EltaTo.Utilities.AppDomainUtils
 							}
 							while (File.Exists(text4));
 						}
+						break;
+					case FileExistsAction.BackUpExistingFile:
+						// The file found is kept beside it as "<name>.bak", replacing an older backup.
+						InputOutputUtilities.DeleteFile(text4 + ".bak");
+						File.Move(text4, text4 + ".bak");
 						break;
 					case FileExistsAction.AddIndex:
 						num = 1;

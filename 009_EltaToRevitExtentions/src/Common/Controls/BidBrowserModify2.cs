@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using Autodesk.Revit.UI;
 using EltaTo.ElementExtentions;
 using EltaTo.Revit.Extentions.UniformatClasificationReader;
+using EltaTo.Revit.Extentions.UniformatClasificationReader.Controls;
 
 namespace EltaTo.Revit.Extentions.Common.Controls
 {
@@ -24,6 +25,12 @@ namespace EltaTo.Revit.Extentions.Common.Controls
         /// </summary>
         public bool UniformatReader;
         public List<UniformatEntry> UniformatEntries = new List<UniformatEntry>();
+        public List<CCSSEntry> CCSSEntries = new List<CCSSEntry>();
+
+        /// <summary>
+        /// The search box of the form that finds nodes of this browser's tree.
+        /// </summary>
+        public TreeSearchText treeSearch;
         public bool isFlat;
         public string Column_Code = GlobalParameters.Column_Code;
 

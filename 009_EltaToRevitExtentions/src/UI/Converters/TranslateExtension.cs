@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Markup;
 using System.Reflection;
 using Ac.Mui;
+using Localization = Ac.Mui.Localization;
 
 namespace EltaTo.Revit.Extentions.UI.Converters
 {

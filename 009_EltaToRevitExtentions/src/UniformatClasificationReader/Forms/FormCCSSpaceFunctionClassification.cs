@@ -8,7 +8,6 @@ using System.Net;
 using System.Text;
 using System.Windows.Forms;
 using Autodesk.Revit.UI.Events;
-using EltaTo.Productivity.Forms;
 using EltaTo.Revit.Extentions.Common.Controls;
 using EltaTo.Revit.Extentions.UniformatClasificationReader.Controls;
 using Ac.Mui;

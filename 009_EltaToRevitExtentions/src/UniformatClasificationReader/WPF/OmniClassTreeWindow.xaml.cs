@@ -1,4 +1,5 @@
 using Ac.Mui;
+using Localization = Ac.Mui.Localization;
 using EltaTo.Revit.Extentions.UniformatClasificationReader.KeyNote;
 using EltaTo.Revit.Extentions.Utilities;
 using EltaTo.TreeListViewControl;

@@ -1,7 +1,7 @@
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace EltaTo.Revit.Extentions
+namespace EltaTo.Revit.Extentions.Common.Controls
 {
     public static class MyGUI
     {

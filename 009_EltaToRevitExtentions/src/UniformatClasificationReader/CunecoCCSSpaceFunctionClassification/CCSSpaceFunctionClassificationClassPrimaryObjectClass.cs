@@ -1,0 +1,17 @@
+namespace EltaTo.Revit.Extentions.UniformatClasificationReader.CunecoCCSSpaceFunctionClassification
+{
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true)]
+    public class CCSSpaceFunctionClassificationClassPrimaryObjectClass
+    {
+        public string ID { get; set; }
+
+        public string Code { get; set; }
+
+        public string DescriptionDK { get; set; }
+
+        public string IFDGUID { get; set; }
+
+        [System.Xml.Serialization.XmlArrayItemAttribute("Concept", IsNullable = false)]
+        public CCSSpaceFunctionClassificationClassPrimaryObjectClassSynonymConcept[] Synonym { get; set; }
+    }
+}
