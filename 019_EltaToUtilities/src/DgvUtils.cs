@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 
@@ -12,6 +13,14 @@ namespace EltaTo.Utilities
         public static void SetDataGridViewRowCount(DataGridView dataGridView, Label label)
         {
             label.Text = dataGridView.Rows.Cast<DataGridViewRow>().Count(row => row.Visible && !row.IsNewRow).ToString();
+        }
+
+        /// <summary>
+        /// The selected rows, top first.
+        /// </summary>
+        public static List<DataGridViewRow> GetSelectedRows(DataGridView dataGridView)
+        {
+            return dataGridView.SelectedRows.Cast<DataGridViewRow>().OrderBy(row => row.Index).ToList();
         }
     }
 }

@@ -12,5 +12,13 @@ namespace EltaTo.Revit.Extentions.Utilities
 
             return Convert.ToString(value);
         }
+
+        /// <summary>
+        /// The text made safe to stand between single quotes in a row filter: each quote doubled.
+        /// </summary>
+        public static string SqlEncode(this string value)
+        {
+            return value.Replace("'", "''");
+        }
     }
 }

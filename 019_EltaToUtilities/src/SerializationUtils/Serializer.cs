@@ -62,6 +62,14 @@ namespace EltaTo.Utilities.SerializationUtils
         }
 
         /// <summary>
+        /// A copy made by writing the object to XML text and reading it back.
+        /// </summary>
+        public static T CloneObjectByXmlSerialization<T>(T source)
+        {
+            return (T)DeserializeXml(SerializeXml(source), typeof(T), true);
+        }
+
+        /// <summary>
         /// Reads an object of the given type from XML text.
         /// </summary>
         public static object DeserializeXml(string xml, Type oSerializationClass, bool useXmlTextReader)

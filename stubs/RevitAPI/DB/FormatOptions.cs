@@ -19,6 +19,8 @@ namespace Autodesk.Revit.DB
 
         public bool UseDefault { get; set; }
 
+        public RoundingMethod RoundingMethod { get; set; } = RoundingMethod.Nearest;
+
         public ForgeTypeId GetUnitTypeId() => _unitTypeId;
     }
 }

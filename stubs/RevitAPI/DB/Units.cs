@@ -1,4 +1,7 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Units, the display units of a document.
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Units, the display units of a document; format options
+// set for a spec are kept and handed back for it.
+using System.Collections.Generic;
+
 namespace Autodesk.Revit.DB
 {
     public class Units : APIObject
@@ -10,8 +13,12 @@ namespace Autodesk.Revit.DB
 
         internal UnitSystem UnitSystem { get; }
 
+        private readonly Dictionary<string, FormatOptions> _setOptions = new Dictionary<string, FormatOptions>();
+
+        public void SetFormatOptions(ForgeTypeId specTypeId, FormatOptions options) => _setOptions[specTypeId.TypeId] = options;
+
         public FormatOptions GetFormatOptions(ForgeTypeId specTypeId) =>
-            new FormatOptions(specTypeId == SpecTypeId.Angle ? UnitTypeId.Degrees
+            _setOptions.TryGetValue(specTypeId.TypeId, out FormatOptions options) ? options : new FormatOptions(specTypeId == SpecTypeId.Angle ? UnitTypeId.Degrees
                 : UnitSystem == UnitSystem.Metric ? UnitTypeId.Millimeters : UnitTypeId.FeetFractionalInches);
     }
 }

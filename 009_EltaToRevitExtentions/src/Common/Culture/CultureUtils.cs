@@ -1,6 +1,7 @@
 using EltaTo.Utilities.AppDomainUtils;
 
 using Ac.Mui;
+using Utils = Ac.Mui.Utils;
 using Autodesk.Revit.UI;
 
 using EltaTo.Utilities;

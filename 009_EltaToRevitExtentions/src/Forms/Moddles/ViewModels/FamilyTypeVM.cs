@@ -1,6 +1,8 @@
 using Autodesk.Revit.DB;
 
 using EltaTo.Utilities;
+using AppDomainUtils = EltaTo.Utilities.AppDomainUtils;
+using SerializationUtils = EltaTo.Utilities.SerializationUtils;
 using EltaTo.Wpf.Extensions.Base;
 
 using System.Drawing;

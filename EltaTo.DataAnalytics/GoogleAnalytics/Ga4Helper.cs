@@ -1,0 +1,16 @@
+namespace EltaTo.DataAnalytics.GoogleAnalytics
+{
+    /// <summary>
+    /// Reports usage events to the analytics service.
+    /// </summary>
+    public static class Ga4Helper
+    {
+        /// <summary>
+        /// Reports that the named action succeeded. No analytics service is configured in this
+        /// build, so the event is not sent anywhere.
+        /// </summary>
+        public static void SendSuccessEventToGa(string eventName, string value)
+        {
+        }
+    }
+}
