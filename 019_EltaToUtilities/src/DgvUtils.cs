@@ -33,5 +33,13 @@ namespace EltaTo.Utilities
                 column.Width = maxWidth > 0 ? System.Math.Min(width, maxWidth) : width;
             }
         }
+
+        /// <summary>
+        /// The selected rows, top first.
+        /// </summary>
+        public static List<DataGridViewRow> GetSelectedRows(DataGridView dataGridView)
+        {
+            return dataGridView.SelectedRows.Cast<DataGridViewRow>().OrderBy(row => row.Index).ToList();
+        }
     }
 }
