@@ -1,0 +1,10 @@
+namespace EltaTo.Revit.Extentions.MSProject {
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://schemas.microsoft.com/project/2007")]
+    public enum ProjectDefaultTaskType {
+        
+        /// <summary>Fixed duration.</summary>
+        [System.Xml.Serialization.XmlEnumAttribute("1")]
+        Item1,
+    }
+}

@@ -1,0 +1,10 @@
+namespace EltaTo.Revit.Extentions.MSProject {
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://schemas.microsoft.com/project/2007")]
+    public class ProjectTaskNodeExtendedAttribute {
+        
+        public string FieldID { get; set; }
+        
+        public string Value { get; set; }
+    }
+}

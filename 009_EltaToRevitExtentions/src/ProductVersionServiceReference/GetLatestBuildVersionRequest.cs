@@ -1,0 +1,12 @@
+namespace EltaTo.Revit.Extentions.ProductVersionServiceReference {
+    using System.ServiceModel;
+    
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [MessageContractAttribute(IsWrapped=false)]
+    public class GetLatestBuildVersionRequest {
+        
+        [MessageBodyMemberAttribute(Name="GetLatestBuildVersion", Namespace="http://tempuri.org/", Order=0)]
+        public GetLatestBuildVersionRequestBody Body;
+    }
+}
