@@ -317,7 +317,7 @@ namespace EltaTo.Revit.Extentions.Migrate2013.Schedules
             {
                 // Formatting applies only to built-in parameter ids; shared and project parameter
                 // ids are not BuiltInParameter values and keep the default look.
-                if (Enum.IsDefined(typeof(BuiltInParameter), field.ParameterId.IntOrLong()))
+                if (Enum.IsDefined(typeof(BuiltInParameter), (int)field.ParameterId.IntOrLong()))
                 {
                     BuiltInParameter builtInId = (BuiltInParameter)field.ParameterId.IntOrLong();
                     StorageType storage = doc.get_TypeOfStorage(builtInId);
