@@ -22,5 +22,13 @@ namespace EltaTo.Revit.UnitUtilities
         {
             return UnitUtils.ConvertFromInternalUnits(value, document.GetUnits().GetFormatOptions(SpecTypeId.Length).GetUnitTypeId());
         }
+
+        /// <summary>
+        /// Feet to inches: 1 gives 12.
+        /// </summary>
+        public static double DUT_DECIMAL_INCHES_FromApi(this double value)
+        {
+            return value * 12;
+        }
     }
 }

@@ -12,5 +12,13 @@ namespace EltaTo.Revit.UnitUtilities
         {
             return value / MyUnit.MillimetersInFoot;
         }
+
+        /// <summary>
+        /// Inches to feet: 12 gives 1.
+        /// </summary>
+        public static double DUT_DECIMAL_INCHES_ToApi(this double value)
+        {
+            return value / 12;
+        }
     }
 }

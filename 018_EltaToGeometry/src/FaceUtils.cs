@@ -33,5 +33,59 @@ namespace EltaTo.Geometry
 
             return null;
         }
+
+        /// <summary>
+        /// Every face of every solid the element's geometry holds, instance geometry included,
+        /// in model coordinates. An element without geometry gives an empty list.
+        /// </summary>
+        public static List<Face> GetFacesAll(Element element)
+        {
+            var faces = new List<Face>();
+            AddFaces(element.get_Geometry(new Options()), faces);
+            return faces;
+        }
+
+        private static void AddFaces(GeometryElement geometry, List<Face> faces)
+        {
+            if (geometry == null)
+                return;
+
+            foreach (GeometryObject geometryObject in geometry)
+            {
+                if (geometryObject is Solid solid)
+                {
+                    foreach (Face face in solid.Faces)
+                        faces.Add(face);
+                }
+                else if (geometryObject is GeometryInstance instance)
+                {
+                    AddFaces(instance.GetInstanceGeometry(), faces);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The face's normal (a planar face's own, otherwise at the middle of its parameters).
+        /// </summary>
+        public static XYZ GetNormal(Face f)
+        {
+            return f.GetNormal();
+        }
+
+        /// <summary>
+        /// All edges of all the face's loops.
+        /// </summary>
+        public static List<Edge> GetEdges(Face f)
+        {
+            return f.GetEdges();
+        }
+
+        /// <summary>
+        /// The middle of the face's edge points; null for a face without edges.
+        /// </summary>
+        public static XYZ GetFaceCenter(Face f)
+        {
+            return f.GetFaceCenter(null);
+        }
     }
 }

@@ -64,5 +64,16 @@ namespace EltaTo.Geometry
 
             return points;
         }
+
+        /// <summary>
+        /// The points where the curve meets the faces of the element's geometry.
+        /// </summary>
+        public static List<XYZ> FindIntersectionsMethod(Curve c, Element e)
+        {
+            var points = new List<XYZ>();
+            foreach (Face f in FaceUtils.GetFacesAll(e))
+                points.AddRange(FindIntersectionMethod(c, f));
+            return points;
+        }
     }
 }

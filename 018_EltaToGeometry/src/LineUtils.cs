@@ -46,5 +46,26 @@ namespace EltaTo.Geometry
     {
         return Line.CreateUnbound(origin, direction);
     }
+
+    /// <summary>
+    /// True for a line along the Z axis, False for any other, UseDefault for a line without
+    /// direction (zero length).
+    /// </summary>
+    public static Microsoft.VisualBasic.TriState IsLineVertical(Line line)
+    {
+      XYZ direction = line.GetEndPoint(1) - line.GetEndPoint(0);
+      if (direction.IsZeroLength())
+        return Microsoft.VisualBasic.TriState.UseDefault;
+      return direction.Normalize().CrossProduct(XYZ.BasisZ).IsZeroLength() ? Microsoft.VisualBasic.TriState.True : Microsoft.VisualBasic.TriState.False;
+    }
+
+    /// <summary>
+    /// True for a line of some length whose ends lie at the same height.
+    /// </summary>
+    public static bool IsHorizontal(Line line)
+    {
+      XYZ direction = line.GetEndPoint(1) - line.GetEndPoint(0);
+      return !direction.IsZeroLength() && System.Math.Abs(direction.Normalize().Z) < 1e-9;
+    }
   }
 }

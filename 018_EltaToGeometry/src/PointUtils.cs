@@ -18,5 +18,13 @@ namespace EltaTo.Geometry
                 && Math.Abs(a.Y - b.Y) <= tolerance
                 && Math.Abs(a.Z - b.Z) <= tolerance;
         }
+
+        /// <summary>
+        /// The point halfway between a and b.
+        /// </summary>
+        public static XYZ GetMiddlePoint(XYZ a, XYZ b)
+        {
+            return (a + b) / 2;
+        }
     }
 }

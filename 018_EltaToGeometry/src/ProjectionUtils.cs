@@ -50,5 +50,13 @@ namespace EltaTo.Geometry
 
             return null;
         }
+
+        /// <summary>
+        /// The point moved along the plane's normal onto the plane.
+        /// </summary>
+        public static XYZ PointProjectionOnPlane(Plane plane, XYZ p)
+        {
+            return ProjectOnPlane(plane, p);
+        }
     }
 }

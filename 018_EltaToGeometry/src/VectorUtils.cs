@@ -87,5 +87,13 @@ namespace EltaTo.Geometry
             var y = b.Normalize();
             return x.IsAlmostEqualTo(y) || x.IsAlmostEqualTo(y.Negate());
         }
+
+        /// <summary>
+        /// True when the vectors are parallel, pointing the same way or opposite ways.
+        /// </summary>
+        public static bool IsCollinearVectors(XYZ a, XYZ b)
+        {
+            return a.Normalize().CrossProduct(b.Normalize()).IsZeroLength();
+        }
     }
 }

@@ -583,12 +583,12 @@ namespace EltaTo.Revit.Extentions.IFC
                 if(faces.Count == 6)
                 {
                     List<Element> elements = GetElementsByBoundingBoxXYZ(element, true);
-                    if (!IsNullOrEmptyIList(elements))
+                    if (!elements.IsNullOrEmptyIList())
                     {
                         // Elements without a category, or outside the host categories, are dropped
                         // before any intersection test.
                         elements.RemoveAll(x => x.Category == null || PredefinedHostCategoriesToCut().All(c => !(c == x.Category.Id.IntOrLong())));
-                        if (!IsNullOrEmptyIList(elements))
+                        if (!elements.IsNullOrEmptyIList())
                         {
                             List<Face> excludedFaces = new List<Face>();
                             foreach (var face in faces)
@@ -598,7 +598,7 @@ namespace EltaTo.Revit.Extentions.IFC
                                     var stop = false;
                                     foreach (var e in elements)
                                     {
-                                        if (!IsNullOrEmptyIList(FindIntersectionsMethod(edge.AsCurve(), e)))
+                                        if (!FindIntersectionsMethod(edge.AsCurve(), e).IsNullOrEmptyIList())
                                         {
                                             excludedFaces.Add(face); stop = true; break;
                                         }
