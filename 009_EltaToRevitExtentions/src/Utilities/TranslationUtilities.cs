@@ -5,6 +5,14 @@ namespace EltaTo.Revit.Extentions.Utilities
     public static class TranslationUtilities
     {
         /// <summary>
+        /// This library's string under the key; the given text when it has none.
+        /// </summary>
+        public static string GetText(string key, string defaultText)
+        {
+            return Ac.Mui.Localization.GetString(typeof(TranslationUtilities).Assembly, key, defaultText);
+        }
+
+        /// <summary>
         /// Sets the captions of the menu's items, sub-items included, from this library's strings
         /// under the item's name; an item without a string keeps its caption.
         /// </summary>

@@ -445,7 +445,7 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers
       string prefixInstanceShared,
       string prefixTypeShared)
     {
-      var parameters = element.Parameters().ToList();
+      var parameters = element.Parameters.Cast<Parameter>().ToList();
 
       return CollectElementPublicParameters(parameters,
         source,
@@ -572,7 +572,7 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers
             break;
         }
 
-        sortMarkParameter.StorageType = paramter.StorageType;
+        sortMarkParameter.StorageType = (SMParameter.ParameterStorageType)paramter.StorageType;
 
         try
         {

@@ -43,7 +43,7 @@ public static class AdditionalCalculatedParamInfoUtils
         {
             Uid = CalculatedSortMarkParamGuid,
             Name = TranslationUtilities.GetText("globalCaptionSortMarkNumber", "Sort Mark Number"),
-            Source = ParameterSource.Shared,
+            Source = ParameterSource.CalculatedInstanceShared,
             ParamStorageType = StorageType.Integer,
             IsReadOnly = true
         };
