@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using Autodesk.Revit.DB;
 
 namespace EltaTo.ElementUtils
@@ -23,6 +26,18 @@ namespace EltaTo.ElementUtils
         public static Element GetElement(Document document, long id)
         {
             return GetElement(document, new ElementId(id));
+        }
+
+        /// <summary>
+        /// The document's elements of the given class (types excluded).
+        /// </summary>
+        public static List<Element> GetElementsOfCategoryClass(Document document, Type elementClass)
+        {
+            return new FilteredElementCollector(document)
+                .OfClass(elementClass)
+                .WhereElementIsNotElementType()
+                .ToElements()
+                .ToList();
         }
 
         /// <summary>

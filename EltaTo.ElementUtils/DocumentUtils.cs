@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
 
 namespace EltaTo.ElementUtils
 {
@@ -9,6 +10,14 @@ namespace EltaTo.ElementUtils
     /// </summary>
     public static class DocumentUtils
     {
+        /// <summary>
+        /// True when the document is the one the user works in (the application's active one).
+        /// </summary>
+        public static bool IsActiveUIDocument(UIApplication uiApp, Document document)
+        {
+            return uiApp?.ActiveUIDocument?.Document != null && uiApp.ActiveUIDocument.Document == document;
+        }
+
         /// <summary>
         /// Deletes the elements of the given UniqueIds that the document holds; ids it does not
         /// hold are passed over. Needs an open transaction.

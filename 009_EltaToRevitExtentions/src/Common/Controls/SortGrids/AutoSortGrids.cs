@@ -11,6 +11,7 @@ using EltaTo.ElementUtils;
 using EltaTo.Geometry;
 using EltaTo.Utilities;
 using EltaTo.Utilities.Extensions;
+using AppDomainUtils = EltaTo.Utilities.AppDomainUtils;
 
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Events;
