@@ -12,6 +12,7 @@ using EltaTo.Revit.Extentions.Utilities;
 using Autodesk.Revit.DB.Mechanical;
 using MessageBox = System.Windows.Forms.MessageBox;
 using Localization = Ac.Mui.Localization;
+using AppDomainUtils = EltaTo.Utilities.AppDomainUtils;
 
 namespace EltaTo.Revit.Extentions.Common.Controls.RoomData.HellperClasses
 {
