@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Xml.Serialization;
 using Autodesk.Revit.DB;
 
 namespace EltaTo.ElementExtentions
@@ -17,6 +18,12 @@ namespace EltaTo.ElementExtentions
         /// Localization key of the column caption.
         /// </summary>
         public string CaptionKey { get; set; }
+
+        /// <summary>
+        /// The localization key under the name the forms use: the same value as CaptionKey.
+        /// </summary>
+        [XmlIgnore]
+        public string mlCode { get => CaptionKey; set => CaptionKey = value; }
 
         public bool Instance { get; set; }
 

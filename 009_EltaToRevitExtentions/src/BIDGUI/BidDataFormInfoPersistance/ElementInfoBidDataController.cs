@@ -4,7 +4,6 @@ using EltaTo.Global;
 using EltaTo.Revit.Extentions.BIDGUI.Forms;
 using EltaTo.Revit.UnitUtilities;
 using EltaTo.Utilities;
-using EltaTo.Utilities.Wpf;
 using EltaTo.Wpf.Extensions;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;

@@ -1,0 +1,144 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Autodesk.Revit.DB;
+using EltaTo.ElementExtentions;
+using EltaTo.Revit.Extentions.BIDGUI.BidDataFormInfoPersistance;
+using EltaTo.Utilities.AppDomainUtils;
+using Program.Tests._019;
+using Xunit;
+using ElementFilter = EltaTo.Revit.Extentions.BIDGUI.BidDataFormInfoPersistance.ElementFilter;
+
+namespace Program.Tests._009_RevitExtentions
+{
+    [Collection(AppDomainSettingsCollection.Name)]
+    public class BidDataPersistenceTests : IDisposable
+    {
+        private readonly string product = "ProgramTests" + Guid.NewGuid().ToString("N");
+        private readonly string appData = Path.Combine(Path.GetTempPath(), "ProgramTests" + Guid.NewGuid().ToString("N"));
+        private readonly string configHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+
+        public BidDataPersistenceTests()
+        {
+            // Under Mono the roaming application data folder follows XDG_CONFIG_HOME: kept in a temp folder.
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", appData);
+            ConfigAppDomain.SetValue("ApplicationData_ProductG51", product);
+            ConfigAppDomain.SetValue("ApplicationData_SubProductG51", "Sub");
+        }
+
+        public void Dispose()
+        {
+            ConfigAppDomain.SetValue("ApplicationData_ProductG51", null);
+            ConfigAppDomain.SetValue("ApplicationData_SubProductG51", null);
+            foreach (string folder in new[] { appData, Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), product) })
+            {
+                if (Directory.Exists(folder))
+                {
+                    Directory.Delete(folder, true);
+                }
+            }
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configHome);
+        }
+
+        private static ElementFilterSelected Read(ElementInfoBidDataController controller, out ElementFilter filter)
+        {
+            controller.GetFilter(out filter, out ElementFilterSelected selected);
+            return selected;
+        }
+
+        [Fact]
+        public void BidDataColumnsAndGroupingArePersistedAndReadBack()
+        {
+            var controller = new ElementInfoBidDataController("grouping_Walls.xml", "sp_Walls.xml");
+            controller.SaveSelectedParameters(new List<ParameterInfo> { new ParameterInfo("Fire Rating", StorageType.String, "globalCaptionFireRating") });
+
+            ElementFilterSelected first = Read(controller, out ElementFilter filter);
+            first.Fields.Add("Fire Rating");
+            first.Groups.Add("Selected Parameters");
+            filter.SerializeSelected(first);
+            ElementFilterSelected reread = Read(new ElementInfoBidDataController("grouping_Walls.xml", "sp_Walls.xml"), out ElementFilter reloaded);
+
+            Field fireRating = reloaded.Fields.Single(f => f.Name == "Fire Rating");
+            Assert.Equal(new[] { "Selected Parameters" }, fireRating.GroupCollection);
+            Assert.Equal("globalCaptionFireRating", fireRating.mlCode);
+            Assert.Equal(new[] { "Level", "Fire Rating" }, reread.Fields);
+            Assert.Equal(new[] { "Common", "Selected Parameters" }, reread.Groups);
+        }
+
+        [Theory]
+        [InlineData("sp_Rooms.xml", "grouping_Rooms.xml", "Name", "Level")]
+        [InlineData("sp_MEP Spaces.xml", "grouping_MEP Spaces.xml", "Name", "Level")]
+        [InlineData("sp_Grids.xml", "grouping_Grids.xml", "Symbol", "Type")]
+        [InlineData("sp_Walls.xml", "grouping_Walls.xml", "Mark", "Level")]
+        public void FirstUseWritesDefaultsChosenByTheFileNames(string parametersFile, string groupingFile, string parameter, string field)
+        {
+            var controller = new ElementInfoBidDataController(groupingFile, parametersFile);
+
+            ElementFilterSelected selected = Read(controller, out _);
+
+            Assert.Equal(new[] { parameter }, controller.LoadSelectedParameters().Select(p => p.Name));
+            Assert.Equal(new[] { field }, selected.Fields);
+            Assert.Equal(new[] { "Common" }, selected.Groups);
+        }
+
+        [Fact]
+        public void FormDefaultsReplaceTheBuiltInOnesAndEmptyGroupsAreSkipped()
+        {
+            var controller = new ElementInfoBidDataController("grouping_Doors.xml", "sp_Doors.xml")
+            {
+                FormDefaultParameters = new List<ParameterInfo> { ParameterInfo.GetTypeParameterInfo() },
+                FormDefaultGrouping = new Dictionary<string, List<string>> { ["Host"] = new List<string> { "Host Mark" }, ["Costs"] = new List<string>() }
+            };
+
+            ElementFilterSelected selected = Read(controller, out _);
+
+            Assert.Equal(new[] { "Type" }, controller.LoadSelectedParameters().Select(p => p.Name));
+            Assert.Equal(new[] { "Host" }, selected.Groups);
+            Assert.Equal(new[] { "Host Mark" }, selected.Fields);
+        }
+
+        [Fact]
+        public void AStoredChoiceWithoutFieldsIsResetToLevelAndStored()
+        {
+            var controller = new ElementInfoBidDataController("grouping_Roofs.xml", "sp_Roofs.xml");
+            Read(controller, out ElementFilter filter);
+            filter.SerializeSelected(new ElementFilterSelected { Fields = new List<string>(), Groups = new List<string> { "Host" } });
+
+            Read(controller, out _);
+            ElementFilterSelected stored = filter.DeserializeSelected();
+
+            Assert.Equal(new[] { "Level" }, stored.Fields);
+            Assert.Equal(new[] { "Common" }, stored.Groups);
+        }
+
+        [Fact]
+        public void StoredGroupsGiveTheGroupFlagsWithCommonAlwaysIn()
+        {
+            var controller = new ElementInfoBidDataController();
+            var stored = new ElementInfoBidDataController("grouping_sp_Floors.xml", "sp_Floors.xml");
+            Read(stored, out ElementFilter filter);
+            filter.SerializeSelected(new ElementFilterSelected { Fields = new List<string> { "Host Mark" }, Groups = new List<string> { "Host", "Mechanical" } });
+
+            Assert.Equal(ElementFieldGroups.Common | ElementFieldGroups.Host | ElementFieldGroups.Mechanical, controller.GetAgregattedGroups("sp_Floors.xml"));
+            Assert.Equal(ElementFieldGroups.Common | ElementFieldGroups.Architectural | ElementFieldGroups.Host | ElementFieldGroups.Mechanical | ElementFieldGroups.Costs | ElementFieldGroups.Assembly,
+                controller.GetAgregattedGroups("sp_Floors.xml", getAllGroups: true));
+
+            // Fields stored without groups: the groups come from the fields alone, Common included only if a field is in it.
+            filter.SerializeSelected(new ElementFilterSelected { Fields = new List<string> { "Host Mark", "BID_Phase" }, Groups = new List<string>() });
+            Assert.Equal(ElementFieldGroups.Host | ElementFieldGroups.Costs, controller.GetAgregattedGroups("sp_Floors.xml"));
+        }
+
+        [Fact]
+        public void SelectedFieldsWithoutAParameterOfTheirNameAreListedForDeletion()
+        {
+            var controller = new ElementInfoController("_ElementInfoData.xml");
+
+            controller.GetFilter(out ElementFilter filter, out ElementFilterSelected selected);
+            filter.SerializeSelected(new ElementFilterSelected { Fields = new List<string> { "Level", "Mark", "Phase" }, Groups = new List<string>() });
+
+            Assert.Equal(new[] { "Level" }, selected.Fields);
+            Assert.Equal(new[] { "Level", "Phase" }, controller.CheckFilterSelected4Delete(new List<ParameterInfo> { ParameterInfo.GetMarkParameterInfo(), new ParameterInfo("level", StorageType.String, "") }));
+        }
+    }
+}
