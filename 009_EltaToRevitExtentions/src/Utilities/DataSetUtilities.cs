@@ -14,11 +14,12 @@ namespace EltaTo.Revit.Extentions.Utilities
         }
 
         /// <summary>
-        /// The text made safe to stand between single quotes in a row filter: each quote doubled.
+        /// The text made fit to stand between single quotes in a DataView filter: each quote
+        /// doubled, so that "O'Neil" gives "O''Neil".
         /// </summary>
         public static string SqlEncode(this string value)
         {
-            return value.Replace("'", "''");
+            return (value ?? string.Empty).Replace("'", "''");
         }
     }
 }
