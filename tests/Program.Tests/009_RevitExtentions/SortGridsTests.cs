@@ -1,0 +1,106 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Autodesk.Revit.DB;
+using EltaTo.Revit.Extentions.Common.Controls.SortGrids;
+using EltaTo.Utilities.AppDomainUtils;
+using EltaTo.Utilities.SerializationUtils;
+using Program.Tests._019;
+using Xunit;
+
+namespace Program.Tests._009_RevitExtentions
+{
+    [Collection(AppDomainSettingsCollection.Name)]
+    public class SortGridsTests : IDisposable
+    {
+        private readonly string product = "ProgramTests" + Guid.NewGuid().ToString("N");
+        private readonly string appData = Path.Combine(Path.GetTempPath(), "ProgramTests" + Guid.NewGuid().ToString("N"));
+        private readonly string configHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+        private readonly Document _doc = new Document();
+
+        public SortGridsTests()
+        {
+            // Under Mono the roaming application data folder follows XDG_CONFIG_HOME: kept in a temp folder.
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", appData);
+            ConfigAppDomain.SetValue("ApplicationData_ProductG51", product);
+            ConfigAppDomain.SetValue("ApplicationData_SubProductG51", "Sub");
+        }
+
+        public void Dispose()
+        {
+            ConfigAppDomain.SetValue("ApplicationData_ProductG51", null);
+            ConfigAppDomain.SetValue("ApplicationData_SubProductG51", null);
+            foreach (string folder in new[] { appData, Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), product) })
+            {
+                if (Directory.Exists(folder))
+                {
+                    Directory.Delete(folder, true);
+                }
+            }
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configHome);
+        }
+
+        private Grid GridFrom(double x0, double y0, double x1, double y1, string name)
+        {
+            var grid = Grid.Create(_doc, Line.CreateBound(new XYZ(x0, y0, 0), new XYZ(x1, y1, 0)));
+            grid.Name = name;
+            return grid;
+        }
+
+        private void StoreHorizontalStartMark(string startMark, bool changeLastSymbol)
+        {
+            var settings = new SortGridsXmlObject();
+            settings.Add("H", new SortGridsSettings("H", startMark, false, false, changeLastSymbol));
+            string path = ApplicationData.GetFilePath(FormSortGrids.XmlFileName, product, "Sub");
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            Serializer.SerializeXml(settings, path);
+        }
+
+        [Fact]
+        public void HorizontalGridsAreRenamedBottomToTopFromTheStoredStartMark()
+        {
+            var top = GridFrom(0, 20, 30, 20, "x1");
+            var bottom = GridFrom(30, 0, 0, 0, "x2");
+            var middle = GridFrom(0, 10, 30, 10, "x3");
+            var vertical = GridFrom(5, 0, 5, 20, "v");
+            StoreHorizontalStartMark("K1", true);
+
+            AutoSortGrids.AutomaticSort(_doc, new List<string> { "H" });
+
+            Assert.Equal(new[] { "K1", "K2", "K3", "v" }, new[] { bottom.Name, middle.Name, top.Name, vertical.Name });
+        }
+
+        [Fact]
+        public void ARepeatedLetterMarkRepeatsEachNextLetterUnlessOnlyTheLastSymbolShouldChange()
+        {
+            var first = GridFrom(0, 0, 30, 0, "x1");
+            var second = GridFrom(0, 10, 30, 10, "x2");
+            StoreHorizontalStartMark("AA", false);
+
+            AutoSortGrids.AutomaticSort(_doc, new List<string> { "H" });
+
+            Assert.Equal(new[] { "AA", "BB" }, new[] { first.Name, second.Name });
+
+            StoreHorizontalStartMark("AA", true);
+
+            AutoSortGrids.AutomaticSort(_doc, new List<string> { "H" });
+
+            Assert.Equal(new[] { "AA", "AB" }, new[] { first.Name, second.Name });
+        }
+
+        [Theory]
+        [InlineData("A12", 1, "")]
+        [InlineData("12.B", -1, ".B")]
+        [InlineData("A1B", -2, "")]
+        public void AStartMarkSplitsIntoPrefixCountingPartAndPostfix(string mark, int prefixIndex, string postfix)
+        {
+            int index = 0;
+            string foundPostfix = "";
+
+            AutoSortGrids.GetMarkAlgorithm(mark, ref index, ref foundPostfix);
+
+            Assert.Equal(prefixIndex, index);
+            Assert.Equal(postfix, foundPostfix);
+        }
+    }
+}
