@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 using Autodesk.Revit.DB;
+using EltaTo.ElementExtentions.StorageClasses;
 
 namespace EltaTo.ElementExtentions
 {
@@ -26,6 +28,21 @@ namespace EltaTo.ElementExtentions
         public string mlCode { get => CaptionKey; set => CaptionKey = value; }
 
         public bool Instance { get; set; }
+
+        /// <summary>
+        /// A parameter of the family (neither of the instance nor of the type).
+        /// </summary>
+        public bool FamilyParam { get; set; }
+
+        /// <summary>
+        /// The type id of the group the parameter is shown under.
+        /// </summary>
+        public string Group { get; set; }
+
+        /// <summary>
+        /// Settings kept with the parameter choice, such as whether its column is totalled.
+        /// </summary>
+        public List<KeyValue> KeyValueList { get; set; } = new List<KeyValue>();
 
         public bool IsShared { get; set; }
 
@@ -62,6 +79,7 @@ namespace EltaTo.ElementExtentions
             Name = parameter.Definition.Name;
             Instance = instance;
             IsShared = parameter.IsShared;
+            Group = parameter.Definition.GetGroupTypeId()?.TypeId;
             StorageType = parameter.StorageType;
             ParameterType = parameter.Definition.GetDataType();
             if (parameter.Definition is InternalDefinition internalDefinition)

@@ -29,4 +29,30 @@ public class KeyValue
     {
         return list?.Select(x => x == null ? null : new KeyValue(x.Key, x.Value)).ToList();
     }
+
+    /// <summary>
+    /// Sets the value under the key: the item of that key takes the value, or a new item is
+    /// added; a null list is made first.
+    /// </summary>
+    public static void AddItem(ref List<KeyValue> list, string key, string value)
+    {
+        if (list == null)
+            list = new List<KeyValue>();
+
+        var item = list.FirstOrDefault(x => x != null && x.Key == key);
+        if (item == null)
+            list.Add(new KeyValue(key, value));
+        else
+            item.Value = value;
+    }
+
+    /// <summary>
+    /// True when the value under the key reads as true ("True" in any case); false when the list
+    /// or the key is missing.
+    /// </summary>
+    public static bool GetItemValueAsBoolean(List<KeyValue> list, string key)
+    {
+        var item = list?.FirstOrDefault(x => x != null && x.Key == key);
+        return item != null && bool.TryParse(item.Value, out bool value) && value;
+    }
 }

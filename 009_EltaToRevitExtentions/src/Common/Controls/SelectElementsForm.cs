@@ -2,6 +2,7 @@ using Ac.Mui;
 using EltaTo.DataAnalytics.GoogleAnalytics;
 using EltaTo.ElementExtentions;
 using System.Data;
+using System.Drawing;
 using System.Windows.Forms;
 
 
