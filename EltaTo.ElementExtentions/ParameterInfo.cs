@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Xml.Serialization;
 using Autodesk.Revit.DB;
+using EltaTo.ElementExtentions.StorageClasses;
 
 namespace EltaTo.ElementExtentions
 {
@@ -18,7 +21,28 @@ namespace EltaTo.ElementExtentions
         /// </summary>
         public string CaptionKey { get; set; }
 
+        /// <summary>
+        /// The localization key under the name the forms use: the same value as CaptionKey.
+        /// </summary>
+        [XmlIgnore]
+        public string mlCode { get => CaptionKey; set => CaptionKey = value; }
+
         public bool Instance { get; set; }
+
+        /// <summary>
+        /// A parameter of the family (neither of the instance nor of the type).
+        /// </summary>
+        public bool FamilyParam { get; set; }
+
+        /// <summary>
+        /// The type id of the group the parameter is shown under.
+        /// </summary>
+        public string Group { get; set; }
+
+        /// <summary>
+        /// Settings kept with the parameter choice, such as whether its column is totalled.
+        /// </summary>
+        public List<KeyValue> KeyValueList { get; set; } = new List<KeyValue>();
 
         public bool IsShared { get; set; }
 
@@ -55,6 +79,7 @@ namespace EltaTo.ElementExtentions
             Name = parameter.Definition.Name;
             Instance = instance;
             IsShared = parameter.IsShared;
+            Group = parameter.Definition.GetGroupTypeId()?.TypeId;
             StorageType = parameter.StorageType;
             ParameterType = parameter.Definition.GetDataType();
             if (parameter.Definition is InternalDefinition internalDefinition)
