@@ -35,5 +35,13 @@ namespace EltaTo.Geometry
         {
             return new XYZ(Math.Max(a.X, b.X), Math.Max(a.Y, b.Y), Math.Max(a.Z, b.Z));
         }
+
+        /// <summary>
+        /// The point halfway between a and b.
+        /// </summary>
+        public static XYZ GetMiddlePoint(XYZ a, XYZ b)
+        {
+            return (a + b) / 2;
+        }
     }
 }

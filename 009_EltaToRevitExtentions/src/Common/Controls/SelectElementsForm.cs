@@ -2,6 +2,8 @@ using Ac.Mui;
 using EltaTo.DataAnalytics.GoogleAnalytics;
 using EltaTo.ElementExtentions;
 using System.Data;
+using System.Drawing;
+using System.Windows.Forms;
 
 
 namespace EltaTo.Revit.Extentions.Common.Controls
