@@ -25,5 +25,13 @@ namespace EltaTo.ElementUtils
                 doc.Delete(ids);
             }
         }
+
+        /// <summary>
+        /// True when the element's document is the project document itself (not a linked model).
+        /// </summary>
+        public static bool IsActiveUIDocument(Document projectDocument, Document elementDocument)
+        {
+            return projectDocument != null && projectDocument.Equals(elementDocument);
+        }
     }
 }

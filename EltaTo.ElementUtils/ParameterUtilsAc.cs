@@ -89,7 +89,7 @@ namespace EltaTo.ElementUtils
         /// The parameter of that name on the element, else on its type; instance comes back true
         /// when it was found on the element.
         /// </summary>
-        public static Parameter GetParameter_InstanceOrType(Element element, string name, ref bool instance)
+        public static Parameter GetParameter_InstanceOrType(this Element element, string name, ref bool instance)
         {
             var parameter = element.LookupParameter(name);
             if (parameter != null)

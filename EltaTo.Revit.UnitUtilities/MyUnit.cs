@@ -49,5 +49,13 @@ namespace EltaTo.Revit.UnitUtilities
             var value = double.Parse(visibleValue, NumberStyles.Float, CultureInfo.CurrentCulture);
             return UnitUtils.ConvertToInternalUnits(value, LengthFormat(doc).GetUnitTypeId());
         }
+
+        /// <summary>
+        /// True for the data type of a family type parameter (a category of family types).
+        /// </summary>
+        public static bool IsFamilyTypeForgeId(ForgeTypeId dataType)
+        {
+            return dataType != null && dataType.TypeId != null && dataType.TypeId.StartsWith("autodesk.revit.category.family", StringComparison.Ordinal);
+        }
     }
 }

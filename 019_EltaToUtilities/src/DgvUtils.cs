@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 
@@ -12,6 +13,30 @@ namespace EltaTo.Utilities
         public static void SetDataGridViewRowCount(DataGridView dataGridView, Label label)
         {
             label.Text = dataGridView.Rows.Cast<DataGridViewRow>().Count(row => row.Visible && !row.IsNewRow).ToString();
+        }
+
+        /// <summary>
+        /// The columns that hold a selected cell, each once, in the order the cells were selected.
+        /// </summary>
+        public static List<DataGridViewColumn> GetSelectedColumns(DataGridView dataGridView)
+        {
+            return dataGridView.SelectedCells.Cast<DataGridViewCell>().Select(cell => cell.OwningColumn).Distinct().ToList();
+        }
+
+        /// <summary>
+        /// The rows that hold a selected cell, each once: a partly selected row counts.
+        /// </summary>
+        public static List<DataGridViewRow> GetSelectedRowsByCells(DataGridView dataGridView)
+        {
+            return dataGridView.SelectedCells.Cast<DataGridViewCell>().Select(cell => cell.OwningRow).Distinct().ToList();
+        }
+
+        /// <summary>
+        /// True when no selected cell is read-only (also for an empty selection).
+        /// </summary>
+        public static bool AllCellsNotReadOnly(DataGridView dataGridView)
+        {
+            return dataGridView.SelectedCells.Cast<DataGridViewCell>().All(cell => !cell.ReadOnly);
         }
     }
 }

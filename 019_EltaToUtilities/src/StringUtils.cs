@@ -18,5 +18,13 @@ namespace EltaTo.Utilities
                 number++;
             return $"{name} ({number})";
         }
+
+        /// <summary>
+        /// A copy of the list; null for a null list.
+        /// </summary>
+        public static List<string> Clone(List<string> list)
+        {
+            return list == null ? null : new List<string>(list);
+        }
     }
 }

@@ -23,5 +23,13 @@ namespace EltaTo.Revit.Extentions.Utilities
                     Translate(dropDownItem.DropDownItems);
             }
         }
+
+        /// <summary>
+        /// This library's string under the key; the key itself when there is none.
+        /// </summary>
+        public static string GetMessageText(string key)
+        {
+            return Ac.Mui.Localization.GetString(typeof(TranslationUtilities).Assembly, key, key);
+        }
     }
 }

@@ -133,6 +133,11 @@ namespace Autodesk.Revit.DB
 
         public virtual ElementId GetTypeId() => TypeId;
 
+        /// <summary>
+        /// Whether another type can be assigned: here, an element that has a type.
+        /// </summary>
+        public bool CanHaveTypeAssigned() => GetTypeId() != null && GetTypeId() != ElementId.InvalidElementId;
+
         public ElementId ChangeTypeId(ElementId typeId)
         {
             TypeId = typeId;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using Common.Controls;
 using EltaTo.ElementExtentions;
 using EltaTo.ElementExtentions.StorageClasses;
 using EltaTo.Revit.Extentions.Common.EventHandlers;
@@ -12,7 +11,6 @@ using EltaTo.Revit.Extentions.BIDGUI.Utils;
 using EltaTo.Revit.Extentions.Utilities;
 using EltaTo.Revit.Extentions.BIDGUI.UserControls;
 using EltaTo.Utilities;
-using EltaTo.Revit.Extentions.BIDGUI.DataGridView;
 
 namespace EltaTo.Revit.Extentions.BIDGUI.BidDataFormInfoPersistance
 {

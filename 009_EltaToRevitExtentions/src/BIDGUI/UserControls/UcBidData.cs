@@ -1,8 +1,15 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using EltaTo.ElementExtentions;
+using EltaTo.Revit.Extentions.BIDGUI.BidDataFormInfoPersistance;
+using EltaTo.Revit.Extentions.BIDGUI.BidDataTableBuilder;
 using EltaTo.Revit.Extentions.BIDGUI.CommandsController;
+using EltaTo.Revit.Extentions.BIDGUI.Interfaces;
+using EltaTo.Revit.Extentions.BIDGUI.Utils;
 
 namespace EltaTo.Revit.Extentions.BIDGUI.UserControls
 {
@@ -29,6 +36,32 @@ namespace EltaTo.Revit.Extentions.BIDGUI.UserControls
         public BidDataCommandsController CommandsController;
 
         /// <summary>
+        /// Tree filter, cell filter and sort of the grid, kept across rebuilds of the data.
+        /// </summary>
+        public InternalFilterAndSortControl FilterAndSortControl;
+
+        /// <summary>
+        /// Each row the grid shows, mapped to the row of the browser's table it was copied from.
+        /// </summary>
+        public Dictionary<DataRow, DataRow> _newOldRows = new Dictionary<DataRow, DataRow>();
+
+        public DocumentContainer DocumentHolder;
+
+        public BidDataHolder BidDataHolder = new BidDataHolder();
+
+        /// <summary>
+        /// The selected parameters and the grouping of the table.
+        /// </summary>
+        public ElementInfoBidDataController FormContentController;
+
+        /// <summary>
+        /// Builds the grouping tree from the table.
+        /// </summary>
+        public IBidDataTreeViewController TreeViewController;
+
+        public ElementViewController.ElementViewControl _elementViewControl;
+
+        /// <summary>
         /// While false, a tree selection does not raise TreeAfterSelect.
         /// </summary>
         public bool ProceedTreeAfterSelect = true;
@@ -42,6 +75,7 @@ namespace EltaTo.Revit.Extentions.BIDGUI.UserControls
         public UcBidData()
         {
             InitializeComponent();
+            FilterAndSortControl = new InternalFilterAndSortControl(this);
             treeView.AfterSelect += (sender, e) => InvokeTreeAfterSelectEventHandler(sender, e);
         }
 
@@ -107,6 +141,92 @@ namespace EltaTo.Revit.Extentions.BIDGUI.UserControls
             {
                 TreeAfterSelect?.Invoke(sender, e);
             }
+        }
+
+        /// <summary>
+        /// An empty table with the columns of the browser's table.
+        /// </summary>
+        public DataTable GetTmpTable()
+        {
+            return BidDataHolder?.DataTable == null ? new DataTable() : BidDataHolder.DataTable.Clone();
+        }
+
+        /// <summary>
+        /// Shows the table in the grid; the columns that hold the element and its parameter list
+        /// stay hidden.
+        /// </summary>
+        public void ShowTmpTable(DataTable t)
+        {
+            dataGridView.DataSource = t;
+            foreach (string hidden in new[] { BidDataUtils.ElementColumnName, "ParameterInfoList" })
+            {
+                if (dataGridView.Columns.Contains(hidden))
+                {
+                    dataGridView.Columns[hidden].Visible = false;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Copies into the table the rows of the browser's table that belong to the given elements,
+        /// recording for each copy the row it came from. The node is the tree level the rows are
+        /// shown for: the first node stands for every row.
+        /// </summary>
+        public void ViewGridRows(DataTable t, TreeNode node, List<ElementInfoCS> elements)
+        {
+            if (BidDataHolder?.DataTable == null || !BidDataHolder.DataTable.Columns.Contains(BidDataUtils.ElementColumnName))
+            {
+                return;
+            }
+            foreach (DataRow row in BidDataHolder.DataTable.Rows)
+            {
+                if (row[BidDataUtils.ElementColumnName] is ElementInfoCS elementInfo && elements.Contains(elementInfo)
+                    && (node == null || node.Parent == null || FilterAndSortControl.CheckRowFilter(row, BidDataHolder.DataTable)))
+                {
+                    t.ImportRow(row);
+                    _newOldRows[t.Rows[t.Rows.Count - 1]] = row;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Shows the cells that can be edited on white and the read-only ones on grey.
+        /// </summary>
+        public void ColorCells()
+        {
+            foreach (DataGridViewColumn column in dataGridView.Columns)
+            {
+                column.DefaultCellStyle.BackColor = column.ReadOnly ? SystemColors.Control : SystemColors.Window;
+            }
+        }
+
+        /// <summary>
+        /// Drops the filter set on the grid's cells and shows the rows of the selected tree node again.
+        /// </summary>
+        public void ResetInternalRowFilter()
+        {
+            FilterAndSortControl.RowFilterGrid.Clear();
+            InvokeTreeAfterSelectEventHandler(treeView, null);
+        }
+
+        /// <summary>
+        /// Rebuilds the table from the elements with the stored selected parameters and grouping,
+        /// then the tree, keeping the filters and sort of the grid.
+        /// </summary>
+        public void RefreshBIDDataByReloadingSelectedParametersAndGrouping()
+        {
+            if (FormContentController == null || DocumentHolder == null)
+            {
+                return;
+            }
+            FilterAndSortControl.CollectUiData();
+            List<ParameterInfo> allParameters = null;
+            List<ParameterInfo> commonParameters = null;
+            List<string> hiddenColumns = null;
+            BidDataHolder.DataTable = new TableBuilder(false).BuildTableBySelectedParametersWithAllParametersExtraction(BidDataHolder.Elements,
+                FormContentController.LoadSelectedParameters() ?? new List<ParameterInfo>(), ref allParameters, ref commonParameters, DocumentHolder, ref hiddenColumns, false);
+            TreeViewController?.UpdateTree();
+            FilterAndSortControl.SetUiData();
         }
 
         /// <summary>
@@ -247,5 +367,198 @@ namespace EltaTo.Revit.Extentions.BIDGUI.UserControls
                 Clipboard.SetDataObject(content);
             }
         }
+
+        #region Element commands
+        // The element commands of the browser's menus. A browser for a tool overrides the ones that
+        // tool offers; this control carries out none of them itself.
+
+        public virtual void menuItemCopy_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemPaste_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemCopyValue_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemCopyValueFromHost_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemCopyValueFromRoom_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemCopyValueFromSpace_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemChangeValue_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemShowRoomDataLessWall_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemShowRoomsDataByCeilingHeight_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemCalculateValue_Click_WithFormulasPersistance(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemFilterSelectedEleemnts_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemSortMark_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemSetZone_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemCreateSharedParameters_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemShowGeneralParameterCreationForm_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemCreateSchedule_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemDrawAreaBoundaries_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemCalculateOrientationConf_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemReplaceNestedType_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemRenameTypeNameByConfiguration_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemChangeType_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemReplaceType_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemReplaceElementWithMapping_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemReplaceWindow_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemReplaceDoor_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemWriteHandFlipOrientation_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemCalculateOrientation_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemSetSwingDirection_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemCopyHostElementMark_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemCalculateAreas_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemSetFramingLocationMarkStart_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemSetFramingLocationMark_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemSetFramingLocationMarkEnd_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemReplaceCurtainWall_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemCalculateElevationsProjectTop_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemCalculateElevationsProjectBottom_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemCalculateElevationsSharedTop_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemCalculateElevationsSharedBottom_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemCalculateElevationsLevelTop_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemCalculateElevationsLevelBottom_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemCalculateCoordinatesSharedByStartPoint_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemCalculateCoordinatesSharedByMiddlePoint_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemCalculateCoordinatesSharedByEndPoint_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemCalculateCoordinatesProjectByStartPoint_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemCalculateCoordinatesProjectByMiddlePoint_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemCalculateCoordinatesProjectByEndPoint_Click(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void menuItemWriteCurrentDate_Click(object sender, EventArgs e)
+        {
+        }
+        #endregion
     }
 }

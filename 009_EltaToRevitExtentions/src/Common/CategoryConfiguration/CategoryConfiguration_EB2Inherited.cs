@@ -1,11 +1,9 @@
 using EltaTo.Revit.Extentions.Common.Controls;
 using EltaTo.Utilities.AppDomainUtils;
-using EltaTo.Utilities.DataAnalytics;
 using EltaTo.Utilities;
 
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using EltaTo.Utilities.FileUtils.ExtentionsMethods;
 
 
 

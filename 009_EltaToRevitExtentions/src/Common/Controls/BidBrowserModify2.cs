@@ -1,8 +1,11 @@
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.Windows.Forms;
 using Autodesk.Revit.UI;
 using EltaTo.ElementExtentions;
+using EltaTo.ElementExtentions.StorageClasses;
+using EltaTo.Revit.Extentions.Utilities;
 using EltaTo.Revit.Extentions.UniformatClasificationReader;
 
 namespace EltaTo.Revit.Extentions.Common.Controls
@@ -141,6 +144,86 @@ namespace EltaTo.Revit.Extentions.Common.Controls
             Name = "BidBrowserModify2";
 
             treeView.AfterSelect += (sender, e) => treeView_AfterSelect(sender, e);
+        }
+
+        /// <summary>
+        /// Columns the grid is sorted by, in order.
+        /// </summary>
+        public List<string> Sort = new List<string>();
+
+        /// <summary>
+        /// The tree path shown: a grouping field and its value per tree level, the top level first.
+        /// </summary>
+        public List<KeyValue> RowFilter = new List<KeyValue>();
+
+        /// <summary>
+        /// Cell values the shown rows must have.
+        /// </summary>
+        public List<KeyValue> RowFilterGrid = new List<KeyValue>();
+
+        private string _currentColumnName;
+        private int _currentRowIndex = -1;
+
+        /// <summary>
+        /// Remembers the grid's current cell before the filters and sort are applied again.
+        /// </summary>
+        public void CollectUiData()
+        {
+            _currentColumnName = dataGridView.CurrentCell?.OwningColumn.Name;
+            _currentRowIndex = dataGridView.CurrentCell?.RowIndex ?? -1;
+        }
+
+        /// <summary>
+        /// Selects the tree node of the RowFilter path (the first node when the path is not there),
+        /// keeps the rows that match RowFilterGrid, sorts by Sort and puts the current cell back,
+        /// on the last row when fewer rows are left.
+        /// </summary>
+        public void SetUiData()
+        {
+            if (treeView.Nodes.Count == 1)
+            {
+                TreeNode node = treeView.Nodes[0];
+                foreach (KeyValue level in RowFilter ?? new List<KeyValue>())
+                {
+                    TreeNode child = node.Nodes.Cast<TreeNode>().FirstOrDefault(n => n.Text == level.Value);
+                    if (child == null)
+                    {
+                        node = treeView.Nodes[0];
+                        break;
+                    }
+                    node = child;
+                }
+                treeView.SelectedNode = node;
+            }
+            if (dataGridView.DataSource is DataTable shown)
+            {
+                if (RowFilterGrid != null && RowFilterGrid.Count > 0)
+                {
+                    foreach (DataRow row in shown.Rows.Cast<DataRow>().ToList())
+                    {
+                        bool keep = RowFilterGrid.GroupBy(kv => kv.Key)
+                            .All(column => shown.Columns.Contains(column.Key) && column.Any(kv => row[column.Key].ToString() == kv.Value));
+                        if (!keep)
+                        {
+                            shown.Rows.Remove(row);
+                        }
+                    }
+                }
+                if (Sort != null && Sort.Count > 0)
+                {
+                    shown.DefaultView.Sort = DataSetUtilities.GetSortString4DataView(Sort);
+                }
+            }
+            if (_currentColumnName != null && _currentRowIndex >= 0 && dataGridView.Rows.Count > 0 && dataGridView.Columns.Contains(_currentColumnName))
+            {
+                int rowIndex = System.Math.Min(_currentRowIndex, dataGridView.Rows.Count - 1);
+                if (dataGridView.Columns[_currentColumnName].Visible)
+                {
+                    dataGridView.CurrentCell = dataGridView.Rows[rowIndex].Cells[_currentColumnName];
+                }
+            }
+            _currentColumnName = null;
+            _currentRowIndex = -1;
         }
     }
 }

@@ -1,4 +1,3 @@
-using EltaTo.ElementExtentions.InterfaceImplementors;
 using System;
 using System.Data;
 using System.Windows.Forms;

@@ -2,7 +2,6 @@ using System.Windows.Forms;
 
 using EltaTo.Revit.Extentions.Common.Controls.Modify2MenuCommands;
 
-using EltaTo.Utilities.UserInterface;
 
 using EltaTo.Revit.Extentions.Common.CategoryConfiguration.Modify2MenuCommands;
 using EltaTo.Revit.Extentions.Common.Controls.Modify2.Controllers;
