@@ -38,5 +38,13 @@ namespace EltaTo.Utilities
         {
             return dataGridView.SelectedCells.Cast<DataGridViewCell>().All(cell => !cell.ReadOnly);
         }
+
+        /// <summary>
+        /// The selected rows, top first.
+        /// </summary>
+        public static List<DataGridViewRow> GetSelectedRows(DataGridView dataGridView)
+        {
+            return dataGridView.SelectedRows.Cast<DataGridViewRow>().OrderBy(row => row.Index).ToList();
+        }
     }
 }

@@ -51,5 +51,14 @@ namespace EltaTo.Revit.Extentions.Utilities
         {
             return columns.Cast<System.Data.DataColumn>().Any(column => string.Equals(column.ColumnName, name, ignoreCase ? System.StringComparison.OrdinalIgnoreCase : System.StringComparison.Ordinal));
         }
+
+        /// <summary>
+        /// The text made fit to stand between single quotes in a DataView filter: each quote
+        /// doubled, so that "O'Neil" gives "O''Neil".
+        /// </summary>
+        public static string SqlEncode(this string value)
+        {
+            return (value ?? string.Empty).Replace("'", "''");
+        }
     }
 }

@@ -19,9 +19,9 @@ namespace EltaTo.Revit.Extentions.Common.Culture
         /// </summary>
         public static void SetUiCulture(string defaultLanguageCode)
         {
-            Utils.Culture.ResetCurrentCultureToOriginal();
+            Ac.Mui.Utils.Culture.ResetCurrentCultureToOriginal();
             Localization.Language = ConfigAppDomain.GetDesiredLanguage(defaultLanguageCode); 
-            Utils.Culture.SetEnglishDecimalNumberFormat();
+            Ac.Mui.Utils.Culture.SetEnglishDecimalNumberFormat();
         }
 
         /// <summary>
