@@ -7,6 +7,7 @@ using EltaTo.ElementExtentions;
 using EltaTo.ElementExtentions.StorageClasses;
 using EltaTo.Revit.Extentions.Utilities;
 using EltaTo.Revit.Extentions.UniformatClasificationReader;
+using EltaTo.Revit.Extentions.UniformatClasificationReader.Controls;
 
 namespace EltaTo.Revit.Extentions.Common.Controls
 {
@@ -27,6 +28,12 @@ namespace EltaTo.Revit.Extentions.Common.Controls
         /// </summary>
         public bool UniformatReader;
         public List<UniformatEntry> UniformatEntries = new List<UniformatEntry>();
+        public List<CCSSEntry> CCSSEntries = new List<CCSSEntry>();
+
+        /// <summary>
+        /// The search box of the form that finds nodes of this browser's tree.
+        /// </summary>
+        public TreeSearchText treeSearch;
         public bool isFlat;
         public string Column_Code = GlobalParameters.Column_Code;
 
