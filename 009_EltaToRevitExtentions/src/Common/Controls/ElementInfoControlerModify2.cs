@@ -1,6 +1,9 @@
 using EltaTo.ElementExtentions;
 using EltaTo.Global;
-using EltaTo.Revit.Extentions.Common.Controls.DataSerializations;
+using EltaTo.Revit.Extentions.BIDGUI.BidDataFormInfoPersistance;
+using ElementFilter = EltaTo.Revit.Extentions.BIDGUI.BidDataFormInfoPersistance.ElementFilter;
+using Group = EltaTo.Revit.Extentions.BIDGUI.BidDataFormInfoPersistance.Group;
+using ElementInfoControler = EltaTo.Revit.Extentions.BIDGUI.BidDataFormInfoPersistance.ElementInfoController;
 using EltaTo.Utilities.AppDomainUtils;
 using Autodesk.Revit.DB;
 using System.Collections.Generic;
