@@ -46,5 +46,14 @@ namespace EltaTo.Utilities
                 lastShown.Available = false;
             }
         }
+
+        /// <summary>
+        /// The control of that name inside the parent, at any depth; null when there is none.
+        /// </summary>
+        public static Control GetControlByName(Control parent, string name)
+        {
+            Control[] found = parent?.Controls.Find(name, true);
+            return found != null && found.Length > 0 ? found[0] : null;
+        }
     }
 }

@@ -60,5 +60,13 @@ namespace EltaTo.Revit.Extentions.Utilities
         {
             return (value ?? string.Empty).Replace("'", "''");
         }
+
+        /// <summary>
+        /// The row's yes/no value in the column: false for an empty cell.
+        /// </summary>
+        public static bool GetValueBool(System.Data.DataRow row, string columnName)
+        {
+            return row[columnName] is bool value && value;
+        }
     }
 }

@@ -18,5 +18,13 @@ namespace EltaTo.Revit.Extentions.Utilities
                 MessageBox.Show(owner, message, string.Empty, MessageBoxButtons.OK, icon);
             }
         }
+
+        /// <summary>
+        /// Shows the text with an OK button and the icon.
+        /// </summary>
+        public static void ShowText(string text, MessageBoxIcon icon)
+        {
+            MessageBox.Show(text, string.Empty, MessageBoxButtons.OK, icon);
+        }
     }
 }

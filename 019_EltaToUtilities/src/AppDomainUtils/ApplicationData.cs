@@ -25,6 +25,14 @@ namespace EltaTo.Utilities.AppDomainUtils
 			BackUpExistingFile
 		}
 
+		/// <summary>
+		/// The full path of the file in the application data folder; an existing file is kept.
+		/// </summary>
+		public static string GetFileName(string FileName)
+		{
+			return GetFileName(FileName, FileExistsAction.None);
+		}
+
 		public static string GetFileName(string FileName, bool DeleteIfExist)
 		{
 			return GetFileName(FileName, (!DeleteIfExist) ? FileExistsAction.None : FileExistsAction.Delete);

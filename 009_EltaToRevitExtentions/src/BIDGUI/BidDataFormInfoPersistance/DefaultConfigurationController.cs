@@ -1,3 +1,5 @@
+using System.Data;
+
 namespace EltaTo.Revit.Extentions.BIDGUI.BidDataFormInfoPersistance
 {
   /// <summary>
@@ -9,5 +11,13 @@ namespace EltaTo.Revit.Extentions.BIDGUI.BidDataFormInfoPersistance
     public abstract void SetDefaultSelectedParameters(Group groupingSelectedParameters, ref ElementFilter elementFilter);
 
     public abstract void SetDefaultFilterSelected(ElementFilter filter, ref ElementFilterSelected filterSelected);
+
+    /// <summary>
+    /// Adds the form's built-in configurations as rows (FullPath, Files, Value, IsDefault) of the table of
+    /// configurations to choose from; these defaults add none.
+    /// </summary>
+    public virtual void AddDefaultConfigurations(ref DataTable dataTable)
+    {
+    }
   }
 }

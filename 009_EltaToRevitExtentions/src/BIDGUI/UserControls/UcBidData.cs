@@ -25,6 +25,7 @@ namespace EltaTo.Revit.Extentions.BIDGUI.UserControls
         public TreeView treeView;
         public DataGridView dataGridView;
         private SplitContainer splitContainer;
+        private TableLayoutPanel tableLayoutPanelMainControl;
         private TableLayoutPanel tableLayoutPanelRightSide;
 
         /// <summary>
@@ -81,6 +82,7 @@ namespace EltaTo.Revit.Extentions.BIDGUI.UserControls
 
         private void InitializeComponent()
         {
+            tableLayoutPanelMainControl = new TableLayoutPanel();
             splitContainer = new SplitContainer();
             tableLayoutPanelLeftSide = new TableLayoutPanel();
             tableLayoutPanelRightSide = new TableLayoutPanel();
@@ -129,8 +131,17 @@ namespace EltaTo.Revit.Extentions.BIDGUI.UserControls
             splitContainer.Panel1.Controls.Add(tableLayoutPanelLeftSide);
             splitContainer.Panel2.Controls.Add(tableLayoutPanelRightSide);
 
+            // Row 0 is left for bars that tools put above the browser (saved configurations).
+            tableLayoutPanelMainControl.Name = "tableLayoutPanelMainControl";
+            tableLayoutPanelMainControl.Dock = DockStyle.Fill;
+            tableLayoutPanelMainControl.ColumnCount = 1;
+            tableLayoutPanelMainControl.RowCount = 2;
+            tableLayoutPanelMainControl.RowStyles.Add(new RowStyle(SizeType.AutoSize));
+            tableLayoutPanelMainControl.RowStyles.Add(new RowStyle(SizeType.Percent, 100F));
+            tableLayoutPanelMainControl.Controls.Add(splitContainer, 0, 1);
+
             Name = "UcBidData";
-            Controls.Add(splitContainer);
+            Controls.Add(tableLayoutPanelMainControl);
             splitContainer.ResumeLayout(false);
             ResumeLayout(false);
         }

@@ -10,7 +10,6 @@ using EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Controls;
 using EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.HellperClasses;
 using EltaTo.Revit.Extentions.Utilities;
 using EltaTo.Utilities;
-using EltaTo.Utilities.FileUtils;
 
 namespace EltaTo.Revit.Extentions.BIDGUI.Forms.NamingConfiguration;
 
