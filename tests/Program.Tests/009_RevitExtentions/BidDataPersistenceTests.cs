@@ -1,10 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Data;
 using System.Linq;
+using System.Windows.Forms;
 using Autodesk.Revit.DB;
 using EltaTo.ElementExtentions;
+using EltaTo.ElementExtentions.StorageClasses;
 using EltaTo.Revit.Extentions.BIDGUI.BidDataFormInfoPersistance;
+using EltaTo.Revit.Extentions.BIDGUI.UserControls;
+using EltaTo.Revit.Extentions.Common.Controls;
 using EltaTo.Utilities.AppDomainUtils;
 using Program.Tests._019;
 using Xunit;
@@ -139,6 +144,83 @@ namespace Program.Tests._009_RevitExtentions
 
             Assert.Equal(new[] { "Level" }, selected.Fields);
             Assert.Equal(new[] { "Level", "Phase" }, controller.CheckFilterSelected4Delete(new List<ParameterInfo> { ParameterInfo.GetMarkParameterInfo(), new ParameterInfo("level", StorageType.String, "") }));
+        }
+
+        private static string[] Texts(List<KeyValue> list) => list.Select(kv => kv.Key + "=" + kv.Value).ToArray();
+
+        [Fact]
+        public void SortAndFiltersOfTheBrowserAreStoredPerCategoryAndReadBack()
+        {
+            var controller = new SortFilterController("SortingFilters");
+            var browser = new UcBidData();
+            browser.FilterAndSortControl.Sort = new List<string> { "Level", "Mark" };
+            browser.FilterAndSortControl.RowFilter = new List<KeyValue> { new KeyValue("Category", "Walls") };
+            browser.FilterAndSortControl.RowFilterGrid = new List<KeyValue> { new KeyValue("Mark", "A") };
+
+            controller.Serialize("Walls", "Shell.xml", browser);
+            var reopened = new UcBidData();
+            controller.GetSortAndFilter(ref reopened, "Walls", "Shell.xml");
+            var otherCategory = new UcBidData();
+            controller.GetSortAndFilter(ref otherCategory, "Doors", "Shell.xml");
+
+            Assert.Equal(new[] { "Level", "Mark" }, reopened.FilterAndSortControl.Sort);
+            Assert.Equal(new[] { "Category=Walls" }, Texts(reopened.FilterAndSortControl.RowFilter));
+            Assert.Equal(new[] { "Category=Walls" }, Texts(reopened.FilterAndSortControl.RowFilterForElements));
+            Assert.Equal(new[] { "Mark=A" }, Texts(reopened.FilterAndSortControl.RowFilterGrid));
+            Assert.Empty(otherCategory.FilterAndSortControl.Sort);
+        }
+
+        [Fact]
+        public void ATreePathBecomesTheRowFilterTopLevelFirstAndTheRootClearsIt()
+        {
+            var controller = new SortFilterController("SortingFilters");
+            var browser = new UcBidData();
+            var root = new TreeNode("All");
+            var walls = new TreeNode("Walls") { Tag = new BidBrowserTreeViewTag { FieldName = "Category", Value = "Walls" } };
+            var level = new TreeNode("L1") { Tag = new BidBrowserTreeViewTag { FieldName = "Level", Value = "L1" } };
+            root.Nodes.Add(walls);
+            walls.Nodes.Add(level);
+            browser.FilterAndSortControl.Sort = new List<string> { "Mark" };
+
+            controller.SetRowFilter(browser, level);
+            Assert.Equal(new[] { "Category=Walls", "Level=L1" }, Texts(browser.FilterAndSortControl.RowFilter));
+            Assert.Empty(browser.FilterAndSortControl.Sort);
+
+            controller.SetRowFilter(browser, root);
+            Assert.Empty(browser.FilterAndSortControl.RowFilter);
+        }
+
+        [Fact]
+        public void CellFiltersKeepRowsMatchingAnyValueOfAColumnAndEveryFilteredColumn()
+        {
+            var table = new DataTable();
+            table.Columns.Add("Level");
+            table.Columns.Add("Mark");
+            foreach (var (levelName, mark) in new[] { ("L1", "A"), ("L1", "B"), ("L2", "A"), ("L2", "C") })
+            {
+                table.Rows.Add(levelName, mark);
+            }
+            var browser = new UcBidData { Dock = DockStyle.Fill };
+            browser.BidDataHolder.DataTable = table;
+            var form = new Form();
+            form.Controls.Add(browser);
+            form.Show();
+            try
+            {
+                browser.ShowTmpTable(table.Copy());
+                Application.DoEvents();
+
+                browser.FilterAndSortControl.FilterByCells(new List<KeyValue> { new KeyValue("Mark", "A"), new KeyValue("Mark", "C"), new KeyValue("Level", "L2") });
+
+                var shown = (DataTable)browser.dataGridView.DataSource;
+                Assert.Equal(new[] { "L2 A", "L2 C" }, shown.Rows.Cast<DataRow>().Select(r => r["Level"] + " " + r["Mark"]));
+                // Each shown row still leads back to the row it was copied from.
+                Assert.All(shown.Rows.Cast<DataRow>(), r => Assert.Equal(r["Mark"], browser._newOldRows[r]["Mark"]));
+            }
+            finally
+            {
+                form.Close();
+            }
         }
     }
 }
