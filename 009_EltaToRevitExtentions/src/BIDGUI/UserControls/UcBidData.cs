@@ -380,8 +380,20 @@ namespace EltaTo.Revit.Extentions.BIDGUI.UserControls
         }
 
         #region Element commands
-        // The element commands of the browser's menus. A browser for a tool overrides the ones that
-        // tool offers; this control carries out none of them itself.
+        /// <summary>
+        /// Shows only the elements of the rows that hold a selected cell.
+        /// </summary>
+        public virtual void menuItemFilterSelectedEleemnts_Click(object sender, EventArgs e)
+        {
+            List<ElementInfoCS> selected = dataGridView.SelectedCells.Cast<DataGridViewCell>().Select(cell => cell.OwningRow).Distinct()
+                .Select(row => dataGridView.Columns.Contains(BidDataUtils.ElementColumnName) ? row.Cells[BidDataUtils.ElementColumnName].Value as ElementInfoCS : null)
+                .Where(elementInfo => elementInfo != null)
+                .ToList();
+            FilterAndSortControl.ShowSelectedElements(selected);
+        }
+
+        // The other element commands of the browser's menus: a browser for a tool overrides the ones
+        // that tool offers; this control carries out none of them itself.
 
         public virtual void menuItemCopy_Click(object sender, EventArgs e)
         {
@@ -423,9 +435,6 @@ namespace EltaTo.Revit.Extentions.BIDGUI.UserControls
         {
         }
 
-        public virtual void menuItemFilterSelectedEleemnts_Click(object sender, EventArgs e)
-        {
-        }
 
         public virtual void menuItemSortMark_Click(object sender, EventArgs e)
         {
