@@ -28,6 +28,25 @@ namespace Autodesk.Revit.ApplicationServices
 
         public string SharedParametersFilename { get; set; } = string.Empty;
 
+        private static readonly Dictionary<string, DefinitionFile> SharedParameterFiles = new Dictionary<string, DefinitionFile>();
+
+        /// <summary>
+        /// The shared parameter file that SharedParametersFilename names; null when none is named. Its content is kept
+        /// in memory for the session.
+        /// </summary>
+        public DefinitionFile OpenSharedParameterFile()
+        {
+            if (string.IsNullOrEmpty(SharedParametersFilename))
+                return null;
+            if (!SharedParameterFiles.TryGetValue(SharedParametersFilename, out DefinitionFile file))
+                SharedParameterFiles[SharedParametersFilename] = file = new DefinitionFile(SharedParametersFilename);
+            return file;
+        }
+
+        private Creation.Application _create;
+
+        public Creation.Application Create => _create ?? (_create = new Creation.Application());
+
         public double ShortCurveTolerance => 1.0 / 256.0;
 
         public DocumentSet Documents { get; } = new DocumentSet();

@@ -29,6 +29,11 @@ namespace Autodesk.Revit.DB
 
         public Creation.Document Create => _create ?? (_create = new Creation.Document(this));
 
+        private BindingMap _parameterBindings;
+
+        /// <summary>The parameters bound to categories of the document.</summary>
+        public BindingMap ParameterBindings => _parameterBindings ?? (_parameterBindings = new BindingMap(this));
+
         public string Title { get; set; } = "Project1";
 
         public string PathName { get; set; } = string.Empty;

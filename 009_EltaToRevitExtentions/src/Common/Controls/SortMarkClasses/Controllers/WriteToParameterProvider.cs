@@ -65,7 +65,8 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers
 				var shower = new SelectItemWithListViewShower<IParamInfo>(
 					new SelectItemViewModel<IParamInfo>(
 						AvailableItems),
-					TranslationUtilities.GetText("messageSelectParameterToEnterCalculatedValueIn", "Select parameter to enter calculated value"));
+					TranslationUtilities.GetText("messageSelectParameterToEnterCalculatedValueIn", "Select parameter to enter calculated value"),
+					false);
 				var window = shower.Window;
 				// Widened so longer parameter names fit.
 				window.Width += 100;

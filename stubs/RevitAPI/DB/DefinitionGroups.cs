@@ -1,0 +1,27 @@
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.DefinitionGroups, the groups of a shared parameter file.
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Autodesk.Revit.DB
+{
+    public class DefinitionGroups : APIObject, IEnumerable
+    {
+        private readonly List<DefinitionGroup> _items = new List<DefinitionGroup>();
+
+        public int Size => _items.Count;
+
+        public DefinitionGroup get_Item(string name) => _items.FirstOrDefault(g => g.Name == name);
+
+        public DefinitionGroup Create(string name)
+        {
+            if (get_Item(name) != null)
+                throw new Exceptions.ArgumentException("A group of that name is in the file already.");
+            var group = new DefinitionGroup(name);
+            _items.Add(group);
+            return group;
+        }
+
+        public IEnumerator GetEnumerator() => _items.GetEnumerator();
+    }
+}
