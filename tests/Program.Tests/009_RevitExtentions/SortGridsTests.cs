@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using Autodesk.Revit.DB;
 using EltaTo.Revit.Extentions.Common.Controls.SortGrids;
 using EltaTo.Utilities.AppDomainUtils;
@@ -86,6 +88,34 @@ namespace Program.Tests._009_RevitExtentions
             AutoSortGrids.AutomaticSort(_doc, new List<string> { "H" });
 
             Assert.Equal(new[] { "AA", "AB" }, new[] { first.Name, second.Name });
+        }
+
+        private static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();
+
+        [Fact]
+        public void GridsTakeTheNamesTheSortDialogNumbersTheChosenGroupWith()
+        {
+            var right = GridFrom(10, 0, 10, 20, "x1");
+            var left = GridFrom(0, 20, 0, 0, "x2");
+            var horizontal = GridFrom(0, 5, 30, 5, "h");
+            Directory.CreateDirectory(Path.GetDirectoryName(ApplicationData.GetFilePath(FormSortGrids.XmlFileName, product, "Sub")));
+            var timer = new Timer { Interval = 20 };
+            timer.Tick += (sender, e) =>
+            {
+                var form = Application.OpenForms.OfType<FormSortGrids>().FirstOrDefault();
+                if (form == null)
+                    return;
+                timer.Stop();
+                Find<ComboBox>(form, "comboBoxConfiguration").SelectedItem = "V";
+                Find<TextBox>(form, "textBoxStartMark").Text = "A1";
+                Find<Button>(form, "buttonMark").PerformClick();
+                Find<Button>(form, "buttonOK").PerformClick();
+            };
+            timer.Start();
+
+            SortGrids.Sort(_doc, true);
+
+            Assert.Equal(new[] { "A1", "A2", "h" }, new[] { left.Name, right.Name, horizontal.Name });
         }
 
         [Theory]
