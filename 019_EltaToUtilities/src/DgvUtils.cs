@@ -16,6 +16,30 @@ namespace EltaTo.Utilities
         }
 
         /// <summary>
+        /// The columns that hold a selected cell, each once, in the order the cells were selected.
+        /// </summary>
+        public static List<DataGridViewColumn> GetSelectedColumns(DataGridView dataGridView)
+        {
+            return dataGridView.SelectedCells.Cast<DataGridViewCell>().Select(cell => cell.OwningColumn).Distinct().ToList();
+        }
+
+        /// <summary>
+        /// The rows that hold a selected cell, each once: a partly selected row counts.
+        /// </summary>
+        public static List<DataGridViewRow> GetSelectedRowsByCells(DataGridView dataGridView)
+        {
+            return dataGridView.SelectedCells.Cast<DataGridViewCell>().Select(cell => cell.OwningRow).Distinct().ToList();
+        }
+
+        /// <summary>
+        /// True when no selected cell is read-only (also for an empty selection).
+        /// </summary>
+        public static bool AllCellsNotReadOnly(DataGridView dataGridView)
+        {
+            return dataGridView.SelectedCells.Cast<DataGridViewCell>().All(cell => !cell.ReadOnly);
+        }
+
+        /// <summary>
         /// Fits the visible columns (those named, or all when no names are given) to their header
         /// and cells, each no wider than the given percent of the grid's width once the grid has
         /// one.
