@@ -16,10 +16,6 @@ namespace Autodesk.Revit.DB
             _document = document;
         }
 
-        public int Size => _bindings.Count;
-
-        public bool Contains(Definition definition) => _bindings.ContainsKey(definition);
-
         public bool Insert(Definition definition, ElementBinding binding, ForgeTypeId groupTypeId)
         {
             if (_bindings.ContainsKey(definition))

@@ -1,15 +1,12 @@
 // Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.DefinitionGroups, the groups of a shared parameter file.
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace Autodesk.Revit.DB
 {
-    public class DefinitionGroups : APIObject, IEnumerable
+    public class DefinitionGroups : APIObject
     {
         private readonly List<DefinitionGroup> _items = new List<DefinitionGroup>();
-
-        public int Size => _items.Count;
 
         public DefinitionGroup get_Item(string name) => _items.FirstOrDefault(g => g.Name == name);
 
@@ -21,7 +18,5 @@ namespace Autodesk.Revit.DB
             _items.Add(group);
             return group;
         }
-
-        public IEnumerator GetEnumerator() => _items.GetEnumerator();
     }
 }

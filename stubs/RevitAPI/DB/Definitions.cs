@@ -1,15 +1,12 @@
 // Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Definitions, the shared parameter definitions of a group.
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace Autodesk.Revit.DB
 {
-    public class Definitions : APIObject, IEnumerable
+    public class Definitions : APIObject
     {
         private readonly List<ExternalDefinition> _items = new List<ExternalDefinition>();
-
-        public int Size => _items.Count;
 
         public Definition get_Item(string name) => _items.FirstOrDefault(d => d.Name == name);
 
@@ -21,7 +18,5 @@ namespace Autodesk.Revit.DB
             _items.Add(definition);
             return definition;
         }
-
-        public IEnumerator GetEnumerator() => _items.GetEnumerator();
     }
 }
