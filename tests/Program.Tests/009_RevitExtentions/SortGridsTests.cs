@@ -32,7 +32,8 @@ namespace Program.Tests._009_RevitExtentions
         {
             ConfigAppDomain.SetValue("ApplicationData_ProductG51", null);
             ConfigAppDomain.SetValue("ApplicationData_SubProductG51", null);
-            foreach (string folder in new[] { appData, Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), product) })
+            // The settings writer joins its folders with backslashes, which stay in the name here.
+            foreach (string folder in new[] { appData, appData + "\\" + product, Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), product) })
             {
                 if (Directory.Exists(folder))
                 {
