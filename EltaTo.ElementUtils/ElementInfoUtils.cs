@@ -28,12 +28,7 @@ namespace EltaTo.ElementUtils
         /// </summary>
         public static Element GetObjectTypeAsElement(Element element, Document typeDocument)
         {
-            if (element == null)
-                return null;
-            ElementId typeId = element.GetTypeId();
-            if (typeId == null || typeId == ElementId.InvalidElementId)
-                return null;
-            return (typeDocument ?? element.Document).GetElement(typeId);
+            return element?.GetObjectTypeAsElement(typeDocument);
         }
     }
 }
