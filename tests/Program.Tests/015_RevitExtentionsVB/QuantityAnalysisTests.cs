@@ -142,5 +142,39 @@ namespace Program.Tests._015_RevitExtentionsVB
                 .Select(g => string.Join("|", g.OrderBy(t => t.Coord.X).Select(t => t.Text)));
             Assert.Equal(new[] { "L1|2|1", "L2|1|" }, lines);
         }
+
+        [Fact]
+        public void ConfiguringTheGroupingRecountsTheElementsByTheNewFieldsAndRebuildsTheTree()
+        {
+            var room = new Autodesk.Revit.DB.Architecture.Room(_doc);
+            room.get_Parameter(BuiltInParameter.ROOM_NUMBER).Set("101");
+            _doors[0].Room = room;
+            _doors[1].Room = room;
+
+            using (var form = OpenForm())
+            {
+                var timer = new Timer { Interval = 50 };
+                timer.Tick += (sender, e) =>
+                {
+                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != form && f.Controls.OfType<CheckedListBox>().Any());
+                    if (dialog == null)
+                        return;
+                    timer.Stop();
+                    CheckedListBox fields = dialog.Controls.OfType<CheckedListBox>().Single();
+                    fields.SetItemChecked(fields.Items.IndexOf("RoomNumber"), true);
+                    ((Button)dialog.AcceptButton).PerformClick();
+                };
+                timer.Start();
+
+                form.buttonConfigureGrouping.PerformClick();
+
+                Assert.Equal(new[] { "Level", "RoomNumber", "Door: A", "Door: B" }, form.dgData.Columns.Cast<DataGridViewColumn>().Select(c => c.Name));
+                Assert.Equal(new[] { "L1|||1", "L1|101|2|", "L2||1|" },
+                    form.dgData.Rows.Cast<DataGridViewRow>().Select(r => string.Join("|", r.Cells.Cast<DataGridViewCell>().Select(c => System.Convert.ToString(c.Value)))));
+                TreeNode level1 = form.tvFilterData.Nodes[0].Nodes[0];
+                level1.Expand();
+                Assert.Equal(new[] { "<Empty>", "101" }, level1.Nodes.Cast<TreeNode>().Select(n => n.Text));
+            }
+        }
     }
 }
