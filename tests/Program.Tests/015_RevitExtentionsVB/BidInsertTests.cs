@@ -117,5 +117,19 @@ namespace Program.Tests._015_RevitExtentionsVB
             Assert.True(_elements[0].IsHidden(view) && _elements[1].IsHidden(view));
             Assert.False(_elements[2].IsHidden(view));
         }
+
+        [Fact]
+        public void DistinctValuesKeepsTheFirstRowOfEachValueInTheSelectedColumn()
+        {
+            using (var form = NewForm())
+            {
+                form.Show();
+                form.dgElements.CurrentCell = form.dgElements.Rows[1].Cells["Level"];
+
+                form.menuItemDistinctValues.PerformClick();
+
+                Assert.Equal(new[] { _elements[0].Id.Value.ToString(), _elements[2].Id.Value.ToString() }, ShownIds(form));
+            }
+        }
     }
 }

@@ -176,5 +176,22 @@ namespace Program.Tests._015_RevitExtentionsVB
                 Assert.Equal(new[] { "<Empty>", "101" }, level1.Nodes.Cast<TreeNode>().Select(n => n.Text));
             }
         }
+
+        [Fact]
+        public void WithTheDynamicSectionBoxOnATreeNodeCutsThe3DViewsBoxToTheLevelsOfItsElements()
+        {
+            var view3D = new View3D(_doc) { Name = "3D" };
+            view3D.SetSectionBox(new BoundingBoxXYZ { Min = new XYZ(-5, -5, -50), Max = new XYZ(5, 5, 50) });
+            _doc.ActiveView = view3D;
+
+            using (var form = OpenForm())
+            {
+                form.checkBoxDynamicSectionBox.Checked = true;
+                form.tvFilterData.SelectedNode = form.tvFilterData.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "L1");
+            }
+
+            BoundingBoxXYZ box = view3D.GetSectionBox();
+            Assert.True(box.Min.IsAlmostEqualTo(new XYZ(-5, -5, -1)) && box.Max.IsAlmostEqualTo(new XYZ(5, 5, 9)));
+        }
     }
 }
