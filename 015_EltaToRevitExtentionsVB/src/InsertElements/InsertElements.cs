@@ -15,16 +15,17 @@ namespace EltaTo.Revit.Extentions.VB.InsertElements
         private static readonly string[] ElementFields = { "Level", "Category", "RoomNumber", "RoomName", "Department" };
 
         private readonly UIApplication _uiApp;
-        private readonly string _transactionGroupName;
-        private readonly string _transactionName;
 
         public zaltezaChoosedCategories categoriesAndGroups = new zaltezaChoosedCategories();
 
+        /// <summary>
+        /// transactionGroupName and transactionName name the transactions the caller's model
+        /// changes run under; choosing categories and fields changes nothing in the model, so
+        /// none is opened here.
+        /// </summary>
         public InsertElements(UIApplication uiApp, string transactionGroupName, string transactionName = "")
         {
             _uiApp = uiApp;
-            _transactionGroupName = transactionGroupName;
-            _transactionName = transactionName;
         }
 
         /// <summary>
@@ -45,7 +46,7 @@ namespace EltaTo.Revit.Extentions.VB.InsertElements
                 .OrderBy(name => name);
             List<string> fields = current.Concat(ElementFields).Concat(parameterNames).Distinct().ToList();
 
-            List<string> chosen = ShowCheckList(_transactionGroupName, fields, current, true, null);
+            List<string> chosen = ShowCheckList(Ac.Mui.Localization.GetString("buttonConfigureGrouping", "Configure Grouping"), fields, current, true, null);
             if (chosen == null || chosen.Count == 0)
                 return false;
 
@@ -70,7 +71,7 @@ namespace EltaTo.Revit.Extentions.VB.InsertElements
             List<Category> categories = offered.GroupBy(category => category.Id).Select(group => group.First()).OrderBy(category => category.Name).ToList();
             List<ElementId> preselected = preselectedCategoryIds ?? categoriesAndGroups.CategoryIds;
 
-            List<string> chosenNames = ShowCheckList(_transactionName, categories.Select(category => category.Name).ToList(),
+            List<string> chosenNames = ShowCheckList(Ac.Mui.Localization.GetString("buttonSelectCategory", "Select Category"), categories.Select(category => category.Name).ToList(),
                 categories.Where(category => preselected.Contains(category.Id)).Select(category => category.Name).ToList(), multiSelect, owner);
             if (chosenNames == null || chosenNames.Count == 0)
                 return null;

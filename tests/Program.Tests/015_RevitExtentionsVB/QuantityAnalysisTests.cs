@@ -143,6 +143,22 @@ namespace Program.Tests._015_RevitExtentionsVB
             Assert.Equal(new[] { "L1|2|1", "L2|1|" }, lines);
         }
 
+        /// <summary>Sets the checks of the next check-list dialog the form opens and confirms it.</summary>
+        private static void AnswerCheckListDialog(Form owner, System.Action<CheckedListBox> answer)
+        {
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != owner && f.Controls.OfType<CheckedListBox>().Any());
+                if (dialog == null)
+                    return;
+                timer.Stop();
+                answer(dialog.Controls.OfType<CheckedListBox>().Single());
+                ((Button)dialog.AcceptButton).PerformClick();
+            };
+            timer.Start();
+        }
+
         [Fact]
         public void ConfiguringTheGroupingRecountsTheElementsByTheNewFieldsAndRebuildsTheTree()
         {
@@ -153,19 +169,7 @@ namespace Program.Tests._015_RevitExtentionsVB
 
             using (var form = OpenForm())
             {
-                var timer = new Timer { Interval = 50 };
-                timer.Tick += (sender, e) =>
-                {
-                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != form && f.Controls.OfType<CheckedListBox>().Any());
-                    if (dialog == null)
-                        return;
-                    timer.Stop();
-                    CheckedListBox fields = dialog.Controls.OfType<CheckedListBox>().Single();
-                    fields.SetItemChecked(fields.Items.IndexOf("RoomNumber"), true);
-                    ((Button)dialog.AcceptButton).PerformClick();
-                };
-                timer.Start();
-
+                AnswerCheckListDialog(form, list => list.SetItemChecked(list.Items.IndexOf("RoomNumber"), true));
                 form.buttonConfigureGrouping.PerformClick();
 
                 Assert.Equal(new[] { "Level", "RoomNumber", "Door: A", "Door: B" }, form.dgData.Columns.Cast<DataGridViewColumn>().Select(c => c.Name));
@@ -192,6 +196,29 @@ namespace Program.Tests._015_RevitExtentionsVB
 
             BoundingBoxXYZ box = view3D.GetSectionBox();
             Assert.True(box.Min.IsAlmostEqualTo(new XYZ(-5, -5, -1)) && box.Max.IsAlmostEqualTo(new XYZ(5, 5, 9)));
+        }
+
+        [Fact]
+        public void ChoosingAnotherCategoryReloadsTheCountsWithItsElements()
+        {
+            Category windows = _doc.Settings.Categories.get_Item(BuiltInCategory.OST_Windows);
+            var family = new Family(_doc) { Name = "Window" };
+            var type = new FamilySymbol(_doc) { Name = "W1", Family = family };
+            new FamilyInstance(_doc) { Category = windows, LevelId = _level2.Id, Symbol = type };
+
+            using (var form = OpenForm())
+            {
+                AnswerCheckListDialog(form, list =>
+                {
+                    list.SetItemChecked(list.Items.IndexOf(windows.Name), true);
+                    list.SetItemChecked(list.Items.IndexOf(_doc.Settings.Categories.get_Item(BuiltInCategory.OST_Doors).Name), false);
+                });
+
+                form.buttonSelectCategory.PerformClick();
+
+                Assert.Equal(new[] { "Level", "Window: W1" }, form.dgData.Columns.Cast<DataGridViewColumn>().Select(c => c.Name));
+                Assert.Equal(new[] { "L2" }, ShownLevels(form));
+            }
         }
     }
 }
