@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Program.Tests._015_RevitExtentionsVB
 {
-    [Collection("Windows Forms")]
+    [Collection("015 forms")]
     public class BidInsertTests
     {
         private readonly Document _doc = new Document();
@@ -43,6 +43,13 @@ namespace Program.Tests._015_RevitExtentionsVB
         private FormElementsBidInsert NewForm() =>
             new FormElementsBidInsert(_uiApp, _data, _doors, new List<string> { "Level" }, "Doors");
 
+        /// <summary>Shows the form and lets its Shown handler run while it is open.</summary>
+        private static void Show(Form form)
+        {
+            form.Show();
+            Application.DoEvents();
+        }
+
         private static string[] ShownIds(FormElementsBidInsert form) =>
             form.dgElements.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Id"].Value.ToString()).ToArray();
 
@@ -54,7 +61,7 @@ namespace Program.Tests._015_RevitExtentionsVB
         {
             using (var form = NewForm())
             {
-                form.Show();
+                Show(form);
 
                 Assert.Equal("Doors", form.tvFilterData.Nodes[0].Text);
                 Assert.Equal(new[] { "L1", "L2" }, form.tvFilterData.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
@@ -73,7 +80,7 @@ namespace Program.Tests._015_RevitExtentionsVB
         {
             using (var form = NewForm())
             {
-                form.Show();
+                Show(form);
                 DataGridViewCell cell = form.dgElements.Rows[0].Cells["Width"];
                 form.dgElements.CurrentCell = cell;
                 Parameter width = _elements[0].LookupParameter("Width");
@@ -90,7 +97,7 @@ namespace Program.Tests._015_RevitExtentionsVB
         {
             var form = NewForm();
             form.buttonAdjustView.Visible = true;
-            form.Show();
+            Show(form);
             form.tvFilterData.SelectedNode = Node(form, "L2");
             form.dgElements.CurrentCell = form.dgElements.Rows[0].Cells["Level"];
             form.menuItemIsolateSelectedElementsInActiveView.PerformClick();
@@ -123,7 +130,7 @@ namespace Program.Tests._015_RevitExtentionsVB
         {
             using (var form = NewForm())
             {
-                form.Show();
+                Show(form);
                 form.dgElements.CurrentCell = form.dgElements.Rows[1].Cells["Level"];
 
                 form.menuItemDistinctValues.PerformClick();

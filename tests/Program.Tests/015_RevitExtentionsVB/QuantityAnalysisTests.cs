@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Program.Tests._015_RevitExtentionsVB
 {
-    [Collection("Windows Forms")]
+    [Collection("015 forms")]
     public class QuantityAnalysisTests
     {
         private readonly Document _doc = new Document();
@@ -46,6 +46,7 @@ namespace Program.Tests._015_RevitExtentionsVB
             core.FillGlobalDataSet();
             var form = new FormAnalyseQuantity(core, _categories, "Quantities", selectedIds);
             form.Show();
+            Application.DoEvents();
             return form;
         }
 
