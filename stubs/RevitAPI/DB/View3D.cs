@@ -12,12 +12,18 @@ namespace Autodesk.Revit.DB
 
         public bool IsSectionBoxActive { get; set; }
 
-        public BoundingBoxXYZ GetSectionBox() => _sectionBox;
+        /// <summary>
+        /// A copy of the view's section box, as the host gives: changing it does not change the view.
+        /// </summary>
+        public BoundingBoxXYZ GetSectionBox() => Copy(_sectionBox);
 
         public void SetSectionBox(BoundingBoxXYZ boundingBox)
         {
-            _sectionBox = boundingBox;
+            _sectionBox = Copy(boundingBox);
             IsSectionBoxActive = true;
         }
+
+        private static BoundingBoxXYZ Copy(BoundingBoxXYZ box) =>
+            new BoundingBoxXYZ { Min = box.Min, Max = box.Max, Transform = box.Transform, Enabled = box.Enabled };
     }
 }

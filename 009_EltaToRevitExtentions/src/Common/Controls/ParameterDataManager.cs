@@ -14,8 +14,7 @@ namespace EltaTo.Revit.Extentions.Common.Controls
         public List<ParameterInfo> Parameters = new List<ParameterInfo>();
 
         /// <summary>
-        /// Gives each column named after a parameter its caption and whether it is an instance or a
-        /// type parameter as tooltip.
+        /// Gives each column named after a parameter the parameter's caption as tooltip.
         /// </summary>
         public void SetToolTips(ref DataGridView dataGridView)
         {
@@ -27,7 +26,7 @@ namespace EltaTo.Revit.Extentions.Common.Controls
                     continue;
                 }
                 string caption = string.IsNullOrEmpty(parameter.CaptionKey) ? parameter.Name : Localization.GetString(parameter.CaptionKey);
-                column.ToolTipText = caption + " (" + Localization.GetString(parameter.Instance ? "globalCaptionInstance" : "globalCaptionType") + ")";
+                column.ToolTipText = caption;
             }
         }
     }
