@@ -9,6 +9,7 @@ using Xunit;
 
 namespace Program.Tests._015_RevitExtentionsVB
 {
+    [Collection("Windows Forms")]
     public class QuantityAnalysisTests
     {
         private readonly Document _doc = new Document();
@@ -140,6 +141,57 @@ namespace Program.Tests._015_RevitExtentionsVB
                 .GroupBy(t => System.Math.Round(t.Coord.Y, 6)).OrderByDescending(g => g.Key)
                 .Select(g => string.Join("|", g.OrderBy(t => t.Coord.X).Select(t => t.Text)));
             Assert.Equal(new[] { "L1|2|1", "L2|1|" }, lines);
+        }
+
+        [Fact]
+        public void ConfiguringTheGroupingRecountsTheElementsByTheNewFieldsAndRebuildsTheTree()
+        {
+            var room = new Autodesk.Revit.DB.Architecture.Room(_doc);
+            room.get_Parameter(BuiltInParameter.ROOM_NUMBER).Set("101");
+            _doors[0].Room = room;
+            _doors[1].Room = room;
+
+            using (var form = OpenForm())
+            {
+                var timer = new Timer { Interval = 50 };
+                timer.Tick += (sender, e) =>
+                {
+                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != form && f.Controls.OfType<CheckedListBox>().Any());
+                    if (dialog == null)
+                        return;
+                    timer.Stop();
+                    CheckedListBox fields = dialog.Controls.OfType<CheckedListBox>().Single();
+                    fields.SetItemChecked(fields.Items.IndexOf("RoomNumber"), true);
+                    ((Button)dialog.AcceptButton).PerformClick();
+                };
+                timer.Start();
+
+                form.buttonConfigureGrouping.PerformClick();
+
+                Assert.Equal(new[] { "Level", "RoomNumber", "Door: A", "Door: B" }, form.dgData.Columns.Cast<DataGridViewColumn>().Select(c => c.Name));
+                Assert.Equal(new[] { "L1|||1", "L1|101|2|", "L2||1|" },
+                    form.dgData.Rows.Cast<DataGridViewRow>().Select(r => string.Join("|", r.Cells.Cast<DataGridViewCell>().Select(c => System.Convert.ToString(c.Value)))));
+                TreeNode level1 = form.tvFilterData.Nodes[0].Nodes[0];
+                level1.Expand();
+                Assert.Equal(new[] { "<Empty>", "101" }, level1.Nodes.Cast<TreeNode>().Select(n => n.Text));
+            }
+        }
+
+        [Fact]
+        public void WithTheDynamicSectionBoxOnATreeNodeCutsThe3DViewsBoxToTheLevelsOfItsElements()
+        {
+            var view3D = new View3D(_doc) { Name = "3D" };
+            view3D.SetSectionBox(new BoundingBoxXYZ { Min = new XYZ(-5, -5, -50), Max = new XYZ(5, 5, 50) });
+            _doc.ActiveView = view3D;
+
+            using (var form = OpenForm())
+            {
+                form.checkBoxDynamicSectionBox.Checked = true;
+                form.tvFilterData.SelectedNode = form.tvFilterData.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "L1");
+            }
+
+            BoundingBoxXYZ box = view3D.GetSectionBox();
+            Assert.True(box.Min.IsAlmostEqualTo(new XYZ(-5, -5, -1)) && box.Max.IsAlmostEqualTo(new XYZ(5, 5, 9)));
         }
     }
 }
