@@ -1,3 +1,4 @@
+// Stand-in for the analytics service the add-ins report to: it is not rebuilt, nothing is sent.
 namespace EltaTo.DataAnalytics.GoogleAnalytics
 {
     /// <summary>
