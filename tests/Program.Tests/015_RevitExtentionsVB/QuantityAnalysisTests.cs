@@ -9,7 +9,6 @@ using Xunit;
 
 namespace Program.Tests._015_RevitExtentionsVB
 {
-    [Collection("015 forms")]
     public class QuantityAnalysisTests
     {
         private readonly Document _doc = new Document();
