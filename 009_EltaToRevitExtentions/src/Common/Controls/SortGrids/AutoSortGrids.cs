@@ -278,7 +278,7 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortGrids
         /// Deserizelize xml setting
         /// </summary>
         /// <returns></returns>
-        private static SortGridsXmlObject DeserializeSettings()
+        internal static SortGridsXmlObject DeserializeSettings()
         {
             //Deserizalize the setings
             var productVariables = AppDomainUtils.ConfigAppDomain.GetValue("ApplicationData_ProductG51", Properties.Resources.ApplicationData_ProductG51);

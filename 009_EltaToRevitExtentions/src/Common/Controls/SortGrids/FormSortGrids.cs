@@ -203,24 +203,11 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortGrids
         }
 
         /// <summary>
-        /// The stored settings; with none stored, each group numbered from 1 and the horizontal
-        /// grids from A, as the automatic sort starts them.
+        /// The stored settings, read as the automatic sort reads them (defaults written when none are stored).
         /// </summary>
         private static SortGridsXmlObject LoadSettings()
         {
-            GetSettingsFolders(out string product, out string subProduct);
-            var settings = ApplicationData.DeserializeXml(typeof(SortGridsXmlObject), XmlFileName, product, subProduct) as SortGridsXmlObject;
-            if (settings == null)
-            {
-                settings = new SortGridsXmlObject();
-                settings.Add("A", new SortGridsSettings("A", "1", false, false, true));
-                settings.Add("H", new SortGridsSettings("H", "A", false, false, true));
-                settings.Add("V", new SortGridsSettings("V", "1", false, false, true));
-                settings.Add("D", new SortGridsSettings("D", "1", false, false, true));
-                settings.Add("C", new SortGridsSettings("C", "1", false, false, true));
-                settings.previouslySelectedSettings = "A";
-            }
-            return settings;
+            return AutoSortGrids.DeserializeSettings();
         }
 
         private static void SaveSettings(SortGridsXmlObject settings)
