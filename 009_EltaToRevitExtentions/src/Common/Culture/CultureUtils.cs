@@ -19,9 +19,9 @@ namespace EltaTo.Revit.Extentions.Common.Culture
         /// </summary>
         public static void SetUiCulture(string defaultLanguageCode)
         {
-            Ac.Mui.Utils.Culture.ResetCurrentCultureToOriginal();
+            Utils.Culture.ResetCurrentCultureToOriginal();
             Localization.Language = ConfigAppDomain.GetDesiredLanguage(defaultLanguageCode); 
-            Ac.Mui.Utils.Culture.SetEnglishDecimalNumberFormat();
+            Utils.Culture.SetEnglishDecimalNumberFormat();
         }
 
         /// <summary>
