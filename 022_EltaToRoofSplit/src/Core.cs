@@ -79,7 +79,7 @@ namespace EltaTo.RoofSplit
             Ac.Mui.Localization.Language = ConfigAppDomain.GetDesiredLanguage("en");
             Ac.Mui.Utils.Culture.SetEnglishDecimalNumberFormat();
 
-            ConfigAppDomain.InitAppDomain(Ac.Mui.Localization.Language, Properties.Resources.ApplicationData_ProductG51, Properties.Resources.ApplicationData_SubProductG51, Commands.cEHelp.GetHelpURL(), CurrentComponent.Component.DisplayName);
+            ConfigAppDomain.InitAppDomain(Ac.Mui.Localization.Language, Properties.Resources.ApplicationData_ProductVELNONIX, Properties.Resources.ApplicationData_SubProductVELNONIX, Commands.cEHelp.GetHelpURL(), CurrentComponent.Component.DisplayName);
             ConfigAppDomain.SetComponentName(CurrentComponent.Component.DisplayName);
             // Failed is the default, so an early return, or an action not listed below, ends with
             // nothing committed.
@@ -152,11 +152,11 @@ namespace EltaTo.RoofSplit
                         break;
                     case "cSplitPanelFromBothEnds":
                         EltaTo.RoofSplit.SplitManager.RoofSplitManager.CreateLineStylesForDesigner(_doc);
-                        Result = SplitPanelToPanels(EltaTo.SplitExtentions.Enums.SplitBy.BothEnds, new EltaTo.SplitExtentions.Models.LayoutSplitOptions(EltaTo.Revit.FramingExtensions4D.GLOBAL_SETTINGS.ALLOW_CENTER_FOR_FREE_BOTH, EltaTo.Revit.FramingExtensions4D.GLOBAL_SETTINGS.ALLOW_DGLR_BIGGER_THEN_STUD_SPACING));
+                        Result = SplitPanelToPanels(EltaTo.SplitExtentions.Enums.SplitBy.FromBothEnds, new EltaTo.SplitExtentions.Models.LayoutSplitOptions(EltaTo.Revit.FramingExtensions4D.GLOBAL_SETTINGS.ALLOW_CENTER_FOR_FREE_BOTH, EltaTo.Revit.FramingExtensions4D.GLOBAL_SETTINGS.ALLOW_DGLR_BIGGER_THEN_STUD_SPACING));
                         break;
                     case "cSplitPanelByMaximalSpacing":
                         EltaTo.RoofSplit.SplitManager.RoofSplitManager.CreateLineStylesForDesigner(_doc);
-                        Result = SplitPanelToPanels(EltaTo.SplitExtentions.Enums.SplitBy.ByMaximumAllowedStudSpacing, new EltaTo.SplitExtentions.Models.LayoutSplitOptions(EltaTo.Revit.FramingExtensions4D.GLOBAL_SETTINGS.ALLOW_CENTER_FOR_FREE_BOTH, EltaTo.Revit.FramingExtensions4D.GLOBAL_SETTINGS.ALLOW_DGLR_BIGGER_THEN_STUD_SPACING));
+                        Result = SplitPanelToPanels(EltaTo.SplitExtentions.Enums.SplitBy.ByMaximalSpacingWhenNecessary, new EltaTo.SplitExtentions.Models.LayoutSplitOptions(EltaTo.Revit.FramingExtensions4D.GLOBAL_SETTINGS.ALLOW_CENTER_FOR_FREE_BOTH, EltaTo.Revit.FramingExtensions4D.GLOBAL_SETTINGS.ALLOW_DGLR_BIGGER_THEN_STUD_SPACING));
                         break;
                     case "cSplitPanelByArrayFromMiddle":
                         EltaTo.RoofSplit.SplitManager.RoofSplitManager.CreateLineStylesForDesigner(_doc);
@@ -168,7 +168,7 @@ namespace EltaTo.RoofSplit
                         break;
                     case "cSplitPanelToPanels":
                         EltaTo.RoofSplit.SplitManager.RoofSplitManager.CreateLineStylesForDesigner(_doc);
-                        Result = SplitPanelToPanels(EltaTo.SplitExtentions.Enums.SplitBy.Points, new EltaTo.SplitExtentions.Models.LayoutSplitOptions(EltaTo.Revit.FramingExtensions4D.GLOBAL_SETTINGS.ALLOW_CENTER_FOR_FREE_BOTH, EltaTo.Revit.FramingExtensions4D.GLOBAL_SETTINGS.ALLOW_DGLR_BIGGER_THEN_STUD_SPACING));
+                        Result = SplitPanelToPanels(EltaTo.SplitExtentions.Enums.SplitBy.ByCountAndOffsets, new EltaTo.SplitExtentions.Models.LayoutSplitOptions(EltaTo.Revit.FramingExtensions4D.GLOBAL_SETTINGS.ALLOW_CENTER_FOR_FREE_BOTH, EltaTo.Revit.FramingExtensions4D.GLOBAL_SETTINGS.ALLOW_DGLR_BIGGER_THEN_STUD_SPACING));
                         break;
                     case "cSplitPanelByFirstToSecond":
                         EltaTo.RoofSplit.SplitManager.RoofSplitManager.CreateLineStylesForDesigner(_doc);

@@ -7,39 +7,17 @@ using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 
 // Common
-using EltaTo.Common.Enums;
-using EltaTo.Common.Licensing;
-using EltaTo.Common.Licensing.Enums;
-using EltaTo.Common.Licensing.Interfaces;
 
-using EltaTo.Common.Interfaces;
-using EltaTo.Common.Models;
 
-using EltaTo.Common.UI.Interfaces;
 
-using EltaTo.Common.Migration.Interfaces;
 
 //Revit Extentions
-using EltaTo.Revit.Extentions.Geometry;
 using EltaTo.Revit.Extentions.Licencing;
-using EltaTo.Revit.Extentions.BuildingElements.Beams;
 
-using EltaTo.Revit.Extentions.BuildingElements.Elements.RCreationParts;
-using EltaTo.Revit.Extentions.BuildingElements.Elements.Shapers;
-using EltaTo.Revit.Extentions.BuildingElements.Elements.Part;
 
-using EltaTo.RoofSplit.Data;
-using EltaTo.RoofSplit.Data.Interfaces;
-using EltaTo.RoofSplit.Data.Managers.ComponentManagers;
-using EltaTo.RoofSplit.Data.Managers.ComponentManagers.Interfaces;
 
-using EltaTo.RoofSplit.Migration;
-using EltaTo.RoofSplit.Migration.Interfaces;
 
-using EltaTo.Common.Localization;
 
-using EltaTo.Common.UI.Tooltips;
-using EltaTo.Common.UI.Tooltips.Interface;
 
 namespace EltaTo.RoofSplit.Commands
 {
@@ -67,8 +45,8 @@ namespace EltaTo.RoofSplit.Commands
       // The help URL passed here comes from cEHelp.GetHelpURL, so an EHelpUrl component parameter
       // also changes the link shown in the about dialog.
       EltaTo.Utilities.AppDomainUtils.ConfigAppDomain.InitAppDomain(Ac.Mui.Localization.Language
-                                                                 , EltaTo.RoofSplit.Properties.Resources.ApplicationData_ProductG51
-                                                                 , EltaTo.RoofSplit.Properties.Resources.ApplicationData_SubProductG51
+                                                                 , EltaTo.RoofSplit.Properties.Resources.ApplicationData_ProductVELNONIX
+                                                                 , EltaTo.RoofSplit.Properties.Resources.ApplicationData_SubProductVELNONIX
                                                                  , cEHelp.GetHelpURL());
       // The culture is reset only after the app domain has been set up with the chosen language,
       // so the rest of the host keeps its original culture.

@@ -5,16 +5,10 @@ using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 
 
-using EltaTo.Common.Enums;
-
-using EltaTo.Common.Licensing;
-using EltaTo.Common.Licensing.Enums;
-using EltaTo.Common.Licensing.Interfaces;
 
 
-using EltaTo.Common.Interfaces;
 
-using EltaTo.Common.UI.Interfaces;
+
 
 namespace EltaTo.RoofSplit.Commands
 {

@@ -4,7 +4,6 @@ using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 
-using EltaTo.Common.Localization;
 
 using EltaTo.RoofSplit.Properties;
 

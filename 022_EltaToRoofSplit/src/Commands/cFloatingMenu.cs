@@ -6,7 +6,6 @@ using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 
-using EltaTo.Common.Localization;
 
 namespace EltaTo.RoofSplit.Commands
 {

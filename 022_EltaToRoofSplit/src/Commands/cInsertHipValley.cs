@@ -4,11 +4,7 @@ using Autodesk.Revit.UI;
 using Autodesk.Revit.Attributes;
 
 
-using EltaTo.Common.Enums;
 
-using EltaTo.Common.Licensing;
-using EltaTo.Common.Licensing.Enums;
-using EltaTo.Common.Licensing.Interfaces;
 
 namespace EltaTo.RoofSplit.Commands
 {

@@ -4,20 +4,12 @@ using Autodesk.Revit.UI;
 using Autodesk.Revit.Attributes;
 
 
-using EltaTo.Common.Enums;
 
-using EltaTo.Common.Licensing;
-using EltaTo.Common.Licensing.Enums;
-using EltaTo.Common.Licensing.Interfaces;
 
 using Autodesk.Revit.DB;
 
-using EltaTo.Common.Interfaces;
 
-using EltaTo.Common.UI.Interfaces;
-using EltaTo.Common.Models;
 
-using EltaTo.RoofSplit.Localization;
 
 namespace EltaTo.RoofSplit.Commands
 {

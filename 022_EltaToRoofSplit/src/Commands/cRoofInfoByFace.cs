@@ -4,16 +4,10 @@ using Autodesk.Revit.UI;
 using Autodesk.Revit.Attributes;
 
 
-using EltaTo.Common.Enums;
-
-using EltaTo.Common.Licensing;
-using EltaTo.Common.Licensing.Enums;
-using EltaTo.Common.Licensing.Interfaces;
 
 
-using EltaTo.Common.Interfaces;
 
-using EltaTo.Common.UI.Interfaces;
+
 
 namespace EltaTo.RoofSplit.Commands
 {

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using Autodesk.Revit.UI;
 using EltaTo.CommonControls.Models.Commands;
 using EltaTo.RoofSplit.Commands;
-using static EltaTo.Common.SingleThreading.SingleThreadingHandler;
 
 using Ac.Mui;
 
