@@ -5,12 +5,17 @@
 //     <Parameter name="WALL_USER_HEIGHT_PARAM" value="9.84" />
 //     <Parameter name="Panel" guid="..." type="Integer" value="1" />
 //   </Element>
+//   <Element id="201" class="RoofBase" category="OST_Roofs" name="Roof 1">
+//     <Face>0,0,0 12,0,0 12,4,3 0,4,3</Face>
+//   </Element>
 //   <Selection>101 102</Selection>
 // </Model>
 // class: a host API element class (Element when left out); category: a BuiltInCategory, "OST_" may be left out. A parameter
 // named after a BuiltInParameter is that built-in one, any other a project parameter (shared when it has a guid); type:
 // Double, Integer, String or ElementId (String, or the built-in one's, when left out); doubles in internal units (feet,
-// radians). Ids left out follow the highest so far; the first view is the active one; Selection lists the selected ids.
+// radians). Ids left out follow the highest so far; the first view is the active one; Selection lists the selected ids. A Face
+// gives the element a planar face through its corners (x,y,z in feet, counterclockwise seen from the side it looks to):
+// a roof's slopes are its faces that look up, and their slope is the face's.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -67,6 +72,26 @@ namespace RevitHost
 
             foreach (XElement parameter in source.Elements("Parameter"))
                 ReadParameter(element, parameter);
+
+            List<Face> faces = source.Elements("Face").Select(ReadFace).ToList();
+            if (faces.Count > 0)
+                element.Geometry = new GeometryElement(new GeometryObject[] { new Solid(faces, null, 0) });
+        }
+
+        /// <summary>A planar face through its corners, in order, the face looking to the side they turn counterclockwise around.</summary>
+        private static Face ReadFace(XElement source)
+        {
+            List<XYZ> corners = source.Value.Split(new[] { ' ', '\t', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries)
+                .Select(point => point.Split(',').Select(c => double.Parse(c, CultureInfo.InvariantCulture)).ToArray())
+                .Select(c => new XYZ(c[0], c[1], c[2]))
+                .ToList();
+            if (corners.Count < 3)
+                throw new FormatException("A face needs three corners or more.");
+            XYZ normal = XYZ.Zero;
+            for (int i = 0; i < corners.Count; i++)
+                normal += corners[i].CrossProduct(corners[(i + 1) % corners.Count]);
+            var edges = corners.Select((p, i) => (Curve)Line.CreateBound(p, corners[(i + 1) % corners.Count])).ToList();
+            return new PlanarFace(Plane.CreateByNormalAndOrigin(normal, corners[0]), new List<CurveLoop> { CurveLoop.Create(edges) });
         }
 
         /// <summary>An element class of the host API by its name (Wall) or full name (Autodesk.Revit.DB.Wall).</summary>

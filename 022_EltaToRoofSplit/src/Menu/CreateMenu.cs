@@ -147,8 +147,8 @@ namespace EltaTo.RoofSplit.Menu
                 targetPanel.CreatedPanel.AddSlideOut();
 
 
-                Command dataButtonData = new Command(typeof(cAbout).FullName, Localization.GetString(typeof(cAbout).Name), thisAssemblyPath, typeof(cAbout).FullName, Resources.icon_16x16_about1);
-                Command dataButtonDataForUpdate = new Command(typeof(commandUpdate).FullName, VersionCheck.GetUpdateFunctionName(CurrentPackage.Package.Components.Count, CurrentPackage.Package.DisplayName), thisAssemblyPath, typeof(commandUpdate).FullName, Resources.RecommendedUpdate);
+                Command dataButtonData = new Command(typeof(cAbout).FullName, Localization.GetString(typeof(cAbout).Name), thisAssemblyPath, typeof(cAbout).FullName, Properties.Resources.icon_16x16_about1);
+                Command dataButtonDataForUpdate = new Command(typeof(commandUpdate).FullName, VersionCheck.GetUpdateFunctionName(CurrentPackage.Package.Components.Count, CurrentPackage.Package.DisplayName), thisAssemblyPath, typeof(commandUpdate).FullName, Properties.Resources.RecommendedUpdate);
                 // This third copy of the About command exists only to fill out the stack, which
                 // must hold two or three items. It is hidden again below by its GUID name.
                 Command sbutton1 = new Command("2000C921-786C-455D-ABB4-020B94160FE4", Localization.GetString(typeof(cAbout).Name), thisAssemblyPath, typeof(cAbout).FullName);
