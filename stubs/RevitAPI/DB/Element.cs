@@ -187,11 +187,12 @@ namespace Autodesk.Revit.DB
 
         public GeometryElement get_Geometry(Options options) => Geometry;
 
-        /// <summary>The face (of the element's solids) the reference points to; null when there is none.</summary>
+        /// <summary>The face (of the element's solids) the reference points to, that face's own reference first; null when there is none.</summary>
         public GeometryObject GetGeometryObjectFromReference(Reference reference) =>
             reference == null || Geometry == null
                 ? null
-                : Geometry.OfType<Solid>().SelectMany(s => s.Faces.Cast<Face>()).FirstOrDefault(f => f.Reference != null && f.Reference.EqualTo(reference));
+                : Geometry.OfType<Solid>().SelectMany(s => s.Faces.Cast<Face>()).OrderByDescending(f => ReferenceEquals(f.Reference, reference))
+                    .FirstOrDefault(f => f.Reference != null && f.Reference.EqualTo(reference));
 
         public bool CanBeHidden(View view) => !(this is View);
 

@@ -1,0 +1,310 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using EltaTo.SplitExtentions;
+using EltaTo.SplitExtentions.Enums;
+using EltaTo.SplitExtentions.Models;
+using EltaTo.SplitExtentions.Persistance.Schemas;
+using EltaTo.SplitExtentions.Providers;
+
+namespace EltaTo.RoofSplit.SplitManager
+{
+    /// <summary>
+    /// The roof layout jobs of the commands. A roof's layout is a set of layout curves: model lines
+    /// on the roof's top faces, running from the eave up the slope, each tagged with the roof it
+    /// splits; the panels of a face lie between two neighbouring layout curves. Every job reports
+    /// whether it changed the model.
+    /// </summary>
+    public class RoofSplitManager
+    {
+        private const double Tolerance = 1.0e-6;
+
+        private readonly UIDocument _uidoc;
+        private readonly Document _doc;
+        private readonly LayoutCurvePersistanceSchema _layoutCurveSchema = LayoutCurvePersistanceSchema.CreatePanelingLayoutCurveDataSchema();
+        private readonly HostInfoPersistanceSchema _hostSchema = HostInfoPersistanceSchema.CreateRoofSplitHostDataSchema();
+
+        public RoofSplitManager(UIApplication uiApp)
+        {
+            _uidoc = uiApp.ActiveUIDocument;
+            _doc = _uidoc.Document;
+        }
+
+        /// <summary>
+        /// Lays the layout of each selected roof anew: split lines up the slope of every top face,
+        /// one split spacing of the split settings apart. A roof-to-roof split measures the spacing
+        /// from the start of the whole roof, along one direction for the faces whose eaves run
+        /// alike, so their splits line up; a split by segments measures it from the start of each
+        /// face along its own eave.
+        /// </summary>
+        public bool SplitRoof(SplitType splitType, LayoutSplitOptions splitOptions)
+        {
+            var settings = SplitPanelSettings.Open();
+            bool changed = false;
+            foreach (RoofBase roof in SelectedRoofs())
+            {
+                changed |= DeleteLayout(roof);
+                var faces = HostObjectUtils.GetTopFaces(roof).Select(r => roof.GetGeometryObjectFromReference(r)).OfType<PlanarFace>().ToList();
+                bool wholeRoof = splitType == SplitType.RoofToRoof || splitType == SplitType.SideByFace;
+                foreach (PlanarFace face in faces)
+                {
+                    XYZ right = RightOf(face);
+                    if (wholeRoof && Math.Abs(right.DotProduct(RightOf(faces[0]))) > 1 - Tolerance)
+                    {
+                        right = RightOf(faces[0]);
+                    }
+                    XYZ start = (wholeRoof ? faces.SelectMany(Corners) : Corners(face)).OrderBy(p => p.DotProduct(right)).First();
+                    double end = Corners(face).Max(p => (p - start).DotProduct(right));
+                    double first = Corners(face).Min(p => (p - start).DotProduct(right));
+                    for (double position = settings.Spacing; settings.Spacing > Tolerance && position < end - Tolerance; position += settings.Spacing)
+                    {
+                        if (position > first + Tolerance)
+                        {
+                            changed |= AddLayoutCurve(roof, face, start, right, position) != null;
+                        }
+                    }
+                }
+
+                _hostSchema.Save(_doc, new HostInfo { HostGuid = roof.UniqueId });
+            }
+
+            return changed;
+        }
+
+        /// <summary>
+        /// Splits the panel between the two selected layout curves of one roof face by the rule:
+        /// in the middle, at the start and end offsets of the panel settings (in the middle
+        /// instead when they leave no panel and the options allow it), into equal panels no wider
+        /// than the settings' spacing, or by an array of that spacing laid from the middle (with
+        /// or without a split in the middle itself).
+        /// </summary>
+        public bool SplitPanelToPanels(SplitBy splitType, LayoutSplitOptions splitOptions)
+        {
+            List<ModelCurve> edges = SelectedLayoutCurves();
+            if (edges.Count != 2)
+            {
+                return false;
+            }
+
+            LayoutCurve info = _layoutCurveSchema.GetLayoutCurveInfoFromElement(edges[0]);
+            var roof = _doc.GetElement(info.HostGuid) as RoofBase;
+            Line first = edges[0].GeometryCurve as Line;
+            Line second = edges[1].GeometryCurve as Line;
+            PlanarFace face = roof == null || first == null || second == null ? null : FaceOf(roof, first);
+            if (face == null || info.HostGuid != _layoutCurveSchema.GetLayoutCurveInfoFromElement(edges[1])?.HostGuid)
+            {
+                return false;
+            }
+
+            XYZ across = second.Origin - first.Origin;
+            across -= first.Direction * across.DotProduct(first.Direction);
+            double width = across.GetLength();
+            var settings = SplitPanelSettings.Open();
+            bool changed = false;
+            foreach (double position in PanelSplitPositions(splitType, splitOptions, width, settings))
+            {
+                changed |= AddLayoutCurve(roof, face, first.Origin, across.Normalize(), position) != null;
+            }
+
+            return changed;
+        }
+
+        /// <summary>
+        /// Joins the panels on both sides of each selected layout curve by removing the curve.
+        /// </summary>
+        public bool JoinPanels()
+        {
+            List<ModelCurve> curves = SelectedLayoutCurves();
+            if (curves.Count == 0)
+            {
+                return false;
+            }
+
+            _doc.Delete(curves.Select(c => c.Id).ToList());
+            return true;
+        }
+
+        /// <summary>
+        /// Removes the layout of each selected roof: its layout curves and its layout record.
+        /// </summary>
+        public bool DeleteLayoutFromRoof()
+        {
+            bool changed = false;
+            foreach (RoofBase roof in SelectedRoofs())
+            {
+                changed |= DeleteLayout(roof);
+                _hostSchema.DeleteAllFrom(_doc, roof.UniqueId);
+            }
+
+            return changed;
+        }
+
+        /// <summary>
+        /// Deletes the panels made from roof layouts: the roof panels, the side panels, both, or
+        /// the frames made from roof panels.
+        /// </summary>
+        public bool DeleteRoof(CreateForType deleteType)
+        {
+            var categories = new List<BuiltInCategory>();
+            if (deleteType == CreateForType.RoofPanels || deleteType == CreateForType.Both)
+            {
+                categories.Add(BuiltInCategory.OST_Roofs);
+            }
+            if (deleteType == CreateForType.SidePanels || deleteType == CreateForType.Both)
+            {
+                categories.Add(BuiltInCategory.OST_Walls);
+            }
+            if (deleteType == CreateForType.FramesFromRoofPanels)
+            {
+                categories.Add(BuiltInCategory.OST_StructuralFraming);
+            }
+
+            List<ElementId> panels = new FilteredElementCollector(_doc).WhereElementIsNotElementType().ToElements()
+                .Where(e => e.Category != null && categories.Any(c => e.Category.Id.Value == (long)c) && CreatedPanelPersistanceSchema.HasHostInfo(e))
+                .Select(e => e.Id).ToList();
+            if (panels.Count == 0)
+            {
+                return false;
+            }
+
+            _doc.Delete(panels);
+            return true;
+        }
+
+        /// <summary>
+        /// Where the panel of the given width is split, measured from its first edge.
+        /// </summary>
+        private static IEnumerable<double> PanelSplitPositions(SplitBy splitType, LayoutSplitOptions splitOptions, double width, SplitPanelSettings settings)
+        {
+            double middle = width / 2;
+            double spacing = settings.Spacing;
+            switch (splitType)
+            {
+                case SplitBy.Middle:
+                    return new[] { middle };
+                case SplitBy.FromBothEnds:
+                    if (settings.DGL1 < width - settings.DGR1 - Tolerance)
+                    {
+                        return new[] { settings.DGL1, width - settings.DGR1 };
+                    }
+                    return splitOptions != null && splitOptions.AllowCenterForFreeBoth ? new[] { middle } : new double[0];
+                case SplitBy.ByMaximalSpacingWhenNecessary:
+                    int count = spacing > Tolerance ? (int)Math.Ceiling(width / spacing - Tolerance) : 1;
+                    return Enumerable.Range(1, Math.Max(count - 1, 0)).Select(i => width * i / count);
+                case SplitBy.ByArrayFromMiddle:
+                    return ArrayFrom(middle, spacing / 2, spacing, width);
+                case SplitBy.ByMiddleAndArray:
+                    return ArrayFrom(middle, 0, spacing, width);
+                default:
+                    return new double[0];
+            }
+        }
+
+        /// <summary>
+        /// Positions at the offset from the middle and then every spacing further, to both sides,
+        /// as far as they stay inside the panel.
+        /// </summary>
+        private static IEnumerable<double> ArrayFrom(double middle, double offset, double spacing, double width)
+        {
+            var positions = new SortedSet<double>();
+            for (double distance = offset; spacing > Tolerance && distance < middle - Tolerance; distance += spacing)
+            {
+                positions.Add(middle - distance);
+                positions.Add(middle + distance);
+            }
+
+            return positions;
+        }
+
+        /// <summary>
+        /// Draws a layout curve of the roof across the face, up its slope, at the distance from
+        /// the start point along the direction; none where that line misses the face.
+        /// </summary>
+        private ModelCurve AddLayoutCurve(RoofBase roof, PlanarFace face, XYZ start, XYZ direction, double position)
+        {
+            XYZ top = face.FaceNormal.CrossProduct(direction).Normalize();
+            var ends = new List<XYZ>();
+            foreach (Curve edge in face.GetEdgesAsCurveLoops()[0])
+            {
+                double d0 = (edge.GetEndPoint(0) - start).DotProduct(direction) - position;
+                double d1 = (edge.GetEndPoint(1) - start).DotProduct(direction) - position;
+                if (d0 * d1 <= 0 && Math.Abs(d0 - d1) > Tolerance)
+                {
+                    ends.Add(edge.GetEndPoint(0) + (edge.GetEndPoint(1) - edge.GetEndPoint(0)) * (d0 / (d0 - d1)));
+                }
+            }
+
+            if (ends.Count < 2)
+            {
+                return null;
+            }
+
+            XYZ low = ends.OrderBy(p => p.DotProduct(top)).First();
+            XYZ high = ends.OrderBy(p => p.DotProduct(top)).Last();
+            if (low.DistanceTo(high) < Tolerance)
+            {
+                return null;
+            }
+
+            var sketchPlane = SketchPlane.Create(_doc, Plane.CreateByNormalAndOrigin(face.FaceNormal, face.Origin));
+            ModelCurve curve = _doc.Create.NewModelCurve(Line.CreateBound(low, high), sketchPlane);
+            _layoutCurveSchema.SaveInfo(curve, new LayoutCurve { UID = curve.UniqueId, HostGuid = roof.UniqueId });
+            return curve;
+        }
+
+        /// <summary>
+        /// Deletes the layout curves of the roof; false when it had none.
+        /// </summary>
+        private bool DeleteLayout(RoofBase roof)
+        {
+            var filter = new LayotCurveInfoFilter(_layoutCurveSchema, roof.UniqueId);
+            List<ElementId> curves = new FilteredElementCollector(_doc).OfClass(typeof(ModelCurve)).ToElements()
+                .Where(filter.Belongs).Select(e => e.Id).ToList();
+            if (curves.Count == 0)
+            {
+                return false;
+            }
+
+            _doc.Delete(curves);
+            return true;
+        }
+
+        /// <summary>
+        /// The top face of the roof that the line lies on.
+        /// </summary>
+        private static PlanarFace FaceOf(RoofBase roof, Line line)
+        {
+            return HostObjectUtils.GetTopFaces(roof).Select(r => roof.GetGeometryObjectFromReference(r)).OfType<PlanarFace>()
+                .FirstOrDefault(f => Math.Abs((line.Origin - f.Origin).DotProduct(f.FaceNormal)) < Tolerance
+                                     && Math.Abs(line.Direction.DotProduct(f.FaceNormal)) < Tolerance);
+        }
+
+        /// <summary>
+        /// The direction along the eave of the face: level, in the face, with the slope going up
+        /// to its left.
+        /// </summary>
+        private static XYZ RightOf(PlanarFace face)
+        {
+            XYZ right = XYZ.BasisZ.CrossProduct(face.FaceNormal);
+            return right.GetLength() < Tolerance ? face.XVector : right.Normalize();
+        }
+
+        private static IEnumerable<XYZ> Corners(PlanarFace face)
+        {
+            return face.GetEdgesAsCurveLoops()[0].Select(c => c.GetEndPoint(0));
+        }
+
+        private IEnumerable<RoofBase> SelectedRoofs()
+        {
+            return _uidoc.Selection.GetElementIds().Select(_doc.GetElement).OfType<RoofBase>().ToList();
+        }
+
+        private List<ModelCurve> SelectedLayoutCurves()
+        {
+            return _uidoc.Selection.GetElementIds().Select(_doc.GetElement).OfType<ModelCurve>()
+                .Where(_layoutCurveSchema.HasHostInfo).ToList();
+        }
+    }
+}

@@ -1,0 +1,59 @@
+using System.Linq;
+using Autodesk.Revit.DB;
+using EltaTo.RoofSplit.SplitManager;
+using EltaTo.SplitExtentions;
+using EltaTo.SplitExtentions.Enums;
+using EltaTo.SplitExtentions.Models;
+using EltaTo.SplitExtentions.Persistance.Schemas;
+using Xunit;
+
+namespace Program.Tests._022
+{
+    public class RoofSplitTests
+    {
+        [Fact]
+        public void A_roof_is_split_up_its_slopes_at_the_saved_spacing_and_a_new_split_replaces_the_old()
+        {
+            var settings = SplitPanelSettings.Open();
+            settings.Spacing = 5;
+            settings.Save();
+            var doc = new Document();
+            var roof = RoofModel.NewGableRoof(doc);
+            var manager = new RoofSplitManager(RoofModel.Select(doc, roof));
+
+            Assert.True(manager.SplitRoof(SplitType.RoofToRoof, new LayoutSplitOptions(false, false)));
+            Assert.True(manager.SplitRoof(SplitType.RoofToRoof, new LayoutSplitOptions(false, false)));
+
+            var lines = RoofModel.LayoutCurves(doc, roof).Select(c => (Line)c.GeometryCurve).ToList();
+            Assert.Equal(new[] { 5.0, 5.0, 10.0, 10.0 }, lines.Select(l => l.Origin.X).OrderBy(x => x).Select(x => System.Math.Round(x, 6)));
+            Assert.All(lines, l => Assert.Equal(5.0, l.Length, 6));
+            Assert.All(lines, l => Assert.Equal(0.0, System.Math.Min(l.GetEndPoint(0).Z, l.GetEndPoint(1).Z), 6));
+            Assert.Single(HostInfoPersistanceSchema.CreateRoofSplitHostDataSchema().GetAll(doc), h => h.HostGuid == roof.UniqueId);
+        }
+
+        [Fact]
+        public void A_split_by_segments_measures_the_spacing_from_the_start_of_each_slope()
+        {
+            var settings = SplitPanelSettings.Open();
+            settings.Spacing = 5;
+            settings.Save();
+            var doc = new Document();
+            var roof = RoofModel.NewGableRoof(doc);
+
+            new RoofSplitManager(RoofModel.Select(doc, roof)).SplitRoof(SplitType.RoofSegments, new LayoutSplitOptions(false, false));
+
+            var xs = RoofModel.LayoutCurves(doc, roof).Select(c => System.Math.Round(((Line)c.GeometryCurve).Origin.X, 6)).OrderBy(x => x);
+            Assert.Equal(new[] { 2.0, 5.0, 7.0, 10.0 }, xs);
+        }
+
+        [Fact]
+        public void Nothing_selected_splits_nothing()
+        {
+            var doc = new Document();
+            RoofModel.NewGableRoof(doc);
+
+            Assert.False(new RoofSplitManager(RoofModel.Select(doc)).SplitRoof(SplitType.RoofToRoof, new LayoutSplitOptions(false, false)));
+            Assert.Empty(new FilteredElementCollector(doc).OfClass(typeof(ModelCurve)).ToElements());
+        }
+    }
+}
