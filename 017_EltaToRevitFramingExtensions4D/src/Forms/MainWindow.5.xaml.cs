@@ -23,7 +23,6 @@ using EltaTo.Common;
 using EltaTo.CompoundStructureExtensions;
 using EltaTo.ElementExtentions;
 using EltaTo.ElementUtils;
-using EltaTo.GlobalConstants;
 using EltaTo.Repository;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;

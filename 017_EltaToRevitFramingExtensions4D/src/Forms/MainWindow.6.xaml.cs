@@ -5,7 +5,7 @@ using EltaTo.Repository;
 using EltaTo.Revit.Extentions;
 using EltaTo.Revit.FramingDimensioning;
 using EltaTo.Revit.FramingDimensioning.Classes;
-using EltaTo.Revit.FramingExtensions;
+using EltaTo.Revit.FramingExtensions4D;
 using EltaTo.Revit.FramingExtensions4D.BaseCommands;
 using EltaTo.Revit.FramingExtensions4D.Classes.Core;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;

@@ -23,6 +23,15 @@ namespace Autodesk.Revit.DB
         /// <summary>The part maker that made this part.</summary>
         internal ElementId MakerId { get; set; } = ElementId.InvalidElementId;
 
+        /// <summary>The elements this part was made from: its source, or the parts merged into it.</summary>
+        public ICollection<LinkElementId> GetSourceElementIds()
+        {
+            if (SourceId != ElementId.InvalidElementId)
+                return new List<LinkElementId> { new LinkElementId(SourceId) };
+            var maker = Document.GetElement(MakerId) as PartMaker;
+            return maker == null ? new List<LinkElementId>() : maker.SourceIds.Select(id => new LinkElementId(id)).ToList();
+        }
+
         public bool CanOffsetFace(Face face) => face is PlanarFace;
 
         public double GetFaceOffset(Face face) => _faceOffsets.TryGetValue(face, out double offset) ? offset : 0;

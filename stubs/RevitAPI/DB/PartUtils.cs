@@ -1,4 +1,4 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.PartUtils, makes, divides and merges parts (parts are recorded; no geometry is cut).
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.PartUtils, makes, divides and merges parts (one part a layer of a layered host, a wall's with its layer's box; divisions are recorded, no geometry is cut).
 using System.Collections.Generic;
 using System.Linq;
 
@@ -15,8 +15,45 @@ namespace Autodesk.Revit.DB
                     continue;
                 var maker = new PartMaker(document);
                 maker.SourceIds.Add(hostId);
-                NewPart(document, maker, host);
+                IList<CompoundStructureLayer> layers = (document.GetElement(host.GetTypeId()) as HostObjAttributes)?.GetCompoundStructure()?.GetLayers();
+                if (layers == null || layers.Count == 0)
+                {
+                    NewPart(document, maker, host);
+                    continue;
+                }
+
+                // One part for each layer of a layered host, of the layer's material; a wall's
+                // parts get the box of their layer.
+                double depth = 0;
+                foreach (CompoundStructureLayer layer in layers)
+                {
+                    Part part = NewPart(document, maker, host);
+                    part.get_Parameter(BuiltInParameter.DPART_MATERIAL_ID_PARAM).Set(layer.MaterialId);
+                    part.BoundingBox = LayerBox(host as Wall, depth, layer.Width);
+                    depth += layer.Width;
+                }
             }
+        }
+
+        /// <summary>The box of a wall's layer that starts at depth from the exterior face; null without a line and a height.</summary>
+        private static BoundingBoxXYZ LayerBox(Wall wall, double depth, double width)
+        {
+            double height = wall?.get_Parameter(BuiltInParameter.WALL_USER_HEIGHT_PARAM).AsDouble() ?? 0;
+            if (!((wall?.Location as LocationCurve)?.Curve is Line line) || height <= 0)
+                return null;
+            XYZ normal = wall.Orientation;
+            var points = new List<XYZ>();
+            foreach (double offset in new[] { wall.Width / 2 - depth, wall.Width / 2 - depth - width })
+            {
+                points.Add(line.GetEndPoint(0) + normal * offset);
+                points.Add(line.GetEndPoint(1) + normal * offset + XYZ.BasisZ * height);
+            }
+
+            return new BoundingBoxXYZ
+            {
+                Min = new XYZ(points.Min(p => p.X), points.Min(p => p.Y), points.Min(p => p.Z)),
+                Max = new XYZ(points.Max(p => p.X), points.Max(p => p.Y), points.Max(p => p.Z)),
+            };
         }
 
         public static PartMaker GetAssociatedPartMaker(Document document, ElementId elementId) =>

@@ -5,7 +5,7 @@ using EltaTo.Revit.MenuBuilder.Wpf.Extensions.Filters.WpfGui;
 using EltaTo.Utilities.AppDomainUtils;
 using EltaTo.ElementExtentions;
 using Autodesk.Revit.DB;
-using MessageBoxEx = EltaTo.Revit.MenuBuilder.Wpf.Extensions.Filters.WpfGui.MessageBoxEx;
+using MessageBoxEx = EltaTo.Revit.Extentions.Utilities.MessageBoxUtilities;
 using UI = Autodesk.Revit.UI;
 using System;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using EltaTo.CompoundStructureExtensions.Utilities;
 using EltaTo.GeometryAnalyzer.Analyzers;
-using EltaTo.GlobalConstants;
 using EltaTo.ProgressBar;
 using EltaTo.Revit.Extentions.InsertElements;
 using EltaTo.Revit.Extentions.Utilities;

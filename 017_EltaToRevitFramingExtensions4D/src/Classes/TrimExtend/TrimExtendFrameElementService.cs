@@ -6,7 +6,6 @@ using EltaTo.CommonControls.PickButtons;
 using EltaTo.CommonControls.Properties;
 using EltaTo.Framing;
 using EltaTo.Geometry;
-using EltaTo.GlobalConstants.Colors;
 using EltaTo.HostElements;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataCache;

@@ -16,7 +16,6 @@ using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
 
 using EltaTo.ElementUtils;
 
-using EltaTo.GlobalConstants;
 
 using Ac.Mui;
 

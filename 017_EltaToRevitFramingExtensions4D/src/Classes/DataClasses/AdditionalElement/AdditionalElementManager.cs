@@ -1,6 +1,6 @@
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using MessageBoxEx;
+using EltaTo.CommonControls.UI.MessageBoxEx;
 
 using EltaTo.ElementUtils;
 using EltaTo.Revit.FramingExtension4D.Classes.Utilitys;

@@ -4,7 +4,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.BeamsFromModelLin
     using EltaTo.Geometry;
     using EltaTo.Geometry.Comparers;
     using EltaTo.Revit.Extentions;
-    using EltaTo.Revit.Extentions.Calculate.Intersections;
     using EltaTo.Revit.FramingExtensions4D.Classes.Bounding;
     using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement;
     using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Horizontal;

@@ -6,7 +6,7 @@ using EltaTo.Geometry;
 using EltaTo.Repository.IO;
 using EltaTo.Revit.CompaundStructureExtentions.Classes.DimensioningPattern;
 using EltaTo.Revit.Extentions;
-using EltaTo.Revit.FramingExtensions.Classes;
+using EltaTo.Revit.FramingExtensions4D.Classes;
 using EltaTo.Revit.FramingExtensions4D.Classes.Enums;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Ridges;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;

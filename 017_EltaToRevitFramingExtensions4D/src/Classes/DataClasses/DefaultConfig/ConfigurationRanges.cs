@@ -19,7 +19,7 @@ using EltaTo.Wpf.Extensions.ObservableCollections;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;
-using MessageBoxEx;
+using EltaTo.CommonControls.UI.MessageBoxEx;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using EltaTo.Geometry;
-using EltaTo.Revit.Extentions.Calculate.Intersections;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds.T;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;

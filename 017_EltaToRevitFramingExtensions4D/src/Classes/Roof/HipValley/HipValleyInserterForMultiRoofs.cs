@@ -26,7 +26,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 using Ac.Mui;
-using MessageBoxEx;
+using EltaTo.CommonControls.UI.MessageBoxEx;
 using System;
 using System.Collections.Generic;
 using System.Linq;

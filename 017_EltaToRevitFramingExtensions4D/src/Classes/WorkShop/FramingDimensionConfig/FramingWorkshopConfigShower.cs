@@ -1,7 +1,6 @@
 using System.Windows;
 using Ac.Mui;
 using EltaTo.Common.EnumConverter;
-using EltaTo.GlobalConstants.Constants;
 using EltaTo.Repository.Configuration.Repositories;
 using EltaTo.Revit.FramingExtensions4D.Classes.CreateAssemblyViews.FormAsRevitAnnotation;
 using EltaTo.Revit.FramingExtensions4D.Classes.Dimensions;

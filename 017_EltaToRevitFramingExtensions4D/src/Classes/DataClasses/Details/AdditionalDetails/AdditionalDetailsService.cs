@@ -5,7 +5,6 @@ using EltaTo.Common.UI;
 using EltaTo.ElementExtentions;
 using EltaTo.ElementUtils;
 using EltaTo.ElementUtils.SelectionFilter;
-using EltaTo.GlobalConstants;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Dimentioning;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.FaceBasedObjects;
 using EltaTo.Revit.FramingExtensions4D.Classes.Engine.Dimensioning.DimensionOptions;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using EltaTo.ElementExtentions;
 using EltaTo.ElementUtils;
-using EltaTo.GlobalConstants;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;

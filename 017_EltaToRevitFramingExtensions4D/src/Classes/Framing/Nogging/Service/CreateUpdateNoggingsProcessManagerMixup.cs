@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using EltaTo.CommonControls.CommonControls.MessageBoxEx;
+using EltaTo.CommonControls.UI.MessageBoxEx;
 using EltaTo.ProgressBar;
 using EltaTo.Revit.FramingExtensions4D.Classes.Bounding;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
@@ -25,11 +25,10 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Utils.FrameElements.Limits;
 using EltaTo.Revit.FramingExtensions4D.Forms;
 using Plate = EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Plate;
 using EltaTo.Revit.Extentions.ElementUtils;
-using EltaTo.Revit.Extentions.Calculate.Intersections;
 using EltaTo.ElementUtils;
 using Autodesk.Revit.DB;
 using MessageBoxButtons = System.Windows.Forms.MessageBoxButtons;
-using MessageBoxEx = EltaTo.CommonControls.CommonControls.MessageBoxEx.MessageBoxEx;
+using MessageBoxEx = EltaTo.Revit.Extentions.Utilities.MessageBoxUtilities;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Service;
 

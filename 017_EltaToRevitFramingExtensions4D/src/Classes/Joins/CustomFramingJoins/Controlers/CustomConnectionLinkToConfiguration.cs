@@ -15,7 +15,6 @@ using Autodesk.Revit.DB;
 using CustomFramingJoins.ViewModel;
 using System.Collections.Generic;
 using System.Linq;
-using static EltaTo.CompoundStructureExtensions.CompoundStructureExtentionsAssistant.Database.CompoundStructureHelper.DoubleExtensions;
 using static AcGeometryPoints.Utilities;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Controlers

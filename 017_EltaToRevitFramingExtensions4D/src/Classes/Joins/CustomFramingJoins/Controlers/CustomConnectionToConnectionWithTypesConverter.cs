@@ -12,7 +12,6 @@ using EltaTo.Revit.UnitUtilities.Extentions;
 using Autodesk.Revit.DB;
 using CustomFramingJoins.ViewModel;
 using System.Linq;
-using static EltaTo.CompoundStructureExtensions.CompoundStructureExtentionsAssistant.Database.CompoundStructureHelper.DoubleExtensions;
 using static AcGeometryPoints.Utilities;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Controlers

@@ -2,7 +2,6 @@ using EltaTo.BimCore.Filtering;
 using EltaTo.BimCore.Services.ElementFilterProviders;
 using EltaTo.CommonControls.Filtering.Implementations.Persistance;
 using EltaTo.Common.Filtering.Implementations;
-using EltaTo.CompoundStructureExtensions.Geometry.Validation.LayerSetValidator;
 using EltaTo.Revit.FramingExtensions4D.Classes.Validation.FrameHost.AreaReport;
 using EltaTo.Wpf.Extensions.Model;
 using Autodesk.Revit.DB;

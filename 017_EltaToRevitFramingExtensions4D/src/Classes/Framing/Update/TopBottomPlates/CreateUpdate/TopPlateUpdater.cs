@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using EltaTo.ElementUtils;
 using EltaTo.Geometry;
-using EltaTo.GlobalConstants;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Plate;

@@ -1,5 +1,4 @@
 using EltaTo.Geometry;
-using EltaTo.Revit.Extentions.Calculate.Intersections;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Plate;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Plate.Segments;

@@ -13,7 +13,6 @@ using EltaTo.Revit.FramingExtensions4D.FramingJoins;
 using Ac.Products;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewModel;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.View.DrawStrategies;
-using EltaTo.GlobalConstants;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.View.UserControls
 {

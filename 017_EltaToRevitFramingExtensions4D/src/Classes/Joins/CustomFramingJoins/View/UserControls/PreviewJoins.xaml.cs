@@ -6,7 +6,6 @@ using EltaTo.Revit.FramingExtensions4D.FramingJoins;
 using EltaTo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 using Ac.Mui;
 using Ac.Products;
-using EltaTo.GlobalConstants;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.View.DrawStrategies;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewModel;
 using Color = System.Windows.Media.Color;
