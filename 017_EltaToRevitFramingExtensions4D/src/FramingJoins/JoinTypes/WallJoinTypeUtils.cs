@@ -135,7 +135,7 @@ namespace EltaTo.Revit.FramingExtensions4D.FramingJoins.JoinTypes
         /// Caption for F-group joins; FWS and FWE are F joins but have no caption here, and any
         /// unlisted value gets the "--No Translation--" text.
         /// </summary>
-        internal static string GetFreeJoinCaption(WallJoinType freeJoinType)
+        internal static string GetFreeJoinCaption(this WallJoinType freeJoinType)
         {
 
             if (freeJoinType == WallJoinType.F)
@@ -175,7 +175,7 @@ namespace EltaTo.Revit.FramingExtensions4D.FramingJoins.JoinTypes
         /// <summary>
         /// Any value outside the four V joins gets the "--No Translation--" text.
         /// </summary>
-        internal static string GetVJoinCaption(WallJoinType joinType)
+        internal static string GetVJoinCaption(this WallJoinType joinType)
         {
 
             if (joinType == WallJoinType.V)
@@ -296,7 +296,7 @@ namespace EltaTo.Revit.FramingExtensions4D.FramingJoins.JoinTypes
         /// External kinds (L, V, FLE, VFE) give "I" and internal kinds give "E"; any other value
         /// gives an empty string.
         /// </summary>
-        public static string GetInternalExternalSymbol(WallJoinType joinType)
+        public static string GetInternalExternalSymbol(this WallJoinType joinType)
         {
             switch (joinType)
             {

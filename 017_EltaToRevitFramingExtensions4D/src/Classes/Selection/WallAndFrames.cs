@@ -1,0 +1,93 @@
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
+
+namespace EltaTo.Revit.FramingExtensions4D.Classes.Selection
+{
+    /// <summary>
+    /// A framed host with its frames, one frame a framed layer, as the framing commands pick and
+    /// update them together.
+    /// </summary>
+    public class WallAndFrames
+    {
+        public WallAndFrames(FramingHost frameHost)
+        {
+            FrameHost = frameHost;
+        }
+
+        public FramingHost FrameHost { get; set; }
+
+        public List<TotalFrame> Frames { get; set; } = new List<TotalFrame>();
+
+        /// <summary>
+        /// The host with the frames stored on it.
+        /// </summary>
+        public static WallAndFrames Get(FramingHost frameHost)
+        {
+            return new WallAndFrames(frameHost)
+            {
+                Frames = TotalFrameUtils.GetTotalFramesFromElement(frameHost)
+            };
+        }
+
+        /// <summary>
+        /// The host with the one frame given, as it is being framed.
+        /// </summary>
+        public static WallAndFrames Get(FramingHost frameHost, TotalFrame frame)
+        {
+            var result = new WallAndFrames(frameHost);
+            result.AddFrame(frame);
+            return result;
+        }
+
+        public static WallAndFrames Get(WallFramingManager frameManager)
+        {
+            return Get(frameManager.FrameHost, frameManager.Frame);
+        }
+
+        /// <summary>
+        /// Adds a frame unless it is already held.
+        /// </summary>
+        public void AddFrame(TotalFrame frame)
+        {
+            if (frame == null)
+            {
+                return;
+            }
+
+            Frames ??= new List<TotalFrame>();
+            if (!Frames.Contains(frame))
+            {
+                Frames.Add(frame);
+            }
+        }
+
+        /// <summary>
+        /// The host runs along an arc.
+        /// </summary>
+        public bool IsArc()
+        {
+            var host = FrameHost?.GetParentHostOrMainElement();
+            return host?.Location is LocationCurve locationCurve && locationCurve.Curve is Arc;
+        }
+
+        /// <summary>
+        /// Puts the frames of core layers first: the other layers are aligned with them, so they
+        /// are framed and updated first.
+        /// </summary>
+        public void SortFrames()
+        {
+            Frames = (Frames ?? new List<TotalFrame>())
+                .OrderByDescending(x => x?.LayerInfo?.IsInCoreBoundary == true)
+                .ToList();
+        }
+
+        public List<FamilyInstance> GetAllFrameBeams(Document doc)
+        {
+            return (Frames ?? new List<TotalFrame>()).Where(x => x != null).SelectMany(x => x.GetAllFrameBeams(doc)).ToList();
+        }
+    }
+}
