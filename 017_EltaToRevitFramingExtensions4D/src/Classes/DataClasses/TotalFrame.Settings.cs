@@ -4,10 +4,12 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Types.TypesOverride;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.CommonOpeningConfiguration;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Plate.Segments;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Plate;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.Model;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
 using EltaTo.Revit.FramingExtensions4D.Frame;
 
@@ -134,6 +136,27 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses
             }
 
             return !(framePlateSettings?.Settings?.DoNotRotateBySlope ?? false);
+        }
+
+        /// <summary>
+        /// The frame's settings for plates of the given kind (top or bottom plate, top cover or
+        /// bottom pad): the sloped settings when those plates follow the slope, else the plain
+        /// ones.
+        /// </summary>
+        public PlateSettings GetTopPlateRotateBySlope(StudType studType)
+        {
+            var configuration = GetDefaultFrameInfo();
+            switch (studType)
+            {
+                case StudType.BottomStud:
+                    return IsBottomRotateBySlope() ? configuration.SlopedBottomPlateSettings : configuration.BottomPlateSettings;
+                case StudType.BottomPad:
+                    return IsBottomRotateBySlope() ? configuration.SlopedBottomPadSettings : configuration.BottomPadSettings;
+                case StudType.TopCover:
+                    return IsTopRotateBySlope() ? configuration.SlopedTopCoverSettings : configuration.TopCoverSettings;
+                default:
+                    return IsTopRotateBySlope() ? configuration.SlopedTopPlateSettings : configuration.TopPlateSettings;
+            }
         }
 
         /// <summary>

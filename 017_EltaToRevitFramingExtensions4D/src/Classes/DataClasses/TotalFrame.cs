@@ -230,6 +230,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses
             return SideSegments?.Find(x => x.Side == FrameSide.Right);
         }
 
+        public EndFrameSegment GetSideSegment(FrameSide side)
+        {
+            return SideSegments?.Find(x => x.Side == side);
+        }
+
         /// <summary>
         /// Width of the framed layer, 0 when the layer is not bound to the host type.
         /// </summary>
