@@ -116,7 +116,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
                             // Renumbers the remaining tabs so that Index equals position. For
                             // example, deleting tab 1 of 0,1,2 leaves the former tab 2 with Index
                             // 1.
-                            bindings.ForEachExt((x) => { x.Index = index++; });
+                            bindings.ForEachExt((x) => { ((NoggingInfoVM)x).Index = index++; });
 
 
                             WPF.TreeInfo.SetTabNames(WPF.TreeTabs,
@@ -159,7 +159,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
                             bindings.RemoveAt(del2Index);
                             tc.ItemsSource = new ObservableCollection<IRuleParameterExtendedProvider>(bindings);
                             int index = 0;
-                            bindings.ForEachExt((x) => { x.Index = index++; });
+                            bindings.ForEachExt((x) => { ((NoggingInfoVM)x).Index = index++; });
 
 
                             WPF.TreeInfo.SetTabNames(WPF.TreeTabs,

@@ -45,6 +45,7 @@ using Prism.Mvvm;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Wpf.Styles.CustomTemplates.Controls.StandartControls.Buttons;
 using Element = Autodesk.Revit.DB.Element;
+using Config = EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 
 namespace EltaTo.Revit.FramingExtensions4D.Forms
 {

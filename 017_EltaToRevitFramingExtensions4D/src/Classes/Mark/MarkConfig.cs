@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
+using Config = EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Mark
 {
@@ -351,7 +352,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Mark
                     }
 
                     // Alter framing layer Type
-                    if (fromXml.FrameLinkInfoLayerType != FrameLayerType.NoLink)
+                    if (fromXml.FrameLinkInfoLayerType != FrameLayerType.INVALID)
                     {
                         // With NoLink, FrameHostLinkFramingType is not set and stays as it was.
                         fromXml.StudsMarkParameters.ForEach(x => { x.FrameHostLinkFramingType = fromXml.FrameLinkInfoLayerType.GetDescription(); });

@@ -4,6 +4,7 @@ using Autodesk.Revit.DB.Structure;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Xml.Serialization;
+using Config = EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Mark
 {

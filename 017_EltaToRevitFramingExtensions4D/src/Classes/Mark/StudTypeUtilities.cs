@@ -5,6 +5,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 using System;
+using Config = EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Mark
 {
@@ -373,21 +374,21 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Mark
       return ((IsTopBottomCripples(studType)) || (IsTopBottomTrimmers(studType)));
     }
 
-    public static bool IsTopBottomCripples(StudType studType)
+    public static bool IsTopBottomCripples(this StudType studType)
     {
       return ((studType == StudType.BottomCripleStud) || (studType == StudType.TopCrippleStud));
     }
 
-    public static bool IsTopBottomTrimmers(StudType studType)
+    public static bool IsTopBottomTrimmers(this StudType studType)
     {
       return ((studType == StudType.BottomTrimmerStud) || (studType == StudType.TopTrimmerStud));
     }
 
-    public static bool IsKingTrimmer(StudType studType)
+    public static bool IsKingTrimmer(this StudType studType)
     {
       return ((studType == StudType.KingStud) || (studType == StudType.TrimmerStud));
     }
-    public static bool IsTopSupportHeader(StudType studType)
+    public static bool IsTopSupportHeader(this StudType studType)
     {
       return studType == StudType.TopSupportHeaderStud;
     }

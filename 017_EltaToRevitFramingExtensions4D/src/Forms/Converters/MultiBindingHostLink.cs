@@ -76,7 +76,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.Converters
 
         public bool IsAllowedInCoreLayer(FrameLayerType flt)
         {
-            return flt == FrameLayerType.None
+            return flt == FrameLayerType.INVALID
                 || flt == FrameLayerType.Frame
                 || flt == FrameLayerType.WoodLog
                 || flt.IsHorizontalOrVerticalNailer()
@@ -108,7 +108,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.Converters
             {
                 foreach (var item in tmp)
                 {
-                    if ((FrameLayerType)item.Value == FrameLayerType.None)
+                    if ((FrameLayerType)item.Value == FrameLayerType.INVALID)
                     {
                         item.Description = "None";
                     }

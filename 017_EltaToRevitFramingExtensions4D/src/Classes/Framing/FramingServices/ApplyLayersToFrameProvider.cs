@@ -108,7 +108,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
 
                         wallLayersToFrame = selectedWallConfig.FindInConfig(framingConfigurationDepth);
                         //Remove layers that are not the configuration layer type
-                        wallLayersToFrame.RemoveAll(x => x.FramingLayerType != FrameLayerType.NoLayer && x.FramingLayerType != framingLayerType);
+                        wallLayersToFrame.RemoveAll(x => x.FramingLayerType != FrameLayerType.INVALID && x.FramingLayerType != framingLayerType);
                         // A unique depth match is needed, since two layers of the same thickness
                         // cannot be told apart.
                         if (wallLayersToFrame.Count > 1)

@@ -117,7 +117,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Roof.HipValley
             }
             // With Unset every setting is returned; otherwise only those of the filtered layer, so
             // an empty result triggers a default for that layer.
-            if (this.FrameLayerFilter !=  FrameLayerType.Unset)
+            if (this.FrameLayerFilter !=  FrameLayerType.INVALID)
             {
                 return configs.Where(x=>x.Item.FrameLayerType == this.FrameLayerFilter);
             }

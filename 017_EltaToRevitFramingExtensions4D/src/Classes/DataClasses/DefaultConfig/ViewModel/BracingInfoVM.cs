@@ -155,7 +155,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                 var rp = new RuleParameterExtended();
                 // Rotate90 is locked only when the setting is on and the configuration is not
                 // wood.
-                rp.ReadOnly = GLOBAL_SETTINGS.ROTATE180_READONLY_WOOD && ct != ConfigurationType.WOOD;
+                rp.ReadOnly = GLOBAL_SETTINGS.ROTATE180_READONLY_WOOD && ct != ConfigurationType.Wood;
                 rp.Name = "ruleRotate90";
                 rp.Caption = Localization.GetString("globalCaptionRotate90");
                 rp.ValueString = Convert.ToString(this._base.Rotate90);

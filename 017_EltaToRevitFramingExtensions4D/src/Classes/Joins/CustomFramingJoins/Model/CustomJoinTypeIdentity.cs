@@ -9,6 +9,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Frame.FrameElements.Opening;
 using EltaTo.Revit.FramingExtensions4D.Frame.FrameElements.Utility;
 using EltaTo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
+using Config = EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model
 {

@@ -146,7 +146,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
         /// </summary>
         private bool IsLinkToWallVisible()
         {
-            return (GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostType.Wall && ct != ConfigurationType.None &&
+            return (GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostType.Wall && ct != ConfigurationType.NONE &&
                     ct != ConfigurationType.WoodLog && !IsCustomJoin(_ruleParameters)) ||
                    GLOBAL_SETTINGS.OPEN_ALL_TREE;
         }
@@ -955,7 +955,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                 var param6 = new RuleParameterExtended()
                 {
                     IsVisible = GLOBAL_SETTINGS.IsFrameEndSplitsEnabled(ct, dpi) &&
-                                ct != ConfigurationType.None && GLOBAL_STATE.IsWall() || GLOBAL_SETTINGS.OPEN_ALL_TREE,
+                                ct != ConfigurationType.NONE && GLOBAL_STATE.IsWall() || GLOBAL_SETTINGS.OPEN_ALL_TREE,
                     Group = GroupName,
                     Name = GroupName + "ruleRecalculateFrameHostEndOffsetByMainFrameStud",
                     Caption = Localization.GetString("globalCaptionRecalculateFrameHostEndOffsetByMainFrameStud"),

@@ -18,6 +18,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Xml.Serialization;
 using static EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings.BridgingCutTypeUtils;
+using Config = EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing.BraceGroups.VM
 {

@@ -17,6 +17,7 @@ using Prism.Events;
 using System;
 using System.Collections.Specialized;
 using System.ComponentModel;
+using Config = EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.ViewModel
 {
