@@ -16,7 +16,7 @@ public static class ConfigurationTypeUtils
         return IsHorizontalSidingConfiguration(ct) || ct == ConfigurationType.VerticalSiding;
     }
 
-    public static bool IsHorizontalSidingConfiguration(ConfigurationType ct)
+    public static bool IsHorizontalSidingConfiguration(this ConfigurationType ct)
     {
         return ct == ConfigurationType.Siding;
     }
@@ -48,7 +48,7 @@ public static class ConfigurationTypeUtils
     /// True only when the configuration is a siding one and the stud type is a horizontal nogging
     /// or a single vertical nogging.
     /// </summary>
-    public static bool IsSidingNoggings(ConfigurationType ct, StudType studsType)
+    public static bool IsSidingNoggings(this ConfigurationType ct, StudType studsType)
     {
         if (ConfigurationTypeUtils.IsSidingConfiguration(ct) && (StudTypeUtilities.IsHorizontalNogging(studsType) || StudTypeUtilities.IsVerticalNoggingSingle(studsType)))
         {

@@ -9,7 +9,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
     /// </summary>
     public static class BridgingCutTypeUtils
     {
-        public static string GetCutTypeCaption(BridgingCutType cutType, BridgingCutTypeSubTypes subType)
+        public static string GetCutTypeCaption(this BridgingCutType cutType, BridgingCutTypeSubTypes subType)
         {
             GetElementNames(subType, out var bridging, out var others);
             switch (cutType)

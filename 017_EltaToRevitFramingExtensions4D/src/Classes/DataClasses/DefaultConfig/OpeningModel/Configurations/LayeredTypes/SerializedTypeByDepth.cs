@@ -1,3 +1,4 @@
+using System.Xml.Serialization;
 using Autodesk.Revit.DB;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Symbols;
 using EltaTo.Utilities;
@@ -14,6 +15,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Ope
         public bool IsDepthDefinedByExternalSources { get; set; }
 
         public bool Rotate180 { get; set; }
+
+        /// <summary>
+        /// The document the type is chosen in, set by the settings form; not saved.
+        /// </summary>
+        [XmlIgnore]
+        public Document _doc;
 
         public SerializedTypeByDepth()
         {
