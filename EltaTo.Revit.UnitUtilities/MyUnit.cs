@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Text.RegularExpressions;
 using Autodesk.Revit.DB;
 
 namespace EltaTo.Revit.UnitUtilities
@@ -48,6 +49,33 @@ namespace EltaTo.Revit.UnitUtilities
         {
             var value = double.Parse(visibleValue, NumberStyles.Float, CultureInfo.CurrentCulture);
             return UnitUtils.ConvertToInternalUnits(value, LengthFormat(doc).GetUnitTypeId());
+        }
+
+        /// <summary>
+        /// The length typed either as feet and inches (2' 6") or, with a document, as a number in
+        /// its display unit, in feet. Does not throw: success tells whether the text was read, and
+        /// unreadable text gives 0.
+        /// </summary>
+        public static double ConvertLengthToApiFromVisibleStringValue(string visibleValue, Document doc, ref bool success)
+        {
+            var text = (visibleValue ?? string.Empty).Trim();
+            var match = Regex.Match(text, @"^-?\s*(?:(\d+(?:\.\d+)?)\s*')?\s*-?\s*(?:(\d+(?:\.\d+)?)\s*"")?$");
+            if (match.Success && (match.Groups[1].Success || match.Groups[2].Success))
+            {
+                double feet = match.Groups[1].Success ? double.Parse(match.Groups[1].Value, CultureInfo.InvariantCulture) : 0;
+                double inches = match.Groups[2].Success ? double.Parse(match.Groups[2].Value, CultureInfo.InvariantCulture) / 12 : 0;
+                success = true;
+                return text.StartsWith("-") ? -(feet + inches) : feet + inches;
+            }
+
+            if (doc != null && double.TryParse(text, NumberStyles.Float, CultureInfo.CurrentCulture, out double value))
+            {
+                success = true;
+                return UnitUtils.ConvertToInternalUnits(value, LengthFormat(doc).GetUnitTypeId());
+            }
+
+            success = false;
+            return 0;
         }
 
         /// <summary>

@@ -144,7 +144,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Converters
         /// types, the intersection list for point-based types, otherwise the connection categories
         /// minus the removal list.
         /// </summary>
-        public static List<BuiltInCategory> HackRefactor(ConnectionType connectionType, ConnectionDirection connectionDirection, BuiltInCategory bic)
+        public static List<BuiltInCategory> HackRefactor(ConnectionType connectionType, ConnectionDirection connectionDirection, BuiltInCategory bic = BuiltInCategory.INVALID)
         {
             if (connectionType == ConnectionType.WallJoins)
             {

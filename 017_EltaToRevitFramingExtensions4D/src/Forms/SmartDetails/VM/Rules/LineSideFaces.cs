@@ -1,0 +1,9 @@
+namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules
+{
+    /// <summary>
+    /// A rule saved by an older version: line details along the side faces of the host.
+    /// </summary>
+    public class LineSideFaces : SDRule
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules
+{
+    /// <summary>
+    /// A rule saved by an older version: a second set of line details on the top and bottom of the host.
+    /// </summary>
+    public class LineTopBottomBasedCopy : SDRule
+    {
+    }
+}

@@ -1,0 +1,86 @@
+namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop
+{
+    /// <summary>
+    /// Side of the host, or kind of join, on which a rule looks for connected elements.
+    /// The simple sides come first: a rule whose direction is not allowed takes the first allowed one.
+    /// </summary>
+    public enum ConnectionDirection
+    {
+        Top,
+        Bottom,
+        TopAndBottom,
+        Left,
+        Right,
+        LeftAndRight,
+        Start,
+        End,
+        StartAndEnd,
+
+        TopOwnFaces,
+        BottomOwnFaces,
+        TopAndBottomOwnFaces,
+        TopOtherFaces,
+        BottomOtherFaces,
+        StartAndEndOwnFaces,
+
+        TopByIntersectionPointBased,
+        BottomByIntersectionPointBased,
+        TopAndBottomByIntersectionPointBased,
+        LeftByIntersectionPointBased,
+        RightByIntersectionPointBased,
+        LeftAndRightByIntersectionPointBased,
+        TopByIntersectionPointBasedOwnHosted,
+        BottomByIntersectionPointBasedOwnHosted,
+        TopAndBottomByIntersectionPointBasedOwnHosted,
+        LeftByIntersectionPointBasedOwnHosted,
+        RightByIntersectionPointBasedOwnHosted,
+        LeftAndRightByIntersectionPointBasedOwnHosted,
+
+        TConnection,
+        XConnection,
+        LConnection,
+        LConnectionStart,
+        LConnectionEnd,
+        STConnection,
+        STStartConnection,
+        STEndConnection,
+        TButtConnection,
+        TButtConnectionStart,
+        TButtConnectionEnd,
+        LButtConnection,
+        LButtStartConnection,
+        LButtEndConnection,
+        STButtConnection,
+        STButtStartConnection,
+        STButtEndConnection,
+        EndConnection,
+        EndConnectionStart,
+        EndConnectionEnd,
+        FreeEndPoint,
+        FreeStart,
+        FreeEnd,
+
+        T,
+        LRBt,
+        LRBtFlat,
+        StStart,
+        StEnd,
+        EnclosedLRBt,
+        EnclosedStStart,
+        EnclosedStEnd,
+        LeftStart,
+        RightStart,
+        LeftEnd,
+        Right180End,
+        AboveStr,
+        BelowStr,
+        MergeAhead,
+        MergeOmni,
+
+        Above,
+        Below,
+        LeftFull,
+        Both,
+        Perimeter
+    }
+}
