@@ -9,6 +9,11 @@ namespace EltaTo.ElementUtils
     /// </summary>
     public static class DocumentElementsExtensions
     {
+        public static List<Family> GetFamilies(this Document document)
+        {
+            return new FilteredElementCollector(document).OfClass(typeof(Family)).Cast<Family>().ToList();
+        }
+
         public static List<Level> GetAllLevels(this Document document)
         {
             return new FilteredElementCollector(document).OfClass(typeof(Level)).Cast<Level>().ToList();

@@ -1,3 +1,4 @@
+using System.Globalization;
 using Autodesk.Revit.DB;
 
 namespace EltaTo.ElementUtils
@@ -16,6 +17,53 @@ namespace EltaTo.ElementUtils
                 return false;
             }
             return parameter.Set(value ? 1 : 0);
+        }
+
+        public static bool SetParameterValue(this Element element, BuiltInParameter builtInParameter, object value)
+        {
+            return SetValue(element.get_Parameter(builtInParameter), value);
+        }
+
+        /// <summary>
+        /// Writes the value into the element's parameter of that name; false when there is no
+        /// such parameter, it is read-only or the value does not fit its storage.
+        /// </summary>
+        public static bool SetParameterValue(this Element element, string parameterName, object value)
+        {
+            return SetValue(element.LookupParameter(parameterName), value);
+        }
+
+        /// <summary>
+        /// A yes/no value goes in as 1 or 0, a number as the parameter stores it, a text is read as
+        /// a number by a numeric parameter (invariant culture).
+        /// </summary>
+        private static bool SetValue(Parameter parameter, object value)
+        {
+            if (parameter == null || parameter.IsReadOnly || value == null)
+            {
+                return false;
+            }
+            if (value is bool flag)
+            {
+                value = flag ? 1 : 0;
+            }
+            switch (parameter.StorageType)
+            {
+                case StorageType.ElementId:
+                    return value is ElementId id && parameter.Set(id);
+                case StorageType.String:
+                    return parameter.Set(System.Convert.ToString(value, CultureInfo.InvariantCulture));
+                case StorageType.Integer:
+                    if (value is string text)
+                        return int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out var number) && parameter.Set(number);
+                    return value is System.IConvertible && parameter.Set(System.Convert.ToInt32(value, CultureInfo.InvariantCulture));
+                case StorageType.Double:
+                    if (value is string doubleText)
+                        return double.TryParse(doubleText, NumberStyles.Float, CultureInfo.InvariantCulture, out var real) && parameter.Set(real);
+                    return value is System.IConvertible && parameter.Set(System.Convert.ToDouble(value, CultureInfo.InvariantCulture));
+                default:
+                    return false;
+            }
         }
     }
 }

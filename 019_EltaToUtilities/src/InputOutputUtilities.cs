@@ -76,20 +76,20 @@ namespace EltaTo.Utilities
         }
 
         /// <summary>
-        /// Copies the folder's files and subfolders into the destination, creating folders as
-        /// needed.
+        /// Copies the folder's files that match the pattern, and its subfolders, into the
+        /// destination, creating folders as needed; existing files are replaced when forceCopy is set.
         /// </summary>
-        public static void CopyDirectoryAndSubDirectories(string sourcePath, string destinationPath, bool overwrite)
+        public static void CopyDirectoryAndSubDirectories(string sourcePath, string destinationPath, bool forceCopy, string searchPattern = "*")
         {
             Directory.CreateDirectory(destinationPath);
-            foreach (var file in Directory.GetFiles(sourcePath))
+            foreach (var file in Directory.GetFiles(sourcePath, searchPattern))
             {
-                File.Copy(file, Path.Combine(destinationPath, Path.GetFileName(file)), overwrite);
+                File.Copy(file, Path.Combine(destinationPath, Path.GetFileName(file)), forceCopy);
             }
 
             foreach (var directory in Directory.GetDirectories(sourcePath))
             {
-                CopyDirectoryAndSubDirectories(directory, Path.Combine(destinationPath, Path.GetFileName(directory)), overwrite);
+                CopyDirectoryAndSubDirectories(directory, Path.Combine(destinationPath, Path.GetFileName(directory)), forceCopy, searchPattern);
             }
         }
     }

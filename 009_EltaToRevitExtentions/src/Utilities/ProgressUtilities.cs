@@ -19,6 +19,15 @@ namespace EltaTo.Revit.Extentions.Utilities
             _shown = true;
         }
 
+        /// <summary>
+        /// Shows the progress under a caption; the flags say whether it can be cancelled and
+        /// whether it runs without a counter.
+        /// </summary>
+        public static void ShowProgress(string caption, bool cancellable, bool marquee)
+        {
+            Show(caption);
+        }
+
         /// <summary>Hides the progress; with force it is hidden even when nothing was shown.</summary>
         public static void Hide(bool force = false)
         {
@@ -29,7 +38,7 @@ namespace EltaTo.Revit.Extentions.Utilities
         {
         }
 
-        public static void SetComment(string comment, bool refresh)
+        public static void SetComment(string comment, bool refresh = false)
         {
         }
 

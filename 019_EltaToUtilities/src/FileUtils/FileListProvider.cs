@@ -2,8 +2,26 @@ using System.IO;
 
 namespace EltaTo.Utilities.FileUtils
 {
-    public static class FileListProvider
+    public class FileListProvider
     {
+        private readonly string _folder;
+        private readonly SearchOption _searchOption;
+
+        public FileListProvider(string folder, SearchOption searchOption)
+        {
+            _folder = folder;
+            _searchOption = searchOption;
+        }
+
+        /// <summary>
+        /// The folder's files, only the family files (*.rfa) when familyFilesOnly is set, sorted by
+        /// name; empty when the folder does not exist.
+        /// </summary>
+        public string[] GetObjectsFromPath(bool familyFilesOnly)
+        {
+            return GetFilesFiltered(_folder, familyFilesOnly ? "*.rfa" : "*", _searchOption) ?? new string[0];
+        }
+
         /// <summary>
         /// The files of the folder matching the pattern (e.g. "*.xml"), sorted by name; null when
         /// the folder does not exist.

@@ -11,7 +11,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Library
     /// Registers the catalogue folder in the host's library path list under one fixed description
     /// for this component.
     /// </summary>
-    public class CustomLoadFamilyDefaultPath : ILibraryPathManager
+    public class CustomLoadFamilyDefaultPath : EltaTo.CommonControls.LoadFamilies.ILibraryPathManager
     {
         private readonly Autodesk.Revit.ApplicationServices.Application _controlledApp;
         private readonly ControlledApplication _contrl;

@@ -1,12 +1,9 @@
 using EltaTo.CollectionExtensions;
-using EltaTo.Revit.Extentions.Migrate2014;
 using EltaTo.Revit.Extentions.Utilities;
-using EltaTo.Revit.MenuBuilder.Wpf.Extensions.Filters.WpfGui;
 using EltaTo.Utilities.AppDomainUtils;
 using EltaTo.ElementExtentions;
 using Autodesk.Revit.DB;
 using MessageBoxEx = EltaTo.Revit.Extentions.Utilities.MessageBoxUtilities;
-using UI = Autodesk.Revit.UI;
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -23,6 +20,7 @@ using Ac.Mui;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Library
 {
+    using UI = Autodesk.Revit.UI;
     public class LoadFramingTypesFromLibraryService
     {
         private UI.UIApplication _uiApp;

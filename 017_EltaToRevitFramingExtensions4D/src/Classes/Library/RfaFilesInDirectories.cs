@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
-using EltaTo.Revit.Extentions.Migrate2014;
 using EltaTo.ElementExtentions;
 using EltaTo.CollectionExtensions;
 using EltaTo.Utilities.FileUtils;

@@ -5,7 +5,6 @@ using EltaTo.GeometryAnalyzer.Analyzers;
 using EltaTo.ProgressBar;
 using EltaTo.Revit.Extentions.InsertElements;
 using EltaTo.Revit.Extentions.Utilities;
-using EltaTo.Revit.FramingDimension.Analyzers;
 using EltaTo.Revit.FramingExtensions4D.Classes.Cache;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Symbols;
@@ -31,7 +30,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.StartUp {
 
             // Public entry point; the parent folder is fixed to the product resource and the main
             // tool display name is the same as the component display name.
-            return InitalizeAppDomain(doc, Resources.ApplicationData_ProductG51, toolFolderName,
+            return InitalizeAppDomain(doc, Properties.Resources.ApplicationData_ProductG51, toolFolderName,
                 helpUrl, installedComponentLibraryLocation, componentDisplayName, versionMajor, componentDisplayName);
         }
 

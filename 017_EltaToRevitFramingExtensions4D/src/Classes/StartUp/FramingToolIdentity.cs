@@ -1,5 +1,4 @@
 using Autodesk.Revit.DB;
-using EltaTo.Revit.Extentions.Dimensioning;
 using EltaTo.Revit.Extentions.Utilities;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Symbols;

@@ -1,0 +1,21 @@
+using Autodesk.Revit.DB;
+
+namespace EltaTo.Revit.Extentions.Utilities
+{
+    public static class TransactionUtilities
+    {
+        /// <summary>
+        /// Commits the transaction when it is running and hands back its failure handling options,
+        /// so the caller can start it again the same way. A null transaction gives null.
+        /// </summary>
+        public static FailureHandlingOptions Commit(Transaction transaction)
+        {
+            if (transaction == null)
+                return null;
+            var failureHandlingOptions = transaction.GetFailureHandlingOptions();
+            if (transaction.GetStatus() == TransactionStatus.Started)
+                transaction.Commit(failureHandlingOptions);
+            return failureHandlingOptions;
+        }
+    }
+}
