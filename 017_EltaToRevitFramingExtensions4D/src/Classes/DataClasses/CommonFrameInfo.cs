@@ -1,5 +1,7 @@
 using System.Xml.Serialization;
 using Autodesk.Revit.DB;
+using EltaTo.Geometry;
+using EltaTo.GeometryAnalyzer.ValueObjects;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel;
@@ -28,7 +30,38 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses
 
         public FrameHostType FrameHostType { get; set; }
 
-        public FrameVectors FrameV { get; set; }
+        private FrameVectors _frameV;
+
+        /// <summary>
+        /// The frame's axes on its host. They are stored through their serializable copies
+        /// below, as the host's vectors do not serialize.
+        /// </summary>
+        [XmlIgnore]
+        public FrameVectors FrameV
+        {
+            get
+            {
+                if (_frameV == null && FrameLeftToRight != null && FrameBottomToTop != null && FrameNormal != null)
+                {
+                    _frameV = new FrameVectors(FrameVectorBase.Create(FrameNormal.GetXYZ(), FrameLeftToRight.GetXYZ(), FrameBottomToTop.GetXYZ()));
+                }
+
+                return _frameV;
+            }
+            set
+            {
+                _frameV = value;
+                FrameLeftToRight = value?.LeftToRight == null ? null : new SerializedXYZ(value.LeftToRight);
+                FrameBottomToTop = value?.BottomToTop == null ? null : new SerializedXYZ(value.BottomToTop);
+                FrameNormal = value?.Normal == null ? null : new SerializedXYZ(value.Normal);
+            }
+        }
+
+        public SerializedXYZ FrameLeftToRight { get; set; }
+
+        public SerializedXYZ FrameBottomToTop { get; set; }
+
+        public SerializedXYZ FrameNormal { get; set; }
 
         public SerializedXYZ StartToEndDirection { get; set; }
 

@@ -7,6 +7,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Ver
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
+using EltaTo.Revit.FramingExtensions4D.Classes.Profile;
 using EltaTo.Revit.FramingExtensions4D.Classes.Services.Search;
 using EltaTo.Wpf.Extensions.EventsHandlers.WeakAction;
 

@@ -252,7 +252,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses
         /// </summary>
         private double GetDistanceToLayerExteriorFace(FramingHost frameHost)
         {
-            var frameLayer = LayerInfo?.MainLayer?.Layer;
+            var frameLayer = LayerInfo?.MainLayer;
             var host = frameHost?.ParentHost;
             if (frameLayer == null || host == null)
             {
@@ -261,13 +261,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses
 
             var hostType = host.Document.GetElement(host.GetTypeId()) as HostObjAttributes;
             var layers = hostType?.GetCompoundStructure()?.GetLayers();
-            if (layers == null)
-            {
-                return 0;
-            }
-
-            var index = layers.ToList().FindIndex(x => x.LayerId == frameLayer.LayerId);
-            if (index < 0)
+            var index = frameLayer.LayerIndex;
+            if (layers == null || index < 0 || index >= layers.Count)
             {
                 return 0;
             }

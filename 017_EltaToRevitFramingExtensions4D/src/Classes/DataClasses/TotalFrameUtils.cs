@@ -5,6 +5,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.ExtensibleStorage;
 using EltaTo.CompoundStructureExtensions.Classes;
 using EltaTo.CompoundStructureExtensions.Utilities;
+using EltaTo.Geometry;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
 using EltaTo.Utilities.SerializationUtils;
@@ -121,7 +122,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses
             }
 
             var hostType = GetHostType(frameHost);
-            var typeLayers = hostType?.GetAllLayers();
+            var typeLayers = hostType == null ? null : HostObjectProfileUtilities.GetAllLayers(hostType);
             foreach (var xml in stored.Values)
             {
                 TotalFrame frame;
