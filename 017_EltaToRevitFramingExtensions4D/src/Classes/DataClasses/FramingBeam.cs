@@ -10,7 +10,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses
     /// the model, the pieces it was split into, and settings that survive the beam being
     /// rebuilt (deleted, flipped or moved by the user, split ends).
     /// </summary>
-    public class FramingBeam
+    public partial class FramingBeam
     {
         public FramingBeam()
         {

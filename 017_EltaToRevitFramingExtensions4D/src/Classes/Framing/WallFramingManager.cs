@@ -9,6 +9,7 @@ using EltaTo.Geometry;
 using EltaTo.Geometry.Comparers;
 using EltaTo.Geometry.DataClasses;
 using EltaTo.GeometryAnalyzer.Analyzers;
+using EltaTo.Revit.Extentions.Calculate.Intersections;
 using EltaTo.Revit.Extentions.InsertElements;
 using EltaTo.Revit.FramingExtensions4D.Classes.Analysis.AnalyticalModel;
 using EltaTo.Revit.FramingExtensions4D.Classes.Bounding;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using EltaTo.Geometry;
 using EltaTo.GeometryAnalyzer.ValueObjects;
+using EltaTo.Revit.Extentions.Calculate.Intersections;
 using EltaTo.Revit.FramingExtensions4D.Classes.Bounding;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;

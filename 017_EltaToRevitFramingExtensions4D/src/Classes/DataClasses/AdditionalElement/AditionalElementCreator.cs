@@ -4,6 +4,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using EltaTo.Geometry;
 using EltaTo.ProgressBar;
+using EltaTo.Revit.Extentions.Calculate.Intersections;
 using EltaTo.Revit.FramingExtensions4D.Classes.Bounding;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Common;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Horizontal;

@@ -15,6 +15,7 @@ using EltaTo.Helper;
 using EltaTo.ProgressBar;
 using EltaTo.ProjectDataStorage;
 using EltaTo.Revit.DependencyInjecting;
+using EltaTo.Revit.Extentions.Calculate.Intersections;
 using EltaTo.Revit.Extentions.Files;
 using EltaTo.Revit.Extentions.InsertElements;
 using EltaTo.Revit.Extentions.Preselected.Menu.Extension;

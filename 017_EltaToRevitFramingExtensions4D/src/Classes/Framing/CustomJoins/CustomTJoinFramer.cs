@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using EltaTo.Geometry;
+using EltaTo.Revit.Extentions.Calculate.Intersections;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds.T;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Classes.Bounding;

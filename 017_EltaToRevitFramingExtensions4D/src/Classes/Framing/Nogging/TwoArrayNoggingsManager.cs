@@ -8,6 +8,7 @@ using EltaTo.CollectionExtensions;
 using EltaTo.ElementUtils;
 using EltaTo.GeometryAnalyzer.Models;
 using EltaTo.GeometryAnalyzer.Structural;
+using EltaTo.Revit.Extentions.Calculate.Intersections;
 using SerializableXYZ = EltaTo.Revit.Extentions.Serialization.XYZ;
 using EltaTo.Revit.FramingDimensioning.LeaderExtension.FindSetForInstance;
 using EltaTo.Revit.FramingExtensions4D.Classes.Bounding;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
+using EltaTo.Revit.Extentions.Calculate.Intersections;
 using EltaTo.Revit.Extentions.Convert.Geometry;
 using EltaTo.Revit.FramingExtensions4D.Classes.Bounding;
 using EltaTo.Geometry;

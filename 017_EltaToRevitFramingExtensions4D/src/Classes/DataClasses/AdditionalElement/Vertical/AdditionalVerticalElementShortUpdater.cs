@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using EltaTo.Revit.Extentions.Calculate.Intersections;
 using EltaTo.Revit.Extentions.InsertElements;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing.Brace;

@@ -8,6 +8,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using Autodesk.Revit.DB;
 using System.Collections.Generic;
 using System.Linq;
+using EltaTo.Revit.Extentions.Calculate.Intersections;
 using EltaTo.Revit.FramingExtensions4D.Classes.Services.GetFrameElement;
 using EltaTo.Utilities;
 

@@ -1,6 +1,7 @@
 using EltaTo.ElementUtils;
 using EltaTo.Geometry;
 using Autodesk.Revit.DB;
+using EltaTo.Revit.Extentions.Calculate.Intersections;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Features
 {

@@ -8,6 +8,7 @@ using EltaTo.Common;
 using EltaTo.ElementUtils;
 using EltaTo.Geometry;
 using EltaTo.GeometryAnalyzer.ValueObjects;
+using EltaTo.Revit.Extentions.Calculate.Intersections;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.External;

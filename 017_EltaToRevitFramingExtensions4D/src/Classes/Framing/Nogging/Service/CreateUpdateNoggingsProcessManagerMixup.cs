@@ -25,6 +25,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Utils.FrameElements.Limits;
 using EltaTo.Revit.FramingExtensions4D.Forms;
 using Plate = EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Plate;
 using EltaTo.Revit.Extentions.ElementUtils;
+using EltaTo.Revit.Extentions.Calculate.Intersections;
 using EltaTo.ElementUtils;
 using Autodesk.Revit.DB;
 using MessageBoxButtons = System.Windows.Forms.MessageBoxButtons;

@@ -14,6 +14,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Utils.FrameElements;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils.FrameElements.Limits;
 using EltaTo.Revit.FramingExtensions4D.Forms;
 using EltaTo.Revit.Extentions.ElementUtils;
+using EltaTo.Revit.Extentions.Calculate.Intersections;
 using EltaTo.ElementUtils;
 using Autodesk.Revit.DB;
 using Ac.Mui;

@@ -3,6 +3,7 @@ using System.Linq;
 using EltaTo.Geometry;
 using EltaTo.Geometry.Comparers;
 using EltaTo.GeometryAnalyzer.ValueObjects;
+using EltaTo.Revit.Extentions.Calculate.Intersections;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Plate.Segments;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;

@@ -2,6 +2,7 @@ using System.Linq;
 using System.Xml.Serialization;
 using EltaTo.CollectionExtensions;
 using EltaTo.CommonControls.UI.ItemsSelection;
+using EltaTo.Revit.Extentions.Calculate.Intersections;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes;

@@ -1,0 +1,12 @@
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
+
+namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Plate.Segments
+{
+    /// <summary>
+    /// A segment of the bottom profile that the bottom plates (or the bottom pads) are laid on;
+    /// the framing steps tell it from a top segment by its kind.
+    /// </summary>
+    public class BottomProfileSegment : ProfileSegment
+    {
+    }
+}
