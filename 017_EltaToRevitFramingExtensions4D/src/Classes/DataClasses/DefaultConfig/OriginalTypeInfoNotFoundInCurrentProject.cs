@@ -1,5 +1,4 @@
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ParametricModel.Typos;
 using System.Xml.Serialization;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;

@@ -9,7 +9,7 @@ using EltaTo.Revit.FramingExtensions4D.Properties;
 using EltaTo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using System.IO;
-using static EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
 using EltaTo.Wpf.Extensions.ObservableCollections;
 
