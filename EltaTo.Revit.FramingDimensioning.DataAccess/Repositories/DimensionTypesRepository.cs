@@ -11,7 +11,7 @@ namespace EltaTo.Revit.FramingDimensioning.DataAccess.Repositories
     /// <summary>
     /// The dimension types of the provided document, as items with the element id as id.
     /// </summary>
-    public class DimensionTypesRepository : IGetRepositoryWithMaybe<DisplayModel>
+    public class DimensionTypesRepository : IDimensionTypesRepository
     {
         private readonly IProvider<Document> _documentProvider;
 

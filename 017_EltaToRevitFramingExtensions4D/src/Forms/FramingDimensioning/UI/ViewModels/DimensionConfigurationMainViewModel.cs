@@ -6,7 +6,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewMode
 
     using EltaTo.Common.ValueProviders.Interfaces;
     using EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Base;
-    using EltaTo.Revit.FramingDimensioning.BusinessLogic.DataRepositories;
+    using EltaTo.Revit.FramingDimensioning.DataAccess.EntityRepository;
     using EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
 
     using EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ModelWrappers;
