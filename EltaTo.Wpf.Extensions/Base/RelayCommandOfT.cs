@@ -1,5 +1,4 @@
 using System;
-using System.Windows.Input;
 
 namespace EltaTo.Wpf.Extensions.Base
 {
@@ -7,36 +6,25 @@ namespace EltaTo.Wpf.Extensions.Base
     /// A command whose parameter is of one type; a parameter of another type is handed on as the
     /// type's default value.
     /// </summary>
-    public class RelayCommand<T> : ICommand
+    public class RelayCommand<T> : RelayCommand
     {
-        private readonly Action<T> _execute;
-        private readonly Predicate<T> _canExecute;
-
-        public event EventHandler CanExecuteChanged;
-
         public RelayCommand(Action<T> execute) : this(execute, null)
         {
         }
 
         public RelayCommand(Action<T> execute, Predicate<T> canExecute)
+            : base(Typed(execute ?? throw new ArgumentNullException(nameof(execute))), canExecute == null ? null : Typed(canExecute))
         {
-            _execute = execute ?? throw new ArgumentNullException(nameof(execute));
-            _canExecute = canExecute;
         }
 
-        public void OnCanExecuteChanged()
+        private static Action<object> Typed(Action<T> action)
         {
-            CanExecuteChanged?.Invoke(this, EventArgs.Empty);
+            return parameter => action(parameter is T value ? value : default);
         }
 
-        public bool CanExecute(object parameter)
+        private static Predicate<object> Typed(Predicate<T> predicate)
         {
-            return _canExecute?.Invoke(parameter is T value ? value : default) ?? true;
-        }
-
-        public void Execute(object parameter)
-        {
-            _execute(parameter is T value ? value : default);
+            return parameter => predicate(parameter is T value ? value : default);
         }
     }
 }
