@@ -35,5 +35,18 @@ namespace EltaTo.CollectionExtensions
         {
             return source == null || !source.Any();
         }
+
+        /// <summary>
+        /// The items in their order, leaving out each one whose key an earlier item had.
+        /// </summary>
+        public static IEnumerable<T> DistinctByExt<T, TKey>(this IEnumerable<T> source, Func<T, TKey> keySelector, IEqualityComparer<TKey> comparer = null)
+        {
+            var seen = new HashSet<TKey>(comparer ?? EqualityComparer<TKey>.Default);
+            foreach (var item in source)
+            {
+                if (seen.Add(keySelector(item)))
+                    yield return item;
+            }
+        }
     }
 }

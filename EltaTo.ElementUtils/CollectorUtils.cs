@@ -49,5 +49,24 @@ namespace EltaTo.ElementUtils
                 return null;
             return Category.GetCategory(document, new ElementId(id));
         }
+
+        /// <summary>
+        /// The element of that unique id, or null when the document or the id is missing or no
+        /// element has it.
+        /// </summary>
+        public static Element GetElement(Document document, string uniqueId)
+        {
+            if (document == null || string.IsNullOrEmpty(uniqueId))
+                return null;
+            return document.GetElement(uniqueId);
+        }
+
+        /// <summary>
+        /// Every element of the class in the document.
+        /// </summary>
+        public static List<T> GetElements<T>(this Document document) where T : Element
+        {
+            return new FilteredElementCollector(document).OfClass(typeof(T)).Cast<T>().ToList();
+        }
     }
 }

@@ -19,5 +19,13 @@ namespace EltaTo.ElementUtils
                 default: return HostObjectUtils.GetSideFaces(ho, ShellLayerType.Interior);
             }
         }
+
+        /// <summary>
+        /// The type of the host (a wall, floor or roof type); null when it has none.
+        /// </summary>
+        public static HostObjAttributes GetHostObjectType(Element host)
+        {
+            return host?.Document?.GetElement(host.GetTypeId()) as HostObjAttributes;
+        }
     }
 }

@@ -89,5 +89,21 @@ namespace EltaTo.ElementUtils
                 }
             }
         }
+
+        /// <summary>
+        /// Makes the element the only one selected; with show the view also turns to it.
+        /// </summary>
+        public static void SelectElement(UIDocument uiDoc, Element element, bool show)
+        {
+            if (uiDoc == null || element == null)
+            {
+                return;
+            }
+            uiDoc.Selection.SetElementIds(new List<ElementId> { element.Id });
+            if (show)
+            {
+                uiDoc.ShowElements(element);
+            }
+        }
     }
 }

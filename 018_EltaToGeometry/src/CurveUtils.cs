@@ -85,5 +85,26 @@ namespace EltaTo.Geometry
 
             return true;
         }
+
+        /// <summary>
+        /// The grid's line or arc.
+        /// </summary>
+        public static Curve GetGridCurve(Grid grid)
+        {
+            return grid?.Curve;
+        }
+
+        /// <summary>
+        /// Both curves are lines along one infinite line (parallel, and the start of the second
+        /// lies on the first's line within 1e-6).
+        /// </summary>
+        public static bool IsCollinearCurves(Curve c1, Curve c2)
+        {
+            if (c1 is not Line l1 || c2 is not Line l2 || !l1.Direction.AreParallel(l2.Direction))
+                return false;
+            var origin = l1.IsBound ? l1.GetEndPoint(0) : l1.Origin;
+            var offset = (l2.IsBound ? l2.GetEndPoint(0) : l2.Origin) - origin;
+            return offset.CrossProduct(l1.Direction.Normalize()).GetLength() < 1e-6;
+        }
     }
 }

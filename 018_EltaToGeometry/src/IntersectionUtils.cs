@@ -75,5 +75,28 @@ namespace EltaTo.Geometry
                 points.AddRange(FindIntersectionMethod(c, f));
             return points;
         }
+
+        /// <summary>
+        /// Point where the line, between its ends, meets the plane; null for a miss or a line
+        /// parallel to the plane.
+        /// </summary>
+        public static XYZ LinePlaneIntersection(Plane p, Line line)
+        {
+            return CurvePlaneIntersection(line, p, false);
+        }
+
+        public static SetComparisonResult GetCurvesIntersectionSetComparisonResult(Curve c1, Curve c2)
+        {
+            return c1.Intersect(c2);
+        }
+
+        /// <summary>
+        /// The curves meet: in a point, along a part of one, or entirely.
+        /// </summary>
+        public static bool IsIntersectingAnyWay(SetComparisonResult result)
+        {
+            return result == SetComparisonResult.Overlap || result == SetComparisonResult.Subset
+                   || result == SetComparisonResult.Superset || result == SetComparisonResult.Equal;
+        }
     }
 }

@@ -67,5 +67,13 @@ namespace EltaTo.Geometry
       XYZ direction = line.GetEndPoint(1) - line.GetEndPoint(0);
       return !direction.IsZeroLength() && System.Math.Abs(direction.Normalize().Z) < 1e-9;
     }
+
+    /// <summary>
+    /// Both curves are lines at right angles (their unit directions' dot product under 1e-6).
+    /// </summary>
+    public static bool IsLinesPerpendicular(Curve c1, Curve c2)
+    {
+      return c1 is Line l1 && c2 is Line l2 && System.Math.Abs(l1.Direction.Normalize().DotProduct(l2.Direction.Normalize())) < 1e-6;
+    }
   }
 }

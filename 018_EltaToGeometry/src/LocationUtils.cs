@@ -12,5 +12,39 @@ namespace EltaTo.Geometry
         {
             return (element.Location as LocationCurve)?.Curve;
         }
+
+        /// <summary>
+        /// The unit direction, start to end, of the element's location line; null when the element
+        /// is not placed by a straight line.
+        /// </summary>
+        public static XYZ GetVectorOfElementLocationLine(this Element element)
+        {
+            return (element?.Location as LocationCurve)?.Curve is Line line ? line.Direction.Normalize() : null;
+        }
+
+        /// <summary>
+        /// The element is placed by a straight location line.
+        /// </summary>
+        public static bool IsElementLineBased(this Element element)
+        {
+            return (element?.Location as LocationCurve)?.Curve is Line;
+        }
+
+        /// <summary>
+        /// A copy of the element's location line, free to change; null when the element is not
+        /// placed by a straight line.
+        /// </summary>
+        public static Line GetLocationCurveLineAsCopy(this Element element)
+        {
+            return ((element?.Location as LocationCurve)?.Curve as Line)?.Clone() as Line;
+        }
+
+        /// <summary>
+        /// The element is placed by a curve (a line or an arc).
+        /// </summary>
+        public static bool IsElementCurveBased(this Element element)
+        {
+            return element?.Location is LocationCurve;
+        }
     }
 }

@@ -27,5 +27,24 @@ namespace EltaTo.Geometry
         {
             return LineUtils.NewLineBound(ProjectionUtils.ProjectOnPlane(p, c.GetEndPoint(0)), ProjectionUtils.ProjectOnPlane(p, c.GetEndPoint(1)));
         }
+
+        /// <summary>
+        /// The vector lies along the plane (its part along the normal is under 1e-6 of its
+        /// length); a zero or null vector lies along none.
+        /// </summary>
+        public static bool IsVectorParallelToPlane(this Plane p, XYZ vector)
+        {
+            if (vector == null || vector.IsZeroLength())
+                return false;
+            return System.Math.Abs(p.Normal.Normalize().DotProduct(vector.Normalize())) < 1e-6;
+        }
+
+        /// <summary>
+        /// The plane through origin spanned by two perpendicular directions.
+        /// </summary>
+        public static Plane NewPlane(XYZ basisX, XYZ basisY, XYZ origin)
+        {
+            return Plane.CreateByOriginAndBasis(origin, basisX.Normalize(), basisY.Normalize());
+        }
     }
 }

@@ -43,5 +43,13 @@ namespace EltaTo.Geometry
         {
             return (a + b) / 2;
         }
+
+        /// <summary>
+        /// The smaller coordinate of the two points on each axis.
+        /// </summary>
+        public static XYZ GetXYZMin(this XYZ a, XYZ b)
+        {
+            return new XYZ(Math.Min(a.X, b.X), Math.Min(a.Y, b.Y), Math.Min(a.Z, b.Z));
+        }
     }
 }

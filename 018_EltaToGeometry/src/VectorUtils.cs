@@ -95,5 +95,16 @@ namespace EltaTo.Geometry
         {
             return a.Normalize().CrossProduct(b.Normalize()).IsZeroLength();
         }
+
+        /// <summary>
+        /// The vectors point the same way or opposite ways (their unit vectors' cross product is
+        /// shorter than 1e-6); a zero or null vector is parallel to none.
+        /// </summary>
+        public static bool AreParallel(this XYZ a, XYZ b)
+        {
+            if (a == null || b == null || a.IsZeroLength() || b.IsZeroLength())
+                return false;
+            return a.Normalize().CrossProduct(b.Normalize()).GetLength() < 1e-6;
+        }
     }
 }

@@ -15,7 +15,7 @@ namespace EltaTo.Utilities
         /// <summary>
         /// Creates the folder with every missing parent.
         /// </summary>
-        public static void CreateDirectory(string path)
+        public static void CreateDirectory(this string path)
         {
             Directory.CreateDirectory(path);
         }

@@ -17,12 +17,12 @@ namespace EltaTo.ElementUtils.PersistanceUtils
         private readonly string _description;
         private readonly string _fieldName;
 
-        public GeneralElementSchema(Guid schemaId, string name, string description, string fieldName)
+        public GeneralElementSchema(Guid guid, string schemaName, string schemaDescription, string variableName)
         {
-            _schemaId = schemaId;
-            _name = name;
-            _description = description;
-            _fieldName = fieldName;
+            _schemaId = guid;
+            _name = schemaName;
+            _description = schemaDescription;
+            _fieldName = variableName;
         }
 
         private Schema GetSchema()
@@ -59,6 +59,23 @@ namespace EltaTo.ElementUtils.PersistanceUtils
 
             var xml = entity.Get<string>(_fieldName);
             return string.IsNullOrEmpty(xml) ? null : Deserialize(xml);
+        }
+
+        /// <summary>
+        /// Whether the element keeps information under this schema.
+        /// </summary>
+        public bool HasInfo(Element element)
+        {
+            var entity = element.GetEntity(GetSchema());
+            return entity != null && entity.IsValid() && !string.IsNullOrEmpty(entity.Get<string>(_fieldName));
+        }
+
+        /// <summary>
+        /// Removes what the element keeps under this schema.
+        /// </summary>
+        public void DeleteAllFrom(Element element)
+        {
+            element.DeleteEntity(GetSchema());
         }
 
         private static string Serialize(T info)

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using EltaTo.Geometry.Comparers;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
 using Autodesk.Revit.DB;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Split;

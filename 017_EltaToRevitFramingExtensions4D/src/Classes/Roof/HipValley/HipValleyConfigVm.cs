@@ -6,16 +6,13 @@ using Autodesk.Revit.DB.Structure;
 using EltaTo.Repository.Configuration;
 using EltaTo.Repository.Configuration.Interfaces;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes;
-using EltaTo.Utilities.AppDomainUtils.AppConfigUtil;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Roof.HipValley
 {
     using System.IO;
     using EltaTo.Utilities.AppDomainUtils;
     using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
-    using EltaTo.Utilities.AppDomainUtils.AppDataUtil;
     using Autodesk.Revit.DB;
-    using EltaTo.ScheduleView;
 
     /// <summary>
     /// One saved hip/valley setting. Only the chosen types, flags and identity go to XML; model

@@ -4,7 +4,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.ExtensibleStorage;
 using EltaTo.BimCore.Models;
 using EltaTo.GeometryAnalyzer.Models;
-using EltaTo.SplitExtentions.Utilities;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Roof.HipValley
 {

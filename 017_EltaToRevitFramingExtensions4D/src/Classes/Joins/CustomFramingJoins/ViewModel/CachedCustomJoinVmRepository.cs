@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using EltaTo.Utilities;
-using EltaTo.Revit.FramingExtensions4D.Classes.Cache.GlobalCache;
+using static EltaTo.Revit.FramingExtensions4D.Classes.Cache.GlobalCache;
 using EltaTo.Repository.Repositories.Implementations;
 using EltaTo.Repository.Common;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.IO;
 using EltaTo.CollectionExtensions;
 using EltaTo.Utilities;
-using EltaTo.Utilities.Common;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;

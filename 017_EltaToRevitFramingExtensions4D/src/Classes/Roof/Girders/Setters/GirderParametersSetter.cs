@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using EltaTo.BimCore.Models.Parameters;
 using EltaTo.Common.ValueProviders.Interfaces;
 using EltaTo.ElementExtentions;
-using EltaTo.Revit.FramingExtensions4D.Classes.General.Rafters.Models;
 using EltaTo.Utilities;
 using Autodesk.Revit.DB;
 

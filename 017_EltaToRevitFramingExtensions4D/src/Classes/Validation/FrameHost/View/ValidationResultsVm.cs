@@ -9,7 +9,6 @@ using EltaTo.Wpf.Extensions.ObservableCollections;
 using Autodesk.Revit.UI;
 using EltaTo.Common.Filtering.Interfaces;
 using EltaTo.ElementExtentions;
-using EltaTo.Revit.FramingExtensions4D.Classes.Validation.FrameHost.CompoundStructure;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;

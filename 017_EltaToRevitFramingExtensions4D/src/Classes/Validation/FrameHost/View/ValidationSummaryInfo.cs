@@ -1,5 +1,4 @@
 using EltaTo.Revit.FramingExtensions4D.Classes.Validation.FrameHost.AreaReport;
-using EltaTo.Revit.FramingExtensions4D.Classes.Validation.FrameHost.CompoundStructure;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Validation.FrameHost.View
 {

@@ -4,10 +4,8 @@ using System.Windows;
 
 using System.Windows.Data;
 
-using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.View.Utils;
 
 
-using EltaTo.Wpf.Extensions.Mvvm.BaseClasses;
 using System.Globalization;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.View.Converters

@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB;
+
+namespace EltaTo.ElementUtils
+{
+    /// <summary>
+    /// An element's category tested against built-in categories, and a category's name as the
+    /// document shows it.
+    /// </summary>
+    public static class CategoryUtils
+    {
+        public static bool IsElementOfCategory(this Element element, BuiltInCategory builtInCategory)
+        {
+            return element?.Category != null && element.Category.Id.Value == (long)builtInCategory;
+        }
+
+        public static bool IsElementOfCategory(this Element element, IEnumerable<BuiltInCategory> builtInCategories)
+        {
+            return builtInCategories != null && builtInCategories.Any(element.IsElementOfCategory);
+        }
+
+        /// <summary>
+        /// The built-in category of the category; INVALID for none.
+        /// </summary>
+        public static BuiltInCategory GetBuiltInCategory(Category category)
+        {
+            return category == null ? BuiltInCategory.INVALID : Category.GetBuiltInCategory(category.Id);
+        }
+
+        /// <summary>
+        /// The name the document gives the category, or the host's label for it when the
+        /// document has no such category; empty for INVALID.
+        /// </summary>
+        public static string GetLabelForBuiltinCategory(Document document, BuiltInCategory builtInCategory)
+        {
+            if (builtInCategory == BuiltInCategory.INVALID)
+                return string.Empty;
+            var category = document == null ? null : Category.GetCategory(document, builtInCategory);
+            return category?.Name ?? LabelUtils.GetLabelFor(builtInCategory);
+        }
+    }
+}
