@@ -13,7 +13,6 @@ using EltaTo.Revit.Extentions.Utilities;
 using EltaTo.Revit.FramingExtensions4D.Classes.Assembly.Manager;
 using EltaTo.Revit.FramingExtensions4D.Classes.Configuration.ConfigurationFilters;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Rotation;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel;
 using EltaTo.Revit.FramingExtensions4D.Frame.Layers;

@@ -21,7 +21,6 @@ using EltaTo.Utilities.Extensions;
 using EltaTo.Utilities.Pair;
 using EltaTo.Utilities.SerializationUtils;
 using Autodesk.Revit.DB;
-using AbstSetting = EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx.AbstSetting;
 using EltaTo.ElementUtils;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.UI.CommonControls.Views.FrameSettingsWithOptions;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.UI.Views.AssemblySetting;
