@@ -6,6 +6,7 @@ using System.Xml.Serialization;
 using EltaTo.CommonControls.Filtering.Implementations.Persistance;
 using EltaTo.CommonControls.UI.TreeConfiguration.Classes;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
+using EltaTo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.ExportConfig;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.View;
 using EltaTo.Repository.Configuration;
 using EltaTo.Utilities;

@@ -2,6 +2,7 @@ using EltaTo.Revit.Extentions.Common.Enums;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags.Enums;
 using System.Windows;
 using System.Xml.Serialization;
+using LeaderEndConditionValues = Autodesk.Revit.DB.LeaderEndCondition;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags
 {

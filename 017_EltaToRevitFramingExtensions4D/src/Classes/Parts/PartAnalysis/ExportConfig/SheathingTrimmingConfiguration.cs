@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 using EltaTo.ElementUtils;
+using EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig;
 using EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.View;
 using EltaTo.Utilities;
 

@@ -18,7 +18,7 @@ public class ScheduleTemplateTypeIsInstanceEnabledConverter : MarkupExtension, I
     public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
     {
         if (value is AssemblyViewConfigItem it)
-            return it.ScheduleViewTemplateType == ScheduleViewTemplateTypes.Instance && it.IsViewTemplateEnabled;
+            return it.ScheduleViewTemplateType == ScheduleViewTemplateType.ScheduleInstance && it.IsViewTemplateEnabled;
         // Any value that is not a view config item leaves the control enabled.
         return true;
     }

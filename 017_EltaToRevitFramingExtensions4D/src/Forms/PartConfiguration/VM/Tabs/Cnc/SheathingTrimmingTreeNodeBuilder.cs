@@ -4,6 +4,7 @@ using EltaTo.CommonControls.UI.TreeConfiguration;
 using EltaTo.CommonControls.UI.TreeConfiguration.Classes;
 using EltaTo.CommonControls.UI.TreeConfiguration.Classes.Interfaces;
 using EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig;
+using EltaTo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.ExportConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.CNC.GeometryUtils.ShapeExtensions;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Wpf.Extensions.EventsHandlers.WeakAction;
