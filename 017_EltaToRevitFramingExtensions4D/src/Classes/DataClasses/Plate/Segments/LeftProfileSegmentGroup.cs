@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
+
+namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Plate.Segments
+{
+    /// <summary>
+    /// The profile segments of the left part of a profile, from the frame's left end toward
+    /// its top center point.
+    /// </summary>
+    public class LeftProfileSegmentGroup<T> where T : ProfileSegment
+    {
+        public List<T> Segments { get; set; } = new List<T>();
+
+        public int Count => Segments?.Count ?? 0;
+    }
+}
