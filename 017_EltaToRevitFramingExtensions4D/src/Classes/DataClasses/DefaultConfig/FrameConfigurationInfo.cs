@@ -42,8 +42,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
 
         public string GUID { get; set; } = Guid.NewGuid().ToString();
 
-        public string ConfigurationName { get; set; } = "";
-
         public bool IsPedefinedConfig { get; set; }
 
         /// <summary>

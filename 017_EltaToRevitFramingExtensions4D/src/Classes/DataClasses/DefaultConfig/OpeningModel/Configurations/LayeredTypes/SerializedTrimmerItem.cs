@@ -1,4 +1,4 @@
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Trimmer;
+using EltaTo.Revit.FramingExtensions4D.Frame.FrameElements.Opening;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes
 {
