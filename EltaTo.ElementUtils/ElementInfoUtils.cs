@@ -30,5 +30,30 @@ namespace EltaTo.ElementUtils
         {
             return element?.GetObjectTypeAsElement(typeDocument);
         }
+
+        /// <summary>
+        /// "Family: Type" of the element's type (the type name alone for a type without a family
+        /// name); for an element without a type, its own name, or an empty text when
+        /// useElementNameWithoutType is false.
+        /// </summary>
+        public static string GetFamilyAndTypeName(this Element element, bool useElementNameWithoutType = true)
+        {
+            if (element == null)
+                return "";
+            var typeId = element.GetTypeId();
+            var type = element as ElementType
+                       ?? (typeId == null || typeId == ElementId.InvalidElementId ? null : element.Document?.GetElement(typeId) as ElementType);
+            if (type == null)
+                return useElementNameWithoutType ? element.Name ?? "" : "";
+            return string.IsNullOrEmpty(type.FamilyName) ? type.Name : type.FamilyName + ": " + type.Name;
+        }
+
+        /// <summary>
+        /// The element's Mark; an empty text when it has none.
+        /// </summary>
+        public static string GetMark(this Element element)
+        {
+            return element?.get_Parameter(BuiltInParameter.ALL_MODEL_MARK)?.AsString() ?? "";
+        }
     }
 }

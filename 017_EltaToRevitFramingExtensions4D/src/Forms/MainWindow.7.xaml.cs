@@ -44,7 +44,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Framing;
 using EltaTo.Revit.FramingExtensions4D.Classes.Global.SolidManipulations;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.FramingDimensionConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.WorkShopDrawingForm;
-using EltaTo.Revit.FramingExtensions4D.Extentions;
 using EltaTo.Revit.FramingExtensions4D.Forms.Dimension;
 using EltaTo.Revit.FramingExtensions4D.Forms.Openings;
 using EltaTo.Revit.FramingExtensions4D.Forms.RP;

@@ -49,7 +49,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Helper;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.VM;
-using EltaTo.Revit.FramingExtensions4D.Forms.VM;
 using EltaTo.Wpf.Extensions.EventsHandlers;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;

@@ -1,4 +1,3 @@
-using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Helpers;
 using Autodesk.Revit.DB;
 using EltaTo.ElementUtils;
 

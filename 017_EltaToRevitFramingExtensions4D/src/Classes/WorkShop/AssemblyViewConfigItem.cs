@@ -9,7 +9,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.ExtendedData;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews;
-using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.ViewManagement.Lock;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.ViewManagement.Rotate;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.VM;
 using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
@@ -23,7 +22,6 @@ using Ac.Mui;
 using Autodesk.Revit.DB;
 
 using static EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.LevelNamesChecker;
-using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.ViewManagement.Categories;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop
 {

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
-using EltaTo.Revit.FramingExtensions4D.Schedules;
-using EltaTo.Revit.FramingExtensions4D.Forms.SmartDimensionings;
 using System.Xml.Serialization;
 using EltaTo.Utilities;
 using EltaTo.Utilities.Extensions;

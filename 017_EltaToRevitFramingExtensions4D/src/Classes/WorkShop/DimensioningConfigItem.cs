@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
-using EltaTo.Revit.FramingExtensions4D.Schedules;
-using EltaTo.Revit.FramingExtensions4D.Forms.SmartDimensionings;
 using System.Xml.Serialization;
 using EltaTo.Utilities;
 using EltaTo.ElementUtils;
@@ -11,7 +9,6 @@ using EltaTo.Revit.FramingExtensions4D.Forms;
 using Ac.Mui;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.VM;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
-using EltaTo.Revit.FramingExtensions4D.Classes.Dimensions;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.ExtendedData;
 

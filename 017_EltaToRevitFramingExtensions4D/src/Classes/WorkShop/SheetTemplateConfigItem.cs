@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
-using EltaTo.Revit.FramingExtensions4D.Schedules;
 
 using System.Xml.Serialization;
 using EltaTo.Utilities;

@@ -2,7 +2,6 @@ using EltaTo.Repository.Common;
 using EltaTo.Repository.Configuration;
 using EltaTo.Repository.Repositories.Interfaces;
 using EltaTo.Utilities;
-using EltaTo.Utilities.Settings;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;

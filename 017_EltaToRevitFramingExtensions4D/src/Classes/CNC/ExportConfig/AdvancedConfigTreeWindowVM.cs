@@ -4,7 +4,6 @@ using EltaTo.CommonControls.UI.TreeConfiguration.Classes.Interfaces;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.Tabs.Cnc;
 using EltaTo.Utilities;
-using EltaTo.Wpf.Extensions.ExtensionMethods;
 using EltaTo.Wpf.Extensions.ObservableCollections;
 using System.ComponentModel;
 using System.Windows.Controls;

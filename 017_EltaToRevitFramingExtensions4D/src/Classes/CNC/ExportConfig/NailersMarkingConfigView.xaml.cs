@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using EltaTo.Wpf.Extensions.ExtensionUtils;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
 {

@@ -1,5 +1,4 @@
 using EltaTo.Wpf.Extensions.Base;
-using EltaTo.Wpf.Extensions.ExtensionUtils;
 using EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.View;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig

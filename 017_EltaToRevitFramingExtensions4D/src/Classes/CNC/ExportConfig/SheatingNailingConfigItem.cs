@@ -8,8 +8,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.CncNailing;
 using EltaTo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.ExportConfig;
 using EltaTo.Revit.FramingExtensions4D.Forms.Converters;
 using EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.View;
-using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.View.MainMenu.TravelerCreation.Configuration;
-using EltaTo.Revit.FramingExtensions4D.Forms.TravelerCreation.Configuration;
 using EltaTo.Revit.UnitUtilities;
 using EltaTo.Wpf.Extensions.Base;
 using Autodesk.Revit.DB;

@@ -10,7 +10,7 @@ using System.Windows.Data;
 using System.Windows.Documents;
 using System.Windows.Markup;
 using System.Xml.Serialization;
-using System.Xps.Packaging;
+using System.Windows.Xps.Packaging;
 using EltaTo.Wpf.Preload;
 using EltaTo.ElementUtils;
 using EltaTo.Utilities.Extensions;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using App = EltaTo.Revit.FramingDimensioning.App;
-using EltaTo.BimCore.Adapters;
 using EltaTo.Common.Filtering.Model;
 using EltaTo.ElementUtils.StorageClasses;
 using EltaTo.Repository.Configuration;
@@ -11,16 +10,13 @@ using EltaTo.Repository.Configuration.Interfaces;
 using EltaTo.Revit.FramingDimensioning;
 using EltaTo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig.NamingItem;
 using EltaTo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig.NamingItem.CNCItems;
-using EltaTo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig.NamingItem.HelperItems;
 using EltaTo.Utilities;
 using Autodesk.Revit.DB;
 using EltaTo.Wpf.Extensions.Base;
 using EltaTo.Wpf.Extensions.ObservableCollections;
 using System.Xml.Serialization;
 using EltaTo.Utilities.AppDomainUtils;
-using EltaTo.Utilities.XmlUtilities;
 using EltaTo.CommonControls.Filtering.Implementations.Persistance;
-using EltaTo.Common.Filtering.Model.Rules;
 using IConfiguration = EltaTo.Repository.Configuration.Interfaces.IConfiguration;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig

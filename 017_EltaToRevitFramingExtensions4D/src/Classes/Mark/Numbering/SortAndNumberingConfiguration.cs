@@ -1,4 +1,3 @@
-using EltaTo.Common.Extensions;
 using EltaTo.Revit.FramingExtensions4D.Classes.Library;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using System.Collections.Generic;

@@ -12,14 +12,11 @@ using EltaTo.ProgressBar;
 using EltaTo.Revit.Extentions.Common;
 using EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Config;
 using EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers;
-using EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.MultiConfig;
 using EltaTo.Revit.Extentions.Utilities;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark.Numbering;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Utilities.AppDomainUtils;
-using EltaTo.Utilities.Assemblies;
 using EltaTo.Utilities.Extensions;
-using EltaTo.Utilities.FileSystemUtils;
 using EltaTo.BimCore;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort

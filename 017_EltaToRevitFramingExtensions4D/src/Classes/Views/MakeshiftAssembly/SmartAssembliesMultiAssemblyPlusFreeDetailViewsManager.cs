@@ -5,7 +5,6 @@ using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 using EltaTo.ElementExtentions.Common;
 using EltaTo.ElementUtils;
-using EltaTo.Geometry.Revit;
 using EltaTo.Revit.FramingDimensioning;
 using EltaTo.Revit.FramingExtensions4D.Classes.Assembly;
 using EltaTo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate;
@@ -14,14 +13,11 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Assembly.Labeler;
 using EltaTo.Revit.FramingExtensions4D.Classes.Assembly.Manager;
 using EltaTo.Revit.FramingExtensions4D.Classes.Assembly.MainAssembly;
 using EltaTo.Revit.FramingExtensions4D.Classes.Assembly.Tags;
-using EltaTo.Revit.FramingExtensions4D.Classes.Constants;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
-using EltaTo.Revit.FramingExtensions4D.Classes.Views.Dimensions;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
 using EltaTo.Revit.FramingExtensions4D.Classes.XmlConfigurations;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningConfig;
-using EltaTo.Revit.FramingExtensions4D.XmlClasses;
 using EltaTo.Wpf.Extensions.Base;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly

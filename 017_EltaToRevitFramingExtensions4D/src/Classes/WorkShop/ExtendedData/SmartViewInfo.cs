@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.ExtendedData;
-using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Populator;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.VM;
 using EltaTo.Revit.FramingExtensions4D.Frame.Layers;

@@ -1,13 +1,8 @@
 using System.Windows;
 using Ac.Mui;
-using EltaTo.Common.EnumConverter;
-using EltaTo.Repository.Configuration.Repositories;
-using EltaTo.Revit.FramingExtensions4D.Classes.CreateAssemblyViews.FormAsRevitAnnotation;
-using EltaTo.Revit.FramingExtensions4D.Classes.Dimensions;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Classes.Views;
 using EltaTo.Revit.FramingExtensions4D.Forms;
-using EltaTo.Revit.FramingExtensions4D.Forms.VM;
 using Autodesk.Revit.DB;
 using Path = System.IO.Path;
 using EltaTo.Common.UI;

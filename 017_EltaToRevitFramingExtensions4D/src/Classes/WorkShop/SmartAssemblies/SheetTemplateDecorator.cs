@@ -1,7 +1,6 @@
 using System.IO;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using EltaTo.Repository.Interface;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies;
 using EltaTo.Utilities.FileUtils;

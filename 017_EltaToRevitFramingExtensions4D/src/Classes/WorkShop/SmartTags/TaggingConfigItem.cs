@@ -1,5 +1,4 @@
 using EltaTo.ElementUtils;
-using EltaTo.Revit.Extentions.MenuBuilder;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.VM;
 using EltaTo.Revit.FramingExtensions4D.Forms.AssemblyErrorReport;
 using EltaTo.Revit.FramingExtensions4D.Resources.ML;

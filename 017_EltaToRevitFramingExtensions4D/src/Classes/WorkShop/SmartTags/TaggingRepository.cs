@@ -8,7 +8,6 @@ using System.Linq;
 using System.IO;
 using System;
 using Ac.Mui;
-using EltaTo.Global.GlobalConstants;
 using EltaTo.Utilities;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags

@@ -5,7 +5,6 @@ using EltaTo.Revit.Extentions.Common.Enums;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Factories;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Enumerations;
-using EltaTo.Revit.FramingDimensioning.Core.Parameter.Measurement;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags.Enums;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.VM;
 using EltaTo.Utilities.Extensions;

@@ -14,8 +14,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.ViewManagement.Rotate;
 using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
 using Autodesk.Revit.DB;
 using Ac.Mui;
-using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.ViewManagement.Lock;
-using EltaTo.Revit.FramingExtensions4D.GlobalSettings;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews
 {

@@ -1,13 +1,8 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using Autodesk.Revit.DB;
-using EltaTo.Revit.FramingExtensions4D.ExtensionMethods;
 using EltaTo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig.NamingItem;
 using EltaTo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig.NamingItem.CNCItems;
-using EltaTo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig.NamingItem.ParameterItems;
-using EltaTo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig.NamingItem.Others;
-using EltaTo.Revit.FramingExtensions4D.MemberDraw;
-using EltaTo.Revit.FramingExtensions4D.Extentions.Extensions;
 
 using EltaTo.ElementUtils;
 using Ac.Products;

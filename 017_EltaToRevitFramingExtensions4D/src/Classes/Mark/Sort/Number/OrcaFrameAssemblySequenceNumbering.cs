@@ -12,7 +12,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Services.GetFrameElement.FetchSet
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils.Comparers;
 using EltaTo.ElementUtils;
 using EltaTo.Utilities;
-using EltaTo.Revit.FramingExtensions4D.Classes.Frame;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort.Number
 {

@@ -8,7 +8,6 @@ using EltaTo.ElementExtentions;
 using EltaTo.ElementUtils;
 using EltaTo.ProgressBar;
 using EltaTo.Revit.Extentions.InsertElements;
-using EltaTo.Revit.Extentions.Interfaces;
 
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 

@@ -1,4 +1,3 @@
-using EltaTo.Revit.FramingExtensions4D.Classes.SmartPlaner;
 using EltaTo.Utilities;
 using ApplicationData = EltaTo.Utilities.AppDomainUtils.ApplicationData;
 

@@ -6,7 +6,6 @@ using EltaTo.CommonControls.UI.MessageBoxEx;
 using EltaTo.Repository.Common;
 using EltaTo.Revit.Extentions.Utilities;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.ExtendedData;
-using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Views;
 using EltaTo.Revit.FramingExtensions4D.Classes.XmlConfigurations;
 using EltaTo.Revit.FramingExtensions4D.Forms;
 using EltaTo.Utilities.FileUtils;
@@ -22,7 +21,6 @@ using System.Text;
 using System.Windows;
 using System.Xml.Serialization;
 using Window = System.Windows.Window;
-using EltaTo.Revit.FramingExtensions4D.Forms.WorkShop;
 
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx

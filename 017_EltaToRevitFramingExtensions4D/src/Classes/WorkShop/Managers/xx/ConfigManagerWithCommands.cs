@@ -6,7 +6,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.VM;
 using EltaTo.Revit.FramingExtensions4D.Forms;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningConfig;
-using EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.SmartTagging;
 using EltaTo.Utilities.SerializationUtils;
 using EltaTo.Wpf.Extensions.Base;
 using EltaTo.WorkshopDrawings;

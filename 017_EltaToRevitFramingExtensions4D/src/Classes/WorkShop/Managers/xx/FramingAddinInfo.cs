@@ -1,4 +1,3 @@
-using EltaTo.Revit.Extentions.Command;
 using EltaTo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.DynamicUpdate;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel;
 using Autodesk.Revit.DB;

@@ -1,8 +1,6 @@
 using System.Windows;
 using Ac.Mui;
 using EltaTo.Revit.FramingExtensions4D.Forms;
-using EltaTo.Revit.FramingExtensions4D.Forms.CreateWorkShopDrawings;
-using EltaTo.Revit.FramingExtensions4D.Forms.VM;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
 

@@ -4,9 +4,6 @@ using System;
 using System.ComponentModel;
 using System.Xml.Serialization;
 using EltaTo.ElementUtils;
-using EltaTo.ElementExtentions.StorageClasses.CNC.MarkingAssemblies.Tasks;
-using EltaTo.ElementExtentions.StorageClasses.MarkSettings;
-using EltaTo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig.NamingItem.ParameterItems;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig.NamingItem.CNCItems
 {

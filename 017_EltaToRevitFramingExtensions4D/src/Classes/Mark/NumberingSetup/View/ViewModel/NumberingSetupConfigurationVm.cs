@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using EltaTo.Common.Model;
 using EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Config;
-using EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.MultiConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark.Numbering;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using Autodesk.Revit.DB;

@@ -1,0 +1,19 @@
+namespace EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort.Number
+{
+    /// <summary>
+    /// An element with the point it is sorted by (the start of its location curve, or null when it
+    /// has none).
+    /// </summary>
+    public class bo<TPoint, TElement>
+    {
+        public bo(TPoint point, TElement element)
+        {
+            Point = point;
+            Element = element;
+        }
+
+        public TPoint Point { get; }
+
+        public TElement Element { get; }
+    }
+}
