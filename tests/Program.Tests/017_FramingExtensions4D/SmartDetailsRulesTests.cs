@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules;
+using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
 using Xunit;
 
@@ -62,6 +63,27 @@ namespace Program.Tests._017
             var faces = JoinRule(ConnectionType.TopAndBottomFaces);
             Assert.True(ConnectionEnumUtils.IsConnectionRuleAllowed(ConnectionDirection.TopAndBottom, faces));
             Assert.False(ConnectionEnumUtils.IsConnectionRuleAllowed(ConnectionDirection.Top, faces));
+        }
+
+        [Fact]
+        public void LayoutStartsOfferedFollowTheRuleKind()
+        {
+            var pointRule = new SDRule { Identity = new SDRuleIdentity { RuleType = SmartDetailsTreeNodeType.PointSideRules } };
+            var lineRule = new SDRule { Identity = new SDRuleIdentity { RuleType = SmartDetailsTreeNodeType.LineEndRules } };
+
+            Assert.True(LayoutDirectionEnumUtils.IsLayoutDirectionAllowed(LayoutDirection.Start, lineRule));
+            Assert.True(LayoutDirectionEnumUtils.IsLayoutDirectionAllowed(LayoutDirection.ByGravityPoint, pointRule));
+            Assert.False(LayoutDirectionEnumUtils.IsLayoutDirectionAllowed(LayoutDirection.ByGravityPoint, lineRule));
+
+            // The real intersection is offered across the host only, to point rules of a virtual intersection.
+            pointRule.ConnTypeSettings.ConnectionType = ConnectionType.Horizontal;
+            Assert.True(LayoutDirectionEnumUtils.IsLayoutDirectionAllowed(LayoutDirection.RealIntersection, pointRule, false));
+            Assert.False(LayoutDirectionEnumUtils.IsLayoutDirectionAllowed(LayoutDirection.RealIntersection, pointRule));
+
+            // A floor perimeter rule on a side can center on the connection.
+            pointRule.ConnTypeSettings.ConnectionType = ConnectionType.FloorPerimeter;
+            Assert.True(LayoutDirectionEnumUtils.IsLayoutDirectionAllowed(LayoutDirection.ConnectionCenter, pointRule));
+            Assert.False(LayoutDirectionEnumUtils.IsLayoutDirectionAllowed(LayoutDirection.ConnectionCenter, lineRule));
         }
     }
 }
