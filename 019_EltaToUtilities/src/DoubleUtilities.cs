@@ -18,6 +18,14 @@ namespace EltaTo.Utilities
             return Math.Abs(a - b) <= tolerance;
         }
 
+        /// <summary>
+        /// a is more than b by more than the tolerance.
+        /// </summary>
+        public static bool IsMoreAndNotEqual(this double a, double b, double tolerance = Tolerance)
+        {
+            return a - b > tolerance;
+        }
+
         public static bool IsDoubleEqual(this double a, double b, double tolerance = Tolerance)
         {
             return IsDoublesEqual(a, b, tolerance);
