@@ -23,7 +23,7 @@ namespace EltaTo.ElementUtils
         /// <summary>
         /// The built-in category of the category; INVALID for none.
         /// </summary>
-        public static BuiltInCategory GetBuiltInCategory(Category category)
+        public static BuiltInCategory GetBuiltInCategory(this Category category)
         {
             return category == null ? BuiltInCategory.INVALID : Category.GetBuiltInCategory(category.Id);
         }

@@ -105,5 +105,13 @@ namespace EltaTo.ElementUtils
                 instance = false;
             return parameter;
         }
+
+        /// <summary>
+        /// The element's Mark (see ElementInfoUtils.GetMark).
+        /// </summary>
+        public static string GetMark(Element element)
+        {
+            return ElementInfoUtils.GetMark(element);
+        }
     }
 }

@@ -75,5 +75,61 @@ namespace EltaTo.Geometry
     {
       return c1 is Line l1 && c2 is Line l2 && System.Math.Abs(l1.Direction.Normalize().DotProduct(l2.Direction.Normalize())) < 1e-6;
     }
+
+    /// <summary>
+    /// The line through the same start along the same direction, without ends.
+    /// </summary>
+    public static Line MakeLineUnbound(this Line line)
+    {
+      return Line.CreateUnbound(line.IsBound ? line.GetEndPoint(0) : line.Origin, line.Direction);
+    }
+
+    /// <summary>
+    /// The direction perpendicular to the line nearest to up (up without its part along the
+    /// line), of length one; the zero vector when up runs along the line.
+    /// </summary>
+    public static XYZ GetPerpendicularVectorToCurveUp(this Line line, XYZ up)
+    {
+      var direction = line.Direction.Normalize();
+      var perpendicular = up - direction * direction.DotProduct(up);
+      return perpendicular.GetLength() < 1e-9 ? XYZ.Zero : perpendicular.Normalize();
+    }
+
+    /// <summary>
+    /// The line extended or trimmed so that its nearer end is at the point (a point on the line).
+    /// </summary>
+    public static Line ExtendLineToPoint(this Line line, XYZ point)
+    {
+      var moveStart = line.GetEndPoint(0).DistanceTo(point) < line.GetEndPoint(1).DistanceTo(point);
+      return NewLine(line, point, moveStart);
+    }
+
+    /// <summary>
+    /// The line extended to the point (a point on its line) when the point lies beyond an end,
+    /// or trimmed at it so that the part holding the clicked point remains. movedEnd is 0 when
+    /// the start was moved and 1 when the end was.
+    /// </summary>
+    public static Line ExtendLineToPoint(this Line line, XYZ point, XYZ clickedPoint, out int movedEnd)
+    {
+      var start = line.GetEndPoint(0);
+      var direction = (line.GetEndPoint(1) - start).Normalize();
+      var at = direction.DotProduct(point - start);
+      bool moveStart;
+      if (at <= 0)
+        moveStart = true;
+      else if (at >= line.Length)
+        moveStart = false;
+      else
+        moveStart = direction.DotProduct(clickedPoint - start) > at;
+      movedEnd = moveStart ? 0 : 1;
+      return NewLine(line, point, moveStart);
+    }
+
+    private static Line NewLine(Line line, XYZ point, bool moveStart)
+    {
+      var start = moveStart ? point : line.GetEndPoint(0);
+      var end = moveStart ? line.GetEndPoint(1) : point;
+      return start.DistanceTo(end) < 1e-9 ? null : Line.CreateBound(start, end);
+    }
   }
 }

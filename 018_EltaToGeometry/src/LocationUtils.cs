@@ -46,5 +46,24 @@ namespace EltaTo.Geometry
         {
             return element?.Location is LocationCurve;
         }
+
+        /// <summary>
+        /// The element's location line; null when the element is not placed by a straight line.
+        /// </summary>
+        public static Line GetLocationCurveLine(this Element element)
+        {
+            return (element?.Location as LocationCurve)?.Curve as Line;
+        }
+
+        /// <summary>
+        /// Moves the element onto the curve; false when the element is not placed by a curve.
+        /// </summary>
+        public static bool SetLocationCurveCurve(this Element element, Curve curve)
+        {
+            if (element?.Location is not LocationCurve location || curve == null)
+                return false;
+            location.Curve = curve;
+            return true;
+        }
     }
 }

@@ -81,7 +81,7 @@ namespace EltaTo.Geometry
         /// The vectors point the same way or opposite ways (unit vectors compared within the
         /// host's tolerance).
         /// </summary>
-        public static bool IsVectorsEqualAnySide(XYZ a, XYZ b)
+        public static bool IsVectorsEqualAnySide(this XYZ a, XYZ b)
         {
             var x = a.Normalize();
             var y = b.Normalize();

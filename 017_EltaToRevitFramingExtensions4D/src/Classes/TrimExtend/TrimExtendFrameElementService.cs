@@ -1,42 +1,29 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using EltaTo.CommonControls.Buttons;
-using EltaTo.CommonControls.PickButtons;
 using EltaTo.CommonControls.Properties;
-using EltaTo.Framing;
 using EltaTo.Geometry;
-using EltaTo.HostElements;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataCache;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing;
-using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingHoles;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update;
-using EltaTo.Revit.FramingExtensions4D.Classes.Panels;
 using EltaTo.Revit.FramingExtensions4D.Classes.Profile;
-using EltaTo.Revit.FramingExtensions4D.Classes.RecutElements;
 using EltaTo.Revit.FramingExtensions4D.Classes.Selection;
 using EltaTo.Revit.FramingExtensions4D.Classes.Selection.Filters.FrameElements;
 using EltaTo.Revit.FramingExtensions4D.Classes.Selection.Filters.NonFrameElements;
-using EltaTo.Revit.FramingExtensions4D.Classes.Tool;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
-using EltaTo.Revit.FramingExtensions4D.Classes.View3D;
 using EltaTo.Revit.FramingExtensions4D.Properties;
 using EltaTo.Revit.FramingExtensions4D.Views;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
-using test.ViewObjects.Framing;
 using EltaTo.Geometry;
 using Plane = Autodesk.Revit.DB.Plane;
 using Point = System.Windows.Point;
 using EltaTo.ElementUtils;
-using EltaTo.RevitElementFilters;
 using System.Runtime.CompilerServices;
 using Ac.Mui;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
-using EltaTo.BimCore.SortSystemModel;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.TrimExtend
 {

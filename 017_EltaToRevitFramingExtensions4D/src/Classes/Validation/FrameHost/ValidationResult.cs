@@ -1,6 +1,5 @@
 using System.ComponentModel ;
 using System.Runtime.CompilerServices ;
-using EltaTo.CommonControls.Filtering.ViewModel ;
 using EltaTo.ElementUtils ;
 using EltaTo.Wpf.Extensions.Base ;
 using CsvHelper.Configuration.Attributes ;
