@@ -42,6 +42,22 @@ namespace EltaTo.Utilities
         }
 
         /// <summary>
+        /// a is zero within the tolerance.
+        /// </summary>
+        public static bool IsZero(this double a, double tolerance = Tolerance)
+        {
+            return IsDoublesEqual(a, 0, tolerance);
+        }
+
+        /// <summary>
+        /// a is more than zero and not zero within the tolerance.
+        /// </summary>
+        public static bool IsMoreThenZero(this double a, double tolerance = Tolerance)
+        {
+            return a > 0 && !IsZero(a, tolerance);
+        }
+
+        /// <summary>
         /// a is less than b or equal to it within the tolerance.
         /// </summary>
         public static bool IsLessOrEqual(this double a, double b, double tolerance = Tolerance)
