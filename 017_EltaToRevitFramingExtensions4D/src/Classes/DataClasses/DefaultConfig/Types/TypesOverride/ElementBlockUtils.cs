@@ -5,7 +5,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Typ
     using System.Linq;
     using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
     using DefaultConfig;
-    using DefaultConfigExtension;
     using Plate;
     /// <summary>
     /// Collects the custom connection blocks configured for each part of a wall frame or opening
