@@ -1,9 +1,10 @@
 namespace EltaTo.Repository.Configuration
 {
     /// <summary>
-    /// A configuration that writes itself; a blank name means its own ConfigurationName.
+    /// A configuration kept in an XML file that writes itself; a blank name means its own
+    /// ConfigurationName.
     /// </summary>
-    public interface IXmlConfigurationWithPersistance<T>
+    public interface IXmlConfigurationWithPersistance<T> : IXmlConfiguration
     {
         bool Persist(string name = "");
     }

@@ -3,6 +3,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.CncNailing;
 using EltaTo.Revit.FramingExtensions4D.Forms.Converters;
 using EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.View;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.View;
+using UiGroupCaption = EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.View.UiGroupCaption;
 using EltaTo.Utilities;
 using System.Collections.Generic;
 using System.Linq;

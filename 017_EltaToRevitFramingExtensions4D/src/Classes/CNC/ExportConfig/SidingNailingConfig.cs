@@ -6,6 +6,7 @@ using EltaTo.CommonControls.Filtering.Implementations.Persistance;
 using EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.View;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.View;
+using UiGroupCaption = EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.View.UiGroupCaption;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
 using EltaTo.Wpf.Extensions.Base;
 using Autodesk.Revit.DB;
