@@ -5,6 +5,7 @@ using EltaTo.Common.ValueProviders.Implementations;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
 using EltaTo.Revit.FramingDimensioning.DataAccess.EntityRepository;
 using EltaTo.Revit.FramingDimensioning.DataAccess.Repositories;
+using EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Models;
 using EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ModelWrappers;
 using EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewModels;
 using Prism.Events;
@@ -68,6 +69,21 @@ namespace Program.Tests._017
             dialog.CancelCommand.Execute(null);
 
             Assert.Equal(linear.Id.ToString(), rule.DimensionType.Id);
+        }
+
+        [Fact]
+        public void RebarStylesAreChosenOneAtATimeAndCancelRestoresThem()
+        {
+            var filters = new RebarMeasureFilters { StyleStandard = true };
+            var wrapper = new RebarMeasureFiltersWrapper(filters);
+
+            wrapper.StyleStirrupTie = true;
+            Assert.True(filters.StyleStirrupTie);
+            Assert.False(filters.StyleStandard);
+
+            wrapper.RejectChanges();
+            Assert.True(filters.StyleStandard);
+            Assert.False(filters.StyleStirrupTie);
         }
     }
 }

@@ -39,7 +39,7 @@ public class RebarPresentationModeWithNoneComboboxVm : ComboBoxVm<RebarPresentat
     {
         // Item order here is the order shown in the list: All, then FirstLast, then Middle. Each
         // item's key is the enum name, and its label comes from localization with a fallback text.
-        AvailableItems = new ObservableCollection<Common.Model.DisplayModel<RebarPresentationMode>>
+        AvailableItems = new ObservableCollection<EltaTo.Common.Model.DisplayModel<RebarPresentationMode>>
         {
             new(
                 RebarPresentationMode.All.ToString(),
