@@ -35,5 +35,13 @@ namespace EltaTo.CollectionExtensions
         {
             return source == null || !source.Any();
         }
+
+        /// <summary>
+        /// True when the item equals one of the items given.
+        /// </summary>
+        public static bool In<T>(this T item, params T[] items)
+        {
+            return items.Contains(item);
+        }
     }
 }

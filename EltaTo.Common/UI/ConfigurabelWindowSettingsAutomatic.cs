@@ -6,6 +6,14 @@ namespace EltaTo.Common.UI
     public static class ConfigurabelWindowSettingsAutomatic
     {
         /// <summary>
+        /// Where a window with no saved place opens: its distance from the screen's left and top
+        /// edges.
+        /// </summary>
+        public const double DefaultWindowDistanceFromLeft = 50;
+
+        public const double DefaultWindowDistanceFromTop = 50;
+
+        /// <summary>
         /// Keeps the window's size and place in the settings file: they are restored from it when
         /// initializeViewFromGlobalSettings is set, and written back when the window closes.
         /// </summary>

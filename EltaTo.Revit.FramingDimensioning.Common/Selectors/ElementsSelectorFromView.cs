@@ -10,7 +10,7 @@ namespace EltaTo.Revit.FramingDimensioning.Common.Selectors
     /// The model elements visible in the provided view, and on request those of the linked models
     /// placed in its document.
     /// </summary>
-    public class ElementsSelectorFromView
+    public class ElementsSelectorFromView : IValueProvider<bool, IEnumerable<ElementOrLinkedElement>>
     {
         private readonly IProvider<View> _viewProvider;
 

@@ -1,4 +1,4 @@
-using EltaTo.Revit.MenuBuilder;
+using Tallenex.Revit.Menu;
 using System;
 using System.IO;
 using SoftwarePackage = Ac.Products.Package;

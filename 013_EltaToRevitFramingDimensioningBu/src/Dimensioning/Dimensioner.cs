@@ -7,7 +7,7 @@ namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Dimensioning
     /// Creates the dimension of a measurement in a view. DimensionType, when set, wins over the
     /// type carried by the measurement.
     /// </summary>
-    public class Dimensioner
+    public class Dimensioner : IDimensioner
     {
         public DimensionType DimensionType { get; set; }
 

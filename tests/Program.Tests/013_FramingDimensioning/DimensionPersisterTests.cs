@@ -6,6 +6,7 @@ using EltaTo.BimCore.Services.ElementProviders;
 using EltaTo.CollectionExtensions;
 using EltaTo.Common.ValueProviders.Implementations;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.DataRepositories;
+using EltaTo.Revit.FramingDimensioning.BusinessLogic.Factories;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Factories.Helpers;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Filters;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Manager;

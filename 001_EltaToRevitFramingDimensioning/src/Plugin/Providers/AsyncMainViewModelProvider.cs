@@ -1,11 +1,8 @@
 using EltaTo.Common.ValueProviders.Interfaces;
 using EltaTo.Revit.FramingDimensioning.Common.Executors;
-using EltaTo.Revit.FramingDimensioning.Common.Options;
 using EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewModels;
-using EltaTo.Revit.Package;
 using System.Windows;
 using Autodesk.Revit.UI;
-using EltaTo.UI;
 using EltaTo.Utilities.AppDomainUtils;
 using EltaTo.Common.ValueProviders.Implementations;
 using Ac.Mui;

@@ -10,10 +10,7 @@ using EltaTo.Revit.FramingDimensioning.BusinessLogic.Service;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Providers;
 using EltaTo.Revit.FramingDimensioning.DataAccess.Repositories;
 using EltaTo.Revit.FramingDimensioning.DataAccess.DimensionRepositories;
-using EltaTo.Revit.FramingDimensioning.DataAccess.Xml;
-using EltaTo.Revit.FramingDimensioning.DataAccess.Xml.schemes;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.DTOs;
-using EltaTo.Revit.FramingDimensioning.Common.UserProficiencySettings;
 using EltaTo.Common.ValueProviders.Interfaces;
 using EltaTo.Revit.FramingDimensioning.DataAccess.ConfigurationRepositories;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
@@ -23,7 +20,6 @@ using EltaTo.Revit.FramingDimensioning.BusinessLogic.Measure.ElementMeasurers;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Dimensioning;
 using EltaTo.Revit.FramingExtensions4D;
 using EltaTo.Revit.FramingExtensions4D.Classes.Dimensions;
-using EltaTo.Revit.FramingDimensioning.BusinessLogic.Providers.SchemaProviders;
 using EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Factories.TreeViewFactories;
 using EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Providers;
 using EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewModels;
@@ -198,11 +194,7 @@ public class ItemsProvider
         TextNoteTypesRepository = new(DocumentProvider.Provide());
         TextNoteParameterRepository = new(AvailableParameterFiltersRepository);
 
-        ElementMeasureBuilderByConfigFactory = new(
-            MeasureGroupRepository,
-            AvailableParameterFiltersRepository,
-            DocumentProvider,
-            ViewProvider);
+        ElementMeasureBuilderByConfigFactory = new();
 
         // The measurer is bound to the view that is active now; a later change of active view is
         // not seen by it.

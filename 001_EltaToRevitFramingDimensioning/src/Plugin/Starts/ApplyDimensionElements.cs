@@ -17,18 +17,15 @@ using EltaTo.Revit.FramingDimensioning.BusinessLogic.Measure.ElementMeasurers;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.DTOs;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Service;
-using EltaTo.Revit.FramingDimensioning.BusinessLogic.Service.Interfaces;
 using EltaTo.Revit.FramingDimensioning.Common.Messaging;
 using EltaTo.Revit.FramingDimensioning.Common.Pickers.Filters;
 using EltaTo.Revit.FramingDimensioning.DataAccess.DimensionRepositories;
 using EltaTo.Revit.FramingDimensioning.DataAccess.EntityRepository;
 using EltaTo.Revit.FramingDimensioning.Plugin.Providers;
-using EltaTo.Revit.FramingDimensioning.Plugin.Providers.Interfaces;
-using EltaTo.Revit.FramingDimensioning.Plugin.Providers.Providers;
 using EltaTo.Utilities.Extensions;
-using EltaTo.WorkshopDrawings.Model;
 using EltaTo.WorkshopDrawings.TextNote;
 using EltaTo.Common.ValueProviders.Interfaces;
+using EltaTo.ElementUtils;
 
 namespace EltaTo.Revit.FramingDimensioning.Plugin.Starts
 {
@@ -93,7 +90,7 @@ namespace EltaTo.Revit.FramingDimensioning.Plugin.Starts
 
             IList<Dimension> measures;
             IList<TextNote> textNotes;
-            // Starts null and is filled by the measurer through ref; the Any call further down
+            // Starts null and is filled by the measurer through out; the Any call further down
             // relies on the measurer setting it.
             IList<DimensionAndTag> tagsAndRelatedMeasure = null;
 
@@ -109,7 +106,7 @@ namespace EltaTo.Revit.FramingDimensioning.Plugin.Starts
 
                 var persister = new DimensionPersister(_measureConfiguration, itemsProvider.DimensionGroupRepository);
                 measures = itemsProvider.ElementMeasurerGeneric.MeasureElements(elementsToMeasure, elementMeasureBuilderByConfigFactory.Create(_measureConfiguration), measurementManagerFactory.Create(_measureConfiguration.Settings), itemsProvider.ParametersProvider
-                                                                                    , ref textNotes, ref tagsAndRelatedMeasure, true, true, true, null
+                                                                                    , out textNotes, out tagsAndRelatedMeasure, true, true, true, null
                                                                                     , _measureConfiguration.Settings.TotalMeasureDetails.MoveOutIntersectedDimensionText);
 
                 // The returned group ID links the text notes and tags saved next to this dimension

@@ -4,6 +4,7 @@ using EltaTo.Revit.FramingDimensioning.Common.Executors;
 using EltaTo.Revit.FramingDimensioning.Plugin.Providers;
 using EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Views;
 using EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewModels;
+using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.View.SmartDetailsErrorLogItem;
 using System;
 using System.Drawing;
 using System.IO;

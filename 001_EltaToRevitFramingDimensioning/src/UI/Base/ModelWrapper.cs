@@ -1,6 +1,7 @@
 using System;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.BaseUI;
 
 namespace EltaTo.Revit.FramingDimensioning.UI.Base;
 

@@ -1,4 +1,5 @@
-using EltaTo.Revit.FramingDimensioning.UI.Interfaces;
+using EltaTo.Common.UI.ViewInitialization;
+using EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.BaseUI;
 using System;
 
 namespace EltaTo.Revit.FramingDimensioning.UI.Base;

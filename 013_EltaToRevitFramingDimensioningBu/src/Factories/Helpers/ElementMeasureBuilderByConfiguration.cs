@@ -7,8 +7,10 @@ using EltaTo.Revit.FramingDimensioning.BusinessLogic.Measure;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Measure.Combination;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Measure.Combination.JoinBetweenTabs;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Measure.ElementMeasurers;
+using EltaTo.Revit.FramingDimensioning.BusinessLogic.Measure.MeasureStrategies.Diagonal;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.DTOs;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
+using EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Enumerations;
 
 namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Factories.Helpers
 {
@@ -16,7 +18,8 @@ namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Factories.Helpers
     /// Measures elements as a configuration says. Each element goes to the first rule that
     /// selects its category, and there to the tab of the way it lies in the view. Of that tab the
     /// horizontal and vertical details that are switched on give one measurement per element, or
-    /// one joined measurement for all the tab's elements when the details join them.
+    /// one joined measurement for all the tab's elements when the details join them. Diagonal
+    /// elements are measured as far as the diagonal strategy allows them.
     /// </summary>
     public class ElementMeasureBuilderByConfiguration : IElementMeasureBuilder
     {
@@ -44,7 +47,9 @@ namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Factories.Helpers
                 var ruleInfos = new List<MeasurementInfo>();
                 foreach (var tab in rule.MeasureDetails)
                 {
-                    var tabElements = ruleElements.Where(e => measurer.GetElementViewType(e.Instance) == tab.ViewType).ToList();
+                    var tabElements = ruleElements.Where(e => measurer.GetElementViewType(e.Instance) == tab.ViewType)
+                        .Where(e => tab.ViewType != ElementViewType.Diagonal || DiagonalElementMeasurementStrategy.AllowDiagonalElementsFilter(e.Instance))
+                        .ToList();
                     if (tabElements.Count == 0)
                         continue;
 

@@ -22,7 +22,7 @@ namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Measure.ElementMeasurer
     /// </summary>
     public class ElementMeasurerGeneric
     {
-        public ElementMeasurerGeneric(IMeasurer measurer, Dimensioner dimensioner, IProvider<View> viewProvider, IProvider<Document> documentProvider)
+        public ElementMeasurerGeneric(IMeasurer measurer, IDimensioner dimensioner, IProvider<View> viewProvider, IProvider<Document> documentProvider)
         {
             Measurer = measurer;
             Dimensioner = dimensioner;
@@ -42,7 +42,7 @@ namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Measure.ElementMeasurer
 
         public IMeasurer Measurer { get; }
 
-        public Dimensioner Dimensioner { get; }
+        public IDimensioner Dimensioner { get; }
 
         public IProvider<View> ViewProvider { get; }
 

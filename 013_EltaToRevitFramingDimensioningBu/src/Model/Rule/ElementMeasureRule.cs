@@ -13,5 +13,7 @@ namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule
 
         public DisplayModel DimensionType { get; set; } = new DisplayModel();
 
+        public CutsSettings CutsSettings { get; set; }
+
     }
 }

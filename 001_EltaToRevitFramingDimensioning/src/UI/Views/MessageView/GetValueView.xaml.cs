@@ -1,4 +1,4 @@
-using EltaTo.Revit.FramingDimensioning.UI.Interfaces;
+using EltaTo.Common.UI.ViewInitialization;
 using System.Windows;
 
 namespace EltaTo.Revit.FramingDimensioning.UI.Views.MessageView;

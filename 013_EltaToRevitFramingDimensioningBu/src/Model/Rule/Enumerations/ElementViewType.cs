@@ -1,7 +1,8 @@
 namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Enumerations
 {
     /// <summary>
-    /// The view in which a measure tab of a rule dimensions its elements.
+    /// The view in which a measure tab of a rule dimensions its elements; Top, Right, Bottom and
+    /// Left are the sides of an element that a tab may look at.
     /// </summary>
     public enum ElementViewType
     {
@@ -10,6 +11,10 @@ namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Enumerations
         Section,
         Diagonal,
         ParallelSection,
-        NearestElement
+        NearestElement,
+        Top,
+        Right,
+        Bottom,
+        Left
     }
 }

@@ -1,6 +1,7 @@
+using EltaTo.Revit.FramingDimensioning.BusinessLogic.Factories.Helpers;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
 
-namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Factories.Helpers
+namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Factories
 {
     public class ElementMeasureBuilderByConfigurationFactory : IElementMeasureBuilderFactory<MeasureConfiguration>
     {
