@@ -27,6 +27,9 @@ namespace Autodesk.Revit.DB
 
         public bool IsAnalyticalCategory => CategoryType == CategoryType.AnalyticalModel;
 
+        /// <summary>The categories of tags are the annotation categories named "...Tags".</summary>
+        public bool IsTagCategory => BuiltInCategory.ToString().EndsWith("Tags");
+
         public Material Material { get; set; }
 
         public static Category GetCategory(Document document, BuiltInCategory categoryId) => document.Settings.Categories.get_Item(categoryId);
