@@ -98,5 +98,13 @@ namespace EltaTo.Geometry
             return result == SetComparisonResult.Overlap || result == SetComparisonResult.Subset
                    || result == SetComparisonResult.Superset || result == SetComparisonResult.Equal;
         }
+
+        /// <summary>
+        /// The curves meet in any way (see IsIntersectingAnyWay).
+        /// </summary>
+        public static bool IsCurvesIntersectingInAnyWay(this Curve c1, Curve c2)
+        {
+            return IsIntersectingAnyWay(c1.Intersect(c2));
+        }
     }
 }

@@ -51,5 +51,19 @@ namespace EltaTo.Geometry
         {
             return new XYZ(Math.Min(a.X, b.X), Math.Min(a.Y, b.Y), Math.Min(a.Z, b.Z));
         }
+
+        public static double GetDistance(this XYZ a, XYZ b)
+        {
+            return a.DistanceTo(b);
+        }
+
+        /// <summary>
+        /// How far apart the points lie along the direction (a length, whatever the direction's
+        /// sense).
+        /// </summary>
+        public static double GetDistance(this XYZ a, XYZ b, XYZ direction)
+        {
+            return Math.Abs((b - a).DotProduct(direction.Normalize()));
+        }
     }
 }

@@ -106,5 +106,14 @@ namespace EltaTo.Geometry
                 return false;
             return a.Normalize().CrossProduct(b.Normalize()).GetLength() < 1e-6;
         }
+
+        /// <summary>
+        /// The vector points to the side the other one points to: the cosine of the angle between
+        /// them is more than the tolerance.
+        /// </summary>
+        public static bool IsVectorPointingToSide(this XYZ vector, XYZ side, double tolerance = 1e-6)
+        {
+            return vector.Normalize().DotProduct(side.Normalize()) > tolerance;
+        }
     }
 }

@@ -26,6 +26,14 @@ namespace EltaTo.Utilities
             return a - b > tolerance;
         }
 
+        /// <summary>
+        /// The part as a share of the whole (0.25 for a quarter); 0 for a zero whole.
+        /// </summary>
+        public static double GetAsPercentage(double part, double whole)
+        {
+            return Math.Abs(whole) <= Tolerance ? 0 : part / whole;
+        }
+
         public static bool IsDoubleEqual(this double a, double b, double tolerance = Tolerance)
         {
             return IsDoublesEqual(a, b, tolerance);
