@@ -12,5 +12,14 @@ namespace EltaTo.Geometry
         {
             return (element.Location as LocationCurve)?.Curve;
         }
+
+        /// <summary>
+        /// The start point of the element's location line; null when the element is not placed by
+        /// a curve.
+        /// </summary>
+        public static XYZ GetLocationCurvesStartPoint(this Element element)
+        {
+            return GetLocationCurveCurve(element)?.GetEndPoint(0);
+        }
     }
 }

@@ -9,6 +9,7 @@ namespace EltaTo.CommonControls.UI.TreeConfiguration.Classes
         Empty = 2,
         Ready = 3,
         Set = 4,
-        NewItem = 5
+        NewItem = 5,
+        BlueTheme = 6
     }
 }
