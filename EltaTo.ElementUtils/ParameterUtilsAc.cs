@@ -30,6 +30,30 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
+        /// The value of the element's parameter of that name as text: a text parameter's text, any
+        /// other's value as shown; "" when the element, the parameter or its value is missing.
+        /// </summary>
+        public static string GetParameterValueString(this Element element, string name)
+        {
+            return ValueString(GetParameter(element, name));
+        }
+
+        /// <summary>
+        /// The value of the element's built-in parameter as text, as for a parameter by name.
+        /// </summary>
+        public static string GetParameterValueString(this Element element, BuiltInParameter builtInParameter)
+        {
+            return ValueString(GetParameter(element, builtInParameter));
+        }
+
+        private static string ValueString(Parameter parameter)
+        {
+            if (parameter == null || !parameter.HasValue)
+                return "";
+            return (parameter.StorageType == StorageType.String ? parameter.AsString() : parameter.AsValueString()) ?? "";
+        }
+
+        /// <summary>
         /// The element's parameter of that name that is shared (shared set) or a project
         /// parameter (shared not set); null when there is none.
         /// </summary>

@@ -15,6 +15,12 @@ public class CNCElementCollection
     /// </summary>
     public const string FMSortMarkParameterName = "FM SortMark";
 
+    /// <summary>
+    /// Names of the parameters holding a member's CNC part name and part number.
+    /// </summary>
+    public const string CNCPartNameParameterName = "CNC Part Name";
+    public const string CNCPartNumberParameterName = "CNC Part Number";
+
     private readonly List<CncCommandInfo> _commandInfos;
 
     public CNCElementCollection(IEnumerable<CncCommandInfo> commandInfos)
@@ -35,7 +41,58 @@ public class CNCElementCollection
     /// </summary>
     public static string Get_FMSortMark(Element element)
     {
-        var parameter = element?.GetParameters(FMSortMarkParameterName).FirstOrDefault();
+        return GetText(element?.GetParameters(FMSortMarkParameterName).FirstOrDefault());
+    }
+
+    public static string GetCNCPartName(Element element)
+    {
+        return GetText(element?.GetParameters(CNCPartNameParameterName).FirstOrDefault());
+    }
+
+    /// <summary>
+    /// The CNC part name, or the element's id when it has none.
+    /// </summary>
+    public static string GetCNCPartNameOrId(Element element)
+    {
+        return OrId(GetCNCPartName(element), element);
+    }
+
+    public static string GetCNCPartNumber(Element element)
+    {
+        return GetText(element?.GetParameters(CNCPartNumberParameterName).FirstOrDefault());
+    }
+
+    /// <summary>
+    /// The CNC part number, or the element's id when it has none.
+    /// </summary>
+    public static string GetCNCPartNumberOrId(Element element)
+    {
+        return OrId(GetCNCPartNumber(element), element);
+    }
+
+    /// <summary>
+    /// The name of the project the element is in (its project information); "" when there is none.
+    /// </summary>
+    public static string GetProjectName(Element element)
+    {
+        return GetText(element?.Document?.ProjectInformation?.get_Parameter(BuiltInParameter.PROJECT_NAME));
+    }
+
+    /// <summary>
+    /// The project name, or the element's id when the project has none.
+    /// </summary>
+    public static string GetProjectNameOrId(Element element)
+    {
+        return OrId(GetProjectName(element), element);
+    }
+
+    internal static string OrId(string value, Element element)
+    {
+        return string.IsNullOrWhiteSpace(value) && element != null ? element.Id.ToString() : value;
+    }
+
+    internal static string GetText(Parameter parameter)
+    {
         if (parameter == null || !parameter.HasValue)
         {
             return "";

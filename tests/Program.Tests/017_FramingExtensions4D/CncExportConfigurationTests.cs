@@ -1,5 +1,11 @@
+using System.Collections.Generic;
 using System.Linq;
+using Autodesk.Revit.DB;
 using EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig;
+using EltaTo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig.NamingItem;
+using EltaTo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig.NamingItem.CNCItems;
+using EltaTo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig.NamingRules;
+using EltaTo.Wpf.Extensions.ObservableCollections;
 using Xunit;
 
 namespace Program.Tests._017
@@ -32,6 +38,29 @@ namespace Program.Tests._017
             Assert.Equal(new[] { NailerMarkingSide.Both, NailerMarkingSide.Left, NailerMarkingSide.Right }, vertical.AvailableMarkingSides.ToArray());
             Assert.Equal(new[] { NailerMarkingSide.Both, NailerMarkingSide.Bottom, NailerMarkingSide.Top }, horizontal.AvailableMarkingSides.ToArray());
             Assert.Equal("-", ((MarkingLayerType)7).GetPossition());
+        }
+    
+
+        [Fact]
+        public void AMembersCncNameIsPutTogetherFromItsRuleWithTheIdStandingInForAMissingProjectNumber()
+        {
+            var doc = new Document();
+            doc.ProjectInformation.get_Parameter(BuiltInParameter.PROJECT_NAME).Set("Hillside");
+            var stud = new Element(doc);
+            stud.AddParameter(new InternalDefinition("FM SortMark", SpecTypeId.String.Text), StorageType.String).Set("12");
+#pragma warning disable CS0618
+            var rule = new NamingRule
+            {
+                RuleItems = new TrulyObservableCollection<INamingItem>(new List<INamingItem>
+                {
+                    new ProjectNameNI { Suffix = "_" }, new FmSortMarkNI { Prefix = "S-" }, new ProjectNumberNI { Prefix = "/" }
+                })
+            };
+#pragma warning restore CS0618
+
+            Assert.Equal("Hillside_S-12/" + stud.Id, rule.GenerateName(stud));
+            Assert.True(new ProjectNumberNI().IsValueEmpty(stud));
+            Assert.False(new FmSortMarkNI().IsValueEmpty(stud));
         }
     }
 }
