@@ -35,5 +35,26 @@ namespace EltaTo.CollectionExtensions
         {
             return source == null || !source.Any();
         }
+
+        /// <summary>
+        /// True when the item equals one of the items given.
+        /// </summary>
+        public static bool In<T>(this T item, params T[] items)
+        {
+            return items.Contains(item);
+        }
+
+        /// <summary>
+        /// The items in their order, leaving out each one whose key an earlier item had.
+        /// </summary>
+        public static IEnumerable<T> DistinctByExt<T, TKey>(this IEnumerable<T> source, Func<T, TKey> keySelector, IEqualityComparer<TKey> comparer = null)
+        {
+            var seen = new HashSet<TKey>(comparer ?? EqualityComparer<TKey>.Default);
+            foreach (var item in source)
+            {
+                if (seen.Add(keySelector(item)))
+                    yield return item;
+            }
+        }
     }
 }
