@@ -14,6 +14,15 @@ namespace EltaTo.Geometry
         }
 
         /// <summary>
+        /// The start point of the element's location line; null when the element is not placed by
+        /// a curve.
+        /// </summary>
+        public static XYZ GetLocationCurvesStartPoint(this Element element)
+        {
+            return GetLocationCurveCurve(element)?.GetEndPoint(0);
+        }
+
+        /// <summary>
         /// The unit direction, start to end, of the element's location line; null when the element
         /// is not placed by a straight line.
         /// </summary>
