@@ -7,6 +7,7 @@ using EltaTo.Common.ValueProviders.Implementations;
 using EltaTo.Common.ValueProviders.Interfaces;
 using EltaTo.Repository.Repositories.Interfaces;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Config;
+using EltaTo.Revit.FramingDimensioning.DataAccess.EntityRepository;
 using EltaTo.Utilities.SerializationUtils;
 
 namespace EltaTo.Revit.FramingDimensioning.DataAccess.ConfigurationRepositories
@@ -16,7 +17,7 @@ namespace EltaTo.Revit.FramingDimensioning.DataAccess.ConfigurationRepositories
     /// folder is asked for on each use, so a provider may point it elsewhere later; it is made on
     /// the first save. Files that hold no configuration of the type are passed over.
     /// </summary>
-    public class ConfigurationFileRepository<T> : IGetRepositoryWithMaybe<T>, IGetRepositoryWithId<T> where T : class, IConfiguration
+    public class ConfigurationFileRepository<T> : IGetRepositoryWithMaybe<T>, IGetRepositoryWithId<T>, ISaveRepository<T> where T : class, IConfiguration
     {
         private const string Extension = ".xml";
 

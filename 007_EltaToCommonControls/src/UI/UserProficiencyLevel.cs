@@ -1,9 +1,10 @@
 namespace EltaTo.CommonControls.UI {
     /// <summary>
-    /// User skill level, Basic or Advanced.
+    /// User skill level: Basic, Advanced or Professional.
     /// </summary>
     public enum UserProficiencyLevel {
         Basic,
-        Advanced
+        Advanced,
+        Professional
     }
 }
