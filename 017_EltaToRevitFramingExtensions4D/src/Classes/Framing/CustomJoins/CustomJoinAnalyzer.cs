@@ -6,13 +6,9 @@ using Autodesk.Revit.DB;
 using EltaTo.Geometry;
 using System;
 using System.Collections.Generic;
-using EltaTo.CommonControls.CommonHypers;
 using System.Linq;
-using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Extensions;
 using EltaTo.Geometry.Comparers;
-using EltaTo.GeometryAnalyzer.Results;
 using static EltaTo.Revit.FramingExtensions4D.Classes.Utils.WallUtilityMethods;
-using EltaTo.BimCore.WallUtilitites.Profile;
 using EltaTo.CompoundStructureExtensions.Utilities;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins

@@ -2,7 +2,6 @@ using System;
 using Autodesk.Revit.DB;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Mark;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewModel;
-using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingConfigurations.FramingConfigurationFinding;
 using System.Linq;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using System.Collections.Generic;

@@ -12,11 +12,9 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using EltaTo.Revit.FramingExtensions4D.Classes.Profile;
 using EltaTo.Revit.FramingExtensions4D.Classes.Split;
 using Autodesk.Revit.DB;
-using Pen = EltaTo.Revit.FramingExtensions4D.Classes.Creator.Pen;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.CompoundStructureExtensions.Utilities;
 using EltaTo.ProgressBar;
-using EltaTo.Revit.Extentions.Action.Utils;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins
 {

@@ -1,4 +1,3 @@
-using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingConfigurations.FramingConfigurationFinding;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;

@@ -11,15 +11,9 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Profile;
 using EltaTo.Revit.FramingExtensions4D.Classes.Split;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using Autodesk.Revit.DB;
-using Pen = EltaTo.Revit.FramingExtensions4D.Classes.Creator.Pen;
 using EltaTo.CompoundStructureExtensions.Utilities;
 using EltaTo.ProgressBar;
-using EltaTo.Revit.Extentions.Action.Utils;
-using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.FamilySymbols.Profile.Timber.Material;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
-using EltaTo.Revit.FramingExtensions4D.Classes.CustomWalls;
-using EltaTo.Revit.Extentions.Action.ElementsServices;
-using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingPlanning.Vector;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins
 {

@@ -15,7 +15,6 @@ using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.DB;
 using System;
 using System.Linq;
-using static EltaTo.Revit.Extentions.RevitUtils.ElementAndDocument.Comparer.ElementDocumentComparer;
 using EltaTo.Utilities;
 using EltaTo.Geometry;
 using EltaTo.CollectionExtensions;

@@ -1,9 +1,7 @@
 using Autodesk.Revit.DB;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Studs;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs;
-using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.BuiltInUpdates.Ridges;
 using EltaTo.Geometry;
 using EltaTo.ElementUtils.StorageClasses;
 

@@ -1,3 +1,8 @@
+using EltaTo.CollectionExtensions;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
+using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
+
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins.Migrate.Opening
 {
 	using System.Linq;

@@ -8,7 +8,6 @@ using EltaTo.Revit.FramingExtensions4D.Frame;
 using EltaTo.WorkshopDrawings.Model;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
-using GeometryUtils = EltaTo.Geometry.GeometryUtils;
 using PointUtils = EltaTo.Geometry.PointUtils;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs.Calculator.Bounds;

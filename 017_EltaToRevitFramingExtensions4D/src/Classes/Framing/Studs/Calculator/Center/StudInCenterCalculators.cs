@@ -2,10 +2,8 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Allign;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils.Comparers;
 using EltaTo.Revit.FramingExtensions4D.Frame;
-using EltaTo.SplitExtentions.Core.Classes;
 using EltaTo.Utilities;
 using Autodesk.Revit.DB;
-using GeometryUtils = EltaTo.Geometry.GeometryUtils;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs.Calculator.Center;
 

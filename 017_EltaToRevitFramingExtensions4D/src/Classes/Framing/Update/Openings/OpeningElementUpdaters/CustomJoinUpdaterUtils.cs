@@ -1,7 +1,6 @@
 using System.Collections.Generic; 
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
-using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Base.Settings;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewModel;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;

@@ -1,3 +1,15 @@
+using Autodesk.Revit.DB;
+using EltaTo.Geometry;
+using EltaTo.Revit.Extentions.Calculate.Intersections;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Plate.Segments;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.Services.Miter;
+using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
+using EltaTo.Revit.FramingExtensions4D.Classes.Split;
+using EltaTo.Utilities;
+
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.CreateUpdate;
 /// <summary>
 /// Brings the bottom plate or bottom pad segments of one frame in line with a needed profile model,

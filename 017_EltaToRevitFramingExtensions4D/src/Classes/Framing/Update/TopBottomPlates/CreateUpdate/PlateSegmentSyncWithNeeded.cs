@@ -1,4 +1,6 @@
 using EltaTo.ElementUtils;
+using Autodesk.Revit.DB;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.CreateUpdate;
 public class PlateSegmentSyncWithNeeded

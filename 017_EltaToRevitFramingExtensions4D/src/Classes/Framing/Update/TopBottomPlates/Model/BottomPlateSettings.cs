@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.CustomTypes;
 using EltaTo.Wpf.Extensions.ObservableCollections;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.Model;

@@ -1,7 +1,6 @@
 using Autodesk.Revit.DB;
 using System.Linq;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.CustomTypes;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Plate;

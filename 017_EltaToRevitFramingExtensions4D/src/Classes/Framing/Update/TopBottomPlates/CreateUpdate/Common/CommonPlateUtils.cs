@@ -1,27 +1,15 @@
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using EltaTo.Geometry;
-using EltaTo.Globals;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Plate;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
-using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Creation;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
-using EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins.Extensions;
-using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Joins;
-using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Joins.VJoins.JoiningScenarios;
-using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Render;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs;
-using EltaTo.Revit.FramingExtensions4D.Classes.Global;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Frame;
-using EltaTo.Revit.FramingExtensions4D.FramingExtensions.Core.Custom;
-using EltaTo.Revit.FramingExtensions4D.FramingExtensions.Core.Extensions.Custom;
-using EltaTo.Revit.FramingExtensions4D.FramingExtensions.Core.Framing.FrameViewStuds;
-using EltaTo.Revit.FramingExtensions4D.FramingExtensions.Core.Mark;
 using System;
-using static EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Openings.OpeningsFindService;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.CreateUpdate.Common
 {

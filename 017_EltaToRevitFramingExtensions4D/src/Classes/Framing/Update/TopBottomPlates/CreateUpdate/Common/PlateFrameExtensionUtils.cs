@@ -2,14 +2,9 @@ using Autodesk.Revit.DB;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Plate;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Studs;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
-using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Joins;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs;
-using EltaTo.Revit.FramingExtensions4D.Classes.Global;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
-using EltaTo.Revit.FramingExtensions4D.FramingExtensions.Core.Custom;
-using EltaTo.Revit.FramingExtensions4D.FramingExtensions.Core.ViewConfigurationSettings;
 using EltaTo.Utilities;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.CreateUpdate.Common

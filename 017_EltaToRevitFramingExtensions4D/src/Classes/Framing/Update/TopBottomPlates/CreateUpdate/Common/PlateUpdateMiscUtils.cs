@@ -1,5 +1,9 @@
 using EltaTo.Geometry;
 using System.Runtime.Versioning;
+using Autodesk.Revit.DB;
+using EltaTo.ElementUtils;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.CreateUpdate.Common;
 

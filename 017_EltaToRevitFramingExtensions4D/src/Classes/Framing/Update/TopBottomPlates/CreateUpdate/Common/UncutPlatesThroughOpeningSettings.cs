@@ -1,3 +1,8 @@
+using Autodesk.Revit.DB;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
+using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
+
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.CreateUpdate.Common;
 
 /// <summary>

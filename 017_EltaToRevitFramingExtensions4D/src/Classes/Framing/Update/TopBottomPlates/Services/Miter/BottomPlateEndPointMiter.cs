@@ -1,7 +1,5 @@
 using Autodesk.Revit.DB;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.TotalFrameExtensions;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Plate.GeometryCreation.Strategies.MiterStrategies;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Plate.Segments;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Ridges;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;

@@ -1,12 +1,8 @@
 using Autodesk.Revit.DB;
-using EltaTo.Common.ExceptionHandling;
-using EltaTo.Common.Messages;
 using EltaTo.ElementUtils;
-using EltaTo.ElementUtils.Create.Create;
 using EltaTo.Geometry;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.TotalFrameExtensions;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Plate.Segments;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Ridges;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;

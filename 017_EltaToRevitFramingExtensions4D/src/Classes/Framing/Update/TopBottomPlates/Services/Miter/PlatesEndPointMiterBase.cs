@@ -10,7 +10,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Plate;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
-using EltaTo.Revit.FramingExtensions4D.Commands.Ridges;
 using EltaTo.Revit.FramingExtensions4D.Frame;
 
 public class PlatesEndPointMiterBase

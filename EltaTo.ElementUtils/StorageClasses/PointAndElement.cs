@@ -1,0 +1,26 @@
+using Autodesk.Revit.DB;
+
+namespace EltaTo.ElementUtils.StorageClasses
+{
+    /// <summary>
+    /// A point where a line met an element (a member, a plate, or an opening edge when the element
+    /// is null), and whether a member placed there must survive the opening protection boxes.
+    /// </summary>
+    public class PointAndElement
+    {
+        public PointAndElement(XYZ point, Element element,
+            bool doNotDeleteElementCreatedInThisPositionByOpeningProtectionBoxes = false)
+        {
+            Point = point;
+            Element = element;
+            DoNotDeleteElementCreatedInThisPositionByOpeningProtectionBoxes =
+                doNotDeleteElementCreatedInThisPositionByOpeningProtectionBoxes;
+        }
+
+        public XYZ Point { get; set; }
+
+        public Element Element { get; set; }
+
+        public bool DoNotDeleteElementCreatedInThisPositionByOpeningProtectionBoxes { get; set; }
+    }
+}
