@@ -5,6 +5,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using EltaTo.Revit.FramingExtensions4D.Frame;
 using EltaTo.Revit.FramingExtensions4D.FramingJoins;
+using EltaTo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins.Migrate.FrameJoins;
 
