@@ -1,4 +1,3 @@
-using EltaTo.BimCore.DataExchange.CommonTypes.Enums;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using System.Linq;
 using Autodesk.Revit.DB;

@@ -8,7 +8,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils.FrameElements.Limits;
-using EltaTo.Revit.FramingExtensions4D.FormatedString;
 using Autodesk.Revit.DB;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.FramingClasses

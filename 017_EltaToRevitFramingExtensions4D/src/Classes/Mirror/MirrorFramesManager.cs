@@ -1,7 +1,6 @@
 using EltaTo.CollectionExtensions;
 using EltaTo.ElementUtils;
 using EltaTo.Geometry;
-using EltaTo.Revit.FramingExtensions4D.Classes.Analysis.Frame;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Mark;

@@ -14,7 +14,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
 using EltaTo.Revit.FramingExtensions4D.Classes.Profile;
 using EltaTo.Revit.FramingExtensions4D.Classes.Selection;
 using EltaTo.Revit.FramingExtensions4D.Classes.Services.Search;
-using EltaTo.Revit.FramingExtensions4D.Classes.Split.PlateSplit;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;

@@ -1,7 +1,5 @@
 using EltaTo.Geometry;
-using EltaTo.OperationResults;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
-using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Support;
 using EltaTo.Utilities;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;

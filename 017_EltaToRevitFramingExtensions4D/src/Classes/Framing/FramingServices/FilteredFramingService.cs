@@ -5,7 +5,6 @@ using EltaTo.CommonControls.UI.MessageBoxEx;
 using EltaTo.ElementUtils;
 using EltaTo.ProgressBar;
 using EltaTo.Repository;
-using EltaTo.Repository.Revit.FramingExtensions4D;
 using EltaTo.Revit.FramingExtensions4D.Classes.Actions;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;

@@ -5,10 +5,7 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 using System.Windows.Controls;
-using EltaTo.CommonControls.Messages;
-using EltaTo.CommonControls.Utils;
 using EltaTo.Revit.Extentions.Utilities;
-using EltaTo.Revit.FramingExtensions4D.Classes.Cache.Additional;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
@@ -23,9 +20,7 @@ using EltaTo.DataAnalytics.GoogleAnalytics;
 
 using Tallenex.Revit.Framing4D.UI.ViewModels.FrameHostTypes;
 using System.Windows.Forms;
-using EltaTo.Geometry.LCStructures;
 using EltaTo.Revit.FramingExtensions4D.Classes.XmlConfigurations;
-using EltaTo.Repository.WPF;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 

@@ -12,7 +12,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Types.TypesOverride;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 using EltaTo.Revit.FramingExtensions4D.Classes.Profile;
-using EltaTo.Revit.FramingExtensions4D.Classes.Windows.RuleCheck.Validators;
 using EltaTo.Revit.FramingExtensions4D.Classes.XmlConfigurations;
 using EltaTo.Revit.FramingExtensions4D.Classes.Configuration.ConfigurationFilters;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Host;

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System;
 
 
-using EltaTo.CommonControls.Utils;
 using EltaTo.ElementUtils;
 using EltaTo.Revit.Extentions.InsertElements;
 using EltaTo.ProgressBar;

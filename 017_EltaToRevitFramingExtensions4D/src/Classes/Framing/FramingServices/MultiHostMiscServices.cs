@@ -29,7 +29,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Symbols;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update;
 using EltaTo.Revit.FramingExtensions4D.Classes.Selection;
-using EltaTo.Revit.FramingExtensions4D.Classes.Selection.Enums;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Classes.XmlConfigurations;
 using EltaTo.Revit.FramingExtensions4D.Forms;

@@ -10,7 +10,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Services.GetFrameElement.FetchSet
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using Autodesk.Revit.DB;
 using EltaTo.Geometry;
-using EltaTo.Revit.FramingExtensions4D.Utils.Extensions;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 

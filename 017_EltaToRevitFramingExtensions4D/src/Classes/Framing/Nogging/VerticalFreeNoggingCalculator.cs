@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
-using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.BaseCalculations;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewModel;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
 using EltaTo.Revit.FramingExtensions4D.Classes.Services.GetFrameElement.FetchSettings;

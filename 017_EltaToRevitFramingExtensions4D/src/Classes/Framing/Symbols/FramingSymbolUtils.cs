@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
-using EltaTo.CommonManagers;
 using EltaTo.Revit.Extentions.Forms;
 using EltaTo.Revit.Extentions.Utilities;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Symbols.NameGeneration;

@@ -6,11 +6,9 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Framing;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update;
 
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs;
-using EltaTo.Revit.FramingExtensions4D.Classes.Features;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FrameIntersections;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Openings;
-using EltaTo.Revit.FramingExtensions4D.Classes.Features.Numbering;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripples.Bottom;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripples.Top;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Extend;

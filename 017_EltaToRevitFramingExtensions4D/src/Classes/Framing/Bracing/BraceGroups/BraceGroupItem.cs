@@ -4,7 +4,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing.Brace;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
 using EltaTo.Revit.FramingExtensions4D.Frame;
-using EltaTo.Revit.FramingExtensions4D.ViewModel.Commands;
 using Autodesk.Revit.DB;
 using System.Xml.Serialization;
 

@@ -1,7 +1,6 @@
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing.Brace;
-using EltaTo.Revit.FramingExtensions4D.ViewModel.Commands;
 using System;
 using Autodesk.Revit.DB;
 using System.Xml.Serialization;

@@ -6,7 +6,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing.Brace;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
 using EltaTo.Revit.FramingExtensions4D.Frame;
 using EltaTo.Revit.MenuBuilder.Models;
-using EltaTo.Wpf.Extensions.Wizardes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using System.Windows;

@@ -4,13 +4,11 @@ using System.Linq;
 using Ac.Mui;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using EltaTo.CommonControls.MessageBox;
 using EltaTo.Common.ValueProviders.Implementations;
 using EltaTo.Common.ValueProviders.Interfaces;
 using EltaTo.ElementUtils;
 using EltaTo.ProgressBar;
 using EltaTo.Revit.Extentions.InsertElements;
-using EltaTo.Revit.FramingDimensioning.Common.Providers;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Cut
 {

@@ -12,7 +12,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Selection;
 using EltaTo.Common.ValueProviders.Interfaces;
 using EltaTo.ElementUtils;
 using EltaTo.Repository.Repositories.Interfaces;
-using EltaTo.Revit.FramingDimensioning.Common.Providers;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.FrameSupport
 {

@@ -4,7 +4,6 @@ using EltaTo.CollectionExtensions;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds.T;
-using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Nogging.Bays;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 

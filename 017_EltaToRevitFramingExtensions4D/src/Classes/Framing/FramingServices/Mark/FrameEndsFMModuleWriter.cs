@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
-using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Nogging.Bays;
 using EltaTo.Revit.FramingExtensions4D.FramingJoins;
 using EltaTo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 

@@ -28,7 +28,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Services;
 using EltaTo.Revit.FramingExtensions4D.Classes.Split;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using Autodesk.Revit.DB.Structure;
-using TotalFrameExtensionMethods = EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.TotalFrameExtensionMethods;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Mark
 {
@@ -75,7 +74,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Mark
         /// </summary>
         public FrameMarker(TotalFrame frame, FramingHost frameHost, CompoundStructureLayerInfo mainLayer) : this(frameHost)
         {
-            _markConf = MarkConfig.GetConfig(TotalFrameExtensionMethods.GetConfigurationType(frame), frameHost, mainLayer);
+            _markConf = MarkConfig.GetConfig(frame.GetConfigurationType(), frameHost, mainLayer);
             _frameHostMark = frameHost.DirectFrameHost.GetMark();
             _frameConfiguration = frame.CommonWallFrameInfo.InitialConfigurationName;
             _copyParameters = frame.CommonWallFrameInfo.ToolsSettings.CopyParametersFromHost;

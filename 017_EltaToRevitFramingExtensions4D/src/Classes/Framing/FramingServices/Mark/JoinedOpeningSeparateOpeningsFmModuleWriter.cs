@@ -2,8 +2,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings;
-using EltaTo.Revit.FramingExtensions4D.Tools.SewJoins;
-using EltaTo.Revit.FramingExtensions4D.Tools.SheduleViews.Parameters.FmStandard;
 using Autodesk.Revit.DB;
 using System.Collections.Generic;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.FrameModules;

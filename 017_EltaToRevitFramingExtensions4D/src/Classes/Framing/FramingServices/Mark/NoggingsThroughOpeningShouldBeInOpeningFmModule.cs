@@ -3,9 +3,7 @@ using Ac.Products;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.CrossModules;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.TightMountHardware;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Mark
 {

@@ -1,7 +1,6 @@
 using EltaTo.Geometry;
 using EltaTo.GeometryAnalyzer.ValueObjects;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewElements.Services;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;

@@ -12,7 +12,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Settings;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs.Calculator;
-using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Ridges.DeleteRidge;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.CreateUpdate;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.Services.Miter;

@@ -8,7 +8,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.OpeningEl
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using Autodesk.Revit.DB;
 using EltaTo.ElementUtils.StorageClasses;
-using EltaTo.Revit.FramingExtensions4D.Classes.Features;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripples.Top;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewModel;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;

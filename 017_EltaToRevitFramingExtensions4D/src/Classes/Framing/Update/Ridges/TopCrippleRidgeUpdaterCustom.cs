@@ -3,7 +3,6 @@ using EltaTo.ElementUtils.StorageClasses;
 using EltaTo.Geometry;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
-using EltaTo.Revit.FramingExtensions4D.Classes.Features;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings;

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Xml.Serialization;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Common;
-using EltaTo.Repository.Base.JsonFileRepositories;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.FrameSupport.Model
 {

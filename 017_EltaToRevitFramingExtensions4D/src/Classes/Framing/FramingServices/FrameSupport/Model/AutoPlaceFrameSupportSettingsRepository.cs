@@ -1,7 +1,6 @@
 using EltaTo.Wpf.Preload;
 using EltaTo.Common;
 using EltaTo.CollectionExtensions;
-using EltaTo.Repository.Base.JsonFileRepositories;
 using EltaTo.Repository.Repositories.Interfaces;
 using EltaTo.Utilities;
 

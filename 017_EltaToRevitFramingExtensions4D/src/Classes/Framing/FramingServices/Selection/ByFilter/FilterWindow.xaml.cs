@@ -2,7 +2,6 @@ using System.Windows;
 using EltaTo.BimCore.Filtering;
 using EltaTo.Common.Filtering.Implementations;
 using EltaTo.Common.Filtering.Interfaces;
-using EltaTo.CommonControls.FilterControl;
 using EltaTo.ElementExtentions;
 using EltaTo.Wpf.Preload;
 using Autodesk.Revit.DB;

@@ -1,8 +1,6 @@
 using EltaTo.BimCore.Filtering;
-using EltaTo.BimCore.Services.ElementFilterProviders;
 using EltaTo.Common.Filtering.Implementations;
 using EltaTo.Common.Filtering.Interfaces;
-using EltaTo.CommonControls.FilterControl;
 using EltaTo.ElementExtentions;
 using EltaTo.ElementUtils.PartUtilities;
 using EltaTo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate;

@@ -1,0 +1,9 @@
+namespace EltaTo.Revit.FramingExtensions4D.NewFolder
+{
+	/// <summary>
+	/// A layer of a host type as the layer lists show and keep it.
+	/// </summary>
+	public interface IHostObjectLayerInfo
+	{
+	}
+}
