@@ -25,7 +25,7 @@ namespace EltaTo.CompoundStructureExtensions.Utilities
         /// structure (a curtain wall) gives one virtual layer as wide as the type; in the framing
         /// tool the list starts and ends with the additional external and internal virtual layers.
         /// </summary>
-        public static List<CompoundStructureLayerInfo> GetAllLayers(HostObjAttributes hostType)
+        public static List<CompoundStructureLayerInfo> GetAllLayers(this HostObjAttributes hostType)
         {
             var result = new List<CompoundStructureLayerInfo>();
             if (hostType == null)

@@ -2,7 +2,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using System.Linq;
 using Autodesk.Revit.DB;
 using System.Collections.Generic;
-using static EltaTo.Revit.FramingExtensions4D.Frame.BeamConfiguration;
 using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
 using System;
 using EltaTo.CompoundStructureExtensions.Utilities;

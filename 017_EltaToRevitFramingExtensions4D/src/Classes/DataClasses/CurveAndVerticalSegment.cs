@@ -8,13 +8,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses
     /// segment and the element it comes from and the opening it belongs to; the nogging steps
     /// lay the noggings between such curves.
     /// </summary>
-    public class CurveAndVerticalSegment
+    public class CurveAndVerticalSegment : CurveAndSegmentBase
     {
         public CurveAndVerticalSegment(Curve curve, VerticalFrameSegment segment, Element element, string openingUid, string joinedOpeningUid)
+            : base(curve, element)
         {
-            C = curve;
             Seg = segment;
-            Element = element;
             OpeningUid = openingUid;
             JoinedOpeningUid = joinedOpeningUid;
         }
@@ -39,11 +38,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses
         {
         }
 
-        public Curve C { get; set; }
-
         public VerticalFrameSegment Seg { get; set; }
 
-        public Element Element { get; set; }
+        /// <summary>
+        /// A mark of what the curve stands for among the segment's curves, handed on with the
+        /// segment to what the curve meets.
+        /// </summary>
+        public string Tag { get; set; }
 
         public string OpeningUid { get; set; }
 

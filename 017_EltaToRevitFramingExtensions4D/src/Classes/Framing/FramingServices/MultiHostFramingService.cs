@@ -40,7 +40,6 @@ using EltaTo.Revit.FramingExtensions4D.Forms;
 using EltaTo.Utilities.AppDomainUtils;
 using EltaTo.Utilities.Extensions;
 
-using FrameLayers;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using Autodesk.Revit.UI.Events;
 using Ac.Mui;

@@ -5,7 +5,6 @@ using System.Windows;
 using Ac.Mui;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using UI = Autodesk.Revit.UI;
 using EltaTo.CommonControls.UI.GetValueViews;
 using EltaTo.Common.UI;
 using EltaTo.DataAnalytics.GoogleAnalytics;
@@ -35,6 +34,8 @@ using EltaTo.Revit.FramingExtensions4D.Forms;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
 {
+    using UI = Autodesk.Revit.UI;
+
     public static class MultiHostMiscServices
     {
         #region OpenFramingConfigurationWindow
