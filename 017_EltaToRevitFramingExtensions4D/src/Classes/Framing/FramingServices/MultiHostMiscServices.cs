@@ -5,7 +5,6 @@ using System.Windows;
 using Ac.Mui;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using UI = Autodesk.Revit.UI;
 using EltaTo.CommonControls.UI.GetValueViews;
 using EltaTo.Common.UI;
 using EltaTo.DataAnalytics.GoogleAnalytics;
@@ -29,13 +28,14 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Symbols;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update;
 using EltaTo.Revit.FramingExtensions4D.Classes.Selection;
-using EltaTo.Revit.FramingExtensions4D.Classes.Selection.Enums;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Classes.XmlConfigurations;
 using EltaTo.Revit.FramingExtensions4D.Forms;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
 {
+    using UI = Autodesk.Revit.UI;
+
     public static class MultiHostMiscServices
     {
         #region OpenFramingConfigurationWindow
