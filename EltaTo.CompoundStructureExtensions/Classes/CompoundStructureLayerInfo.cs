@@ -50,6 +50,44 @@ namespace EltaTo.CompoundStructureExtensions.Classes
         /// </summary>
         internal double DepthFromExterior { get; set; }
 
+        /// <summary>
+        /// Number of the layer as the type's structure lists it, from 1 at the exterior.
+        /// </summary>
+        public int LayerIndexByLayer => LayerIndex + 1;
+
+        /// <summary>
+        /// The wall's location line moved to the middle of this layer; null for a layer read from
+        /// a type or from a host that is no wall with a location curve.
+        /// </summary>
+        public Curve CenterCurve
+        {
+            get
+            {
+                if (!(Host is Wall wall) || !(wall.Location is LocationCurve locationCurve) || locationCurve.Curve == null || Layer == null)
+                {
+                    return null;
+                }
+
+                double offset = wall.Width / 2.0 - (DepthFromExterior + Layer.Width / 2.0);
+                return locationCurve.Curve.CreateTransformed(Transform.CreateTranslation(wall.Orientation * offset));
+            }
+        }
+
+        /// <summary>
+        /// True when the other layer is the same layer of the structure: the same place, material,
+        /// width and function.
+        /// </summary>
+        public bool EqualsTo(CompoundStructureLayerInfo other)
+        {
+            if (other == null || Layer == null || other.Layer == null)
+            {
+                return false;
+            }
+
+            return LayerIndex == other.LayerIndex && Layer.MaterialId == other.Layer.MaterialId
+                && System.Math.Abs(Layer.Width - other.Layer.Width) < 1e-6 && Layer.Function == other.Layer.Function;
+        }
+
         public static bool IsDummyCurtainWallLayerMaterialId(ElementId materialId)
         {
             return materialId != null && materialId == DummyCurtainWallLayerMaterialId;

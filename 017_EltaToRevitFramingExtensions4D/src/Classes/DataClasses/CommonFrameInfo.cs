@@ -1,5 +1,6 @@
 using System.Xml.Serialization;
 using Autodesk.Revit.DB;
+using EltaTo.CommonControls.Filtering.Implementations.Persistance;
 using EltaTo.Geometry;
 using EltaTo.GeometryAnalyzer.ValueObjects;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;

@@ -16,7 +16,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses
         /// </summary>
         public static FramingHost GetFramedHostObjectFromStud(Element stud)
         {
-            return stud?.GetStudInfoFromElement()?.GetFrameHost(stud.Document);
+            return StudInfo.GetStudInfoFromElement(stud)?.GetFrameHost(stud.Document);
         }
 
         /// <summary>

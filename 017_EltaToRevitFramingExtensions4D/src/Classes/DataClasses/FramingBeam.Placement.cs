@@ -17,6 +17,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses
         [XmlIgnore]
         public PointAndElement JoinstoOnEnd { get; set; }
 
+        /// <summary>
+        /// The line a split piece is laid on before its beam is placed: the whole insert line of
+        /// the segment, trimmed to the piece when the piece is placed.
+        /// </summary>
+        public SerializableCurve LocationCurve { get; set; }
+
         public bool HasStartSplitInfo()
         {
             return HasSetting(SettingsConstants.StartSplitInfo);

@@ -31,7 +31,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses
         /// </summary>
         public void CopeBeamsBetweenTopAndBottom(Document doc)
         {
-            CutOverlapping(doc, GetAllFrameBeamsParticipatingInNoggingsCut(doc), GetTopBottomPlateBeamsForCoping(doc));
+            TotalFrameCutUtils.CutOverlapping(doc, GetAllFrameBeamsParticipatingInNoggingsCut(doc), GetTopBottomPlateBeamsForCoping(doc));
         }
 
         /// <summary>
@@ -40,7 +40,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses
         public void CopeBridgingAndNogging(Document doc, List<FamilyInstance> cuttingBeams)
         {
             var noggings = GetBeams(GetNoggingManagers(true, false, true, false).SelectMany(x => x.GetAllSegments()), doc);
-            CutOverlapping(doc, noggings, cuttingBeams);
+            TotalFrameCutUtils.CutOverlapping(doc, noggings, cuttingBeams);
         }
 
         /// <summary>
@@ -53,39 +53,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses
                 .Where(x => x?.CreatedSegment != null).SelectMany(x => x.CreatedSegment.GetAllBeams(doc)).ToList();
             var cutting = (verticalBeams ?? new List<FamilyInstance>()).Concat(plates ?? new List<FamilyInstance>())
                 .Where(x => supportStuds.All(y => y.Id != x.Id)).ToList();
-            CutOverlapping(doc, supportStuds, cutting);
-        }
-
-        private static void CutOverlapping(Document doc, IEnumerable<FamilyInstance> toBeCut, IEnumerable<FamilyInstance> cutting)
-        {
-            var cuttingList = (cutting ?? Enumerable.Empty<FamilyInstance>()).Where(x => x != null).ToList();
-            foreach (var beam in (toBeCut ?? Enumerable.Empty<FamilyInstance>()).Where(x => x != null))
-            {
-                var existingCuts = SolidSolidCutUtils.GetCuttingSolids(beam);
-                foreach (var cutter in cuttingList)
-                {
-                    if (cutter.Id == beam.Id || existingCuts.Contains(cutter.Id) || !AreBoxesOverlapping(beam, cutter))
-                    {
-                        continue;
-                    }
-
-                    SolidSolidCutUtils.AddCutBetweenSolids(doc, beam, cutter);
-                }
-            }
-        }
-
-        private static bool AreBoxesOverlapping(Element first, Element second)
-        {
-            var a = first.get_BoundingBox(null);
-            var b = second.get_BoundingBox(null);
-            if (a == null || b == null)
-            {
-                return false;
-            }
-
-            return a.Min.X <= b.Max.X && b.Min.X <= a.Max.X
-                   && a.Min.Y <= b.Max.Y && b.Min.Y <= a.Max.Y
-                   && a.Min.Z <= b.Max.Z && b.Min.Z <= a.Max.Z;
+            TotalFrameCutUtils.CutOverlapping(doc, supportStuds, cutting);
         }
 
         public List<FamilyInstance> GetBracingBeams(Document doc)

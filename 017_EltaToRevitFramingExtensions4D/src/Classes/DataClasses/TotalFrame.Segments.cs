@@ -271,7 +271,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses
                         return;
                     }
 
-                    result.AddRange(segments.Where(x => x != null).Select(x => new Tuple<VerticalFrameSegment, string, FrameSide>(x, opening.OpeningUid, side)));
+                    result.AddRange(segments.Where(x => x != null).Select(x => new Tuple<VerticalFrameSegment, string, FrameSide>(x, opening.OpeningInfo?.OpeningUID, side)));
                 }
 
                 Add(opening.KingStudsManager?.LeftStuds, FrameSide.Left);

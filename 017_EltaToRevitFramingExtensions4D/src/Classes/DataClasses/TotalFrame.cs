@@ -184,7 +184,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses
                 Serializer.CloneObjectByXmlSerialization(defaultFrameInfo?.BraceGroupSettings ?? new BraceGroupSettings()));
         }
 
-        private void InitBracingManagerIfEmpty(DefaultFrameInfo defaultFrameInfo)
+        public void InitBracingManagerIfEmpty(DefaultFrameInfo defaultFrameInfo)
         {
             BracingManager ??= new BracingManager(defaultFrameInfo.BracingSettings, defaultFrameInfo.CornerBracingSettings);
         }

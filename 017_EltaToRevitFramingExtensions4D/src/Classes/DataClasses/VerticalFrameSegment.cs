@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Xml.Serialization;
 using Autodesk.Revit.DB;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.Services.Miter;
 using EltaTo.Revit.FramingExtensions4D.Frame;
@@ -50,8 +51,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses
         public string BottomUID { get; set; }
 
         /// <summary>
-        /// The face the segment's members are laid against, when it is not the frame's plane.
+        /// The face the segment's members are laid against, when it is not the frame's plane; worked
+        /// out again at each framing, so it is not saved with the frame.
         /// </summary>
+        [XmlIgnore]
         public EndLengthen CurveFacePlane { get; set; }
 
         /// <summary>
@@ -71,6 +74,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses
         {
             List<FramingBeam> framingBeams = ProfileCurve?.FramingBeamsMngr?.FramingBeams ?? new List<FramingBeam>();
             return framingBeams.Where(x => x != null).SelectMany(x => x.GetAllBeams(doc)).ToList();
+        }
+
+        /// <summary>
+        /// Deletes the segment's beams from the model; its beam slots stay, to be filled again.
+        /// </summary>
+        public void RemoveAllBeams(Document doc)
+        {
+            ProfileCurve?.RemoveAllBeams(doc);
         }
 
         public static bool HasFramingBeams(VerticalFrameSegment segment)

@@ -3,6 +3,7 @@
 using Autodesk.Revit.DB;
 using EltaTo.CollectionExtensions;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingRules;
 using EltaTo.Revit.FramingExtensions4D.Classes.Services.GetFrameElement;

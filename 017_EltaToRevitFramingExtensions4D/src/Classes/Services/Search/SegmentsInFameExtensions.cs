@@ -414,14 +414,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Services.Search
 
             foreach (var opening in frame.FrameOpenings)
             {
-                if (opening.OpeningUid == uid)
+                if (opening.OpeningInfo?.OpeningUID == uid)
                 {
                     return opening;
                 }
 
                 if (opening.IsJoinedOpening() && opening.JoinedOpening?.OpeningsInJoin != null)
                 {
-                    var joined = opening.JoinedOpening.OpeningsInJoin.FirstOrDefault(x => x.OpeningUid == uid);
+                    var joined = opening.JoinedOpening.OpeningsInJoin.FirstOrDefault(x => x.OpeningInfo?.OpeningUID == uid);
                     if (joined != null)
                     {
                         return joined;

@@ -8,5 +8,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Plate.Segments
     /// </summary>
     public class BottomProfileSegment : ProfileSegment
     {
+        /// <summary>
+        /// Marks the segment that the plates running uncut through the openings are laid on.
+        /// </summary>
+        public bool PlaceUncutSegment { get; set; }
     }
 }
