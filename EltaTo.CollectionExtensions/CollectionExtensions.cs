@@ -37,6 +37,14 @@ namespace EltaTo.CollectionExtensions
         }
 
         /// <summary>
+        /// True when the item equals one of the items given.
+        /// </summary>
+        public static bool In<T>(this T item, params T[] items)
+        {
+            return items.Contains(item);
+        }
+
+        /// <summary>
         /// The items in their order, leaving out each one whose key an earlier item had.
         /// </summary>
         public static IEnumerable<T> DistinctByExt<T, TKey>(this IEnumerable<T> source, Func<T, TKey> keySelector, IEqualityComparer<TKey> comparer = null)

@@ -14,6 +14,15 @@ namespace EltaTo.Geometry
         }
 
         /// <summary>
+        /// The start point of the element's location line; null when the element is not placed by
+        /// a curve.
+        /// </summary>
+        public static XYZ GetLocationCurvesStartPoint(this Element element)
+        {
+            return GetLocationCurveCurve(element)?.GetEndPoint(0);
+        }
+
+        /// <summary>
         /// The unit direction, start to end, of the element's location line; null when the element
         /// is not placed by a straight line.
         /// </summary>
@@ -45,6 +54,25 @@ namespace EltaTo.Geometry
         public static bool IsElementCurveBased(this Element element)
         {
             return element?.Location is LocationCurve;
+        }
+
+        /// <summary>
+        /// The element's location line; null when the element is not placed by a straight line.
+        /// </summary>
+        public static Line GetLocationCurveLine(this Element element)
+        {
+            return (element?.Location as LocationCurve)?.Curve as Line;
+        }
+
+        /// <summary>
+        /// Moves the element onto the curve; false when the element is not placed by a curve.
+        /// </summary>
+        public static bool SetLocationCurveCurve(this Element element, Curve curve)
+        {
+            if (element?.Location is not LocationCurve location || curve == null)
+                return false;
+            location.Curve = curve;
+            return true;
         }
     }
 }
