@@ -4,7 +4,6 @@ using EltaTo.CommonControls;
 using EltaTo.Repository;
 using EltaTo.Revit.Extentions;
 using EltaTo.Revit.FramingDimensioning;
-using EltaTo.Revit.FramingDimensioning.Classes;
 using EltaTo.Revit.FramingExtensions4D;
 using EltaTo.Revit.FramingExtensions4D.BaseCommands;
 using EltaTo.Revit.FramingExtensions4D.Classes.Core;

@@ -4,7 +4,6 @@ using Autodesk.Revit.DB.Structure;
 using EltaTo.CompoundStructureExtensions.Utilities; 
 using EltaTo.Geometry;
 using EltaTo.Revit.Extentions.BID.WallJoins.Enums;
-using EltaTo.Revit.FramingDimensioning.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils.WallJoinAnalysis;
 using EltaTo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;

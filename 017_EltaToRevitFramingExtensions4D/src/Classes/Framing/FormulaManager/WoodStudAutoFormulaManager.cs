@@ -1,6 +1,4 @@
 using EltaTo.ElementUtils;
-using EltaTo.Revit.FramingDimensioning.Classes.FramingBeam;
-using EltaTo.Revit.FramingDimensioning.Classes.FramingBeamExtras;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Settings;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
