@@ -181,7 +181,7 @@ namespace EltaTo.Revit.FramingExtensions4D
         public static bool UseFramingDimensioningSystem = false;
 
         #region  Framing Dimensioning
-        public static UserProficiencyLevel UserProficiencySmartDimensions = UserProficiencyLevel.Beginner;
+        public static UserProficiencyLevel UserProficiencySmartDimensions = UserProficiencyLevel.Basic;
         public static List<string> OpeningTabIds = new List<string>()
         {
             "WindowFraming", "DoorFraming", "OpeningFraming"
@@ -430,7 +430,7 @@ namespace EltaTo.Revit.FramingExtensions4D
                     {
                         // On walls, siding, log and batting previews are shown; on any other host
                         // only siding is shown.
-                        if (GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostType.Wall || (ConfigurationTypeUtils.IsSidingConfiguration(ct) && GLOBAL_STATE.FRAME_HOST_TYPE != FrameHostType.Wall))
+                        if (GLOBAL_STATE.FRAME_HOST_TYPE == Classes.DataClasses.FrameHostType.WallFrame || (ConfigurationTypeUtils.IsSidingConfiguration(ct) && GLOBAL_STATE.FRAME_HOST_TYPE != Classes.DataClasses.FrameHostType.WallFrame))
                         {
                             return true;
                         }

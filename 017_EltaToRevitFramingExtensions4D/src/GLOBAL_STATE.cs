@@ -2,28 +2,18 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
-using EltaTo.Revit.Extentions.Extensions;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
-using EltaTo.Revit.FramingExtensions4D.Classes.Frames;
-using EltaTo.Revit.FramingExtensions4D.Classes.Guids;
 using EltaTo.Revit.FramingExtensions4D.Classes.Parameters;
 using EltaTo.Revit.FramingExtensions4D.Classes.Selection;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop;
-using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.AbstractFrames;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
-using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.Helpers;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
-using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.ProfileData.Profile;
-using EltaTo.Revit.FramingExtensions4D.ViewModels.Generals;
 using EltaTo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration;
 using EltaTo.Utilities.Extensions;
-using EltaTo.Utilities.Pair;
 using EltaTo.Utilities.SerializationUtils;
 using Autodesk.Revit.DB;
 using EltaTo.ElementUtils;
-using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.UI.CommonControls.Views.FrameSettingsWithOptions;
-using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.UI.Views.AssemblySetting;
 using Autodesk.Revit.DB.Structure;
 
 
@@ -315,11 +305,11 @@ namespace EltaTo.Revit.FramingExtensions4D
         {
             // Every check runs, but the enum values are distinct, so at most one assignment fires;
             // an unlisted host type leaves FRAME_HOST_TYPE unchanged.
-            if (hostType == Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.WALL)
+            if (hostType == Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.Wall)
                 FRAME_HOST_TYPE = FrameHostType.WallFrame;
-            if (hostType == Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.ROOF)
+            if (hostType == Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.Roof)
                 FRAME_HOST_TYPE = FrameHostType.RoofFrame;
-            if (hostType == Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.FLOOR)
+            if (hostType == Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.Floor)
                 FRAME_HOST_TYPE = FrameHostType.FloorFrame;
             if (hostType == Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.Truss)
                 FRAME_HOST_TYPE = FrameHostType.TrussFrame;
@@ -456,7 +446,7 @@ namespace EltaTo.Revit.FramingExtensions4D
         }
 
         public static string CommonSettingFolderName = "Wall+";
-        public static bool IsRockwoolTool = false;
+        public static bool IsRalvolixTool = false;
         public static WallPlusType WPT = WallPlusType.WoodAndSteel;
 
         public static bool IsWoodTool()

@@ -20,6 +20,18 @@ namespace EltaTo.Revit.Extentions.Utilities
         }
 
         /// <summary>
+        /// Asks the question with Yes and No buttons and returns the answer; topMost and
+        /// showInTaskbar as for ShowMessage1.
+        /// </summary>
+        public static DialogResult ShowMessageYesNo(string message, MessageBoxIcon icon = MessageBoxIcon.Question, bool topMost = true, bool showInTaskbar = false)
+        {
+            using (var owner = new Form { TopMost = topMost, ShowInTaskbar = showInTaskbar })
+            {
+                return MessageBox.Show(owner, message, string.Empty, MessageBoxButtons.YesNo, icon);
+            }
+        }
+
+        /// <summary>
         /// Shows the text with an OK button and the icon.
         /// </summary>
         public static void ShowText(string text, MessageBoxIcon icon)

@@ -26,6 +26,23 @@ namespace EltaTo.Wpf.Extensions.EventsHandlers.WeakAction
             }
         }
 
+        /// <summary>
+        /// With keepTargetAlive the action holds its target like a plain delegate, so it runs for as
+        /// long as the action is kept.
+        /// </summary>
+        public WeakAction(Action<T> action, bool keepTargetAlive)
+        {
+            if (keepTargetAlive || action.Target == null)
+            {
+                _staticAction = action;
+            }
+            else
+            {
+                _target = new WeakReference(action.Target);
+                _method = action.Method;
+            }
+        }
+
         public void Execute(T parameter)
         {
             if (_staticAction != null)

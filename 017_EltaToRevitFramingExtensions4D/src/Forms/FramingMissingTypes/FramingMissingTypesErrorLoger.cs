@@ -2,7 +2,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.FramingMissingTypes
 {
     using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
     using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes;
-    using EltaTo.Revit.FramingExtensions4D.Forms.LogerForm;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;

@@ -60,6 +60,11 @@ namespace EltaTo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration
         SelectedWall = 22,
         ScheduleViewWallFrames = 23,
         ScheduleViewFloorFrames = 24,
-        ScheduleViewRoofFrames = 25
+        ScheduleViewRoofFrames = 25,
+        CeilingFloor = 26,
+        Slab = 27,
+        WALLattachedTO_floor = 28,
+        FLOORattachedTO_roof = 29,
+        ROOFattachedTO_wall = 30
     }
 }

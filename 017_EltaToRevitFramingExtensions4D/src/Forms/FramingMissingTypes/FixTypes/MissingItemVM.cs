@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using EltaTo.CommonControls.UI.DisplayModel;
-using EltaTo.CommonControls.UI.ValueModels;
 using EltaTo.CollectionExtensions;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes;
 namespace EltaTo.Revit.FramingExtensions4D.Forms.FramingMissingTypes.FixTypes;

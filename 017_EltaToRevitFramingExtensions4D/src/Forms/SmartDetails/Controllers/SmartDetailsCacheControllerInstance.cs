@@ -1,6 +1,5 @@
 using EltaTo.ElementUtils;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.VM;
-using EltaTo.Revit.FramingExtensions4D.Forms.Others;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers;
 using EltaTo.Repository;
 using Autodesk.Revit.DB;
@@ -8,7 +7,6 @@ using Autodesk.Revit.DB.Plumbing;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using EltaTo.Extentions.Revit;
 using EltaTo.Utilities.Comparers;
 
 namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Utilities;
 using Autodesk.Revit.DB;
 
 using EltaTo.ElementExtentions;

@@ -1,5 +1,4 @@
 using EltaTo.CollectionExtensions;
-using EltaTo.Common.Logging;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules;
 using System;

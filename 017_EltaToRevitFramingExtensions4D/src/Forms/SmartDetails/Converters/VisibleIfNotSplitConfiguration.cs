@@ -1,4 +1,3 @@
-using EltaTo.Common.Logging;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs;
 using System;
 using System.Globalization;

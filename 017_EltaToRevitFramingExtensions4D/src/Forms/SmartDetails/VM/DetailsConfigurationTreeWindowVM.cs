@@ -6,8 +6,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM
 {
     using System.Linq;
     using Ac.Mui;
-    using EltaTo.Common.UI.Controls.MultiTemplatedControl;
-    using EltaTo.CommonControls.UI.TabControlEx.ViewModels;
     using EltaTo.CommonControls.UI.TreeConfiguration.Classes;
     using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers;
     using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Model;

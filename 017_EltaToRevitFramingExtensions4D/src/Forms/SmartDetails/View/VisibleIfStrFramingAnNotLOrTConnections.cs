@@ -1,5 +1,4 @@
 using Autodesk.Revit.DB;
-using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.View.Base;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Model.Configurations;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;

@@ -3,7 +3,6 @@ using System.Windows.Input;
 using EltaTo.CommonControls.UI.TreeConfiguration.Classes;
 using System.Xml.Serialization;
 using Ac.Mui;
-using EltaTo.Revit.FramingExtensions4D.Classes.Parts.Split.Modify;
 using EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.View;
 using EltaTo.Wpf.Extensions.Base;
 using UiGroupCaption = EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.View.UiGroupCaption;
@@ -58,7 +57,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.Tabs
                 imagePathBase =
                     @"pack://application:,,,/EltaTo.Revit.FramingExtensions4D;component\Forms\PartConfiguration\Resources\NonSheathingParts\Images";
 
-                if (GLOBAL_STATE.FRAME_HOST_TYPE != FramingExtensions4D.Frame.Hosts.Family4D.HostType.Wall)
+                if (GLOBAL_STATE.FRAME_HOST_TYPE != Classes.DataClasses.FrameHostType.WallFrame)
                 {
                     // Replace only has an effect when BaseImagePath starts with the same root
                     // text; otherwise the path is returned as it is.
@@ -78,7 +77,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.Tabs
             }
             else
             {
-                if (GLOBAL_STATE.FRAME_HOST_TYPE != FramingExtensions4D.Frame.Hosts.Family4D.HostType.Wall)
+                if (GLOBAL_STATE.FRAME_HOST_TYPE != Classes.DataClasses.FrameHostType.WallFrame)
                 {
                     return GLOBAL_STATE.IsSteelTool()
                         ? BaseImagePath.Replace(imagePathBase,

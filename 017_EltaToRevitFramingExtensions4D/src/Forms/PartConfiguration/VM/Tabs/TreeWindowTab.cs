@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Xml.Serialization;
 using EltaTo.CommonControls.UI.TreeConfiguration.Classes;
-using EltaTo.CommonControls.UI.TreeConfiguration.Views;
 
 namespace EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.Tabs
 {

@@ -1,12 +1,10 @@
 using EltaTo.CommonControls.UI.TreeConfiguration.Classes;
-using EltaTo.Revit.FramingDimensioning.ExtensibleStorage;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Model.Configurations;
 using EltaTo.Wpf.Extensions.EventsHandlers.WeakAction;
 using Autodesk.Revit.DB;
 using System.Windows;
-using SplitExtentions;
 
 namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs
 {

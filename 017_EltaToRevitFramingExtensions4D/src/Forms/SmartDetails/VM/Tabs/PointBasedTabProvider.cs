@@ -1,7 +1,5 @@
 using EltaTo.CommonControls.UI.TreeConfiguration.Classes;
-using EltaTo.Revit.FramingDimensioning.ExtensibleStorage;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
-using EltaTo.Revit.FramingExtensions4D.Constants;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Model.Configurations;
 using EltaTo.Wpf.Extensions.EventsHandlers.WeakAction;
@@ -10,7 +8,6 @@ using System;
 using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Interop;
-using SplitExtentions;
 
 namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs
 {

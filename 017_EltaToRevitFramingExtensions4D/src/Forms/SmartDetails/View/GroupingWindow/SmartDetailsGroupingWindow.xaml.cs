@@ -1,4 +1,3 @@
-using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.DB;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.InserdDetailsDialog;
 using System.Windows;
 using System.Windows.Controls;

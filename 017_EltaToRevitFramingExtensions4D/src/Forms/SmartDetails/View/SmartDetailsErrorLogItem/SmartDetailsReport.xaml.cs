@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Xps.Packaging;
 using EltaTo.ElementUtils;
-using EltaTo.Revit.FramingExtensions4D.Classes.ErrorLogger;
 using Window = System.Windows.Window;
 using System.Windows.Data;
 using System.Windows.Markup;

@@ -5,7 +5,6 @@ using EltaTo.CommonControls.UI.TreeConfiguration.Classes;
 using EltaTo.CommonControls.UI.TreeConfiguration.Classes.Interfaces;
 using EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.ExportConfig;
-using EltaTo.Revit.FramingExtensions4D.Classes.CNC.GeometryUtils.ShapeExtensions;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Wpf.Extensions.EventsHandlers.WeakAction;
 using EltaTo.Wpf.Extensions.ObservableCollections;
