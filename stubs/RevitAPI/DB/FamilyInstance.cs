@@ -12,6 +12,11 @@ namespace Autodesk.Revit.DB
         {
         }
 
+        /// <summary>
+        /// Whether the structural framing member joins other members at its start and end.
+        /// </summary>
+        internal bool[] JoinAllowedAtEnds { get; } = { true, true };
+
         public FamilySymbol Symbol
         {
             get => Document?.GetElement(GetTypeId()) as FamilySymbol;
