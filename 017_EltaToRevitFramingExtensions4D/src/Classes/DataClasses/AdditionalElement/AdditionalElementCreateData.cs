@@ -6,8 +6,6 @@ using System.Linq;
 using System.Reflection;
 using System.Xml.Serialization;
 using Autodesk.Revit.DB;
-using EltaTo.Common.Debug;
-using EltaTo.ElementExtentions.Dimensioning;
 using EltaTo.Geometry;
 using EltaTo.Repository;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;

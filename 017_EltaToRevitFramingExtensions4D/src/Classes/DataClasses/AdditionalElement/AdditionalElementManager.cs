@@ -3,7 +3,6 @@ using Autodesk.Revit.UI;
 using EltaTo.CommonControls.UI.MessageBoxEx;
 
 using EltaTo.ElementUtils;
-using EltaTo.Revit.FramingExtension4D.Classes.Utilitys;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.AdditionalVerticalBlock;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Common;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Horizontal;

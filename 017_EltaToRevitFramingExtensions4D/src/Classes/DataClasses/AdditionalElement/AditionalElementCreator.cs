@@ -14,7 +14,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Ver
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
-using EltaTo.Revit.FramingExtensions4D.Classes.Enums;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging;
@@ -27,7 +26,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Selection.Filters;
 using EltaTo.Revit.FramingExtensions4D.Classes.Services.Search;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Forms;
-using EltaTo.Revit.FramingExtensions4D.Models;
 using EltaTo.Utilities.GenericUtils;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;

@@ -6,12 +6,10 @@ using Ac.Mui;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
 using EltaTo.Revit.FramingExtensions4D.Forms.RP;
-using EltaTo.Revit.FramingExtensions4D.Forms.RP.Validation.Front;
 using EltaTo.Wpf.Extensions.EventsHandlers.WeakAction;
 using EltaTo.Wpf.Extensions.ObservableCollections;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using SDM.Tools.Myd.Revit;
 using Document = Autodesk.Revit.DB.Document;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig

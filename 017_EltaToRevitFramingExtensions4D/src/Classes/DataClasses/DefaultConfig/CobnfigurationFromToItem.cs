@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
-using EltaTo.ElementUtils.Revit.FramingExtensions4D;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
@@ -20,11 +19,7 @@ using EltaTo.Revit.FramingExtensions4D.Forms;
 
 using EltaTo.Wpf.Extensions.ObservableCollections;
 using static EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.FrameConfigurationInfo;
-using static EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util.TypesUtil;
-using EltaTo.Revit.FramingExtensions4D.Classes.Fabrication.ElementIconsProvider;
 using Autodesk.Revit.DB.Structure;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Renumbering;
-using EltaTo.Revit.FramingExtensions4D.Classes.FeatureOFF;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
 {

@@ -1,29 +1,19 @@
 using System.Xml.Serialization;
-using EltaTo.Common.Classes;
 using EltaTo.ElementUtils;
 using EltaTo.Geometry;
 using EltaTo.Repository;
-using EltaTo.Repository.IO;
 using EltaTo.Revit.Extentions;
-using EltaTo.Revit.FramingDimension.Classes;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel;
 using EltaTo.Revit.FramingExtensions4D.Classes;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Ridges;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
 using EltaTo.Revit.FramingExtensions4D.Forms.RP;
-using EltaTo.Revit.FramingExtensions4D.Forms.RP.Validation.Front;
-using EltaTo.Revit.FramingExtensions4D.Forms.StudCreator;
-using EltaTo.Revit.FramingExtensions4D.ModelValidation;
 using EltaTo.Revit.FramingExtensions4D.UI;
-using EltaTo.Utilities.Classes;
 using EltaTo.Wpf.Extensions.EventsHandlers.WeakAction;
 using EltaTo.Wpf.Extensions.ObservableCollections;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;
-using SDM.Common;
-using SDM.Geometry;
-using SDM.Tools.Myd.Revit;
 using Document = Autodesk.Revit.DB.Document;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig

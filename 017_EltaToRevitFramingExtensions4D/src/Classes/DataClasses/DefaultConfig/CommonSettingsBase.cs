@@ -1,26 +1,17 @@
 using System.ComponentModel;
 using System.Xml.Serialization;
-using EltaTo.Common.Classes;
 using EltaTo.ElementUtils;
 using EltaTo.Geometry;
-using EltaTo.Repository.IO;
-using EltaTo.Revit.CompaundStructureExtentions.Classes.DimensioningPattern;
 using EltaTo.Revit.Extentions;
 using EltaTo.Revit.FramingExtensions4D.Classes;
-using EltaTo.Revit.FramingExtensions4D.Classes.Enums;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Ridges;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
 using EltaTo.Revit.FramingExtensions4D.Forms.RP;
-using EltaTo.Revit.FramingExtensions4D.Forms.RP.Validation.Front;
-using EltaTo.Revit.FramingExtensions4D.ModelValidation;
-using EltaTo.Utilities.Classes;
 using EltaTo.Wpf.Extensions.EventsHandlers.WeakAction;
 using EltaTo.Wpf.Extensions.ObservableCollections;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;
-using SDM.Geometry;
-using SDM.Tools.Myd.Revit;
 using Document = Autodesk.Revit.DB.Document;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig

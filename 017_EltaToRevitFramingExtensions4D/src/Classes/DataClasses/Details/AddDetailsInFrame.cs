@@ -2,7 +2,6 @@ using EltaTo.CollectionExtensions;
 using EltaTo.ElementUtils;
 using EltaTo.ProgressBar;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.VerticalHoles;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update;
 using EltaTo.Revit.FramingExtensions4D.Classes.Selection;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;

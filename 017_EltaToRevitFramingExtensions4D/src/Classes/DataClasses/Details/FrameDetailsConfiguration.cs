@@ -4,7 +4,6 @@ using System.IO;
 using System.Xml.Serialization;
 using EltaTo.CollectionExtensions;
 using EltaTo.Common.UI;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Connections;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details.AdditionalDetails;
 using EltaTo.Repository.Repositories.Implementations;
 using EltaTo.Utilities.AppDomainUtils;
@@ -14,9 +13,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Validat
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.FaceBasedObjects;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update;
 using EltaTo.Revit.FramingExtensions4D.Classes.Selection;
-using EltaTo.Revit.FramingExtensions4D.Commands;
 using EltaTo.Revit.FramingExtensions4D.Forms;
-using EltaTo.Revit.FramingExtensions4D.Forms.DetailsConfiguration;
 using EltaTo.Revit.FramingExtensions4D.Forms.FramingMissingTypes;
 using EltaTo.Repository.Common;
 using EltaTo.Repository.Configuration;
@@ -31,7 +28,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details
     /// <summary>
     /// Named setup of details and holes for a frame, saved as one XML file per configuration name.
     /// </summary>
-    public class FrameDetailsConfiguration : IXmlConfigurationBase 
+    public class FrameDetailsConfiguration : IXmlConfigurationBase, IXmlConfigurationWithPersistance<FrameDetailsConfiguration>
     {
         /// <summary>
         /// Each new instance gets a fresh GUID; deserialization and callers overwrite it when an

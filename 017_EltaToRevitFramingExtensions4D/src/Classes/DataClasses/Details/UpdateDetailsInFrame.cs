@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using EltaTo.CollectionExtensions;
 using EltaTo.Common.UI;
-using EltaTo.Revit.FramingExtensions4D.Classes.Connections.UpdateNotification;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update;
 using EltaTo.Revit.FramingExtensions4D.Classes.Selection;
 using Autodesk.Revit.DB;

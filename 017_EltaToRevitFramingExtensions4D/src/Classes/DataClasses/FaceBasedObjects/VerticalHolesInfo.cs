@@ -1,11 +1,6 @@
 using EltaTo.Common.ValueProviders.Interfaces;
-using EltaTo.Geometry.GeometryPoints.RulePoints;
-using EltaTo.Revit.Extentions.Numbers;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
-using EltaTo.Revit.FramingExtensions4D.Classes._Common;
-using EltaTo.Revit.FramingExtensions4D.Classes._Common.Control;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
-using EltaTo.Revit.FramingExtensions4D.Classes.Mark.Object_Types;
 using EltaTo.Revit.FramingExtensions4D.Classes.Selection;
 using EltaTo.Revit.UnitUtilities;
 using Autodesk.Revit.DB;
@@ -13,7 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Xml.Serialization;
-using static EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel;
 using static EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util.DefaultSettingsUtilities;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.FaceBasedObjects

@@ -1,5 +1,4 @@
 using Autodesk.Revit.DB;
-using EltaTo.Common.Constants;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using System;
 using System.Collections.Generic;

@@ -10,7 +10,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Common;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Clipping.ALL;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Types.TypesOverride;
 using EltaTo.Geometry;
 

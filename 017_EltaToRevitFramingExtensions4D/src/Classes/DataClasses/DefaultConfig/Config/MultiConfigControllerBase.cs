@@ -1,3 +1,4 @@
+using EltaTo.Repository.Configuration;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.LayeredConfigs;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 using Autodesk.Revit.DB;

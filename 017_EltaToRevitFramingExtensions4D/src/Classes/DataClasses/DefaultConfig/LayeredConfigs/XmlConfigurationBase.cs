@@ -12,7 +12,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Lay
     using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes;
     using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Tables.Common;
     using EltaTo.Utilities.AppDomainUtils;
-    using EltaTo.Utilities.XmlSerializer;
 
     /// <summary>
     /// Shared name, GUID and predefined flag for XML-stored configurations. IsValid is not

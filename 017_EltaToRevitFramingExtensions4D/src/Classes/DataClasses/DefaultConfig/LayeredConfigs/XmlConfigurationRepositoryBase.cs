@@ -8,7 +8,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Lay
     using EltaTo.Common.Persistance;
     using EltaTo.Repository.Common;
     using EltaTo.Repository.Configuration;
-    using EltaTo.Repository.Exceptions;
     using EltaTo.Repository.Repositories.Interfaces;
     using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 

@@ -6,7 +6,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Lay
     using EltaTo.Repository.Configuration;
     using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes;
     using EltaTo.Utilities.AppDomainUtils;
-    using EltaTo.Utilities.XmlSerializer;
 
     using static System.Collections.Specialized.BitVector32;
 

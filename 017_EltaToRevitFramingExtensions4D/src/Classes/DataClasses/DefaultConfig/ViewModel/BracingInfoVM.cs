@@ -19,14 +19,11 @@ using System.Linq;
 using System.Xml.Serialization;
 
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
-using EltaTo.Revit.FramingExtensions4D.Classes.HelperClasses.FilterableFamilies;
 using System;
 using Prism.Ioc;
 using EltaTo.Wpf.Extensions;
 using EltaTo.Wpf.Extensions.EventsHandlers;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing.Brace.CornerBrace.Gable;
-using EltaTo.Geometry.Intersections.Input;
-using EltaTo.Revit.FramingDimensioning.Shared.Framing.InsertBeams;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel
 {

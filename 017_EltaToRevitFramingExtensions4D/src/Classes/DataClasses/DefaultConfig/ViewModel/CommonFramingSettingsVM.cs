@@ -5,7 +5,6 @@ using System.Linq;
 using System.Xml.Serialization;
 using EltaTo.CommonControls.Filtering.Implementations.Persistance;
 using EltaTo.ElementExtentions.StorageClasses;
-using EltaTo.Revit.FramingExtensions4D.Classes.Data;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;

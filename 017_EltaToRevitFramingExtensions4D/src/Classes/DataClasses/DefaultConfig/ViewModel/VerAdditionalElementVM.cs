@@ -10,7 +10,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.FilterTypes.ByUsage;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing.Brace;
-using EltaTo.Revit.FramingExtensions4D.Classes.HelperClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Forms.RP;

@@ -5,9 +5,7 @@ using EltaTo.Common.UI;
 using EltaTo.ElementExtentions;
 using EltaTo.ElementUtils;
 using EltaTo.ElementUtils.SelectionFilter;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Dimentioning;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.FaceBasedObjects;
-using EltaTo.Revit.FramingExtensions4D.Classes.Engine.Dimensioning.DimensionOptions;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
 using EltaTo.Revit.FramingExtensions4D.Classes.Selection;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
@@ -21,8 +19,6 @@ using System.Windows;
 using EltaTo.CommonControls.UI.ItemsSelection;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel;
-using EltaTo.Revit.FramingExtensions4D.Classes.Engine.Dimensioning.Document;
-using EltaTo.Revit.FramingExtensions4D.Forms.Details;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details.AdditionalDetails
 {

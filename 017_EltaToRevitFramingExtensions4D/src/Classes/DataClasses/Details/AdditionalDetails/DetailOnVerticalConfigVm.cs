@@ -10,7 +10,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.FaceBasedObjects;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Forms;
 using EltaTo.Revit.FramingExtensions4D.Forms.RP;
-using EltaTo.Revit.FramingExtensions4D.Forms.Utils;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;
 using EltaTo.CommonControls.UI.ItemsSelection;

@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Windows;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Core;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations;

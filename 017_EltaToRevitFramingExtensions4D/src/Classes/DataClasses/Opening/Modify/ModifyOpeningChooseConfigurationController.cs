@@ -10,10 +10,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Layered
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Export.Configurations;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel.Settings;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Structures;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Update;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Config;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.ApplyConfig;

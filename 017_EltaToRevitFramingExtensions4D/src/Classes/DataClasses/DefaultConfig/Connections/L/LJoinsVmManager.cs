@@ -7,9 +7,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Connect
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Joins;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Openings;
-using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FrameEndPersistance;
 using EltaTo.Wpf.Extensions.ObservableCollections;
-using EltaTo.Wpf.Preload.BindingExtensions;
 using Autodesk.Revit.DB;
 using Prism.Events;
 using EltaTo.CollectionExtensions;

@@ -8,7 +8,6 @@ using EltaTo.Repository.Common;
 using EltaTo.Repository.Configuration.Interfaces;
 using EltaTo.Revit.Extentions.InsertElements;
 using EltaTo.Revit.Extentions.Utilities;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Types.TypesOverride.Utils;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.LayeredConfigs;
 using EltaTo.Revit.FramingExtensions4D.Forms.FramingMissingTypes;
 

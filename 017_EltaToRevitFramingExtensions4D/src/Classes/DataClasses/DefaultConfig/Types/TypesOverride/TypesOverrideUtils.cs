@@ -1,9 +1,7 @@
 using System;
 using EltaTo.Wpf.Extensions.ObservableCollections;
 using EltaTo.CollectionExtensions;
-using EltaTo.Common.ModelAnalysis.Interfaces;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes;
-using EltaTo.Revit.FramingExtensions4D.Classes.FramingAnalyze.Model;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using EltaTo.Revit.FramingExtensions4D.Forms.RP;
 

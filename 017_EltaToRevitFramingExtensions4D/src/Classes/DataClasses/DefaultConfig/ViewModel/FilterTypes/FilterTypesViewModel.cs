@@ -4,10 +4,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
     using Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Openings;
     using Repository.Repositories.Rules.Providers.Rp;
     using Revit.FramingExtensions4D.Classes.Mark;
-    using EltaTo.Repository.Repositories.Rules.Providers;
     using EltaTo.Common.Filtering.Model;
     using EltaTo.Common.Filtering.Interfaces;
-    using EltaTo.Repository.Repositories.Rules.Providers.Details;
     using EltaTo.BimCore.Filtering.FiltersBy;
     using System.Windows;
     using Autodesk.Revit.UI;
@@ -15,9 +13,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
     using System.Linq;
     using System;
     using System.Xml.Serialization;
-    using EltaTo.DataClasses.Common;
-    using EltaTo.Revit.Extentions.Ex;
-    using EltaTo.Repository.Extensions;
     using Revit.FramingExtensions4D.Forms;
     using Autodesk.Revit.DB;
     using Revit.FramingExtensions4D.Forms.Windows;
@@ -32,7 +27,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
     using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
     using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.ViewModel;
     using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
-    using BaseControls.Model;
     using Ac.Mui;
 
     public class FilterTypesViewModel : FilterVmModel<Element, Parameter, object>

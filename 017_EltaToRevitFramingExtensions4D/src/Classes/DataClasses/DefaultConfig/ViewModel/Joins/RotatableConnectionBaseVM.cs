@@ -8,7 +8,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Controlers;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
-using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Util;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewModel;
 using EltaTo.Revit.FramingExtensions4D.Classes.Split;
 using EltaTo.Revit.FramingExtensions4D.Classes.Split.PlateSplitFromFrameEnds.Vm;
@@ -17,7 +16,6 @@ using EltaTo.Revit.FramingExtensions4D.Forms.RP;
 using EltaTo.Revit.FramingExtensions4D.FramingJoins;
 using EltaTo.Revit.FramingExtensions4D.FramingJoins.Configuration;
 using EltaTo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
-using EltaTo.Revit.FramingExtensions4D.Util;
 using EltaTo.Wpf.Extensions;
 using EltaTo.Wpf.Extensions.EventsHandlers;
 using EltaTo.Wpf.Extensions.EventsHandlers.WeakAction;
@@ -29,7 +27,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using CommonBase = EltaTo.Revit.FramingExtensions4D.FramingJoins.CommonBase;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Joins
 {

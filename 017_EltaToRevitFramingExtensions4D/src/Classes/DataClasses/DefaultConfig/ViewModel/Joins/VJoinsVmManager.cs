@@ -9,7 +9,6 @@ using EltaTo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 using Prism.Events;
 using EltaTo.Wpf.Extensions.ObservableCollections;
 using EltaTo.Revit.FramingExtensions4D.Forms.RP;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Connections.V.VM;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 using Autodesk.Revit.DB;
 

@@ -1,7 +1,6 @@
 using System.Linq;
 using EltaTo.CollectionExtensions;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Trimmer;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewModel;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;

@@ -2,7 +2,6 @@ using System.Collections.ObjectModel;
 using Prism.Events;
 using Autodesk.Revit.DB;
 using Prism.Regions;
-using EltaTo.Common.Utilities.Attributes;
 using EltaTo.CommonControls.Filtering.Implementations.Persistance;
 using EltaTo.CollectionExtensions;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing;

@@ -1,7 +1,6 @@
 using System.Collections.ObjectModel;
 using Autodesk.Revit.DB;
 using EltaTo.CollectionExtensions;
-using EltaTo.Common.Utilities.Attributes;
 using EltaTo.CommonControls.Filtering.Implementations.Persistance;
 using EltaTo.Repository.Repositories.Interfaces;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;

@@ -4,7 +4,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Typ
 
     using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes;
     using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Tables.Common;
-    using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.BeamPlacements.BeamPlacement.BeamGeometry;
     using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
 
     using Autodesk.Revit.DB;

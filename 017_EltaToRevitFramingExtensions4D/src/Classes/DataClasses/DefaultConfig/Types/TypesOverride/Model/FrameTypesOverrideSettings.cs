@@ -15,7 +15,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Typ
     using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Types.TypesOverride.ViewModel;
     using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
     using EltaTo.Utilities.AppDomainUtils;
-    using EltaTo.Utilities.XmlSerializer;
 
     using Autodesk.Revit.DB.Structure;
 
@@ -25,7 +24,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Typ
 
     using EltaTo.Revit.FramingExtensions4D.Forms.FramingMissingTypes;
 
-    using EltaTo.Revit.FramingExtensions4D.Forms.FramingMissingTypes.FramingMissingTypesData;
 
     using EltaTo.CollectionExtensions;
 

@@ -7,7 +7,6 @@ using EltaTo.Common.Persistance;
 using EltaTo.Common.ValueProviders.Implementations;
 using EltaTo.CommonControls.UI.MessageBoxEx;
 using EltaTo.ElementUtils;
-using EltaTo.Revit.DB.ObjectExtentions.Family;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Types.TypesOverride.Model;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
