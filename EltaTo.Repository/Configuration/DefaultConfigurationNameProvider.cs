@@ -12,6 +12,8 @@ namespace EltaTo.Repository.Configuration
 
         public string ConfigurationName { get; set; } = "";
 
+        private string _path;
+
         public DefaultConfigurationNameProvider()
         {
         }
@@ -31,6 +33,14 @@ namespace EltaTo.Repository.Configuration
         }
 
         /// <summary>
+        /// Writes the name into the folder it was read from.
+        /// </summary>
+        public void Persist()
+        {
+            Persist(_path);
+        }
+
+        /// <summary>
         /// A missing or unreadable file gives a new instance with an empty name, never null.
         /// </summary>
         public static DefaultConfigurationNameProvider GetDefaultConfigInfo(string path)
@@ -39,12 +49,15 @@ namespace EltaTo.Repository.Configuration
             {
                 var result = XmlFullReader<DefaultConfigurationNameProvider>.Create(Path.Combine(path, FileName)).DeserializeItem();
                 if (result != null)
+                {
+                    result._path = path;
                     return result;
+                }
             }
             catch
             {
             }
-            return new DefaultConfigurationNameProvider();
+            return new DefaultConfigurationNameProvider { _path = path };
         }
     }
 }

@@ -42,6 +42,7 @@ namespace Autodesk.Revit.DB
         OST_ElectricalEquipment = -2001040,
         OST_Casework = -2001000,
         OST_Materials = -2000700,
+        OST_TitleBlocks = -2000280,
         OST_Views = -2000279,
         OST_Assemblies = -2000267,
         OST_Levels = -2000240,

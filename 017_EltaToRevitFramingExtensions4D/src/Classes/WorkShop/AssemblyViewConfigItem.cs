@@ -21,7 +21,6 @@ using Ac.Mui;
 
 using Autodesk.Revit.DB;
 
-using static EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.LevelNamesChecker;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop
 {

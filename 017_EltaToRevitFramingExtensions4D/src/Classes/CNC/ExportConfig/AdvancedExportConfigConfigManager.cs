@@ -13,7 +13,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using static EltaTo.CollectionExtensions.ListExtensions;
+using static EltaTo.CollectionExtensions.CollectionExtensions;
 using EltaTo.BimCore.Models.Parameters;
 using EltaTo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.CncNailing;
 using Autodesk.Revit.DB.Structure;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
-using App = EltaTo.Revit.FramingDimensioning.App;
 using EltaTo.Common.Filtering.Model;
 using EltaTo.ElementUtils.StorageClasses;
 using EltaTo.Repository.Configuration;

@@ -140,7 +140,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags
             // configs" folder is moved once, only when "Tags" does not exist yet. A failed move is
             // ignored and "Tags" is still used.
             var tagConfigPath = Path.Combine(appData, "Smart Tags configs");
-            if (ConfigAppDomain.IsWoodFramingCltOrSmartDocumentation() || GLOBAL_STATE.CommonSettingFolderName == GlobalConstants.ToolNameSmartViews)
+            if (ConfigAppDomain.IsWoodFramingCltOrSmartDocumentation() || GLOBAL_STATE.CommonSettingFolderName == EltaTo.Global.GlobalConstants.ToolNameSmartViews)
             {
                 var tagsConfigPath = Path.Combine(appData, "Tags");
                 try

@@ -38,7 +38,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews
 
         public ViewTemplateConfigItem() { }
 
-        public ViewTemplateConfigItem(RevitAssemblyViewType assemblyViewType, Autodesk.Revit.DB.View viewTemplate, bool readOnly = false)
+        public ViewTemplateConfigItem(RevitAssemblyViewType assemblyViewType, Autodesk.Revit.DB.View viewTemplate = null, bool readOnly = false)
         {
             AssViewType = assemblyViewType;
             _readOnly = readOnly;
@@ -197,7 +197,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews
         /// check, and only then a logged warning. Returns null when nothing matches or on any
         /// exception.
         /// </summary>
-        public View GetViewTemplate(Autodesk.Revit.DB.Document doc, View v, IViewConfigItem itemConfig = null, List<ElementAndIdAndName> allViewTemplates = null)
+        public View GetViewTemplate(Autodesk.Revit.DB.Document doc, View v = null, IViewConfigItem itemConfig = null, List<ElementAndIdAndName> allViewTemplates = null)
         {
 
             try

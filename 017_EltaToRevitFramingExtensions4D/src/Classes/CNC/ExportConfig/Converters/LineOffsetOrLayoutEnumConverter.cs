@@ -71,10 +71,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig.Converters
             try
             {
                 string str = value.ToString();
-                var isError = false;
-                var doubleVal = MyUnit.ConvertLengthToApiFromVisibleStringValue(str, Doc as Document, ref isError);
+                var isParsed = false;
+                var doubleVal = MyUnit.ConvertLengthToApiFromVisibleStringValue(str, Doc as Document, ref isParsed);
                 // A string that parses as a length wins over a position name.
-                if (isError == false) return doubleVal;
+                if (isParsed) return doubleVal;
                 //get enum value from custom description
                 if (_linePositions.ContainsKey(str.Trim().ToLower())) return _linePositions[str.Trim().ToLower()];
             }

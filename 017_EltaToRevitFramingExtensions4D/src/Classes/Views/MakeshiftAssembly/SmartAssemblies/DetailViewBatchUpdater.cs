@@ -27,7 +27,6 @@ using HelixToolkit.Wpf;
 using Microsoft.Win32;
 using Prism.Commands;
 using Prism.Mvvm;
-using RevitElementExtensions = EltaTo.ElementExtentions.Common.RevitElementExtensions;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly.SmartAssemblies
 {

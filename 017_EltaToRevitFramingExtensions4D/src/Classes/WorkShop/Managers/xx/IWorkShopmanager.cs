@@ -1,0 +1,9 @@
+namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+
+/// <summary>
+/// A saved workshop drawing configuration (assembly views or smart views), known by its name.
+/// </summary>
+public interface IWorkShopmanager
+{
+    string ConfigurationName { get; }
+}
