@@ -39,6 +39,33 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop
 
         public string TitleBlockName { get; set; } = "";
 
+        private string _sheetNumberPrefix = "";
+        private string _sheetNumberPostfix = "";
+
+        /// <summary>
+        /// Put before the numbers of the sheets made from this item; sheets of one configuration
+        /// made from the same template are told apart by it and the postfix.
+        /// </summary>
+        public string SheetNumberPrefix
+        {
+            get { return _sheetNumberPrefix; }
+            set
+            {
+                _sheetNumberPrefix = value;
+                OnPropertyChanged("SheetNumberPrefix");
+            }
+        }
+
+        public string SheetNumberPostfix
+        {
+            get { return _sheetNumberPostfix; }
+            set
+            {
+                _sheetNumberPostfix = value;
+                OnPropertyChanged("SheetNumberPostfix");
+            }
+        }
+
         /// <summary>
         /// The title block of the sheet in the document, found by id, then by unique id, then by
         /// name among the document's title blocks; its id, unique id and name are taken over. The

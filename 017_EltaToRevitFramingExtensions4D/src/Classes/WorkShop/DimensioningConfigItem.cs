@@ -11,6 +11,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.VM;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.ExtendedData;
+using EltaTo.Revit.FramingExtensions4D.Classes.Dimensions;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop
 {

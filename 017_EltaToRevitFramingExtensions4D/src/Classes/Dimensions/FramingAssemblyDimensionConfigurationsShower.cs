@@ -1,0 +1,51 @@
+using System;
+using System.Windows;
+using EltaTo.Common.UI;
+using EltaTo.Common.ValueProviders.Interfaces;
+using EltaTo.Revit.FramingDimensioning.BusinessLogic.Providers;
+using EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewModels.TreeViewModels;
+using EltaTo.Revit.FramingExtensions4D.Translation;
+
+namespace EltaTo.Revit.FramingExtensions4D.Classes.Dimensions
+{
+    /// <summary>
+    /// Opens the smart dimensions configuration window from the framing assembly settings. The
+    /// smart dimensions add-in registers at its start how the window's view model is made.
+    /// </summary>
+    public class FramingAssemblyDimensionConfigurationsShower
+    {
+        public static Func<IProvider<MainTreeViewModel>> GetDimensioningViewModel { get; set; }
+
+        /// <summary>
+        /// The provider that the names of measure rules are translated with.
+        /// </summary>
+        public static ITranslationProvider MeasureRuleTranslationProvider { get; private set; }
+
+        public static void SetMeasureRuleTranslationProvider()
+        {
+            MeasureRuleTranslationProvider = new FramingExtensions4DResxTranslationProvider();
+        }
+
+        /// <summary>
+        /// Shows the window on the named configuration and waits until it is closed;
+        /// lastSelectedConfigurationName is the configuration chosen in it then. With
+        /// bindWindowSettings the window keeps its position and size in DimensioningConfig.xml.
+        /// Without a registered view model nothing is shown and the name comes back unchanged.
+        /// </summary>
+        public void ShowDimensioningConfigWindow(bool bindWindowSettings, string configurationName, out string lastSelectedConfigurationName)
+        {
+            lastSelectedConfigurationName = configurationName;
+            if (GetDimensioningViewModel == null)
+                return;
+
+            var mainViewModel = GetDimensioningViewModel().Provide();
+            mainViewModel.ConfigurationSelectionViewModel.ChangeInitialConfigProvider(
+                new Forms.FramingDimensioning.UI.Providers.MeasureConfigCollectionProviderByName(configurationName));
+            if (bindWindowSettings)
+                ((Window)mainViewModel.View).BindWindowSettingsToFile("DimensioningConfig.xml", true, true);
+
+            mainViewModel.ShowView();
+            lastSelectedConfigurationName = mainViewModel.ConfigurationSelectionViewModel.SelectedMeasureConfiguration?.Name ?? configurationName;
+        }
+    }
+}
