@@ -13,9 +13,17 @@ namespace EltaTo.Licensing
         /// <summary>The component id of the roof panel layout (roof split) add-in.</summary>
         private const string RoofPanelLayoutComponentId = "B65";
 
+        /// <summary>The component id of the roof framing (roof plus) add-in.</summary>
+        private const string RoofFramingComponentId = "9DABE27F-BDF0-496B-9C2D-CA1D27D1EDF8";
+
         public static bool CheckForRoofPanelLayoutLicense()
         {
             return Check(RoofPanelLayoutComponentId);
+        }
+
+        public static bool CheckForRoofMSandwichPanelsLicense()
+        {
+            return Check(RoofFramingComponentId);
         }
 
         private static bool Check(string componentId)

@@ -7,7 +7,7 @@ namespace Tallenex.Revit.Menu
     /// </summary>
     public class DropDownButton
     {
-        public Bitmap LargeImage { get; set; }
+        public Image LargeImage { get; set; }
 
         public Bitmap SmallImage { get; set; }
     }

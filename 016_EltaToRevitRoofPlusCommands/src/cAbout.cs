@@ -6,17 +6,9 @@ using Autodesk.Revit.UI;
 
 using EltaTo.Revit.RoofPlus.Properties;
 
-using EltaTo.Revit.Extentions.Backup;
-using EltaTo.Revit.Extentions.Configurations;
-using EltaTo.Revit.Extentions.Exceptions;
-using EltaTo.Revit.Extentions.Logging;
-using EltaTo.Revit.Extentions.RevitWork;
 using EltaTo.Utilities.AppDomainUtils;
-using EltaTo.Revit.RoofPlus.Forms;
 using EltaTo.Revit.Extentions.Licencing;
 
-using EltaTo.Utilities.AboutLib;
-using EltaTo.Utilities.StringUtils;
 
 using System.Windows;
 
@@ -25,7 +17,6 @@ using EltaTo.Revit.RoofPlus;
 using Ac.Mui;
 using Ac.Mui.Utils;
 
-using static EltaTo.Utilities.StringUtils.String;
 
 using Ac.Gui;
 using Ac.Products;
@@ -65,7 +56,7 @@ namespace EltaTo.Revit.RoofPlus.Commands
 
 			// The product, sub-product and help address are registered with the app domain. The
 			// help address comes from cEHelp.GetHelpUrl.
-			ConfigAppDomain.InitAppDomain(Localization.Language, Resources.ApplicationData_ProductG51, Resources.ApplicationData_SubProductG51, cEHelp.GetHelpUrl());
+			ConfigAppDomain.InitAppDomain(Localization.Language, Properties.Resources.ApplicationData_ProductG51, Properties.Resources.ApplicationData_SubProductG51, cEHelp.GetHelpUrl());
 
 			// Restores the thread culture after the setup above, so Revit's own number and date
 			// formatting is not left changed.

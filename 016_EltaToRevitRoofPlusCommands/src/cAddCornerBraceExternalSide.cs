@@ -4,7 +4,6 @@ using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 
-using static EltaTo.Utilities.StringUtils.String;
 
 using Ac.Gui;
 using Ac.Mui;
@@ -13,13 +12,7 @@ using Ac.Products.Licence;
 
 using EltaTo.Revit.RoofPlus.Properties;
 
-using EltaTo.Revit.Extentions.Backup;
 using EltaTo.Revit.Extentions.Licencing;
-using EltaTo.Revit.Extentions.Configurations;
-using EltaTo.Revit.Extentions.Exceptions;
-using EltaTo.Revit.Extentions.Logging;
-using EltaTo.Revit.Extentions.RevitWork;
-using EltaTo.Utilities.ProgressBarExceptions;
 
 using EltaTo.Revit.RoofPlus;
 

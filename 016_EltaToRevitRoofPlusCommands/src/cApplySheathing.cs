@@ -3,8 +3,6 @@ using Autodesk.Revit.UI;
 using Ac.Progress;
 using Ac.Reporting;
 using Ac.Mui;
-using EltaTo.Framing.Core;
-using EltaTo.Revit.RoofPlus.SheathingExtensions.Sheathing;
 using Autodesk.Revit.DB;
 
 namespace EltaTo.Revit.RoofPlus.Commands

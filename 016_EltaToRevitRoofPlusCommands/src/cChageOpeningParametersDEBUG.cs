@@ -4,29 +4,16 @@ using Ac.Progress;
 using Ac.Reporting;
 using Ac.Mui;
 using Ac.Extensions.Forms;
-using EltaTo.Framing.Joins;
-using EltaTo.FramingExtensions.Splitter;
 using EltaTo.Licensing;
-using EltaTo.Revit.Selection;
-using EltaTo.Revit.SmartTags.FramingTags;
 using EltaTo.Revit.SmartTags;
-using EltaTo.Revit.RoofPlus.PumpEditing;
 using EltaTo.Revit.Extentions;
-using EltaTo.Revit.RoofPlus.Tagging;
 using EltaTo.Utilities;
 using System.Linq;
-using EltaTo.Revit.FramingExtentions.FloatingMenus;
 using System.Windows;
 using Point = System.Drawing.Point;
 using System.Windows.Forms;
-using EltaTo.Framing.OpeningJoins;
 using Ac.Geometry;
 using Autodesk.Revit.DB;
-using EltaTo.Revit.FramingExtensions4D.Extensions;
-using EltaTo.Framing.Inventory;
-using EltaTo.Framing.Core;
-using EltaTo.Revit.Openings.Filters;
-using EltaTo.Revit.Framing;
 
 namespace EltaTo.Revit.RoofPlus.Commands
 {

@@ -6,17 +6,9 @@ using Autodesk.Revit.UI;
 
 using EltaTo.Revit.RoofPlus.Properties;
 
-using EltaTo.Revit.Extentions.Backup;
-using EltaTo.Revit.Extentions.Configurations;
-using EltaTo.Revit.Extentions.Exceptions;
-using EltaTo.Revit.Extentions.Logging;
-using EltaTo.Revit.Extentions.RevitWork;
 using EltaTo.Utilities.AppDomainUtils;
-using EltaTo.Revit.RoofPlus.Forms;
 using EltaTo.Revit.Extentions.Licencing;
 
-using EltaTo.Utilities.AboutLib;
-using EltaTo.Utilities.StringUtils;
 
 using System.Windows;
 
@@ -25,12 +17,10 @@ using EltaTo.Revit.RoofPlus;
 using Ac.Mui;
 using Ac.Mui.Utils;
 
-using static EltaTo.Utilities.StringUtils.String;
 
 using Ac.Gui;
 using Ac.Products;
 using Ac.Products.Licence;
-using EltaTo.Revit.FramingExtensions4D.Forms.About;
 
 namespace EltaTo.Revit.RoofPlus.Commands
 {

@@ -11,23 +11,14 @@ using Ac.Products.Licence;
 
 using EltaTo.Revit.RoofPlus.Properties;
 
-using EltaTo.Revit.Extentions.Backup;
 using EltaTo.Revit.Extentions.Licencing;
-using EltaTo.Revit.Extentions.Configurations;
-using EltaTo.Revit.Extentions.Exceptions;
-using EltaTo.Revit.Extentions.Logging;
-using EltaTo.Revit.Extentions.RevitWork;
-using EltaTo.Utilities.ProgressBarExceptions;
 
 using EltaTo.Revit.RoofPlus;
-using EltaTo.Revit.RoofPlus.Forms;
 using Ac.Mui.Utils;
-using EltaTo.Utilities.Configurations;
 using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.DB.Electrical;
 using Autodesk.Revit.DB.Structure;
 using EltaTo.Revit.FramingDimensioning;
-using EltaTo.Revit.ElementUtils.WallElements;
 using System.Windows;
 
 namespace EltaTo.Revit.RoofPlus.Commands

@@ -4,31 +4,14 @@ using Ac.Progress;
 using Ac.Reporting;
 using Ac.Mui;
 using Autodesk.Revit.DB;
-using EltaTo.Revit.FramingExtentions;
-using EltaTo.Revit.FramingExtentions.RoofPlusExtenders;
-using EltaTo.Revit.Selection;
 using EltaTo.Revit.Extentions;
 using EltaTo.Utilities;
 using EltaTo.Revit.RoofPlus;
-using EltaTo.Revit.RoofPlus.FloatingMenus;
 using System.Windows;
 using Point = System.Drawing.Point;
-using EltaTo.Revit.SmartTags.RoofTags;
 using System;
 using Autodesk.Revit.DB.ExtensibleStorage;
-using EltaTo.Revit.FramingExtentions.FramingElementsExtentions;
-using EltaTo.Revit.FramingExtentions.DockedStudWalls;
-using EltaTo.Revit.Extentions.Docking;
-using EltaTo.Revit.RoofPlusSplitExtentions.Extentions;
 using EltaTo.Survey;
-using EltaTo.CommonControls.Dialogs;
-using EltaTo.Revit.RoofPlusSplitExtentions.FloatingMenus;
-using EltaTo.Revit.RoofPlusSplitExtentions.Delete;
-using EltaTo.Revit.FramingExtentions.FramingElementsExtentions.FloatingMenus;
-using EltaTo.Wpf.Controls.FloatingMenus;
-using EltaTo.Revit.FramingExtensions4D.Extensions;
-using EltaTo.Revit.RoofPlusSplitExtentions.Tagging;
-using EltaTo.RoofSplit.Panels.Creator.CustomPanels;
 
 namespace EltaTo.Revit.RoofPlus.Commands
 {

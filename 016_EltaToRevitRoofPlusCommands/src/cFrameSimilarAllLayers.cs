@@ -4,8 +4,6 @@ using Ac.Progress;
 using Ac.Reporting;
 using Ac.Mui;
 using Autodesk.Revit.DB;
-using EltaTo.Revit.FramingExtentions.RoofPlusExtenders;
-using EltaTo.Revit.Selection;
 using System.Windows;
 
 namespace EltaTo.Revit.RoofPlus.Commands

@@ -3,7 +3,6 @@ using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using EltaTo.Revit.FramingDimensioning.Plugin.Starts;
-using EltaTo.Revit.SmartTags.Extentions;
 using Ac.Mui;
 
 namespace EltaTo.Revit.RoofPlus.Commands

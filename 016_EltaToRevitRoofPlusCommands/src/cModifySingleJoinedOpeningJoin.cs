@@ -4,14 +4,8 @@ using Ac.Progress;
 using Ac.Reporting;
 using Ac.Mui;
 using Autodesk.Revit.DB;
-using EltaTo.Revit.FramingExtentions.RoofPlusExtenders;
 using EltaTo.Revit.Extentions;
-using EltaTo.Revit.Selection;
 using EltaTo.Utilities;
-using EltaTo.Framing.Core;
-using EltaTo.Revit.SmartTags.FramingTags;
-using EltaTo.Revit.FramingExtentions.CuttingAssist;
-using EltaTo.Revit.Framing;
 using System.Windows;
 
 namespace EltaTo.Revit.RoofPlus.Commands

@@ -3,12 +3,9 @@ using Autodesk.Revit.UI;
 using Ac.Progress;
 using Ac.Reporting;
 using Ac.Mui;
-using EltaTo.Revit.FramingExtentions.FramingElementsExtentions.FloatingMenus;
 using System.Windows.Controls;
 using System.Windows;
-using EltaTo.Revit.FramingExtentions.FramingElementsExtentions;
 using Autodesk.Revit.DB;
-using EltaTo.Framing.Inventory;
 
 namespace EltaTo.Revit.RoofPlus.Commands
 {

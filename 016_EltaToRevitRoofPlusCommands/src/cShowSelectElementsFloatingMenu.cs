@@ -3,10 +3,8 @@ using Autodesk.Revit.UI;
 using Ac.Progress;
 using Ac.Reporting;
 using Ac.Mui;
-using EltaTo.Revit.FramingExtentions.FramingElementsExtentions.FloatingMenus;
 using System.Windows.Controls;
 using System.Windows;
-using EltaTo.Revit.FramingExtentions.FramingElementsExtentions;
 
 namespace EltaTo.Revit.RoofPlus.Commands
 {

@@ -1,6 +1,5 @@
 using EltaTo.Revit.FramingDimensioning.Plugin.Starts;
 using EltaTo.Revit.SmartTags.ConfigWindows;
-using EltaTo.Revit.SmartTags.Extentions;
 using Ac.Mui;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;

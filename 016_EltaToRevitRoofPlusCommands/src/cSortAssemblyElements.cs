@@ -4,19 +4,12 @@ using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 
-using static EltaTo.Utilities.StringUtils.String;
 
 using Ac.Mui;
 using Ac.Products;
 using Ac.Products.Licence;
 
-using EltaTo.Revit.Extentions.Backup;
 using EltaTo.Revit.Extentions.Licencing;
-using EltaTo.Revit.Extentions.Configurations;
-using EltaTo.Revit.Extentions.Exceptions;
-using EltaTo.Revit.Extentions.Logging;
-using EltaTo.Revit.Extentions.RevitWork;
-using EltaTo.Utilities.ProgressBarExceptions;
 
 using EltaTo.Revit.RoofPlus;
 

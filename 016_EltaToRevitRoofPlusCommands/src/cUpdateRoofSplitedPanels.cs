@@ -4,22 +4,13 @@ using Ac.Progress;
 using Ac.Reporting;
 using Ac.Mui;
 using Autodesk.Revit.DB;
-using EltaTo.Revit.FramingExtentions;
-using EltaTo.Revit.FramingExtentions.RoofPlusExtenders;
-using EltaTo.Revit.Selection;
 using EltaTo.Revit.Extentions;
 using EltaTo.Utilities;
 using EltaTo.Revit.RoofPlus;
-using EltaTo.Revit.RoofPlus.FloatingMenus;
 using System.Windows;
 using Point = System.Drawing.Point;
-using EltaTo.Revit.SmartTags.RoofTags;
 using System;
-using EltaTo.Revit.RoofPlusSplitExtentions.Extentions;
 using EltaTo.Survey;
-using EltaTo.Revit.RoofPlusSplitExtentions.Delete;
-using EltaTo.Revit.Extentions.Docking;
-using EltaTo.Revit.RoofPlusSplitExtentions.Tagging;
 
 namespace EltaTo.Revit.RoofPlus.Commands
 {

@@ -1,4 +1,3 @@
-using EltaTo.Revit.RoofPlus.Model;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;

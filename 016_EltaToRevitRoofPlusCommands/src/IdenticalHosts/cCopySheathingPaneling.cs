@@ -1,5 +1,4 @@
 using EltaTo.Revit.MenuBuilder.Ribbon;
-using EltaTo.Revit.RoofPlus.Model;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;

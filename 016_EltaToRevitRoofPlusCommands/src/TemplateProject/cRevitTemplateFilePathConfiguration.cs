@@ -1,7 +1,5 @@
 using System;
 using EltaTo.Revit.MenuBuilder.Ribbon;
-using EltaTo.Revit.RoofPlus.Model;
-using EltaTo.Revit.RoofPlus.RibbonLicence;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;

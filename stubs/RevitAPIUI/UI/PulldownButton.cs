@@ -20,6 +20,11 @@ namespace Autodesk.Revit.UI
             return button;
         }
 
+        /// <summary>Positions in the list after which a separator line is drawn.</summary>
+        public IList<int> Separators { get; } = new List<int>();
+
+        public void AddSeparator() => Separators.Add(_items.Count);
+
         public IList<PushButton> GetItems() => _items.OfType<PushButton>().ToList();
     }
 }

@@ -38,6 +38,9 @@ namespace Autodesk.Revit.UI
             RibbonItem item;
             switch (data)
             {
+                case SplitButtonData split:
+                    item = new SplitButton(split);
+                    break;
                 case PulldownButtonData pulldown:
                     item = new PulldownButton(pulldown);
                     break;

@@ -1,6 +1,6 @@
 using System;
 using Ac.Products;
-using EltaTo.Revit.MenuBuilder;
+using Tallenex.Revit.Menu;
 using EltaTo.Revit.RoofPlus.Properties;
 using EltaTo.Utilities;
 using System.Drawing;
@@ -43,8 +43,8 @@ namespace EltaTo.Revit.RoofPlus
         /// </summary>
         internal static void SetBitmapForMainButton(DropDownButton mainButton, bool update)
         {
-            mainButton.LargeImage = Resources.roof_32x32;
-            mainButton.SmallImage = Resources.roof_16x16;
+            mainButton.LargeImage = Properties.Resources.roof_32x32;
+            mainButton.SmallImage = Properties.Resources.roof_16x16;
             // replace the large image with the one named in the component parameters if that file exists
             try
             {
@@ -75,7 +75,7 @@ namespace EltaTo.Revit.RoofPlus
                     var baseImage = mainButton.LargeImage;
                     // AddUpdateImage may replace baseImage through the ref parameter, so the
                     // result is read back from it rather than from the button.
-                    ImageUtils.AddUpdateImage(ref baseImage, Resources.RecommendedUpdate32);
+                    ImageUtils.AddUpdateImage(ref baseImage, Properties.Resources.RecommendedUpdate32);
                     mainButton.LargeImage = new Bitmap(baseImage);
                 }
                 catch { }

@@ -9,8 +9,6 @@ using EltaTo.Revit.SmartTags;
 using Autodesk.Revit.DB;
 using System.Reflection;
 using EltaTo.Revit.RoofPlus.Commands.Frame;
-using EltaTo.Revit.RoofPlus.Model;
-using EltaTo.Revit.RoofPlus.RibbonLicence;
 using Autodesk.Revit.ApplicationServices;
 using EltaTo.Revit.RoofPlus.Properties;
 
@@ -226,7 +224,7 @@ public class CreateMenu
 	    if (IsSteel)
 		    o = ResourcesMetal.ResourceManager.GetObject(name);
 	    else
-		    o = Resources.ResourceManager.GetObject(name);
+		    o = Properties.Resources.ResourceManager.GetObject(name);
 
 	    if (o != null)
 		    return o as Bitmap;
