@@ -47,7 +47,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.WorkShopDrawingForm;
 using EltaTo.Revit.FramingExtensions4D.Forms.Dimension;
 using EltaTo.Revit.FramingExtensions4D.Forms.Openings;
 using EltaTo.Revit.FramingExtensions4D.Forms.RP;
-using EltaTo.Revit.MenuBuilder.Registering;
 using EltaTo.Revit.UnitUtilities;
 using Tallenex.Revit.Framing4D.UI;
 using Tallenex.Revit.Framing4D.UI.ViewModels;

@@ -10,7 +10,6 @@ using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs;
 using EltaTo.CompoundStructureExtensions.Classes;
 using Autodesk.Revit.UI.Selection;
-using EltaTo.Revit.FramingExtensions4D.Classes.Parts.Split.Modify;
 using EltaTo.Revit.FramingExtensions4D.Windows;
 using Tools = EltaTo.Revit.FramingExtensions4D.Configuration.Tools;
 using EltaTo.CompoundStructureExtensions.Utilities;

@@ -1,6 +1,5 @@
 using EltaTo.Common.Model;
 using EltaTo.Repository.Configuration;
-using EltaTo.Revit.MenuBuilder.Views;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -11,7 +11,6 @@ using EltaTo.Repository;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
-using EltaTo.Revit.MenuBuilder.Utils;
 using EltaTo.Utilities;
 using MessageBox = System.Windows.MessageBox;
 

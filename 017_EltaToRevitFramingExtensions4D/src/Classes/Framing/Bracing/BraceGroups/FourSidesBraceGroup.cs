@@ -5,7 +5,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewMod
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing.Brace;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
 using EltaTo.Revit.FramingExtensions4D.Frame;
-using EltaTo.Revit.MenuBuilder.Models;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using System.Windows;
