@@ -14,7 +14,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses
     /// segments its ends join. Studs, frame ends and the plates, noggings and other pieces built
     /// on it are all kept as segments.
     /// </summary>
-    public class VerticalFrameSegment
+    public class VerticalFrameSegment : IProfileCurve
     {
         public VerticalFrameSegment()
         {

@@ -34,8 +34,8 @@ public class SetStudPlacementDirectionParameters
             {
                 // For left-to-right spacing, left studs are marked as placed from the start and
                 // right studs as placed from the end, instead of one shared pair of flags.
-                case DefaultConfig.Config.SpacingType.LeftToRightInFrameHostPath:
-                case DefaultConfig.Config.SpacingType.LeftToRight:
+                case DataClasses.DefaultConfig.Config.SpacingType.LeftToRightInFrameHostPath:
+                case DataClasses.DefaultConfig.Config.SpacingType.LeftToRight:
                     SetElementPlacementDirection.SetPlacementDirection(_frame.GetLeftStuds(_doc), true, false);//set left placement
                     SetElementPlacementDirection.SetPlacementDirection(_frame.GetRightStuds(_doc), false, true);//set right placement
                 break;

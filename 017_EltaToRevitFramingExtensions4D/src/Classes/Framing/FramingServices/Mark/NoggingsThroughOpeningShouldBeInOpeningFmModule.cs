@@ -52,7 +52,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Mark
         public static bool NoggingManagerShouldBeInModuleWithOpening(NoggingsManager nm, TotalFrame frame)
         {
             return
-                (DefaultConfig.ViewModel.Noggings.NoggingPlacementLimitsUtils.AllowsOnlyOnSomeKindOfOpening(
+                (DataClasses.DefaultConfig.ViewModel.Noggings.NoggingPlacementLimitsUtils.AllowsOnlyOnSomeKindOfOpening(
                     nm.Settings.Settings.Limits.PlacementLimits) && nm.Settings.Settings.InsertNoggings);
         }
 

@@ -46,20 +46,20 @@ public static class StudsCalculatorFactory
 
         var spacingType =
             frameManager.Frame.CommonWallFrameInfo.StudSpacingType;
-        if (spacingType == DefaultConfig.Config.SpacingType.ElementInCenter)
+        if (spacingType == DataClasses.DefaultConfig.Config.SpacingType.ElementInCenter)
             return new
                 StudInCenterCalculator(frameManager);
 
-        if (spacingType == DefaultConfig.Config.SpacingType.SpacingInCenter)
+        if (spacingType == DataClasses.DefaultConfig.Config.SpacingType.SpacingInCenter)
             return
                 new
                     SpacingInCenterCalculator(frameManager);
 
-        if (spacingType == DefaultConfig.Config.SpacingType.LastCentered)
+        if (spacingType == DataClasses.DefaultConfig.Config.SpacingType.LastCentered)
             return new
                 LastCenteredCalculator(frameManager);
 
-        if (spacingType == DefaultConfig.Config.SpacingType.FirstCentered)
+        if (spacingType == DataClasses.DefaultConfig.Config.SpacingType.FirstCentered)
             return new
                 FirstCenteredCalculator(frameManager);
 

@@ -244,9 +244,9 @@ public class SpacingInCenterCalculator : StudInCenterCalculator
         return base.GetCenterPoint() + dus.FrameHost.Fv.LeftToRight.Negate() * dus.Frame.CommonWallFrameInfo.SPLM / 2;
     }
 
-    protected override DefaultConfig.Config.SpacingType GetExplicitSpacingType()
+    protected override DataClasses.DefaultConfig.Config.SpacingType GetExplicitSpacingType()
     {
-        return DefaultConfig.Config.SpacingType.SpacingInCenter;
+        return DataClasses.DefaultConfig.Config.SpacingType.SpacingInCenter;
     }
 }
 
@@ -309,8 +309,8 @@ public class StudInCenterCalculator : BySpacingStudCalculator, IStudsCalculator
     }
 
 
-    protected virtual DefaultConfig.Config.SpacingType GetExplicitSpacingType()
+    protected virtual DataClasses.DefaultConfig.Config.SpacingType GetExplicitSpacingType()
     {
-        return DefaultConfig.Config.SpacingType.ElementInCenter;
+        return DataClasses.DefaultConfig.Config.SpacingType.ElementInCenter;
     }
 }

@@ -23,7 +23,7 @@ public class HorizontalVerticalPlateLimits
 		return Create(frame?.CommonWallFrameInfo?.ToolsSettings, studType, frame);
 	}
 
-	public static HorizontalVerticalPlateLimits Create(DefaultConfig.ViewModel.ToolSettings toolSettings, StudType studType,
+	public static HorizontalVerticalPlateLimits Create(DataClasses.DefaultConfig.ViewModel.ToolSettings toolSettings, StudType studType,
 		TotalFrame frame = null)
 	{
 		var result = new HorizontalVerticalPlateLimits(frame);

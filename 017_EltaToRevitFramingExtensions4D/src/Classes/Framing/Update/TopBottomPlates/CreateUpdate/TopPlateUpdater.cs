@@ -1,4 +1,5 @@
 using System;
+using EltaTo.GeometryAnalyzer.ValueObjects;
 using System.Collections.Generic;
 using EltaTo.ElementUtils;
 using EltaTo.Geometry;

@@ -7,6 +7,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Forms.RP;
 using EltaTo.Wpf.Extensions.EventsHandlers;
+using WeakAction = EltaTo.Wpf.Extensions.EventsHandlers.WeakAction;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using Prism.Events;

@@ -5,10 +5,12 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewMod
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Openings;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.Model;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
+using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewModel;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Forms.RP;
 using EltaTo.Wpf.Extensions.EventsHandlers;
+using WeakAction = EltaTo.Wpf.Extensions.EventsHandlers.WeakAction;
 using EltaTo.Wpf.Extensions.ObservableCollections;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;

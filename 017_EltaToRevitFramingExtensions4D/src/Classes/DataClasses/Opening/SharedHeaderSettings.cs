@@ -1,0 +1,18 @@
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes;
+using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
+
+namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
+{
+    /// <summary>
+    /// How a header over a shared edge piece is laid: its type, the layered types of a fixed
+    /// layout and the custom connection of a custom one.
+    /// </summary>
+    public class SharedHeaderSettings
+    {
+        public OpeningHeaderType HeaderType { get; set; }
+
+        public LayeredTypes<SerializedTypeByDepth> HeaderLayeredTypes { get; set; }
+
+        public CustomConnectionBase CustomConnection { get; set; } = new CustomConnectionBase();
+    }
+}
