@@ -19,6 +19,16 @@ namespace EltaTo.Utilities
         }
 
         /// <summary>
+        /// The cosine of the angle, or 1 where the cosine is zero, so a length divided by it to
+        /// follow a slope stays as it is at a right angle instead of dividing by zero.
+        /// </summary>
+        public static double SafeCos(double angle)
+        {
+            double cos = Math.Cos(angle);
+            return Math.Abs(cos) < Tolerance ? 1 : cos;
+        }
+
+        /// <summary>
         /// a is more than b by more than the tolerance.
         /// </summary>
         public static bool IsMoreAndNotEqual(this double a, double b, double tolerance = Tolerance)

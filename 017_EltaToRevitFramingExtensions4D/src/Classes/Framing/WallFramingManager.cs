@@ -38,6 +38,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs.Calculator;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Symbols;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update;
+using EltaTo.Revit.FramingExtensions4D.Classes.FramingClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Nogging;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Extend;

@@ -8,6 +8,7 @@ using EltaTo.Revit.Extentions.Calculate.Intersections;
 using EltaTo.Revit.FramingExtensions4D.Classes.Bounding;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Mark;
 using EltaTo.Revit.FramingExtensions4D.Classes.Profile;
@@ -83,12 +84,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update
         public CompoundStructureLayerInfo MainLayer => _frame?.LayerInfo?.MainLayer ?? _frameManager?.Frame?.LayerInfo?.MainLayer;
 
         public HostObjectProfileInLayer FrameHostProfile => _frameHostProfile ?? _frameManager?.FrameHostProfile;
-
-        public ConfigurationType ConfigurationType => _configurationType;
-
-        public Document Document => _doc;
-
-        public FramingHost FrameHost => _frameHost;
 
         public static FramingUpdater GetUpdaterForFrame(FramingHost frameHost, TotalFrame frame)
         {

@@ -8,7 +8,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Features
     using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
     using CollectionExtensions;
     using DataClasses;
-    using DataClasses.Infrastructures.Common;
     using Autodesk.Revit.DB;
 
     /// <summary>
