@@ -73,6 +73,20 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update
         }
 
         /// <summary>
+        /// The updater of a frame on the given layer of its host, with the profile of that layer
+        /// taken as the configuration asks (the current layer's own profile or the host's).
+        /// </summary>
+        public FramingUpdater(Document doc, FramingHost frameHost, CompoundStructureLayerInfo layer, ConfigurationType configurationType,
+            bool frameLayersByCurrentLayerProfile, TotalFrame frame)
+            : this(doc, frameHost, configurationType,
+                HostObjectProfileInLayerUtils.GetFrameHostsProfileInLayer(frameHost, layer, frameLayersByCurrentLayerProfile, frame.GetOffsetInfo()))
+        {
+            _frame = frame;
+            _frameManager = new WallFramingManager(frameHost, layer, frame.DefaultFrameInfo, frame);
+            OpeningBoxes = _frameManager.GetOpeningBoxes(true);
+        }
+
+        /// <summary>
         /// Set by the manager that applies a configuration to a framed layer, whose update keeps
         /// the members the configuration leaves as they are.
         /// </summary>

@@ -1085,7 +1085,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile {
     /// king pass-through. It returns the width of the last member it used, or 0 when neither is
     /// present. The returned width is not read by the joined caller.
     /// </summary>
-    private double AddOpeningVerticalsLeft(SingleTrimmerStudManager leftTrimmerManager,
+    private double AddOpeningVerticalsLeft(MainTrimmerStudManager leftTrimmerManager,
       CustomJoinKingStudManager leftKingManager, bool dontAddSeprateVerticals, bool connectToInternalTrimmerOrKingStud,
       XYZ frameBottomToTopDirection, ref Line leftCurve, CrippleStudManager topCrippleStudsManager) {
       var widthOfTrimmersOrKing = 0d;
@@ -1156,7 +1156,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile {
     /// Mirror of the left version. The shifts go toward the frame end and use right-side
     /// dimensions.
     /// </summary>
-    private double AddOpeningVerticalsRight(SingleTrimmerStudManager rightTrimmerManager,
+    private double AddOpeningVerticalsRight(MainTrimmerStudManager rightTrimmerManager,
       CustomJoinKingStudManager rightKingManager, bool dontAddSeprateVerticals,
       bool connectToInternalTrimmerOrKingStud,
       XYZ frameBottomToTopDirection, ref Line rightCurve, CrippleStudManager topCrippleStudsManager) {
