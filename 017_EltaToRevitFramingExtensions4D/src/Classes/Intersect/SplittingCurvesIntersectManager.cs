@@ -3,7 +3,6 @@ using EltaTo.Geometry.Comparers;
 using EltaTo.Geometry.DataClasses;
 using EltaTo.Geometry.Extensions;
 using EltaTo.Revit.FramingExtensions4D.Classes.Bimmodels.Interfaces;
-using EltaTo.Revit.FramingExtensions4D.Classes.HelperClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.Parts;
 using EltaTo.Revit.FramingExtensions4D.Classes.Parts.Split.Strategies;
 using Autodesk.Revit.DB;

@@ -1,5 +1,4 @@
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Framing;
 using EltaTo.Utilities;
 using Ac.Mui;
 

@@ -8,7 +8,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
     /// </summary>
     public static class ObjectCopier
     {
-        public static T CloneXML<T>(T source)
+        public static T CloneXML<T>(this T source)
         {
             return Serializer.CloneObjectByXmlSerialization(source);
         }

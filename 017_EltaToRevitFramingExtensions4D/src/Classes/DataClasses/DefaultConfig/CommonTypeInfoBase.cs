@@ -9,7 +9,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Openings;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs.Services;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Symbols;
-using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Joins;
 using EltaTo.Revit.FramingExtensions4D.Classes.Profile;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Frame;

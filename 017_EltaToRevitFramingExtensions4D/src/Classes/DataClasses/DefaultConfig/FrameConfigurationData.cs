@@ -1,5 +1,6 @@
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using EltaTo.Utilities.SerializationUtils;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
 {

@@ -9,7 +9,6 @@ using EltaTo.Repository.Repositories.Implementations;
 using EltaTo.Utilities.AppDomainUtils;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.LayeredConfigs;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Validation;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.FaceBasedObjects;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update;
 using EltaTo.Revit.FramingExtensions4D.Classes.Selection;

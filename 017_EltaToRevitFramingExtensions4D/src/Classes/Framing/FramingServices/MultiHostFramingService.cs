@@ -25,7 +25,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Cache;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Validation;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.ApplyConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Symbols;

@@ -28,7 +28,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
 using EltaTo.Revit.FramingExtensions4D.Classes.Profile;
 using EltaTo.Revit.FramingExtensions4D.Classes.Services.Search;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
-using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Studs;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.CreateUpdate.Common;
 using EltaTo.Revit.FramingExtensions4D.Frame;
 using EltaTo.Revit.FramingExtensions4D.FramingJoins;

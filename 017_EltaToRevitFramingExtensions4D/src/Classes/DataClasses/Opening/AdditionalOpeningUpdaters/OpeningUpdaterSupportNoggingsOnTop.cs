@@ -9,7 +9,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Openings;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripples.Top;
-using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Joins;
 using EltaTo.Revit.FramingExtensions4D.Classes.Intersect;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
 

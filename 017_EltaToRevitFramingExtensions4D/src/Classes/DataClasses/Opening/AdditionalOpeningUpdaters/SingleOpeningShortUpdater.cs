@@ -13,9 +13,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripples.
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripples.Top;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Extend;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut;
-using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Studs;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
-using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.NonMainStuds;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.AdditionalOpeningUpdaters
 {

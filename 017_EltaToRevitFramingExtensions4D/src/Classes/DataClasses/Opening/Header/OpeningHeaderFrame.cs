@@ -7,7 +7,6 @@ using EltaTo.Geometry.DataClasses;
 using EltaTo.Utilities;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Types.TypesOverride;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Plate.Segments;
-using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripples.Lengthen;
 using EltaTo.Revit.FramingExtensions4D.Frame;
 using Autodesk.Revit.DB;
 

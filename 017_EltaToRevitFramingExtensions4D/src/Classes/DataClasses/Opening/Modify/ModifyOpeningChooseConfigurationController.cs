@@ -11,8 +11,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Opening
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Update;
-using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Config;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.ApplyConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
 using Autodesk.Revit.DB;

@@ -16,7 +16,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Ver
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Trimmer;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Plate.Segments;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;

@@ -20,7 +20,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.XmlConfigurations;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningConfig;
 using EltaTo.Revit.FramingExtensions4D.Tools;
 using EltaTo.Utilities;
-using EltaTo.Wpf.Extensions.Animations;
 using EltaTo.Wpf.Extensions.Base;
 using GongSolutions.Wpf.DragDrop;
 using HelixToolkit.Wpf;

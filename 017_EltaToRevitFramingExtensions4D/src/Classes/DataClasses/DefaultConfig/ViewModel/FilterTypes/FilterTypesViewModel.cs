@@ -2,7 +2,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 {
     using Revit.FramingExtensions4D.Forms.RP;
     using Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Openings;
-    using Repository.Repositories.Rules.Providers.Rp;
     using Revit.FramingExtensions4D.Classes.Mark;
     using EltaTo.Common.Filtering.Model;
     using EltaTo.Common.Filtering.Interfaces;
@@ -15,13 +14,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
     using System.Xml.Serialization;
     using Revit.FramingExtensions4D.Forms;
     using Autodesk.Revit.DB;
-    using Revit.FramingExtensions4D.Forms.Windows;
-    using Revit.FramingExtensions4D.Classes.DataClasses.FinalConfig;
     using Revit.FramingExtensions4D.Classes.DataClasses;
     using System.Text;
     using Wpf.Extensions.ObservableCollections;
-    using Revit.Extentions.Data;
-    using Repository.Repositories.Catalog;
     using Classes.Utils;
     using EltaTo.CommonControls.Filtering.Implementations.Persistance;
     using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;

@@ -1,10 +1,8 @@
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel;
-using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Config;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update;
-using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.JoinedOpening;
 using EltaTo.Revit.FramingExtensions4D.Classes.Selection;
 using EltaTo.Revit.FramingExtensions4D.Classes.Selection.Filters.Openings;
 using EltaTo.Revit.FramingExtensions4D.Classes.Services.Search;

@@ -4,7 +4,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Cripple;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs;
-using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripples.Lengthen;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripples.Top;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.OpeningElementUpdaters;
 using EltaTo.Revit.FramingExtensions4D.Classes.Intersect;

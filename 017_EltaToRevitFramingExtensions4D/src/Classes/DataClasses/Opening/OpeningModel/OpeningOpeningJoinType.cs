@@ -1,4 +1,4 @@
-namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
+namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel
 {
     /// <summary>
     /// The kinds of the two openings of a joined opening; Invalid where no joined opening
