@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using EltaTo.Common.UI;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Validation;
 using EltaTo.Revit.FramingExtensions4D.Forms;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;

@@ -9,6 +9,7 @@ using EltaTo.Revit.Extentions.Utilities;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Validation;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.ApplyConfig;
 using EltaTo.Revit.FramingExtensions4D.Forms;
 

@@ -2,6 +2,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Validation;
 using EltaTo.Revit.FramingExtensions4D.Classes.XmlConfigurations;
 using EltaTo.Revit.FramingExtensions4D.Forms;
 using EltaTo.Repository.Common;

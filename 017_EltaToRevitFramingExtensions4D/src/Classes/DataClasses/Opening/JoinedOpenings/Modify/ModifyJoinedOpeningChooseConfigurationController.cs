@@ -3,6 +3,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.LayeredConfigs;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Validation;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
