@@ -3,6 +3,7 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using EltaTo.CollectionExtensions;
 using EltaTo.Common.Filtering.Interfaces;
+using EltaTo.Repository.Repositories.Interfaces;
 
 namespace EltaTo.Revit.FramingDimensioning.DataAccess.Repositories
 {
@@ -10,7 +11,7 @@ namespace EltaTo.Revit.FramingDimensioning.DataAccess.Repositories
     /// The parameters that a rule may filter elements by, for a category; category -1 stands for
     /// every category of the document's elements, each parameter once.
     /// </summary>
-    public class AvailableParameterFiltersRepository
+    public class AvailableParameterFiltersRepository : IRepositoryGetForCategory<IFilterBy<Element, Parameter, object>>
     {
         private readonly ISmartDimensionsAvailableParameterFilters _parameterFilters;
         private readonly Document _document;

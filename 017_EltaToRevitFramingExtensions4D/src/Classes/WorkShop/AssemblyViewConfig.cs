@@ -6,7 +6,7 @@ using EltaTo.CollectionExtensions;
 using EltaTo.ElementUtils;
 using EltaTo.Revit.Extentions.Utilities;
 using EltaTo.Revit.FramingExtensions4D.Classes.Assembly.Utils;
-using EltaTo.Revit.FramingExtensions4D.Classes.Cache.GlobalCache;
+using static EltaTo.Revit.FramingExtensions4D.Classes.Cache.GlobalCache;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Xml.Serialization;
 using Ac.Mui;
 using EltaTo.ElementUtils;
-using EltaTo.Revit.FramingExtensions4D.Classes.Cache.GlobalCache;
+using static EltaTo.Revit.FramingExtensions4D.Classes.Cache.GlobalCache;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.VM;
 using EltaTo.Utilities;
 using EltaTo.Utilities.AppDomainUtils;

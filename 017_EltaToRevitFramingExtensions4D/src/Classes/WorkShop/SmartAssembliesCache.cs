@@ -1,5 +1,5 @@
 using EltaTo.CollectionExtensions;
-using EltaTo.Revit.FramingExtensions4D.Classes.Cache.GlobalCache;
+using static EltaTo.Revit.FramingExtensions4D.Classes.Cache.GlobalCache;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
 using EltaTo.Revit.FramingExtensions4D.Classes.XmlConfigurations;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningConfig;

@@ -37,7 +37,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies
         /// </summary>
         private MessageBoxExWPF(MessageBoxExInfo i_info)
         {
-            new WpfStylesPreload();
+            new EltaTo.Wpf.Styles.WpfStylesPreload();
             InitializeComponent();
 
             m_info = i_info;
@@ -49,7 +49,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies
         /// </summary>
         private MessageBoxExWPF(MessageBoxExInfo i_info, IClosableViewModel viewModel) : this(i_info)
         {
-            new WpfStylesPreload();
+            new EltaTo.Wpf.Styles.WpfStylesPreload();
             viewModel.CloseEvent += Close;
             buttonsPanel.Children.Clear();
         }

@@ -14,7 +14,7 @@ using Autodesk.Revit.DB.Structure;
 using static Autodesk.Revit.DB.SpecTypeId;
 using FamilySymbol = Autodesk.Revit.DB.FamilySymbol;
 using View = Autodesk.Revit.DB.View;
-using EltaTo.Revit.FramingExtensions4D.Classes.Cache.GlobalCache;
+using static EltaTo.Revit.FramingExtensions4D.Classes.Cache.GlobalCache;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util {
     /// <summary>

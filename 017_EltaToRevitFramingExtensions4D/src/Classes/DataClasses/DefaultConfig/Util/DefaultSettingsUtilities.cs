@@ -1,6 +1,6 @@
 namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util {
     using EltaTo.CommonControls.Filtering.Implementations.Persistance;
-    using EltaTo.Revit.FramingExtensions4D.Classes.Cache.GlobalCache;
+    using static EltaTo.Revit.FramingExtensions4D.Classes.Cache.GlobalCache;
     using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
     using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
     using Autodesk.Revit.DB;

@@ -1,3 +1,4 @@
+using Autodesk.Revit.DB.Structure;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 
 namespace Tallenex.Revit.Framing4D.UI.ViewModels
@@ -19,8 +20,8 @@ namespace Tallenex.Revit.Framing4D.UI.ViewModels
         {
             Name = name;
             Guid = guid;
-            ConfigType = configType;
-            MaterialClass = materialClass;
+            Ct = configType;
+            StrMaterialType = (StructuralMaterialType)materialClass;
             _displayName = displayName;
         }
 
@@ -28,9 +29,12 @@ namespace Tallenex.Revit.Framing4D.UI.ViewModels
 
         public string Guid { get; set; }
 
-        public ConfigurationType ConfigType { get; set; }
+        public ConfigurationType Ct { get; set; }
 
-        public int MaterialClass { get; set; }
+        /// <summary>
+        /// The structural material of the members the configuration makes (from its material class).
+        /// </summary>
+        public StructuralMaterialType StrMaterialType { get; set; }
 
         /// <summary>
         /// The name, unless another text was given (as for a configuration that is not found).
