@@ -43,6 +43,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Nogging;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Extend;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.SideCutOutOpening;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Ridges;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Ridges.DeleteRidge;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.CreateUpdate;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.CreateUpdate.Common;

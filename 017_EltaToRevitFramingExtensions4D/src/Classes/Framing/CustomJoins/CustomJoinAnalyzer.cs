@@ -8,7 +8,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using EltaTo.Geometry.Comparers;
-using static EltaTo.Revit.FramingExtensions4D.Classes.Utils.WallUtilityMethods;
 using EltaTo.CompoundStructureExtensions.Utilities;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins

@@ -8,6 +8,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FrameIntersections;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Symbols;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Ridges.DeleteRidge;
 using EltaTo.Revit.FramingExtensions4D.Classes.Profile;
 using EltaTo.Utilities;
 

@@ -1,5 +1,6 @@
 using Autodesk.Revit.DB;
 using EltaTo.ElementUtils.StorageClasses;
+using EltaTo.Geometry;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripples.Top
 {
@@ -9,7 +10,16 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripp
     /// </summary>
     public class CrippleInsertLineData : IInsertLineData
     {
-        public Curve InsertLine { get; set; }
+        public Line InsertLine { get; set; }
+
+        /// <summary>
+        /// A member's insert line is straight: a curve given here is taken by its end points.
+        /// </summary>
+        Curve IInsertLineData.InsertLine
+        {
+            get => InsertLine;
+            set => InsertLine = value == null ? null : value as Line ?? LineUtils.NewLineBound(value.GetEndPoint(0), value.GetEndPoint(1));
+        }
 
         public bool ElementIsMovedWhenIntersectsWithOtherElement { get; set; }
 
@@ -40,7 +50,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripp
         public IInsertLineData Transform(Transform transform)
         {
             var copy = (CrippleInsertLineData)MemberwiseClone();
-            copy.InsertLine = InsertLine?.CreateTransformed(transform);
+            copy.InsertLine = InsertLine?.CreateTransformed(transform) as Line;
             return copy;
         }
     }
