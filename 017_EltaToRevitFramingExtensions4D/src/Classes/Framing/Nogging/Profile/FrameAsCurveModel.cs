@@ -16,7 +16,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Ver
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Trimmer;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Plate.Segments;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
@@ -1085,7 +1084,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile {
     /// king pass-through. It returns the width of the last member it used, or 0 when neither is
     /// present. The returned width is not read by the joined caller.
     /// </summary>
-    private double AddOpeningVerticalsLeft(SingleTrimmerStudManager leftTrimmerManager,
+    private double AddOpeningVerticalsLeft(MainTrimmerStudManager leftTrimmerManager,
       CustomJoinKingStudManager leftKingManager, bool dontAddSeprateVerticals, bool connectToInternalTrimmerOrKingStud,
       XYZ frameBottomToTopDirection, ref Line leftCurve, CrippleStudManager topCrippleStudsManager) {
       var widthOfTrimmersOrKing = 0d;
@@ -1156,7 +1155,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile {
     /// Mirror of the left version. The shifts go toward the frame end and use right-side
     /// dimensions.
     /// </summary>
-    private double AddOpeningVerticalsRight(SingleTrimmerStudManager rightTrimmerManager,
+    private double AddOpeningVerticalsRight(MainTrimmerStudManager rightTrimmerManager,
       CustomJoinKingStudManager rightKingManager, bool dontAddSeprateVerticals,
       bool connectToInternalTrimmerOrKingStud,
       XYZ frameBottomToTopDirection, ref Line rightCurve, CrippleStudManager topCrippleStudsManager) {
