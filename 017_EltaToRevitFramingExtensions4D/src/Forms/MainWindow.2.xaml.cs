@@ -60,7 +60,6 @@ using EltaTo.Revit.FramingExtensions4D.Controls.Utils.SizeButttonImplementation;
 using EltaTo.Revit.FramingExtensions4D.Controls.Utils.UniventSize;
 using EltaTo.Revit.FramingExtensions4D.Controls.Utils.UniventSizeUltimate;
 using EltaTo.Revit.FramingExtensions4D.Controls.ViewModels;
-using EltaTo.Revit.FramingExtensions4D.Utils.Matherials;
 using EltaTo.Utilities.AppDomainUtils;
 using EltaTo.Wpf.Extensions.ObservableCollections;
 using Autodesk.Revit.DB;

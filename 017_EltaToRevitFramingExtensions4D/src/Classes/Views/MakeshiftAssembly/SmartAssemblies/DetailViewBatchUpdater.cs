@@ -18,7 +18,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.ExtendedData;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
 using EltaTo.Revit.FramingExtensions4D.Classes.XmlConfigurations;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningConfig;
-using EltaTo.Revit.FramingExtensions4D.Tools;
 using EltaTo.Utilities;
 using EltaTo.Wpf.Extensions.Animations;
 using EltaTo.Wpf.Extensions.Base;
