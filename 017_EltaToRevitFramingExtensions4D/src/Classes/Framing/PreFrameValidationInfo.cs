@@ -6,8 +6,8 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
 using Autodesk.Revit.DB;
-using Pribedex.Controls;
-using MessageBoxExButton = Pribedex.Controls.MessageBoxExButton;
+using Brite.Controls;
+using MessageBoxExButton = Brite.Controls.MessageBoxExButton;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
 {

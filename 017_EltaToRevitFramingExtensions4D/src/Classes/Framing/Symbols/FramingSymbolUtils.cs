@@ -19,7 +19,7 @@ using EltaTo.ElementUtils;
 using EltaTo.Revit.Extentions.InsertElements;
 using EltaTo.ProgressBar;
 using EltaTo.Wpf.Styles.Utilities;
-using Pribedex.Controls;
+using Brite.Controls;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Symbols
 {
