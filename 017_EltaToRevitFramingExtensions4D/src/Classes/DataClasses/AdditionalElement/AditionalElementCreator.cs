@@ -9,6 +9,8 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Bounding;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Common;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Horizontal;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Vertical;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Vertical.AdditionalStud;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Vertical.VerticalSupport;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;

@@ -7,6 +7,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.BeamsFromModelLin
     using EltaTo.Revit.FramingExtensions4D.Classes.Bounding;
     using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement;
     using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Horizontal;
+    using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Vertical.AdditionalStud;
     using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.BeamsFromModelLines.Elements;
     using EltaTo.Revit.FramingExtensions4D.Classes.Framing;
     using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs;

@@ -1,6 +1,7 @@
 using EltaTo.ElementUtils;
 using EltaTo.GeometryAnalyzer.ValueObjects;
 using EltaTo.Revit.FramingExtensions4D.Classes.Bounding;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Vertical.VerticalBlock;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
