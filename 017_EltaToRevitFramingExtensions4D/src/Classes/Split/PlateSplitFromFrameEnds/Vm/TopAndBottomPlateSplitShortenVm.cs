@@ -1,78 +1,107 @@
-using System.Collections.Generic;
-using Ac.Mui;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.Model;
-using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.ViewModel;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
-using EltaTo.Revit.FramingExtensions4D.Forms.RP;
+using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model.Database;
+using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
+using EltaTo.Revit.FramingExtensions4D.Forms.RP;
+using EltaTo.Wpf.Extensions.Base;
 using Prism.Events;
 
-namespace EltaTo.Revit.FramingExtensions4D.Classes.Split.PlateSplitFromFrameEnds.Vm;
-
-/// <summary>
-/// The split and shorten settings of a frame join for the top plate, bottom plate, top cover and
-/// bottom pad blocks of the frame, each beside the items of its block. A block that gains or loses
-/// items is shown again with its split settings brought in line.
-/// </summary>
-public class TopAndBottomPlateSplitShortenVm
+namespace EltaTo.Revit.FramingExtensions4D.Classes.Split.PlateSplitFromFrameEnds.Vm
 {
-    private readonly RotatableConnectionBase _connection;
-    private readonly DefaultFrameInfo _defaultFrameInfo;
-    private readonly IEventAggregator _eventAggregator;
-
-    public TopAndBottomPlateSplitShortenVm(RotatableConnectionBase connection, DefaultFrameInfo defaultFrameInfo,
-        IEventAggregator eventAggregator)
-    {
-        _connection = connection;
-        _defaultFrameInfo = defaultFrameInfo;
-        _eventAggregator = eventAggregator;
-    }
-
     /// <summary>
-    /// One rule whose value is the four block editors, in the order top plate, bottom plate, top
-    /// cover, bottom pad.
+    /// The split and shorten settings of a frame end for each plate block that runs past it: top
+    /// and bottom plates, top cover and bottom pad, each item of a block with its own settings.
     /// </summary>
-    public RuleParameterExtended CreateSplitParameters(bool isVJoin, bool isTJoin, CustomConnectionBaseUiData uiData,
-        WallJoinType connectionType)
+    public class TopAndBottomPlateSplitShortenVm : BindableBase
     {
-        var settings = _connection.PlatesSplitInfo;
-        var topPlate = Create(settings.TopPlate, _defaultFrameInfo.TopPlateSettings, "globalCaptionTopPlate", "Top Plate",
-            isVJoin, isTJoin, uiData, connectionType);
-        var bottomPlate = Create(settings.BottomPlate, _defaultFrameInfo.BottomPlateSettings, "globalCaptionBottomPlate",
-            "Bottom Plate", isVJoin, isTJoin, uiData, connectionType);
-        var topCover = Create(settings.TopCover, _defaultFrameInfo.TopCoverSettings, "globalCaptionTopCover", "Top Cover",
-            isVJoin, isTJoin, uiData, connectionType);
-        var bottomPad = Create(settings.BottomPad, _defaultFrameInfo.BottomPadSettings, "globalCaptionBottomPad",
-            "Bottom Pad", isVJoin, isTJoin, uiData, connectionType);
+        private readonly RotatableConnectionBase _connection;
+        private readonly DefaultFrameInfo _defaultFrameInfo;
+        private readonly IEventAggregator _eventAggregator;
+        private bool _isVJoin;
+        private bool _isTJoin;
+        private CustomConnectionBaseUiData _uiData;
+        private WallJoinType _connectionType;
+        private PlateBlockSplitShortenVm _topPlate;
+        private PlateBlockSplitShortenVm _bottomPlate;
+        private PlateBlockSplitShortenVm _topCover;
+        private PlateBlockSplitShortenVm _bottomPad;
 
-        // The window's aggregator keeps these subscriptions for as long as the window lives.
-        if (_eventAggregator != null)
+        public TopAndBottomPlateSplitShortenVm(RotatableConnectionBase connection, DefaultFrameInfo defaultFrameInfo, IEventAggregator eventAggregator)
         {
-            _eventAggregator.GetEvent<TopPlateBlockItemsAddedOrRemovedEvent>()
-                .Subscribe(_ => topPlate.CreateSplitParameters(isVJoin, isTJoin, uiData, connectionType), true);
-            _eventAggregator.GetEvent<BottomPlateBlockItemsAddedOrRemovedEvent>()
-                .Subscribe(_ => bottomPlate.CreateSplitParameters(isVJoin, isTJoin, uiData, connectionType), true);
-            _eventAggregator.GetEvent<TopCoverBlockItemsAddedOrRemovedEvent>()
-                .Subscribe(_ => topCover.CreateSplitParameters(isVJoin, isTJoin, uiData, connectionType), true);
-            _eventAggregator.GetEvent<BottomPadBlockItemsAddedOrRemovedEvent>()
-                .Subscribe(_ => bottomPad.CreateSplitParameters(isVJoin, isTJoin, uiData, connectionType), true);
+            _connection = connection;
+            _defaultFrameInfo = defaultFrameInfo;
+            _eventAggregator = eventAggregator;
         }
 
-        return new RuleParameterExtended
+        public PlateBlockSplitShortenVm TopPlate
         {
-            Name = "rpTopAndBottomPlateSplitShorten",
-            Caption = Localization.GetString("globalCaptionPlateSplitParameters", "Plate Split Parameters"),
-            ValueObject = new List<PlateBlockSplitShortenVm> { topPlate, bottomPlate, topCover, bottomPad }
-        };
-    }
+            get => _topPlate;
+            set => SetProperty(ref _topPlate, value);
+        }
 
-    private static PlateBlockSplitShortenVm Create(PlateSplitShortenSettings splitSettings, PlateSettings plateSettings,
-        string captionKey, string caption, bool isVJoin, bool isTJoin, CustomConnectionBaseUiData uiData,
-        WallJoinType connectionType)
-    {
-        var vm = new PlateBlockSplitShortenVm(splitSettings, plateSettings, Localization.GetString(captionKey, caption));
-        vm.CreateSplitParameters(isVJoin, isTJoin, uiData, connectionType);
-        return vm;
+        public PlateBlockSplitShortenVm BottomPlate
+        {
+            get => _bottomPlate;
+            set => SetProperty(ref _bottomPlate, value);
+        }
+
+        public PlateBlockSplitShortenVm TopCover
+        {
+            get => _topCover;
+            set => SetProperty(ref _topCover, value);
+        }
+
+        public PlateBlockSplitShortenVm BottomPad
+        {
+            get => _bottomPad;
+            set => SetProperty(ref _bottomPad, value);
+        }
+
+        /// <summary>
+        /// Builds the editors of the four plate blocks from the end's split settings and the
+        /// blocks of the frame configuration, and gives them as one rule parameter. The editors
+        /// are built again when a join configuration is saved, as a block's items may change.
+        /// </summary>
+        public RuleParameterExtended CreateSplitParameters(bool isVJoin, bool isTJoin, CustomConnectionBaseUiData uiData, WallJoinType connectionType)
+        {
+            _isVJoin = isVJoin;
+            _isTJoin = isTJoin;
+            _uiData = uiData;
+            _connectionType = connectionType;
+            CreateBlocks();
+
+            _eventAggregator?.GetEvent<JoinDatabaseConfigurationChanged>().Subscribe(_ => CreateBlocks());
+
+            return new RuleParameterExtended()
+            {
+                ToolTipDescription = "Black",
+                Name = "topAndBottomPlateSplitShortenGroup",
+                Caption = FramingLocalizationUtils.GetString("globalCaptionPlateSplitParameters", ""),
+                ValueObject = this
+            };
+        }
+
+        private void CreateBlocks()
+        {
+            TopAndBottomPlateSplitShortenSettings settings = _connection.PlatesSplitInfo;
+            TopPlate = CreateBlock(settings.TopPlate, _defaultFrameInfo.TopPlateSettings, "globalCaptionTopPlate");
+            BottomPlate = CreateBlock(settings.BottomPlate, _defaultFrameInfo.BottomPlateSettings, "globalCaptionBottomPlate");
+            TopCover = CreateBlock(settings.TopCover, _defaultFrameInfo.TopCoverSettings, "globalCaptionTopCover");
+            BottomPad = CreateBlock(settings.BottomPad, _defaultFrameInfo.BottomPadSettings, "globalCaptionBottomPad");
+        }
+
+        private PlateBlockSplitShortenVm CreateBlock(PlateSplitShortenSettings splitSettings, PlateSettings plateSettings, string captionKey)
+        {
+            if (splitSettings == null || plateSettings?.Block == null)
+            {
+                return null;
+            }
+
+            var block = new PlateBlockSplitShortenVm(splitSettings, plateSettings, FramingLocalizationUtils.GetString(captionKey));
+            block.CreateSplitParameters(_isVJoin, _isTJoin, _uiData, _connectionType);
+            return block;
+        }
     }
 }
