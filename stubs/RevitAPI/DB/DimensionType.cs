@@ -7,5 +7,7 @@ namespace Autodesk.Revit.DB
             : base(document)
         {
         }
+
+        public DimensionStyleType StyleType { get; set; }
     }
 }
