@@ -41,6 +41,34 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
+        /// The document's elements of the given class, types included.
+        /// </summary>
+        public static List<Element> GetElementsOfClass(Document document, Type elementClass)
+        {
+            return new FilteredElementCollector(document).OfClass(elementClass).ToElements().ToList();
+        }
+
+        /// <summary>
+        /// The other views seen in the view (by their markers), which the view can hide.
+        /// </summary>
+        public static List<Element> GetViewsBelongingToView(View view)
+        {
+            return new FilteredElementCollector(view.Document, view.Id).OfClass(typeof(View))
+                .Where(x => x.Id != view.Id)
+                .ToList();
+        }
+
+        /// <summary>
+        /// The views made for the assembly.
+        /// </summary>
+        public static List<View> GetAllAssemblyViews(AssemblyInstance assembly)
+        {
+            return new FilteredElementCollector(assembly.Document).OfClass(typeof(View)).Cast<View>()
+                .Where(x => x.AssociatedAssemblyInstanceId == assembly.Id)
+                .ToList();
+        }
+
+        /// <summary>
         /// The category of that id in the document, or null when there is none.
         /// </summary>
         public static Category GetCategory(Document document, long id)

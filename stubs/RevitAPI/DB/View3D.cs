@@ -12,6 +12,12 @@ namespace Autodesk.Revit.DB
 
         public bool IsSectionBoxActive { get; set; }
 
+        public bool IsLocked { get; private set; }
+
+        public void SaveOrientationAndLock() => IsLocked = true;
+
+        public void Unlock() => IsLocked = false;
+
         /// <summary>
         /// A copy of the view's section box, as the host gives: changing it does not change the view.
         /// </summary>
