@@ -1,13 +1,18 @@
 namespace EltaTo.ElementUtils
 {
     /// <summary>
-    /// Layer (side) of a wall, floor or roof whose faces are read.
+    /// Layer (side) of a wall, floor or roof whose faces are read, or the kind of material layer
+    /// of a framed host (its core, sheathing, cavity insulation or siding).
     /// </summary>
     public enum LayerType
     {
         Top,
         Bottom,
         Exterior,
-        Interior
+        Interior,
+        Core,
+        Sheathing,
+        CavityInsulation,
+        Siding
     }
 }

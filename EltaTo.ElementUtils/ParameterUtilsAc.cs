@@ -131,6 +131,16 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
+        /// The value of the parameter of that name on the element, else on its type, as text; ""
+        /// when neither has it or it has no value.
+        /// </summary>
+        public static string GetParameterValueInstaceOrTypeAsStringNotNullable(Element element, string name)
+        {
+            var instance = false;
+            return element == null ? "" : ValueString(element.GetParameter_InstanceOrType(name, ref instance));
+        }
+
+        /// <summary>
         /// The element's Mark (see ElementInfoUtils.GetMark).
         /// </summary>
         public static string GetMark(Element element)

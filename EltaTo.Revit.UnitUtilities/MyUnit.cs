@@ -21,6 +21,14 @@ namespace EltaTo.Revit.UnitUtilities
             return millimeters / MillimetersInFoot;
         }
 
+        /// <summary>
+        /// A length in millimetres in the internal unit (feet).
+        /// </summary>
+        public static double ConvertToInternalUnitsMillimeters(double millimeters)
+        {
+            return MillimetersToFeet(millimeters);
+        }
+
         private static FormatOptions LengthFormat(Document doc)
         {
             return doc.GetUnits().GetFormatOptions(SpecTypeId.Length);

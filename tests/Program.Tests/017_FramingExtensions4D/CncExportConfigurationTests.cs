@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Autodesk.Revit.DB;
 using EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig;
@@ -61,6 +62,33 @@ namespace Program.Tests._017
             Assert.Equal("Hillside_S-12/" + stud.Id, rule.GenerateName(stud));
             Assert.True(new ProjectNumberNI().IsValueEmpty(stud));
             Assert.False(new FmSortMarkNI().IsValueEmpty(stud));
+        }
+
+        [Fact]
+        public void ASheathingNestingStockFileGivesItsPanelsAndTrimmingsInFeetAndSkipsBadRows()
+        {
+            var path = Path.GetTempFileName();
+            File.WriteAllLines(path, new[]
+            {
+                "Sequence, Material Type, Material ID, Annotation, Length, Height, Width, Stock Trimming Index, Part Trimming Index",
+                "1, OSB, M-12, Wall, 2438.4, 1219.2, 12, , 1",
+                "x, OSB, M-12, Wall, 1, 1, 1, , ",
+                "",
+                "INDEX, LS DESIGNATION, LS TOOL ID, LS EXTENSION, RS DESIGNATION, RS TOOL ID, RS EXTENSION",
+                "1, Tongue, 7, 6.096, Groove, 8, -3.048"
+            });
+
+            var stock = SheathingNestingStock.CreateFromFile(path);
+
+            var panel = Assert.Single(stock.StockEntries);
+            Assert.Equal(new[] { 8.0, 4.0 }, new[] { panel.Length, panel.Height }.Select(x => System.Math.Round(x, 6)));
+            Assert.Null(panel.StockTrimmingIdex);
+            Assert.Equal(1, panel.PartTrimmingIndex);
+            var trimming = Assert.Single(stock.TongueGrooveEntries);
+            Assert.Equal(("Tongue", 7u, 0.02, -0.01), (trimming.LsDesignation, trimming.LsToolId, System.Math.Round(trimming.LsExtension, 6), System.Math.Round(trimming.RsExtension, 6)));
+
+            File.WriteAllLines(path, File.ReadAllLines(path).Take(3));
+            Assert.Null(SheathingNestingStock.CreateFromFile(path));
         }
     }
 }

@@ -3,6 +3,7 @@ using System;
 using EltaTo.BimCore.Models.Parameters;
 using EltaTo.CollectionExtensions;
 using EltaTo.Common.DTO;
+using EltaTo.Utilities.CsvRead;
 using Autodesk.Revit.DB;
 using EltaTo.Revit.UnitUtilities;
 namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig;

@@ -14,7 +14,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules
         LayoutDirection _layoutDirection = LayoutDirection.Auto;
         LayoutRule _layoutRule = LayoutRule.fixednumberAndfixeddistance;
         PlacementSidesSettings _sides;
-        int _fixedNumber = 1;
+        double _fixedNumber = 1;
+        int _fixedNumberInteger = 1;
         double _fixedMaximalDistance = 1.0;
         double _startOffset;
         double _endOffset;
@@ -60,10 +61,20 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules
             }
         }
 
-        public int FixedNumber
+        /// <summary>
+        /// The fixed value of the layout as a length (feet); the count of a fixed number of nails or
+        /// details is FixedNumberInteger.
+        /// </summary>
+        public double FixedNumber
         {
             get { return _fixedNumber; }
             set { SetProperty(ref _fixedNumber, value); }
+        }
+
+        public int FixedNumberInteger
+        {
+            get { return _fixedNumberInteger; }
+            set { SetProperty(ref _fixedNumberInteger, value); }
         }
 
         /// <summary>
