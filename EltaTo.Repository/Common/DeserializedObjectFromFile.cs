@@ -1,3 +1,4 @@
+using System.IO;
 using EltaTo.Repository.Repositories.Interfaces;
 
 namespace EltaTo.Repository.Common
@@ -10,6 +11,11 @@ namespace EltaTo.Repository.Common
         public T Item { get; set; }
         public string FileName { get; set; }
         public IRepository<T> FileRep { get; set; }
+
+        /// <summary>
+        /// The file the item was read from (FileName a full path); null when it has none.
+        /// </summary>
+        public FileInfo FileInformation => string.IsNullOrEmpty(FileName) ? null : new FileInfo(FileName);
 
         public DeserializedObjectFromFile(T item, string fileName)
         {

@@ -22,10 +22,10 @@ namespace EltaTo.Revit.FramingDimensioning.DataAccess.Repositories
             _document = document;
         }
 
-        public IEnumerable<IFilterBy<Element, Parameter, object>> GetForCatagory(long category)
+        public List<IFilterBy<Element, Parameter, object>> GetForCatagory(long category)
         {
             if (category != -1)
-                return _parameterFilters.GetForCatagory(category);
+                return _parameterFilters.GetForCatagory(category).ToList();
 
             return new FilteredElementCollector(_document)
                 .WhereElementIsNotElementType()

@@ -1,10 +1,12 @@
 namespace EltaTo.CommonControls.UI {
     /// <summary>
-    /// User skill level: Basic, Advanced or Professional.
+    /// User skill level: Basic, Advanced or Professional; Notice and Beginner see fewer options.
     /// </summary>
     public enum UserProficiencyLevel {
         Basic,
         Advanced,
-        Professional
+        Professional,
+        Notice,
+        Beginner
     }
 }

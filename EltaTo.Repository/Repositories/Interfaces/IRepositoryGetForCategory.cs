@@ -7,6 +7,6 @@ namespace EltaTo.Repository.Repositories.Interfaces
     /// </summary>
     public interface IRepositoryGetForCategory<T>
     {
-        IEnumerable<T> GetForCatagory(long category);
+        List<T> GetForCatagory(long category);
     }
 }

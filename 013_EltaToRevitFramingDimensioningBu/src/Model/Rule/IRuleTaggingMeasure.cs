@@ -8,5 +8,10 @@ namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule
     {
         long Category { get; set; }
         int GroupId { get; set; }
+        bool IsPointBased { get; set; }
+        /// <summary>
+        /// The number of measure or tagging tabs (details) the rule has.
+        /// </summary>
+        int DetailsCount { get; }
     }
 }

@@ -48,6 +48,8 @@ namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule
 
         public MeasureNearDetailsDetails MeasureNearDetails { get; set; }
 
+        public int DetailsCount => MeasureDetails.Count;
+
         /// <summary>
         /// Rules saved before text notes had their own settings get the general settings and an
         /// empty note text wherever they are missing.

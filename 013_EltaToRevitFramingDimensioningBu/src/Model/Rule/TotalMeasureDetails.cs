@@ -1,4 +1,5 @@
 using EltaTo.Common.Model;
+using EltaTo.WorkshopDrawings.TextNote;
 
 namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule
 {
@@ -8,6 +9,12 @@ namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule
     public class TotalMeasureDetails
     {
         public DisplayModel VerticalDimensionType { get; set; } = new DisplayModel();
+
+        public DisplayModel HorizontalDimensionType { get; set; } = new DisplayModel();
+
+        public TextNoteText VerticalTextNote { get; set; } = new TextNoteText();
+
+        public TextNoteText HorizontalTextNote { get; set; } = new TextNoteText();
 
         public bool MeasureElementsFromLinkedModels { get; set; }
 

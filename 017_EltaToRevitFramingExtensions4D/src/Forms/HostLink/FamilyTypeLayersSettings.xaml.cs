@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Ac.Mui;
 
-using EltaTo.CommonControls.Xaml.LayersView;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing;
 using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
 using EltaTo.Revit.Extentions.Utilities;

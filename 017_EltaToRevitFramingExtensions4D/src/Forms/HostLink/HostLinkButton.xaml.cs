@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Ac.Gui.Controls;
 using Ac.Mui;
-using EltaTo.CommonControls.Xaml.WPFTreeView;
 using EltaTo.ElementUtils;
 using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
 

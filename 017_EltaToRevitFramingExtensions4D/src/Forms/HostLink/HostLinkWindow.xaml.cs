@@ -4,7 +4,6 @@ using Autodesk.Revit.DB;
 using Ac.Gui.Controls;
 using Ac.Mui;
 using EltaTo.Common.UI;
-using EltaTo.Revit.FramingExtensions4D.Utilities;
 using Tallenex.Revit.Framing4D.UI.ViewModels.FrameHostTypes;
 using EltaTo.Wpf.Preload;
 using EltaTo.Utilities.AppDomainUtils;

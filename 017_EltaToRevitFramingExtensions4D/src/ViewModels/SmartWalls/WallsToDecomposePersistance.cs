@@ -7,7 +7,6 @@ using Tallenex.Revit.Framing4D.UI.ViewModels;
 using Tallenex.Revit.Framing4D.UI.ViewModels.FrameHostTypes;
 using EltaTo.CompoundStructureExtensions.Classes;
 using EltaTo.CompoundStructureExtensions.Utilities;
-using EltaTo.Revit.FramingExtensions4D.Classes.Frames;
 using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;

@@ -10,6 +10,10 @@ namespace EltaTo.CommonControls.UI.TreeConfiguration.Classes
         Ready = 3,
         Set = 4,
         NewItem = 5,
-        BlueTheme = 6
+        BlueTheme = 6,
+        /// <summary>
+        /// The header of a tab whose settings need no attention (the standard colour).
+        /// </summary>
+        Normal = Standart
     }
 }

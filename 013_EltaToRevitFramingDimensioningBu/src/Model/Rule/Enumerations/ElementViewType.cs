@@ -15,6 +15,11 @@ namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Enumerations
         Top,
         Right,
         Bottom,
-        Left
+        Left,
+        /// <summary>
+        /// The names the settings tabs use for ParallelSection and NearestElement.
+        /// </summary>
+        ParallelView = ParallelSection,
+        Near = NearestElement
     }
 }

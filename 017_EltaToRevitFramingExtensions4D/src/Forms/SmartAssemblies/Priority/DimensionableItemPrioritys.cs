@@ -5,7 +5,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensionMarks;
 using System.Xml.Serialization;
-using EltaTo.MultilanguageSupporting.Wpf.Interfaces.BoilerPlate;
 using EltaTo.WorkshopDrawings.TextNote;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews;
 

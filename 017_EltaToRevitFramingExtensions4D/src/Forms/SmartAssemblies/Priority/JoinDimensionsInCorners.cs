@@ -1,7 +1,6 @@
 using System.Runtime.CompilerServices;
 using System.ComponentModel;
 using System.Xml.Serialization;
-using EltaTo.MultilanguageSupporting.Wpf.Interfaces.BoilerPlate;
 
 namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.Priority
 {

@@ -2,7 +2,6 @@ using EltaTo.CollectionExtensions;
 using EltaTo.ElementExtentions.StorageClasses;
 using EltaTo.ElementUtils;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Model.Configurations;
-using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Model.Storage;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
 using EltaTo.Revit.Extentions.Utilities;

@@ -2,7 +2,6 @@ using Autodesk.Revit.DB;
 using EltaTo.Common.Filtering.Interfaces;
 using EltaTo.Common.Filtering.Model;
 using EltaTo.CommonControls.Filtering.Implementations.Persistance;
-using EltaTo.CommonControls.Filtering.ViewModels;
 using EltaTo.Repository.Repositories.Interfaces;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,5 @@
 using EltaTo.CollectionExtensions;
 using EltaTo.Repository.Common;
-using EltaTo.Repository.Serializers;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Model;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;

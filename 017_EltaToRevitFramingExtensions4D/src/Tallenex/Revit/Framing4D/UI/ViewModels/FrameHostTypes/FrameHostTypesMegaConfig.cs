@@ -8,7 +8,6 @@ using EltaTo.Revit.FramingExtensions4D;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.XmlConfigurations;
 using EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM;
-using EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.PartConfiguration;
 using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
 using EltaTo.Revit.FramingExtensions4D.NewFolder;
 using EltaTo.Revit.FramingExtensions4D.ViewModels.SmartWalls;

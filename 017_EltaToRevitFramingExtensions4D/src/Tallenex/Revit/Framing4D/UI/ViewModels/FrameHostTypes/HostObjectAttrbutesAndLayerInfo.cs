@@ -12,7 +12,6 @@ namespace Tallenex.Revit.Framing4D.UI.ViewModels.FrameHostTypes
     using EltaTo.ElementUtils;
     using EltaTo.Revit.Extentions.Utilities;
     using EltaTo.Revit.FramingExtensions4D;
-    using EltaTo.Revit.FramingExtensions4D.Classes.Peristance;
     using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
     using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
     using EltaTo.Revit.FramingExtensions4D.NewFolder;

@@ -1,0 +1,33 @@
+using EltaTo.Common.Model;
+using EltaTo.CommonControls.UI.TreeConfiguration.Classes;
+using EltaTo.Repository.Repositories.Interfaces;
+using EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Base;
+
+namespace EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewModels
+{
+    /// <summary>
+    /// The "to nearest element" tab of a measure rule: the dimension types, the text note
+    /// parameters of the rule's category, and the colour of its header.
+    /// </summary>
+    public class NearestMeasureDetailsViewModel : ViewModelBaseForDetails
+    {
+        private CustomTabControlHeaderColor _customTabHeaderColor = CustomTabControlHeaderColor.Normal;
+
+        public NearestMeasureDetailsViewModel(IGetRepositoryWithMaybe<DisplayModel> dimensionTypesRepository,
+            IRepositoryGetByIdGetForCategory<DisplayModel> textNoteParametersRepository)
+        {
+            DimensionTypesRepository = dimensionTypesRepository;
+            TextNoteParametersRepository = textNoteParametersRepository;
+        }
+
+        public IGetRepositoryWithMaybe<DisplayModel> DimensionTypesRepository { get; }
+
+        public IRepositoryGetByIdGetForCategory<DisplayModel> TextNoteParametersRepository { get; }
+
+        public CustomTabControlHeaderColor CustomTabHeaderColor
+        {
+            get => _customTabHeaderColor;
+            set => SetProperty(ref _customTabHeaderColor, value);
+        }
+    }
+}
