@@ -10,6 +10,15 @@ namespace EltaTo.DataAnalytics.GoogleAnalytics
         /// Reports that the named action succeeded. No analytics service is configured in this
         /// build, so the event is not sent anywhere.
         /// </summary>
+        /// <summary>
+        /// Starts tracking for the user, measurement and product of this session. No analytics
+        /// service is configured in this build, so nothing is tracked.
+        /// </summary>
+        public static void InitializeGA4Tracking(string userId, string measurementId, string apiSecret, string appVersion,
+                                                 string packageName, string versionMinor)
+        {
+        }
+
         public static void SendSuccessEventToGa(string eventName, string value)
         {
         }

@@ -10,14 +10,30 @@ namespace EltaTo.Common.Excecutors.AppDomainBasedStatic
     /// </summary>
     public static class TaskExecutor
     {
+        /// <summary>The AppDomain name under which the framing tool's modeless windows find their executor.</summary>
+        public const string ModellesFramingDomainName = "ModellesFramingTaskExecutor";
+
+        /// <summary>
+        /// Registers the executor of the framing command that opened a modeless window; a later
+        /// command's executor replaces it.
+        /// </summary>
+        public static void SetModellesFramingTaskExecutor(Action<Action> execute)
+        {
+            AppDomain.CurrentDomain.SetData(ModellesFramingDomainName, execute);
+        }
+
         public static void ExecuteTaskModalOrModless(Action task, string modelessDomainName)
         {
-            IExecutor<Action> executor = string.IsNullOrWhiteSpace(modelessDomainName)
+            object registered = string.IsNullOrWhiteSpace(modelessDomainName)
                 ? null
-                : AppDomain.CurrentDomain.GetData(modelessDomainName) as IExecutor<Action>;
-            if (executor != null)
+                : AppDomain.CurrentDomain.GetData(modelessDomainName);
+            if (registered is IExecutor<Action> executor)
             {
                 executor.Execute(task);
+            }
+            else if (registered is Action<Action> execute)
+            {
+                execute(task);
             }
             else
             {
