@@ -1,6 +1,5 @@
 using EltaTo.Common.Model;
 using EltaTo.Repository.Configuration;
-using EltaTo.Revit.MenuBuilder.Views;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -12,6 +11,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies
     using EltaTo.Repository.Configuration;
     using EltaTo.Revit.FramingDimensioning.DimensionAndTag;
     using EltaTo.Revit.FramingDimensioning.DimensionAndTag.Enums;
+    using EltaTo.Revit.FramingExtensions4D.Classes.Dimensions;
     using EltaTo.Revit.FramingExtensions4D.Classes.Dimensions.SmartDimensionsIntegration;
     using EltaTo.Wpf.Extensions.Base;
     using System;

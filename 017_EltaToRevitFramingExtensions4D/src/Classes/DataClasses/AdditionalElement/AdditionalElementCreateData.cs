@@ -6,14 +6,11 @@ using System.Linq;
 using System.Reflection;
 using System.Xml.Serialization;
 using Autodesk.Revit.DB;
-using EltaTo.Common.Debug;
-using EltaTo.ElementExtentions.Dimensioning;
 using EltaTo.Geometry;
 using EltaTo.Repository;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
-using EltaTo.Revit.MenuBuilder.Utils;
 using EltaTo.Utilities;
 using MessageBox = System.Windows.MessageBox;
 

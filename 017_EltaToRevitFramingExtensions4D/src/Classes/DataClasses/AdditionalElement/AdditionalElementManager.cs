@@ -3,13 +3,10 @@ using Autodesk.Revit.UI;
 using EltaTo.CommonControls.UI.MessageBoxEx;
 
 using EltaTo.ElementUtils;
-using EltaTo.Revit.FramingExtension4D.Classes.Utilitys;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.AdditionalVerticalBlock;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Common;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Horizontal;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Vertical;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Vertical.AdditionalStud;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Vertical.VerticalSupport;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;

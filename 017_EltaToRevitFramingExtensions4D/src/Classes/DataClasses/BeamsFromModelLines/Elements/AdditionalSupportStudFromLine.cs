@@ -1,7 +1,6 @@
 using Autodesk.Revit.UI;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Vertical;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Vertical.VerticalSupport;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
 using System;
@@ -10,7 +9,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Common;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Clipping.ALL;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Types.TypesOverride;
 using EltaTo.Geometry;
 

@@ -8,10 +8,7 @@ using EltaTo.ElementExtentions.Common;
 using EltaTo.ElementUtils;
 using EltaTo.ProgressBar;
 using EltaTo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate;
-using EltaTo.Revit.FramingExtensions4D.Classes.Assembly.GeometryInformation;
-using EltaTo.Revit.FramingExtensions4D.Classes.Assembly.Labeler;
 using EltaTo.Revit.FramingExtensions4D.Classes.Assembly.Manager;
-using EltaTo.Revit.FramingExtensions4D.Classes.Assembly.Tags;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.ExtendedData;
@@ -20,14 +17,12 @@ using EltaTo.Revit.FramingExtensions4D.Classes.XmlConfigurations;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningConfig;
 using EltaTo.Revit.FramingExtensions4D.Tools;
 using EltaTo.Utilities;
-using EltaTo.Wpf.Extensions.Animations;
 using EltaTo.Wpf.Extensions.Base;
 using GongSolutions.Wpf.DragDrop;
 using HelixToolkit.Wpf;
 using Microsoft.Win32;
 using Prism.Commands;
 using Prism.Mvvm;
-using RevitElementExtensions = EltaTo.ElementExtentions.Common.RevitElementExtensions;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly.SmartAssemblies
 {

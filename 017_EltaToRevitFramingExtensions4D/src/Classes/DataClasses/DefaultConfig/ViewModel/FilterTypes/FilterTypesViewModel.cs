@@ -2,12 +2,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 {
     using Revit.FramingExtensions4D.Forms.RP;
     using Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Openings;
-    using Repository.Repositories.Rules.Providers.Rp;
     using Revit.FramingExtensions4D.Classes.Mark;
-    using EltaTo.Repository.Repositories.Rules.Providers;
     using EltaTo.Common.Filtering.Model;
     using EltaTo.Common.Filtering.Interfaces;
-    using EltaTo.Repository.Repositories.Rules.Providers.Details;
     using EltaTo.BimCore.Filtering.FiltersBy;
     using System.Windows;
     using Autodesk.Revit.UI;
@@ -15,24 +12,16 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
     using System.Linq;
     using System;
     using System.Xml.Serialization;
-    using EltaTo.DataClasses.Common;
-    using EltaTo.Revit.Extentions.Ex;
-    using EltaTo.Repository.Extensions;
     using Revit.FramingExtensions4D.Forms;
     using Autodesk.Revit.DB;
-    using Revit.FramingExtensions4D.Forms.Windows;
-    using Revit.FramingExtensions4D.Classes.DataClasses.FinalConfig;
     using Revit.FramingExtensions4D.Classes.DataClasses;
     using System.Text;
     using Wpf.Extensions.ObservableCollections;
-    using Revit.Extentions.Data;
-    using Repository.Repositories.Catalog;
     using Classes.Utils;
     using EltaTo.CommonControls.Filtering.Implementations.Persistance;
     using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
     using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.ViewModel;
     using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
-    using BaseControls.Model;
     using Ac.Mui;
 
     public class FilterTypesViewModel : FilterVmModel<Element, Parameter, object>
