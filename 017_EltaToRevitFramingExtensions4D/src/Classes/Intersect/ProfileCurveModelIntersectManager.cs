@@ -1,12 +1,7 @@
 using Autodesk.Revit.DB;
 using EltaTo.GeometryAnalyzer.Classes.Bases;
 using EltaTo.GeometryAnalyzer.Classes.Engines;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Roof;
-using EltaTo.Revit.FramingExtensions4D.Classes.Model;
 using EltaTo.Revit.FramingExtensions4D.Classes.Profile;
-using EltaTo.Revit.FramingExtensions4D.Classes.Util;
-using EltaTo.Revit.FramingExtensions4D.Classes.UtilsClass;
-using EltaTo.Revit.Matter.DBClasses.Classes;
 using EltaTo.Geometry;
 using EltaTo.Geometry.DataClasses;
 

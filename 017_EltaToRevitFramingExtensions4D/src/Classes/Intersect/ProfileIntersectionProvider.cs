@@ -1,6 +1,5 @@
 using Autodesk.Revit.DB;
 using EltaTo.Revit.FramingExtensions4D.Classes.Profile;
-using EltaTo.Revit.FramingExtensions4D.Classes.UtilsClass;
 using EltaTo.Geometry;
 using EltaTo.Geometry.Comparers;
 

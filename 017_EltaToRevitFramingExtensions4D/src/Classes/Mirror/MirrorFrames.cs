@@ -1,23 +1,14 @@
 using EltaTo.Revit.FramingExtensions4D.Classes.Selection;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Frame;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
-using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Stud;
-using EltaTo.Revit.FramingExtensions4D.Configuration;
-using EltaTo.Revit.FramingExtensions4D.Classes.Exceptions;
 using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs;
 using EltaTo.CompoundStructureExtensions.Classes;
 using Autodesk.Revit.UI.Selection;
-using EltaTo.Revit.FramingExtensions4D.Classes.Parts.Split.Modify;
-using EltaTo.Revit.FramingExtensions4D.Windows;
 using Tools = EltaTo.Revit.FramingExtensions4D.Configuration.Tools;
 using EltaTo.CompoundStructureExtensions.Utilities;
 using EltaTo.Utilities;
-using EltaTo.Revit.FramingExtensions4D.Domain.Modify.Classes;
-using EltaTo.Revit.FramingExtensions4D.Domain.Modify.StudGeometry.Services;
-using EltaTo.Revit.FramingExtensions4D.Classes.ElementFilters.Ext;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Mirror
 {

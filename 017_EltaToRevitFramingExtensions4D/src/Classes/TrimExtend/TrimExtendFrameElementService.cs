@@ -13,7 +13,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Selection.Filters.FrameElements;
 using EltaTo.Revit.FramingExtensions4D.Classes.Selection.Filters.NonFrameElements;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Properties;
-using EltaTo.Revit.FramingExtensions4D.Views;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;

@@ -9,7 +9,6 @@ using DB = Autodesk.Revit.DB;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Plate.Segments;
-using EltaTo.Revit.FramingExtensions4D.Classes.SegmentUpdate.Plate.TopBotomPlates.Data;
 using EltaTo.CollectionExtensions;
 using EltaTo.Utilities;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing;
@@ -18,7 +17,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.Services.Miter;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Button;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
 {

@@ -293,7 +293,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
                     List<TJoinCrossMember> linesOfCrossWalls = new List<TJoinCrossMember>();
                     foreach (WallAndInteger dps in tTypeJoins)
                     {
-                        var coreLayerCurve = dps.Wall0.GetCoreLayerCurve(out var offsetValue);
+                        var coreLayerCurve = HostObjectProfileUtilities.GetCoreLayerCurve(dps.Wall0, out var offsetValue);
                         linesOfCrossWalls.Add(new TJoinCrossMember(offsetValue, coreLayerCurve, dps));
                     }
 

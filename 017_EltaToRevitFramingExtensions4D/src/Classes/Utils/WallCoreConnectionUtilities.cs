@@ -10,12 +10,10 @@ using EltaTo.ProgressBar;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.Profile;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils.WallJoinAnalysis;
-using EltaTo.Revit.FramingExtensions4D.FramingJoins.FramingTypes;
 using EltaTo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 using EltaTo.Utilities;
 using Autodesk.Revit.DB;
 using EltaTo.Revit.Extentions.UTILS;
-using EltaTo.Revit.FramingExtensions4D.FramingJoins.HelperClasses;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
 {

@@ -10,8 +10,6 @@ using EltaTo.ElementUtils;
 using EltaTo.ElementUtils.PartUtilities;
 using EltaTo.Geometry;
 using EltaTo.Geometry;
-using EltaTo.Revit.FramingExtensions4D.Classes.Parts.Split.Modify;
-using EltaTo.Revit.FramingExtensions4D.Domain.Modify.Classes;
 using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
 using EltaTo.Utilities;
 using Autodesk.Revit.DB;

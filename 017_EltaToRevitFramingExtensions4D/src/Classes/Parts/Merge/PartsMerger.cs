@@ -5,7 +5,6 @@ using EltaTo.GeometryAnalyzer.Analyzers;
 using EltaTo.Revit.Extentions.InsertElements;
 using EltaTo.Revit.FramingExtensions4D.Classes.Profile;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
-using EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.SheetingDimensions;
 using Autodesk.Revit.DB;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Parts.Merge;

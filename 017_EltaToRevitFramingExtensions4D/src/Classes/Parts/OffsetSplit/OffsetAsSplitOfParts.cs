@@ -1,8 +1,6 @@
 using EltaTo.GeometryAnalyzer.Analyzers;
 using EltaTo.GeometryAnalyzer.ValueObjects;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
-using EltaTo.Revit.FramingExtensions4D.Classes.Parts.Split.Strategies;
-using EltaTo.Revit.FramingExtensions4D.Classes.Parts.Split.Strategies.NRound;
 using EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.Model;
 using Autodesk.Revit.DB;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using EltaTo.ElementExtentions;
 using EltaTo.Repository.Data.Factory.Interfaces;
-using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Common;
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders.Persistance;
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders.Providers.Girders;
 using Autodesk.Revit.UI;

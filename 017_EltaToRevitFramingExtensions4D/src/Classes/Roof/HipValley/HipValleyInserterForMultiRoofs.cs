@@ -13,8 +13,6 @@ using EltaTo.Geometry.Models;
 using EltaTo.Repository;
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.ConfigsSelection;
 using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
-using EltaTo.Revit.FramingExtensions4D.Tmp.vm;
-using EltaTo.Revit.FramingExtentions;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.UnitUtilities;
 using EltaTo.SplitExtentions.Models;

@@ -9,7 +9,6 @@ using EltaTo.Repository;
 using Autodesk.Revit.DB;
 using System.Collections.Generic;
 using EltaTo.BimCore.Services.Parameters.FamilyInstanceParameters;
-using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Relevers;
 using EltaTo.Utilities;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Roof.HipValley

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using EltaTo.CollectionExtensions;
 using EltaTo.ElementUtils.PartUtilities;
-using EltaTo.Revit.FramingExtensions4D.Classes.Advanced.OLD;
-using EltaTo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.Parts;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Classes.Parts;

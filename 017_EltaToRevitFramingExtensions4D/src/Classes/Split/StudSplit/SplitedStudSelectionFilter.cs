@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging;
-using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.NoggingSort;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
 using EltaTo.Revit.FramingExtensions4D.Classes.Selection;
 using EltaTo.Revit.FramingExtensions4D.Classes.Services.Search;

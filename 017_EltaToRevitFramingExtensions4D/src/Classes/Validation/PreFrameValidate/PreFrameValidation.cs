@@ -9,7 +9,6 @@ using EltaTo.Common.UI;
 using Autodesk.Revit.UI;
 using JetBrains.Annotations;
 using EltaTo.ProgressBar;
-using EltaTo.Revit.FramingExtensions4D.Classes.Framing.DataClasses;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Validation.PreFrameValidate;
 

@@ -3,16 +3,8 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Types.TypesOverride;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.CommonOpeningConfiguration;
-using EltaTo.Revit.FramingExtensions4D.Classes.Enums;
-using EltaTo.Revit.FramingExtensions4D.Classes.ExtensibleStorage;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
-using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model.Controlers;
-using EltaTo.Revit.FramingExtensions4D.Classes.Management.Configurations.Booleans;
-using EltaTo.Revit.FramingExtensions4D.Classes.Management.Configurations.Integers;
 using EltaTo.Revit.FramingExtensions4D.Classes.Profile;
-using EltaTo.Revit.FramingExtensions4D.Classes.Util;
-using EltaTo.Revit.FramingExtensions4D.Classes.UtilsClass;
-using Serialization.Classes.ExtensibleStorageHelpers;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Controlers;
 

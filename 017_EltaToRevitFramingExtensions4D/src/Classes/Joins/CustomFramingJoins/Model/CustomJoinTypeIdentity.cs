@@ -7,7 +7,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Frame.FrameElements.Opening;
-using EltaTo.Revit.FramingExtensions4D.Frame.FrameElements.Utility;
 using EltaTo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 using Config = EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 

@@ -8,7 +8,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.View.UserControls;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
-using EltaTo.Revit.FramingExtensions4D.Forms.Layers.UserControls.ViewModel.LayerHoles;
 using EltaTo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 using EltaTo.Wpf.Extensions.Enums;
 using EltaTo.Wpf.Extensions.ObservableCollections;

@@ -21,7 +21,6 @@ using System.ComponentModel;
 using EltaTo.Common.UI;
 using EltaTo.CommonControls.Filtering.Implementations.Persistance;
 using EltaTo.CommonControls.UI.BindableUiElements;
-using EltaTo.Revit.FramingExtensions4D.Classes.Static.Revit;
 using Autodesk.Revit.DB;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 

@@ -2,8 +2,6 @@ using EltaTo.Common.ValueProviders.Interfaces;
 using EltaTo.ElementExtentions;
 using EltaTo.ElementUtils;
 using EltaTo.Revit.Extentions.Utilities;
-using EltaTo.Revit.FramingExtensions4D.Classes.General.Configurations;
-using EltaTo.Revit.FramingExtensions4D.Classes.General.Configurations.Classes;
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders.Classes;
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders.Enums;
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders.Models;

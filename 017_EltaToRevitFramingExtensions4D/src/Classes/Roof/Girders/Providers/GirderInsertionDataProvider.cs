@@ -3,7 +3,6 @@ using EltaTo.Common.ValueProviders.Interfaces;
 using EltaTo.BimCore.Services.ElementProviders;
 using EltaTo.ElementExtentions;
 using EltaTo.GeometryAnalyzer.ValueObjects;
-using EltaTo.Revit.FramingExtensions4D.Classes.General.Configurations.Classes;
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.ConfigsSelection;
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders.Classes;
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders.Enums;

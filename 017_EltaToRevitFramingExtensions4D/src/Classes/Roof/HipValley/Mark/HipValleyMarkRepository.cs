@@ -7,7 +7,6 @@ using EltaTo.Repository.Repositories.Interfaces;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
-using EltaTo.Revit.FramingExtensions4D.Roof.HipValley.Marking.Config;
 using EltaTo.Utilities;
 using System;
 using System.Collections.Generic;

@@ -6,7 +6,6 @@ using EltaTo.Common.ValueProviders.Interfaces;
 using EltaTo.SplitExtentions.Models;
 using Autodesk.Revit.DB;
 using EltaTo.Geometry;
-using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Framing.DTO;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Roof.Sleepers.DTO;
 

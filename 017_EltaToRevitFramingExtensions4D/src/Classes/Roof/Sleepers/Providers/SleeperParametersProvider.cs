@@ -4,7 +4,6 @@ using EltaTo.BimCore.Services.Parameters.ParameterValues.Integer;
 using EltaTo.Common.ValueProviders.Interfaces;
 using EltaTo.ElementExtentions;
 using EltaTo.Geometry;
-using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders.Intersection;
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.RafterSymbolProviderByCinfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Sleepers.DTO;
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Sleepers.Persistance;

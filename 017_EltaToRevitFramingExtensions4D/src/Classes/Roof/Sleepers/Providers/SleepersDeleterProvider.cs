@@ -1,6 +1,5 @@
 using EltaTo.Common.ValueProviders.Interfaces;
 using EltaTo.ElementExtentions;
-using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Common;
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Sleepers.Persistance;
 using Ac.Mui;
 

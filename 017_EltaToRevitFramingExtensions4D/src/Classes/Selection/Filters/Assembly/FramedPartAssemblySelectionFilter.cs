@@ -1,6 +1,4 @@
 using EltaTo.ElementUtils;
-using EltaTo.Revit.FramingExtensions4D.Classes.Assembly;
-using EltaTo.Revit.FramingExtensions4D.Classes.Assembly.Persistance;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI.Selection;
 

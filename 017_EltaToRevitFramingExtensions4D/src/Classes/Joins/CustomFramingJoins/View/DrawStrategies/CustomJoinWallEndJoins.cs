@@ -9,35 +9,27 @@ using EltaTo.Revit.FramingExtensions4D.Frame.FrameElements.Opening;
 using EltaTo.Wpf.Styles.Utilities;
 using EltaTo.Revit.FramingExtensions4D.Frame.FrameElements;
 using EltaTo.Revit.FramingExtensions4D.Frame;
-using EltaTo.Revit.FramingExtensions4D.Classes.Framing.OpeningOverrides.HeaderConstruction;
-using EltaTo.Revit.FramingExtensions4D.Classes.Framing.OpeningOverrides.Utils;
-using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.View.Utils;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewModel;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewModel.Controller;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
-using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.View.Utils;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 
 using EltaTo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 using EltaTo.Revit.FramingExtensions4D.Frame.FrameElements;
 using EltaTo.Revit.FramingExtensions4D.Frame.FrameElements.Opening;
-using EltaTo.Revit.FramingExtensions4D.DevUtils;
 
 using EltaTo.Wpf.Styles.Utilities;
 using EltaTo.Wpf.IntegerUpDowns;
 using EltaTo.Revit.FramingExtensions4D.Frame.FrameElements.Opening;
 
-using EltaTo.Revit.FramingExtensions4D.Classes.Framing.OpeningOverrides.HeaderConstruction;
 using EltaTo.Revit.FramingExtensions4D.Frame;
 using EltaTo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
-using EltaTo.Revit.FramingExtensions4D.Wall;
 
 using EltaTo.Wpf.Extensions.Drawing;
 using EltaTo.Wpf.Styles.Utilities;
 using EltaTo.Wpf.Styles;
 using EltaTo.Wpf.Extensions.Drawing;
-using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.View.Utils;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewModel;
 using EltaTo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;

@@ -12,11 +12,8 @@ using EltaTo.ElementUtils;
 using EltaTo.Revit.Extentions.Utilities;
 using EltaTo.Revit.Extentions.Utilities.MUI;
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders.Classes;
-using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders.Infrastructure.RevitEvents;
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders.Models;
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders.Providers.SideBeams;
-using EltaTo.Revit.FramingExtensions4D.Configuration;
-using EltaTo.Revit.FramingExtensions4D.Infrastructure.RevitEvents;
 using EltaTo.ElementUtils.PersistanceUtils;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders.Providers.Girders

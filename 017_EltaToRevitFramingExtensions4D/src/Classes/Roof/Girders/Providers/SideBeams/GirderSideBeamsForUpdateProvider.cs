@@ -18,7 +18,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders.Classes;
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders.Models;
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders.Providers.Boundary;
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders.Providers.RafterBeamTypes;
-using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Skips.Models;
 using EltaTo.Revit.UnitUtilities.Implementations;
 using EltaTo.Utilities;
 using EltaTo.Utilities.Extensions;
