@@ -31,5 +31,29 @@ namespace EltaTo.ElementUtils.PersistanceUtils
 
             return result;
         }
+
+        /// <summary>
+        /// The document's DataStorage elements that hold a valid entity of the schema, each with
+        /// that entity.
+        /// </summary>
+        public static List<DataStorageAndEntity> GetSchemaDataStoragesWithEntities(Document doc, Schema schema)
+        {
+            var result = new List<DataStorageAndEntity>();
+            if (schema == null)
+            {
+                return result;
+            }
+
+            foreach (DataStorage storage in new FilteredElementCollector(doc).OfClass(typeof(DataStorage)))
+            {
+                Entity entity = storage.GetEntity(schema);
+                if (entity != null && entity.IsValid())
+                {
+                    result.Add(new DataStorageAndEntity(storage, entity));
+                }
+            }
+
+            return result;
+        }
     }
 }

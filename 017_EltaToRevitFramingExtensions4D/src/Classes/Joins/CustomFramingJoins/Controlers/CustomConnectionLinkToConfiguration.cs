@@ -1,5 +1,4 @@
 using EltaTo.CommonControls.UI.ItemsSelection;
-using EltaTo.ElementUtils.Utils;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations;

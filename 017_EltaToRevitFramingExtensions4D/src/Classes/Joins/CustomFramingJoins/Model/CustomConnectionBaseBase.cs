@@ -1,5 +1,3 @@
-using EltaTo.CommonControls.Helpers;
-using EltaTo.CommonControls.Helpers.UITypeConfiguration;
 using EltaTo.CommonControls.UI.GetValueViews;
 using EltaTo.Revit.Extentions.Utilities;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Controlers;
@@ -18,7 +16,6 @@ using System.Windows.Input;
 using EltaTo.Repository.Common;
 using EltaTo.Wpf.Extensions.Base;
 using EltaTo.Wpf.Extensions.ObservableCollections;
-using EltaTo.Common.LoggerUtils;
 using EltaTo.CommonControls.UI.ItemsSelection;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes;
 using System.Xml.Serialization;
