@@ -274,14 +274,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses
                     result.AddRange(segments.Where(x => x != null).Select(x => new Tuple<VerticalFrameSegment, string, FrameSide>(x, opening.OpeningInfo?.OpeningUID, side)));
                 }
 
-                Add(opening.KingStudsManager?.LeftStuds, FrameSide.Left);
-                Add(opening.KingStudsManager?.RightStuds, FrameSide.Right);
+                Add(opening.KingStudsManager?.GetLeftSegments(), FrameSide.Left);
+                Add(opening.KingStudsManager?.GetRightSegments(), FrameSide.Right);
                 Add(opening.TrimmerStudsManager?.GetLeftSegments(), FrameSide.Left);
                 Add(opening.TrimmerStudsManager?.GetRightSegments(), FrameSide.Right);
                 if (opening.IsJoinedOpening() && opening.JoinedOpening != null)
                 {
-                    Add(opening.JoinedOpening.LeftKingManager?.KingStudManager?.LeftStuds, FrameSide.Left);
-                    Add(opening.JoinedOpening.RightKingManager?.KingStudManager?.RightStuds, FrameSide.Right);
+                    Add(opening.JoinedOpening.LeftKingManager?.KingStudManager?.GetLeftSegments(), FrameSide.Left);
+                    Add(opening.JoinedOpening.RightKingManager?.KingStudManager?.GetRightSegments(), FrameSide.Right);
                     Add(opening.JoinedOpening.LeftTrimmerManager?.GetAllSegments(), FrameSide.Left);
                     Add(opening.JoinedOpening.RightTrimmerManager?.GetAllSegments(), FrameSide.Right);
                 }

@@ -104,8 +104,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Services.Search
             opening = null;
             foreach (var frameOpening in frame?.FrameOpenings ?? new List<FrameOpening>())
             {
-                var king = (frameOpening.KingStudsManager?.LeftStuds ?? new List<VerticalFrameSegment>())
-                    .Concat(frameOpening.KingStudsManager?.RightStuds ?? new List<VerticalFrameSegment>())
+                var king = (frameOpening.KingStudsManager?.GetLeftSegments() ?? new List<VerticalFrameSegment>())
+                    .Concat(frameOpening.KingStudsManager?.GetRightSegments() ?? new List<VerticalFrameSegment>())
                     .FirstOrDefault(x => x.IsSegmentOrBeam(uid));
                 if (king != null)
                 {
@@ -119,14 +119,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Services.Search
                     continue;
                 }
 
-                king = joined.LeftKingManager?.KingStudManager?.LeftStuds?.FirstOrDefault(x => x.IsSegmentOrBeam(uid));
+                king = joined.LeftKingManager?.KingStudManager?.GetLeftSegments()?.FirstOrDefault(x => x.IsSegmentOrBeam(uid));
                 if (king != null)
                 {
                     opening = joined.GetMostLeftOpening();
                     return king;
                 }
 
-                king = joined.RightKingManager?.KingStudManager?.RightStuds?.FirstOrDefault(x => x.IsSegmentOrBeam(uid));
+                king = joined.RightKingManager?.KingStudManager?.GetRightSegments()?.FirstOrDefault(x => x.IsSegmentOrBeam(uid));
                 if (king != null)
                 {
                     opening = joined.GetMostRightOpening();

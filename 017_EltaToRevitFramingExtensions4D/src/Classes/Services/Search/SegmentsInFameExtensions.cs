@@ -79,8 +79,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Services.Search
             Add(frame.GetBottomPadSegments(), StudType.BottomPad);
             foreach (var opening in frame.FrameOpenings ?? new List<FrameOpening>())
             {
-                Add(opening.KingStudsManager?.LeftStuds, StudType.KingStud);
-                Add(opening.KingStudsManager?.RightStuds, StudType.KingStud);
+                Add(opening.KingStudsManager?.GetLeftSegments(), StudType.KingStud);
+                Add(opening.KingStudsManager?.GetRightSegments(), StudType.KingStud);
                 Add(opening.TrimmerStudsManager?.GetAllSegments(), StudType.TrimmerStud);
                 Add(opening.TopTrimmerStudsManager?.GetAllSegments(), StudType.TopTrimmerStud);
                 Add(opening.BottomTrimmerStudsManager?.GetAllSegments(), StudType.BottomTrimmerStud);
@@ -93,8 +93,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Services.Search
                 Add(opening.SillFrame?.GetAllSegments(), StudType.SillStud);
                 if (opening.IsJoinedOpening() && opening.JoinedOpening != null)
                 {
-                    Add(opening.JoinedOpening.LeftKingManager?.KingStudManager?.LeftStuds, StudType.KingStud);
-                    Add(opening.JoinedOpening.RightKingManager?.KingStudManager?.RightStuds, StudType.KingStud);
+                    Add(opening.JoinedOpening.LeftKingManager?.KingStudManager?.GetLeftSegments(), StudType.KingStud);
+                    Add(opening.JoinedOpening.RightKingManager?.KingStudManager?.GetRightSegments(), StudType.KingStud);
                     Add(opening.JoinedOpening.LeftTrimmerManager?.GetAllSegments(), StudType.TrimmerStud);
                     Add(opening.JoinedOpening.RightTrimmerManager?.GetAllSegments(), StudType.TrimmerStud);
                     Add(opening.JoinedOpening.GetAllTopTrimmerSegments(), StudType.TopTrimmerStud);

@@ -11,12 +11,10 @@ using EltaTo.Geometry.Comparers;
 using EltaTo.GeometryAnalyzer.ValueObjects;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
-using EltaTo.Revit.FramingExtensions4D.Classes.UI.Event;
 
 using ElementUtils= EltaTo.ElementUtils;
 
 using VolumeUtils= EltaTo.ElementUtils.VolumeUtils;
-using EltaTo.Revit.FramingExtensions4D.Classes.UI;
 
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort.Number
