@@ -1,10 +1,16 @@
+using System.ComponentModel;
+
 namespace EltaTo.Common.Model
 {
     /// <summary>
-    /// An item shown in a list: its id and its display name. A new one has empty texts.
+    /// An item shown in a list: its id and its display name, telling when either changes. A new
+    /// one has empty texts.
     /// </summary>
-    public class DisplayModel
+    public class DisplayModel : INotifyPropertyChanged
     {
+        private string _id;
+        private string _name;
+
         public DisplayModel() : this(string.Empty, string.Empty)
         {
         }
@@ -15,9 +21,27 @@ namespace EltaTo.Common.Model
             Name = name;
         }
 
-        public string Id { get; set; }
+        public event PropertyChangedEventHandler PropertyChanged;
 
-        public string Name { get; set; }
+        public string Id
+        {
+            get => _id;
+            set
+            {
+                _id = value;
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Id)));
+            }
+        }
+
+        public string Name
+        {
+            get => _name;
+            set
+            {
+                _name = value;
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Name)));
+            }
+        }
 
         /// <summary>
         /// The "None" item, with id "-1".

@@ -27,7 +27,10 @@ namespace EltaTo.Wpf.Extensions.Base
             return true;
         }
 
-        protected virtual void OnPropertyChanged([CallerMemberName] string propertyName = null)
+        /// <summary>
+        /// Public, so that a model can be told to refresh a property from outside.
+        /// </summary>
+        public virtual void OnPropertyChanged([CallerMemberName] string propertyName = null)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }

@@ -9,10 +9,16 @@ namespace EltaTo.Revit.Extentions.Utilities
     {
         /// <summary>
         /// Shows the message with an OK button and the icon; with topMost the box stays above the
-        /// host's windows, with showInTaskbar its owner window shows in the taskbar.
+        /// host's windows, with showInTaskbar its owner window shows in the taskbar, with
+        /// spaceBefore an empty line stands above the message.
         /// </summary>
-        public static void ShowMessage1(string message, MessageBoxIcon icon = MessageBoxIcon.Information, bool topMost = true, bool showInTaskbar = false)
+        public static void ShowMessage1(string message, MessageBoxIcon icon = MessageBoxIcon.Information, bool topMost = true, bool showInTaskbar = false, bool spaceBefore = false)
         {
+            if (spaceBefore)
+            {
+                message = System.Environment.NewLine + message;
+            }
+
             using (var owner = new Form { TopMost = topMost, ShowInTaskbar = showInTaskbar })
             {
                 MessageBox.Show(owner, message, string.Empty, MessageBoxButtons.OK, icon);
