@@ -113,7 +113,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.Priority
                 // clears both enums. An integer leaves SharedParameter as it was.
                 if (int.TryParse(value, out var customBipEnumId))
                 {
-                    if (System.Enum.IsDefined(typeof(BuiltInParameter), value))
+                    if (System.Enum.IsDefined(typeof(BuiltInParameter), customBipEnumId))
                     {
                         BuiltinParameter = (BuiltInParameter)customBipEnumId;
                         CustomBuiltinParameter = CustomBuiltInParameters.INVALID;
