@@ -106,5 +106,13 @@ namespace EltaTo.Geometry
             var offset = (l2.IsBound ? l2.GetEndPoint(0) : l2.Origin) - origin;
             return offset.CrossProduct(l1.Direction.Normalize()).GetLength() < 1e-6;
         }
+
+        /// <summary>
+        /// Index (0 or 1) of the end of the curve nearer to the point; 0 when both are as near.
+        /// </summary>
+        public static int CloserEndToPoint(this Curve c, XYZ point)
+        {
+            return c.GetEndPoint(1).DistanceTo(point) < c.GetEndPoint(0).DistanceTo(point) ? 1 : 0;
+        }
     }
 }

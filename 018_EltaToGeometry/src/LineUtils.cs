@@ -125,6 +125,38 @@ namespace EltaTo.Geometry
       return NewLine(line, point, moveStart);
     }
 
+    /// <summary>
+    /// The point halfway between the ends of the line.
+    /// </summary>
+    public static XYZ GetCenter(Line line)
+    {
+      return (line.GetEndPoint(0) + line.GetEndPoint(1)) / 2;
+    }
+
+    /// <summary>
+    /// True when the point lies on the bound line, its ends included (within 1e-5 feet).
+    /// </summary>
+    public static bool IsPointInLine(this Line line, XYZ point)
+    {
+      return line.Distance(point) < 1e-5;
+    }
+
+    /// <summary>
+    /// Lines are parallel when their directions are equal or opposite.
+    /// </summary>
+    public static bool IsLinesParallel(this Line line, Line other)
+    {
+      return line.Direction.IsAlmostEqualTo(other.Direction) || line.Direction.IsAlmostEqualTo(other.Direction.Negate());
+    }
+
+    /// <summary>
+    /// The line moved by the vector.
+    /// </summary>
+    public static Line MoveLine(this Line line, XYZ vector)
+    {
+      return Line.CreateBound(line.GetEndPoint(0) + vector, line.GetEndPoint(1) + vector);
+    }
+
     private static Line NewLine(Line line, XYZ point, bool moveStart)
     {
       var start = moveStart ? point : line.GetEndPoint(0);

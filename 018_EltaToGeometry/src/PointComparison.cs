@@ -19,5 +19,13 @@ namespace EltaTo.Geometry
           && System.Math.Abs(point.Y - other.Y) < 1.0e-9
           && System.Math.Abs(point.Z - other.Z) < 1.0e-9;
     }
+
+    /// <summary>
+    /// Two points are equal when they lie within the host's tolerance of each other.
+    /// </summary>
+    public static bool IsTwoPointsEqual(this XYZ point, XYZ other)
+    {
+      return point.IsAlmostEqualTo(other);
+    }
   }
 }

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using EltaTo.Revit.InsertExtensions.Common.EqualityComparers;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
 using EltaTo.Geometry;
+using EltaTo.Revit.InsertExtensions.Common.ExtensionMethods;
 
 namespace EltaTo.Revit.InsertExtensions.Intersections.ConnectionCheckers
 {

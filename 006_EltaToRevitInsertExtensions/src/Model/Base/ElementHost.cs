@@ -1,0 +1,89 @@
+using EltaTo.Geometry;
+using Autodesk.Revit.DB;
+
+namespace EltaTo.Revit.InsertExtensions.Model.Base;
+
+/// <summary>
+/// A line-based element that details are placed on, measured as a box along its location line:
+/// its length, its width across the line (horizontal) and its height.
+/// </summary>
+public class ElementHost
+{
+    private const double Tolerance = 1e-5;
+    private readonly double _bottom;
+    private readonly double _top;
+
+    private ElementHost(Line locationLine, BoundingBoxXYZ box)
+    {
+        LengthCurve = locationLine;
+        _bottom = box.Min.Z;
+        _top = box.Max.Z;
+
+        XYZ center = LineUtils.GetCenter(locationLine);
+        XYZ across = XYZ.BasisZ.CrossProduct(locationLine.Direction);
+        double width = 0;
+        if (!across.IsZeroLength())
+        {
+            across = across.Normalize();
+            // The width is the box's extent across the line, measured over its plan corners.
+            double min = double.MaxValue, max = double.MinValue;
+            foreach (XYZ corner in new[] { box.Min, box.Max, new XYZ(box.Min.X, box.Max.Y, 0), new XYZ(box.Max.X, box.Min.Y, 0) })
+            {
+                double at = across.DotProduct(new XYZ(corner.X - center.X, corner.Y - center.Y, 0));
+                min = System.Math.Min(min, at);
+                max = System.Math.Max(max, at);
+            }
+            width = max - min;
+        }
+        if (width > Tolerance)
+        {
+            WidthCurve = Line.CreateBound(center - across * (width / 2), center + across * (width / 2));
+        }
+        if (_top - _bottom > Tolerance)
+        {
+            HeightCurve = Line.CreateBound(new XYZ(center.X, center.Y, _bottom), new XYZ(center.X, center.Y, _top));
+        }
+    }
+
+    public Line LengthCurve { get; }
+    public Line WidthCurve { get; }
+    public Line HeightCurve { get; }
+
+    /// <summary>
+    /// True when the host has a length, a width and a height.
+    /// </summary>
+    public bool HasMeasures => LengthCurve != null && WidthCurve != null && HeightCurve != null;
+
+    /// <summary>
+    /// The host of an element placed along a straight line; null for any other element.
+    /// </summary>
+    public static ElementHost GetObjectHost(Element element)
+    {
+        if (element?.Location is LocationCurve { Curve: Line line } && line.IsBound)
+        {
+            BoundingBoxXYZ box = element.get_BoundingBox(null);
+            if (box != null)
+            {
+                return new ElementHost(line, box);
+            }
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// True when the point lies in the host's box: along its length, within half its width of
+    /// the location line and between its bottom and top (all within 1e-5 feet).
+    /// </summary>
+    public bool IsPointInsideHost(XYZ point)
+    {
+        XYZ start = LengthCurve.GetEndPoint(0);
+        double along = LengthCurve.Direction.DotProduct(point - start);
+        if (along < -Tolerance || along > LengthCurve.Length + Tolerance || point.Z < _bottom - Tolerance || point.Z > _top + Tolerance)
+        {
+            return false;
+        }
+        double halfWidth = WidthCurve == null ? 0 : WidthCurve.Length / 2;
+        XYZ offset = point - (start + LengthCurve.Direction * along);
+        return new XYZ(offset.X, offset.Y, 0).GetLength() <= halfWidth + Tolerance;
+    }
+}
