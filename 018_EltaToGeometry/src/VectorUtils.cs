@@ -115,5 +115,14 @@ namespace EltaTo.Geometry
         {
             return vector.Normalize().DotProduct(side.Normalize()) > tolerance;
         }
+
+        /// <summary>
+        /// The direction or its opposite, whichever points to the same side as the vector (the
+        /// direction itself for a vector across it).
+        /// </summary>
+        public static XYZ PickVector(this XYZ direction, XYZ vector)
+        {
+            return direction.DotProduct(vector) < 0 ? direction.Negate() : direction;
+        }
     }
 }

@@ -1,4 +1,5 @@
 using EltaTo.Geometry;
+using EltaTo.Revit.InsertExtensions.Model.Hosts;
 using Autodesk.Revit.DB;
 
 namespace EltaTo.Revit.InsertExtensions.Model.Base;
@@ -13,7 +14,7 @@ public class ElementHost
     private readonly double _bottom;
     private readonly double _top;
 
-    private ElementHost(Line locationLine, BoundingBoxXYZ box)
+    protected ElementHost(Line locationLine, BoundingBoxXYZ box)
     {
         LengthCurve = locationLine;
         _bottom = box.Min.Z;
@@ -55,7 +56,8 @@ public class ElementHost
     public bool HasMeasures => LengthCurve != null && WidthCurve != null && HeightCurve != null;
 
     /// <summary>
-    /// The host of an element placed along a straight line; null for any other element.
+    /// The host of an element placed along a straight line, a column's or a beam's own kind of
+    /// host for structural columns and framing; null for any other element.
     /// </summary>
     public static ElementHost GetObjectHost(Element element)
     {
@@ -64,10 +66,23 @@ public class ElementHost
             BoundingBoxXYZ box = element.get_BoundingBox(null);
             if (box != null)
             {
-                return new ElementHost(line, box);
+                switch ((BuiltInCategory?)element.Category?.Id.IntegerValue)
+                {
+                    case BuiltInCategory.OST_StructuralColumns:
+                        return new StrColumnHost(line, box);
+                    case BuiltInCategory.OST_StructuralFraming:
+                        return new StructuralFramingHost(line, box);
+                    default:
+                        return new ElementHost(line, box);
+                }
             }
         }
         return null;
+    }
+
+    public XYZ GetLocationLineDirection()
+    {
+        return LengthCurve.Direction;
     }
 
     /// <summary>

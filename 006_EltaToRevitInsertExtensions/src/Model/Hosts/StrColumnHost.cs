@@ -1,0 +1,14 @@
+using EltaTo.Revit.InsertExtensions.Model.Base;
+using Autodesk.Revit.DB;
+
+namespace EltaTo.Revit.InsertExtensions.Model.Hosts;
+
+/// <summary>
+/// A structural column as a host: its details take the column rules at L and T butt joints.
+/// </summary>
+public class StrColumnHost : ElementHost
+{
+    public StrColumnHost(Line locationLine, BoundingBoxXYZ box) : base(locationLine, box)
+    {
+    }
+}

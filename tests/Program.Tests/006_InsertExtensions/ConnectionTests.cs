@@ -1,0 +1,71 @@
+using Autodesk.Revit.DB;
+using EltaTo.Revit.InsertExtensions.Intersections.ConnectionCheckers;
+using EltaTo.Revit.InsertExtensions.Model.Base;
+using Xunit;
+using static Program.Tests._006.FramingModel;
+
+namespace Program.Tests._006
+{
+    /// <summary>
+    /// Where two elements meet: the checkers wired as the connection finder wires them.
+    /// </summary>
+    public class ConnectionTests
+    {
+        private readonly Document _doc = new Document();
+        private readonly Element _main;
+        private readonly IConnectionChecker _l;
+        private readonly IConnectionChecker _t;
+
+        public ConnectionTests()
+        {
+            _main = Beam(_doc, XYZ.Zero, new XYZ(10, 0, 0));
+            ElementHost host = Host(_main);
+            var end = new EndConnectionChecker();
+            var lButt = new LButtConnectionChecker(end, host);
+            _l = new LConnectionChecker(lButt, end, host);
+            _t = new TConnectionChecker(_l);
+        }
+
+        [Fact]
+        public void JoinedBeamsMeetInAnLAtAnEndAndInATAlongTheSpan()
+        {
+            Line corner = LineOf(Beam(_doc, new XYZ(10, 0, 0), new XYZ(10, 8, 0)));
+            Line midSpan = LineOf(Beam(_doc, new XYZ(5, 0, 0), new XYZ(5, 6, 0)));
+            Line main = LineOf(_main);
+
+            Assert.True(_l.HasConnection(main, corner));
+            Assert.False(_t.HasConnection(main, corner));
+            Assert.True(_t.HasConnection(main, midSpan));
+            Assert.False(_l.HasConnection(main, midSpan));
+        }
+
+        [Fact]
+        public void ParallelBeamsInLineMakeNoLOrT()
+        {
+            Line next = LineOf(Beam(_doc, new XYZ(10, 0, 0), new XYZ(20, 0, 0)));
+
+            Assert.False(_t.HasConnection(LineOf(_main), next));
+            Assert.False(_l.HasConnection(LineOf(_main), next));
+        }
+
+        [Fact]
+        public void UnjoinedBeamButtingIntoTheSideOfAnotherAtItsEndIsAnL()
+        {
+            Element main = Beam(_doc, XYZ.Zero, new XYZ(9.75, 0, 0));
+            Element crossing = Beam(_doc, new XYZ(10, 0, 0), new XYZ(10, 8, 0));
+            Element apart = Beam(_doc, new XYZ(12, 0, 0), new XYZ(12, 8, 0));
+
+            Assert.True(_l.HasConnectionUnjoined(LineOf(main), LineOf(crossing), crossing));
+            Assert.False(_l.HasConnectionUnjoined(LineOf(main), LineOf(apart), apart));
+        }
+
+        [Fact]
+        public void AnElementNotAlongALineIsNeverConnected()
+        {
+            var point = new FamilyInstance(_doc) { Location = new LocationPoint(XYZ.Zero) };
+
+            Assert.False(_l.HasConnectionUnjoined(LineOf(_main), LineOf(_main), point));
+            Assert.False(_t.HasConnectionUnjoined(LineOf(_main), LineOf(_main), point));
+        }
+    }
+}
