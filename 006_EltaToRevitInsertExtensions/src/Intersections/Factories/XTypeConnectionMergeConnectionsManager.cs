@@ -34,7 +34,7 @@ namespace EltaTo.Revit.InsertExtensions.Intersections.Factories
             {
                 // Groups joins at the same point using the XYZ comparer's tolerance, not exact
                 // equality.
-                foreach (var points in joins.GroupBy(x => x.Point, new XYZEqualityComparer()))
+                foreach (var points in joins.GroupBy(x => x.Point, new PointEqualityComparer()))
                 {
                     if (points.Count() > 1)
                     {
