@@ -1,8 +1,13 @@
+using System.Collections.Generic;
 using Autodesk.Revit.DB;
+using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules;
 using EltaTo.Revit.InsertExtensions.Intersections.ConnectionCheckers;
+using EltaTo.Revit.InsertExtensions.Intersections.Factories;
+using EltaTo.Revit.InsertExtensions.Model.DataObjects;
 using EltaTo.Revit.InsertExtensions.Model.Base;
 using Xunit;
 using static Program.Tests._006.FramingModel;
+using Location = EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop.Location;
 
 namespace Program.Tests._006
 {
@@ -66,6 +71,22 @@ namespace Program.Tests._006
 
             Assert.False(_l.HasConnectionUnjoined(LineOf(_main), LineOf(_main), point));
             Assert.False(_t.HasConnectionUnjoined(LineOf(_main), LineOf(_main), point));
+        }
+
+        [Fact]
+        public void AnXJointKeepsTheConnectionOnTheRulesSideWhereTwoMeetAndDropsALoneOne()
+        {
+            var left = new ConnectionData { Point = new XYZ(5, 0, 0), ConnectionDirection = Location.Left };
+            var right = new ConnectionData { Point = new XYZ(5, 0, 0), ConnectionDirection = Location.Right };
+            var alone = new ConnectionData { Point = new XYZ(8, 0, 0), ConnectionDirection = Location.Right };
+            var joins = new List<ConnectionData> { right, left, alone };
+            var rule = new SDRule();
+            var merger = new XTypeConnectionMergeConnectionsManager(Host(_main), rule);
+
+            rule.XAxis.Location = Location.Left;
+            Assert.Equal(new[] { left }, merger.MergeXJoins(joins, rule.ConnTypeSettings));
+            rule.XAxis.Location = Location.LeftAndRight;
+            Assert.Equal(new[] { right, left }, merger.MergeXJoins(joins, rule.ConnTypeSettings));
         }
     }
 }
