@@ -5,7 +5,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Architecture;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags.TagOverlap;
 using EltaTo.ElementUtils;
-using static System.Formats.Asn1.AsnWriter;
 using EltaTo.Geometry.Extensions;
 using Classes = EltaTo.Revit.FramingExtensions4D.Classes;
 

@@ -115,7 +115,7 @@ public class TagsConfigWindowSelector
         {
             // Blocks until the manager window closes, so the selection below is read after any
             // edits made there.
-            ConfigWindows.ShowTagsConfiguration.Show(_uiApp, null,true);
+            ConfigWindows.ShowTagsConfiguration.Show(_uiApp, repoManagerVm: null, returnDialogResult: true);
 
             // Uses the same last-used-or-first rule as the initial selection, and throws the same
             // way on an empty list.

@@ -16,7 +16,7 @@ using EltaTo.Revit.SmartTags.Commands.LinkedFiles;
 
 namespace EltaTo.Revit.SmartTags.ConfigWindows;
 
-public class ShowTagsConfiguration
+public partial class ShowTagsConfiguration
 {
     private static bool SmartTagsConfigWindowOpen;
 

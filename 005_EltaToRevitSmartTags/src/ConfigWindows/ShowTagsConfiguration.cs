@@ -25,7 +25,7 @@ namespace EltaTo.Revit.SmartTags.ConfigWindows
     /// <summary>
     /// Opens the manager window where tagging configurations are created, edited and moved.
     /// </summary>
-    public class ShowTagsConfiguration
+    public partial class ShowTagsConfiguration
     {
         public static void Show(UIApplication uiApp, RepositoriesUIViewModel repoManagerVm = null, bool returnDialogResult = false)
         {

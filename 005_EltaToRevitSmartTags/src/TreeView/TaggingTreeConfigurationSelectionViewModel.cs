@@ -32,7 +32,6 @@ using System.Windows.Data;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags;
 using Ac.Mui;
 using EltaTo.Revit.SmartTags.BusinessLogic.Entities;
-using EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.Controls;
 
 namespace EltaTo.Revit.SmartTags.TreeView
 {

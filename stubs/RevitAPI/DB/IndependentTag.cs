@@ -15,5 +15,16 @@ namespace Autodesk.Revit.DB
         public bool HasLeader { get; set; }
 
         public LeaderEndCondition LeaderEndCondition { get; set; } = LeaderEndCondition.Attached;
+
+        public static IndependentTag Create(Document document, ElementId symbolId, ElementId ownerDBViewId, Reference referenceToTag,
+            bool addLeader, TagOrientation tagOrientation, XYZ pnt) =>
+            new IndependentTag(document)
+            {
+                TypeId = symbolId,
+                OwnerViewId = ownerDBViewId,
+                HasLeader = addLeader,
+                TagOrientation = tagOrientation,
+                TagHeadPosition = pnt,
+            };
     }
 }
