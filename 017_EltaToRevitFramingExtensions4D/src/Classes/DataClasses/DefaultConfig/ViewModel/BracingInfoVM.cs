@@ -23,7 +23,6 @@ using System;
 using Prism.Ioc;
 using EltaTo.Wpf.Extensions;
 using EltaTo.Wpf.Extensions.EventsHandlers;
-using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing.Brace.CornerBrace.Gable;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel
 {
