@@ -105,5 +105,22 @@ namespace EltaTo.ElementUtils
                 uiDoc.ShowElements(element);
             }
         }
+
+        /// <summary>
+        /// Makes the elements the only ones selected; with show the view also turns to them.
+        /// </summary>
+        public static void SelectElementsInDocument(UIDocument uiDoc, ICollection<Element> elements, bool show = false)
+        {
+            if (uiDoc == null || elements == null)
+            {
+                return;
+            }
+            var ids = elements.Where(element => element != null).Select(element => element.Id).ToList();
+            uiDoc.Selection.SetElementIds(ids);
+            if (show && ids.Count > 0)
+            {
+                uiDoc.ShowElements(ids);
+            }
+        }
     }
 }
