@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using Autodesk.Revit.DB;
 using EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig;
+using EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportReport;
 using EltaTo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig.NamingItem;
 using EltaTo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig.NamingItem.CNCItems;
 using EltaTo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig.NamingRules;
@@ -89,6 +90,24 @@ namespace Program.Tests._017
 
             File.WriteAllLines(path, File.ReadAllLines(path).Take(3));
             Assert.Null(SheathingNestingStock.CreateFromFile(path));
+        }
+
+        [Fact]
+        public void AMemberThatCannotBeExportedIsReportedUnderItsFrameByNameAndId()
+        {
+            var doc = new Document();
+            var frame = new Element(doc) { Name = "Wall 1" };
+            frame.get_Parameter(BuiltInParameter.ALL_MODEL_MARK).Set("W-3");
+            var member = new Element(doc) { Name = "Stud" };
+            FrameCncExportLogger.Init();
+
+            FrameCncExportLogger.Log(new CncExportLogItem(frame, member));
+
+            var item = Assert.Single(FrameCncExportLogger.LogItems);
+            Assert.Equal("Stud, Id - " + member.Id, item.FamilyAndTypeName);
+            Assert.Equal(member.Id.Value, item.ElementIdInteger);
+            Assert.Equal(". Mark - W-3. Id - " + frame.Id, item.ParentCategoryAndId);
+            Assert.Same(member, item.GetProblematicElement());
         }
     }
 }
