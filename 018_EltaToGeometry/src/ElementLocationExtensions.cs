@@ -15,5 +15,13 @@ namespace EltaTo.Geometry
         {
             return LocationUtils.GetLocationCurveCurve(element);
         }
+
+        /// <summary>
+        /// Unit vector from the start to the end of the element's location curve.
+        /// </summary>
+        public static XYZ GetVectorOfElementLocationCurve(this Element element)
+        {
+            return element.GetLocationCurveCurve().GetVectorOfCurve();
+        }
     }
 }

@@ -65,5 +65,13 @@ namespace EltaTo.Geometry
         {
             return Math.Abs((b - a).DotProduct(direction.Normalize()));
         }
+
+        /// <summary>
+        /// Index (0 or 1) of the end of the curve nearer to the point.
+        /// </summary>
+        public static int GetCurveEndIndexCloserToPoint(Curve c, XYZ point)
+        {
+            return c.CloserEndToPoint(point);
+        }
     }
 }

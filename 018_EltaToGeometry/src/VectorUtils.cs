@@ -17,7 +17,7 @@ namespace EltaTo.Geometry
         /// <summary>
         /// Unit vector from the curve's start to its end.
         /// </summary>
-        public static XYZ GetVectorOfCurve(Curve c)
+        public static XYZ GetVectorOfCurve(this Curve c)
         {
             return GetVector(c.GetEndPoint(0), c.GetEndPoint(1));
         }
@@ -123,6 +123,14 @@ namespace EltaTo.Geometry
         public static XYZ PickVector(this XYZ direction, XYZ vector)
         {
             return direction.DotProduct(vector) < 0 ? direction.Negate() : direction;
+        }
+
+        /// <summary>
+        /// Vectors are equal when they point the same way within the host's tolerance.
+        /// </summary>
+        public static bool IsVectorsEqual(this XYZ a, XYZ b)
+        {
+            return a.IsAlmostEqualTo(b);
         }
     }
 }

@@ -1,3 +1,4 @@
+using EltaTo.ElementUtils;
 using EltaTo.Geometry;
 using EltaTo.Revit.InsertExtensions.Model.Hosts;
 using Autodesk.Revit.DB;
@@ -14,8 +15,9 @@ public class ElementHost
     private readonly double _bottom;
     private readonly double _top;
 
-    protected ElementHost(Line locationLine, BoundingBoxXYZ box)
+    protected ElementHost(Element element, Line locationLine, BoundingBoxXYZ box)
     {
+        Element = new ElementOrLinkedElement(element, element.Document);
         LengthCurve = locationLine;
         _bottom = box.Min.Z;
         _top = box.Max.Z;
@@ -46,6 +48,7 @@ public class ElementHost
         }
     }
 
+    public ElementOrLinkedElement Element { get; }
     public Line LengthCurve { get; }
     public Line WidthCurve { get; }
     public Line HeightCurve { get; }
@@ -69,15 +72,20 @@ public class ElementHost
                 switch ((BuiltInCategory?)element.Category?.Id.IntegerValue)
                 {
                     case BuiltInCategory.OST_StructuralColumns:
-                        return new StrColumnHost(line, box);
+                        return new StrColumnHost(element, line, box);
                     case BuiltInCategory.OST_StructuralFraming:
-                        return new StructuralFramingHost(line, box);
+                        return new StructuralFramingHost(element, line, box);
                     default:
-                        return new ElementHost(line, box);
+                        return new ElementHost(element, line, box);
                 }
             }
         }
         return null;
+    }
+
+    public Line GetLocationLine()
+    {
+        return LengthCurve;
     }
 
     public XYZ GetLocationLineDirection()

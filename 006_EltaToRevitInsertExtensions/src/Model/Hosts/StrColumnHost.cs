@@ -8,7 +8,7 @@ namespace EltaTo.Revit.InsertExtensions.Model.Hosts;
 /// </summary>
 public class StrColumnHost : ElementHost
 {
-    public StrColumnHost(Line locationLine, BoundingBoxXYZ box) : base(locationLine, box)
+    public StrColumnHost(Element element, Line locationLine, BoundingBoxXYZ box) : base(element, locationLine, box)
     {
     }
 }

@@ -8,7 +8,7 @@ namespace EltaTo.Revit.InsertExtensions.Model.Hosts;
 /// </summary>
 public class StructuralFramingHost : ElementHost
 {
-    public StructuralFramingHost(Line locationLine, BoundingBoxXYZ box) : base(locationLine, box)
+    public StructuralFramingHost(Element element, Line locationLine, BoundingBoxXYZ box) : base(element, locationLine, box)
     {
     }
 }
