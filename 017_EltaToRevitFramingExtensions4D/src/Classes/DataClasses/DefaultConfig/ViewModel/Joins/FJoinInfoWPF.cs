@@ -1,0 +1,9 @@
+namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Joins
+{
+    /// <summary>
+    /// The settings tab of a free wall end joined as an L join (inner or outer).
+    /// </summary>
+    public class FJoinInfoWPF
+    {
+    }
+}
