@@ -43,6 +43,18 @@ namespace EltaTo.WorkshopDrawings.Model
             return points;
         }
 
+        /// <summary>
+        /// The line through the point across the zone, from the first plane to the second (or
+        /// the other way round), along the first plane's normal.
+        /// </summary>
+        public Line GetLineBetweenBounds(XYZ point, bool fromFirstPlane)
+        {
+            var normal = Plane1.Normal;
+            var onFirst = point - normal * normal.DotProduct(point - Plane1.Origin);
+            var onSecond = point - normal * normal.DotProduct(point - Plane2.Origin);
+            return fromFirstPlane ? Line.CreateBound(onFirst, onSecond) : Line.CreateBound(onSecond, onFirst);
+        }
+
         private static XYZ Intersect(Line line, Plane plane)
         {
             if (line == null || plane == null)

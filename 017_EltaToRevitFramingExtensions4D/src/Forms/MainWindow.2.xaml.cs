@@ -9,7 +9,6 @@ using EltaTo.Revit.Extentions;
 using EltaTo.Revit.FramingDimensioning.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.ApplicationSettings.InterfoperabilityWithDimensioning;
 using EltaTo.Revit.FramingExtensions4D.Classes;
-using EltaTo.Revit.FramingExtensions4D.Classes.Bim.Element;
 using EltaTo.Revit.FramingExtensions4D.Classes.Copier;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement;

@@ -41,7 +41,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Opening
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing;
-using EltaTo.Revit.FramingExtensions4D.Classes.Global.SolidManipulations;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.FramingDimensionConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.WorkShopDrawingForm;
 using EltaTo.Revit.FramingExtensions4D.Forms.Dimension;
