@@ -1,6 +1,11 @@
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
+using EltaTo.ElementUtils;
+using EltaTo.ElementUtils.CreateElementUtils;
+using EltaTo.Geometry;
+using EltaTo.GeometryAnalyzer.ValueObjects;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
@@ -15,6 +20,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
         private const string UsageParameter = "Usage";
 
         private const string LayerWidthParameter = "#d";
+
+        private const string FlipedParameter = "Fliped";
 
         /// <summary>
         /// The ends that joined other members before a member was turned, by member.
@@ -188,6 +195,137 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
         public static bool IsStudForFormulas(Element beam)
         {
             return beam != null && BeamAutoParameterFiller.IsStudByContainsOrColumn(beam);
+        }
+
+        /// <summary>
+        /// Places a framing member of the type along the curve on the level and marks it as a
+        /// member of the frame of the host (and of the opening, when one is given). Its ends stop
+        /// joining when asked; it is turned by 180 degrees when asked, and the document is
+        /// regenerated after it when asked.
+        /// </summary>
+        public static FamilyInstance CreateBeam(TotalFrame.CreateBeamSettings settings, string frameHostUid, Document doc, FamilySymbol symbol, Level level,
+            Curve insertCurve, bool disallowJoins, bool rotate180, string openingUid = "", bool regenerate = true)
+        {
+            FamilyInstance beam = CreateFamilyInstanceUtils.NewFamilyInstance(doc, insertCurve, symbol, level, StructuralType.Beam);
+            if (beam == null)
+            {
+                return null;
+            }
+
+            if (disallowJoins)
+            {
+                DisallowJoins(beam);
+            }
+
+            StudInfo.PersistOn(beam, frameHostUid, string.IsNullOrEmpty(openingUid) ? null : openingUid);
+            if (rotate180)
+            {
+                Set180DegreeRotationForBeam(beam, settings);
+                SetIsRotated180(beam, true);
+            }
+
+            if (regenerate)
+            {
+                DocumentRefreshUtils.RegenerateDocument(doc);
+            }
+
+            return beam;
+        }
+
+        /// <summary>
+        /// Turns the member's cross-section to the angle (radians, taken within one turn); its
+        /// ends stop joining while it turns.
+        /// </summary>
+        public static void SetSectionRotationParameter(FamilyInstance beam, double angle, TotalFrame.CreateBeamSettings settings)
+        {
+            Parameter parameter = beam?.get_Parameter(BuiltInParameter.STRUCTURAL_BEND_DIR_ANGLE);
+            if (parameter == null || parameter.IsReadOnly)
+            {
+                return;
+            }
+
+            double fullTurn = 2.0 * System.Math.PI;
+            angle %= fullTurn;
+            if (angle < 0)
+            {
+                angle += fullTurn;
+            }
+
+            DisallowJoinsRotate(beam);
+            parameter.Set(angle);
+            AllowJoinsRotate(beam);
+        }
+
+        public static void Set0DegreeRotationForBeam(FamilyInstance beam, TotalFrame.CreateBeamSettings settings)
+        {
+            SetSectionRotationParameter(beam, GetFacingAngle(0, settings), settings);
+        }
+
+        public static void Set180DegreeRotationForBeam(FamilyInstance beam, TotalFrame.CreateBeamSettings settings)
+        {
+            SetSectionRotationParameter(beam, GetFacingAngle(System.Math.PI, settings), settings);
+        }
+
+        /// <summary>
+        /// A quarter turn; against the direction given, when the member's line runs against it.
+        /// </summary>
+        public static void Set90DegreeRotationForBeam(FamilyInstance beam, TotalFrame.CreateBeamSettings settings, XYZ vectorOfElementLocationLine = null)
+        {
+            double angle = System.Math.PI / 2;
+            if (vectorOfElementLocationLine != null && LocationUtils.GetLocationCurveCurve(beam) is Line line
+                && line.Direction.DotProduct(vectorOfElementLocationLine) < 0)
+            {
+                angle = -angle;
+            }
+
+            SetSectionRotationParameter(beam, GetFacingAngle(angle, settings), settings);
+        }
+
+        public static void SetMinus90DegreeRotationForBeam(FamilyInstance beam, TotalFrame.CreateBeamSettings settings)
+        {
+            SetSectionRotationParameter(beam, GetFacingAngle(-System.Math.PI / 2, settings), settings);
+        }
+
+        /// <summary>
+        /// Records whether the member faces against the direction; on a frame whose members face
+        /// its left-to-right direction the other way round.
+        /// </summary>
+        public static void SetFlipedParameter(FamilyInstance beam, XYZ direction, bool rotate180FacingLeftToRight)
+        {
+            bool fliped = beam.FacingOrientation.DotProduct(direction) < 0;
+            FramingParameterUtils.SetParameterValue(beam, FlipedParameter, rotate180FacingLeftToRight ? !fliped : fliped);
+        }
+
+        /// <summary>
+        /// The angle a line of the frame makes with the frame's horizontal (its left-to-right
+        /// direction), rising to the right positive; a line drawn the other way round gives the
+        /// same angle when asked for its slope only.
+        /// </summary>
+        public static double GetAnglePerpendicularyWithGround(FrameVectorBase fv, XYZ vector, bool slopeOnly = false)
+        {
+            double angle = System.Math.Atan2(vector.DotProduct(fv.BottomToTop), vector.DotProduct(fv.LeftToRight));
+            if (slopeOnly)
+            {
+                if (angle > System.Math.PI / 2)
+                {
+                    angle -= System.Math.PI;
+                }
+                else if (angle <= -System.Math.PI / 2)
+                {
+                    angle += System.Math.PI;
+                }
+            }
+
+            return angle;
+        }
+
+        /// <summary>
+        /// Members of a frame whose members face its left-to-right direction are turned half a
+        /// turn further.
+        /// </summary>
+        private static double GetFacingAngle(double angle, TotalFrame.CreateBeamSettings settings)
+        {
+            return settings?.RotateFacingLeftToRight == true ? angle + System.Math.PI : angle;
         }
     }
 }

@@ -1,5 +1,11 @@
 using System;
+using Autodesk.Revit.DB;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
+using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
+using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
+using EltaTo.Revit.FramingExtensions4D.Forms.RP;
 using EltaTo.Utilities;
+using EltaTo.Wpf.Extensions.ObservableCollections;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings
 {
@@ -111,6 +117,78 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                 default:
                     return offset;
             }
+        }
+
+        /// <summary>
+        /// The rules that edit the array in the settings, named "rule...{suffix}" and grouped under
+        /// the prefix: its direction, number, first offset, spacing, how the offset is calculated
+        /// and measured, where it starts from the plate's side, stud spacing, rows when asked, and
+        /// the level of a sloped layer the offset is measured on when the plates are not turned by
+        /// the slope.
+        /// </summary>
+        public RuleParameterGroup CreateRuleParameters(StudType studsType, bool rotateBySlope, Document doc, string groupNamePrefix,
+            ConfigurationType ct, string suffix = "1", bool withArrayInRows = true, bool withAttachToPlateSide = true)
+        {
+            var group = new RuleParameterGroup(groupNamePrefix + "ruleArrayGroup" + suffix, Localization.GetString("globalCaptionNumberOfRows"));
+            group.Add(RuleParameterExtended.CreateEnumParameter("ruleArrayType" + suffix, Localization.GetString("globalCaptionArrayType"), ArrayDirection));
+            group.Add(RuleParameterExtended.CreateIntParameter("ruleArrayNumber" + suffix, Localization.GetString("globalCaptionNumber"), Number));
+            group.Add(RuleParameterExtended.CreateDoubleLengthParameter("ruleArrayOffset" + suffix, Localization.GetString("globalCaptionOffset"), Offset, doc));
+            group.Add(RuleParameterExtended.CreateDoubleLengthParameter("ruleArraySpacing" + suffix, Localization.GetString("globalCaptionSpacing"), Spacing, doc));
+            group.Add(RuleParameterExtended.CreateEnumParameter("ruleOffsetCalculationType" + suffix, Localization.GetString("globalCaptionOffsetCalculationType"), OffsetCalculationType));
+            group.Add(RuleParameterExtended.CreateEnumParameter("ruleMeasureOffsetsTo" + suffix, Localization.GetString("globalCaptionMeasureOffsetsTo"), MeasureOffsetsTo));
+            group.Add(RuleParameterExtended.CreateEnumParameter("ruleOffsetMeasurementLevel" + suffix, Localization.GetString("globalCaptionOffsetMeasurementLevel"),
+                OffsetMeasurementLevel, !rotateBySlope));
+            group.Add(RuleParameterExtended.CreateBooleanParameter("ruleAsStudSpacingAndOffset" + suffix, Localization.GetString("globalCaptionAsStudSpacingAndOffset"),
+                AsStudSpacingAndOffset));
+            if (withAttachToPlateSide)
+            {
+                group.Add(RuleParameterExtended.CreateBooleanParameter("ruleAttachToTopBottomPlateSide" + suffix,
+                    Localization.GetString("globalCaptionAttachToTopBottomPlateSide"), AttachToTopBottomPlateSide));
+                group.Add(RuleParameterExtended.CreateDoubleLengthParameter("ruleAttachToSideAdditionalOffset" + suffix,
+                    Localization.GetString("globalCaptionAttachToSideAdditionalOffset"), AttachToSideAdditionalOffset, doc));
+            }
+
+            if (withArrayInRows)
+            {
+                group.Add(RuleParameterExtended.CreateBooleanParameter("ruleArrayInRows" + suffix, Localization.GetString("globalCaptionArrayInRows"), ArrayInRows));
+            }
+
+            return group;
+        }
+
+        /// <summary>
+        /// Takes back the values of the rules made by CreateRuleParameters with the same suffix;
+        /// a rule not found leaves its value as it is.
+        /// </summary>
+        public void UpdateFromRuleParameters(ObservableCollectionEx<RuleParameterExtended> ruleParameters, Document doc, string suffix = "1")
+        {
+            ArrayDirection = ruleParameters.UpdateEnum("ruleArrayType" + suffix, ArrayDirection);
+            Number = ruleParameters.UpdateInt("ruleArrayNumber" + suffix, Number);
+            Offset = ruleParameters.UpdateDoubleLength("ruleArrayOffset" + suffix, doc, Offset);
+            Spacing = ruleParameters.UpdateDoubleLength("ruleArraySpacing" + suffix, doc, Spacing);
+            OffsetCalculationType = ruleParameters.UpdateEnum("ruleOffsetCalculationType" + suffix, OffsetCalculationType);
+            MeasureOffsetsTo = ruleParameters.UpdateEnum("ruleMeasureOffsetsTo" + suffix, MeasureOffsetsTo);
+            OffsetMeasurementLevel = ruleParameters.UpdateEnum("ruleOffsetMeasurementLevel" + suffix, OffsetMeasurementLevel);
+            AsStudSpacingAndOffset = ruleParameters.UpdateBoolean("ruleAsStudSpacingAndOffset" + suffix, AsStudSpacingAndOffset);
+            AttachToTopBottomPlateSide = ruleParameters.UpdateBoolean("ruleAttachToTopBottomPlateSide" + suffix, AttachToTopBottomPlateSide);
+            AttachToSideAdditionalOffset = ruleParameters.UpdateDoubleLength("ruleAttachToSideAdditionalOffset" + suffix, doc, AttachToSideAdditionalOffset);
+            ArrayInRows = ruleParameters.UpdateBoolean("ruleArrayInRows" + suffix, ArrayInRows);
+        }
+
+        /// <summary>
+        /// How much further along a sloped frame a nogging of the type stands than on a level one:
+        /// its section (its depth when turned by 90 degrees) takes the length of half of it
+        /// divided by the cosine of the slope instead of half of it.
+        /// </summary>
+        public double GetAdditionalOffsetBySlope(double slope, FamilySymbol symbol, bool rotate90)
+        {
+            if (symbol == null || slope.IsDoublesEqual(0))
+            {
+                return 0;
+            }
+
+            double size = rotate90 ? FramingBeamUtils.GetH(symbol) : FramingBeamUtils.GetB(symbol);
+            return size / 2 * (1 / DoubleUtilities.SafeCos(slope) - 1);
         }
     }
 }
