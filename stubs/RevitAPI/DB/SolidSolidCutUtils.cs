@@ -14,6 +14,12 @@ namespace Autodesk.Revit.DB
         public static void AddCutBetweenSolids(Document document, Element solidToBeCut, Element cuttingSolid, bool splitFacesOfCuttingSolid) =>
             AddCutBetweenSolids(document, solidToBeCut, cuttingSolid);
 
+        public static void RemoveCutBetweenSolids(Document document, Element first, Element second)
+        {
+            document.Relations.Remove(Kind, first.Id, second.Id);
+            document.Relations.Remove(Kind, second.Id, first.Id);
+        }
+
         public static ICollection<ElementId> GetCuttingSolids(Element element) => element.Document.Relations.Seconds(Kind, element.Id).ToList();
     }
 }

@@ -7,7 +7,6 @@ using EltaTo.CollectionExtensions;
 using EltaTo.Repository.Repositories.Implementations;
 using EltaTo.Common.UI;
 using EltaTo.Repository.Common;
-using EltaTo.Revit.FramingExtensions4D.Classes.Cache.GlobalCache;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
