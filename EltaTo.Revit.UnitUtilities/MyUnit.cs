@@ -87,6 +87,40 @@ namespace EltaTo.Revit.UnitUtilities
         }
 
         /// <summary>
+        /// A value in internal units as the document shows values of the spec (length, angle, ...):
+        /// in its display unit, rounded to its display accuracy.
+        /// </summary>
+        public static string ConvertFromApiToVisibleStringValue(double apiValue, Document doc, ForgeTypeId specTypeId)
+        {
+            var format = doc.GetUnits().GetFormatOptions(specTypeId);
+            var value = UnitUtils.ConvertFromInternalUnits(apiValue, format.GetUnitTypeId());
+            if (format.Accuracy > 0)
+            {
+                value = Math.Round(value / format.Accuracy) * format.Accuracy;
+            }
+
+            return value.ToString(CultureInfo.CurrentCulture);
+        }
+
+        /// <summary>
+        /// The angle typed in the document's angle display unit (a trailing degree sign allowed),
+        /// in radians. Does not throw: success tells whether the text was read, and unreadable
+        /// text gives 0.
+        /// </summary>
+        public static double ConvertAngleToApiFromVisibleStringValue(string visibleValue, Document doc, ref bool success)
+        {
+            var text = (visibleValue ?? string.Empty).Trim().TrimEnd('\u00B0').Trim();
+            if (doc != null && double.TryParse(text, NumberStyles.Float, CultureInfo.CurrentCulture, out double value))
+            {
+                success = true;
+                return UnitUtils.ConvertToInternalUnits(value, doc.GetUnits().GetFormatOptions(SpecTypeId.Angle).GetUnitTypeId());
+            }
+
+            success = false;
+            return 0;
+        }
+
+        /// <summary>
         /// True for the data type of a family type parameter (a category of family types).
         /// </summary>
         public static bool IsFamilyTypeForgeId(ForgeTypeId dataType)

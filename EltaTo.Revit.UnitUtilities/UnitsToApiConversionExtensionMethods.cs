@@ -1,3 +1,5 @@
+using Autodesk.Revit.DB;
+
 namespace EltaTo.Revit.UnitUtilities
 {
     /// <summary>
@@ -11,6 +13,22 @@ namespace EltaTo.Revit.UnitUtilities
         public static double DUT_MILLIMETERS_ToApi(this double value)
         {
             return value / MyUnit.MillimetersInFoot;
+        }
+
+        /// <summary>
+        /// A length in the length unit the document shows turned into feet.
+        /// </summary>
+        public static double Document_Length_DUT_ToApi(this double value, Document document)
+        {
+            return UnitUtils.ConvertToInternalUnits(value, document.GetUnits().GetFormatOptions(SpecTypeId.Length).GetUnitTypeId());
+        }
+
+        /// <summary>
+        /// An angle in the angle unit the document shows turned into radians.
+        /// </summary>
+        public static double Document_Angle_DUT_ToApi(this double value, Document document)
+        {
+            return UnitUtils.ConvertToInternalUnits(value, document.GetUnits().GetFormatOptions(SpecTypeId.Angle).GetUnitTypeId());
         }
 
         /// <summary>

@@ -12,6 +12,11 @@ public class KeyValue
 
     public string Value { get; set; }
 
+    /// <summary>
+    /// A mark a drop-down list keeps with the item.
+    /// </summary>
+    public string Tag { get; set; }
+
     public KeyValue()
     {
     }

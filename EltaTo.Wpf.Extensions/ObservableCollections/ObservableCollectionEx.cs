@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.ComponentModel;
 
 namespace EltaTo.Wpf.Extensions.ObservableCollections
 {
@@ -14,6 +15,22 @@ namespace EltaTo.Wpf.Extensions.ObservableCollections
 
         public ObservableCollectionEx(IEnumerable<T> items) : base(items)
         {
+        }
+
+        /// <summary>
+        /// Lets the handler hear the changes of every item the collection holds; an item is heard
+        /// once however often this is called.
+        /// </summary>
+        public void SetPropertyChanged(PropertyChangedEventHandler handler)
+        {
+            foreach (var item in this)
+            {
+                if (item is INotifyPropertyChanged notifying)
+                {
+                    notifying.PropertyChanged -= handler;
+                    notifying.PropertyChanged += handler;
+                }
+            }
         }
     }
 }
