@@ -12,18 +12,28 @@ namespace EltaTo.ElementUtils
         public ElementOrLinkedElement(Element element, Document currentDocument)
         {
             Instance = element;
+            CurrentProjectDocument = currentDocument;
             if (element?.Document != null && currentDocument != null && element.Document != currentDocument)
             {
-                LinkedInstance = new FilteredElementCollector(currentDocument)
+                var link = new FilteredElementCollector(currentDocument)
                     .OfClass(typeof(RevitLinkInstance))
                     .Cast<RevitLinkInstance>()
-                    .FirstOrDefault(link => link.GetLinkDocument() == element.Document);
+                    .FirstOrDefault(l => l.GetLinkDocument() == element.Document);
+                if (link != null)
+                {
+                    LinkedInstance = new LinkedInstance(link);
+                }
             }
         }
 
         public Element Instance { get; }
 
-        public RevitLinkInstance LinkedInstance { get; }
+        public LinkedInstance LinkedInstance { get; }
+
+        /// <summary>
+        /// The document the element is worked on from: its own, or the one its link is placed in.
+        /// </summary>
+        public Document CurrentProjectDocument { get; }
 
         public bool IsLinked()
         {

@@ -141,6 +141,17 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
+        /// The number in the parameter of that name on the element, else on its type; 0 when
+        /// neither has it.
+        /// </summary>
+        public static double GetParameterValueInstaceOrTypeDoubleNotNulable(this Element element, string name)
+        {
+            var instance = false;
+            var parameter = element?.GetParameter_InstanceOrType(name, ref instance);
+            return parameter == null || !parameter.HasValue ? 0 : parameter.AsDouble();
+        }
+
+        /// <summary>
         /// The element's Mark (see ElementInfoUtils.GetMark).
         /// </summary>
         public static string GetMark(Element element)

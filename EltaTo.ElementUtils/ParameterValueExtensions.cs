@@ -34,6 +34,31 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
+        /// The stored value as its storage holds it (a number, a text or an element id); null when
+        /// the parameter has no value.
+        /// </summary>
+        public static object GetParameterValue(this Parameter parameter)
+        {
+            if (parameter == null || !parameter.HasValue)
+            {
+                return null;
+            }
+            switch (parameter.StorageType)
+            {
+                case StorageType.Double:
+                    return parameter.AsDouble();
+                case StorageType.Integer:
+                    return parameter.AsInteger();
+                case StorageType.String:
+                    return parameter.AsString();
+                case StorageType.ElementId:
+                    return parameter.AsElementId();
+                default:
+                    return null;
+            }
+        }
+
+        /// <summary>
         /// A yes/no value goes in as 1 or 0, a number as the parameter stores it, a text is read as
         /// a number by a numeric parameter (invariant culture).
         /// </summary>

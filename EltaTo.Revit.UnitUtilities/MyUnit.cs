@@ -16,6 +16,14 @@ namespace EltaTo.Revit.UnitUtilities
         /// </summary>
         public const double MillimetersInFoot = 304.8;
 
+        /// <summary>
+        /// An angle in degrees in the internal unit (radians): 90 gives about 1.5708.
+        /// </summary>
+        public static double DegreesToRadians(double degrees)
+        {
+            return degrees * Math.PI / 180d;
+        }
+
         public static double MillimetersToFeet(double millimeters)
         {
             return millimeters / MillimetersInFoot;

@@ -17,6 +17,14 @@ namespace EltaTo.Geometry
         }
 
         /// <summary>
+        /// The point of the element's location; null when the element is not placed by a point.
+        /// </summary>
+        public static XYZ GetLocationPointPoint(this Element element)
+        {
+            return (element?.Location as LocationPoint)?.Point;
+        }
+
+        /// <summary>
         /// Unit vector from the start to the end of the element's location curve.
         /// </summary>
         public static XYZ GetVectorOfElementLocationCurve(this Element element)

@@ -149,6 +149,17 @@ namespace EltaTo.Geometry
       return line.Direction.IsAlmostEqualTo(other.Direction) || line.Direction.IsAlmostEqualTo(other.Direction.Negate());
     }
 
+  /// <summary>
+  /// The same line run the other way: a bound line from its end to its start, an unbound one
+  /// through the same origin in the opposite direction.
+  /// </summary>
+  public static Line ReverseLine(this Line line)
+  {
+    return line.IsBound
+      ? Line.CreateBound(line.GetEndPoint(1), line.GetEndPoint(0))
+      : Line.CreateUnbound(line.Origin, line.Direction.Negate());
+  }
+
     /// <summary>
     /// The line moved by the vector.
     /// </summary>

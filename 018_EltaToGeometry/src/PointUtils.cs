@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Autodesk.Revit.DB;
 
 namespace EltaTo.Geometry
@@ -72,6 +73,27 @@ namespace EltaTo.Geometry
         public static int GetCurveEndIndexCloserToPoint(Curve c, XYZ point)
         {
             return c.CloserEndToPoint(point);
+        }
+
+        /// <summary>
+        /// An upright cylinder around the point, of the radius and as high as given, the point in
+        /// the middle of its height: its two round ends and its side.
+        /// </summary>
+        public static Solid GetProximityCylinder(this XYZ point, double radius, double height)
+        {
+            XYZ bottom = point - XYZ.BasisZ * (height / 2), top = point + XYZ.BasisZ * (height / 2);
+            CurveLoop Circle(XYZ center) => CurveLoop.Create(new List<Curve>
+            {
+                Arc.Create(center, radius, 0, Math.PI, XYZ.BasisX, XYZ.BasisY),
+                Arc.Create(center, radius, Math.PI, 2 * Math.PI, XYZ.BasisX, XYZ.BasisY)
+            });
+            var faces = new List<Face>
+            {
+                new PlanarFace(Plane.CreateByNormalAndOrigin(XYZ.BasisZ.Negate(), bottom), new List<CurveLoop> { Circle(bottom) }),
+                new PlanarFace(Plane.CreateByNormalAndOrigin(XYZ.BasisZ, top), new List<CurveLoop> { Circle(top) }),
+                new CylindricalFace(bottom, XYZ.BasisZ, XYZ.BasisX * radius, XYZ.BasisY * radius, new List<CurveLoop> { Circle(bottom), Circle(top) })
+            };
+            return new Solid(faces, null, Math.PI * radius * radius * height);
         }
     }
 }

@@ -7,14 +7,6 @@ namespace EltaTo.ElementUtils.Extensions
     public static class ElementExtensions
     {
         /// <summary>
-        /// The family instances nested in the instance.
-        /// </summary>
-        public static List<Element> GetSubComponents(this FamilyInstance fi)
-        {
-            return fi.GetSubComponentIds().Select(id => fi.Document.GetElement(id)).Where(x => x != null).ToList();
-        }
-
-        /// <summary>
         /// The family instances hosted by the element; with includeNested also the instances
         /// nested in those.
         /// </summary>

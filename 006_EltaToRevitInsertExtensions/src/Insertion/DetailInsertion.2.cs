@@ -1,5 +1,4 @@
 using EltaTo.ElementUtils;
-using EltaTo.MepUtils.Mechanical;
 using EltaTo.Revit.InsertExtensions.Insertion;
 using EltaTo.Revit.InsertExtensions.Utils;
 using Autodesk.Revit.DB;
@@ -9,19 +8,12 @@ using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.Exceptions;
-using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop.OutlineObject;
-using EltaTo.Revit.FramingExtensions.Utils.Enums;
 using EltaTo.Revit.InsertExtensions.Insertion.Fabrication;
 using EltaTo.ElementExtentions;
 using EltaTo.Revit.UnitUtilities;
-using EltaTo.Revit.InsertExtensions.EventHandling;
 using EltaTo.Revit.InsertExtensions.Common.PropertySetters;
-using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.ControlCodeGenerator.ExpressionCalculator;
-using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.ControlCodeGenerator.CodeGeneration.Executors;
-using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules.Master;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs;
-using EltaTo.Utilities.Extensions.ElementIdExtensions;
-using EltaTo.ElementUtils.Preview;
+using static EltaTo.Utilities.Extensions.ElementIdExtensions;
 
 namespace EltaTo.Revit.InsertExtensions.Insertion
 {

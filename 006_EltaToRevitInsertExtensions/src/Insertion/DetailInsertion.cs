@@ -1,6 +1,4 @@
 using EltaTo.ElementUtils;
-using EltaTo.ElementUtils.Preview;
-using EltaTo.Revit.FramingExtensions.Utils.Enums;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
@@ -21,9 +19,7 @@ using System.Collections;
 using System.Data;
 using Autodesk.Revit.DB.Fabrication;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Model;
-using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules.Master;
-using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop.OutlineObject;
-using EltaTo.Utilities.Extensions.ElementIdExtensions;
+using static EltaTo.Utilities.Extensions.ElementIdExtensions;
 using EltaTo.Revit.Extentions.VB;
 using EltaTo.CollectionExtensions;
 using Location = EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop.Location;

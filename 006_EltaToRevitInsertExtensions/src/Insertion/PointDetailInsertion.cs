@@ -9,6 +9,7 @@ using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
 using EltaTo.Revit.InsertExtensions.Model.Connection;
 using EltaTo.Revit.InsertExtensions.Intersections.Validators;
 using System.Xml.Serialization;
+using Location = EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop.Location;
 
 namespace EltaTo.Revit.InsertExtensions.Insertion
 {

@@ -28,7 +28,7 @@ namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Providers
                 return null;
 
             if (element.IsLinked())
-                direction = element.LinkedInstance.GetTransform().OfVector(direction);
+                direction = element.LinkedInstance.Transform.OfVector(direction);
 
             return direction.Normalize();
         }

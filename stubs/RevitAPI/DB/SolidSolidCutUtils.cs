@@ -14,6 +14,8 @@ namespace Autodesk.Revit.DB
         public static void AddCutBetweenSolids(Document document, Element solidToBeCut, Element cuttingSolid, bool splitFacesOfCuttingSolid) =>
             AddCutBetweenSolids(document, solidToBeCut, cuttingSolid);
 
+        public static bool IsAllowedForSolidCut(Element element) => element is HostObject || element is FamilyInstance;
+
         public static ICollection<ElementId> GetCuttingSolids(Element element) => element.Document.Relations.Seconds(Kind, element.Id).ToList();
     }
 }

@@ -1,7 +1,6 @@
 using EltaTo.ElementUtils;
 using EltaTo.Geometry;
 using EltaTo.Revit.InsertExtensions.Common.ExtensionMethods;
-using EltaTo.Revit.InsertExtensions.Insertion.Detailing;
 using EltaTo.Revit.InsertExtensions.Model.Base;
 using EltaTo.Revit.InsertExtensions.Model.DTOs;
 using EltaTo.Revit.InsertExtensions.Model.Hosts;

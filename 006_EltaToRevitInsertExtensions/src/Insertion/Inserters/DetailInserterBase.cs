@@ -23,6 +23,7 @@ using EltaTo.Revit.InsertExtensions.Spliting;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails;
 using TransformationUtils = EltaTo.ElementUtils.TransformationUtils;
 using EltaTo.Revit.InsertExtensions.Common.EqualityComparers;
+using Location = EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop.Location;
 
 namespace EltaTo.Revit.InsertExtensions.Insertion.Inserters
 {

@@ -3,6 +3,7 @@ using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
 using EltaTo.Revit.InsertExtensions.Insertion.Validators;
 using Autodesk.Revit.DB;
 using System.Collections.Generic;
+using Location = EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop.Location;
 
 namespace EltaTo.Revit.InsertExtensions.Insertion.Inserters;
 

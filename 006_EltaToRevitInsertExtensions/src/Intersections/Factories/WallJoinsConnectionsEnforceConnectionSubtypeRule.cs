@@ -28,9 +28,9 @@ namespace EltaTo.Revit.InsertExtensions.Intersections.Factories
             try
             {
                 var connectionSubtype = connTypeSettings.LtJoinsConnectionSubtypeFilter;
-                // When the subtype is AllJoins, the type is not WallsJoins, or the connection is
+                // When the subtype is AllJoins, the type is not WallJoins, or the connection is
                 // not LT, the input list comes back unchanged.
-                if (connTypeSettings.ConnectionType == ConnectionType.WallsJoins 
+                if (connTypeSettings.ConnectionType == ConnectionType.WallJoins 
                     && connectionSubtype != LTJoinsConnectionSubtype.AllJoins 
                     && _connection.IsLTOrLTButtConnection())
                 {
@@ -86,7 +86,7 @@ namespace EltaTo.Revit.InsertExtensions.Intersections.Factories
             try
             {
                 var connectionSubtype = connTypeSettings.LtJoinsConnectionSubtypeFilter;
-                if (connTypeSettings.ConnectionType == ConnectionType.WallsJoins
+                if (connTypeSettings.ConnectionType == ConnectionType.WallJoins
                     && connectionSubtype != LTJoinsConnectionSubtype.AllJoins
                     && _connection.IsLTOrLTButtConnection())
                 {

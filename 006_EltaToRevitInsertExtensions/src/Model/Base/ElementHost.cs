@@ -9,7 +9,7 @@ namespace EltaTo.Revit.InsertExtensions.Model.Base;
 /// A line-based element that details are placed on, measured as a box along its location line:
 /// its length, its width across the line (horizontal) and its height.
 /// </summary>
-public class ElementHost
+public class ElementHost : ElementHostBase
 {
     private const double Tolerance = 1e-5;
     private readonly double _bottom;
@@ -49,9 +49,27 @@ public class ElementHost
     }
 
     public ElementOrLinkedElement Element { get; }
-    public Line LengthCurve { get; }
-    public Line WidthCurve { get; }
-    public Line HeightCurve { get; }
+
+    /// <summary>
+    /// The faces that take details are searched from inside the host outward: the host is a duct,
+    /// pipe or other MEP curve.
+    /// </summary>
+    public bool IsFacesInsideHost => Element.Instance is MEPCurve;
+
+    /// <summary>
+    /// True when a detail's voids can cut the host.
+    /// </summary>
+    public bool CanBeCut => InstanceVoidCutUtils.CanBeCutWithVoid(Element.Instance);
+
+    public bool IsFacingFlipped()
+    {
+        return Element.Instance is FamilyInstance { FacingFlipped: true };
+    }
+
+    public bool IsHandFlipped()
+    {
+        return Element.Instance is FamilyInstance { HandFlipped: true };
+    }
 
     /// <summary>
     /// True when the host has a length, a width and a height.

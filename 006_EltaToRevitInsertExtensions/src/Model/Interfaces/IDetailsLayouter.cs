@@ -2,6 +2,7 @@ using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
 using EltaTo.Revit.InsertExtensions.Insertion;
 using Autodesk.Revit.DB;
 using System.Collections.Generic;
+using Location = EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop.Location;
 
 namespace EltaTo.Revit.InsertExtensions.Model.Interfaces;
 
