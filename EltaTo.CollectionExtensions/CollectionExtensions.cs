@@ -10,6 +10,15 @@ namespace EltaTo.CollectionExtensions
     public static class CollectionExtensions
     {
         /// <summary>
+        /// The items that are of the type, as that type; null items and items of other types are
+        /// left out.
+        /// </summary>
+        public static IEnumerable<TResult> WhereNotNullCastExt<TResult>(this System.Collections.IEnumerable source)
+        {
+            return source.OfType<TResult>();
+        }
+
+        /// <summary>
         /// Runs the action on every item, in order.
         /// </summary>
         public static void ForEachExt<T>(this IEnumerable<T> source, Action<T> action)

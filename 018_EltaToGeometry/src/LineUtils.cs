@@ -1,4 +1,5 @@
 using Autodesk.Revit.DB;
+using EltaTo.Geometry.Extensions;
 
 namespace EltaTo.Geometry
 {
@@ -148,6 +149,14 @@ namespace EltaTo.Geometry
     {
       return line.Direction.IsAlmostEqualTo(other.Direction) || line.Direction.IsAlmostEqualTo(other.Direction.Negate());
     }
+
+  /// <summary>
+  /// The line lengthened by atStart before its start and by atEnd after its end.
+  /// </summary>
+  public static Line LengthenLine(this Line line, double atStart, double atEnd)
+  {
+    return (Line)line.LenthenCurve(atStart, atEnd);
+  }
 
   /// <summary>
   /// The same line run the other way: a bound line from its end to its start, an unbound one

@@ -2,6 +2,7 @@ using Autodesk.Revit.DB;
 using EltaTo.Geometry;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
+using Location = EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop.Location;
 
 namespace EltaTo.Revit.InsertExtensions.Intersections.Validators
 {
