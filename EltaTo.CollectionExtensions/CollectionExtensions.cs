@@ -19,6 +19,14 @@ namespace EltaTo.CollectionExtensions
         }
 
         /// <summary>
+        /// The items as a set, equal items (by the comparer) kept once.
+        /// </summary>
+        public static HashSet<T> ToHashSetExt<T>(this IEnumerable<T> source, IEqualityComparer<T> comparer = null)
+        {
+            return new HashSet<T>(source, comparer ?? EqualityComparer<T>.Default);
+        }
+
+        /// <summary>
         /// Runs the action on every item, in order.
         /// </summary>
         public static void ForEachExt<T>(this IEnumerable<T> source, Action<T> action)

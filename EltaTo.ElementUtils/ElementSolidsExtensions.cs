@@ -10,6 +10,14 @@ namespace EltaTo.ElementUtils
     public static class ElementSolidsExtensions
     {
         /// <summary>
+        /// True when the element's solids hold some volume.
+        /// </summary>
+        public static bool IsNonZeroVolume(this Element element)
+        {
+            return element.GetElementSolids().Sum(s => s.Volume) > 0;
+        }
+
+        /// <summary>
         /// The solids of the element that have a volume.
         /// </summary>
         public static List<Solid> GetElementSolids(this Element element)

@@ -85,6 +85,19 @@ namespace EltaTo.Geometry
             return CurvePlaneIntersection(line, p, false);
         }
 
+        /// <summary>
+        /// The point where the two lines cross (within their bounds where they are bound); null
+        /// when they do not meet in one point.
+        /// </summary>
+        public static XYZ GetLinesIntersectionPoint(Line l1, Line l2)
+        {
+            if (l1.Intersect(l2, out IntersectionResultArray results) != SetComparisonResult.Overlap || results == null || results.Size == 0)
+            {
+                return null;
+            }
+            return results.get_Item(0).XYZPoint;
+        }
+
         public static SetComparisonResult GetCurvesIntersectionSetComparisonResult(Curve c1, Curve c2)
         {
             return c1.Intersect(c2);

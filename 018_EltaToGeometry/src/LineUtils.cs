@@ -159,6 +159,17 @@ namespace EltaTo.Geometry
   }
 
   /// <summary>
+  /// The line drawn out to the point, which lies on its extension: the end nearer the point moves
+  /// to it.
+  /// </summary>
+  public static Line LengthenLineToPoint(Line line, XYZ point)
+  {
+    return line.GetEndPoint(0).DistanceTo(point) < line.GetEndPoint(1).DistanceTo(point)
+      ? Line.CreateBound(point, line.GetEndPoint(1))
+      : Line.CreateBound(line.GetEndPoint(0), point);
+  }
+
+  /// <summary>
   /// The same line run the other way: a bound line from its end to its start, an unbound one
   /// through the same origin in the opposite direction.
   /// </summary>

@@ -30,7 +30,7 @@ namespace EltaTo.Geometry
         /// arc the arc through its projected ends and middle. Null when the ends project onto one
         /// point or the arc's points onto one line.
         /// </summary>
-        public static Curve CurveProjectionOnPlane(Curve curve, Plane plane)
+        public static Curve CurveProjectionOnPlane(this Curve curve, Plane plane)
         {
             XYZ start = ProjectOnPlane(plane, curve.GetEndPoint(0));
             XYZ end = ProjectOnPlane(plane, curve.GetEndPoint(1));

@@ -23,6 +23,14 @@ namespace EltaTo.Geometry
         }
 
         /// <summary>
+        /// Unit vector from the curve's end of that index (0 start, 1 end) toward its other end.
+        /// </summary>
+        public static XYZ GetVectorOfCurveFromEndPoint(this Curve c, int endIndex)
+        {
+            return GetVector(c.GetEndPoint(endIndex), c.GetEndPoint(1 - endIndex));
+        }
+
+        /// <summary>
         /// The curve's vector turned, if needed, to the positive direction: positive X, or for a
         /// vector across X positive Y, or for a vertical one positive Z.
         /// </summary>

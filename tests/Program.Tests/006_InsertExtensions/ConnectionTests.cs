@@ -1,6 +1,9 @@
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules;
+using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs;
+using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
+using EltaTo.Revit.InsertExtensions.Intersections;
 using EltaTo.Revit.InsertExtensions.Intersections.ConnectionCheckers;
 using EltaTo.Revit.InsertExtensions.Intersections.Factories;
 using EltaTo.Revit.InsertExtensions.Model.DataObjects;
@@ -87,6 +90,28 @@ namespace Program.Tests._006
             Assert.Equal(new[] { left }, merger.MergeXJoins(joins, rule.ConnTypeSettings));
             rule.XAxis.Location = Location.LeftAndRight;
             Assert.Equal(new[] { right, left }, merger.MergeXJoins(joins, rule.ConnTypeSettings));
+        }
+    
+        [Fact]
+        public void TheRuleFindsTheElementMetAlongTheSpanOnItsSideAndNothingOutOfReach()
+        {
+            Element main = Beam(_doc, new XYZ(0, 20, 0), new XYZ(10, 20, 0), BuiltInCategory.OST_GenericModel);
+            Element crossing = Beam(_doc, new XYZ(5, 20, 0), new XYZ(5, 26, 0), BuiltInCategory.OST_GenericModel);
+            Beam(_doc, new XYZ(3, 18, 0), new XYZ(3, 19.9, 0), BuiltInCategory.OST_StructuralFraming);
+            var rule = new SDRule();
+            rule.Identity.RuleType = SmartDetailsTreeNodeType.PointSideRules;
+            rule.XAxis.Location = Location.LeftAndRight;
+            rule.ConnTypeSettings.Categories = new List<BuiltInCategory> { BuiltInCategory.OST_GenericModel };
+            ConnectionFinderByRule Finder(Element host) => new ConnectionFinderByRule(
+                Host(host), rule, (l1, l2, p, h) => null, (ends, sides, normals) => { }, (ends, s) => ends, (joins, s) => joins);
+
+            ConnectionData join = Assert.Single(Finder(main).GetConnectedElements(ConnectionDirection.T));
+            Assert.Equal(crossing.Id.Value, join.ConnectToElementId);
+            Assert.True(join.Point.IsAlmostEqualTo(new XYZ(5, 20, 0)));
+            Assert.Equal(Location.Left, join.ConnectionDirection);
+
+            Element far = Beam(_doc, new XYZ(0, 40, 0), new XYZ(10, 40, 0), BuiltInCategory.OST_GenericModel);
+            Assert.Empty(Finder(far).GetConnectedElements(ConnectionDirection.T));
         }
     }
 }

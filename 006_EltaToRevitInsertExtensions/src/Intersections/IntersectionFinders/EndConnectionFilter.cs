@@ -13,6 +13,11 @@ namespace EltaTo.Revit.InsertExtensions.Intersections.IntersectionFinders
   {
     private readonly ConnectionFinderByRule _connectionFinder;
 
+    public EndConnectionFilter( ConnectionFinderByRule connectionFinder )
+    {
+      _connectionFinder = connectionFinder;
+    }
+
     private readonly ConnectionDirection[] _higherPriorityStartConnections =
     {
       ConnectionDirection.Start, ConnectionDirection.LeftStart, ConnectionDirection.RightStart

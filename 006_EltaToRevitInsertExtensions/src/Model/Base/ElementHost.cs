@@ -82,6 +82,15 @@ public class ElementHost : ElementHostBase
     /// </summary>
     public static ElementHost GetObjectHost(Element element)
     {
+        return GetObjectHost(element, true, true);
+    }
+
+    /// <summary>
+    /// The host of an element placed along a straight line; structural columns get a column's
+    /// host only with asColumn, structural framing a beam's host only with asFraming.
+    /// </summary>
+    public static ElementHost GetObjectHost(Element element, bool asColumn, bool asFraming)
+    {
         if (element?.Location is LocationCurve { Curve: Line line } && line.IsBound)
         {
             BoundingBoxXYZ box = element.get_BoundingBox(null);
@@ -89,9 +98,9 @@ public class ElementHost : ElementHostBase
             {
                 switch ((BuiltInCategory?)element.Category?.Id.IntegerValue)
                 {
-                    case BuiltInCategory.OST_StructuralColumns:
+                    case BuiltInCategory.OST_StructuralColumns when asColumn:
                         return new StrColumnHost(element, line, box);
-                    case BuiltInCategory.OST_StructuralFraming:
+                    case BuiltInCategory.OST_StructuralFraming when asFraming:
                         return new StructuralFramingHost(element, line, box);
                     default:
                         return new ElementHost(element, line, box);
@@ -99,6 +108,27 @@ public class ElementHost : ElementHostBase
             }
         }
         return null;
+    }
+
+    /// <summary>
+    /// The document the host is worked on from.
+    /// </summary>
+    public Document CurrentProjectDocument => Element.CurrentProjectDocument;
+
+    /// <summary>
+    /// The placed elements of the category, other than the host, whose boxes come within the
+    /// distance of the host's box.
+    /// </summary>
+    public IEnumerable<Element> GetAroundElements(BuiltInCategory category, double distance)
+    {
+        BoundingBoxXYZ box = Element.Instance.get_BoundingBox(null);
+        var near = new Outline(box.Min - new XYZ(distance, distance, distance), box.Max + new XYZ(distance, distance, distance));
+        return new FilteredElementCollector(Element.Instance.Document)
+            .OfCategory(category)
+            .WhereElementIsNotElementType()
+            .WherePasses(new BoundingBoxIntersectsFilter(near))
+            .Where(e => e.Id != Element.Instance.Id)
+            .ToList();
     }
 
     public Line GetLocationLine()

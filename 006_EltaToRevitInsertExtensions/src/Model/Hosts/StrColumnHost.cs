@@ -6,7 +6,7 @@ namespace EltaTo.Revit.InsertExtensions.Model.Hosts;
 /// <summary>
 /// A structural column as a host: its details take the column rules at L and T butt joints.
 /// </summary>
-public class StrColumnHost : ElementHost
+public class StrColumnHost : PointBasedHost
 {
     public StrColumnHost(Element element, Line locationLine, BoundingBoxXYZ box) : base(element, locationLine, box)
     {
