@@ -16,6 +16,12 @@ namespace Autodesk.Revit.DB
 
         public static bool IsAllowedForSolidCut(Element element) => element is HostObject || element is FamilyInstance;
 
+        public static void RemoveCutBetweenSolids(Document document, Element first, Element second)
+        {
+            document.Relations.Remove(Kind, first.Id, second.Id);
+            document.Relations.Remove(Kind, second.Id, first.Id);
+        }
+
         public static ICollection<ElementId> GetCuttingSolids(Element element) => element.Document.Relations.Seconds(Kind, element.Id).ToList();
     }
 }
