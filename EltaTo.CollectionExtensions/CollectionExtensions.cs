@@ -10,6 +10,23 @@ namespace EltaTo.CollectionExtensions
     public static class CollectionExtensions
     {
         /// <summary>
+        /// The items that are of the type, as that type; null items and items of other types are
+        /// left out.
+        /// </summary>
+        public static IEnumerable<TResult> WhereNotNullCastExt<TResult>(this System.Collections.IEnumerable source)
+        {
+            return source.OfType<TResult>();
+        }
+
+        /// <summary>
+        /// The items as a set, equal items (by the comparer) kept once.
+        /// </summary>
+        public static HashSet<T> ToHashSetExt<T>(this IEnumerable<T> source, IEqualityComparer<T> comparer = null)
+        {
+            return new HashSet<T>(source, comparer ?? EqualityComparer<T>.Default);
+        }
+
+        /// <summary>
         /// Runs the action on every item, in order.
         /// </summary>
         public static void ForEachExt<T>(this IEnumerable<T> source, Action<T> action)

@@ -9,7 +9,7 @@ namespace EltaTo.Revit.InsertExtensions.Model.Base;
 /// A line-based element that details are placed on, measured as a box along its location line:
 /// its length, its width across the line (horizontal) and its height.
 /// </summary>
-public class ElementHost
+public class ElementHost : ElementHostBase
 {
     private const double Tolerance = 1e-5;
     private readonly double _bottom;
@@ -49,9 +49,27 @@ public class ElementHost
     }
 
     public ElementOrLinkedElement Element { get; }
-    public Line LengthCurve { get; }
-    public Line WidthCurve { get; }
-    public Line HeightCurve { get; }
+
+    /// <summary>
+    /// The faces that take details are searched from inside the host outward: the host is a duct,
+    /// pipe or other MEP curve.
+    /// </summary>
+    public bool IsFacesInsideHost => Element.Instance is MEPCurve;
+
+    /// <summary>
+    /// True when a detail's voids can cut the host.
+    /// </summary>
+    public bool CanBeCut => InstanceVoidCutUtils.CanBeCutWithVoid(Element.Instance);
+
+    public bool IsFacingFlipped()
+    {
+        return Element.Instance is FamilyInstance { FacingFlipped: true };
+    }
+
+    public bool IsHandFlipped()
+    {
+        return Element.Instance is FamilyInstance { HandFlipped: true };
+    }
 
     /// <summary>
     /// True when the host has a length, a width and a height.
@@ -64,6 +82,15 @@ public class ElementHost
     /// </summary>
     public static ElementHost GetObjectHost(Element element)
     {
+        return GetObjectHost(element, true, true);
+    }
+
+    /// <summary>
+    /// The host of an element placed along a straight line; structural columns get a column's
+    /// host only with asColumn, structural framing a beam's host only with asFraming.
+    /// </summary>
+    public static ElementHost GetObjectHost(Element element, bool asColumn, bool asFraming)
+    {
         if (element?.Location is LocationCurve { Curve: Line line } && line.IsBound)
         {
             BoundingBoxXYZ box = element.get_BoundingBox(null);
@@ -71,9 +98,9 @@ public class ElementHost
             {
                 switch ((BuiltInCategory?)element.Category?.Id.IntegerValue)
                 {
-                    case BuiltInCategory.OST_StructuralColumns:
+                    case BuiltInCategory.OST_StructuralColumns when asColumn:
                         return new StrColumnHost(element, line, box);
-                    case BuiltInCategory.OST_StructuralFraming:
+                    case BuiltInCategory.OST_StructuralFraming when asFraming:
                         return new StructuralFramingHost(element, line, box);
                     default:
                         return new ElementHost(element, line, box);
@@ -81,6 +108,27 @@ public class ElementHost
             }
         }
         return null;
+    }
+
+    /// <summary>
+    /// The document the host is worked on from.
+    /// </summary>
+    public Document CurrentProjectDocument => Element.CurrentProjectDocument;
+
+    /// <summary>
+    /// The placed elements of the category, other than the host, whose boxes come within the
+    /// distance of the host's box.
+    /// </summary>
+    public IEnumerable<Element> GetAroundElements(BuiltInCategory category, double distance)
+    {
+        BoundingBoxXYZ box = Element.Instance.get_BoundingBox(null);
+        var near = new Outline(box.Min - new XYZ(distance, distance, distance), box.Max + new XYZ(distance, distance, distance));
+        return new FilteredElementCollector(Element.Instance.Document)
+            .OfCategory(category)
+            .WhereElementIsNotElementType()
+            .WherePasses(new BoundingBoxIntersectsFilter(near))
+            .Where(e => e.Id != Element.Instance.Id)
+            .ToList();
     }
 
     public Line GetLocationLine()
