@@ -1,5 +1,6 @@
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Factories.Helpers;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags;
+using EltaTo.ElementUtils;
 using Autodesk.Revit.DB;
 using System.Collections.Generic;
 

@@ -20,7 +20,6 @@ using EltaTo.Revit.SmartTags;
 using EltaTo.Revit.SmartTags.Commands.LinkedFiles;
 using EltaTo.Utilities.Extensions;
 using EltaTo.Revit.InsertExtensions.Common.EqualityComparers;
-using EltaTo.Revit.InsertExtensions.Common.Exceptions;
 using EltaTo.ProgressBar;
 using Autodesk.Revit.UI;
 using EltaTo.Revit.FramingExtensions4D.Classes.Assembly;
