@@ -144,7 +144,7 @@ namespace EltaTo.ElementUtils
         /// The number in the parameter of that name on the element, else on its type; 0 when
         /// neither has it.
         /// </summary>
-        public static double GetParameterValueInstaceOrTypeDoubleNotNulable(this Element element, string name)
+        public static double GetParameterValueInstaceOrTypeDoubleNotNulable(Element element, string name)
         {
             var instance = false;
             var parameter = element?.GetParameter_InstanceOrType(name, ref instance);
