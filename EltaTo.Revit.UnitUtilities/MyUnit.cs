@@ -16,6 +16,14 @@ namespace EltaTo.Revit.UnitUtilities
         /// </summary>
         public const double MillimetersInFoot = 304.8;
 
+        /// <summary>
+        /// An angle in degrees in the internal unit (radians): 90 gives about 1.5708.
+        /// </summary>
+        public static double DegreesToRadians(double degrees)
+        {
+            return degrees * Math.PI / 180d;
+        }
+
         public static double MillimetersToFeet(double millimeters)
         {
             return millimeters / MillimetersInFoot;
@@ -80,6 +88,40 @@ namespace EltaTo.Revit.UnitUtilities
             {
                 success = true;
                 return UnitUtils.ConvertToInternalUnits(value, LengthFormat(doc).GetUnitTypeId());
+            }
+
+            success = false;
+            return 0;
+        }
+
+        /// <summary>
+        /// A value in internal units as the document shows values of the spec (length, angle, ...):
+        /// in its display unit, rounded to its display accuracy.
+        /// </summary>
+        public static string ConvertFromApiToVisibleStringValue(double apiValue, Document doc, ForgeTypeId specTypeId)
+        {
+            var format = doc.GetUnits().GetFormatOptions(specTypeId);
+            var value = UnitUtils.ConvertFromInternalUnits(apiValue, format.GetUnitTypeId());
+            if (format.Accuracy > 0)
+            {
+                value = Math.Round(value / format.Accuracy) * format.Accuracy;
+            }
+
+            return value.ToString(CultureInfo.CurrentCulture);
+        }
+
+        /// <summary>
+        /// The angle typed in the document's angle display unit (a trailing degree sign allowed),
+        /// in radians. Does not throw: success tells whether the text was read, and unreadable
+        /// text gives 0.
+        /// </summary>
+        public static double ConvertAngleToApiFromVisibleStringValue(string visibleValue, Document doc, ref bool success)
+        {
+            var text = (visibleValue ?? string.Empty).Trim().TrimEnd('\u00B0').Trim();
+            if (doc != null && double.TryParse(text, NumberStyles.Float, CultureInfo.CurrentCulture, out double value))
+            {
+                success = true;
+                return UnitUtils.ConvertToInternalUnits(value, doc.GetUnits().GetFormatOptions(SpecTypeId.Angle).GetUnitTypeId());
             }
 
             success = false;
