@@ -9,11 +9,13 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Bounding;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Mark;
 using EltaTo.Revit.FramingExtensions4D.Classes.Profile;
 using EltaTo.Revit.FramingExtensions4D.Classes.Split;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
+using EltaTo.Revit.FramingExtensions4D.Frame;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update
 {
@@ -22,7 +24,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update
     /// frame manager, the opening boxes and the plate splits the updaters share, and writes the
     /// frame back on its host.
     /// </summary>
-    public class FramingUpdater
+    public class FramingUpdater : IFrameUpdate
     {
         /// <summary>
         /// Ridge beams are rebuilt with the plates unless a plate update turns this off for its run.
@@ -198,6 +200,66 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update
             {
                 boxes.Add(box);
             }
+        }
+
+        /// <summary>
+        /// Frames the frame again on its host: the frame manager works out every member the frame
+        /// needs and moves, creates or deletes its members to match, and the frame is written
+        /// back on its host. The progress bar is shown as asked; the action runs after an update
+        /// that was not stopped. Returns true when the user stopped the update.
+        /// </summary>
+        public bool UpdateFrame(TotalFrame frame, bool startNewProgress = true, string progressCaption = null, bool showCancelButton = false,
+            System.Action afterUpdate = null, bool headerFromWrongSideOnVirtualLayers = false)
+        {
+            if (_frame != frame || _frameManager == null)
+            {
+                Init(frame);
+            }
+
+            StartProgress(startNewProgress, progressCaption ?? string.Empty, showCancelButton);
+            if (_frameManager.FrameWall())
+            {
+                return true;
+            }
+
+            PersistChanges();
+            afterUpdate?.Invoke();
+            return false;
+        }
+
+        /// <summary>
+        /// Updates the frame as one step of a larger update; false when it was stopped.
+        /// </summary>
+        public bool Update(TotalFrame frame)
+        {
+            return !UpdateFrame(frame, false);
+        }
+
+        /// <summary>
+        /// Brings the frame up to date with the model before its settings are changed, so the
+        /// change starts from the members as they stand; true when the user stopped it.
+        /// </summary>
+        public bool UpdateBeforeModify()
+        {
+            return UpdateFrame(_frame, true, null, true);
+        }
+
+        /// <summary>
+        /// The flange of the plate segment at the end of the frame on the side: half the width of
+        /// the frame end's first member, over which the plate's end stands. It is written to the
+        /// plate's members at that end and returned.
+        /// </summary>
+        public double SetFlangeForTop(bool left, ProfileSegment segment)
+        {
+            EndFrameSegment side = left ? _frame?.GetLeftEndFrameSegment() : _frame?.GetRightEndFrameSegment();
+            FamilyInstance sideMember = side?.GetFirstFramingBeam(_doc);
+            double flange = sideMember == null ? 0 : FramingBeamUtils.GetB(sideMember) / 2;
+            foreach (FamilyInstance plate in segment?.GetAllBeams(_doc) ?? new List<FamilyInstance>())
+            {
+                FramingParameterUtils.SetParameterValue(plate, left ? "Start Flange" : "End Flange", flange);
+            }
+
+            return flange;
         }
     }
 }
