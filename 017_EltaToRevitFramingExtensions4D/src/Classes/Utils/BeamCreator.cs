@@ -320,6 +320,34 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
         }
 
         /// <summary>
+        /// The slope a plate along the vector takes on its top or bottom face: the angle of the
+        /// vector with the frame's horizontal, none when the plate is turned by the slope and its
+        /// faces follow it.
+        /// </summary>
+        public static double GetSlope(XYZ vector, FrameVectorBase fv, bool rotateBySlope)
+        {
+            return rotateBySlope ? 0 : GetAnglePerpendicularyWithGround(fv, vector, true);
+        }
+
+        /// <summary>
+        /// Writes the slope of the member's top face, or of its bottom face when asked.
+        /// </summary>
+        public static void SetAngle(Element beam, double angle, bool bottom)
+        {
+            FramingParameterUtils.SetParameterValue(beam, bottom ? GLOBAL_PARAMETERS.SLOPE_BOTTOM : GLOBAL_PARAMETERS.SLOPE_TOP, angle);
+        }
+
+        /// <summary>
+        /// True when the member faces across the frame, so the side of its width runs along the
+        /// frame and meets what stands beside it.
+        /// </summary>
+        public static bool IsConnectingToBSide(FamilyInstance beam, XYZ leftToRight, XYZ normal)
+        {
+            XYZ facing = beam.FacingOrientation;
+            return System.Math.Abs(facing.DotProduct(normal)) >= System.Math.Abs(facing.DotProduct(leftToRight));
+        }
+
+        /// <summary>
         /// Members of a frame whose members face its left-to-right direction are turned half a
         /// turn further.
         /// </summary>

@@ -12,6 +12,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Mark;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Ridges.DeleteRidge;
 using EltaTo.Revit.FramingExtensions4D.Classes.Profile;
 using EltaTo.Revit.FramingExtensions4D.Classes.Split;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
@@ -45,6 +46,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update
         public List<SegmentSplitInfo> _neededTJoinSplits = new List<SegmentSplitInfo>();
 
         public List<SegmentSplitInfo> _neededTopBottomPlateSplits = new List<SegmentSplitInfo>();
+
+        /// <summary>
+        /// Reconnects the plates around the ridges deleted in the framing pass.
+        /// </summary>
+        public DeleteRidgeReconnectPlates DeletedRidgeManager { get; set; }
 
         private readonly Document _doc;
 

@@ -444,7 +444,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update
         /// Moves the member of the framing beam onto the line, or places a new one when it has
         /// none or its type is another.
         /// </summary>
-        private static FramingBeam PlaceOrMove(FramingBeam framingBeam, Line insertLine, FamilySymbol symbol, Document doc, TotalFrame frame,
+        internal static FramingBeam PlaceOrMove(FramingBeam framingBeam, Line insertLine, FamilySymbol symbol, Document doc, TotalFrame frame,
             WallFramingManager frameManager, string openingUid)
         {
             FamilyInstance beam = framingBeam?.GetBeam(doc) as FamilyInstance;
