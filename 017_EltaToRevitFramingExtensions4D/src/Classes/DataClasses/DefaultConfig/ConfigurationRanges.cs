@@ -1,9 +1,6 @@
 using EltaTo.Common;
 using EltaTo.Repository;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
-using EltaTo.Revit.FramingExtensions4D.Classes.General.CommonModel.Core;
-using EltaTo.Revit.FramingExtensions4D.Classes.General.CompoundWalls.Extensions;
-using EltaTo.Revit.FramingExtensions4D.Classes.General.FramingTools;
 using EltaTo.Revit.FramingExtensions4D.Forms;
 using EltaTo.Wpf.Extensions.ObservableCollections;
 using Autodesk.Revit.DB;

@@ -33,7 +33,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
             RuleParameters.SetPropertyChangedEventHandler(PropertyChangedMy);
         }
 
-        public RuleParametersCollection RuleParameters { get; } = new RuleParametersCollection();
+        protected readonly RuleParametersCollection _ruleParameters = new RuleParametersCollection();
+
+        public RuleParametersCollection RuleParameters => _ruleParameters;
 
         public void Init(Document doc, BeamTypesCahce beamTypesCache, ConfigurationType configurationType)
         {

@@ -93,7 +93,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 
         public static void UpdateRuleCrossTopBottomSlopedStud(NoggingInfo settings, ObservableCollectionEx<RuleParameterExtended> ruleParameters)
         {
-            settings.CrossTopBottomToStud = ruleParameters.UpdateBoolean("ruleCrossTopBottomSlopedStud", settings.CrossTopBottomToStud);
+            settings.CrossTopBottomToStud = ruleParameters.UpdateBoolean("ruleCrossTopToStud", settings.CrossTopBottomToStud);
         }
 
         public static void UpdateRuleFrameHostStructuralFilterRule(ObservableCollectionEx<RuleParameterExtended> ruleParameters, NoggingInfo settings)

@@ -3,7 +3,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
     /// <summary>
     /// The settings tab of a free wall end joined as an L join (inner or outer).
     /// </summary>
-    public class FJoinInfoWPF
+    public partial class FJoinInfoWPF
     {
     }
 }

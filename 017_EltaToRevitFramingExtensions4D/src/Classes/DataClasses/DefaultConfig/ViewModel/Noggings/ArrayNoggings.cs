@@ -1,5 +1,11 @@
 using System;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
+using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
+using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
+using EltaTo.Revit.FramingExtensions4D.Forms.RP;
 using EltaTo.Utilities;
+using EltaTo.Wpf.Extensions.ObservableCollections;
+using Autodesk.Revit.DB;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings
 {
@@ -44,6 +50,57 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
         public bool ArrayInRows { get; set; }
 
         public BridgingCutType CutType { get; set; }
+
+        /// <summary>
+        /// The rules of the array in one group, each named after what it edits and ended with the
+        /// suffix (ruleArrayType1, ruleArrayOffset1, ...), so the two arrays of a row can stand side
+        /// by side. The horizontal offset calculation is offered only for noggings rotated by the
+        /// slope.
+        /// </summary>
+        public RuleParameterGroup CreateRuleParameters(StudType studsType, bool rotateBySlope, Document doc,
+            string groupNamePrefix, ConfigurationType ct, string suffix = "1", bool isArrayInRowsVisible = true,
+            bool isMeasureOffsetsToVisible = true)
+        {
+            var group = new RuleParameterGroup(groupNamePrefix + "ruleArrayGroup" + suffix, string.Empty);
+            group.Add(RuleParameterExtended.CreateEnumParameter("ruleArrayType" + suffix,
+                FramingLocalizationUtils.GetString("globalCaptionArrayType", "Array"), ArrayDirection));
+            group.Add(RuleParameterExtended.CreateDoubleLengthParameter("ruleArrayOffset" + suffix,
+                Ac.Mui.Localization.GetString("globalCaptionOffset"), Offset, doc));
+            group.Add(RuleParameterExtended.CreateDoubleLengthParameter("ruleArraySpacing" + suffix,
+                Ac.Mui.Localization.GetString("globalCaptionArraySpacing"), Spacing, doc));
+            group.Add(RuleParameterExtended.CreateIntParameter("ruleArrayNumber" + suffix,
+                Ac.Mui.Localization.GetString("globalCaptionNumber"), Number));
+            group.Add(RuleParameterExtended.CreateEnumParameter("ruleMeasureOffsetsTo" + suffix,
+                FramingLocalizationUtils.GetString("globalCaptionMeasureOffsetsTo", "Measure offsets to"), MeasureOffsetsTo,
+                isMeasureOffsetsToVisible));
+            group.Add(RuleParameterExtended.CreateBooleanParameter("ruleArrayInRows" + suffix,
+                Ac.Mui.Localization.GetString("globalCaptionArrayInRow"), ArrayInRows, isArrayInRowsVisible));
+
+            var offsetCalculation = RuleParameterExtended.CreateEnumParameter("rule" + nameof(OffsetCalculationType) + suffix,
+                FramingLocalizationUtils.GetString("globalCaptionOffsetCalculationType", "Offset measured"),
+                OffsetCalculationType);
+            var ruleParameters = new ObservableCollectionEx<RuleParameterExtended> { offsetCalculation };
+            NoggingInfoVM.RemoveAddHorizontallyOptionToOffsetCalculationType(ruleParameters, rotateBySlope);
+            group.Add(offsetCalculation);
+            return group;
+        }
+
+        /// <summary>
+        /// Reads the array back from the rules made with the same suffix; a rule that is missing
+        /// leaves its value as it was.
+        /// </summary>
+        public void UpdateFromRuleParameters(ObservableCollectionEx<RuleParameterExtended> ruleParameters, Document doc,
+            string suffix = "1")
+        {
+            ArrayDirection = ruleParameters.UpdateEnum("ruleArrayType" + suffix, ArrayDirection);
+            Offset = ruleParameters.UpdateDoubleLength("ruleArrayOffset" + suffix, doc, Offset);
+            Spacing = ruleParameters.UpdateDoubleLength("ruleArraySpacing" + suffix, doc, Spacing);
+            Number = ruleParameters.UpdateInt("ruleArrayNumber" + suffix, Number);
+            MeasureOffsetsTo = ruleParameters.UpdateEnum("ruleMeasureOffsetsTo" + suffix, MeasureOffsetsTo);
+            ArrayInRows = ruleParameters.UpdateBoolean("ruleArrayInRows" + suffix, ArrayInRows);
+            OffsetCalculationType = ruleParameters.UpdateEnum("rule" + nameof(OffsetCalculationType) + suffix,
+                OffsetCalculationType);
+        }
 
         /// <summary>
         /// The offset along the frame, the frame's up direction rising at the slope from the

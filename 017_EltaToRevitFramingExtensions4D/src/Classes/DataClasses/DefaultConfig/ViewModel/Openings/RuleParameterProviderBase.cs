@@ -17,6 +17,15 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
             _elementBelongsPredicate = elementBelongsPredicate;
         }
 
+        /// <summary>
+        /// Sets the test of frame membership before the rules are built, so that their type lists
+        /// know which members the edited frame holds (null: no frame).
+        /// </summary>
+        protected void SetElementBelongsPredicate(WeakFunc<string, bool> elementBelongsPredicate)
+        {
+            _elementBelongsPredicate = elementBelongsPredicate;
+        }
+
         public string TAG { get; set; }
 
         public string DisplayName { get; set; }
