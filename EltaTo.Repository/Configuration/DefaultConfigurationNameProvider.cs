@@ -19,6 +19,23 @@ namespace EltaTo.Repository.Configuration
         }
 
         /// <summary>
+        /// A provider for the configuration folder at the path, its name not read yet (see
+        /// GetDefaultConfig); Persist writes into that folder.
+        /// </summary>
+        public DefaultConfigurationNameProvider(string path)
+        {
+            _path = path;
+        }
+
+        /// <summary>
+        /// The default configuration name as the folder of this provider holds it now.
+        /// </summary>
+        public DefaultConfigurationNameProvider GetDefaultConfig()
+        {
+            return GetDefaultConfigInfo(_path);
+        }
+
+        /// <summary>
         /// Errors are swallowed, so a failed write leaves the previous file or none.
         /// </summary>
         public void Persist(string path)

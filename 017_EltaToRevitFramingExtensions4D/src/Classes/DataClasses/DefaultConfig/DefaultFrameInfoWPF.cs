@@ -1,4 +1,7 @@
+using System.Linq;
 using EltaTo.CommonControls.Filtering.Implementations.Persistance;
+using EltaTo.Revit.FramingExtensions4D.Forms.RP;
+using EltaTo.Wpf.Extensions.ObservableCollections;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
 {
@@ -13,6 +16,30 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
         public static TypesFilter GetEmptyTypesFilter()
         {
             return new TypesFilter();
+        }
+
+        /// <summary>
+        /// Sets the rule's value again so that the rules that follow it are worked out anew; no
+        /// rule, nothing done.
+        /// </summary>
+        public static void RetriggerRuleParameter(RuleParameterExtended rule)
+        {
+            if (rule != null)
+            {
+                rule.ValueString = rule.ValueString;
+            }
+        }
+
+        /// <summary>
+        /// Sets again the member type rules of a join tab (those named after the tab's group), so
+        /// the previews and rules that follow the chosen types are brought up to date.
+        /// </summary>
+        public static void ReTriggerFrameJoinBeamTypes(ObservableCollectionEx<RuleParameterExtended> ruleParameters, string groupName)
+        {
+            foreach (var rule in ruleParameters.FindParameterStartingWith(groupName + "ruleBeamType").ToList())
+            {
+                RetriggerRuleParameter(rule);
+            }
         }
     }
 }

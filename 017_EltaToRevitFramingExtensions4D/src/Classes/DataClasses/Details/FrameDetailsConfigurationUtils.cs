@@ -21,7 +21,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details
         /// Clears earlier missing-type log entries for this GUID before checking again, so each run
         /// reports only the current misses.
         /// </summary>
-        public static bool IsAllTypesValid(FrameDetailsConfiguration configuration, BeamTypesCahce beamCache)
+        public static bool IsAllTypesValid(this FrameDetailsConfiguration configuration, BeamTypesCahce beamCache)
         {
             try
             {

@@ -8,7 +8,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.FaceBasedObjects
     /// </summary>
     public static class OffsetFromTypeUtils
     {
-        public static string GetCaption(OffsetFromType enu, StudType studType)
+        public static string GetCaption(OffsetFromType enu, StudType studType = StudType.INVALID)
         {
             // With the wood tool, holes on studs swap the left and right captions. FromRight is
             // shown as left, and FromLeft as right.

@@ -1,4 +1,8 @@
+using System.Linq;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.AdditionalVerticalBlock;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Common;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing;
+using Autodesk.Revit.DB;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Vertical.VerticalBlock
 {
@@ -16,6 +20,58 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement
         {
             _frameManager = frameManager;
             _framePolygon = framePolygon;
+        }
+
+        protected XYZ GetZeroPoint(IVerticalBlock block, LockToElementSettings settings)
+        {
+            return GetZeroPoint(block, _frameManager, settings);
+        }
+
+        /// <summary>
+        /// The point the members of a block are put from: its distance from the lock along the
+        /// frame. Locked to the start or the end, the lock is that end of the frame and the distance
+        /// runs inwards; locked to a picked member, the lock is the start of that member's line and
+        /// the distance runs to the chosen side (to the left against the frame's left to right
+        /// direction). Null when the end or the member can't be found.
+        /// </summary>
+        public static XYZ GetZeroPoint(IVerticalBlock block, WallFramingManager frameManager, LockToElementSettings settings)
+        {
+            var frame = frameManager.Frame;
+            XYZ lockPoint;
+            XYZ direction;
+            if (settings.LockDirectionForm.IsFromStartOrEnd())
+            {
+                var startToEnd = frame.CommonWallFrameInfo.StartToEndDirection.GetXYZ();
+                var ends = (frame.SideSegments ?? new System.Collections.Generic.List<EndFrameSegment>())
+                    .Select(x => x.ProfileCurve?.GetStartPoint())
+                    .Where(x => x != null)
+                    .OrderBy(x => x.DotProduct(startToEnd))
+                    .ToList();
+                if (!ends.Any())
+                {
+                    return null;
+                }
+
+                lockPoint = settings.LockDirectionForm == MeasureDirection.FromEnd ? ends.Last() : ends.First();
+                direction = settings.LockDirectionForm.PickDirection(startToEnd);
+            }
+            else
+            {
+                var line = block.GetStartSegmentLine(frameManager.FrameHost.Document, frame);
+                if (line == null)
+                {
+                    return null;
+                }
+
+                lockPoint = line.GetEndPoint(0);
+                direction = frame.CommonWallFrameInfo.FrameV.LeftToRight;
+                if (settings.DirectionFromSelected == InsertDirection.Left)
+                {
+                    direction = direction.Negate();
+                }
+            }
+
+            return lockPoint + direction.Normalize() * settings.DistanceFromLock;
         }
     }
 }

@@ -20,7 +20,7 @@ public class ConnectionConfigurationByHostTypes
     /// returns the first default entry, otherwise the first entry at all, and null when the list is
     /// empty.
     /// </summary>
-    public RotatableConnectionBase PickConfig(Wall connectingWall)
+    public RotatableConnectionBase PickConfig(Wall connectingWall = null)
     {
         // try match exact
         if (connectingWall?.WallType != null)
