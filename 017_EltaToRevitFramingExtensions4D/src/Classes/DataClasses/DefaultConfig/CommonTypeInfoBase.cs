@@ -238,7 +238,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
                     // Walls swap the sizes when Rotate90 is false, while floors and roofs swap
                     // them when Rotate90 is true. The same flag therefore means opposite
                     // orientations for the two host kinds.
-                    if (GLOBAL_STATE.FRAME_HOST_TYPE == FramingHostType.Wall)
+                    if (GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostType.Wall)
                     {
                         if (exchangeBwitHifRotate90)
                         {
@@ -282,7 +282,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
                 else
                 {
                     FamilySymbol newFS = null;
-                    if (GLOBAL_STATE.FRAME_HOST_TYPE == FramingHostType.Wall)
+                    if (GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostType.Wall)
                     {
                         if (exchangeBwitHifRotate90)
                         {
@@ -353,7 +353,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
                 if (UseCoreData && !currentLayerWidth.IsDoublesEqual(0))
                 {
                     FamilySymbol newFS = null;
-                    if (GLOBAL_STATE.FRAME_HOST_TYPE == FramingHostType.Wall)
+                    if (GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostType.Wall)
                     {
                         if (exchangeBwitHifRotate90)
                         {
@@ -395,7 +395,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
                 else
                 {
                     FamilySymbol newFS = null;
-                    if (GLOBAL_STATE.FRAME_HOST_TYPE == FramingHostType.Wall)
+                    if (GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostType.Wall)
                     {
                         if (exchangeBwitHifRotate90)
                         {
@@ -512,7 +512,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
                 {
                     // For walls, the rotation is a fixed 0, 90, −90 or 180 setting. Rotate180 and
                     // the draw direction each swap +90 and −90.
-                    if (GLOBAL_STATE.FRAME_HOST_TYPE == FramingHostType.Wall)
+                    if (GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostType.Wall)
                     {
                         if (Rotate90)
                         {
@@ -597,7 +597,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
                     // 0 or 180 either way.
                     if (!normalIsPlus90)
                     {
-                        if (GLOBAL_STATE.FRAME_HOST_TYPE != FramingHostType.Wall)
+                        if (GLOBAL_STATE.FRAME_HOST_TYPE != FrameHostType.Wall)
                         {
                             if (rotate180)
                             {
@@ -622,7 +622,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
                     }
                     else
                     {
-                        if (GLOBAL_STATE.FRAME_HOST_TYPE != FramingHostType.Wall)
+                        if (GLOBAL_STATE.FRAME_HOST_TYPE != FrameHostType.Wall)
                         {
                             if (rotate180)
                             {
@@ -756,7 +756,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
                     // Joins are disallowed for the rotation and allowed again afterwards, so
                     // connected members are not dragged or rejoined mid-turn.
                     BeamCreator.DisallowJoinsRotate(fi);
-                    if (GLOBAL_STATE.FRAME_HOST_TYPE == FramingHostType.Wall)
+                    if (GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostType.Wall)
                     {
                         if (RegenerateDocumentBeforeAfterRotate)
                         {

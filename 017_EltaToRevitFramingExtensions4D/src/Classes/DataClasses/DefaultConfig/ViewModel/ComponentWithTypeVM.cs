@@ -26,6 +26,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 
         protected ConfigurationType ct;
 
+        /// <summary>
+        /// The member types of every family the tool knows, offered in the custom join editors.
+        /// </summary>
+        protected static BeamTypesCahce GlobalBeams => GLOBAL_SETTINGS.GlobalBeamsCache;
+
         public ComponentWithTypeVM(TypesFilter typesFilter, WeakFunc<string, bool> elementBelongsPredicate = null)
             : base(elementBelongsPredicate)
         {
