@@ -5,6 +5,7 @@ using System.Windows;
 using EltaTo.CommonControls.Filtering.Implementations.Persistance;
 using EltaTo.ElementExtentions.StorageClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.FilterTypes.ByUsage;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing.Brace;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging;
