@@ -11,7 +11,11 @@ public class TranslationManager
 {
     static TranslationManager _instance;
 
-    readonly ITranslationProvider _translationProvider = new FramingExtensions4DResxTranslationProvider();
+    /// <summary>
+    /// Where the texts come from; the resources of this add-in unless an add-in that shows these
+    /// screens sets its own.
+    /// </summary>
+    public ITranslationProvider TranslationProvider { get; set; } = new FramingExtensions4DResxTranslationProvider();
 
     public static TranslationManager Instance
     {
@@ -22,6 +26,6 @@ public class TranslationManager
 
     public object Translate(string key)
     {
-        return _translationProvider.Translate(key);
+        return TranslationProvider.Translate(key);
     }
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Windows;
 using EltaTo.Common.Filtering.Interfaces;
 using EltaTo.Wpf.Extensions.Base;
 
@@ -17,6 +18,7 @@ namespace EltaTo.Common.Filtering.Model
         private ICriteriaComparer<T, TSource, TValue> _currentCriteria;
         private string _currentSearchTerm;
         private bool _lodaded;
+        private Visibility _booleanOperationVisibility = Visibility.Visible;
 
         public List<IFilterBy<T, TSource, TValue>> AvailableFilters
         {
@@ -53,6 +55,15 @@ namespace EltaTo.Common.Filtering.Model
         {
             get => _currentSearchTerm;
             set => SetProperty(ref _currentSearchTerm, value);
+        }
+
+        /// <summary>
+        /// Whether the rule shows the and/or choice that joins it to the rule before it.
+        /// </summary>
+        public Visibility BooleanOperationVisibility
+        {
+            get => _booleanOperationVisibility;
+            set => SetProperty(ref _booleanOperationVisibility, value);
         }
 
         /// <summary>

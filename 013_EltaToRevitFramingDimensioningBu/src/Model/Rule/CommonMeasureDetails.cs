@@ -1,5 +1,5 @@
 using EltaTo.Common.Model;
-using EltaTo.CommonControls.Filtering.Implementations.Persistance;
+using EltaTo.CommonControls.Filtering.Implementations.RecursiveFilter.Model;
 
 namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule
 {
@@ -11,6 +11,6 @@ namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule
     {
         public DisplayModel DimensionType { get; set; } = new DisplayModel();
 
-        public TypesFilter HostFilter { get; set; } = new TypesFilter();
+        public RecursiveFilterSetModel HostFilter { get; set; } = new RecursiveFilterSetModel();
     }
 }

@@ -14,6 +14,11 @@ namespace EltaTo.BimCore.Filtering.FiltersBy
     {
         public string Guid => FilterByConstants.EmptyFilterByGuid;
 
+        /// <summary>
+        /// Nothing chosen shows as a blank entry.
+        /// </summary>
+        public string Name => string.Empty;
+
         public IValueGeterAndSetter<T, TSource, object> ValueProvider => null;
 
         public List<ICriteriaComparer<T, TSource, object>> Criterias { get; } =

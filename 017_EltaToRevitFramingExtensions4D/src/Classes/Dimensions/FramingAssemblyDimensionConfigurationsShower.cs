@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using EltaTo.Common.UI;
 using EltaTo.Common.ValueProviders.Interfaces;
-using EltaTo.Revit.FramingDimensioning.BusinessLogic.Providers;
 using EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewModels.TreeViewModels;
 using EltaTo.Revit.FramingExtensions4D.Translation;
 
@@ -17,13 +16,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Dimensions
         public static Func<IProvider<MainTreeViewModel>> GetDimensioningViewModel { get; set; }
 
         /// <summary>
-        /// The provider that the names of measure rules are translated with.
+        /// The texts of the dimensioning screens, measure rule names among them, are read from the
+        /// resources of this add-in.
         /// </summary>
-        public static ITranslationProvider MeasureRuleTranslationProvider { get; private set; }
-
         public static void SetMeasureRuleTranslationProvider()
         {
-            MeasureRuleTranslationProvider = new FramingExtensions4DResxTranslationProvider();
+            TranslationManager.Instance.TranslationProvider = new FramingExtensions4DResxTranslationProvider();
         }
 
         /// <summary>

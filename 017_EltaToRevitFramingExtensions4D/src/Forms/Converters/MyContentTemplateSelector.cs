@@ -1,6 +1,4 @@
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Openings;
-using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop.Templates;
-using EltaTo.Wpf.Extensions.WindowsExtensions;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -3,7 +3,7 @@ using EltaTo.Common.UI;
 using EltaTo.CommonControls.UI.TreeConfiguration;
 using EltaTo.ElementExtentions;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
-using EltaTo.Revit.FramingExtensions4D.Forms.CustomJoinsWindow.VMForms.TreeForms;
+using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewModel;
 using Autodesk.Revit.UI;
 
 namespace EltaTo.Revit.FramingExtensions4D.Forms.CustomJoinsWindow;

@@ -1,9 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
-using EltaTo.Commons.Checks;
 using EltaTo.Wpf.Preload;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM;
-using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Filter;
 
 namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.View;
 

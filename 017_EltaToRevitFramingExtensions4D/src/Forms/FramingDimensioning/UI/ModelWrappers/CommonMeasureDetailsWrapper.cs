@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
-using EltaTo.CommonControls.Filtering.Implementations.Persistance;
+using EltaTo.CommonControls.Filtering.Implementations.RecursiveFilter.Model;
 using EltaTo.CommonControls.Filtering.Implementations.RecursiveFilter.ViewModel;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
 using EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Base;
@@ -20,9 +20,9 @@ public class CommonMeasureDetailsWrapper : ModelWrapper<CommonMeasureDetails>
     {
     }
 
-    public TypesFilter HostFilter
+    public RecursiveFilterSetModel HostFilter
     {
-        get => GetValue<TypesFilter>();
+        get => GetValue<RecursiveFilterSetModel>();
         set => SetValue(value);
     }
 
