@@ -5,19 +5,26 @@ using EltaTo.Wpf.Controls.CustomControls.ToolTips;
 namespace EltaTo.Revit.FramingDimensioning.Common.Executors
 {
     /// <summary>
-    /// One entry of a tool's quick menu: what it runs, its caption, the group it is listed in and
-    /// its tooltip.
+    /// One entry of a tool's quick menu: what it runs, its caption, the group (row) it is listed in,
+    /// its tooltip and, for menus with pictures, the image file and its size in pixels.
     /// </summary>
     public class TaskAction
     {
         private readonly Action<UIApplication> _action;
 
-        public TaskAction(Action<UIApplication> action, string name, string group, CustomTooltip customTooltip)
+        public TaskAction(Action<UIApplication> action, string name, string rowNumber, CustomTooltip tooltip)
         {
             _action = action;
             Name = name;
-            Group = group;
-            CustomTooltip = customTooltip;
+            Group = rowNumber;
+            CustomTooltip = tooltip;
+        }
+
+        public TaskAction(Action<UIApplication> action, string name, string rowNumber, CustomTooltip tooltip, string imagePath, string imageSize)
+            : this(action, name, rowNumber, tooltip)
+        {
+            ImagePath = imagePath;
+            ImageSize = imageSize;
         }
 
         public string Name { get; }
@@ -25,6 +32,10 @@ namespace EltaTo.Revit.FramingDimensioning.Common.Executors
         public string Group { get; }
 
         public CustomTooltip CustomTooltip { get; }
+
+        public string ImagePath { get; }
+
+        public string ImageSize { get; }
 
         public void Execute(UIApplication uiApplication)
         {

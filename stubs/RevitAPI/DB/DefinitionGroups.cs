@@ -1,10 +1,11 @@
 // Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.DefinitionGroups, the groups of a shared parameter file.
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace Autodesk.Revit.DB
 {
-    public class DefinitionGroups : APIObject
+    public class DefinitionGroups : APIObject, IEnumerable<DefinitionGroup>
     {
         private readonly List<DefinitionGroup> _items = new List<DefinitionGroup>();
 
@@ -18,5 +19,9 @@ namespace Autodesk.Revit.DB
             _items.Add(group);
             return group;
         }
+
+        public IEnumerator<DefinitionGroup> GetEnumerator() => _items.GetEnumerator();
+
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 }

@@ -1,10 +1,11 @@
 // Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Definitions, the shared parameter definitions of a group.
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace Autodesk.Revit.DB
 {
-    public class Definitions : APIObject
+    public class Definitions : APIObject, IEnumerable<Definition>
     {
         private readonly List<ExternalDefinition> _items = new List<ExternalDefinition>();
 
@@ -18,5 +19,9 @@ namespace Autodesk.Revit.DB
             _items.Add(definition);
             return definition;
         }
+
+        public IEnumerator<Definition> GetEnumerator() => _items.Cast<Definition>().GetEnumerator();
+
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 }

@@ -9,10 +9,8 @@ using EltaTo.Common.Excecutors.AppDomainBasedStatic;
 using EltaTo.Common.Excecutors.Implementations;
 using EltaTo.DataAnalytics.GoogleAnalytics;
 using EltaTo.Licensing;
-using EltaTo.Extra.SettingsControl.ViewModels;
 using EltaTo.Revit.FramingDimensioning.Plugin;
 using EltaTo.Revit.FramingDimensioning.Plugin.Providers;
-using EltaTo.Revit.FramingDimensioning.Plugin.Providers.Core;
 using EltaTo.Revit.FramingDimensioning.Plugin.Starts;
 using EltaTo.Revit.Extentions;
 using EltaTo.Revit.Extentions.Common.Culture;
@@ -206,7 +204,7 @@ namespace EltaTo.Revit.RoofPlus
         private void OnCommandStarting()
         {
             // Preload wpf styles for faster loading
-            var preload = new WpfStylesPreload();
+            var preload = new EltaTo.Wpf.Styles.WpfStylesPreload();
 
             CultureUtils.SetUiCulture(CurrentPackage.InstalledPackage.Language);
             // The string returned here is kept as _libraryPath and is the source folder for all

@@ -12,7 +12,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
     /// configuration's wall frame carries its own copy, which a frame takes over; the user's copy
     /// is kept in ToolSettings.xml.
     /// </summary>
-    public class ToolSettings
+    public partial class ToolSettings
     {
         private const string ConfigFileName = "ToolSettings.xml";
 

@@ -1,0 +1,267 @@
+using System;
+using Autodesk.Revit.UI;
+using EltaTo.Revit.Extentions.Utilities;
+using EltaTo.Revit.FramingExtensions4D;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.BeamsFromModelLines;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details.AdditionalDetails;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.JoinedOpenings.Modify;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Cut;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.FrameModules;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs.Services;
+using EltaTo.Revit.FramingExtensions4D.Classes.Library;
+using EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort;
+using EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort.Number;
+using EltaTo.Revit.FramingExtensions4D.Classes.Mirror;
+using EltaTo.Revit.FramingExtensions4D.Classes.Roof.HipValley;
+using EltaTo.Revit.FramingExtensions4D.Classes.Split;
+using EltaTo.Revit.FramingExtensions4D.Classes.TrimExtend;
+using EltaTo.Revit.FramingExtensions4D.Forms.FramingMissingTypes.FixTypes;
+using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
+using EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM;
+using EltaTo.Revit.SmartTags.ConfigWindows;
+using EltaTo.Survey.BusinessLogic;
+using EltaTo.Utilities.AppDomainUtils;
+using static EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.MultiHostMiscServices;
+
+namespace EltaTo.Revit.RoofPlus
+{
+    internal partial class Core
+    {
+        /// <summary>
+        /// What a command runs once the licence check has let it through. The command's work runs
+        /// between OnCommandStarting, which opens the transaction group, and OnCommandFinished,
+        /// which keeps it when Result is Succeeded and rolls it back otherwise. Result starts as
+        /// Failed, so an action not listed below, or one that throws, leaves the model unchanged.
+        /// </summary>
+        public void StartProtected()
+        {
+            Result = Result.Failed;
+
+            _uiDoc = UiApp.ActiveUIDocument;
+            _doc = _uiDoc?.Document;
+            if (_doc == null)
+            {
+                return;
+            }
+
+            SetExecutor();
+            try
+            {
+                OnCommandStarting();
+                Result = ExecuteAction();
+            }
+            catch (Exception e)
+            {
+                Result = Result.Failed;
+                System.Windows.Forms.MessageBox.Show(e.ToString(), ConfigAppDomain.GetComponentName(), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+            }
+            finally
+            {
+                OnCommandFinished();
+                ProgressUtilities.Hide();
+            }
+
+            SurveyHelper.InitializeSurvey();
+        }
+
+        /// <summary>
+        /// A command built with a start of its own runs that; the smart dimensions commands run
+        /// through their own dispatch; every other command is chosen by its Action.
+        /// </summary>
+        private Result ExecuteAction()
+        {
+            if (_command != null)
+            {
+                return _command.Start(UiApp);
+            }
+
+            if (IsSmartDimensionsCommand)
+            {
+                return ExecuteSmartDimensionsCommand(Action);
+            }
+
+            switch (Action)
+            {
+                // Floating menus: the window stays open after the command ends.
+                case "cShowAddModifyElementsFloatingMenu":
+                    return ShowAddModifyElementsCollapsableMenu();
+                case "cEditElements":
+                    return ShowEditElementsCollapsableMenu();
+                case "cShowAlignElementsFloatingMenu":
+                    ShowModelessAllignElementsMenu();
+                    return Result.Succeeded;
+                case "cShowSplitElementsFloatingMenu":
+                    ShowModelessSplitElements();
+                    return Result.Succeeded;
+                case "cShowBraceElementsFloatingMenu":
+                    ShowModelessAddBraceElements();
+                    return Result.Succeeded;
+                case "cShowDetailsFloatingMenu":
+                    ShowModelessDetailsMenu();
+                    return Result.Succeeded;
+                case "cShowMirrorGroupMenu":
+                    ShowModelessMirrorGroupMenu();
+                    return Result.Succeeded;
+                case "cShowAssemblies":
+                    ShowModelessAssembliesMenu();
+                    return Result.Succeeded;
+                case "cShowCutDeleteMoveElementsFloatingMenu":
+                    ShowModelessCutDeleteMoveElements();
+                    return Result.Succeeded;
+                case "cShowAdditionalElementsFloatingMenu":
+                    ShowModelessAddAditionalElements();
+                    return Result.Succeeded;
+                case "cShowSelectElementsFloatingMenu":
+                    ShowModelessSelectElements();
+                    return Result.Succeeded;
+                case "cShowPartAssemblyFloatingMenu":
+                    ShowModelessPartAssemblies();
+                    return Result.Succeeded;
+
+                // Framing, its configurations and its updates.
+                case "cFramingConfiguration":
+                    return OpenFramingConfigurationWindow(_doc);
+                case "cFrameNailerLayers":
+                    return new MultiHostFramingService(_uiDoc).FrameLayers(FrameLayerType.Nailer);
+                case "cFrameSidingLayers":
+                    return new MultiHostFramingService(_uiDoc).FrameLayers(FrameLayerType.Siding, FrameLayerType.VerticalSiding);
+                case "cFrameByLines":
+                    return new FrameByLinesService().FrameByLines(_uiDoc);
+                case "cUpdateFrame":
+                    return new MultiHostFrameUpdater(_uiDoc).UpdateFrame();
+                case "cModifyFrame":
+                    return ModifyFrame(_uiDoc);
+                case "cSaveFramingAsConfiguration":
+                    return SaveConfigFromFrame(_uiDoc);
+                case "cSaveOpeningConfiguration":
+                    return SaveOpeningConfigFromFrame(_uiDoc);
+                case "cChangeFramingParametersDEBUG":
+                    return PromptToChangeFramingParameters(_uiDoc);
+                case "cChageOpeningParametersDEBUG":
+                    return PromptToChangeFramingParametersFrameOpeningJoin(_uiDoc);
+                case "cChageWallJoinTParametersDEBUG":
+                    return PromptToChangeWallJoin(_uiDoc);
+                case "cMirrorFrame":
+                    return MirrorFrames.PromptToMirrorFrame(_uiDoc);
+                case "cLoadFamiliesAndSchedules":
+                    return new LoadFramingTypesFromLibraryService(UiApp, _transaction).LoadFamiliesFromLibrary();
+                case "cCheckCustomConnections":
+                    return new CustomConnectionsMissingTypesRaport().CheckCustomConnectionTypes(_uiDoc, TransactionName);
+                case "cWorkshopDrawingConfig":
+                    return ShowWorkshopDrawingConfig(_doc, TransactionName, () => new ShowSmartTagsPanel().Start(UiApp));
+
+                // Studs, plates and the elements copied into frames.
+                case "cDeleteStuds":
+                    return DeleteStudService.PromtToDeleteStuds(_uiDoc);
+                case "cDeletePlates":
+                    return DeleteStudService.PromtToDeletePlatesAndBnb(_uiDoc);
+                case "cDeleteElements":
+                    return DeleteStudService.PromtToDeleteFrameElements(_uiDoc);
+                case "cRestoreDeleteStuds":
+                    return DeletedStudRestoreService.PromtToRestoreDeletedStuds(_uiDoc);
+                case "cRestoreDeletePlates":
+                    return DeletedStudRestoreService.PromtToRestoreDeletedPlatesAndNogging(_uiDoc);
+                case "cRestoreDeletedElements":
+                    return DeletedStudRestoreService.PromtToRestoreDeletedFrameElements(_uiDoc);
+                case "cRestoreMovedStuds":
+                    return MovedStudsRestoreService.PromtToRestoreMovedStuds(_uiDoc);
+                case "cFlipStuds":
+                    return FlipStudService.PromtToFlipStuds(_uiDoc);
+                case "cAddCopiedElementToFrame":
+                    return AddCopiedElementService.PromtToAddCopiedElement(_uiDoc);
+                case "cDeleteCopiedElements":
+                    return DeleteCopiedElementService.PromptToRestoreSelectedDeletedStuds(_uiDoc);
+                case "cAddExternalFreeFrameElement":
+                    return new AddFreeExternalFrameElementService(_uiDoc).PromtToAddExternalFreeFrameElement();
+                case "cRemoveExternalFreeFrameElement":
+                    return new AddFreeExternalFrameElementService(_uiDoc).PromtToRemoveExternalFreeFrameElement();
+                case "cSplitTopBottomPlate":
+                    return TopBottomPlateSplitManager.PromptToSplitTopBottomPlate(_uiDoc);
+                case "cDeleteTopBottomPlateSplits":
+                    return TopBottomPlateSplitManager.PromtToDeleteSplits(_uiDoc);
+                case "cTrimmExtendElement":
+                    return new TrimExtendFrameElementService(_uiDoc).PromtToTrimExtendFrameElement();
+                case "cCutWithBeamEnds":
+                    return new CutWithBeamEnds(_uiDoc).CutBeamEnds();
+
+                // Additional elements, bracing and details.
+                case "cAddAditionalElement":
+                    return new AditionalElementCreator(_uiDoc, TransactionName).AddAdditionalElements(AdditionalElementType.Horizontal);
+                case "cAddVerAditionalElement":
+                    return new AditionalElementCreator(_uiDoc, TransactionName).AddAdditionalElements(AdditionalElementType.Vertical);
+                case "cAddAditionalSupportStud":
+                    return new AditionalElementCreator(_uiDoc, TransactionName).AddAdditionalElements(AdditionalElementType.SupportStudVertical);
+                case "cChageAdditionalElements":
+                    return PromptToAdditionalElement(_uiDoc, GetModifyAdditionalElementsCaptions());
+                case "cDeleteAdditionalElementsOrBraceOrCopiedElements":
+                    return AditionalElementCreator.DeleteAdditionalElementsOrBraceOrCopiedElements(_uiDoc);
+                case "cAutoAddBracesBetweenTwo":
+                    return new BracingBetweenTwoCreator(_uiDoc).PromptToCreateBracingBetweenTwo();
+                case "cDetailConfiguration":
+                    return FrameDetailsShowConfiguration.ShowConfigurationWindow(_doc, TransactionName);
+                case "cAddDetailsWithConfiguration":
+                    return AddDetailsShow.ShowAddDetails(_doc, TransactionName, Localization.GetString("cModifyDetails"));
+                case "cModifyDetails":
+                    return ModifyDetailsInFrame.PromptToModifyDetails(_doc);
+                case "cUpdateDetails":
+                    return AddDetailsShow.UpdateDetails(_doc);
+                case "cAddDetailsOnVerticalFace":
+                    return new AdditionalDetailsService().PromptToAddDetails(_uiDoc, TransactionName);
+                case "cDeleteDetailsOnVerticalFace":
+                    return AdditionalDetailsService.PromptToDeleteDetails(_uiDoc);
+
+                // Openings joined into one.
+                case "cModifyJoinedOpening":
+                    return new JoinedOpeningModifyer(_uiDoc, true).PromptToModifyJoinedOpening();
+                case "cModifySingleJoinedOpeningJoin":
+                    return new JoinedOpeningModifyer(_uiDoc, false).PromptToModifyJoinedOpening();
+                case "cModifyOneOpeningOfJoinedOpening":
+                    return new JoinedOpeningSubOpeningModifyer(_uiDoc).PromptToModifySubOpeningOfJoinedOpening();
+
+                // Ridges.
+                case "cDeleteAllRidges":
+                    return new HipValleyInserterForMultiRoofs(UiApp).PromptToDeleteAllRidges();
+                case "cDeleteRidge":
+                    return new HipValleyInserterForMultiRoofs(UiApp).PromptToDeleteSingleRidge();
+
+                // Selection.
+                case "cSelectElementsInFrame":
+                    return MultiHostSelectionService.SelectSameElementTypeElementInFrame(_uiDoc);
+                case "cSelectAll":
+                    return MultiHostSelectionService.SelectAllElementsInFrame(_uiDoc);
+                case "cSelectElementsInAllFrames":
+                    return MultiHostSelectionService.SelectElementsInAllFrames(_uiDoc);
+                case "cSelectAllElementsInAllFrames":
+                    return MultiHostSelectionService.SelectAllElementsInAllFrames(_uiDoc);
+                case "cSelectElementsInFramesByLevel":
+                    return MultiHostSelectionService.SelectElementsInFramesByLevel(_uiDoc);
+                case "cSelectFrameHostsInLevel":
+                    return MultiHostSelectionService.SelectFramedHostInFramesByLevel(_uiDoc);
+                case "cSelectSameFramesInLevel":
+                    return MultiHostSelectionService.SelectSameFramesByLevel(_uiDoc);
+                case "cSelectFrameModules":
+                    return new FrameModuleSelectorService(_uiDoc).PromtToSelectFrameModules();
+
+                // Marks and numbering.
+                case "cNumberFrameElements":
+                    return new SortNumberElementsInFrameManager(_doc, TransactionName).PromptToNumberFrames();
+                case "cMarkAllFramesByNumberingSetup":
+                    return new SortMarkAllFramesByNumberingSetup(_doc, _libraryPath).SortMark(TransactionName);
+                case "cPartNumbering":
+                    return new PartsSorter(_doc).Process();
+
+                // Parts.
+                case "cSheathingConfigurationForm":
+                    return SheathingConfigurationVM.ShowPartConfigurationWindow(UiApp);
+                case "cNonSheathingPartConfigurationForm":
+                    return PartConfigurationVM.ShowPartConfigurationWindow(UiApp);
+            }
+
+            return Result.Failed;
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using Ac.Mui;
+using Autodesk.Revit.Attributes;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+
+namespace EltaTo.Revit.RoofPlus.Commands
+{
+	[Regeneration(RegenerationOption.Manual)]
+	[Transaction(TransactionMode.Manual)]
+	public class cTrimToFace : IExternalCommand
+	{
+		public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+		{
+			return Execute(commandData.Application);
+		}
+
+		public static Result Execute(UIApplication uiApp)
+		{
+			var aCore = new Core
+			{
+				UiApp = uiApp,
+				Action = nameof(cTrimToFace),
+				TransactionName = Localization.GetString(nameof(cTrimToFace))
+			};
+			aCore.Start();
+
+			return aCore.Result;
+		}
+	}
+}
