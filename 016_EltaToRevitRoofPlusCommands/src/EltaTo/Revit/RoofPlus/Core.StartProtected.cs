@@ -1,7 +1,6 @@
 using System;
 using Autodesk.Revit.UI;
 using EltaTo.Revit.Extentions.Utilities;
-using EltaTo.Revit.FramingExtensions4D;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.BeamsFromModelLines;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details;
@@ -19,6 +18,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Mirror;
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.HipValley;
 using EltaTo.Revit.FramingExtensions4D.Classes.Split;
 using EltaTo.Revit.FramingExtensions4D.Classes.TrimExtend;
+using EltaTo.Revit.FramingExtensions4D.Classes.Validation.FrameHost;
 using EltaTo.Revit.FramingExtensions4D.Forms.FramingMissingTypes.FixTypes;
 using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
 using EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM;
@@ -149,6 +149,8 @@ namespace EltaTo.Revit.RoofPlus
                     return MirrorFrames.PromptToMirrorFrame(_uiDoc);
                 case "cLoadFamiliesAndSchedules":
                     return new LoadFramingTypesFromLibraryService(UiApp, _transaction).LoadFamiliesFromLibrary();
+                case "cCheckWallFramings":
+                    return new PreFrameHostValidator(PreFrameValidationSettingsHelper.Get()).Validate(_doc, TransactionName);
                 case "cCheckCustomConnections":
                     return new CustomConnectionsMissingTypesRaport().CheckCustomConnectionTypes(_uiDoc, TransactionName);
                 case "cWorkshopDrawingConfig":
