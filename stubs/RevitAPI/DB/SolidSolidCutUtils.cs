@@ -22,8 +22,6 @@ namespace Autodesk.Revit.DB
             document.Relations.Remove(Kind, second.Id, first.Id);
         }
 
-        public static bool IsAllowedForSolidCut(Element element) => element is HostObject || element is FamilyInstance;
-
         public static ICollection<ElementId> GetCuttingSolids(Element element) => element.Document.Relations.Seconds(Kind, element.Id).ToList();
     }
 }
