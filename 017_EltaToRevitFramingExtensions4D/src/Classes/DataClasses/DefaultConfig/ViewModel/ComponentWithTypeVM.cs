@@ -26,6 +26,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 
         protected ConfigurationType ct;
 
+        /// <summary>
+        /// The member types of every family the tool knows, offered in the custom join editors.
+        /// </summary>
+        protected static BeamTypesCahce GlobalBeams => GLOBAL_SETTINGS.GlobalBeamsCache;
+
         public ComponentWithTypeVM(TypesFilter typesFilter, WeakFunc<string, bool> elementBelongsPredicate = null)
             : base(elementBelongsPredicate)
         {
@@ -33,7 +38,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
             RuleParameters.SetPropertyChangedEventHandler(PropertyChangedMy);
         }
 
-        public RuleParametersCollection RuleParameters { get; } = new RuleParametersCollection();
+        protected readonly RuleParametersCollection _ruleParameters = new RuleParametersCollection();
+
+        public RuleParametersCollection RuleParameters => _ruleParameters;
 
         public void Init(Document doc, BeamTypesCahce beamTypesCache, ConfigurationType configurationType)
         {
