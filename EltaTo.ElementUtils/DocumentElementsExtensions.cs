@@ -41,5 +41,23 @@ namespace EltaTo.ElementUtils
         {
             return new FilteredElementCollector(document).OfCategoryId(category.Id).WhereElementIsNotElementType().ToElements().ToList();
         }
+
+        /// <summary>
+        /// The element of the id value (as stored in settings and persisted groups); null when the
+        /// document holds none.
+        /// </summary>
+        public static Element GetElement(this Document document, long id)
+        {
+            return document.GetElement(new ElementId(id));
+        }
+
+        /// <summary>
+        /// Deletes the element of the UniqueId when the document holds it. Needs an open
+        /// transaction.
+        /// </summary>
+        public static void DeleteElement(this Document document, string uniqueId)
+        {
+            DocumentUtils.DeleteElement(document, uniqueId);
+        }
     }
 }

@@ -36,6 +36,43 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
+        /// Deletes the elements of the ids from the document, those it holds still; an empty or
+        /// missing list deletes nothing. Needs an open transaction.
+        /// </summary>
+        public static void DeleteElements(List<ElementId> elementIds, Document doc)
+        {
+            var ids = elementIds?.Where(id => doc.GetElement(id) != null).ToList();
+            if (ids != null && ids.Any())
+            {
+                doc.Delete(ids);
+            }
+        }
+
+        /// <summary>
+        /// Deletes the element from its document; a missing or already deleted element is passed
+        /// over. Needs an open transaction.
+        /// </summary>
+        public static void DeleteElement(Element element)
+        {
+            if (element != null && element.IsValidObject)
+            {
+                element.Document.Delete(element.Id);
+            }
+        }
+
+        /// <summary>
+        /// Deletes the element of the UniqueId when the document holds it. Needs an open
+        /// transaction.
+        /// </summary>
+        public static void DeleteElement(Document doc, string uniqueId)
+        {
+            if (!string.IsNullOrEmpty(uniqueId))
+            {
+                DeleteElement(doc.GetElement(uniqueId));
+            }
+        }
+
+        /// <summary>
         /// True when the element's document is the project document itself (not a linked model).
         /// </summary>
         public static bool IsActiveUIDocument(Document projectDocument, Document elementDocument)

@@ -54,5 +54,13 @@ namespace EltaTo.Geometry
     {
       return vector == null || vector.IsZeroLength() ? XYZ.Zero : vector.Normalize();
     }
+
+    /// <summary>
+    /// The outline between the box's corners, taken in the box's coordinates; null for no box.
+    /// </summary>
+    public static Outline GetOutline(this BoundingBoxXYZ box)
+    {
+      return box == null ? null : new Outline(box.Min, box.Max);
+    }
   }
 }

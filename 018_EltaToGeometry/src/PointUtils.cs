@@ -73,5 +73,14 @@ namespace EltaTo.Geometry
         {
             return c.CloserEndToPoint(point);
         }
+
+        /// <summary>
+        /// How far b lies from a along the vector: the length of (b - a) projected on it, negative
+        /// when b lies behind a.
+        /// </summary>
+        public static double GetDistanceInVerctorWithSign(this XYZ a, XYZ b, XYZ vector)
+        {
+            return (b - a).DotProduct(vector.Normalize());
+        }
     }
 }

@@ -132,5 +132,14 @@ namespace EltaTo.Geometry
         {
             return a.IsAlmostEqualTo(b);
         }
+
+        /// <summary>
+        /// The vector turned by the angle (radians) about the axis, counterclockwise when the axis
+        /// points at the viewer.
+        /// </summary>
+        public static XYZ RotateVector(XYZ vector, XYZ axis, double angle)
+        {
+            return Transform.CreateRotation(axis, angle).OfVector(vector);
+        }
     }
 }

@@ -51,7 +51,7 @@ namespace EltaTo.Utilities.SerializationUtils
         /// <summary>
         /// The object as XML text.
         /// </summary>
-        public static string SerializeXml(object oSerializationObject)
+        public static string SerializeXml(this object oSerializationObject)
         {
             XmlSerializer serializer = new XmlSerializer(oSerializationObject.GetType());
             using (StringWriter writer = new StringWriter())
@@ -72,7 +72,7 @@ namespace EltaTo.Utilities.SerializationUtils
         /// <summary>
         /// Reads an object of the given type from XML text.
         /// </summary>
-        public static object DeserializeXml(string xml, Type oSerializationClass, bool useXmlTextReader)
+        public static object DeserializeXml(this string xml, Type oSerializationClass, bool useXmlTextReader)
         {
             XmlSerializer serializer = new XmlSerializer(oSerializationClass);
             using (StringReader text = new StringReader(xml))

@@ -8,5 +8,7 @@ namespace Autodesk.Revit.Creation
         public CategorySet NewCategorySet() => new CategorySet();
 
         public InstanceBinding NewInstanceBinding(CategorySet categorySet) => new InstanceBinding(categorySet);
+
+        public TypeBinding NewTypeBinding(CategorySet categorySet) => new TypeBinding(categorySet);
     }
 }

@@ -36,6 +36,8 @@ namespace Autodesk.Revit.DB
             return true;
         }
 
+        public bool Contains(Definition definition) => _bindings.ContainsKey(definition);
+
         private static StorageType StorageTypeOf(ForgeTypeId dataType)
         {
             if (dataType == SpecTypeId.String.Text)

@@ -4,5 +4,6 @@ namespace Autodesk.Revit.DB
     public enum ChangePriority
     {
         GridsLevelsReferencePlanes = 0,
+        FreeStandingComponents = 3,
     }
 }

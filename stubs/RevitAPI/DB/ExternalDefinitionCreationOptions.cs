@@ -16,5 +16,7 @@ namespace Autodesk.Revit.DB
         public ForgeTypeId Type { get; set; }
 
         public Guid GUID { get; set; } = Guid.NewGuid();
+
+        public bool Visible { get; set; } = true;
     }
 }

@@ -14,6 +14,12 @@ namespace EltaTo.CommonControls.UI.TreeConfiguration.Classes
         /// <summary>
         /// The header of a tab whose settings need no attention (the standard colour).
         /// </summary>
-        Normal = Standart
+        Normal = Standart,
+        /// <summary>
+        /// A tab whose own choice was made (shown as set) and one left as it came (the standard
+        /// colour).
+        /// </summary>
+        Custom = Set,
+        Default = Standart
     }
 }

@@ -17,6 +17,14 @@ namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Enumerations
         Bottom,
         Left,
         /// <summary>
+        /// The plan and elevation views a tagging detail places its tags in; the last two are the
+        /// views of a rebar tagged in its host and of a rectangular rebar tagged by its bar.
+        /// </summary>
+        Plan,
+        Elevation,
+        LinearElevation8,
+        RectangularRebarReferencingTheBar4,
+        /// <summary>
         /// The names the settings tabs use for ParallelSection and NearestElement.
         /// </summary>
         ParallelView = ParallelSection,

@@ -142,7 +142,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags
 
         [XmlIgnore] public Dictionary<TagginRuleAvoidTagOverlap, string> TagginRuleAvoidTagOverlapValues =>
             System.Enum.GetValues(typeof(TagginRuleAvoidTagOverlap)).Cast<TagginRuleAvoidTagOverlap>()
-                    .ToDictionary(t => t, t => t.GetLocalizationKeyDescription());
+                    .ToDictionary(t => t, t => EnumHelper.GetLocalizationKeyDescription(t));
 
         public bool PositionByHost { get; set; } = false;
 

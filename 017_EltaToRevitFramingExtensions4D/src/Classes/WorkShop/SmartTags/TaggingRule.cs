@@ -484,10 +484,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags
             if (taggingDetails != null)
             {
                 var listHorValues = Enum.GetValues(typeof(TagginRulePositionHorizontal)).Cast<TagginRulePositionHorizontal>()
-                        .ToDictionary(t => t, t => t.GetLocalizationKeyDescription());
+                        .ToDictionary(t => t, t => EnumHelper.GetLocalizationKeyDescription(t));
 
                 var listVertValues = Enum.GetValues(typeof(TagginRulePositionVertical)).Cast<TagginRulePositionVertical>()
-                        .ToDictionary(t => t, t => t.GetLocalizationKeyDescription());
+                        .ToDictionary(t => t, t => EnumHelper.GetLocalizationKeyDescription(t));
 
                 // PositionByHost stays offered only for point face-based groups, non-hosted point
                 // groups, or rebar with at least one multi-rebar detail. Every other rule has it
