@@ -24,5 +24,24 @@ namespace EltaTo.ElementUtils
                                         (fi.SuperComponent != null && memberIds.Contains(fi.SuperComponent.Id))))
                 .ToList();
         }
+
+        /// <summary>
+        /// Where the assembly stands: the transform from its own coordinates to the model's.
+        /// </summary>
+        public static Transform GetAssemblyTransform(AssemblyInstance assembly)
+        {
+            return assembly.GetTransform();
+        }
+
+        /// <summary>
+        /// The member the assembly is named after: the first main member of the assembly's naming
+        /// category, else its first main member; null for an empty assembly.
+        /// </summary>
+        public static Element GetMainElementOfAssembly(AssemblyInstance assembly)
+        {
+            var mainElements = GetMainElementsOfAssembly(assembly);
+            return mainElements.FirstOrDefault(e => e.Category != null && e.Category.Id == assembly.NamingCategoryId)
+                   ?? mainElements.FirstOrDefault();
+        }
     }
 }

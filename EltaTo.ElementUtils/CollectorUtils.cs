@@ -43,7 +43,7 @@ namespace EltaTo.ElementUtils
         /// <summary>
         /// The document's elements of the given class, types included.
         /// </summary>
-        public static List<Element> GetElementsOfClass(Document document, Type elementClass)
+        public static List<Element> GetElementsOfClass(this Document document, Type elementClass)
         {
             return new FilteredElementCollector(document).OfClass(elementClass).ToElements().ToList();
         }

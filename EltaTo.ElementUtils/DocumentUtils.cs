@@ -73,6 +73,14 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
+        /// True for the same document, or two documents opened from the same file.
+        /// </summary>
+        public static bool IsDocumentsEqual(Document a, Document b)
+        {
+            return a == b || (a != null && b != null && !string.IsNullOrEmpty(a.PathName) && a.PathName == b.PathName);
+        }
+
+        /// <summary>
         /// True when the element's document is the project document itself (not a linked model).
         /// </summary>
         public static bool IsActiveUIDocument(Document projectDocument, Document elementDocument)

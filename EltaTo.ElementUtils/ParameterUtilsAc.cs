@@ -147,5 +147,17 @@ namespace EltaTo.ElementUtils
         {
             return ElementInfoUtils.GetMark(element);
         }
+
+        /// <summary>
+        /// The value of the parameter of that name on the element's type as text; "" when the
+        /// element has no type or the type lacks it.
+        /// </summary>
+        public static string GetTypeParameterValueString(this Element element, string name)
+        {
+            var typeId = element.GetTypeId();
+            if (typeId == null || typeId == ElementId.InvalidElementId)
+                return string.Empty;
+            return element.Document?.GetElement(typeId).GetParameterValueString(name) ?? string.Empty;
+        }
     }
 }

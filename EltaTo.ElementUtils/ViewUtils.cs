@@ -46,5 +46,26 @@ namespace EltaTo.ElementUtils
             Document document = elements?.FirstOrDefault(element => element != null)?.Document;
             return document == null ? null : new UIDocument(document);
         }
+
+        public static string GetViewName(this View view)
+        {
+            return view.Name;
+        }
+
+        /// <summary>
+        /// Renames the view; the host refuses a name that another view of its kind has already.
+        /// </summary>
+        public static void SetViewName(this View view, string name)
+        {
+            view.Name = name;
+        }
+
+        /// <summary>
+        /// The assembly the view (or sheet) was made for; null for a view of no assembly.
+        /// </summary>
+        public static AssemblyInstance GetAssemblyInstance(this View view)
+        {
+            return view.Document.GetElement(view.AssociatedAssemblyInstanceId) as AssemblyInstance;
+        }
     }
 }

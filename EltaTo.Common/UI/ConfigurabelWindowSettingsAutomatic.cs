@@ -15,9 +15,10 @@ namespace EltaTo.Common.UI
 
         /// <summary>
         /// Keeps the window's size and place in the settings file: they are restored from it when
-        /// initializeViewFromGlobalSettings is set, and written back when the window closes.
+        /// initializeViewFromGlobalSettings is set (as it is by default), and written back when the
+        /// window closes.
         /// </summary>
-        public static void BindWindowSettingsToFile(this Window window, string fileName, bool openForDesigntime, bool initializeViewFromGlobalSettings)
+        public static void BindWindowSettingsToFile(this Window window, string fileName, bool openForDesigntime = false, bool initializeViewFromGlobalSettings = true)
         {
             if (initializeViewFromGlobalSettings &&
                 ApplicationData.DeserializeXml(typeof(WindowSettings), fileName, true) is WindowSettings settings &&

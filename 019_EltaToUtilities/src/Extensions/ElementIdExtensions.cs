@@ -11,5 +11,13 @@ namespace EltaTo.Utilities.Extensions
         {
             return id.Value;
         }
+
+        /// <summary>
+        /// The id of a stored numeric value (the reverse of IntOrLong).
+        /// </summary>
+        public static ElementId Create(this long value)
+        {
+            return new ElementId(value);
+        }
     }
 }

@@ -66,6 +66,18 @@ namespace EltaTo.Repository.Repositories.Implementations
         }
 
         /// <summary>
+        /// The default configuration itself (see GetDefaultConfig); the folder is read first when
+        /// nothing is loaded yet.
+        /// </summary>
+        public T GetDefaultConfiggg()
+        {
+            if (!Configurations.Any())
+                ReLoad();
+            var config = GetDefaultConfig();
+            return config != null ? config.Item : default;
+        }
+
+        /// <summary>
         /// The items; with reload set the folder is read again first.
         /// </summary>
         public List<T> GetConfigBaseInfo(bool reload = true)

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using Autodesk.Revit.DB.Visual;
 using EltaTo.Revit.Extentions.Utilities;
-using EltaTo.Utilities.SerializationUtils;
 
 namespace EltaTo.Revit.Extentions.Migrate2013.Schedules
 {

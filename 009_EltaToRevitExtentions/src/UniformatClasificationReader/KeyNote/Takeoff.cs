@@ -1,6 +1,5 @@
 using EltaTo.Revit.Extentions.Utilities;
 using EltaTo.Utilities;
-using EltaTo.Utilities.SerializationUtils;
 using System;
 using System.Collections.Generic;
 using System.IO;

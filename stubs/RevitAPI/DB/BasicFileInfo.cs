@@ -1,0 +1,18 @@
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.BasicFileInfo, what a model file tells without being opened.
+// The stand-in reads no model file format: a file that exists counts as saved by this version of the host.
+namespace Autodesk.Revit.DB
+{
+    public class BasicFileInfo : APIObject
+    {
+        private BasicFileInfo(string path)
+        {
+            if (!System.IO.File.Exists(path))
+                throw new Exceptions.ArgumentException("The file does not exist.");
+            IsSavedInCurrentVersion = true;
+        }
+
+        public bool IsSavedInCurrentVersion { get; }
+
+        public static BasicFileInfo Extract(string file) => new BasicFileInfo(file);
+    }
+}
