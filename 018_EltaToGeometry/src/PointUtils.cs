@@ -76,6 +76,15 @@ namespace EltaTo.Geometry
         }
 
         /// <summary>
+        /// How far b lies from a along the vector: the length of (b - a) projected on it, negative
+        /// when b lies behind a.
+        /// </summary>
+        public static double GetDistanceInVerctorWithSign(this XYZ a, XYZ b, XYZ vector)
+        {
+            return (b - a).DotProduct(vector.Normalize());
+        }
+
+        /// <summary>
         /// An upright cylinder around the point, of the radius and as high as given, the point in
         /// the middle of its height: its two round ends and its side.
         /// </summary>
