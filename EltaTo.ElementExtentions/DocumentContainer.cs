@@ -53,6 +53,11 @@ namespace EltaTo.ElementExtentions
         /// </summary>
         public Document CurrentProjectDocument => Doc;
 
+        /// <summary>
+        /// The project as a document information (not a linked model).
+        /// </summary>
+        public DocumentInfo CurrentProjectDocumentInfo => new DocumentInfo { Doc = Doc };
+
         public View ActiveView => Doc?.ActiveView;
 
         /// <summary>

@@ -14,6 +14,17 @@ namespace EltaTo.ElementExtentions
         /// </summary>
         public RevitLinkInstance LinkDocInst { get; set; }
 
+        private Document _doc;
+
+        /// <summary>
+        /// The document itself: the one set, else the linked model of the link instance.
+        /// </summary>
+        public Document Doc
+        {
+            get => _doc ?? LinkDocInst?.GetLinkDocument();
+            set => _doc = value;
+        }
+
         /// <summary>
         /// The linked model the element belongs to, or null for an element of none of them.
         /// </summary>

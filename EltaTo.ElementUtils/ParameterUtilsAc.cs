@@ -141,6 +141,18 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
+        /// The element's own yes/no parameter of that name; null when the element has no such
+        /// parameter, it holds no whole number or it has no value.
+        /// </summary>
+        public static bool? GetParameterValueAsBooleanNullable(this Element element, string name)
+        {
+            var parameter = element?.LookupParameter(name);
+            if (parameter == null || parameter.StorageType != StorageType.Integer || !parameter.HasValue)
+                return null;
+            return parameter.AsInteger() != 0;
+        }
+
+        /// <summary>
         /// The element's Mark (see ElementInfoUtils.GetMark).
         /// </summary>
         public static string GetMark(Element element)

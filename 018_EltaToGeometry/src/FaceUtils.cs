@@ -45,22 +45,55 @@ namespace EltaTo.Geometry
             return faces;
         }
 
+        /// <summary>
+        /// Every face of every solid of the element's geometry (with references when asked). With
+        /// useGeometryInstance the faces of an instance's geometry are taken in the symbol's own
+        /// coordinates and transform is the instance's placement; otherwise all faces are in model
+        /// coordinates and transform is the identity.
+        /// </summary>
+        public static List<Face> GetFacesAll(Element element, out Transform transform, bool useGeometryInstance, bool computeReferences)
+        {
+            transform = Transform.Identity;
+            var faces = new List<Face>();
+            var geometry = element.get_Geometry(new Options { ComputeReferences = computeReferences });
+            if (geometry == null)
+                return faces;
+
+            foreach (GeometryObject geometryObject in geometry)
+            {
+                if (useGeometryInstance && geometryObject is GeometryInstance instance)
+                {
+                    transform = instance.Transform;
+                    AddFaces(instance.GetSymbolGeometry(), faces);
+                }
+                else
+                {
+                    AddFaces(geometryObject, faces);
+                }
+            }
+
+            return faces;
+        }
+
         private static void AddFaces(GeometryElement geometry, List<Face> faces)
         {
             if (geometry == null)
                 return;
 
             foreach (GeometryObject geometryObject in geometry)
+                AddFaces(geometryObject, faces);
+        }
+
+        private static void AddFaces(GeometryObject geometryObject, List<Face> faces)
+        {
+            if (geometryObject is Solid solid)
             {
-                if (geometryObject is Solid solid)
-                {
-                    foreach (Face face in solid.Faces)
-                        faces.Add(face);
-                }
-                else if (geometryObject is GeometryInstance instance)
-                {
-                    AddFaces(instance.GetInstanceGeometry(), faces);
-                }
+                foreach (Face face in solid.Faces)
+                    faces.Add(face);
+            }
+            else if (geometryObject is GeometryInstance instance)
+            {
+                AddFaces(instance.GetInstanceGeometry(), faces);
             }
         }
 

@@ -100,6 +100,21 @@ namespace EltaTo.Geometry
         }
 
         /// <summary>
+        /// The points where the two bound curves cross or touch; empty when they do not meet at
+        /// points (apart, or one lying along the other).
+        /// </summary>
+        public static List<XYZ> GetIntersectPointsReal(this Curve c1, Curve c2)
+        {
+            var points = new List<XYZ>();
+            if (c1 == null || c2 == null || c1.Intersect(c2, out IntersectionResultArray results) != SetComparisonResult.Overlap || results == null)
+                return points;
+
+            for (int i = 0; i < results.Size; i++)
+                points.Add(results.get_Item(i).XYZPoint);
+            return points;
+        }
+
+        /// <summary>
         /// The curves meet in any way (see IsIntersectingAnyWay).
         /// </summary>
         public static bool IsCurvesIntersectingInAnyWay(this Curve c1, Curve c2)

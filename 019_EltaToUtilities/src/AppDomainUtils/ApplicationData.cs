@@ -284,7 +284,7 @@ namespace EltaTo.Utilities.AppDomainUtils
 			return ConfigAppDomain.GetValue("ApplicationData_ProductG51", resource_ProductG);
 		}
 
-		public static string GetFolderNameInFolder(string FolderName, string Folder, FileExistsAction fileExistsAction)
+		public static string GetFolderNameInFolder(string FolderName, string Folder, FileExistsAction fileExistsAction = FileExistsAction.None)
 		{
 			string text = Path.Combine(Folder, FolderName);
 			if (!Directory.Exists(text))

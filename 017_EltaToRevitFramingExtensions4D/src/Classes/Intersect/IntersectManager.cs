@@ -1,6 +1,4 @@
 using Autodesk.Revit.DB;
-using EltaTo.GeometryAnalyzer.Classes.Bases;
-using EltaTo.GeometryAnalyzer.Classes.Engines;
 using EltaTo.Revit.FramingExtensions4D.Classes.Profile;
 using EltaTo.Geometry;
 using EltaTo.Geometry.Comparers;

@@ -6,7 +6,6 @@ using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs;
 using EltaTo.CompoundStructureExtensions.Classes;
 using Autodesk.Revit.UI.Selection;
-using Tools = EltaTo.Revit.FramingExtensions4D.Configuration.Tools;
 using EltaTo.CompoundStructureExtensions.Utilities;
 using EltaTo.Utilities;
 

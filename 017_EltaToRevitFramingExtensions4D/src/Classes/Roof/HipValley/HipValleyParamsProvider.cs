@@ -8,7 +8,6 @@ using EltaTo.GeometryAnalyzer.Analyzers;
 using EltaTo.Repository;
 using Autodesk.Revit.DB;
 using System.Collections.Generic;
-using EltaTo.BimCore.Services.Parameters.FamilyInstanceParameters;
 using EltaTo.Utilities;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Roof.HipValley

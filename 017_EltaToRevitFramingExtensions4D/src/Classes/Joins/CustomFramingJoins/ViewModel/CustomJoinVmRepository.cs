@@ -14,7 +14,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Forms.MarkupExtensions;
 using EltaTo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 using EltaTo.Utilities;
-using EltaTo.Utilities.Common;
 using EltaTo.Wpf.Extensions.Enums;
 using EltaTo.Wpf.Extensions.ObservableCollections;
 using Autodesk.Revit.DB.Structure;

@@ -11,7 +11,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders.Providers.GirderLoca
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders.Providers.ReferenceElement;
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders.ViewModels;
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders.Views;
-using EltaTo.Wpf.Extensions.Extentions;
 using Prism.Events;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders.Providers;

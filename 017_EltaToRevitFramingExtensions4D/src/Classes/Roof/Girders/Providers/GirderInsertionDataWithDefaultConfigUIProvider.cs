@@ -5,7 +5,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Roof.ConfigsSelection;
 using EltaTo.GeometryAnalyzer.ValueObjects;
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders.Classes;
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders.Enums;
-using EltaTo.Wpf.Extensions.Extentions;
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders.ViewModels;
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders.Views;
 using Autodesk.Revit.DB;

@@ -1,7 +1,4 @@
-using EltaTo.Common.Comparers;
 using EltaTo.Repository.Common;
-using EltaTo.Repository.Entities.Implementations.Configurations;
-using EltaTo.Repository.Entities.Implementations.Serializers;
 using EltaTo.Repository.Repositories.Implementations;
 using EltaTo.Repository.Repositories.Interfaces;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;

@@ -1,7 +1,4 @@
 using EltaTo.BimCore.Models.Parameters;
-using EltaTo.Common.InstanceCreators.Interfaces;
-using EltaTo.Common.ValueModifiers.Interfaces;
-using EltaTo.Common.ValueObjects.DataContainers;
 using EltaTo.Common.ValueProviders.Interfaces;
 using EltaTo.SplitExtentions.Models;
 using Autodesk.Revit.DB;

@@ -20,16 +20,13 @@ using EltaTo.Revit.FramingExtensions4D.Frame.FrameElements;
 using EltaTo.Revit.FramingExtensions4D.Frame.FrameElements.Opening;
 
 using EltaTo.Wpf.Styles.Utilities;
-using EltaTo.Wpf.IntegerUpDowns;
 using EltaTo.Revit.FramingExtensions4D.Frame.FrameElements.Opening;
 
 using EltaTo.Revit.FramingExtensions4D.Frame;
 using EltaTo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 
-using EltaTo.Wpf.Extensions.Drawing;
 using EltaTo.Wpf.Styles.Utilities;
 using EltaTo.Wpf.Styles;
-using EltaTo.Wpf.Extensions.Drawing;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewModel;
 using EltaTo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 using EltaTo.BimCore.Filtering.ElementFilters;
-using EltaTo.BimCore.Providers.SideBeams;
 using EltaTo.BimCore.Services.ElementProviders;
 using EltaTo.BimCore.Services.ElementProviders.ByCategories;
 using EltaTo.Common.Filtering.Implementations;
