@@ -1,5 +1,5 @@
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
-using EltaTo.Wpf.Extensions.Collections;
+using EltaTo.Wpf.Extensions.ObservableCollections;
 using EltaTo.WorkshopDrawings.Features.TextNoteFormula;
 using System.Linq;
 
