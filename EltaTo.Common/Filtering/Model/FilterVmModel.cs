@@ -18,7 +18,8 @@ namespace EltaTo.Common.Filtering.Model
         private ICriteriaComparer<T, TSource, TValue> _currentCriteria;
         private string _currentSearchTerm;
         private bool _lodaded;
-        private Visibility _booleanOperationVisibility = Visibility.Visible;
+        // Kept as the number of its Visibility so that the model loads without the presentation assemblies.
+        private int _booleanOperationVisibility;
 
         public List<IFilterBy<T, TSource, TValue>> AvailableFilters
         {
@@ -62,8 +63,8 @@ namespace EltaTo.Common.Filtering.Model
         /// </summary>
         public Visibility BooleanOperationVisibility
         {
-            get => _booleanOperationVisibility;
-            set => SetProperty(ref _booleanOperationVisibility, value);
+            get => (Visibility)_booleanOperationVisibility;
+            set => SetProperty(ref _booleanOperationVisibility, (int)value);
         }
 
         /// <summary>

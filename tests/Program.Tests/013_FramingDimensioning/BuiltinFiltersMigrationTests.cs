@@ -1,5 +1,6 @@
 using System.Linq;
 using EltaTo.Common.Model;
+using EltaTo.CommonControls.Filtering.Implementations.Persistance;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Enumerations;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Services.Migration;
@@ -13,7 +14,7 @@ namespace Program.Tests._013
         private static MeasureRule Rule(string hostFilter, string horizontal, string diagonal)
         {
             var rule = new MeasureRule(new[] { ElementViewType.Horizontal });
-            rule.CommonDetails.HostFilter.Filters[0].FilterByGuid = hostFilter;
+            rule.CommonDetails.HostFilter.Filters.Add(new PersistedFilterWithBooleanOperation { FilterByGuid = hostFilter });
             rule.MeasureDetails[0].HorizontalDetails.TextNoteText = new TextNoteText { Parameter = new DisplayModel(horizontal, "p") };
             rule.MeasureDetails[0].DiagonalAcrossDetails.TextNoteText = new TextNoteText { Parameter = new DisplayModel(diagonal, "p") };
             return rule;
