@@ -10,6 +10,19 @@ namespace EltaTo.ElementUtils
     public static class TransformationUtils
     {
         /// <summary>
+        /// Turns the element about the axis by the angle (radians); with regenerate the document
+        /// is regenerated afterwards, so the element's new placement can be read.
+        /// </summary>
+        public static void RotateElement(Element element, Line axis, double angle, bool regenerate)
+        {
+            ElementTransformUtils.RotateElement(element.Document, element.Id, axis, angle);
+            if (regenerate)
+            {
+                DocumentRefreshUtils.RegenerateDocument(element.Document);
+            }
+        }
+
+        /// <summary>
         /// Arrays the elements in a line without tying the copies to them: count members in all,
         /// the given elements being the first and each further member a copy moved by one more
         /// step of translation. Returns the members' elements in order, the given ones first; an

@@ -19,6 +19,14 @@ namespace EltaTo.Utilities
         }
 
         /// <summary>
+        /// True for an angle (radians) of no turn: 0 or a full turn, within the tolerance.
+        /// </summary>
+        public static bool Is0Or360Angle(this double angle)
+        {
+            return IsDoublesEqual(angle, 0) || IsDoublesEqual(angle, 2 * Math.PI);
+        }
+
+        /// <summary>
         /// The cosine of the angle, or 1 where the cosine is zero, so a length divided by it to
         /// follow a slope stays as it is at a right angle instead of dividing by zero.
         /// </summary>

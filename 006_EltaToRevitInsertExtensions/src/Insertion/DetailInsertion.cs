@@ -48,10 +48,10 @@ namespace EltaTo.Revit.InsertExtensions.Insertion
                                         ElementHost host,
                                         SDRule rule,
                                         T insertionLocation,
-                                        Autodesk.Revit.DB.Face face,
-                                        Line faceSearchingLine,
-                                        Element connectedElement,
-                                        Location? locationDeterminedFromSearchDirection,
+                                        Autodesk.Revit.DB.Face face = null,
+                                        Line faceSearchingLine = null,
+                                        Element connectedElement = null,
+                                        Location? locationDeterminedFromSearchDirection = null,
                                         DetailsHostEndPointConnectionData hostConnectionData = null)
         {
             // Every step in this block is best effort; a failure leaves the remaining fields unset

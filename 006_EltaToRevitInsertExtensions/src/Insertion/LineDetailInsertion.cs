@@ -34,10 +34,10 @@ namespace EltaTo.Revit.InsertExtensions.Insertion
                                         ElementHost host,
                                         SDRule rule,
                                         Line insertionLine,
-                                        Face face,
-                                        Line faceSearchingLine,
-                                        Element connectedElement,
-                                        Location? locationDeterminedFromSearchDirection,
+                                        Face face = null,
+                                        Line faceSearchingLine = null,
+                                        Element connectedElement = null,
+                                        Location? locationDeterminedFromSearchDirection = null,
                                         DetailsHostEndPointConnectionData hostConnectionData = null)
         {
             base.SetInsertedDetail(detail, host, rule, insertionLine, face, faceSearchingLine, connectedElement, locationDeterminedFromSearchDirection, hostConnectionData);

@@ -63,8 +63,8 @@ namespace EltaTo.Revit.InsertExtensions.Insertion
         /// The connected element and end-connection data passed in are ignored; ConnectToElement
         /// and HostConnectionEndData of this insertion are forwarded instead.
         /// </summary>
-        public override void SetInsertedDetail(Element detail, ElementHost host, SDRule rule, XYZ insertionPoint, Face face, Line faceSearchingLine, Element connectedElement, 
-            Location? locationDeterminedFromSearchDirection, DetailsHostEndPointConnectionData hostConnectionData = null)
+        public override void SetInsertedDetail(Element detail, ElementHost host, SDRule rule, XYZ insertionPoint, Face face = null, Line faceSearchingLine = null, Element connectedElement = null, 
+            Location? locationDeterminedFromSearchDirection = null, DetailsHostEndPointConnectionData hostConnectionData = null)
         {
             base.SetInsertedDetail(detail, host, rule, insertionPoint, face, faceSearchingLine, 
                 ConnectToElement?.ConnectTo, locationDeterminedFromSearchDirection, HostConnectionEndData);

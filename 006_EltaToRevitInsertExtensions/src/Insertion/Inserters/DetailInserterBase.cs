@@ -240,7 +240,7 @@ namespace EltaTo.Revit.InsertExtensions.Insertion.Inserters
                 {
                     var detailPoint = new PointDetailInsertion(connectorElements.GetLocationPointPoint(), gk.ConnTypeSettings.DoNotPlaceDetailInPointIfAnotherDetailExists);
                     detailPoint.SetInsertedDetail(
-                        familyInstance: connectorElements,
+                        connectorElements,
                         _elementHostBase as ElementHost, gk, 
                         connectorElements.GetLocationPointPoint(),
                         faceSearchingLine: LineUtils.NewLineBound(XYZ.Zero, XYZ.Zero + XYZ.BasisZ * 1));

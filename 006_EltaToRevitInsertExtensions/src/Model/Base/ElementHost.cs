@@ -2,6 +2,8 @@ using EltaTo.ElementUtils;
 using EltaTo.Geometry;
 using EltaTo.Revit.InsertExtensions.Model.Hosts;
 using Autodesk.Revit.DB;
+using EltaTo.Revit.InsertExtensions.Intersections.Validators;
+using Location = EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop.Location;
 
 namespace EltaTo.Revit.InsertExtensions.Model.Base;
 
@@ -103,11 +105,32 @@ public class ElementHost : ElementHostBase
                     case BuiltInCategory.OST_StructuralFraming when asFraming:
                         return new StructuralFramingHost(element, line, box);
                     default:
-                        return new ElementHost(element, line, box);
+                        return element is MEPCurve ? new MepHost(element, line, box) : new ElementHost(element, line, box);
                 }
             }
         }
         return null;
+    }
+
+    /// <summary>
+    /// The faces of the element's solids; those of a linked element are placed by its link.
+    /// </summary>
+    public override List<FaceAndTransfom> AllFaces =>
+        Element.Instance.GetElementSolids()
+            .SelectMany(s => s.Faces.Cast<Face>())
+            .Select(f => new FaceAndTransfom(f, Element.LinkedInstance?.Transform ?? Transform.Identity))
+            .ToList();
+
+    /// <summary>
+    /// The direction a face-based detail is given along the face it is placed on: along the
+    /// host's length, or on its end faces (searched along the length) across it, or up it when
+    /// it has no width.
+    /// </summary>
+    public XYZ GetReferenceDirection(XYZ faceSearchingDirection, Location location, IPlaceOnHostSideValidator placeOnHostSideValidator, bool reverseBeam)
+    {
+        return GetDefiningLines()
+            .Select(l => l.Direction)
+            .First(d => d.CrossProduct(faceSearchingDirection.Normalize()).GetLength() > Tolerance);
     }
 
     /// <summary>

@@ -1,6 +1,7 @@
 using Autodesk.Revit.DB;
 using EltaTo.Geometry;
 using EltaTo.Revit.InsertExtensions.Common.ExtensionMethods;
+using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules;
 using Location = EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop.Location;
 
 namespace EltaTo.Revit.InsertExtensions.Model.Base;
@@ -104,5 +105,117 @@ public abstract class ElementHostBase
         XYZ normal = axis.Direction.DotProduct(line.Direction) >= 0 ? axis.Direction : axis.Direction.Negate();
         XYZ side = LineUtils.GetCenter(axis) + normal * (axis.Length / 2);
         return Plane.CreateByNormalAndOrigin(normal, Center + normal * normal.DotProduct(side - Center));
+    }
+
+    /// <summary>
+    /// The faces of the host, each with the transform that places it in the model.
+    /// </summary>
+    public abstract List<FaceAndTransfom> AllFaces { get; }
+
+    /// <summary>
+    /// The directions toward the faces the location names; with topByProject top and bottom are
+    /// the project's up and down instead of along the host's height line.
+    /// </summary>
+    public IEnumerable<XYZ> GetFaceSearchingDirections(Location location, bool topByProject)
+    {
+        var directions = GetSearchingDirections(location);
+        if (!topByProject || HeightCurve == null)
+        {
+            return directions;
+        }
+        XYZ up = HeightCurve.Direction;
+        return directions.Select(d => d.IsAlmostEqualTo(up) ? XYZ.BasisZ : d.IsAlmostEqualTo(up.Negate()) ? XYZ.BasisZ.Negate() : d);
+    }
+
+    /// <summary>
+    /// A reversed beam's rule takes top and bottom by the project.
+    /// </summary>
+    public IEnumerable<XYZ> GetFaceSearchingDirections(Location location, SDRule rule)
+    {
+        return GetFaceSearchingDirections(location, rule.DetailSettings.ReverseBeam);
+    }
+
+    /// <summary>
+    /// The project's axis a beam location names: X for its length, Y for its side, Z for its
+    /// height; null for any other location.
+    /// </summary>
+    public XYZ GetDirectionByProject(Location location)
+    {
+        return location switch
+        {
+            Location.BeamLengthX => XYZ.BasisX,
+            Location.BeamSideY => XYZ.BasisY,
+            Location.BeamHeightZ => XYZ.BasisZ,
+            _ => null
+        };
+    }
+
+    /// <summary>
+    /// The length, width and height lines the host has.
+    /// </summary>
+    public IEnumerable<Line> GetDefiningLines()
+    {
+        return new[] { LengthCurve, WidthCurve, HeightCurve }.Where(l => l != null);
+    }
+
+    /// <summary>
+    /// A line through the point along the direction, reaching as far as the box measures both
+    /// ways, so that it crosses every face of the host on that line.
+    /// </summary>
+    public Line GetFaceSearchingLine(XYZ point, XYZ direction)
+    {
+        double reach = GetDefiningLines().Sum(l => l.Length);
+        XYZ unit = direction.Normalize();
+        return Line.CreateBound(point - unit * reach, point + unit * reach);
+    }
+
+    /// <summary>
+    /// The single side a face searching direction points to; top or bottom by the project's
+    /// up and down with topByProject; else the searching direction given.
+    /// </summary>
+    public Location? GetSingleLocationFormDoubleLocationAndSearchingDirection(XYZ faceSearchingDirection, bool topByProject, Location? searchingDirection)
+    {
+        if (topByProject && faceSearchingDirection.Normalize().IsAlmostEqualTo(XYZ.BasisZ))
+        {
+            return Location.Top;
+        }
+        if (topByProject && faceSearchingDirection.Normalize().IsAlmostEqualTo(XYZ.BasisZ.Negate()))
+        {
+            return Location.Bottom;
+        }
+        return GetLocationSearch(faceSearchingDirection) ?? searchingDirection;
+    }
+
+    /// <summary>
+    /// Of the host's faces the line crosses, the one crossed farthest along the line, and the
+    /// point where it is crossed; null (and no point) when the line crosses none.
+    /// </summary>
+    public FaceAndTransfom GetFarestFace(Line faceSearchingLine, out XYZ point)
+    {
+        point = null;
+        FaceAndTransfom farest = null;
+        double farestAt = double.MinValue;
+        XYZ start = faceSearchingLine.GetEndPoint(0);
+        foreach (var face in AllFaces)
+        {
+            Transform toFace = face.T?.Inverse ?? Transform.Identity;
+            Line local = (Line)faceSearchingLine.CreateTransformed(toFace);
+            if (face.Face.Intersect(local, out IntersectionResultArray results) != SetComparisonResult.Overlap)
+            {
+                continue;
+            }
+            foreach (IntersectionResult result in results)
+            {
+                XYZ hit = face.T == null ? result.XYZPoint : face.T.OfPoint(result.XYZPoint);
+                double at = faceSearchingLine.Direction.DotProduct(hit - start);
+                if (at > farestAt)
+                {
+                    farestAt = at;
+                    farest = face;
+                    point = hit;
+                }
+            }
+        }
+        return farest;
     }
 }

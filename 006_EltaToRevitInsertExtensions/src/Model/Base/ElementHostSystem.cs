@@ -29,6 +29,8 @@ public class ElementHostSystem : ElementHostBase
 
     public IReadOnlyList<ElementHost> ElementHosts { get; }
 
+    public override List<FaceAndTransfom> AllFaces => ElementHosts.SelectMany(h => h.AllFaces).ToList();
+
     /// <summary>
     /// The host the point lies in; else the one whose location line passes nearest to it.
     /// </summary>
