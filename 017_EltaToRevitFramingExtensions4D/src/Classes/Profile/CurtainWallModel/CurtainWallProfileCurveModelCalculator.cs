@@ -1,5 +1,4 @@
 using System.Linq;
-using Autodesk.Revit.DB;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 
@@ -24,11 +23,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Profile.CurtainWallModel
         /// True when the host is a curtain wall and a vertical of it stands in the frame as an
         /// additional vertical element.
         /// </summary>
-        public bool IsAtLeastOneVerticalNotStud => IsCurtainWall() && _frame?.AdditionalElementsManager?.Vertical?.Any() == true;
-
-        private bool IsCurtainWall()
-        {
-            return (_frameHost?.ParentHost as Wall)?.WallType?.Kind == WallKind.Curtain;
-        }
+        public bool IsAtLeastOneVerticalNotStud => CurtainWallAnalyzer.IsCurtainWall(_frameHost) && _frame?.AdditionalElementsManager?.Vertical?.Any() == true;
     }
 }
