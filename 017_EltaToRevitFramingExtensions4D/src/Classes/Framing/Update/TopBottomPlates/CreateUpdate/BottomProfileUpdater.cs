@@ -5,9 +5,13 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Plate.Segments;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.SideCutOutOpening;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.CreateUpdate.Common;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.Services.Miter;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
 using EltaTo.Revit.FramingExtensions4D.Classes.Split;
+using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
+using EltaTo.Revit.FramingExtensions4D.Frame;
 using EltaTo.Utilities;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.CreateUpdate;
@@ -232,7 +236,7 @@ public class BottomProfileUpdater
 				var bottomSegment1 =
 					ProfileSegmentUtils.GetSegmentClosestToPlane(plane1, leftSegmentGroup.Segments, rightSegmentGroup.Segments) as BottomProfileSegment;
 				if (bottomSegment1 != null &&
-				    !CornerCutOutOpeningManager.IsMostLeftTopBottomProfileCutByCornerOpening(bottomSegment1))
+				    !SideCutOutOpeningManager.IsMostLeftTopBottomProfileCutByCornerOpening(bottomSegment1))
 				{
 					CommonPlateUtils.ApplyFrameEndsOffset(bottomSegment1, bottomSegment1.ProfileCurve.GetCurve(),
 						FrameSide.Left, plane1, hasOpenings, _frameVectors.LeftToRight, _frame);
@@ -264,7 +268,7 @@ public class BottomProfileUpdater
 					var bottomSegment2 =
 						ProfileSegmentUtils.GetSegmentClosestToPlane(plane2, leftSegmentGroup.Segments, rightSegmentGroup.Segments) as BottomProfileSegment;
 					if (bottomSegment2 != null &
-					    !CornerCutOutOpeningManager.IsMostRightTopBottomProfileCutByCornerOpening(bottomSegment2))
+					    !SideCutOutOpeningManager.IsMostRightTopBottomProfileCutByCornerOpening(bottomSegment2))
 
 					{
 						CommonPlateUtils.ApplyFrameEndsOffset(bottomSegment2, bottomSegment2.ProfileCurve.GetCurve(),
