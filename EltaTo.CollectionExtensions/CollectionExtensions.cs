@@ -38,6 +38,15 @@ namespace EltaTo.CollectionExtensions
         }
 
         /// <summary>
+        /// The item with the greatest value and that value; the first such item on a tie. Throws on
+        /// an empty sequence.
+        /// </summary>
+        public static Tuple<T, double> GetMax<T>(this IEnumerable<T> source, Func<T, double> selector)
+        {
+            return source.Select(x => Tuple.Create(x, selector(x))).OrderByDescending(x => x.Item2).First();
+        }
+
+        /// <summary>
         /// True when the sequence is not null and holds at least one item.
         /// </summary>
         public static bool IsNotEmpty<T>(this IEnumerable<T> source)

@@ -41,6 +41,14 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
+        /// The document's element types of the category.
+        /// </summary>
+        public static IList<Element> GetElementTypesOfCategory(this Document document, BuiltInCategory category)
+        {
+            return new FilteredElementCollector(document).OfCategory(category).WhereElementIsElementType().ToElements();
+        }
+
+        /// <summary>
         /// The document's elements of the given class, types included.
         /// </summary>
         public static List<Element> GetElementsOfClass(this Document document, Type elementClass)

@@ -11,5 +11,22 @@ namespace EltaTo.Geometry
         {
             return CurveUtils.GetMiddlePointOfCurve(c);
         }
+
+        /// <summary>
+        /// The point lies on the curve (its ends included) within 1e-5 feet, as LineUtils.IsPointInLine
+        /// takes it for lines.
+        /// </summary>
+        public static bool IsPointOnCurve(this Curve c, XYZ point)
+        {
+            return CurveUtils.IsOnCurve(c, point, 1e-5);
+        }
+
+        /// <summary>
+        /// An end of the curve meets an end of the other within 1e-5 feet.
+        /// </summary>
+        public static bool IsCurvesConnectedWithEndPoints(this Curve c, Curve other)
+        {
+            return CurveConnectionUtils.GetCurvesConnectionData(c, other, 1e-5).IsConnected;
+        }
     }
 }

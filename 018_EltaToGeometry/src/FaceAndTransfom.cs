@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Autodesk.Revit.DB;
 
 namespace EltaTo.Geometry
@@ -16,5 +17,41 @@ namespace EltaTo.Geometry
         public Face Face { get; }
 
         public Transform T { get; }
+
+        /// <summary>
+        /// A point of the face in the model: a planar face's origin, else the face's point at the
+        /// low corner of its parameter box.
+        /// </summary>
+        public XYZ GetOrigin()
+        {
+            XYZ origin = Face is PlanarFace planar ? planar.Origin : Face.Evaluate(Face.GetBoundingBox().Min);
+            return ToModel.OfPoint(origin);
+        }
+
+        /// <summary>
+        /// How the model line meets the face (taken where the transform places it).
+        /// </summary>
+        public SetComparisonResult Intersect(Line line)
+        {
+            return Face.Intersect(line.CreateTransformed(ToModel.Inverse));
+        }
+
+        /// <summary>
+        /// The model points where the line crosses the face; empty when it does not.
+        /// </summary>
+        public List<XYZ> GetIntersections(Line line)
+        {
+            List<XYZ> points = new List<XYZ>();
+            if (Face.Intersect(line.CreateTransformed(ToModel.Inverse), out IntersectionResultArray results) == SetComparisonResult.Overlap)
+            {
+                foreach (IntersectionResult result in results)
+                {
+                    points.Add(ToModel.OfPoint(result.XYZPoint));
+                }
+            }
+            return points;
+        }
+
+        private Transform ToModel => T ?? Transform.Identity;
     }
 }

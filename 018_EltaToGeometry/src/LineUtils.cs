@@ -188,6 +188,36 @@ namespace EltaTo.Geometry
       return Line.CreateBound(line.GetEndPoint(0) + vector, line.GetEndPoint(1) + vector);
     }
 
+    /// <summary>
+    /// The shortest distance between the two bound lines, between their nearest points.
+    /// </summary>
+    public static double Distance3D(this Line line, Line other)
+    {
+      XYZ p1 = line.GetEndPoint(0), p2 = other.GetEndPoint(0);
+      XYZ d1 = line.GetEndPoint(1) - p1, d2 = other.GetEndPoint(1) - p2, r = p1 - p2;
+      double a = d1.DotProduct(d1), e = d2.DotProduct(d2), f = d2.DotProduct(r);
+      double c = d1.DotProduct(r), b = d1.DotProduct(d2), denominator = a * e - b * b;
+      // Parameters of the nearest points along each line, kept within their ends.
+      double s = denominator > 1e-12 ? Clamp((b * f - c * e) / denominator) : 0;
+      double t = (b * s + f) / e;
+      if (t < 0)
+      {
+        t = 0;
+        s = Clamp(-c / a);
+      }
+      else if (t > 1)
+      {
+        t = 1;
+        s = Clamp((b - c) / a);
+      }
+      return (p1 + d1 * s).DistanceTo(p2 + d2 * t);
+    }
+
+    private static double Clamp(double value)
+    {
+      return System.Math.Max(0, System.Math.Min(1, value));
+    }
+
     private static Line NewLine(Line line, XYZ point, bool moveStart)
     {
       var start = moveStart ? point : line.GetEndPoint(0);

@@ -40,6 +40,16 @@ namespace EltaTo.Geometry
         }
 
         /// <summary>
+        /// The side of the plane the point is on: 1 on the side the normal points to, -1 on the
+        /// other, 0 on the plane (within 1e-6).
+        /// </summary>
+        public static int PointSideOfPlane(Plane p, XYZ point)
+        {
+            double distance = p.Normal.DotProduct(point - p.Origin);
+            return distance > 1e-6 ? 1 : distance < -1e-6 ? -1 : 0;
+        }
+
+        /// <summary>
         /// The plane through origin spanned by two perpendicular directions.
         /// </summary>
         public static Plane NewPlane(XYZ basisX, XYZ basisY, XYZ origin)

@@ -52,6 +52,32 @@ namespace EltaTo.Geometry
         }
 
         /// <summary>
+        /// The line between the line's end points moved along the plane's normal onto the plane.
+        /// </summary>
+        public static Line LineProjectationOnPlane(this Plane plane, Line line)
+        {
+            return Line.CreateBound(ProjectOnPlane(plane, line.GetEndPoint(0)), ProjectOnPlane(plane, line.GetEndPoint(1)));
+        }
+
+        /// <summary>
+        /// The line between the line's end points moved along the direction onto the plane (either
+        /// way along it); the plain projection when the direction runs along the plane.
+        /// </summary>
+        public static Line LineProjectationOnPlane(this Plane plane, Line line, XYZ direction)
+        {
+            double along = direction.DotProduct(plane.Normal);
+            if (System.Math.Abs(along) < 1e-9)
+            {
+                return LineProjectationOnPlane(plane, line);
+            }
+
+            XYZ start = line.GetEndPoint(0), end = line.GetEndPoint(1);
+            return Line.CreateBound(
+                start - direction * (plane.Normal.DotProduct(start - plane.Origin) / along),
+                end - direction * (plane.Normal.DotProduct(end - plane.Origin) / along));
+        }
+
+        /// <summary>
         /// The point moved along the plane's normal onto the plane.
         /// </summary>
         public static XYZ PointProjectionOnPlane(Plane plane, XYZ p)

@@ -70,6 +70,29 @@ namespace Autodesk.Revit.Creation
             return instance;
         }
 
+        /// <summary>
+        /// A union fitting joining two connectors that meet: an instance at their point, turned along the run, of the
+        /// duct fitting category for ducts and the pipe fitting category otherwise.
+        /// </summary>
+        public FamilyInstance NewUnionFitting(Connector connector, Connector connector2)
+        {
+            if (connector == null || connector2 == null)
+                throw new Exceptions.ArgumentNullException(connector == null ? nameof(connector) : nameof(connector2));
+            if (connector.Origin.DistanceTo(connector2.Origin) > 1e-6)
+                throw new Exceptions.ArgumentException("The connectors do not meet.");
+
+            BuiltInCategory category = connector.Owner is Autodesk.Revit.DB.Mechanical.Duct ? BuiltInCategory.OST_DuctFitting : BuiltInCategory.OST_PipeFitting;
+            var fitting = new FamilyInstance(Owner)
+            {
+                Category = Category.GetCategory(Owner, category),
+                Location = new LocationPoint(connector.Origin),
+                LevelId = connector.Owner?.LevelId ?? ElementId.InvalidElementId,
+            };
+            if (connector.Owner?.Location is LocationCurve run && run.Curve is Line line)
+                fitting.HandOrientation = line.Direction;
+            return fitting;
+        }
+
         public Group NewGroup(ICollection<ElementId> elementIds)
         {
             var groupType = new GroupType(Owner) { Name = "Group " + (Owner.AllElements.OfType<GroupType>().Count() + 1) };

@@ -5,6 +5,9 @@ namespace Autodesk.Revit.DB
     {
         public XYZ Origin { get; set; } = XYZ.Zero;
 
+        /// <summary>The element the connector belongs to.</summary>
+        public Element Owner { get; set; }
+
         public ConnectorProfileType Shape { get; set; } = ConnectorProfileType.Invalid;
 
         public double Width { get; set; }

@@ -19,6 +19,7 @@ using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs;
 using EltaTo.ElementUtils;
 using EltaTo.Utilities;
 using EltaTo.Revit.InsertExtensions.Insertion.SmartRotateFlip;
+using EltaTo.Revit.InsertExtensions.Common.ExtensionMethods;
 using EltaTo.Revit.InsertExtensions.Spliting;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails;
 using TransformationUtils = EltaTo.ElementUtils.TransformationUtils;

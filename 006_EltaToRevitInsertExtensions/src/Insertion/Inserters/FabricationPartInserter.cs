@@ -2,12 +2,10 @@
 using EltaTo.ElementUtils;
 using EltaTo.MepUtils;
 using EltaTo.Revit.InsertExtensions.Common.ExtensionMethods;
-using EltaTo.Revit.InsertExtensions.ElementHosts.Interfaces;
 using EltaTo.Revit.InsertExtensions.Insertion.Fabrication;
 using EltaTo.Revit.InsertExtensions.Model.Base;
 using EltaTo.Revit.InsertExtensions.Model.DTOs;
 using EltaTo.Revit.InsertExtensions.Model.Interfaces;
-using EltaTo.Revit.InsertExtensions.Model.Options;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Plumbing;
 using EltaTo.Geometry;

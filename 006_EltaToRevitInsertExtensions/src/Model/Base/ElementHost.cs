@@ -105,7 +105,9 @@ public class ElementHost : ElementHostBase
                     case BuiltInCategory.OST_StructuralFraming when asFraming:
                         return new StructuralFramingHost(element, line, box);
                     default:
-                        return element is MEPCurve ? new MepHost(element, line, box) : new ElementHost(element, line, box);
+                        return element is FabricationPart ? new FabricationMepHost(element, line, box)
+                            : element is MEPCurve ? new MepHost(element, line, box)
+                            : new ElementHost(element, line, box);
                 }
             }
         }

@@ -23,6 +23,11 @@ public abstract class ElementHostBase
     public XYZ Center => LineUtils.GetCenter(HeightCurve ?? LengthCurve);
 
     /// <summary>
+    /// The length of the host along its length line.
+    /// </summary>
+    public double Length => LengthCurve.Length;
+
+    /// <summary>
     /// The one of the length, width and height lines that runs along the direction (either way),
     /// moved to pass through the middle of the box; null when none does.
     /// </summary>
@@ -167,6 +172,31 @@ public abstract class ElementHostBase
         double reach = GetDefiningLines().Sum(l => l.Length);
         XYZ unit = direction.Normalize();
         return Line.CreateBound(point - unit * reach, point + unit * reach);
+    }
+
+    /// <summary>
+    /// A face searching line through the point for each direction.
+    /// </summary>
+    public IEnumerable<Line> GetFaceSearchingLines(XYZ point, IEnumerable<XYZ> directions)
+    {
+        return directions.Select(d => GetFaceSearchingLine(point, d));
+    }
+
+    /// <summary>
+    /// The line moved onto the side of the box that the direction points to.
+    /// </summary>
+    public Line GetSideLine(XYZ direction, Line line)
+    {
+        return GetSidePlane(Line.CreateBound(Center, Center + direction.Normalize())).LineProjectationOnPlane(line);
+    }
+
+    /// <summary>
+    /// The host's face the line lies on whose normal runs along the direction (either way); null
+    /// when there is none.
+    /// </summary>
+    public FaceAndTransfom GetFaceOnLine(Line line, XYZ direction)
+    {
+        return AllFaces.FirstOrDefault(f => f.GetNormal().IsParallel(direction) && f.Intersect(line) == SetComparisonResult.Subset);
     }
 
     /// <summary>

@@ -9,22 +9,32 @@ namespace EltaTo.Revit.InsertExtensions.Model.Base;
 /// Hosts that run one after another along a line (a run of ducts or pipes), taken as one host:
 /// its length runs over all of them, its width and height are those of the first.
 /// </summary>
-public class ElementHostSystem : ElementHostBase
+public class ElementHostSystem : ElementHost
 {
     public ElementHostSystem(IEnumerable<ElementHost> elementHosts)
+        : this(elementHosts.ToList())
     {
-        ElementHosts = elementHosts.ToList();
-        var first = ElementHosts.First();
+    }
+
+    /// <summary>
+    /// The first host's element and box, measured along the line that runs over all the hosts.
+    /// </summary>
+    private ElementHostSystem(List<ElementHost> elementHosts)
+        : base(elementHosts.First().Element.Instance, GetRunLine(elementHosts), elementHosts.First().Element.Instance.get_BoundingBox(null))
+    {
+        ElementHosts = elementHosts;
+    }
+
+    private static Line GetRunLine(List<ElementHost> elementHosts)
+    {
+        var first = elementHosts.First();
         XYZ start = first.LengthCurve.GetEndPoint(0);
         XYZ direction = first.LengthCurve.Direction;
-        var along = ElementHosts
+        var along = elementHosts
             .SelectMany(h => new[] { h.LengthCurve.GetEndPoint(0), h.LengthCurve.GetEndPoint(1) })
             .Select(p => direction.DotProduct(p - start))
             .ToList();
-        LengthCurve = Line.CreateBound(start + direction * along.Min(), start + direction * along.Max());
-        XYZ move = LineUtils.GetCenter(LengthCurve) - LineUtils.GetCenter(first.LengthCurve);
-        WidthCurve = first.WidthCurve?.MoveLine(move);
-        HeightCurve = first.HeightCurve?.MoveLine(move);
+        return Line.CreateBound(start + direction * along.Min(), start + direction * along.Max());
     }
 
     public IReadOnlyList<ElementHost> ElementHosts { get; }
