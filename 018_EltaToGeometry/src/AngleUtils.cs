@@ -7,7 +7,7 @@ namespace EltaTo.Geometry
         /// <summary>
         /// Angle between the two vectors, 0 to PI.
         /// </summary>
-        public static double GetRealAngle(XYZ a, XYZ b)
+        public static double GetRealAngle(this XYZ a, XYZ b)
         {
             return a.AngleTo(b);
         }

@@ -22,6 +22,67 @@ namespace EltaTo.Geometry
             return null;
         }
 
+        /// <summary>
+        /// A line lengthened by atStart before its start and by atEnd after its end; other curves
+        /// are returned as they are.
+        /// </summary>
+        public static Curve LenthenCurve(this Curve curve, double atStart, double atEnd)
+        {
+            if (!(curve is Line line))
+            {
+                return curve.Clone();
+            }
+            XYZ direction = line.Direction.Normalize();
+            return Line.CreateBound(line.GetEndPoint(0) - direction * atStart, line.GetEndPoint(1) + direction * atEnd);
+        }
+
+        /// <summary>
+        /// The curve running the other way.
+        /// </summary>
+        public static Curve ReverseCurve(this Curve curve)
+        {
+            return curve.CreateReversed();
+        }
+
+        /// <summary>
+        /// A copy of the curve made unbound, so it meets what lies beyond its ends.
+        /// </summary>
+        public static Curve MakeUnbound(Curve curve)
+        {
+            if (curve == null)
+            {
+                return null;
+            }
+
+            Curve copy = curve.Clone();
+            copy.MakeUnbound();
+            return copy;
+        }
+
+        /// <summary>
+        /// The curves share an end point within the tolerance.
+        /// </summary>
+        public static bool AreConnected(Curve first, Curve second, double tolerance)
+        {
+            if (first == null || second == null || !first.IsBound || !second.IsBound)
+            {
+                return false;
+            }
+
+            for (int i = 0; i < 2; i++)
+            {
+                for (int j = 0; j < 2; j++)
+                {
+                    if (first.GetEndPoint(i).DistanceTo(second.GetEndPoint(j)) <= tolerance)
+                    {
+                        return true;
+                    }
+                }
+            }
+
+            return false;
+        }
+
         public static XYZ GetMiddlePointOfCurve(Curve c)
         {
             return c.Evaluate(0.5, true);

@@ -86,6 +86,31 @@ namespace EltaTo.Geometry
         }
 
         /// <summary>
+        /// The point where the two curves cross (within their bounds where they are bound); of
+        /// several, the one nearest the point given, else the first. Null when they do not meet.
+        /// </summary>
+        public static XYZ GetCurvesIntersectionPoint(Curve c1, Curve c2, XYZ nearTo)
+        {
+            if (c1 == null || c2 == null || c1.Intersect(c2, out IntersectionResultArray results) != SetComparisonResult.Overlap
+                || results == null || results.Size == 0)
+            {
+                return null;
+            }
+
+            XYZ nearest = results.get_Item(0).XYZPoint;
+            for (int i = 1; nearTo != null && i < results.Size; i++)
+            {
+                XYZ point = results.get_Item(i).XYZPoint;
+                if (point.DistanceTo(nearTo) < nearest.DistanceTo(nearTo))
+                {
+                    nearest = point;
+                }
+            }
+
+            return nearest;
+        }
+
+        /// <summary>
         /// The point where the two lines cross (within their bounds where they are bound); null
         /// when they do not meet in one point.
         /// </summary>

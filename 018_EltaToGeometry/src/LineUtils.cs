@@ -194,5 +194,28 @@ namespace EltaTo.Geometry
       var end = moveStart ? line.GetEndPoint(1) : point;
       return start.DistanceTo(end) < 1e-9 ? null : Line.CreateBound(start, end);
     }
-  }
+  
+    /// <summary>
+    /// The line with its end (0 the start, 1 the end) moved onto the plane, along the line:
+    /// trimmed or extended to where the line meets the plane; with projection the meeting point
+    /// may lie beyond the other end too. The line as it is when it runs along the plane.
+    /// </summary>
+    public static Line TrimExtendLineEndPointToPlane(this Line line, Plane plane, int end, bool projection)
+    {
+      Line unbound = (Line)CurveUtils.MakeUnbound(line);
+      XYZ point = IntersectionUtils.CurvePlaneIntersection(unbound, plane, true);
+      if (point == null)
+      {
+        return line;
+      }
+
+      XYZ other = line.GetEndPoint(1 - end);
+      if (!projection && (point - other).DotProduct(line.GetEndPoint(end) - other) <= 0)
+      {
+        return line;
+      }
+
+      return end == 0 ? Line.CreateBound(point, other) : Line.CreateBound(other, point);
+    }
+}
 }

@@ -59,6 +59,23 @@ namespace EltaTo.Geometry
         }
 
         /// <summary>
+        /// The distance between the points; none when they lie within the tolerance.
+        /// </summary>
+        public static double GetDistance(this XYZ a, XYZ b, double tolerance)
+        {
+            double distance = a.DistanceTo(b);
+            return distance <= tolerance ? 0 : distance;
+        }
+
+        /// <summary>
+        /// The distance between the points seen from above (their heights left out).
+        /// </summary>
+        public static double Get2DDistance(XYZ a, XYZ b)
+        {
+            return new XYZ(a.X - b.X, a.Y - b.Y, 0).GetLength();
+        }
+
+        /// <summary>
         /// How far apart the points lie along the direction (a length, whatever the direction's
         /// sense).
         /// </summary>

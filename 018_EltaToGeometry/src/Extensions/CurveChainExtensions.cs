@@ -10,20 +10,6 @@ namespace EltaTo.Geometry.Extensions
     public static class CurveChainExtensions
     {
         /// <summary>
-        /// A line lengthened by atStart before its start and by atEnd after its end; other curves
-        /// are returned as they are.
-        /// </summary>
-        public static Curve LenthenCurve(this Curve curve, double atStart, double atEnd)
-        {
-            if (!(curve is Line line))
-            {
-                return curve.Clone();
-            }
-            XYZ direction = line.Direction.Normalize();
-            return Line.CreateBound(line.GetEndPoint(0) - direction * atStart, line.GetEndPoint(1) + direction * atEnd);
-        }
-
-        /// <summary>
         /// The curves that join end to end with first, in chain order, each turned to run on from
         /// the one before; first is turned so that the chain runs on from its end. Stops where no
         /// curve joins on.

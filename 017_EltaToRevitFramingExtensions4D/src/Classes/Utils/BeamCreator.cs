@@ -1,6 +1,9 @@
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.ElementUtils;
 using EltaTo.ElementUtils.CreateElementUtils;
 using EltaTo.Geometry;
@@ -354,6 +357,261 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
         private static double GetFacingAngle(double angle, TotalFrame.CreateBeamSettings settings)
         {
             return settings?.RotateFacingLeftToRight == true ? angle + System.Math.PI : angle;
+        }
+            /// <summary>
+        /// True when the member is turned by the slope and its start (its end) takes a slope.
+        /// </summary>
+        public static bool IsStartRotateBySlope(FamilyInstance beam)
+        {
+            return IsRotateBySlopeAt(beam, GLOBAL_PARAMETERS.SLOPE_ANGLE_START);
+        }
+
+        public static bool IsEndRotateBySlope(FamilyInstance beam)
+        {
+            return IsRotateBySlopeAt(beam, GLOBAL_PARAMETERS.SLOPE_ANGLE_END);
+        }
+
+        private static bool IsRotateBySlopeAt(FamilyInstance beam, string angleParameter)
+        {
+            return beam != null && beam.GetParameterValueInstaceOrTypeBooleanNotNulable(GLOBAL_PARAMETERS.ROTATED_BY_SLOPE)
+                && System.Math.Abs(beam.GetParameterValueInstaceOrTypeDoubleNotNulable(angleParameter)) > 1e-9;
+        }
+
+        /// <summary>
+        /// The level the member is placed on.
+        /// </summary>
+        public static void SetReferenceLevel(FamilyInstance beam, Level level)
+        {
+            Parameter parameter = beam?.get_Parameter(BuiltInParameter.INSTANCE_REFERENCE_LEVEL_PARAM);
+            if (parameter != null && !parameter.IsReadOnly && level != null)
+            {
+                parameter.Set(level.Id);
+            }
+        }
+
+        /// <summary>
+        /// Places the member's cross-section on its line (centred across and at its origin
+        /// vertically), on the level when one is given, and records whether it faces against the
+        /// direction when one is given.
+        /// </summary>
+        public static void SetCenterAndOtherCommonParameters(FamilyInstance beam, TotalFrame.CreateBeamSettings settings, Level level, XYZ facingDirection = null)
+        {
+            if (beam == null)
+            {
+                return;
+            }
+
+            SetCenterParameters(beam, ZJustification.Origin);
+            FramingParameterUtils.SetParameterValue(beam, GLOBAL_PARAMETERS.CENTERED, true);
+            SetReferenceLevel(beam, level);
+            if (facingDirection != null)
+            {
+                SetFlipedParameter(beam, facingDirection, settings?.RotateFacingLeftToRight == true);
+            }
+        }
+
+        /// <summary>
+        /// Justifies the member's cross-section on its line: across at its origin, vertically as given.
+        /// </summary>
+        public static void SetCenterParameters(FamilyInstance beam, ZJustification zJustification)
+        {
+            SetIntegerParameter(beam, BuiltInParameter.Y_JUSTIFICATION, (int)YJustification.Origin);
+            SetIntegerParameter(beam, BuiltInParameter.Z_JUSTIFICATION, (int)zJustification);
+        }
+
+        private static void SetIntegerParameter(FamilyInstance beam, BuiltInParameter builtInParameter, int value)
+        {
+            Parameter parameter = beam?.get_Parameter(builtInParameter);
+            if (parameter != null && !parameter.IsReadOnly)
+            {
+                parameter.Set(value);
+            }
+        }
+
+        /// <summary>
+        /// What the start of the member meets: the width of the member it stops at, whether it
+        /// meets it in a T, by a butt joint, at the cut offset of its type, with its analytical
+        /// line carried to it, and the flange (half that width) it stands over.
+        /// </summary>
+        public static void SetStartData(FamilyInstance beam, FamilyInstance connected, bool setB, bool isTConnection, bool isButtConnection,
+            bool useCutOffset, bool isAnalytical, bool setFlange = false)
+        {
+            SetEndData(beam, connected, 0, setB, isTConnection, isButtConnection, useCutOffset, isAnalytical, setFlange);
+        }
+
+        public static void SetEndData(FamilyInstance beam, FamilyInstance connected, bool setB, bool isTConnection, bool isButtConnection,
+            bool useCutOffset, bool isAnalytical, bool setFlange = false)
+        {
+            SetEndData(beam, connected, 1, setB, isTConnection, isButtConnection, useCutOffset, isAnalytical, setFlange);
+        }
+
+        private static void SetEndData(FamilyInstance beam, FamilyInstance connected, int end, bool setB, bool isTConnection, bool isButtConnection,
+            bool useCutOffset, bool isAnalytical, bool setFlange)
+        {
+            if (beam == null || connected == null)
+            {
+                return;
+            }
+
+            bool start = end == 0;
+            double b = FramingBeamUtils.GetB(connected);
+            if (setB)
+            {
+                FramingParameterUtils.SetParameterValue(beam, start ? GLOBAL_PARAMETERS.B_START : GLOBAL_PARAMETERS.B_END, b);
+            }
+
+            FramingParameterUtils.SetParameterValue(beam, start ? GLOBAL_PARAMETERS.IS_T_CONNECTION_START : GLOBAL_PARAMETERS.IS_T_CONNECTION_END, isTConnection);
+            FramingParameterUtils.SetParameterValue(beam, GLOBAL_PARAMETERS.BUTT_CONNECTION + (start ? " Start" : " End"), isButtConnection);
+            if (useCutOffset)
+            {
+                FramingParameterUtils.SetParameterValue(beam, start ? GLOBAL_PARAMETERS.START_CUT_OFFSET : GLOBAL_PARAMETERS.END_CUT_OFFSET, GetCutOffset(connected.Symbol));
+            }
+
+            FramingParameterUtils.SetParameterValue(beam, start ? GLOBAL_PARAMETERS.ANALYTICAL_START : GLOBAL_PARAMETERS.ANALYTICAL_END, isAnalytical);
+            if (setFlange)
+            {
+                FramingParameterUtils.SetParameterValue(beam, start ? GLOBAL_PARAMETERS.START_FLANGE : GLOBAL_PARAMETERS.END_FLANGE, b / 2);
+            }
+        }
+
+        /// <summary>
+        /// Half the depth the member shows along the direction: its height when its
+        /// cross-section stands along the direction, its width otherwise.
+        /// </summary>
+        public static double GetFlange(FamilyInstance beam, XYZ direction)
+        {
+            XYZ along = (LocationUtils.GetLocationCurveCurve(beam) as Line)?.Direction ?? beam.HandOrientation;
+            XYZ facing = beam.FacingOrientation;
+            XYZ up = along.CrossProduct(facing);
+            bool standsAlong = System.Math.Abs(up.DotProduct(direction)) >= System.Math.Abs(facing.DotProduct(direction));
+            return (standsAlong ? FramingBeamUtils.GetH(beam) : FramingBeamUtils.GetB(beam)) / 2;
+        }
+
+        /// <summary>
+        /// A distance measured across a sloped bottom plate (its width) as it shows across the
+        /// plate's segment: a plate not turned by the slope stands upright, so across the sloped
+        /// segment it shows the distance times the cosine of the pitch.
+        /// </summary>
+        public static double RecalculateBIfNotRotateBySlope(bool rotateBySlope, FrameVectorBase fv, ProfileSegment segment, double distance)
+        {
+            return rotateBySlope || segment == null ? distance : distance * System.Math.Cos(segment.Pitch);
+        }
+
+        /// <summary>
+        /// As for a bottom plate, with the pitch of a top plate taken from its segment's line in
+        /// the frame, which holds for the top cover too.
+        /// </summary>
+        public static double RecalculateBIfNotRotateBySlopeTopPlate(bool rotateBySlope, FrameVectorBase fv, ProfileSegment segment, double distance)
+        {
+            if (rotateBySlope || segment?.ProfileCurve == null)
+            {
+                return distance;
+            }
+
+            return distance * System.Math.Cos(GetAnglePerpendicularyWithGround(fv, segment.ProfileCurve.GetVector(), true));
+        }
+
+        /// <summary>
+        /// The angle by which the end of a plate along topVector leans from the square of the
+        /// member along bottomVector that it stops at.
+        /// </summary>
+        public static double GetSlopeOnZPlaneFromPerpendicularV1(XYZ bottomVector, XYZ topVector)
+        {
+            double angle = bottomVector.AngleTo(topVector);
+            return System.Math.Abs(System.Math.PI / 2 - angle);
+        }
+
+        /// <summary>
+        /// Marks the member as a top or bottom plate of its segment: turned by the slope as the
+        /// frame sets for that side, with the segment's pitch on its face.
+        /// </summary>
+        public static void SetTopBottomPlate(FamilyInstance beam, bool isBottom, TotalFrame frame, ProfileSegment segment)
+        {
+            FramingParameterUtils.SetParameterValue(beam, GLOBAL_PARAMETERS.TOP_BOTTOM_PLATE, true);
+            bool rotateBySlope = isBottom ? frame.IsBottomRotateBySlope(segment) : frame.IsTopRotateBySlope(segment);
+            FramingParameterUtils.SetParameterValue(beam, GLOBAL_PARAMETERS.ROTATED_BY_SLOPE, rotateBySlope);
+            FramingParameterUtils.SetParameterValue(beam, GLOBAL_PARAMETERS.ROOF_SLOPE, segment?.Pitch ?? 0);
+        }
+
+        /// <summary>
+        /// A member that its custom join item turns by half a turn is marked as turned.
+        /// </summary>
+        public static void SetRotatedParametersSpecialCase180(FamilyInstance beam, CustomJoinItemAnalyzed item)
+        {
+            if (beam != null && item?.Item?.JoinItemDefinition != null && !SetRotate180ParameterFromCustomJoins)
+            {
+                SetIsRotated180(beam, item.Item.JoinItemDefinition.Rotate180);
+            }
+        }
+
+        /// <summary>
+        /// The slope of the roof a top plate is cut to: the pitch of its segment, none when the
+        /// plate is turned by the slope and lies along it.
+        /// </summary>
+        public static void SetAttachedRoofSlope(FamilyInstance beam, ProfileSegment segment, TotalFrame frame)
+        {
+            double slope = segment == null || frame.IsTopRotateBySlope(segment) ? 0 : segment.Pitch;
+            FramingParameterUtils.SetParameterValue(beam, GLOBAL_PARAMETERS.ROOF_SLOPE2, slope);
+        }
+
+        /// <summary>
+        /// Mitres the ends of a plate to the slopes its segment takes at them, when the frame
+        /// mitres its plates or has corner ridges; a member turned a quarter turn by its item
+        /// takes the slopes on the horizontal plane. Otherwise its ends are square.
+        /// </summary>
+        public static void MitterByParameter(FamilyInstance beam, CustomJoinItemAnalyzed item, ProfileSegment segment, TotalFrame frame, bool cornerRidges)
+        {
+            bool miter = cornerRidges || frame.CommonWallFrameInfo.ToolsSettings.MitterTopBottomPlates == true;
+            bool onZPlane = item?.Item?.JoinItemDefinition?.Rotate90 == true;
+            double start = !miter || segment == null ? 0 : onZPlane ? segment.SlopeP0onZPlane : segment.SlopeP0;
+            double end = !miter || segment == null ? 0 : onZPlane ? segment.SlopeP1onZPlane : segment.SlopeP1;
+            FramingParameterUtils.SetParameterValue(beam, GLOBAL_PARAMETERS.SLOPE_START, start);
+            FramingParameterUtils.SetParameterValue(beam, GLOBAL_PARAMETERS.SLOPE_END, end);
+        }
+
+        /// <summary>
+        /// On a sloped floor or roof the horizontals of the frame (plates, noggings, headers and
+        /// sills; those of the opening with the given id only, when asked) turn their
+        /// cross-section by the slope of the host, so they stand square to it.
+        /// </summary>
+        public static void FixSlopedFloorHorizontalsSectionRotationParameter(TotalFrame frame, Document doc, bool onlyOpening, string openingUid)
+        {
+            FramingHost frameHost = frame.CommonWallFrameInfo.GetFrameHost(doc);
+            if (frameHost == null || !frameHost.IsFloorRoof())
+            {
+                return;
+            }
+
+            double slope = frameHost.GetFrameHostSlope();
+            if (System.Math.Abs(slope) < 1e-9)
+            {
+                return;
+            }
+
+            var horizontals = new List<FamilyInstance>();
+            foreach (var opening in frame.FrameOpenings ?? new List<DataClasses.Opening.FrameOpening>())
+            {
+                if (onlyOpening && opening.OpeningInfo?.OpeningUID != openingUid)
+                {
+                    continue;
+                }
+
+                horizontals.AddRange(opening.GetHeaderAndHeaderFrameBeams(doc, false));
+                horizontals.AddRange(opening.GetSillAndSillFrameBeams(doc, false));
+            }
+
+            if (!onlyOpening)
+            {
+                frame.GetTopPlateSegments().ForEach(x => horizontals.AddRange(x.GetAllBeams(doc)));
+                frame.GetBottomPlateSegments(true).ForEach(x => horizontals.AddRange(x.GetAllBeams(doc)));
+                frame.GetAllNoggingSegments().ForEach(x => horizontals.AddRange(x.GetAllBeams(doc)));
+            }
+
+            TotalFrame.CreateBeamSettings settings = frame.GetCreateBeamData();
+            foreach (FamilyInstance beam in horizontals)
+            {
+                SetSectionRotationParameter(beam, slope, settings);
+            }
         }
     }
 }

@@ -4,10 +4,12 @@ using System.Xml.Serialization;
 using Autodesk.Revit.DB;
 using EltaTo.ElementUtils;
 using EltaTo.Geometry;
+using EltaTo.Geometry.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Convert;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Header;
+using EltaTo.Revit.FramingExtensions4D.Classes.Profile;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Frame;
 using EltaTo.Utilities.SerializationUtils;
@@ -265,6 +267,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
         }
 
         /// <summary>
+        /// A shaft-like opening whose sill is laid like a skylight's moves vertically with the sill.
+        /// </summary>
+        public bool IsSillShaftLikeAndMoveVertically()
+        {
+            return OpeningInfo?.IsShaftLikeOpening == true && OpeningSill?.IsSkylightLike == true;
+        }
+
+        /// <summary>
         /// How far the header stands above the opening; for a joined opening the offset of its
         /// opening when asked for the opening itself.
         /// </summary>
@@ -402,6 +412,52 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
             {
                 TrimmerStudsManager.CustomTrimmerType = settings.CustomTrimmerType;
             }
+        }
+
+        /// <summary>
+        /// Brings what the opening knows of itself up to date with the model: the frame's
+        /// directions, its profile in the frame, its location and the side of the host it cuts
+        /// out, if any; with applySettings its settings are laid on its members again.
+        /// </summary>
+        public void UpdateInfo(Document doc, TotalFrame frame, HostObjectProfileInLayer frameHostProfile, ProfileCurveModel profileOfOpening, bool applySettings)
+        {
+            OpeningInfo ??= new FrameOpeningInfo();
+            OpeningInfo.FrameVectors = frame.CommonWallFrameInfo?.FrameV ?? OpeningInfo.FrameVectors;
+            OpeningInfo.ProfileOfOpening = profileOfOpening ?? OpeningInfo.ProfileOfOpening;
+            if (OpeningInfo.GetOpening(doc)?.Location is LocationPoint location)
+            {
+                OpeningInfo.LocationPoint = new EltaTo.Revit.Extentions.Serialization.XYZ(location.Point);
+            }
+
+            OpeningInfo.CutOutSide = GetCutOutSide(frameHostProfile, OpeningInfo.ProfileOfOpening, OpeningInfo.FrameVectors?.LeftToRight);
+            if (applySettings && OpeningSettings != null)
+            {
+                InitOpening(frame, OpeningSettings, doc);
+            }
+        }
+
+        /// <summary>
+        /// The side of the host's profile the opening's profile reaches, so the opening cuts the
+        /// host out from that side; undefined when it lies inside the profile.
+        /// </summary>
+        private static FrameSide GetCutOutSide(HostObjectProfileInLayer frameHostProfile, ProfileCurveModel profileOfOpening, XYZ leftToRight)
+        {
+            var hostPoints = (frameHostProfile?.Profile?.Cast<Curve>() ?? Enumerable.Empty<Curve>()).SelectMany(x => new[] { x.GetEndPoint(0), x.GetEndPoint(1) }).ToList();
+            var openingPoints = (profileOfOpening?.AllCurves ?? new List<Curve>()).SelectMany(x => new[] { x.GetEndPoint(0), x.GetEndPoint(1) }).ToList();
+            if (leftToRight == null || hostPoints.Count == 0 || openingPoints.Count == 0)
+            {
+                return FrameSide.Undefined;
+            }
+
+            const double tolerance = 1e-6;
+            if (openingPoints.Min(x => x.DotProduct(leftToRight)) <= hostPoints.Min(x => x.DotProduct(leftToRight)) + tolerance)
+            {
+                return FrameSide.Left;
+            }
+
+            return openingPoints.Max(x => x.DotProduct(leftToRight)) >= hostPoints.Max(x => x.DotProduct(leftToRight)) - tolerance
+                ? FrameSide.Right
+                : FrameSide.Undefined;
         }
 
         private OpeningOffsets GetOffsetInfo(bool ofThisOpening)

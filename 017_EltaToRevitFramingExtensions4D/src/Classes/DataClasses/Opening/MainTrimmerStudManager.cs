@@ -46,6 +46,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
             return GetPlacedItems(side).Sum(x => GetItemDimension(x) * x.JoinItemDefinition.Count);
         }
 
+        /// <summary>
+        /// The width the trimmers of the left side take together.
+        /// </summary>
+        public double GetWidthLeft()
+        {
+            return GetOffsetWidth(FrameSide.Left);
+        }
+
         private IEnumerable<CustomJoinItemWithType> GetPlacedItems(FrameSide side)
         {
             var connection = CustomTrimmerType?.GetCustomConnection(side != FrameSide.Right);

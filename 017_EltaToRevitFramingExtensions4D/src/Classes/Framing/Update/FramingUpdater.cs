@@ -1,22 +1,31 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 using EltaTo.CompoundStructureExtensions.Classes;
 using EltaTo.ElementUtils;
+using EltaTo.Geometry;
+using EltaTo.Geometry.DataClasses;
 using EltaTo.ProgressBar;
 using EltaTo.Revit.Extentions.Calculate.Intersections;
 using EltaTo.Revit.FramingExtensions4D.Classes.Bounding;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.AdditionalVerticalBlock;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Vertical;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details.AdditionalDetails;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Mark;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Ridges.DeleteRidge;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.CreateUpdate;
 using EltaTo.Revit.FramingExtensions4D.Classes.Profile;
 using EltaTo.Revit.FramingExtensions4D.Classes.Split;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Frame;
+using EltaTo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update
 {
@@ -266,6 +275,311 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update
             }
 
             return flange;
+        }
+            /// <summary>
+        /// Brings the frame's additional vertical blocks up to date with the frame, then copes,
+        /// braces and fills the formulas of its members around the openings.
+        /// </summary>
+        public void UpdateAdditionalElements(TotalFrame frame, WallFramingManager frameManager, List<OrientedXYZBox> openingBoxes,
+            List<OrientedBoundingBoxFromElements> externalElementBoxes)
+        {
+            new AdditionalBlockUpdater(frameManager, frameManager.GetFramePolygon()).Update();
+            new AdditionalVerticalElementShortUpdater(frameManager, openingBoxes ?? new List<OrientedXYZBox>()).Update(frame);
+        }
+
+        /// <summary>
+        /// Places the frame's additional details as its details configuration sets them; the
+        /// document is regenerated first when the members were just framed. True when the user
+        /// stopped it.
+        /// </summary>
+        public bool UpdateDetails(bool regenerateFirst)
+        {
+            if (regenerateFirst)
+            {
+                DocumentRefreshUtils.RegenerateDocument(_doc);
+            }
+
+            if (_frame?.AdditionalDetailsManager?.Settings != null)
+            {
+                new AdditionalDetailsCreator(_frameManager, null).Create(_frame.AdditionalDetailsManager);
+            }
+
+            return Progress.IsShown && Progress.WasTerminatedByUser;
+        }
+
+        public void UpdateSideSegments(TotalFrame frame, bool fromProfile, bool shortUpdate)
+        {
+            UpdateSideSegments(frame, _frameManager, fromProfile, shortUpdate);
+        }
+
+        /// <summary>
+        /// Brings the end members of the frame up to date: a side without its end segment gets
+        /// one along the side of the host's profile (its line taken anew from the profile when
+        /// asked), with the join its wall makes at that end, and the members of each end are
+        /// placed as its connection sets them. On the short path, where only the ends change,
+        /// the plates are then shortened to the new ends.
+        /// </summary>
+        public void UpdateSideSegments(TotalFrame frame, WallFramingManager frameManager, bool fromProfile, bool shortUpdate)
+        {
+            frame.SideSegments ??= new List<EndFrameSegment>();
+            ProfileCurveModel profile = frameManager.FrameHostProfileCurveModel;
+            foreach (FrameSide side in new[] { FrameSide.Left, FrameSide.Right })
+            {
+                Curve sideCurve = (side == FrameSide.Left ? profile?.LeftSideCurves : profile?.RightSideCurves)?.FirstOrDefault();
+                EndFrameSegment segment = frame.GetSideSegment(side);
+                if (segment == null)
+                {
+                    if (sideCurve == null)
+                    {
+                        continue;
+                    }
+
+                    segment = new EndFrameSegment { Side = side };
+                    frame.SideSegments.Add(segment);
+                    fromProfile = true;
+                }
+
+                if (fromProfile && sideCurve != null)
+                {
+                    segment.ProfileCurve ??= new ProfileCurve();
+                    segment.ProfileCurve.SetCurve(sideCurve);
+                }
+
+                WallJoinInfo join = side == FrameSide.Left ? frameManager.WallConnectionInfo?.CoreStartInfo : frameManager.WallConnectionInfo?.CoreEndInfo;
+                if (join != null)
+                {
+                    segment.JoinType = join.WallJoinType;
+                }
+
+                if (segment.ConnectionConfig?.CustomConnection != null)
+                {
+                    new CustomJoinFramer(frameManager).UpdateSideProfileBeams(frameManager.FrameHost, frameManager.FrameHost.Document, segment,
+                        frameManager.FrameHostLevel, frame);
+                }
+            }
+
+            if (shortUpdate)
+            {
+                TopProfileUpdaterFactory.Create(frameManager, OpeningBoxes, _neededTJoinSplits, _neededTopBottomPlateSplits, SetFlangeForTop, false)
+                    .ShorthenToSide(frameManager.NeededTopProfileModel);
+                BottomProfileUpdaterFactory.Create(frame, frameManager, OpeningBoxes, _neededTJoinSplits, _neededTopBottomPlateSplits, SetFlangeForTop, false)
+                    .ShorthenToSide(frameManager.NeededBottomProfileModel);
+            }
+        }
+
+        /// <summary>
+        /// After the openings are framed the end members are placed again on the lines they have.
+        /// </summary>
+        public void ReUpdateSides(TotalFrame frame, WallFramingManager frameManager)
+        {
+            UpdateSideSegments(frame, frameManager, false, false);
+        }
+
+        /// <summary>
+        /// Where the plates split at the T joins of the frame: at the gap a joined wall leaves in
+        /// the layer and at the splits the frame records for its T joins and gaps. With the wall's
+        /// core ends given, only splits between them count.
+        /// </summary>
+        public List<SegmentSplitInfo> RecalculateNeedSplits(CoreConnectionInfo connectionInfo)
+        {
+            TotalFrame frame = _frame ?? _frameManager.Frame;
+            var splits = new List<SegmentSplitInfo>();
+            foreach (TJoinInfo tJoin in frame.TJoinsManger?.TJoins ?? new List<TJoinInfo>())
+            {
+                if (tJoin.LayerGap == null)
+                {
+                    continue;
+                }
+
+                XYZ center = tJoin.CenterSegment?.ProfileCurve?.GetStartPoint();
+                if (tJoin.LayerGap.SplitPlane == null && center != null)
+                {
+                    tJoin.LayerGap.SplitPlane = new FrameDatumPlane(_frameManager.FrameHost,
+                        Plane.CreateByNormalAndOrigin(_frameManager.FramesVectors.LeftToRight, center));
+                }
+
+                splits.Add(tJoin.LayerGap);
+            }
+
+            splits.AddRange((frame.SplitsOfFrame?.Splits ?? new List<SegmentSplitInfo>())
+                .Where(x => x.SplitReason == SplitReasons.TJoin || x.SplitReason == SplitReasons.GapInLayer));
+            if (connectionInfo?.CoreStart == null || connectionInfo.CoreEnd == null)
+            {
+                return splits.Distinct().ToList();
+            }
+
+            XYZ along = connectionInfo.CoreEnd - connectionInfo.CoreStart;
+            double length = along.GetLength();
+            return splits.Distinct().Where(x =>
+            {
+                if (x.SplitPlane == null || length < 1e-9)
+                {
+                    return true;
+                }
+
+                double position = (x.SplitPlane.FramePlane.Origin - connectionInfo.CoreStart).DotProduct(along) / length;
+                return position > 1e-9 && position < length - 1e-9;
+            }).ToList();
+        }
+
+        /// <summary>
+        /// The splits a plate update takes: those at the T joins and those the frame records for
+        /// its top and bottom plates.
+        /// </summary>
+        public void PrepareSplitInfo(CoreConnectionInfo connectionInfo)
+        {
+            _neededTJoinSplits = RecalculateNeedSplits(connectionInfo ?? _frameManager.WallConnectionInfo);
+            _neededTopBottomPlateSplits = (_frame.SplitsOfFrame?.Splits ?? new List<SegmentSplitInfo>())
+                .FindAll(x => x.SplitReason == SplitReasons.TopBottomPlateSplit);
+        }
+
+        /// <summary>
+        /// Where the wall meets another in a V at an end, the plates at that end take the join's
+        /// angle; elsewhere they take none.
+        /// </summary>
+        public void UpdateVJoinParameters(TotalFrame frame)
+        {
+            CoreConnectionInfo connection = _frameManager.WallConnectionInfo;
+            SetVJoinAngle(frame, connection?.CoreStartInfo, true);
+            SetVJoinAngle(frame, connection?.CoreEndInfo, false);
+        }
+
+        private void SetVJoinAngle(TotalFrame frame, WallJoinInfo join, bool atStart)
+        {
+            double angle = join != null && join.WallJoinType == WallJoinType.V
+                ? TopBottomVJoinExtender.RecalculateJoinAngleT(join.AngleBetweenWalls)
+                : 0;
+            var plates = frame.GetTopPlateSegments().Concat(frame.GetBottomPlateSegments(true)).Where(x => x?.ProfileCurve != null).ToList();
+            if (plates.Count == 0)
+            {
+                return;
+            }
+
+            XYZ leftToRight = _frameManager.FramesVectors.LeftToRight;
+            Func<ProfileSegment, double> position = x => x.ProfileCurve.GetStartPoint().DotProduct(leftToRight);
+            double outer = atStart ? plates.Min(position) : plates.Max(x => x.ProfileCurve.GetEndPoint().DotProduct(leftToRight));
+            foreach (ProfileSegment plate in plates)
+            {
+                double end = atStart ? position(plate) : plate.ProfileCurve.GetEndPoint().DotProduct(leftToRight);
+                if (Math.Abs(end - outer) < 1e-6)
+                {
+                    foreach (FamilyInstance beam in plate.GetAllBeams(_doc))
+                    {
+                        FramingParameterUtils.SetParameterValue(beam, atStart ? GLOBAL_PARAMETERS.V_JOIN_ANGLE_START : GLOBAL_PARAMETERS.V_JOIN_ANGLE_END, angle);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// The frame takes the profile nodes of its needed top and bottom profiles, which the
+        /// ridge studs may have changed.
+        /// </summary>
+        public void UpateProfileNodes(TotalFrame frame)
+        {
+            frame.TopProfileNodes = _frameManager.NeededTopProfileModel.ProfileNodes;
+            frame.BottomProfileNodes = _frameManager.NeededBottomProfileModel.ProfileNodes;
+        }
+
+        /// <summary>
+        /// Places the members of each T join of the frame again, clear of the boxes given.
+        /// True when the user stopped it.
+        /// </summary>
+        public bool UpdateT(List<OrientedXYZBox> openingBoxes)
+        {
+            return UpdateTJoins(_frame.TJoinsManger?.TJoins ?? new List<TJoinInfo>(), openingBoxes);
+        }
+
+        /// <summary>
+        /// Once the studs stand, the T joins whose middle line lies within a stud's width of a
+        /// stud are placed again, so their members come clear of it.
+        /// </summary>
+        public bool ReUpdateIntersectedTJoins()
+        {
+            XYZ leftToRight = _frameManager.FramesVectors.LeftToRight;
+            var studs = _frame.GetAllFrameBeams(_doc, false, false).Where(BeamCreator.IsStudForFormulas).ToList();
+            var intersected = (_frame.TJoinsManger?.TJoins ?? new List<TJoinInfo>()).Where(tJoin =>
+            {
+                XYZ center = tJoin.CenterSegment?.ProfileCurve?.GetStartPoint();
+                return center != null && studs.Any(stud =>
+                    LocationUtils.GetLocationCurveCurve(stud) is Curve line
+                    && Math.Abs((line.GetEndPoint(0) - center).DotProduct(leftToRight)) < FramingBeamUtils.GetB(stud));
+            }).ToList();
+            return UpdateTJoins(intersected, OpeningBoxes);
+        }
+
+        private bool UpdateTJoins(List<TJoinInfo> tJoins, List<OrientedXYZBox> openingBoxes)
+        {
+            foreach (TJoinInfo tJoin in tJoins)
+            {
+                if (new CustomTJoinFramer().CreateUpdate(_frameHost, _doc, _frame, tJoin, _frameManager.FrameHostLevel, openingBoxes,
+                        FrameHostProfile, tJoin.LayerGap))
+                {
+                    return true;
+                }
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// Brings only the top plates up to date with the frame's splits, written back on the host when asked.
+        /// </summary>
+        public void ShortTopPlatesUpdate(TotalFrame frame, bool persist)
+        {
+            ShortTopUpdate(frame, false, persist);
+        }
+
+        public void ShortTopCoverPlatesUpdate(TotalFrame frame, bool persist)
+        {
+            ShortTopUpdate(frame, true, persist);
+        }
+
+        public void ShortBottomPlatesUpdate(TotalFrame frame, bool persist)
+        {
+            ShortBottomUpdate(frame, false, persist);
+        }
+
+        public void ShortBottomPadUpdate(TotalFrame frame, bool persist)
+        {
+            ShortBottomUpdate(frame, true, persist);
+        }
+
+        private void ShortTopUpdate(TotalFrame frame, bool topCover, bool persist)
+        {
+            if (_frame != frame || _frameManager == null)
+            {
+                Init(frame);
+            }
+
+            PrepareSplitInfo(null);
+            TopProfileModel needed = topCover
+                ? _frameManager.GetNeededTopProfileModel(true, TmpProfileSideDataUtils.GetProfileSideData(frame, true).SideWidth)
+                : _frameManager.NeededTopProfileModel;
+            TopProfileUpdaterFactory.Create(_frameManager, OpeningBoxes, _neededTJoinSplits, _neededTopBottomPlateSplits, SetFlangeForTop, topCover)
+                .Update(topCover ? frame.GetCurrentTopCoverProfileModel() : frame.GetCurrentTopPlatesProfileModel(), needed, true, true, true, !topCover, true);
+            if (persist)
+            {
+                PersistChanges();
+            }
+        }
+
+        private void ShortBottomUpdate(TotalFrame frame, bool bottomPad, bool persist)
+        {
+            if (_frame != frame || _frameManager == null)
+            {
+                Init(frame);
+            }
+
+            PrepareSplitInfo(null);
+            BottomProfileModel needed = bottomPad ? _frameManager.GetNeededBottomProfileModel(true) : _frameManager.NeededBottomProfileModel;
+            BottomProfileUpdaterFactory.Create(frame, _frameManager, OpeningBoxes, _neededTJoinSplits, _neededTopBottomPlateSplits, SetFlangeForTop, bottomPad)
+                .UpdateBottomSegments(bottomPad ? frame.GetCurrentBottomPadProfileModel() : frame.GetCurrentBottomPlatesBottomProfileModel(), needed,
+                    true, true, true, !bottomPad, true);
+            if (persist)
+            {
+                PersistChanges();
+            }
         }
     }
 }

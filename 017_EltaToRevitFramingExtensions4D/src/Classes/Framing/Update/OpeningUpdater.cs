@@ -63,7 +63,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update
             var intersectionProvider = new ProfileIntersectionProvider(frameHostProfile.Profile, frameManager.DatumPlane);
             FrameVectors fv = frame.CommonWallFrameInfo.FrameV;
             double layerWidth = frame.GetCurrentLayerWidth();
-            bool alignWithStuds = !firstPass && frame.CommonWallFrameInfo.ToolsSettings.AutoAllignCripplesWithStuds;
+            bool alignWithStuds = !firstPass && frame.CommonWallFrameInfo.ToolsSettings.AutoAllignCripplesWithStuds == true;
 
             foreach (FrameOpening fOpening in frameOpenings ?? new List<FrameOpening>())
             {

@@ -12,8 +12,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
         public void SetSettingsToStaticFields(Document doc)
         {
             GLOBAL_SETTINGS.DISALLOW_JOINS = DissallowJoins ?? true;
-            GLOBAL_SETTINGS.MITTER_TOP_BOTTOM_PLATES = MitterTopBottomPlates;
-            GLOBAL_SETTINGS.AUTO_ALLIGN_CRIPPLES_WITH_STUDS = AutoAllignCripplesWithStuds;
+            GLOBAL_SETTINGS.MITTER_TOP_BOTTOM_PLATES = MitterTopBottomPlates ?? false;
+            GLOBAL_SETTINGS.AUTO_ALLIGN_CRIPPLES_WITH_STUDS = AutoAllignCripplesWithStuds ?? true;
             GLOBAL_SETTINGS.RIGHT_SIDE_ROTATE_TYPE = RIGHT_SIDE_ROTATE_TYPE;
             GLOBAL_SETTINGS.ALLOW_DGLR_BIGGER_THEN_STUD_SPACING = AllowFirstLastSpacingBiggerThenStudSpacing;
             GLOBAL_SETTINGS.AutomaticallyLoadTypesByNameFromLibrary = AutomaticallyLoadTypesByNameFromLibrary;

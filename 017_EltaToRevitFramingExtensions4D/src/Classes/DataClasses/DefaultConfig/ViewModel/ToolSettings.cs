@@ -36,11 +36,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 
         public bool EnableMainAssemblyAndCopiesSystem { get; set; }
 
-        public bool AutoAllignCripplesWithStuds { get; set; }
+        public bool? AutoAllignCripplesWithStuds { get; set; } = false;
 
         public bool AutoAllignCriplesWithNearestLeftStud { get; set; }
 
-        public bool MitterTopBottomPlates { get; set; }
+        public bool? MitterTopBottomPlates { get; set; } = false;
+
+        public OpeningSizeLimits OpeningSizeLimits { get; set; } = new OpeningSizeLimits();
 
         public bool ApplyMitterOffToWallToolMitterTopBottomPlates { get; set; }
 
