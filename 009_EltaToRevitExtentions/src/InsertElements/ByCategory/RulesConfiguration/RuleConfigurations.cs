@@ -65,6 +65,7 @@ namespace EltaTo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration
         Slab = 27,
         WALLattachedTO_floor = 28,
         FLOORattachedTO_roof = 29,
-        ROOFattachedTO_wall = 30
+        ROOFattachedTO_wall = 30,
+        Family = 31
     }
 }
