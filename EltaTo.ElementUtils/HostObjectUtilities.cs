@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Autodesk.Revit.DB;
 
 namespace EltaTo.ElementUtils
@@ -26,6 +27,32 @@ namespace EltaTo.ElementUtils
         public static HostObjAttributes GetHostObjectType(this Element host)
         {
             return host?.Document?.GetElement(host.GetTypeId()) as HostObjAttributes;
+        }
+
+        /// <summary>
+        /// The host bears load: a wall or floor marked structural.
+        /// </summary>
+        public static bool IsStructural(this HostObject host)
+        {
+            switch (host)
+            {
+                case Wall wall: return wall.GetParameterValueAsBooleanNotNullable(BuiltInParameter.WALL_STRUCTURAL_SIGNIFICANT);
+                case Floor floor: return floor.GetParameterValueAsBooleanNotNullable(BuiltInParameter.FLOOR_PARAM_IS_STRUCTURAL);
+                default: return false;
+            }
+        }
+
+        /// <summary>
+        /// The face the host's openings are seen in: a wall's exterior side, the top of other
+        /// hosts; null when the host gives none.
+        /// </summary>
+        public static Face GetFaceForOpeningAnalysis(this HostObject host)
+        {
+            IList<Reference> references = host is Wall
+                ? HostObjectUtils.GetSideFaces(host, ShellLayerType.Exterior)
+                : HostObjectUtils.GetTopFaces(host);
+            Reference reference = references?.FirstOrDefault();
+            return reference == null ? null : host.GetGeometryObjectFromReference(reference) as Face;
         }
     }
 }

@@ -11,5 +11,14 @@ namespace EltaTo.Geometry
         {
             return a.AngleTo(b);
         }
+
+        /// <summary>
+        /// Angle between the lines of the two vectors, whichever way each points: 0 to PI / 2.
+        /// </summary>
+        public static double GetMinAngle(this XYZ a, XYZ b)
+        {
+            double angle = a.AngleTo(b);
+            return System.Math.Min(angle, System.Math.PI - angle);
+        }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Autodesk.Revit.DB;
 
 namespace EltaTo.Geometry
@@ -27,6 +28,14 @@ namespace EltaTo.Geometry
         public static bool IsCurvesConnectedWithEndPoints(this Curve c, Curve other)
         {
             return CurveConnectionUtils.GetCurvesConnectionData(c, other, 1e-5).IsConnected;
+        }
+
+        /// <summary>
+        /// The curve's start and end.
+        /// </summary>
+        public static List<XYZ> GetEndPoints(this Curve c)
+        {
+            return new List<XYZ> { c.GetEndPoint(0), c.GetEndPoint(1) };
         }
     }
 }

@@ -11,7 +11,7 @@ namespace EltaTo.Geometry
         /// without it the point must lie between the line's ends. Null for a line parallel to the
         /// plane, a miss, or a curve that is not a line.
         /// </summary>
-        public static XYZ CurvePlaneIntersection(Curve c, Plane p, bool projection)
+        public static XYZ CurvePlaneIntersection(this Curve c, Plane p, bool projection = true)
         {
             if (c is not Line line || p == null)
                 return null;
@@ -153,11 +153,40 @@ namespace EltaTo.Geometry
         }
 
         /// <summary>
+        /// The first point where the curves cross; null when they do not.
+        /// </summary>
+        public static XYZ GetIntersectPointFirst(this Curve c1, Curve c2)
+        {
+            List<XYZ> points = c1.GetIntersectPointsReal(c2);
+            return points.Count > 0 ? points[0] : null;
+        }
+
+        /// <summary>
         /// The curves meet in any way (see IsIntersectingAnyWay).
         /// </summary>
         public static bool IsCurvesIntersectingInAnyWay(this Curve c1, Curve c2)
         {
             return IsIntersectingAnyWay(c1.Intersect(c2));
+        }
+
+        /// <summary>
+        /// The point where the two curves cross once both are moved along the plane's normal onto
+        /// the plane; null when they do not meet there.
+        /// </summary>
+        public static XYZ GetCurvesIntersectionPointOnPlane(Plane plane, Curve c1, Curve c2)
+        {
+            return GetCurvesIntersectionPoint(CurveOnPlane(plane, c1), CurveOnPlane(plane, c2), null);
+        }
+
+        private static Curve CurveOnPlane(Plane plane, Curve curve)
+        {
+            if (curve is Line line && !line.IsBound)
+            {
+                XYZ direction = line.Direction - plane.Normal * line.Direction.DotProduct(plane.Normal);
+                return direction.IsZeroLength() ? null : Line.CreateUnbound(ProjectionUtils.ProjectOnPlane(plane, line.Origin), direction.Normalize());
+            }
+
+            return curve?.CurveProjectionOnPlane(plane);
         }
     }
 }

@@ -70,7 +70,7 @@ namespace EltaTo.Geometry
         /// <summary>
         /// The distance between the points seen from above (their heights left out).
         /// </summary>
-        public static double Get2DDistance(XYZ a, XYZ b)
+        public static double Get2DDistance(this XYZ a, XYZ b)
         {
             return new XYZ(a.X - b.X, a.Y - b.Y, 0).GetLength();
         }

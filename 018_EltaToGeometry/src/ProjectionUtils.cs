@@ -8,7 +8,7 @@ namespace EltaTo.Geometry
         /// Projection of the point on the curve; a line counts as unbound (the point may fall
         /// beyond its ends), other curves take the nearest point on them.
         /// </summary>
-        public static XYZ GetPointProjected(Curve c, XYZ p)
+        public static XYZ GetPointProjected(this Curve c, XYZ p)
         {
             if (c is Line line)
             {

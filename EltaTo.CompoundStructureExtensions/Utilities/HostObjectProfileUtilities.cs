@@ -76,7 +76,7 @@ namespace EltaTo.CompoundStructureExtensions.Utilities
         /// A layer of the host's core: the first one inside the core boundary, or only among the
         /// structure layers, or the widest of them. Null when the host has no core layer.
         /// </summary>
-        public static CompoundStructureLayerInfo GetCoreLayer(HostObject host, bool onlyStructure = false, bool widest = false)
+        public static CompoundStructureLayerInfo GetCoreLayer(this HostObject host, bool onlyStructure = false, bool widest = false)
         {
             var core = GetAllLayers(host).Where(l => l.IsInCoreBoundary && l.Layer != null);
             if (onlyStructure)

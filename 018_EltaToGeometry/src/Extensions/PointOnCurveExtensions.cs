@@ -43,14 +43,6 @@ namespace EltaTo.Geometry.Extensions
         }
 
         /// <summary>
-        /// The distance between the two points seen in plan (Z left out).
-        /// </summary>
-        public static double Get2DDistance(this XYZ a, XYZ b)
-        {
-            return new XYZ(a.X, a.Y, 0).DistanceTo(new XYZ(b.X, b.Y, 0));
-        }
-
-        /// <summary>
         /// The distance of the point from the plane (never negative).
         /// </summary>
         public static double DistanceTo(this XYZ p, Plane plane)

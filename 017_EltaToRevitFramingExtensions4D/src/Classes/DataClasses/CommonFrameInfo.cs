@@ -85,6 +85,21 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses
 
         public FirstStudSpacingType FirstStudSpacingType { get; set; }
 
+        /// <summary>
+        /// Distance between neighbouring studs laid by spacing.
+        /// </summary>
+        public double SPLM { get; set; }
+
+        /// <summary>
+        /// The stud spacing (SPLM).
+        /// </summary>
+        [XmlIgnore]
+        public double Spacing
+        {
+            get => SPLM;
+            set => SPLM = value;
+        }
+
         public bool StudOnCenterIsRequiredByAllign { get; set; }
 
         /// <summary>
@@ -205,6 +220,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses
 
             StudSpacingType = wallFrame.StudSpacingType;
             FirstStudSpacingType = wallFrame.FirstStudSpacingType;
+            SPLM = wallFrame.SPLM;
             DGL1 = wallFrame.DGL1;
             DGR1 = wallFrame.DGR1;
             TopOffset = wallFrame.TopOffset;

@@ -4,6 +4,7 @@ using Autodesk.Revit.DB;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
+using EltaTo.Revit.FramingExtensions4D.Classes.Services.Search;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Selection
 {
@@ -83,6 +84,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Selection
             Frames = (Frames ?? new List<TotalFrame>())
                 .OrderByDescending(x => x?.LayerInfo?.IsInCoreBoundary == true)
                 .ToList();
+        }
+
+        /// <summary>
+        /// The frame held here that the element, by its unique id, is a member of.
+        /// </summary>
+        public TotalFrame GetFrameOfElement(string uniqueId)
+        {
+            return Frames?.FirstOrDefault(x => x != null && x.ContainsElement(uniqueId));
         }
 
         public List<FamilyInstance> GetAllFrameBeams(Document doc)

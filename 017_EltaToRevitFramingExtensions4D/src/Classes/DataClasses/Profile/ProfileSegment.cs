@@ -127,9 +127,73 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Profile
         /// </summary>
         public ProfileSegment UnCutSegment { get; set; }
 
+        /// <summary>
+        /// Takes the line and end data of the needed segment, keeping this segment's id and the
+        /// beams laid on it; the nodes it runs between change only where that is allowed.
+        /// </summary>
+        public void UpdateInfo(ProfileSegment needed, bool canChangeProfileNodes)
+        {
+            if (needed == null || ReferenceEquals(needed, this))
+            {
+                return;
+            }
+
+            ProfileCurve.SetCurve(needed.ProfileCurve.GetCurve());
+            Number = needed.Number;
+            Side = needed.Side;
+            CurveFacePlane = needed.CurveFacePlane;
+            Length = needed.Length;
+            Pitch = needed.Pitch;
+            PitchOnZPlane = needed.PitchOnZPlane;
+            RoofSlope = needed.RoofSlope;
+            StartEndAngle = needed.StartEndAngle;
+            SlopeP0 = needed.SlopeP0;
+            SlopeP1 = needed.SlopeP1;
+            SlopeP0onZPlane = needed.SlopeP0onZPlane;
+            SlopeP1onZPlane = needed.SlopeP1onZPlane;
+            LengthenAnalyticalLines0 = needed.LengthenAnalyticalLines0;
+            LengthenAnalyticalLines1 = needed.LengthenAnalyticalLines1;
+            LeftLengthen = needed.LeftLengthen;
+            RightLengthen = needed.RightLengthen;
+            LeftHalfPlane = needed.LeftHalfPlane;
+            RightHalfPlane = needed.RightHalfPlane;
+            StartFlange = needed.StartFlange;
+            EndFlange = needed.EndFlange;
+            StartFlangeType = needed.StartFlangeType;
+            EndFlangeType = needed.EndFlangeType;
+            StartIsCuttedFlange = needed.StartIsCuttedFlange;
+            EndIsCuttedByFlange = needed.EndIsCuttedByFlange;
+            StartIsCuttedByOpening = needed.StartIsCuttedByOpening;
+            EndIsCuttedByOpening = needed.EndIsCuttedByOpening;
+            IsEndLeft = needed.IsEndLeft;
+            IsEndRight = needed.IsEndRight;
+            IsTConnectionStart = needed.IsTConnectionStart;
+            IsTConnectionEnd = needed.IsTConnectionEnd;
+            JoinsToOnStart = needed.JoinsToOnStart;
+            JoinsToOnEnd = needed.JoinsToOnEnd;
+            VJoinData = needed.VJoinData;
+            SideCutOpeningConnection = needed.SideCutOpeningConnection;
+            Settings = needed.Settings;
+            AdditionalSettings = needed.AdditionalSettings;
+            if (canChangeProfileNodes)
+            {
+                LeftNodeUID = needed.LeftNodeUID;
+                RightNodeUID = needed.RightNodeUID;
+            }
+
+            if (UnCutSegment != null && needed.UnCutSegment != null)
+            {
+                UnCutSegment.UpdateInfo(needed.UnCutSegment, canChangeProfileNodes);
+            }
+            else
+            {
+                UnCutSegment = needed.UnCutSegment;
+            }
+        }
+
         public bool IsParallel(XYZ direction)
         {
-            return VectorUtils.IsParallel(ProfileCurve.GetVector(), direction);
+            return VectorUtils.AreParallel(ProfileCurve.GetVector(), direction);
         }
 
         /// <summary>

@@ -186,7 +186,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins
                         // Only the signed distance along xAxis is kept. Any sideways part of
                         // localZero is dropped here, such as the yAxis step added for
                         // AttachToNext.
-                        item.TranslationFromZeroXAxis = xAxis * zero.GetDistanceWithSign(localZero, xAxis);
+                        item.TranslationFromZeroXAxis = xAxis * zero.GetDistanceInVerctorWithSign(localZero, xAxis);
                         var yTranslation = GetYTranslation(currentGroup, fs, j);
                         item.IsExternalInternal = yTranslation.IsExternalInternal;
 
@@ -799,7 +799,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins
 
                         var localZero = GetLocalZero(previousEnd, currentGroup, previousGroupZero, zero, fs, _customConnection.Definition, i, j, previouslyAnalysedInfo);
 
-                        item.TranslationFromZeroXAxis = xAxis * zero.GetDistanceWithSign(localZero, xAxis);
+                        item.TranslationFromZeroXAxis = xAxis * zero.GetDistanceInVerctorWithSign(localZero, xAxis);
                         var yTranslation = GetYTranslation(currentGroup, fs, j);
                         item.TranslationFromXAxisToYAxis = yTranslation.TranslationToCenter;
                         item.IsExternalInternal = yTranslation.IsExternalInternal;

@@ -85,7 +85,7 @@ public class LastCenteredCalculator : FirstLastCenteredCalculatorBase, IStudsCal
             {
                 // Signed distance along the frame direction, so the line can be moved either way.
                 var changeElementStudPos =
-                    Geometry.PointUtils.GetDistanceWithSign(
+                    Geometry.PointUtils.GetDistanceInVerctorWithSign(
                         lastSegment.ProfileCurve.GetStartPoint(), newPosition, frameDir);
 
                 var newLocation = Geometry.LineUtils.MoveLine(
@@ -213,7 +213,7 @@ public class FirstCenteredCalculator :
             if (newPosition != null)
             {
                 var changeElementStudPos =
-                    Geometry.PointUtils.GetDistanceWithSign(
+                    Geometry.PointUtils.GetDistanceInVerctorWithSign(
                         firstSegment.ProfileCurve.GetStartPoint(), newPosition, frameDir );
 
                 var newLocation = Geometry.LineUtils.MoveLine(

@@ -333,7 +333,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripp
         /// </summary>
         public bool IsCutLengthValid(VerticalFrameSegment verticalSegment, CrippleInsertLineData insertLine)
         {
-            return insertLine.InsertLine.GetLength() - insertLine.TopFlange / 2 - insertLine.BottomFlange / 2 >
+            return insertLine.InsertLine.Length - insertLine.TopFlange / 2 - insertLine.BottomFlange / 2 >
                    _frame.CommonWallFrameInfo.ToolsSettings.GetMinimalDistanceWithDeleteSetting(StudType
                        .BottomCripleStud);
         }

@@ -135,7 +135,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlate
 
                 // With no direction the point does not move, so the stored offset is set to 0 to
                 // match.
-                if (vector.IsZero())
+                if (vector.IsZeroLength())
                 {
                     settingValue = 0;
                 }
