@@ -8,6 +8,7 @@ using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
 using EltaTo.Revit.InsertExtensions.Insertion;
 using EltaTo.Revit.InsertExtensions.Insertion.Inserters;
 using EltaTo.Revit.InsertExtensions.Intersections.Factories;
+using EltaTo.Revit.InsertExtensions.Model.Base;
 using EltaTo.Revit.InsertExtensions.Model.DataObjects;
 using EltaTo.Revit.InsertExtensions.Model.Interfaces;
 using Xunit;
@@ -67,11 +68,11 @@ namespace Program.Tests._006
             return new PlanarFace(Plane.CreateByNormalAndOrigin(normal, corners[0]), new List<CurveLoop> { CurveLoop.Create(edges) });
         }
 
-        /// <summary>The beam of the framing model with its four long faces (0.5 wide, 1 deep).</summary>
-        private Element SolidBeam()
+        /// <summary>A beam of the framing model along X with its four long faces (0.5 wide, 1 deep).</summary>
+        private Element SolidBeam(double from = 0, double to = 10)
         {
-            Element beam = Beam(_doc, XYZ.Zero, new XYZ(10, 0, 0));
-            XYZ a = new XYZ(0, -0.25, -1), b = new XYZ(10, -0.25, -1), c = new XYZ(10, 0.25, -1), d = new XYZ(0, 0.25, -1);
+            Element beam = Beam(_doc, new XYZ(from, 0, 0), new XYZ(to, 0, 0));
+            XYZ a = new XYZ(from, -0.25, -1), b = new XYZ(to, -0.25, -1), c = new XYZ(to, 0.25, -1), d = new XYZ(from, 0.25, -1);
             XYZ up = XYZ.BasisZ;
             beam.Geometry = new GeometryElement(new GeometryObject[]
             {
@@ -92,6 +93,19 @@ namespace Program.Tests._006
             Assert.True(instance.HandOrientation.IsAlmostEqualTo(XYZ.BasisX));
             Assert.Equal(_symbol.Id, instance.GetTypeId());
             Assert.Equal(beam.Id, detail.HostElementId);
+        }
+
+        [Fact]
+        public void ASystemOfBeamsInLineHostsEachDetailOnTheBeamItStandsOn()
+        {
+            Element first = SolidBeam(0, 10), second = SolidBeam(10, 20);
+            var system = new ElementHostSystem(new[] { Host(first), Host(second) });
+            var inserter = new SystemDetailInserter(system, new PointsLayouter(new XYZ(4, 0, -0.5), new XYZ(15, 0, -0.5)));
+
+            var details = inserter.InsertDetails(Rule(SmartDetailsTreeNodeType.PointSideRules, Location.Right)).Cast<PointDetailInsertion>().ToList();
+
+            Assert.Equal(new[] { first.Id, second.Id }, details.Select(d => d.HostElementId));
+            Assert.True(((LocationPoint)details[1].Detail.Location).Point.IsAlmostEqualTo(new XYZ(15, -0.25, -0.5)));
         }
 
         [Fact]
