@@ -3,23 +3,24 @@ using Autodesk.Revit.DB;
 namespace EltaTo.Revit.InsertExtensions.Insertion
 {
     /// <summary>
-    /// One of a family's own axes as it is placed: X its hand, Y its facing, Z its normal.
+    /// The direction a family's hand (its X axis) takes where it is placed.
     /// </summary>
     public class FamilyPlacementDatumModel
     {
-        private FamilyPlacementDatumModel(XYZ axis)
+        private FamilyPlacementDatumModel(XYZ handDirection)
         {
-            Axis = axis;
+            HandDirection = handDirection;
         }
 
-        public XYZ Axis { get; }
+        public XYZ HandDirection { get; }
 
         /// <summary>
-        /// On vertical MEP a detail turns its hand toward the element it connects to.
+        /// On vertical MEP a detail's hand runs up along the MEP curve, the direction it is given
+        /// along the host.
         /// </summary>
         public static FamilyPlacementDatumModel GetVerticalMepHand()
         {
-            return new FamilyPlacementDatumModel(XYZ.BasisX);
+            return new FamilyPlacementDatumModel(XYZ.BasisZ);
         }
     }
 }

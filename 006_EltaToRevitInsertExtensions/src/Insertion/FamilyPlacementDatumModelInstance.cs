@@ -3,40 +3,30 @@ using Autodesk.Revit.DB;
 namespace EltaTo.Revit.InsertExtensions.Insertion
 {
     /// <summary>
-    /// The axes of a family symbol placed on a face: a hosted family faces out of its host (its Y
-    /// is the face normal), any other takes the face as its work plane (its Z is the normal).
+    /// How a family symbol faces on the face it is placed on: a hosted family faces out of its
+    /// host, any other takes the face as its work plane and faces across its hand (its facing is
+    /// the face normal crossed with the hand).
     /// </summary>
     public class FamilyPlacementDatumModelInstance
     {
-        private readonly XYZ _normalAxis;
+        private readonly bool _facesAlongNormal;
 
         public FamilyPlacementDatumModelInstance(FamilySymbol familySymbol)
         {
-            _normalAxis = familySymbol?.Family?.FamilyPlacementType == FamilyPlacementType.OneLevelBasedHosted
-                ? XYZ.BasisY
-                : XYZ.BasisZ;
+            _facesAlongNormal = familySymbol?.Family?.FamilyPlacementType == FamilyPlacementType.OneLevelBasedHosted;
         }
 
         /// <summary>
-        /// The normal of the face to place the family on so that the datum's axis points along the
-        /// vector and the family's remaining axis points up: the vector itself when the datum is
-        /// the normal, else the vector turned a quarter about the vertical. For example, a work
-        /// plane based family with its hand along X needs a face whose normal is -Y.
+        /// The normal of the face to place the family on so that it faces along the vector with
+        /// its hand along the datum: the vector itself for a hosted family, else the hand crossed
+        /// with the vector. For example, a work plane based family with its hand up that must face
+        /// along X needs a face whose normal is Y.
         /// </summary>
         public XYZ GetNeededFaceNormal(XYZ vector, FamilyPlacementDatumModel datum)
         {
             XYZ direction = vector.Normalize();
-            XYZ turned = direction.CrossProduct(XYZ.BasisZ);
-            if (datum.Axis.IsAlmostEqualTo(_normalAxis) || turned.IsZeroLength())
-            {
-                return direction;
-            }
-
-            // The family's remaining axis, taken positive, is the one turned up; the sign keeps
-            // the axes right handed.
-            XYZ up = new XYZ(1, 1, 1) - datum.Axis - _normalAxis;
-            double sign = _normalAxis.DotProduct(datum.Axis.CrossProduct(up));
-            return turned.Normalize() * sign;
+            XYZ normal = datum.HandDirection.CrossProduct(direction);
+            return _facesAlongNormal || normal.IsZeroLength() ? direction : normal.Normalize();
         }
     }
 }

@@ -45,6 +45,10 @@ namespace Autodesk.Revit.Creation
             FamilyInstance instance = Place(symbol, new LocationPoint(location), null, null, StructuralType.NonStructural);
             instance.HostFace = face?.Reference;
             instance.HandOrientation = referenceDirection.Normalize();
+            // On a planar face the instance faces across its hand: the face normal crossed with the hand.
+            XYZ facing = (face as PlanarFace)?.FaceNormal.CrossProduct(instance.HandOrientation);
+            if (facing != null && !facing.IsZeroLength())
+                instance.FacingOrientation = facing.Normalize();
             return instance;
         }
 

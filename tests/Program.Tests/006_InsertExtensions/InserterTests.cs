@@ -8,6 +8,7 @@ using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
 using EltaTo.Revit.InsertExtensions.Insertion;
 using EltaTo.Revit.InsertExtensions.Insertion.Inserters;
 using EltaTo.Revit.InsertExtensions.Intersections.Factories;
+using EltaTo.Revit.InsertExtensions.Intersections.Validators;
 using EltaTo.Revit.InsertExtensions.Model.Base;
 using EltaTo.Revit.InsertExtensions.Model.DataObjects;
 using EltaTo.Revit.InsertExtensions.Model.Interfaces;
@@ -31,22 +32,20 @@ namespace Program.Tests._006
             _symbol = new FamilySymbol(_doc) { Name = "Detail", Category = Category.GetCategory(_doc, BuiltInCategory.OST_StructConnections) };
         }
 
-        /// <summary>Lays the details out at fixed points.</summary>
-        private class PointsLayouter : IDetailsLayouter
+        /// <summary>Lays the details out as given.</summary>
+        private class Layouter : IDetailsLayouter
         {
-            private readonly XYZ[] _points;
+            private readonly PointDetailInsertion[] _insertions;
 
-            public PointsLayouter(params XYZ[] points) => _points = points;
+            public Layouter(params PointDetailInsertion[] insertions) => _insertions = insertions;
 
-            public IEnumerable<PointDetailInsertion> LayoutPoints(Line layoutLine, Line arrayLine) =>
-                _points.Select(p => new PointDetailInsertion(p, false));
+            public IEnumerable<PointDetailInsertion> LayoutPoints(Line layoutLine, Line arrayLine) => _insertions;
 
             public IEnumerable<Line> LayoutLines(Line layoutLine, Line arrayLine) => new Line[0];
 
             public IEnumerable<DetailsLayout> GetDetailLayouts(Line layoutLine) => new DetailsLayout[0];
 
-            public IEnumerable<PointDetailInsertion> LayoutPointsOnFace(Line locationLine, Line arrayLine, Location searchingDirection) =>
-                LayoutPoints(locationLine, arrayLine);
+            public IEnumerable<PointDetailInsertion> LayoutPointsOnFace(Line locationLine, Line arrayLine, Location searchingDirection) => _insertions;
         }
 
         private SDRule Rule(SmartDetailsTreeNodeType type, Location location)
@@ -59,26 +58,50 @@ namespace Program.Tests._006
         }
 
         private List<DetailInsertion> Insert(Element host, SDRule rule, params XYZ[] points) =>
-            DetailInserterFactory.Create(Host(host), new PointsLayouter(points), rule).InsertDetails(rule).ToList();
+            Insert(host, rule, points.Select(p => new PointDetailInsertion(p, false)).ToArray());
 
-        private static PlanarFace Side(params XYZ[] corners)
+        private List<DetailInsertion> Insert(Element host, SDRule rule, params PointDetailInsertion[] insertions) =>
+            DetailInserterFactory.Create(Host(host), new Layouter(insertions), rule).InsertDetails(rule).ToList();
+
+        /// <summary>The box as a solid of six faces, their normals outward.</summary>
+        private static GeometryElement Box(XYZ min, XYZ max)
         {
-            var edges = corners.Select((p, i) => (Curve)Line.CreateBound(p, corners[(i + 1) % corners.Length])).ToList();
-            XYZ normal = (corners[1] - corners[0]).CrossProduct(corners[3] - corners[0]).Normalize();
-            return new PlanarFace(Plane.CreateByNormalAndOrigin(normal, corners[0]), new List<CurveLoop> { CurveLoop.Create(edges) });
+            XYZ P(string corner) => new XYZ(corner[0] == '0' ? min.X : max.X, corner[1] == '0' ? min.Y : max.Y, corner[2] == '0' ? min.Z : max.Z);
+            PlanarFace Face(params string[] corners)
+            {
+                XYZ[] points = corners.Select(P).ToArray();
+                var edges = points.Select((p, i) => (Curve)Line.CreateBound(p, points[(i + 1) % points.Length])).ToList();
+                XYZ normal = (points[1] - points[0]).CrossProduct(points[3] - points[0]).Normalize();
+                return new PlanarFace(Plane.CreateByNormalAndOrigin(normal, points[0]), new List<CurveLoop> { CurveLoop.Create(edges) });
+            }
+            var faces = new Face[]
+            {
+                Face("000", "001", "011", "010"), Face("100", "110", "111", "101"), Face("000", "100", "101", "001"),
+                Face("010", "011", "111", "110"), Face("000", "010", "110", "100"), Face("001", "101", "111", "011"),
+            };
+            XYZ size = max - min;
+            return new GeometryElement(new GeometryObject[] { new Solid(faces, null, size.X * size.Y * size.Z) });
         }
 
-        /// <summary>A beam of the framing model along X with its four long faces (0.5 wide, 1 deep).</summary>
+        /// <summary>A beam of the framing model along X with its faces (0.5 wide, 1 deep).</summary>
         private Element SolidBeam(double from = 0, double to = 10)
         {
             Element beam = Beam(_doc, new XYZ(from, 0, 0), new XYZ(to, 0, 0));
-            XYZ a = new XYZ(from, -0.25, -1), b = new XYZ(to, -0.25, -1), c = new XYZ(to, 0.25, -1), d = new XYZ(from, 0.25, -1);
-            XYZ up = XYZ.BasisZ;
-            beam.Geometry = new GeometryElement(new GeometryObject[]
-            {
-                new Solid(new Face[] { Side(a, b, b + up, a + up), Side(c, d, d + up, c + up), Side(d, c, b, a), Side(a + up, b + up, c + up, d + up) }, null, 5),
-            });
+            beam.Geometry = Box(new XYZ(from, -0.25, -1), new XYZ(to, 0.25, 0));
             return beam;
+        }
+
+        private Pipe NewPipe(XYZ start, XYZ end)
+        {
+            XYZ min = new XYZ(System.Math.Min(start.X, end.X) - 0.1, System.Math.Min(start.Y, end.Y) - 0.1, System.Math.Min(start.Z, end.Z) - 0.1);
+            XYZ max = new XYZ(System.Math.Max(start.X, end.X) + 0.1, System.Math.Max(start.Y, end.Y) + 0.1, System.Math.Max(start.Z, end.Z) + 0.1);
+            return new Pipe(_doc)
+            {
+                Category = Category.GetCategory(_doc, BuiltInCategory.OST_PipeCurves),
+                Location = new LocationCurve(Line.CreateBound(start, end)),
+                BoundingBox = new BoundingBoxXYZ { Min = min, Max = max },
+                Geometry = Box(min, max),
+            };
         }
 
         [Fact]
@@ -100,7 +123,7 @@ namespace Program.Tests._006
         {
             Element first = SolidBeam(0, 10), second = SolidBeam(10, 20);
             var system = new ElementHostSystem(new[] { Host(first), Host(second) });
-            var inserter = new SystemDetailInserter(system, new PointsLayouter(new XYZ(4, 0, -0.5), new XYZ(15, 0, -0.5)));
+            var inserter = new SystemDetailInserter(system, new Layouter(new PointDetailInsertion(new XYZ(4, 0, -0.5), false), new PointDetailInsertion(new XYZ(15, 0, -0.5), false)));
 
             var details = inserter.InsertDetails(Rule(SmartDetailsTreeNodeType.PointSideRules, Location.Right)).Cast<PointDetailInsertion>().ToList();
 
@@ -114,18 +137,13 @@ namespace Program.Tests._006
             Element beam = Beam(_doc, XYZ.Zero, new XYZ(10, 0, 0));
 
             Assert.Empty(Insert(beam, Rule(SmartDetailsTreeNodeType.PointSideRules, Location.Left), new XYZ(4, 0, -0.5)));
-            Assert.Empty(new FilteredElementCollector(_doc).OfClass(typeof(FamilyInstance)).ToElements().Where(e => e.Id != beam.Id));
+            Assert.DoesNotContain(new FilteredElementCollector(_doc).OfClass(typeof(FamilyInstance)).ToElements(), e => e.Id != beam.Id);
         }
 
         [Fact]
         public void ASplitRuleBreaksThePipeAtThePointsAndJoinsThePiecesWithFittingsOfItsType()
         {
-            var pipe = new Pipe(_doc)
-            {
-                Category = Category.GetCategory(_doc, BuiltInCategory.OST_PipeCurves),
-                Location = new LocationCurve(Line.CreateBound(XYZ.Zero, new XYZ(10, 0, 0))),
-                BoundingBox = new BoundingBoxXYZ { Min = new XYZ(0, -0.1, -0.1), Max = new XYZ(10, 0.1, 0.1) },
-            };
+            Pipe pipe = NewPipe(XYZ.Zero, new XYZ(10, 0, 0));
             SDRule rule = Rule(SmartDetailsTreeNodeType.PointHeightRules, Location.Top);
             rule.IsSplitRule = true;
 
@@ -136,6 +154,23 @@ namespace Program.Tests._006
             var pieces = new FilteredElementCollector(_doc).OfClass(typeof(Pipe)).Cast<Pipe>()
                 .Select(p => ((LocationCurve)p.Location).Curve).Select(c => (c.GetEndPoint(0).X, c.GetEndPoint(1).X)).OrderBy(x => x.Item1);
             Assert.Equal(new[] { (0.0, 3.0), (3.0, 7.0), (7.0, 10.0) }, pieces);
+        }
+
+        [Fact]
+        public void OnAnUprightPipeADetailStandsOnTheSideThatLetsItFaceTheConnectedElement()
+        {
+            Pipe pipe = NewPipe(XYZ.Zero, new XYZ(0, 0, 10));
+            SDRule rule = Rule(SmartDetailsTreeNodeType.PointSideRules, Location.Left);
+            var insertion = new PointDetailInsertion(new XYZ(0, 0, 5), false)
+            {
+                PlaceOnHostSideValidator = new ConnectedElementToSideInsertFaceValidator(XYZ.BasisX, rule, XYZ.BasisX),
+            };
+
+            var detail = (FamilyInstance)Assert.Single(Insert(pipe, rule, insertion)).Detail;
+
+            Assert.True(((LocationPoint)detail.Location).Point.IsAlmostEqualTo(new XYZ(0, 0.1, 5)));
+            Assert.True(detail.HandOrientation.IsAlmostEqualTo(XYZ.BasisZ));
+            Assert.True(detail.FacingOrientation.IsAlmostEqualTo(XYZ.BasisX));
         }
 
         [Fact]
