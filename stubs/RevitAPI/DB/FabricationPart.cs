@@ -25,6 +25,13 @@ namespace Autodesk.Revit.DB
         {
             var hanger = new FabricationPart(document) { ServiceId = button.ServiceId, Category = Category.GetCategory(document, BuiltInCategory.OST_FabricationHangers) };
             hanger.HostedInfo.HostId = hostId;
+            // The hanger stands on the host's line, the distance from the connector's end toward the other end.
+            if (connector != null && document.GetElement(hostId)?.Location is LocationCurve { Curve: Line line })
+            {
+                XYZ along = line.GetEndPoint(0).DistanceTo(connector.Origin) <= line.GetEndPoint(1).DistanceTo(connector.Origin) ? line.Direction : line.Direction.Negate();
+                hanger.Location = new LocationPoint(connector.Origin + along * distance);
+            }
+
             return hanger;
         }
 

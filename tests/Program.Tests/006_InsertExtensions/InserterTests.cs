@@ -174,6 +174,38 @@ namespace Program.Tests._006
         }
 
         [Fact]
+        public void AHangerOnAFabricationPartComesFromTheButtonOfItsOwnServiceAtThePoint()
+        {
+            var part = new FabricationPart(_doc)
+            {
+                ServiceId = 2,
+                Category = Category.GetCategory(_doc, BuiltInCategory.OST_FabricationDuctwork),
+                Location = new LocationCurve(Line.CreateBound(XYZ.Zero, new XYZ(10, 0, 0))),
+                BoundingBox = new BoundingBoxXYZ { Min = new XYZ(0, -0.5, -0.5), Max = new XYZ(10, 0.5, 0.5) },
+            };
+            part.ConnectorManager.Connectors.Insert(new Connector { Origin = XYZ.Zero, Owner = part });
+            part.ConnectorManager.Connectors.Insert(new Connector { Origin = new XYZ(10, 0, 0), Owner = part });
+            var hangerType = new FabricationPartType(_doc);
+            FabricationService Service(int id)
+            {
+                var button = new FabricationServiceButton { ServiceId = id, IsAHanger = true };
+                button.PartTypes.Add(hangerType);
+                var service = new FabricationService { ServiceId = id };
+                service.Palettes.Add(new List<FabricationServiceButton> { button });
+                return service;
+            }
+            FabricationConfiguration.GetFabricationConfiguration(_doc).Services.AddRange(new[] { Service(1), Service(2) });
+            SDRule rule = Rule(SmartDetailsTreeNodeType.PointSideRules, Location.Bottom);
+            rule.DetailSettings.FamilySymbolId = hangerType.Id;
+
+            var hanger = (FabricationPart)Assert.Single(Insert(part, rule, new XYZ(4, 0.2, 0))).Detail;
+
+            Assert.Equal(2, hanger.ServiceId);
+            Assert.Equal(part.Id, hanger.GetHostedInfo().HostId);
+            Assert.True(((LocationPoint)hanger.Location).Point.IsAlmostEqualTo(new XYZ(4, 0, 0)));
+        }
+
+        [Fact]
         public void WallJoinsWithoutGapKeepTheWallMetAtTheEndAndWithGapTheOneApart()
         {
             Wall Wall(XYZ start, XYZ end) => new Wall(_doc)

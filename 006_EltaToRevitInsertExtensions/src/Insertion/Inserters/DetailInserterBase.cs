@@ -406,7 +406,8 @@ namespace EltaTo.Revit.InsertExtensions.Insertion.Inserters
             }
 
             gk = rule;
-            // A missing or non-symbol element gives null here and fails on the next line.
+            // A missing or non-symbol element (a fabrication part type) gives null here, and there
+            // is nothing to activate.
             _familySymbol =
                 _doc.GetElement(gk.DetailSettings.FamilySymbolId) as FamilySymbol;
             _familySymbol.ActivateSymbolIfNeeded();
