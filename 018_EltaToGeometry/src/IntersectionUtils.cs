@@ -89,7 +89,7 @@ namespace EltaTo.Geometry
         /// The point where the two curves cross (within their bounds where they are bound); of
         /// several, the one nearest the point given, else the first. Null when they do not meet.
         /// </summary>
-        public static XYZ GetCurvesIntersectionPoint(Curve c1, Curve c2, XYZ nearTo)
+        public static XYZ GetCurvesIntersectionPoint(this Curve c1, Curve c2, XYZ nearTo = null)
         {
             if (c1 == null || c2 == null || c1.Intersect(c2, out IntersectionResultArray results) != SetComparisonResult.Overlap
                 || results == null || results.Size == 0)

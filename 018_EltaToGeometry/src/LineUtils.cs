@@ -43,7 +43,7 @@ namespace EltaTo.Geometry
         return null;
     }
 
-    public static Line NewLineUnbound(XYZ origin, XYZ direction)
+    public static Line NewLineUnbound(this XYZ origin, XYZ direction)
     {
         return Line.CreateUnbound(origin, direction);
     }

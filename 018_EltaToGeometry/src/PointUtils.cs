@@ -72,7 +72,7 @@ namespace EltaTo.Geometry
         /// </summary>
         public static double Get2DDistance(XYZ a, XYZ b)
         {
-            return new XYZ(a.X - b.X, a.Y - b.Y, 0).GetLength();
+            return Extensions.PointOnCurveExtensions.Get2DDistance(a, b);
         }
 
         /// <summary>

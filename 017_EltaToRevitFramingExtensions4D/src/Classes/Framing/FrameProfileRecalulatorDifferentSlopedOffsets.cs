@@ -34,7 +34,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
         /// <param name="deltaForSloped"></param>
         /// <param name="top"></param>
         /// <param name="rotateBySlope"> if is false, the angle between the TOP|BOTTOM direcion and the mentioned direcioan is considered, if is true the angle between the LEFT|Right direction and the top|bottom direction is considered.</param>
-        public void FixHackProfileCurveModelInner(TotalFrame totalWallFrame, ProfileCurveModel frameHostProfileCurveModel, List<Curve> topCurves, double deltaForSloped, bool top, bool rotateBySlope = true, bool fixLefRightSideOfProfile = true)
+        public void FixHackProfileCurveModelInner(TotalFrame totalWallFrame, ProfileCurveModel frameHostProfileCurveModel, List<Curve> topCurves, double deltaForSloped, bool top, bool rotateBySlope = true, bool useSlope = true)
         {
             // Any exception leaves topCurves and the profile model partly updated, because the
             // curves are replaced in place as the loop goes.
@@ -84,7 +84,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
                 
                 // Rejoining the outer ends to the side curves comes last, because it needs the
                 // first and last plate curves in their final positions.
-                if(fixLefRightSideOfProfile) 
+                if(useSlope) 
                     FixMostLeftRightEnds(frameHostProfileCurveModel, topCurves, top);
             }
             catch
@@ -196,8 +196,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
                 {
                     // Only the right end of the first pair is closed here. If either output is
                     // null, the curves are left unchanged.
-                    WallFramingManager.CloseTwoLines(top2, bottom2, out var toptL, out var toptB, closeInLeftEnd: false,
-                        closeInRightEnd: true);
+                    WallFramingManager.CloseTwoLines(top2, bottom2, out var toptL, out var toptB, firstOnRight: false,
+                        onRight: true);
                     if ( toptL != null && toptB != null )
                     {
                         frameHostProfileCurveModel.TopCurves[0] = toptL;
@@ -245,8 +245,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
                 {
                     // This mirrors the left-side case: only the left end of the last pair is
                     // closed.
-                    WallFramingManager.CloseTwoLines(top2, bottom2, out var toptL, out var toptB, closeInLeftEnd: true,
-                        closeInRightEnd: false);
+                    WallFramingManager.CloseTwoLines(top2, bottom2, out var toptL, out var toptB, firstOnRight: true,
+                        onRight: false);
                     if ( toptL != null && toptB != null )
                     {
                         frameHostProfileCurveModel.TopCurves[frameHostProfileCurveModel.TopCurves.Count - 1] = toptL;

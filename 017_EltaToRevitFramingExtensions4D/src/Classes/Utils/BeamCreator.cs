@@ -391,10 +391,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
 
         /// <summary>
         /// Places the member's cross-section on its line (centred across and at its origin
-        /// vertically), on the level when one is given, and records whether it faces against the
-        /// direction when one is given.
+        /// vertically); its ends stop joining, or join again, when asked; it records whether it
+        /// faces against the direction when one is given.
         /// </summary>
-        public static void SetCenterAndOtherCommonParameters(FamilyInstance beam, TotalFrame.CreateBeamSettings settings, Level level, XYZ facingDirection = null)
+        public static void SetCenterAndOtherCommonParameters(FamilyInstance beam, TotalFrame.CreateBeamSettings settings, bool? disallowJoins = null,
+            XYZ facingDirection = null)
         {
             if (beam == null)
             {
@@ -403,7 +404,16 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
 
             SetCenterParameters(beam, ZJustification.Origin);
             FramingParameterUtils.SetParameterValue(beam, GLOBAL_PARAMETERS.CENTERED, true);
-            SetReferenceLevel(beam, level);
+            if (disallowJoins == true)
+            {
+                DisallowJoins(beam);
+            }
+            else if (disallowJoins == false)
+            {
+                StructuralFramingUtils.AllowJoinAtEnd(beam, 0);
+                StructuralFramingUtils.AllowJoinAtEnd(beam, 1);
+            }
+
             if (facingDirection != null)
             {
                 SetFlipedParameter(beam, facingDirection, settings?.RotateFacingLeftToRight == true);
@@ -536,7 +546,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
         /// <summary>
         /// A member that its custom join item turns by half a turn is marked as turned.
         /// </summary>
-        public static void SetRotatedParametersSpecialCase180(FamilyInstance beam, CustomJoinItemAnalyzed item)
+        public static void SetRotatedParametersSpecialCase180(this FamilyInstance beam, CustomJoinItemAnalyzed item)
         {
             if (beam != null && item?.Item?.JoinItemDefinition != null && !SetRotate180ParameterFromCustomJoins)
             {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Features;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.CreateUpdate;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Utilities.AppDomainUtils;
@@ -28,7 +29,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 
         public bool FrameLayersByCurrentLayerProfile { get; set; }
 
-        public bool RotatePlateByHostFace { get; set; }
+        public TopBottomPlateOnFacePlaneRotation RotatePlateByHostFace { get; set; }
 
         public bool EnableFormulasForWoodElements { get; set; }
 

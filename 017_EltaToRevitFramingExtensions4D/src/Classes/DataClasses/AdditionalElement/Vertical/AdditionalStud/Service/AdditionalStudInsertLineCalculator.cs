@@ -3,7 +3,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement
     /// <summary>
     /// Works out the line on which an additional vertical stud is put into the frame.
     /// </summary>
-    public class AdditionalStudInsertLineCalculator
+    public partial class AdditionalStudInsertLineCalculator
     {
     }
 }
