@@ -3,9 +3,10 @@ using System;
 namespace EltaTo.CollectionExtensions
 {
     /// <summary>
-    /// A value that may be missing. Some(null) is the missing value too.
+    /// A value that may be missing. Some(null) is the missing value too; a repository that has
+    /// nothing to say may hand back null in its place.
     /// </summary>
-    public struct Maybe<T>
+    public class Maybe<T>
     {
         private readonly T _value;
 

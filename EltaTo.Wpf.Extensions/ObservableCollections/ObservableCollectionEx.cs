@@ -18,6 +18,26 @@ namespace EltaTo.Wpf.Extensions.ObservableCollections
         }
 
         /// <summary>
+        /// The collection's own property changes (its count, its indexer), heard from outside.
+        /// </summary>
+        public new event PropertyChangedEventHandler PropertyChanged
+        {
+            add => base.PropertyChanged += value;
+            remove => base.PropertyChanged -= value;
+        }
+
+        /// <summary>
+        /// Adds the items at the end, in their order.
+        /// </summary>
+        public void AddRange(IEnumerable<T> items)
+        {
+            foreach (var item in items)
+            {
+                Add(item);
+            }
+        }
+
+        /// <summary>
         /// Lets the handler hear the changes of every item the collection holds; an item is heard
         /// once however often this is called.
         /// </summary>

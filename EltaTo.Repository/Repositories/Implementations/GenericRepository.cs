@@ -93,6 +93,19 @@ namespace EltaTo.Repository.Repositories.Implementations
             return configuration != null ? configuration.Item : default;
         }
 
+        /// <summary>
+        /// The configuration read anew from its file in the folder ("name.xml", as a
+        /// configuration is saved under a name); default when there is no such file.
+        /// </summary>
+        public T GetConfigurationFromDisk(string name)
+        {
+            var path = GetPath();
+            if (string.IsNullOrEmpty(path) || string.IsNullOrEmpty(name))
+                return default;
+            var file = Path.Combine(path, name + ".xml");
+            return File.Exists(file) ? _fileRepFactory.Construct(file).Load() : default;
+        }
+
         private static string GetName(T item)
         {
             return (item as IConfiguration)?.ConfigurationName;

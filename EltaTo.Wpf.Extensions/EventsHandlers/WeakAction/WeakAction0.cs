@@ -19,12 +19,13 @@ namespace EltaTo.Wpf.Extensions.EventsHandlers.WeakAction
         }
 
         /// <summary>
-        /// With keepTargetAlive the action holds its target like a plain delegate, so it runs for as
-        /// long as the action is kept.
+        /// A static or anonymous method has no target worth a weak reference (a closure is held by
+        /// nothing else): the action then holds it like a plain delegate, so it runs for as long as
+        /// the action is kept.
         /// </summary>
-        public WeakAction(Action action, bool keepTargetAlive)
+        public WeakAction(Action action, bool isStaticOrAnonymousMethod)
         {
-            if (keepTargetAlive || action.Target == null)
+            if (isStaticOrAnonymousMethod || action.Target == null)
             {
                 _staticAction = action;
             }

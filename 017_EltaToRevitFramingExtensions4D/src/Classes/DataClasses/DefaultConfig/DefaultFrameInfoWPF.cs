@@ -1,5 +1,7 @@
 using System.Linq;
 using EltaTo.CommonControls.Filtering.Implementations.Persistance;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel;
 using EltaTo.Revit.FramingExtensions4D.Forms.RP;
 using EltaTo.Wpf.Extensions.ObservableCollections;
 
@@ -10,6 +12,17 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
     /// </summary>
     public class DefaultFrameInfoWPF
     {
+        /// <summary>
+        /// The controller of the opening (or joined opening) configuration the window edits; null
+        /// until such a configuration is bound.
+        /// </summary>
+        public ITemporaryOpeningConfigOrOpeningToOpeningJoinManager CC { get; set; }
+
+        /// <summary>
+        /// The controller of the window's list of configurations (pick, save, rename, delete).
+        /// </summary>
+        public IMultiConfigController FormMultiConfigController { get; set; }
+
         /// <summary>
         /// A types filter that lets every type through, for a configuration bound without one.
         /// </summary>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using Ac.Mui;
-using Localization = Ac.Mui.Localization;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
 using EltaTo.Revit.FramingExtensions4D.Forms;
 using EltaTo.Wpf.Extensions.ObservableCollections;
