@@ -1,9 +1,11 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Xml.Serialization;
 using Autodesk.Revit.DB;
 using EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportReport;
+using EltaTo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig.NamingItem;
 using EltaTo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig.NamingItem.CNCItems;
 using EltaTo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig.NamingRules;
@@ -108,6 +110,32 @@ namespace Program.Tests._017
             Assert.Equal(member.Id.Value, item.ElementIdInteger);
             Assert.Equal(". Mark - W-3. Id - " + frame.Id, item.ParentCategoryAndId);
             Assert.Same(member, item.GetProblematicElement());
+        }
+
+        [Fact]
+        public void AMarkingConfigurationIsSavedUnderItsNameAndAnOlderOneGetsTheRulesItLacked()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            var config = new MarkingConfigVM { ConfigurationName = "Walls" };
+            config.PlatesMarkingRules.ModuleMarkNamingRule = null;
+            var plateNaming = config.PlatesMarkingRules.CommonNamingRule.RuleItems;
+            plateNaming.Clear();
+            plateNaming.Add(new CNCPartNameNI());
+            plateNaming.Add(new FmSortMarkNI());
+            config.StudsMarkingRules.CommonNamingRule.PrintMembersPositions = false;
+            config.Persist("", dir);
+
+            MarkingConfigVM read;
+            using (var stream = File.OpenRead(Path.Combine(dir, "Walls.xml")))
+                read = (MarkingConfigVM)new XmlSerializer(typeof(MarkingConfigVM)).Deserialize(stream);
+            read.AddMissingConfigItems();
+
+            Assert.NotNull(read.PlatesMarkingRules.ModuleMarkNamingRule);
+            Assert.Equal(new[] { typeof(FmSortMarkNI), typeof(CNCPartNameNI) }, read.PlatesMarkingRules.CommonNamingRule.RuleItems.Select(x => x.GetType()));
+            Assert.True(read.MarkPositionMembers(CNCElementType.Wall));
+            Assert.False(read.MarkPositionMembers(CNCElementType.Stud));
+            Assert.True(read.MarkFramingMember(CNCElementType.Stud));
+            Assert.False(read.MarkFramingMember((CNCElementType)9));
         }
     }
 }
