@@ -21,6 +21,14 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
+        /// Whether the category, given by the value of its id, is one of the built-in categories.
+        /// </summary>
+        public static bool IsCategoryOneOf(long categoryId, IEnumerable<BuiltInCategory> builtInCategories)
+        {
+            return builtInCategories != null && builtInCategories.Any(x => (long)x == categoryId);
+        }
+
+        /// <summary>
         /// The built-in category of the category; INVALID for none.
         /// </summary>
         public static BuiltInCategory GetBuiltInCategory(this Category category)

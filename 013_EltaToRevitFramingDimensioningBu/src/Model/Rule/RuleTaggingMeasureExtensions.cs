@@ -1,3 +1,5 @@
+using Autodesk.Revit.DB;
+
 namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule
 {
     public static class RuleTaggingMeasureExtensions
@@ -9,6 +11,15 @@ namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule
         public static bool IsFaceOrHostPointBasedDetails(this IRuleTaggingMeasure rule)
         {
             return rule.GroupId == 1 || rule.GroupId == 2;
+        }
+
+        /// <summary>
+        /// Whether the rule's category is that of columns, structural or architectural.
+        /// </summary>
+        public static bool IsColumnCategory(this IRuleTaggingMeasure rule)
+        {
+            return rule.Category == (long)BuiltInCategory.OST_StructuralColumns
+                || rule.Category == (long)BuiltInCategory.OST_Columns;
         }
     }
 }

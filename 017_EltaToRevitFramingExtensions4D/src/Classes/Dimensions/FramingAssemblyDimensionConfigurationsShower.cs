@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Windows;
 using EltaTo.Common.UI;
 using EltaTo.Common.ValueProviders.Interfaces;
 using EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewModels.TreeViewModels;
+using EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningConfig;
 using EltaTo.Revit.FramingExtensions4D.Translation;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Dimensions
@@ -32,9 +34,31 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Dimensions
         /// </summary>
         public void ShowDimensioningConfigWindow(bool bindWindowSettings, string configurationName, out string lastSelectedConfigurationName)
         {
+            Show(bindWindowSettings, configurationName, out lastSelectedConfigurationName);
+        }
+
+        /// <summary>
+        /// The form the assembly view configuration window calls: configuration is the name of the
+        /// dimensioning template, or the dimensioning configurations of an instance with the index
+        /// of the one to open on. Null when no window could be shown, else the window's result.
+        /// </summary>
+        public bool? ShowDimensioningConfigWindow(bool bindWindowSettings, object configuration)
+        {
+            string configurationName = configuration as string;
+            if (configuration is Tuple<List<SmartAssembliesSettingsVM>, int> configurations
+                && configurations.Item2 >= 0 && configurations.Item2 < configurations.Item1.Count)
+            {
+                configurationName = configurations.Item1[configurations.Item2].ConfigurationName;
+            }
+
+            return Show(bindWindowSettings, configurationName, out _);
+        }
+
+        private static bool? Show(bool bindWindowSettings, string configurationName, out string lastSelectedConfigurationName)
+        {
             lastSelectedConfigurationName = configurationName;
             if (GetDimensioningViewModel == null)
-                return;
+                return null;
 
             var mainViewModel = GetDimensioningViewModel().Provide();
             mainViewModel.ConfigurationSelectionViewModel.ChangeInitialConfigProvider(
@@ -42,8 +66,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Dimensions
             if (bindWindowSettings)
                 ((Window)mainViewModel.View).BindWindowSettingsToFile("DimensioningConfig.xml", true, true);
 
-            mainViewModel.ShowView();
+            var result = mainViewModel.ShowView();
             lastSelectedConfigurationName = mainViewModel.ConfigurationSelectionViewModel.SelectedMeasureConfiguration?.Name ?? configurationName;
+            return result;
         }
     }
 }

@@ -9,8 +9,6 @@ using System.Text;
 namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies
 {
     using EltaTo.Repository.Configuration;
-    using EltaTo.Revit.FramingDimensioning.DimensionAndTag;
-    using EltaTo.Revit.FramingDimensioning.DimensionAndTag.Enums;
     using EltaTo.Revit.FramingExtensions4D.Classes.Dimensions;
     using EltaTo.Revit.FramingExtensions4D.Classes.Dimensions.SmartDimensionsIntegration;
     using EltaTo.Wpf.Extensions.Base;

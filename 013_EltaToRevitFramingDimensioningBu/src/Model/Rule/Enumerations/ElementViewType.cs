@@ -25,6 +25,21 @@ namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Enumerations
         LinearElevation8,
         RectangularRebarReferencingTheBar4,
         /// <summary>
+        /// The kinds of rules the smart dimensions screens tell apart: framing with its openings
+        /// and sections, curve based elements, point based elements in elevation, plan and model,
+        /// and the nearest element, reference and space.
+        /// </summary>
+        Framing,
+        Openings,
+        FramingSection,
+        CurveBased,
+        PointBasedElevation,
+        PointBasedPlain,
+        PointBasedModel,
+        NearestElements,
+        NearestReference,
+        NearestSpace,
+        /// <summary>
         /// The names the settings tabs use for ParallelSection and NearestElement.
         /// </summary>
         ParallelView = ParallelSection,

@@ -1,6 +1,4 @@
 using EltaTo.Revit.FramingExtensions4D.Classes.Dimensions.SmartDimensionsIntegration;
-using EltaTo.Revit.FramingExtensions4D.Classes.Geometry;
-using EltaTo.Revit.FramingExtensions4D.Classes.TagAdapters;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.Priority;

@@ -1,7 +1,6 @@
 using Ac.Mui;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews;
-using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Workshop;
 using EltaTo.Revit.FramingExtensions4D.Classes.XmlConfigurations;
 using EltaTo.Wpf.Extensions.Base;
 using Autodesk.Revit.DB;

@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using EltaTo.Revit.WorkshopDrawings.UserInterface.Converters.Margin;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
 

@@ -14,4 +14,10 @@ public class MeasureConfigurationWrapper : ModelWrapper<MeasureConfiguration>
     }
 
     public MeasureConfigurationSettingsWrapper Settings { get; }
+
+    public string Name
+    {
+        get => GetValue<string>();
+        set => SetValue(value);
+    }
 }

@@ -17,6 +17,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewMode
     using EltaTo.Utilities;
     using EltaTo.Utilities.AppDomainUtils;
     using EltaTo.Wpf.Extensions.Base;
+    using Localization = Ac.Mui.Localization;
 
     /// <summary>
     /// Lets the user pick a saved configuration by name; the same screen serves dimensioning, sheet

@@ -10,7 +10,6 @@ using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Converters;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Model;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Model.Configurations;
-using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.UI.TreeConfiguration.Nodes;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
 using Ac.Mui;
@@ -186,7 +185,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs
             set { _configurationName = value; }
         }
 
-        public ConfigurationGroup ConfigurationGroup { get; set; } = new ConfigurationGroup();
+        public Model.Configurations.ConfigurationGroup ConfigurationGroup { get; set; } = new Model.Configurations.ConfigurationGroup();
 
         private string _elementCategory;
         public string ElementCategory
