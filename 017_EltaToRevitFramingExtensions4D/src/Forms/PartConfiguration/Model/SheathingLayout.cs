@@ -323,12 +323,12 @@ public class SheathingLayout:UiGroupCaption
         get
         {
             // This converts older settings. While the stored value still needs migration, the type
-            // is derived from TryToMergeParts: true gives Standard and false gives DoNotMerge. The
+            // is derived from TryToMergeParts: true gives HorizontalFirstVerticalSecond, false NoMerge. The
             // result is cached in the field, so later changes to TryToMergeParts no longer affect
             // it.
             if (_partMergeType.IsMigrationRequired())
             {
-                _partMergeType = TryToMergeParts ? PartMergeType.Standard : PartMergeType.DoNotMerge;
+                _partMergeType = TryToMergeParts ? PartMergeType.HorizontalFirstVerticalSecond : PartMergeType.NoMerge;
             }
             return _partMergeType;
         }

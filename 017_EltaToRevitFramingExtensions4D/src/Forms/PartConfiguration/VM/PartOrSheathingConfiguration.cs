@@ -3,7 +3,6 @@ using EltaTo.Repository.Configuration;
 using EltaTo.Repository.Configuration.Interfaces;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
 using EltaTo.Revit.FramingExtensions4D.Classes.Parts.Sheathing;
-using EltaTo.Revit.FramingExtensions4D.Forms.Configurations.Sheathing;
 using EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.Model;
 using EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.SheetingDimensions;
 using EltaTo.Revit.FramingExtensions4D.Frame.Layers;

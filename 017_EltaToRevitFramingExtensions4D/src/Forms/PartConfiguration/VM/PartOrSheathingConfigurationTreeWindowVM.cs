@@ -4,8 +4,6 @@ using EltaTo.CommonControls.UI.TreeConfiguration.Classes;
 using EltaTo.CommonControls.UI.TreeConfiguration.Classes.Interfaces;
 using EltaTo.Repository.Configuration;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
-using EltaTo.Revit.FramingExtensions4D.DEBUG;
-using EltaTo.Revit.FramingExtensions4D.FramingBuilding.FramePart;
 using EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.Tabs;
 using EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.Tabs.Cnc;
 using EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.Tabs.F;
@@ -40,7 +38,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
         {
             get
             {
-                if (GLOBAL_STATE.FRAME_HOST_TYPE == HostTypeE.Floor)
+                if (GLOBAL_STATE.FRAME_HOST_TYPE == Classes.DataClasses.FrameHostType.FloorFrame)
                 {
                     return GLOBAL_STATE.IsSteelTool() ? "pack://application:,,,/EltaTo.Revit.FramingExtensions4D;component\\Forms\\PartConfiguration\\Resources\\NonSheathingParts\\ImagesFloorMetal\\Tree\\" : "pack://application:,,,/EltaTo.Revit.FramingExtensions4D;component\\Forms\\PartConfiguration\\Resources\\NonSheathingParts\\ImagesFloorWood\\Tree\\";
                 }
@@ -58,7 +56,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
         {
             get
             {
-                if (GLOBAL_STATE.FRAME_HOST_TYPE == HostTypeE.Floor)
+                if (GLOBAL_STATE.FRAME_HOST_TYPE == Classes.DataClasses.FrameHostType.FloorFrame)
                 {
                     return GLOBAL_STATE.IsSteelTool() ? "pack://application:,,,/EltaTo.Revit.FramingExtensions4D;component\\Forms\\PartConfiguration\\Resources\\ImagesFloorMetal\\Tree\\" : "pack://application:,,,/EltaTo.Revit.FramingExtensions4D;component\\Forms\\PartConfiguration\\Resources\\ImagesFloorWood\\Tree\\";
                 }
@@ -101,7 +99,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
             {
                 // For floors the L, V and T connection nodes and the inner start-end tab start
                 // hidden. Only OPEN_ALL_TREE overrides this.
-                if (GLOBAL_STATE.FRAME_HOST_TYPE == HostTypeE.Floor && !GLOBAL_SETTINGS.OPEN_ALL_TREE)
+                if (GLOBAL_STATE.FRAME_HOST_TYPE == Classes.DataClasses.FrameHostType.FloorFrame && !GLOBAL_SETTINGS.OPEN_ALL_TREE)
                 {
                     isVisibleTreeOrTab = false;
                 }

@@ -4,7 +4,6 @@ using EltaTo.Repository.Configuration.Interfaces;
 using EltaTo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.CncNailing;
 using EltaTo.Revit.FramingExtensions4D.Classes.Parts.Split.Modify;
 using EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.Model;
-using EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.Model.OpeningLayerSettings;
 using EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.SheetingDimensions;
 using EltaTo.SplitExtentions.View;
 using Autodesk.Revit.UI;

@@ -75,7 +75,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.View
 
         public event PropertyChangedEventHandler? PropertyChanged;
 
-        protected void OnPropertyChanged(string name)
+        protected void OnPropertyChanged([System.Runtime.CompilerServices.CallerMemberName] string name = null)
         {
             PropertyChangedEventHandler? handler = PropertyChanged;
             if (handler != null)

@@ -18,6 +18,8 @@ namespace EltaTo.Revit.Extentions.Common.Controls.Modify2MenuCommands.Orientatio
             _defaultValue = defaultValue;
         }
 
+        public string Key => _key;
+
         public string Description => Localization.GetString(_key, _defaultValue);
     }
 }

@@ -3,7 +3,7 @@ using EltaTo.CommonControls.Filtering.Implementations.Persistance;
 using EltaTo.Revit.FramingExtensions4D.Forms.RP;
 using EltaTo.Wpf.Extensions.ObservableCollections;
 
-namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
+namespace EltaTo.Revit.FramingExtensions4D.Forms
 {
     /// <summary>
     /// The view models of all tabs of the configuration window, made from one frame configuration.
