@@ -65,6 +65,11 @@ namespace EltaTo.ElementExtentions
         /// </summary>
         public List<DocumentInfo> LinkedDocumentsInfo { get; set; } = new List<DocumentInfo>();
 
+        /// <summary>
+        /// The project first, then the linked models.
+        /// </summary>
+        public List<DocumentInfo> AllDocuments => new[] { CurrentProjectDocumentInfo }.Concat(LinkedDocumentsInfo).ToList();
+
         private Transaction _transaction;
         private SubTransaction _subTransaction;
 

@@ -13,5 +13,13 @@ namespace EltaTo.ElementUtils
         {
             return fi.GetSubComponentIds().Select(id => fi.Document.GetElement(id)).Where(x => x != null).ToList();
         }
+
+        /// <summary>
+        /// The direction the instance faces (for a beam: across it, to its front side).
+        /// </summary>
+        public static XYZ GetFacingOrientation(this FamilyInstance fi)
+        {
+            return fi.FacingOrientation;
+        }
     }
 }

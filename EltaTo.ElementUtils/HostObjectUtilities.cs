@@ -23,7 +23,7 @@ namespace EltaTo.ElementUtils
         /// <summary>
         /// The type of the host (a wall, floor or roof type); null when it has none.
         /// </summary>
-        public static HostObjAttributes GetHostObjectType(Element host)
+        public static HostObjAttributes GetHostObjectType(this Element host)
         {
             return host?.Document?.GetElement(host.GetTypeId()) as HostObjAttributes;
         }

@@ -182,5 +182,39 @@ namespace EltaTo.ElementUtils
                 return string.Empty;
             return element.Document?.GetElement(typeId).GetParameterValueString(name) ?? string.Empty;
         }
+
+        /// <summary>
+        /// The number in the built-in parameter; 0 when the element has none or it has no value.
+        /// </summary>
+        public static double GetParameterValueAsDoubleNotNullable(Element element, BuiltInParameter builtInParameter)
+        {
+            var parameter = GetParameter(element, builtInParameter);
+            return parameter == null || !parameter.HasValue ? 0 : parameter.AsDouble();
+        }
+
+        /// <summary>
+        /// The yes/no built-in parameter as a bool; false when the element has none.
+        /// </summary>
+        public static bool GetParameterValueAsBooleanNotNullable(Element element, BuiltInParameter builtInParameter)
+        {
+            return ElementRelationsExtensions.GetParameterValueAsBooleanNotNullable(element, builtInParameter);
+        }
+
+        /// <summary>
+        /// The element, or else its type, has a parameter of that name.
+        /// </summary>
+        public static bool HasParameterInstanceOrType(Element element, string name)
+        {
+            var instance = false;
+            return element?.GetParameter_InstanceOrType(name, ref instance) != null;
+        }
+
+        /// <summary>
+        /// The element itself has a parameter of that name.
+        /// </summary>
+        public static bool HasParameter(this Element element, string name)
+        {
+            return GetParameter(element, name) != null;
+        }
     }
 }

@@ -122,5 +122,85 @@ namespace EltaTo.ElementUtils
                 uiDoc.ShowElements(ids);
             }
         }
+
+        /// <summary>
+        /// The selected elements that the filter allows (all of them without a filter).
+        /// </summary>
+        public static List<Element> GetElementsFromSelection(this UIDocument uiDoc, ISelectionFilter filter = null)
+        {
+            return GetSelectionElements(uiDoc).Where(element => filter == null || filter.AllowElement(element)).ToList();
+        }
+
+        /// <summary>
+        /// Asks the user to pick elements one at a time until count are picked (any number when
+        /// count is 0) or the pick is ended with Escape. An element picked again is skipped unless
+        /// allowRepeatedPick is set. Null when nothing is picked, or when count is set and the
+        /// picks fall short of it.
+        /// </summary>
+        public static List<Element> PromptUserToSelectInModelMultiEscape(UIDocument uiDoc, ObjectType objectType, ISelectionFilter filter, string prompt, bool clearSelectionAfterPick, int count, bool allowRepeatedPick = false)
+        {
+            var picked = new List<Element>();
+            while (count <= 0 || picked.Count < count)
+            {
+                Element element = PromptUserToSelectInModel(uiDoc, objectType, filter, prompt, clearSelectionAfterPick);
+                if (element == null)
+                {
+                    break;
+                }
+                if (allowRepeatedPick || picked.All(p => p.Id != element.Id))
+                {
+                    picked.Add(element);
+                }
+            }
+            return picked.Count == 0 || (count > 0 && picked.Count < count) ? null : picked;
+        }
+
+        /// <summary>
+        /// The selected family instances that the filter allows; when there are none, the user is
+        /// asked to pick some. Empty when the pick is cancelled.
+        /// </summary>
+        public static List<FamilyInstance> GetSelectedFamilyInstancesOrPrompt(UIDocument uiDoc, ISelectionFilter filter, string prompt)
+        {
+            var selected = GetElementsFromSelection(uiDoc, filter).OfType<FamilyInstance>().ToList();
+            if (selected.Any())
+            {
+                return selected;
+            }
+            try
+            {
+                return uiDoc.Selection.PickObjects(ObjectType.Element, filter, prompt)
+                    .Select(reference => uiDoc.Document.GetElement(reference))
+                    .OfType<FamilyInstance>()
+                    .ToList();
+            }
+            catch (OperationCanceledException)
+            {
+                return new List<FamilyInstance>();
+            }
+        }
+
+        /// <summary>
+        /// Asks the user to pick one object (an element, face, edge...) of the active document;
+        /// null when the pick is cancelled.
+        /// </summary>
+        public static Reference PromptUserToSelectAndGetReference(UIApplication uiApp, ObjectType objectType, ISelectionFilter filter, string prompt)
+        {
+            try
+            {
+                return uiApp.ActiveUIDocument.Selection.PickObject(objectType, filter, prompt);
+            }
+            catch (OperationCanceledException)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// As the overload for a document, in the application's active document.
+        /// </summary>
+        public static Element PromptUserToSelectInModel(UIApplication uiApp, ObjectType objectType, ISelectionFilter filter, string prompt, bool clearSelectionAfterPick = true)
+        {
+            return PromptUserToSelectInModel(uiApp.ActiveUIDocument, objectType, filter, prompt, clearSelectionAfterPick);
+        }
     }
 }

@@ -62,5 +62,17 @@ namespace EltaTo.Geometry
     {
       return box == null ? null : new Outline(box.Min, box.Max);
     }
+
+    /// <summary>
+    /// Orders two corner points coordinate by coordinate, so that min holds the smallest and max
+    /// the largest of each.
+    /// </summary>
+    public static void FixBBoxMinMax(ref XYZ min, ref XYZ max)
+    {
+      XYZ a = min;
+      XYZ b = max;
+      min = new XYZ(System.Math.Min(a.X, b.X), System.Math.Min(a.Y, b.Y), System.Math.Min(a.Z, b.Z));
+      max = new XYZ(System.Math.Max(a.X, b.X), System.Math.Max(a.Y, b.Y), System.Math.Max(a.Z, b.Z));
+    }
   }
 }

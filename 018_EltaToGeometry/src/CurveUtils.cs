@@ -1,3 +1,5 @@
+using System.Linq;
+using EltaTo.Geometry.Extensions;
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
 
@@ -113,6 +115,160 @@ namespace EltaTo.Geometry
         public static int CloserEndToPoint(this Curve c, XYZ point)
         {
             return c.GetEndPoint(1).DistanceTo(point) < c.GetEndPoint(0).DistanceTo(point) ? 1 : 0;
+        }
+
+        public static Curve LenthenCurve(Curve c, double atStart, double atEnd)
+        {
+            return Extensions.CurveChainExtensions.LenthenCurve(c, atStart, atEnd);
+        }
+
+        /// <summary>
+        /// The curve turned, if needed, so that it runs along the direction (start to end).
+        /// </summary>
+        public static Curve MakeCurveGoDirection(this Curve c, XYZ direction)
+        {
+            return VectorUtils.GetVectorOfCurve(c).DotProduct(direction) < 0 ? c.CreateReversed() : c;
+        }
+
+        /// <summary>
+        /// The start and end point of the curve.
+        /// </summary>
+        public static List<XYZ> GetEndPoints(this Curve c)
+        {
+            return new List<XYZ> { c.GetEndPoint(0), c.GetEndPoint(1) };
+        }
+
+        /// <summary>
+        /// The end points of all curves, in curve order; with removeDuplicates a point shared by
+        /// curves is given once.
+        /// </summary>
+        public static List<XYZ> GetEndPoints(this List<Curve> curves, bool removeDuplicates)
+        {
+            return GetPointsOfCurves(curves, removeDuplicates, false, false, false);
+        }
+
+        /// <summary>
+        /// The points of the curves, in curve order: start and end points, or only the starts or
+        /// only the ends; addMiddlePoints adds each curve's middle after its ends; removeDuplicates
+        /// gives a shared point once.
+        /// </summary>
+        public static List<XYZ> GetPointsOfCurves(List<Curve> curves, bool removeDuplicates, bool onlyStartPoints, bool onlyEndPoints, bool addMiddlePoints)
+        {
+            var points = new List<XYZ>();
+            foreach (Curve c in curves ?? new List<Curve>())
+            {
+                if (!onlyEndPoints)
+                    points.Add(c.GetEndPoint(0));
+                if (!onlyStartPoints)
+                    points.Add(c.GetEndPoint(1));
+                if (addMiddlePoints)
+                    points.Add(GetMiddlePointOfCurve(c));
+            }
+            if (!removeDuplicates)
+                return points;
+
+            var distinct = new List<XYZ>();
+            foreach (XYZ p in points)
+            {
+                if (!distinct.Any(d => d.IsTwoPointsEqualByDoubleComparison(p)))
+                    distinct.Add(p);
+            }
+            return distinct;
+        }
+
+        /// <summary>
+        /// One line between the two points of the curves' ends that lie farthest apart; null when
+        /// there are no curves.
+        /// </summary>
+        public static Line ConnectToOneLineByMostDistantPoints(List<Curve> curves)
+        {
+            var farthest = GetPointsOfCurves(curves, true, false, false, false).GetMostDistantTwoPoints();
+            return farthest == null ? null : Line.CreateBound(farthest[0], farthest[1]);
+        }
+
+        /// <summary>
+        /// The curve equals one of the curves, in either direction.
+        /// </summary>
+        public static bool IsCurvesEqualAnyDirection(Curve c, List<Curve> curves)
+        {
+            return curves != null && curves.Any(x => c.AreEqualInAnyDirection(x));
+        }
+
+        /// <summary>
+        /// The curves with repeats left out (equal in either direction), first ones kept.
+        /// </summary>
+        public static List<Curve> RemoveEqualCurvesAnyDirection(this List<Curve> curves)
+        {
+            var result = new List<Curve>();
+            foreach (Curve c in curves)
+            {
+                if (!IsCurvesEqualAnyDirection(c, result))
+                    result.Add(c);
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// The point lies on the curve (within 1e-6).
+        /// </summary>
+        public static bool IsPointOnCurve(this Curve c, XYZ p)
+        {
+            return IsOnCurve(c, p, 1e-6);
+        }
+
+        /// <summary>
+        /// The point lies on the curve but is not one of its end points.
+        /// </summary>
+        public static bool IsOnCurveAndNotEndPoint(this Curve c, XYZ p)
+        {
+            return IsPointOnCurve(c, p)
+                && !c.GetEndPoint(0).IsTwoPointsEqualByDoubleComparison(p)
+                && !c.GetEndPoint(1).IsTwoPointsEqualByDoubleComparison(p);
+        }
+
+        /// <summary>
+        /// The curves share an end point.
+        /// </summary>
+        public static bool AreConnected(this Curve c, Curve other)
+        {
+            return c.GetEndPoints().Any(p => other.GetEndPoints().Any(o => o.IsTwoPointsEqualByDoubleComparison(p)));
+        }
+
+        /// <summary>
+        /// Both curves have an end point at the point.
+        /// </summary>
+        public static bool AreConnectedInEndPoint(this Curve c, Curve other, XYZ point)
+        {
+            return c.GetEndPoints().Any(p => p.IsTwoPointsEqualByDoubleComparison(point))
+                && other.GetEndPoints().Any(p => p.IsTwoPointsEqualByDoubleComparison(point));
+        }
+
+        /// <summary>
+        /// The curves' chords run in the same or the opposite direction.
+        /// </summary>
+        public static bool AreParallel(this Curve c, Curve other)
+        {
+            return VectorUtils.GetVectorOfCurve(c).AreParallel(VectorUtils.GetVectorOfCurve(other));
+        }
+
+        /// <summary>
+        /// Where the curves meet: the crossing points, or for curves lying along each other the
+        /// end points of each that lie on the other.
+        /// </summary>
+        public static List<XYZ> GetIntersectPoints(this Curve c, Curve other)
+        {
+            var points = c.GetIntersectPointsReal(other);
+            if (points.Count == 0 && IsIntersectingAlong(c.Intersect(other)))
+            {
+                points.AddRange(c.GetEndPoints().Where(p => IsPointOnCurve(other, p)));
+                points.AddRange(other.GetEndPoints().Where(p => IsPointOnCurve(c, p) && !points.Any(q => q.IsTwoPointsEqualByDoubleComparison(p))));
+            }
+            return points;
+        }
+
+        private static bool IsIntersectingAlong(SetComparisonResult result)
+        {
+            return result == SetComparisonResult.Subset || result == SetComparisonResult.Superset || result == SetComparisonResult.Equal;
         }
     }
 }

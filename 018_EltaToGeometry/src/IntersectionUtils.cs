@@ -134,5 +134,23 @@ namespace EltaTo.Geometry
         {
             return IsIntersectingAnyWay(c1.Intersect(c2));
         }
+
+        /// <summary>
+        /// Point where the line meets the plane (see the overload without a reference point); a line
+        /// meets a plane once, so the reference point does not change the answer.
+        /// </summary>
+        public static XYZ CurvePlaneIntersection(Curve c, Plane p, XYZ referencePoint, bool projection)
+        {
+            return CurvePlaneIntersection(c, p, projection);
+        }
+
+        /// <summary>
+        /// Point where the line meets the plane between its ends; null when it meets it only when
+        /// extended.
+        /// </summary>
+        public static XYZ LinePlaneIntersectionRealNotProjection(Plane p, Line line)
+        {
+            return CurvePlaneIntersection(line, p, false);
+        }
     }
 }

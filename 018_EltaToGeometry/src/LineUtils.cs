@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Autodesk.Revit.DB;
 using EltaTo.Geometry.Extensions;
 
@@ -193,6 +195,101 @@ namespace EltaTo.Geometry
       var start = moveStart ? point : line.GetEndPoint(0);
       var end = moveStart ? line.GetEndPoint(1) : point;
       return start.DistanceTo(end) < 1e-9 ? null : Line.CreateBound(start, end);
+    }
+
+    /// <summary>
+    /// A line from the point to the end point, bound or unbound (then through both points).
+    /// </summary>
+    public static Line NewLine(this XYZ start, XYZ end, bool bound)
+    {
+      return bound ? NewLineBound(start, end) : NewLineUnbound(start, end - start);
+    }
+
+    /// <summary>
+    /// The line cut back at the plane it crosses: the part on the side of the start point is kept,
+    /// or with keepStart false the part on the side of the end. A line that does not cross the
+    /// plane is returned as it is.
+    /// </summary>
+    public static Line TrimLineToPlane(Line line, Plane plane, bool keepStart)
+    {
+      XYZ n = plane.Normal;
+      double d0 = n.DotProduct(line.GetEndPoint(0) - plane.Origin);
+      double d1 = n.DotProduct(line.GetEndPoint(1) - plane.Origin);
+      if (d0 * d1 >= 0 || System.Math.Abs(d0 - d1) < 1e-9)
+      {
+        return line;
+      }
+      XYZ crossing = line.GetEndPoint(0) + (line.GetEndPoint(1) - line.GetEndPoint(0)) * (d0 / (d0 - d1));
+      return keepStart ? NewLineBound(line.GetEndPoint(0), crossing) : NewLineBound(crossing, line.GetEndPoint(1));
+    }
+
+    /// <summary>
+    /// The start and end points of all curves, in curve order.
+    /// </summary>
+    public static List<XYZ> GetPointsOfCurves(List<Curve> curves)
+    {
+      return CurveUtils.GetPointsOfCurves(curves, false, false, false, false);
+    }
+
+    /// <summary>
+    /// The start and end point of the line.
+    /// </summary>
+    public static List<XYZ> GetPointsOfLine(Line line)
+    {
+      return new List<XYZ> { line.GetEndPoint(0), line.GetEndPoint(1) };
+    }
+
+    /// <summary>
+    /// Every point lies on the (bound) line.
+    /// </summary>
+    public static bool IsAllPointsInLine(Line line, List<XYZ> points)
+    {
+      return line != null && points.All(p => line.IsOnCurve(p, 1e-6));
+    }
+
+    /// <summary>
+    /// The shortest line the host accepts (the document's short curve tolerance; without a
+    /// document the host's usual 1/256 ft) from the point along the direction.
+    /// </summary>
+    public static Line GetLineOfMinimalLength(Document doc, XYZ start, XYZ direction)
+    {
+      return NewLineBound(start, start + direction.Normalize() * GetShortCurveTolerance(doc) * 2);
+    }
+
+    /// <summary>
+    /// The shortest line the host accepts along the direction, with the point in its middle.
+    /// </summary>
+    public static Line GetLineOfMinimalLengthFromMidPoint(Document doc, XYZ middle, XYZ direction)
+    {
+      XYZ half = direction.Normalize() * GetShortCurveTolerance(doc);
+      return NewLineBound(middle - half, middle + half);
+    }
+
+    /// <summary>
+    /// The stretch both curves share along the direction, both flattened onto the plane of the
+    /// normal through the first curve's start; null when they share none.
+    /// </summary>
+    public static Line GetCommonLine(Curve first, Curve second, XYZ normal, XYZ direction)
+    {
+      XYZ origin = first.GetEndPoint(0);
+      XYZ along = direction.Normalize();
+      XYZ Flat(XYZ p) => p - normal.Normalize() * normal.Normalize().DotProduct(p - origin);
+      double a0 = along.DotProduct(Flat(first.GetEndPoint(0)) - origin);
+      double a1 = along.DotProduct(Flat(first.GetEndPoint(1)) - origin);
+      double b0 = along.DotProduct(Flat(second.GetEndPoint(0)) - origin);
+      double b1 = along.DotProduct(Flat(second.GetEndPoint(1)) - origin);
+      double from = System.Math.Max(System.Math.Min(a0, a1), System.Math.Min(b0, b1));
+      double to = System.Math.Min(System.Math.Max(a0, a1), System.Math.Max(b0, b1));
+      if (to - from < 1e-9)
+      {
+        return null;
+      }
+      return NewLineBound(origin + along * from, origin + along * to);
+    }
+
+    private static double GetShortCurveTolerance(Document doc)
+    {
+      return doc?.Application?.ShortCurveTolerance ?? 1.0 / 256.0;
     }
   }
 }

@@ -74,5 +74,22 @@ namespace EltaTo.Geometry
             location.Curve = curve;
             return true;
         }
+
+        /// <summary>
+        /// A copy of the element's location curve, free to change without moving the element;
+        /// null when the element is not placed by a curve.
+        /// </summary>
+        public static Curve GetLocationCurveCurveAsCopy(this Element element)
+        {
+            return GetLocationCurveCurve(element)?.Clone();
+        }
+
+        /// <summary>
+        /// The element's location as a location curve; null for other locations.
+        /// </summary>
+        public static LocationCurve GetLocationCurve(this Element element)
+        {
+            return element?.Location as LocationCurve;
+        }
     }
 }

@@ -46,5 +46,38 @@ namespace EltaTo.Geometry
         {
             return Plane.CreateByOriginAndBasis(origin, basisX.Normalize(), basisY.Normalize());
         }
+
+        /// <summary>
+        /// The point moved along the plane's normal onto the plane.
+        /// </summary>
+        public static XYZ PointProjectionOnPlane(this Plane plane, XYZ p)
+        {
+            return ProjectionUtils.ProjectOnPlane(plane, p);
+        }
+
+        /// <summary>
+        /// Distance of the point from the plane (not signed).
+        /// </summary>
+        public static double DistanceToPlane(Plane plane, XYZ point)
+        {
+            return System.Math.Abs(plane.Normal.Normalize().DotProduct(point - plane.Origin));
+        }
+
+        /// <summary>
+        /// Both ends of the curve lie on the plane within the tolerance.
+        /// </summary>
+        public static bool IsCurveOnPlane(Plane plane, Curve curve, double tolerance)
+        {
+            return DistanceToPlane(plane, curve.GetEndPoint(0)) <= tolerance && DistanceToPlane(plane, curve.GetEndPoint(1)) <= tolerance;
+        }
+
+        /// <summary>
+        /// Point where the line between the two points meets the plane; null when it misses it
+        /// between them.
+        /// </summary>
+        public static XYZ LinePlaneIntersection(this Plane plane, XYZ start, XYZ end)
+        {
+            return IntersectionUtils.CurvePlaneIntersection(Line.CreateBound(start, end), plane, false);
+        }
     }
 }

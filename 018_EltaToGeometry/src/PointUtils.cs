@@ -104,5 +104,28 @@ namespace EltaTo.Geometry
             };
             return new Solid(faces, null, Math.PI * radius * radius * height);
         }
+
+        /// <summary>
+        /// The points ordered along direction, lowest first.
+        /// </summary>
+        public static List<XYZ> SortPointsInDirection(List<XYZ> points, XYZ direction)
+        {
+            return Extensions.PointExtensions.SortPointsInDirection(points, direction);
+        }
+
+        /// <summary>
+        /// The point lies on the side of the plane its normal points to, farther than the
+        /// tolerance; with includeOnPlane a point on the plane (within the tolerance) counts too.
+        /// </summary>
+        public static bool IsPointInFrontOfPlaneByNormal(this XYZ point, Plane plane, bool includeOnPlane, double tolerance)
+        {
+            double signedDistance = plane.Normal.Normalize().DotProduct(point - plane.Origin);
+            return includeOnPlane ? signedDistance >= -tolerance : signedDistance > tolerance;
+        }
+
+        public static bool IsTwoPointsEqual(XYZ a, XYZ b)
+        {
+            return a.IsTwoPointsEqual(b);
+        }
     }
 }

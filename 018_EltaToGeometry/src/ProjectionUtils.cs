@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Autodesk.Revit.DB;
 
 namespace EltaTo.Geometry
@@ -57,6 +59,38 @@ namespace EltaTo.Geometry
         public static XYZ PointProjectionOnPlane(Plane plane, XYZ p)
         {
             return ProjectOnPlane(plane, p);
+        }
+
+        /// <summary>
+        /// Foot of the perpendicular from the point on the curve, a line taken as unbound.
+        /// </summary>
+        public static XYZ GetPointProjectedPerpendicular(Curve c, XYZ p)
+        {
+            return GetPointProjected(c, p);
+        }
+
+        /// <summary>
+        /// Each curve projected onto the plane; curves that project to nothing (square to the
+        /// plane) are left out.
+        /// </summary>
+        public static List<Curve> CurvesProjectionOnPlane(Plane plane, List<Curve> curves)
+        {
+            return curves?.Select(c => c.CurveProjectionOnPlane(plane)).Where(c => c != null).ToList();
+        }
+
+        /// <summary>
+        /// The part of the second line that the first line covers when projected on it; null when
+        /// they do not overlap.
+        /// </summary>
+        public static Line LineProjectationOnLine(Curve line, Curve onLine)
+        {
+            XYZ origin = onLine.GetEndPoint(0);
+            XYZ direction = (onLine.GetEndPoint(1) - origin).Normalize();
+            double a0 = direction.DotProduct(line.GetEndPoint(0) - origin);
+            double a1 = direction.DotProduct(line.GetEndPoint(1) - origin);
+            double from = System.Math.Max(System.Math.Min(a0, a1), 0);
+            double to = System.Math.Min(System.Math.Max(a0, a1), onLine.GetEndPoint(1).DistanceTo(origin));
+            return to - from < 1e-9 ? null : Line.CreateBound(origin + direction * from, origin + direction * to);
         }
     }
 }

@@ -34,7 +34,7 @@ namespace EltaTo.Geometry
         /// The curve's vector turned, if needed, to the positive direction: positive X, or for a
         /// vector across X positive Y, or for a vertical one positive Z.
         /// </summary>
-        public static XYZ GetVectorOfCurveByToPositiveDirection(Curve c)
+        public static XYZ GetVectorOfCurveByToPositiveDirection(this Curve c)
         {
             var v = GetVectorOfCurve(c);
 
@@ -70,7 +70,7 @@ namespace EltaTo.Geometry
         /// <summary>
         /// The vectors are equal, or opposite, coordinate by coordinate within the tolerance.
         /// </summary>
-        public static bool IsVectorsEqualAnySideByPointCompare(XYZ a, XYZ b, double tolerance)
+        public static bool IsVectorsEqualAnySideByPointCompare(this XYZ a, XYZ b, double tolerance)
         {
             return a.IsTwoPointsEqualByDoubleComparison(b, tolerance) || a.IsTwoPointsEqualByDoubleComparison(b.Negate(), tolerance);
         }
@@ -148,6 +148,27 @@ namespace EltaTo.Geometry
         public static XYZ RotateVector(XYZ vector, XYZ axis, double angle)
         {
             return Transform.CreateRotation(axis, angle).OfVector(vector);
+        }
+
+        public static XYZ GetCrossProduct(XYZ a, XYZ b)
+        {
+            return a.CrossProduct(b);
+        }
+
+        /// <summary>
+        /// The vectors are at right angles within the tolerance (their unit vectors' dot product).
+        /// </summary>
+        public static bool IsVectorsPerpendicular(this XYZ a, XYZ b, double tolerance = 1e-6)
+        {
+            return Math.Abs(a.Normalize().DotProduct(b.Normalize())) < tolerance;
+        }
+
+        /// <summary>
+        /// The wall's exterior direction, square to its location line.
+        /// </summary>
+        public static XYZ GetWallNormal(this Wall wall)
+        {
+            return wall.Orientation;
         }
     }
 }

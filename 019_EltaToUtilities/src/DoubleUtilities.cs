@@ -126,5 +126,22 @@ namespace EltaTo.Utilities
         {
             return values.Max();
         }
+
+        /// <summary>
+        /// The value rounded to the number of decimal digits.
+        /// </summary>
+        public static double RoundOff(this double value, int digits)
+        {
+            return Math.Round(value, digits);
+        }
+
+        /// <summary>
+        /// Tangent of the angle; 0 where it has none (the cosine is 0).
+        /// </summary>
+        public static double SafeTan(this double angle)
+        {
+            double cos = Math.Cos(angle);
+            return Math.Abs(cos) < Tolerance ? 0 : Math.Sin(angle) / cos;
+        }
     }
 }

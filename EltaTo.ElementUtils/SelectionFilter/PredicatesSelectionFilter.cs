@@ -20,6 +20,11 @@ namespace EltaTo.ElementUtils.SelectionFilter
             _predicates = predicates?.ToList() ?? new List<Predicate<Element>>();
         }
 
+        public PredicatesSelectionFilter(params Predicate<Element>[] predicates)
+            : this((IEnumerable<Predicate<Element>>)predicates)
+        {
+        }
+
         public bool AllowElement(Element element)
         {
             if (element == null)

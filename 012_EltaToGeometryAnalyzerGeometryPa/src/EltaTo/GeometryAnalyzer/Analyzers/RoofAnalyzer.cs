@@ -4,6 +4,7 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using EltaTo.ElementUtils;
 using EltaTo.Geometry.Extensions;
+using EltaTo.Geometry.Models;
 using EltaTo.GeometryAnalyzer.HostModel;
 using EltaTo.GeometryAnalyzer.Models;
 
@@ -27,6 +28,11 @@ namespace EltaTo.GeometryAnalyzer.Analyzers
         public HostM HostModel { get; }
 
         public List<RoofBeamM> RoofEdgeBeams { get; private set; } = new List<RoofBeamM>();
+
+        /// <summary>
+        /// What the user picked that this roof was read from (the picked roofs or faces).
+        /// </summary>
+        public List<object> SelectedHostInUiWhichLeadedToFormingThisObject { get; set; }
 
         /// <summary>
         /// The beams on the edges of the picked face that it shares with other top faces.
@@ -108,8 +114,17 @@ namespace EltaTo.GeometryAnalyzer.Analyzers
             }
 
             bool aOnLeft = intoA.DotProduct(left) > 0;
-            return new RoofBeamM(type, Line.CreateBound(start, end), HostModel.TLinked, aOnLeft ? a : b, aOnLeft ? b : a);
+            var beamLine = Line.CreateBound(start, end);
+            return new RoofBeamM(type, beamLine, HostModel.TLinked, aOnLeft ? a : b, aOnLeft ? b : a)
+            {
+                ConnectionType = HasWholeEdge(a, beamLine) && HasWholeEdge(b, beamLine)
+                    ? CurvesConnectionType.equal
+                    : CurvesConnectionType.touches
+            };
         }
+
+        private static bool HasWholeEdge(HostFaceM face, Line line) =>
+            face.FaceI.EdgesAll.Any(e => EltaTo.Geometry.CurveUtils.AreEqualInAnyDirection(e.AsCurve(), line));
 
         private static XYZ Across(XYZ vector, XYZ direction) => vector - direction * vector.DotProduct(direction);
     }

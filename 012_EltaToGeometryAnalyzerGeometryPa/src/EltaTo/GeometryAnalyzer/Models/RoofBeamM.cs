@@ -1,4 +1,5 @@
 using Autodesk.Revit.DB;
+using EltaTo.Geometry.Models;
 using EltaTo.ElementUtils;
 using EltaTo.GeometryAnalyzer.HostModel;
 
@@ -30,6 +31,11 @@ namespace EltaTo.GeometryAnalyzer.Models
         public HostFaceM LeftFace { get; }
 
         public HostFaceM RightFace { get; }
+
+        /// <summary>
+        /// How the edges of the two faces lie along the beam's line.
+        /// </summary>
+        public CurvesConnectionType ConnectionType { get; set; }
 
         public double GetLeftSlope() => LeftFace?.Slope ?? 0;
 

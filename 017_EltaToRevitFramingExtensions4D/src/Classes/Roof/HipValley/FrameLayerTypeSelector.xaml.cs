@@ -1,13 +1,5 @@
 using EltaTo.Geometry;
-using EltaTo.GeometryAnalyzer.BasicGeometryVisualization.Models;
-using EltaTo.GeometryAnalyzer.BasicGeometryVisualization.Presenters;
-using EltaTo.GeometryAnalyzer.BasicGeometryVisualization.ValueProviders;
 using EltaTo.GeometryAnalyzer.Models;
-using EltaTo.GeometryAnalyzer.Models.Configs;
-using EltaTo.GeometryAnalyzer.Services.DataGetters;
-using EltaTo.GeometryAnalyzer.Visualization.Presenters;
-using EltaTo.GeometryAnalyzer.ViusalDebugger.Visualization.Models;
-using EltaTo.Wpf.Styles.Themes.LightTheme.v2;
 using Autodesk.Revit.DB;
 using HelixToolkit.Wpf;
 using System.Windows.Controls;

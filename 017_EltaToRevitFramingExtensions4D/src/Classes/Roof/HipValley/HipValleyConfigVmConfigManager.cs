@@ -6,11 +6,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Roof.HipValley
     using System.Windows;
     using System.Windows.Controls;
     using Ac.Mui;
+    using Localization = Ac.Mui.Localization;
+    using Grid = System.Windows.Controls.Grid;
     using Autodesk.Revit.DB;
     using EltaTo.CollectionExtensions;
     using EltaTo.CommonControls.UI.TreeConfiguration;
     using EltaTo.CommonControls.UI.TreeConfiguration.Configuration;
-    using EltaTo.CommonControls.UI.TreeConfiguration.TreeConfigurationHeader.VM;
     using EltaTo.Repository.Common;
     using EltaTo.Repository.Repositories.Implementations;
     using EltaTo.Wpf.Extensions.Base;

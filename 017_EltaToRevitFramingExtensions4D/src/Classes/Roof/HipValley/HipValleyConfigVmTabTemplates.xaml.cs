@@ -1,5 +1,4 @@
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
-using EltaTo.Wpf.Styles.VisualHelpers;
 using EltaTo.CommonControls.UI;
 using System.Windows;
 using System.Windows.Controls;

@@ -306,7 +306,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Roof.HipValley
                 var structuralFilter =
                     new EltaTo.ElementUtils.SelectionFilter.ElementCategoryFilter(BuiltInCategory.OST_StructuralFraming, null, false);
 
-                var filterHip = new PredicateSelectionFilter(
+                var filterHip = new PredicatesSelectionFilter(
                     x => structuralFilter.AllowElement(x) &&
                          ParameterUtilsAc.GetParameterValueString(x.GetObjectTypeAsElement(null),
                              "Usage") == "Ridge Joist");
@@ -361,7 +361,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Roof.HipValley
                 var structuralFilter =
                     new EltaTo.ElementUtils.SelectionFilter.ElementCategoryFilter(BuiltInCategory.OST_StructuralFraming, null, false);
 
-                var filterHip = new PredicateSelectionFilter(
+                var filterHip = new PredicatesSelectionFilter(
                     x => structuralFilter.AllowElement(x) &&
                          additionnalPredicate.Invoke(x));
 

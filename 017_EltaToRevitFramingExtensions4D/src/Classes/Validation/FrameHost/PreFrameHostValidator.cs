@@ -5,7 +5,6 @@ using System.Windows;
 using EltaTo.Common.UI;
 using EltaTo.CommonControls.Filtering.Implementations;
 using EltaTo.CommonControls.Filtering.Implementations.Persistance;
-using EltaTo.CommonControls.Filtering.ViewModel;
 using EltaTo.CompoundStructureExtensions.Utilities;
 using EltaTo.ElementUtils;
 using EltaTo.ProgressBar;

@@ -4,6 +4,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Classes.Validation.FrameHost.View;
 using EltaTo.Revit.FramingExtensions4D.Classes.Validation.PreFrameValidate.View;
+using ValidatorReport = EltaTo.Revit.FramingExtensions4D.Classes.Validation.PreFrameValidate.View.ValidatorReport;
 using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
 using EltaTo.Common.UI;
 using Autodesk.Revit.UI;

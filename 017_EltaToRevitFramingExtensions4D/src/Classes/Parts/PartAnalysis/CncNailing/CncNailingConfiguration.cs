@@ -20,7 +20,6 @@ using System.Windows;
 using System.ComponentModel;
 using EltaTo.Common.UI;
 using EltaTo.CommonControls.Filtering.Implementations.Persistance;
-using EltaTo.CommonControls.UI.BindableUiElements;
 using Autodesk.Revit.DB;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 

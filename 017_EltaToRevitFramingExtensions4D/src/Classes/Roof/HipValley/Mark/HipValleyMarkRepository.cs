@@ -20,7 +20,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Roof.HipValley.Mark
         /// Auto-save is off, so new or patched configurations reach disk only through an explicit
         /// Persist call.
         /// </summary>
-        private HipValleyMarkRepository() :base(bUseAutoSave:false)
+        private HipValleyMarkRepository() :base(false)
         {
         }
 

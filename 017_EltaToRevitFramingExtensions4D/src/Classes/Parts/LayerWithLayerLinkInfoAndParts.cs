@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using Autodesk.Revit.DB;
+
+namespace EltaTo.Revit.FramingExtensions4D.Classes.Parts;
+
+/// <summary>
+/// A layer of a host with its framing link and the parts that lie in it.
+/// </summary>
+public class LayerWithLayerLinkInfoAndParts
+{
+    public LayerWithLayerLinkInfo LayerWithLinkInfo { get; set; }
+
+    public List<Part> Parts { get; set; } = new List<Part>();
+}
