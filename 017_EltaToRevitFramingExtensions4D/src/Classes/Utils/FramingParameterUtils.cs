@@ -57,7 +57,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
             return AsDouble(GetParameter(element, parameterName, false));
         }
 
-        public static string GetParameterValueAsString(Element element, string parameterName)
+        public static string GetParameterValueAsString(this Element element, string parameterName)
         {
             return AsString(GetParameter(element, parameterName, false));
         }

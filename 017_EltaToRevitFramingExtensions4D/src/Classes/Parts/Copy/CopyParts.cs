@@ -416,7 +416,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Parts.Copy
             var sourcePartCentroidPair = new Dictionary<ElementId, XYZ>();
             foreach (var part in sourceParts)
             {
-                var solids = part.GetSolids();
+                var solids = part.GetElementSolids();
                 if (solids.Count != 1)
                 {
                     continue;
@@ -434,7 +434,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Parts.Copy
             var targetSourcePartPair = new Dictionary<ElementId, Part>();
             foreach (var targetPart in targetParts)
             {
-                var targetPartSolids = targetPart.GetSolids();
+                var targetPartSolids = targetPart.GetElementSolids();
                 if (targetPartSolids.Count != 1)
                 {
                     continue;
@@ -444,7 +444,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Parts.Copy
                 double minDist = Double.MaxValue;
                 foreach (var sourcePart in sourceParts)
                 {
-                    if (sourcePart.GetSolids().Count != 1)
+                    if (sourcePart.GetElementSolids().Count != 1)
                     {
                         continue;
                     }
@@ -473,7 +473,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Parts.Copy
             }
             // The variable is named as a target, but it holds the source part's solids. Only
             // single-solid parts are compared.
-            var targetPartSolids = sourcePart.GetSolids();
+            var targetPartSolids = sourcePart.GetElementSolids();
             if (targetPartSolids.Count != 1)
             {
                 return null;
@@ -490,7 +490,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Parts.Copy
             double minDist = double.MaxValue;
             foreach (var targetPart in targetParts)
             {
-                var targetPartSolidsList = targetPart.GetSolids();
+                var targetPartSolidsList = targetPart.GetElementSolids();
                 if (targetPartSolidsList.Count != 1)
                 {
                     continue;

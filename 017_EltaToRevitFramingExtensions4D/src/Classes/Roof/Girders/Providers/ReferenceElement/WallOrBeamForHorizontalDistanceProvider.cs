@@ -8,7 +8,6 @@ using EltaTo.ElementExtentions;
 using EltaTo.ElementUtils;
 using EltaTo.Geometry;
 using EltaTo.GeometryAnalyzer.ValueObjects;
-using EltaTo.Utilities.UIUtilities;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI.Selection;
 using System.Collections.Generic;

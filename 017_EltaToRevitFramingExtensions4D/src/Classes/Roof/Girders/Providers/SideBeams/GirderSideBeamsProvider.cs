@@ -11,7 +11,6 @@ using EltaTo.Common.Filtering.Implementations.CriteriaComparers.StringComparers;
 using EltaTo.Common.Filtering.Interfaces;
 using EltaTo.Common.ValueConverter;
 using EltaTo.Common.ValueProviders.Interfaces;
-using EltaTo.CommonControls.Controls.TypesControls.Base;
 using EltaTo.ElementExtentions;
 using EltaTo.ElementUtils;
 using EltaTo.Geometry;
