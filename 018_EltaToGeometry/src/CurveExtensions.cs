@@ -13,15 +13,6 @@ namespace EltaTo.Geometry
         }
 
         /// <summary>
-        /// The point lies on the curve (its ends included) within 1e-5 feet, as LineUtils.IsPointInLine
-        /// takes it for lines.
-        /// </summary>
-        public static bool IsPointOnCurve(this Curve c, XYZ point)
-        {
-            return CurveUtils.IsOnCurve(c, point, 1e-5);
-        }
-
-        /// <summary>
         /// An end of the curve meets an end of the other within 1e-5 feet.
         /// </summary>
         public static bool IsCurvesConnectedWithEndPoints(this Curve c, Curve other)

@@ -178,11 +178,6 @@ namespace EltaTo.Geometry
             return c.GetEndPoint(1).DistanceTo(point) < c.GetEndPoint(0).DistanceTo(point) ? 1 : 0;
         }
 
-        public static Curve LenthenCurve(Curve c, double atStart, double atEnd)
-        {
-            return Extensions.CurveChainExtensions.LenthenCurve(c, atStart, atEnd);
-        }
-
         /// <summary>
         /// The curve turned, if needed, so that it runs along the direction (start to end).
         /// </summary>
