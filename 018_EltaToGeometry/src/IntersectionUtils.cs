@@ -89,7 +89,7 @@ namespace EltaTo.Geometry
         /// The point where the two curves cross (within their bounds where they are bound); of
         /// several, the one nearest the point given, else the first. Null when they do not meet.
         /// </summary>
-        public static XYZ GetCurvesIntersectionPoint(Curve c1, Curve c2, XYZ nearTo)
+        public static XYZ GetCurvesIntersectionPoint(this Curve c1, Curve c2, XYZ nearTo = null)
         {
             if (c1 == null || c2 == null || c1.Intersect(c2, out IntersectionResultArray results) != SetComparisonResult.Overlap
                 || results == null || results.Size == 0)
@@ -187,6 +187,24 @@ namespace EltaTo.Geometry
             }
 
             return curve?.CurveProjectionOnPlane(plane);
+        }
+
+        /// <summary>
+        /// Point where the line meets the plane (see the overload without a reference point); a line
+        /// meets a plane once, so the reference point does not change the answer.
+        /// </summary>
+        public static XYZ CurvePlaneIntersection(Curve c, Plane p, XYZ referencePoint, bool projection)
+        {
+            return CurvePlaneIntersection(c, p, projection);
+        }
+
+        /// <summary>
+        /// Point where the line meets the plane between its ends; null when it meets it only when
+        /// extended.
+        /// </summary>
+        public static XYZ LinePlaneIntersectionRealNotProjection(Plane p, Line line)
+        {
+            return CurvePlaneIntersection(line, p, false);
         }
     }
 }
