@@ -83,6 +83,27 @@ namespace EltaTo.Geometry
             return false;
         }
 
+        /// <summary>
+        /// The end points of the curves, in their order; with distinct a point the curves share
+        /// is given once.
+        /// </summary>
+        public static List<XYZ> GetEndPoints(List<Curve> curves, bool distinct)
+        {
+            var points = new List<XYZ>();
+            foreach (Curve curve in curves ?? new List<Curve>())
+            {
+                foreach (XYZ point in new[] { GetEndPoint(curve, 0), GetEndPoint(curve, 1) })
+                {
+                    if (point != null && (!distinct || !points.Exists(x => x.IsAlmostEqualTo(point))))
+                    {
+                        points.Add(point);
+                    }
+                }
+            }
+
+            return points;
+        }
+
         public static XYZ GetMiddlePointOfCurve(Curve c)
         {
             return c.Evaluate(0.5, true);

@@ -18,6 +18,37 @@ namespace EltaTo.GeometryAnalyzer.Analyzers
         public static bool OPTIMIZATION_REPLACE_REGENERATE_WITH_ROLLBACK;
 
         /// <summary>
+        /// The outline of a wall in its own plane: its line raised to its base (its level and
+        /// base offset), and the same line at its top, joined at its ends. Null for a host that
+        /// is not a wall placed by a line with a height.
+        /// </summary>
+        public static CurveArray CalculateProfile(HostObject host)
+        {
+            if (!(host is Wall wall) || !((wall.Location as LocationCurve)?.Curve is Line line))
+            {
+                return null;
+            }
+
+            double height = wall.get_Parameter(BuiltInParameter.WALL_USER_HEIGHT_PARAM)?.AsDouble() ?? 0;
+            if (height <= Tolerance)
+            {
+                return null;
+            }
+
+            double baseZ = ((wall.Document?.GetElement(wall.LevelId) as Level)?.Elevation ?? 0)
+                + (wall.get_Parameter(BuiltInParameter.WALL_BASE_OFFSET)?.AsDouble() ?? 0);
+            XYZ start = new XYZ(line.GetEndPoint(0).X, line.GetEndPoint(0).Y, baseZ);
+            XYZ end = new XYZ(line.GetEndPoint(1).X, line.GetEndPoint(1).Y, baseZ);
+            XYZ up = XYZ.BasisZ * height;
+            var profile = new CurveArray();
+            profile.Append(Line.CreateBound(start, end));
+            profile.Append(Line.CreateBound(end, end + up));
+            profile.Append(Line.CreateBound(end + up, start + up));
+            profile.Append(Line.CreateBound(start + up, start));
+            return profile;
+        }
+
+        /// <summary>
         /// The openings, doors and windows the host holds, with the rectangular openings cut in
         /// it; with includeShadows those that only cut it too.
         /// </summary>

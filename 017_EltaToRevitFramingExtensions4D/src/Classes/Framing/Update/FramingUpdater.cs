@@ -327,7 +327,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update
             {
                 Curve sideCurve = (side == FrameSide.Left ? profile?.LeftSideCurves : profile?.RightSideCurves)?.FirstOrDefault();
                 EndFrameSegment segment = frame.GetSideSegment(side);
-                if (segment == null)
+                bool isNew = segment == null;
+                if (isNew)
                 {
                     if (sideCurve == null)
                     {
@@ -336,10 +337,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update
 
                     segment = new EndFrameSegment { Side = side };
                     frame.SideSegments.Add(segment);
-                    fromProfile = true;
                 }
 
-                if (fromProfile && sideCurve != null)
+                if ((fromProfile || isNew) && sideCurve != null)
                 {
                     segment.ProfileCurve ??= new ProfileCurve();
                     segment.ProfileCurve.SetCurve(sideCurve);
