@@ -86,6 +86,14 @@ namespace EltaTo.Geometry
         }
 
         /// <summary>
+        /// Where the line itself (between its ends) meets the plane; null when it does not.
+        /// </summary>
+        public static XYZ LinePlaneIntersectionRealNotProjection(Plane p, Line line)
+        {
+            return CurvePlaneIntersection(line, p, false);
+        }
+
+        /// <summary>
         /// The point where the two curves cross (within their bounds where they are bound); of
         /// several, the one nearest the point given, else the first. Null when they do not meet.
         /// </summary>

@@ -247,5 +247,48 @@ namespace EltaTo.Geometry
 
       return end == 0 ? Line.CreateBound(point, other) : Line.CreateBound(other, point);
     }
+
+    /// <summary>
+    /// The line kept on the side of the plane its normal points to: an end behind the plane
+    /// moves onto it. With extend a line that stops short of the plane is drawn out to it at
+    /// its nearer end. The line as it is when it runs along the plane or lies wholly behind it.
+    /// </summary>
+    public static Line TrimLineToPlane(this Line line, Plane plane, bool extend = false)
+    {
+      XYZ point = IntersectionUtils.CurvePlaneIntersection(CurveUtils.MakeUnbound(line), plane, true);
+      if (point == null)
+      {
+        return line;
+      }
+
+      double start = (line.GetEndPoint(0) - plane.Origin).DotProduct(plane.Normal);
+      double end = (line.GetEndPoint(1) - plane.Origin).DotProduct(plane.Normal);
+      if (start < 0 && end > 0)
+      {
+        return NewLineBound(point, line.GetEndPoint(1)) ?? line;
+      }
+
+      if (end < 0 && start > 0)
+      {
+        return NewLineBound(line.GetEndPoint(0), point) ?? line;
+      }
+
+      if (extend && start > 0 && end > 0)
+      {
+        return start < end ? NewLineBound(point, line.GetEndPoint(1)) ?? line : NewLineBound(line.GetEndPoint(0), point) ?? line;
+      }
+
+      return line;
+    }
+
+    /// <summary>
+    /// The shortest line the host accepts (twice its short curve tolerance) through the point
+    /// along the direction, with the point in its middle.
+    /// </summary>
+    public static Line GetLineOfMinimalLengthFromMidPoint(Document doc, XYZ point, XYZ direction)
+    {
+      XYZ half = direction.Normalize() * doc.Application.ShortCurveTolerance;
+      return Line.CreateBound(point - half, point + half);
+    }
 }
 }

@@ -102,6 +102,39 @@ namespace EltaTo.Geometry
         }
 
         /// <summary>
+        /// GetDistanceInVerctorWithSign: how far b lies from a along the direction, negative
+        /// behind it.
+        /// </summary>
+        public static double GetDistanceWithSign(this XYZ a, XYZ b, XYZ direction)
+        {
+            return GetDistanceInVerctorWithSign(a, b, direction);
+        }
+
+        /// <summary>
+        /// A distance measured along the source direction as a distance along the destination
+        /// direction: the step along the destination whose part along the source is the
+        /// distance. Directions square to each other leave it as it is.
+        /// </summary>
+        public static double ConvertDistanceInSrcVectorToDistanceInDestVector(this double distance, XYZ source, XYZ destination)
+        {
+            double cosine = Math.Abs(source.Normalize().DotProduct(destination.Normalize()));
+            return cosine < 1e-9 ? distance : distance / cosine;
+        }
+
+        /// <summary>
+        /// True when the point lies across the line between its two ends (its projection on
+        /// the line falls within them).
+        /// </summary>
+        public static bool IsPointInBoundLimits(XYZ point, Line line)
+        {
+            XYZ start = line.GetEndPoint(0);
+            XYZ along = line.GetEndPoint(1) - start;
+            double t = (point - start).DotProduct(along) / along.DotProduct(along);
+            double tolerance = 1e-9 / Math.Max(along.GetLength(), 1e-9);
+            return t >= -tolerance && t <= 1 + tolerance;
+        }
+
+        /// <summary>
         /// An upright cylinder around the point, of the radius and as high as given, the point in
         /// the middle of its height: its two round ends and its side.
         /// </summary>
