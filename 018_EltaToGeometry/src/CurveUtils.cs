@@ -37,6 +37,19 @@ namespace EltaTo.Geometry
         }
 
         /// <summary>
+        /// The curve turned to run along the direction (reversed when it runs against it).
+        /// </summary>
+        public static Curve MakeCurveGoDirection(this Curve curve, XYZ direction)
+        {
+            if (curve == null || direction == null)
+            {
+                return curve;
+            }
+
+            return (curve.GetEndPoint(1) - curve.GetEndPoint(0)).DotProduct(direction) < 0 ? curve.CreateReversed() : curve;
+        }
+
+        /// <summary>
         /// The curve running the other way.
         /// </summary>
         public static Curve ReverseCurve(this Curve curve)

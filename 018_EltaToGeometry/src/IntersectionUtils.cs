@@ -86,6 +86,33 @@ namespace EltaTo.Geometry
         }
 
         /// <summary>
+        /// Where the two curves cross once both are pushed onto the plane (along its normal);
+        /// null when they do not.
+        /// </summary>
+        public static XYZ GetCurvesIntersectionPointOnPlane(Plane plane, Curve c1, Curve c2)
+        {
+            return GetCurvesIntersectionPoint(OnPlane(plane, c1), OnPlane(plane, c2));
+        }
+
+        private static Curve OnPlane(Plane plane, Curve curve)
+        {
+            XYZ Project(XYZ point) => point - plane.Normal * (point - plane.Origin).DotProduct(plane.Normal);
+            if (curve is Line line)
+            {
+                if (!line.IsBound)
+                {
+                    XYZ direction = Project(line.Origin + line.Direction) - Project(line.Origin);
+                    return Line.CreateUnbound(Project(line.Origin), direction);
+                }
+
+                return Line.CreateBound(Project(line.GetEndPoint(0)), Project(line.GetEndPoint(1)));
+            }
+
+            XYZ start = curve.GetEndPoint(0);
+            return curve.CreateTransformed(Transform.CreateTranslation(Project(start) - start));
+        }
+
+        /// <summary>
         /// Where the line itself (between its ends) meets the plane; null when it does not.
         /// </summary>
         public static XYZ LinePlaneIntersectionRealNotProjection(Plane p, Line line)

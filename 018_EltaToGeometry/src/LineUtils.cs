@@ -9,6 +9,11 @@ namespace EltaTo.Geometry
   public static class LineUtils
   {
     /// <summary>
+    /// The shortest curve the host accepts, in feet.
+    /// </summary>
+    private const double ShortCurveTolerance = 1.0 / 256.0;
+
+    /// <summary>
     /// Lines are equal when their start points and their end points coincide within the host's
     /// tolerance; a reversed line is not equal.
     /// </summary>
@@ -289,6 +294,24 @@ namespace EltaTo.Geometry
     {
       XYZ half = direction.Normalize() * doc.Application.ShortCurveTolerance;
       return Line.CreateBound(point - half, point + half);
+    }
+
+    /// <summary>
+    /// The line turned to run along the direction (reversed when it runs against it).
+    /// </summary>
+    public static Line MakeLineGoDirection(Line line, XYZ direction)
+    {
+      return (Line)CurveUtils.MakeCurveGoDirection(line, direction);
+    }
+
+    /// <summary>
+    /// The shortest line the host accepts (its short curve tolerance; that of the document's
+    /// host when a document is given) from the point along the direction.
+    /// </summary>
+    public static Line GetLineOfMinimalLength(Document doc, XYZ start, XYZ direction)
+    {
+      double length = doc?.Application?.ShortCurveTolerance ?? ShortCurveTolerance;
+      return Line.CreateBound(start, start + direction.Normalize() * length);
     }
 }
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
+using EltaTo.Revit.FramingExtensions4D.Classes.Bounding;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Features;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.CreateUpdate;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
@@ -44,6 +45,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
         public bool? MitterTopBottomPlates { get; set; } = false;
 
         public OpeningSizeLimits OpeningSizeLimits { get; set; } = new OpeningSizeLimits();
+
+        /// <summary>
+        /// What becomes of a cripple that crosses a king or a trimmer: deleted, or moved clear.
+        /// </summary>
+        public ElementIntersectsBoundingBoxResolveType ElementIntersectsBboxResolveType { get; set; }
 
         public bool ApplyMitterOffToWallToolMitterTopBottomPlates { get; set; }
 
