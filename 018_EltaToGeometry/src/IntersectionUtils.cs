@@ -113,14 +113,6 @@ namespace EltaTo.Geometry
         }
 
         /// <summary>
-        /// Where the line itself (between its ends) meets the plane; null when it does not.
-        /// </summary>
-        public static XYZ LinePlaneIntersectionRealNotProjection(Plane p, Line line)
-        {
-            return CurvePlaneIntersection(line, p, false);
-        }
-
-        /// <summary>
         /// The point where the two curves cross (within their bounds where they are bound); of
         /// several, the one nearest the point given, else the first. Null when they do not meet.
         /// </summary>
@@ -193,6 +185,24 @@ namespace EltaTo.Geometry
         public static bool IsCurvesIntersectingInAnyWay(this Curve c1, Curve c2)
         {
             return IsIntersectingAnyWay(c1.Intersect(c2));
+        }
+
+        /// <summary>
+        /// Point where the line meets the plane (see the overload without a reference point); a line
+        /// meets a plane once, so the reference point does not change the answer.
+        /// </summary>
+        public static XYZ CurvePlaneIntersection(Curve c, Plane p, XYZ referencePoint, bool projection)
+        {
+            return CurvePlaneIntersection(c, p, projection);
+        }
+
+        /// <summary>
+        /// Point where the line meets the plane between its ends; null when it meets it only when
+        /// extended.
+        /// </summary>
+        public static XYZ LinePlaneIntersectionRealNotProjection(Plane p, Line line)
+        {
+            return CurvePlaneIntersection(line, p, false);
         }
     }
 }

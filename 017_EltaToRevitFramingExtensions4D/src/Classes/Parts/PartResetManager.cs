@@ -1,25 +1,19 @@
 using System.Linq;
-using Autodesk.Revit.DB;
+using EltaTo.ElementUtils.PartUtilities;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 
-namespace EltaTo.Revit.FramingExtensions4D.Classes.Parts
+namespace EltaTo.Revit.FramingExtensions4D.Classes.Parts;
+
+public static class PartResetManager
 {
     /// <summary>
-    /// The parts made from a framed host, which give way to its frame.
+    /// Hides the parts of the host's layers whose type link asks to hide them.
     /// </summary>
-    public static class PartResetManager
+    public static void HideParts(FramingHost frameHost)
     {
-        /// <summary>
-        /// Excludes the parts made from the host (their divided pieces too), so the frame stands
-        /// in their place.
-        /// </summary>
-        public static void HideParts(FramingHost frameHost)
+        foreach (var layer in frameHost.GetAllPartsWithLinkInfo().Where(x => x.LayerWithLinkInfo.LayerWithLinkInfo.HidePartsOfThisLayer == true))
         {
-            Document doc = frameHost.Document;
-            foreach (Part part in PartUtils.GetAssociatedParts(doc, frameHost.ParentHost.Id, false, true).Select(doc.GetElement).OfType<Part>())
-            {
-                part.Excluded = true;
-            }
+            layer.Parts.ForEach(part => PartUtilities.HidePart(part, true));
         }
     }
 }

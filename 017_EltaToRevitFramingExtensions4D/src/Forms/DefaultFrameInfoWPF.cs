@@ -1,15 +1,28 @@
 using System.Linq;
 using EltaTo.CommonControls.Filtering.Implementations.Persistance;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel;
 using EltaTo.Revit.FramingExtensions4D.Forms.RP;
 using EltaTo.Wpf.Extensions.ObservableCollections;
 
-namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
+namespace EltaTo.Revit.FramingExtensions4D.Forms
 {
     /// <summary>
     /// The view models of all tabs of the configuration window, made from one frame configuration.
     /// </summary>
     public class DefaultFrameInfoWPF
     {
+        /// <summary>
+        /// The controller of the opening (or joined opening) configuration the window edits; null
+        /// until such a configuration is bound.
+        /// </summary>
+        public ITemporaryOpeningConfigOrOpeningToOpeningJoinManager CC { get; set; }
+
+        /// <summary>
+        /// The controller of the window's list of configurations (pick, save, rename, delete).
+        /// </summary>
+        public IMultiConfigController FormMultiConfigController { get; set; }
+
         /// <summary>
         /// A types filter that lets every type through, for a configuration bound without one.
         /// </summary>
