@@ -10,6 +10,7 @@ namespace EltaTo.Geometry
   /// </summary>
   public static class LineUtils
   {
+
     /// <summary>
     /// Lines are equal when their start points and their end points coincide within the host's
     /// tolerance; a reversed line is not equal.
@@ -248,6 +249,14 @@ namespace EltaTo.Geometry
       }
 
       return end == 0 ? Line.CreateBound(point, other) : Line.CreateBound(other, point);
+    }
+
+    /// <summary>
+    /// The line turned to run along the direction (reversed when it runs against it).
+    /// </summary>
+    public static Line MakeLineGoDirection(Line line, XYZ direction)
+    {
+      return (Line)CurveUtils.MakeCurveGoDirection(line, direction);
     }
 
     /// <summary>
