@@ -1,8 +1,8 @@
 using System;
+using System.Windows;
 using EltaTo.Common.UI;
 using EltaTo.CommonControls.UI.TreeConfiguration;
 using EltaTo.CommonControls.UI.UserProficiencySettings.Model;
-using EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Base;
 using EltaTo.Wpf.Extensions.Base;
 
 namespace EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewModels.TreeViewModels
@@ -10,11 +10,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewMode
     /// <summary>
     /// The smart dimensions configuration window: the configuration chosen in it, the user's
     /// proficiency settings that the window edits, and, when the window modifies existing
-    /// dimensions, the command that applies the chosen configuration to them.
+    /// dimensions, the command that applies the chosen configuration to them. The window is kept
+    /// as an object, so that the view model loads where no window type is at hand.
     /// </summary>
-    public class MainTreeViewModel : ViewModelFirstBase<TreeConfigMainWindow>
+    public class MainTreeViewModel : ViewModelBase
     {
         private readonly bool _showAsDialog;
+        private readonly object _view;
 
         /// <param name="showAsDialog">Shown as a dialog, ShowView returns when the window has
         /// closed, with its result; else it returns at once and Close is raised when the window
@@ -23,12 +25,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewMode
             TreeConfigurationSelectionViewModel configurationSelectionViewModel,
             UserProficiencySettingsModel userProfciencySettings,
             bool showAsDialog)
-            : base(view)
         {
+            _view = view;
             ConfigurationSelectionViewModel = configurationSelectionViewModel;
             UserProfciencySettings = userProfciencySettings;
             _showAsDialog = showAsDialog;
         }
+
+        public object View => _view;
 
         public TreeConfigurationSelectionViewModel ConfigurationSelectionViewModel { get; }
 
@@ -45,23 +49,23 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewMode
             OnPropertyChanged(nameof(ModifyDimensionsCommand));
         }
 
-        public override bool ShowView()
+        public bool ShowView()
         {
-            RevitOwnerWindowHandler.SetOwner(View);
+            var window = (Window)_view;
+            RevitOwnerWindowHandler.SetOwner(window);
             if (_showAsDialog)
             {
-                ShowResult = View.ShowDialog() == true;
-                return ShowResult;
+                return window.ShowDialog() == true;
             }
 
-            View.Closed += View_Closed;
-            View.Show();
+            window.Closed += View_Closed;
+            window.Show();
             return true;
         }
 
         private void View_Closed(object sender, EventArgs e)
         {
-            View.Closed -= View_Closed;
+            ((Window)_view).Closed -= View_Closed;
             CloseView(true);
         }
     }
