@@ -96,5 +96,34 @@ namespace EltaTo.ElementUtils
         {
             return new FilteredElementCollector(document).OfClass(typeof(T)).Cast<T>().ToList();
         }
+
+        /// <summary>
+        /// Every element of the class in the document, types included (a class of types gives the
+        /// types).
+        /// </summary>
+        public static List<T> GetElementsOfClass<T>(Document document) where T : Element
+        {
+            return GetElements<T>(document);
+        }
+
+        /// <summary>
+        /// The document's element types of the given class.
+        /// </summary>
+        public static List<Element> GetElementTypesOfClass(Document document, Type elementTypeClass)
+        {
+            return new FilteredElementCollector(document)
+                .OfClass(elementTypeClass)
+                .WhereElementIsElementType()
+                .ToElements()
+                .ToList();
+        }
+
+        /// <summary>
+        /// The wall types of the document.
+        /// </summary>
+        public static List<WallType> GetWallTypes(Document document)
+        {
+            return GetElements<WallType>(document);
+        }
     }
 }

@@ -6,7 +6,7 @@ namespace EltaTo.Revit.Extentions.Utilities
     /// </summary>
     public static class Serializer
     {
-        public static string SerializeXml(object oSerializationObject)
+        public static string SerializeXml(this object oSerializationObject)
         {
             return EltaTo.Utilities.SerializationUtils.Serializer.SerializeXml(oSerializationObject);
         }

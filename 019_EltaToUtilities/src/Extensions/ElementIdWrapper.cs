@@ -7,9 +7,9 @@ namespace EltaTo.Utilities.Extensions
     /// </summary>
     public static class ElementIdWrapper
     {
-        public static ElementId Create(long id)
+        public static ElementId Create(long eItem)
         {
-            return new ElementId(id);
+            return new ElementId(eItem);
         }
     }
 }

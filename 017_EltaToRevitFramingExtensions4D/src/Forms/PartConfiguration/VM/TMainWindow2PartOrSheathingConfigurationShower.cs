@@ -110,7 +110,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
                 var newConfig = new Tallenex.Revit.Framing4D.UI.ViewModels.FrameConfigurationBase(
                     duplicatedConfig.ConfigurationName,
                     duplicatedConfig.GUID,
-                    Config.ConfigurationType.NONE,
+                    Classes.DataClasses.DefaultConfig.Config.ConfigurationType.NONE,
                     0,
                     duplicatedConfig.ConfigurationName);
 

@@ -7,6 +7,7 @@ using EltaTo.ElementUtils;
 using EltaTo.Revit.FramingExtensions4D;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.XmlConfigurations;
+using EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration;
 using EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM;
 using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
 using EltaTo.Revit.FramingExtensions4D.NewFolder;
