@@ -19,6 +19,22 @@ namespace EltaTo.CollectionExtensions
         }
 
         /// <summary>
+        /// The items that are not null, in order.
+        /// </summary>
+        public static IEnumerable<T> WhereNotNullExt<T>(this IEnumerable<T> source)
+        {
+            return source.Where(item => item != null);
+        }
+
+        /// <summary>
+        /// A sequence of this one item.
+        /// </summary>
+        public static IEnumerable<T> OfOneExt<T>(this T item)
+        {
+            return new[] { item };
+        }
+
+        /// <summary>
         /// The items as a set, equal items (by the comparer) kept once.
         /// </summary>
         public static HashSet<T> ToHashSetExt<T>(this IEnumerable<T> source, IEqualityComparer<T> comparer = null)

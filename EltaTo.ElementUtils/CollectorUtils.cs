@@ -98,6 +98,22 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
+        /// The elements of these unique ids that the document holds.
+        /// </summary>
+        public static List<Element> GetElements(Document document, IEnumerable<string> uniqueIds)
+        {
+            return uniqueIds.Select(uniqueId => GetElement(document, uniqueId)).Where(x => x != null).ToList();
+        }
+
+        /// <summary>
+        /// The document's element types of the given class.
+        /// </summary>
+        public static List<Element> GetElementTypesOfClass(Document document, Type elementClass)
+        {
+            return new FilteredElementCollector(document).OfClass(elementClass).WhereElementIsElementType().ToElements().ToList();
+        }
+
+        /// <summary>
         /// Every element of the class in the document.
         /// </summary>
         public static List<T> GetElements<T>(this Document document) where T : Element

@@ -14,6 +14,15 @@ namespace EltaTo.ElementUtils
             return new FilteredElementCollector(document).OfClass(typeof(Family)).Cast<Family>().ToList();
         }
 
+        /// <summary>
+        /// The family types of the category loaded in the document.
+        /// </summary>
+        public static List<FamilySymbol> GetFamilySymbolsOfCategory(this Document document, BuiltInCategory category)
+        {
+            return new FilteredElementCollector(document).OfClass(typeof(FamilySymbol)).OfCategory(category)
+                .Cast<FamilySymbol>().ToList();
+        }
+
         public static List<Level> GetAllLevels(this Document document)
         {
             return new FilteredElementCollector(document).OfClass(typeof(Level)).Cast<Level>().ToList();

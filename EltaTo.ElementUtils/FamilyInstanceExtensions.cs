@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
@@ -12,6 +13,23 @@ namespace EltaTo.ElementUtils
         public static List<Element> GetSubComponents(this FamilyInstance fi)
         {
             return fi.GetSubComponentIds().Select(id => fi.Document.GetElement(id)).Where(x => x != null).ToList();
+        }
+
+        /// <summary>
+        /// The element that hosts the instance; null when it has none.
+        /// </summary>
+        public static Element GetHost(this FamilyInstance fi)
+        {
+            return fi.Host;
+        }
+
+        /// <summary>
+        /// The elements of the document whose host, as getHost finds it, is the instance.
+        /// </summary>
+        public static List<Element> GetHostedElements(this FamilyInstance fi, Func<Element, Element> getHost)
+        {
+            return new FilteredElementCollector(fi.Document).WhereElementIsNotElementType()
+                .Where(e => e.Id != fi.Id && getHost(e)?.Id == fi.Id).ToList();
         }
     }
 }

@@ -21,6 +21,14 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
+        /// True for a host that carries load: one marked structural.
+        /// </summary>
+        public static bool IsBearing(HostObject host)
+        {
+            return host?.get_Parameter(BuiltInParameter.WALL_STRUCTURAL_SIGNIFICANT)?.AsInteger() == 1;
+        }
+
+        /// <summary>
         /// The type of the host (a wall, floor or roof type); null when it has none.
         /// </summary>
         public static HostObjAttributes GetHostObjectType(this Element host)

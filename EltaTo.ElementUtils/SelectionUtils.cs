@@ -12,7 +12,7 @@ namespace EltaTo.ElementUtils
     /// </summary>
     public static class SelectionUtils
     {
-        public static void ClearSelection(UIDocument uiDoc)
+        public static void ClearSelection(this UIDocument uiDoc)
         {
             uiDoc.Selection.SetElementIds(new List<ElementId>());
         }
@@ -26,6 +26,47 @@ namespace EltaTo.ElementUtils
                 .Select(id => uiDoc.Document.GetElement(id))
                 .Where(element => element != null)
                 .ToList();
+        }
+
+        /// <summary>
+        /// The elements the user has selected that the filter allows (all of them without one).
+        /// </summary>
+        public static List<Element> GetElementsFromSelection(this UIDocument uiDoc, ISelectionFilter filter = null)
+        {
+            return GetSelectionElements(uiDoc).Where(element => filter == null || filter.AllowElement(element)).ToList();
+        }
+
+        /// <summary>
+        /// The selected elements that the filter allows; when there are none, the user is asked to
+        /// pick some.
+        /// </summary>
+        public static List<Element> GetSelectedElementsOrPrompt(UIDocument uiDoc, ISelectionFilter filter, string prompt)
+        {
+            var selected = GetElementsFromSelection(uiDoc, filter);
+            return selected.Count > 0 ? selected : PromptUserToSelectInModelMulti(uiDoc, ObjectType.Element, filter, prompt);
+        }
+
+        /// <summary>
+        /// Asks the user to pick elements that the filter allows; none when the pick is cancelled.
+        /// The selection is emptied afterwards.
+        /// </summary>
+        public static List<Element> PromptUserToSelectInModelMulti(UIDocument uiDoc, ObjectType objectType, ISelectionFilter filter, string prompt)
+        {
+            try
+            {
+                return uiDoc.Selection.PickObjects(objectType, filter, prompt)
+                    .Select(reference => uiDoc.Document.GetElement(reference))
+                    .Where(element => element != null)
+                    .ToList();
+            }
+            catch (OperationCanceledException)
+            {
+                return new List<Element>();
+            }
+            finally
+            {
+                ClearSelection(uiDoc);
+            }
         }
 
         /// <summary>

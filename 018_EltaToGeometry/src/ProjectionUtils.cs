@@ -78,6 +78,15 @@ namespace EltaTo.Geometry
         }
 
         /// <summary>
+        /// The vector without its part along the plane's normal.
+        /// </summary>
+        public static XYZ VectorProjectionOnPlane(XYZ vector, XYZ planeNormal)
+        {
+            var normal = planeNormal.Normalize();
+            return vector - normal * normal.DotProduct(vector);
+        }
+
+        /// <summary>
         /// The point moved along the plane's normal onto the plane.
         /// </summary>
         public static XYZ PointProjectionOnPlane(Plane plane, XYZ p)

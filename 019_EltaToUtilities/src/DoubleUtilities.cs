@@ -117,6 +117,27 @@ namespace EltaTo.Utilities
                    value.IsLessOrEqual(Math.Max(bound1, bound2), tolerance);
         }
 
+        /// <summary>
+        /// As IsMoreOrEqual; a missing value to compare with gives false.
+        /// </summary>
+        public static bool IsMoreOrEqual(this double a, double? b, double tolerance = Tolerance)
+        {
+            return b.HasValue && a.IsMoreOrEqual(b.Value, tolerance);
+        }
+
+        /// <summary>
+        /// As IsLessAndNotEqual; a missing value to compare with gives false.
+        /// </summary>
+        public static bool IsLessAndNotEqual(this double a, double? b, double tolerance = Tolerance)
+        {
+            return b.HasValue && a.IsLessAndNotEqual(b.Value, tolerance);
+        }
+
+        public static bool IsNaN(double value)
+        {
+            return double.IsNaN(value);
+        }
+
         public static double GetMin(params double[] values)
         {
             return values.Min();

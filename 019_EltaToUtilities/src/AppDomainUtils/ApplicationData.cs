@@ -22,7 +22,9 @@ namespace EltaTo.Utilities.AppDomainUtils
 			DeleteOrAddIndex,
 			AddIndex,
 			CreateNew,
-			BackUpExistingFile
+			BackUpExistingFile,
+			// The existing file is left alone and its name given back, as with None.
+			Cancell
 		}
 
 		/// <summary>

@@ -3,6 +3,7 @@ namespace Autodesk.Revit.DB
 {
     public enum FamilyHostingBehavior
     {
-        Face = 0,
+        None = 0,
+        Face = 5,
     }
 }

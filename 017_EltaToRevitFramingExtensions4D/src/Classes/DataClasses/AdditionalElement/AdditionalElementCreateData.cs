@@ -197,7 +197,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement
 
         public static bool IsAdditionalElementRotationDisabled()
         {
-            return GLOBAL_STATE.FRAME_HOST_TYPE == FRAME_HOST.WALL && GLOBAL_STATE.IsWoodTool();
+            return GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostType.WallFrame && GLOBAL_STATE.IsWoodTool();
         }
 
         public double GetDistanceFromMeasureSegment(double frameHostSlope, double layerThickness, double distanceFromMeasureSegment)

@@ -566,7 +566,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
                             normal = normal.Negate();
                         if (rotate90)
                         {
-                            vectorOfElementLocationLine = LocationUtils.GetVectorOfElementLocationCurve(beam);
+                            vectorOfElementLocationLine = beam.GetVectorOfElementLocationCurve();
                             normal = vectorOfElementLocationLine.CrossProduct(normal);
                         }
 
@@ -1011,7 +1011,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
         {
             try
             {
-                var draw = LocationUtils.GetVectorOfElementLocationCurve(fi);
+                var draw = fi.GetVectorOfElementLocationCurve();
                 // A brace drawn against the frame's left-to-right vector gets the floor angle with
                 // its sign reversed. This keeps its roll consistent with braces drawn the other
                 // way.

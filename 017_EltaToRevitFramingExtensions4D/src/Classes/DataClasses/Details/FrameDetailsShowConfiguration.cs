@@ -27,10 +27,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details
         public static Result ShowConfigurationWindow(Document doc, string title, out FrameDetailsConfiguration currentlySelectedConfiguration, FrameDetailsConfigurationRepository repository = null, Func<string> getLastUsedConfigurationName = null)
         {
             currentlySelectedConfiguration = null;
-            // The global cache is force-loaded, while the local cache loads only if nothing is
-            // loaded yet.
+            // The global cache holds the line-based beam types, the local one every detail type.
             GLOBAL_SETTINGS.GlobalBeamsCache = DefaultSettingsUtilities.InitMaterialClassTypes(doc, true);
-            var beamCache = DefaultSettingsUtilities.InitMaterialClassTypes(doc, forceLoadIfAnyIsLoaded: false);
+            var beamCache = DefaultSettingsUtilities.InitMaterialClassTypes(doc, onlyLineBased: false);
 
             //First check if there are any loaded framing instances, if there is none, show info message box and exit.
             if(!GLOBAL_SETTINGS.IsAnyBeamPresentIfNoPromptToLoadAlsoInitDetails(doc, ref beamCache))

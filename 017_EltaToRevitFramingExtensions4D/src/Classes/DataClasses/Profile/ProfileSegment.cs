@@ -129,7 +129,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Profile
 
         public bool IsParallel(XYZ direction)
         {
-            return VectorUtils.IsParallel(ProfileCurve.GetVector(), direction);
+            return VectorUtils.AreParallel(ProfileCurve.GetVector(), direction);
         }
 
         /// <summary>

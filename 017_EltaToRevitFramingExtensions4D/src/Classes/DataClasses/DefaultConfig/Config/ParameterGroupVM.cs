@@ -66,7 +66,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Con
             {
                 foreach (var item in RuleParameters)
                 {
-                    FramingParameterUtils.SetParameterValue(e, item.Caption, item.GetLenghtValueDoubleFromDoubleOfFractional(e.Document));
+                    FramingParameterUtils.SetParameterValue(e, item.Caption, item.GetLenghtValueDoubleFromDoubleOfFractional(e.Document, 0));
                 }
             }
             catch

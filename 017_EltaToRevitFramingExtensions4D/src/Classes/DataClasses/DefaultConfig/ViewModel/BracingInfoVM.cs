@@ -308,7 +308,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                 }
                 else if (parameter.Name == _base.GroupName + "ruleMaterial")
                 {
-                    var materialType = Enum.Parse<StructuralMaterialType>(RuleParameters.First(x => x is not null && x.Group == _base.GroupName && x.Name == _base.GroupName + "ruleMaterial").GetValueString());
+                    var materialType = (StructuralMaterialType)Enum.Parse(typeof(StructuralMaterialType), RuleParameters.First(x => x is not null && x.Group == _base.GroupName && x.Name == _base.GroupName + "ruleMaterial").GetValueString());
                     var ruleParameterWest = RuleParameters.First<RuleParameterExtended>(x => x.Name == "ruleCutTopBottomPlate");
                     // First throws rather than returning null when no parameter matches, so a
                     // missing cut-plate parameter ends up as an exception here instead of reaching

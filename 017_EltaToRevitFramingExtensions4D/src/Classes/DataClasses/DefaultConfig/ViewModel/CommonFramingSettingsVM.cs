@@ -107,12 +107,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
             ruleConfigurationType.IsVisible = false;
             ruleConfigurationType.Name      = "ruleConfigurationType";
             ruleConfigurationType.Caption   = "Configuration Type";
-            foreach (ConfigurationType val in Enum.GetValues(typeof(ConfigurationType)))
+            foreach (ConfigurationType configurationType in Enum.GetValues(typeof(ConfigurationType)))
             {
                 // Each entry keeps the enum name as key, the localized description as display
                 // value, and the enum text as a third field. This lets the stored value be parsed
                 // back with Enum.Parse.
-                ruleConfigurationType.AddKeyValue(Enum.GetName(typeof(ConfigurationType), val), GetDescription(val), val.ToString());
+                ruleConfigurationType.AddKeyValue(Enum.GetName(typeof(ConfigurationType), configurationType), GetDescription(configurationType), configurationType.ToString());
 
             }
 

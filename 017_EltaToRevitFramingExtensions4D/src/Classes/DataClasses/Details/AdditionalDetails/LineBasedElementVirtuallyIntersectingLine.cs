@@ -43,7 +43,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details.Additiona
             {
                 Line lineOfelem = LocationUtils.GetLocationCurveLine(elem);
 
-                if (lineOfelem != null && !VectorUtils.IsParallel(lineOfelem.Direction, line.Direction))
+                if (lineOfelem != null && !VectorUtils.AreParallel(lineOfelem.Direction, line.Direction))
                 {
                     // The normal is perpendicular to both directions. The plane therefore contains
                     // the given line, and the element line keeps its direction when projected. The

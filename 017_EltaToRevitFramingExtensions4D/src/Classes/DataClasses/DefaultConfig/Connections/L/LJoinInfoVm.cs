@@ -9,6 +9,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewMod
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins.Migrate.FrameJoins;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
+using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Forms.RP;
 using EltaTo.Revit.FramingExtensions4D.FramingJoins;
 using EltaTo.Revit.FramingExtensions4D.FramingJoins.Configuration;

@@ -43,7 +43,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Typ
         /// Applies depth-by-core to both the item's own type definition and its join item
         /// definition, so both paths agree.
         /// </summary>
-        public static void OverrideDepthByCore(CustomConnectionBase block, bool depthByCore)
+        public static void OverrideDepthByCore(this CustomConnectionBase block, bool depthByCore)
         {
             try
             {
@@ -88,7 +88,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Typ
         /// Replaces the type definition objects themselves, so every item ends up sharing the same
         /// SerializedTypeByDepth instance; unlike the string overload, exceptions propagate.
         /// </summary>
-        public static void OverrideType(CustomConnectionBase block, SerializedTypeByDepth type)
+        public static void OverrideType(this CustomConnectionBase block, SerializedTypeByDepth type)
         {
             if (block != null)
             {

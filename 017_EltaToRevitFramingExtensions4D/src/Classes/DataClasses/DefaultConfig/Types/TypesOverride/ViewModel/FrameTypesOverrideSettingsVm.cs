@@ -67,7 +67,7 @@ public class FrameTypesOverrideSettingsVm : SimpleModelWrapper<FrameTypesOverrid
         IEventAggregator eventAqregator = new EventAggregator();
         eventAqregator.GetEvent<FrameOverrideTypeChanged>().Subscribe(OverrideTypeChanged);
         
-        var levels = new QuickProvider<IEnumerable<Level>>(LevelUtils.GetAllLevels(doc));
+        var levels = new QuickProvider<IEnumerable<Level>>(doc.GetAllLevels());
         var constructionType = ConfigurationType.Wood;
         var structuralMaterialType = GLOBAL_STATE.GetCurrentStructuralMaterialType();
         // Beam types are read once here and shared by every row the provider creates, so rows

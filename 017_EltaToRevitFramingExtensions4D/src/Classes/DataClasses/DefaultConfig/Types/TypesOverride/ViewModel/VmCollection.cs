@@ -16,6 +16,20 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Typ
         private readonly ICollection<TModel> _models;
         private bool _synchDisabled;
         private readonly Func<TModel, TViewModel> _viewModelProvider;
+
+        /// <summary>
+        /// Starts with a view model for each model and follows both sides from then on; with no
+        /// models a list of its own is kept.
+        /// </summary>
+        public VmCollection(ICollection<TModel> models, Func<TModel, TViewModel> viewModelProvider)
+        {
+            _models = models ?? new List<TModel>();
+            _viewModelProvider = viewModelProvider;
+            FetchFromModels();
+            base.CollectionChanged += ViewModelCollectionChanged;
+            if (_models is INotifyCollectionChanged observableModels)
+                observableModels.CollectionChanged += ModelCollectionChanged;
+        }
         public sealed override event NotifyCollectionChangedEventHandler CollectionChanged
         {
             add { base.CollectionChanged += value; }
