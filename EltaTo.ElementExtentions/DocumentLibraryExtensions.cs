@@ -55,5 +55,42 @@ namespace EltaTo.ElementExtentions
 
             return loaded;
         }
+
+        /// <summary>
+        /// Copies into the document the schedules of the project files (*.rvt) of the library
+        /// folder that it has no schedule of the same name for, in one transaction, and returns how
+        /// many were copied. Each library project is closed without saving.
+        /// </summary>
+        public static int DuplicateSchedulesFromLibrary(this UIDocument uiDoc, string libraryPath, SearchOption searchOption)
+        {
+            if (!Directory.Exists(libraryPath))
+                return 0;
+
+            var doc = uiDoc.Document;
+            var names = new System.Collections.Generic.HashSet<string>(
+                new FilteredElementCollector(doc).OfClass(typeof(ViewSchedule)).Select(x => x.Name));
+            var copied = 0;
+            using (var transaction = new Transaction(doc, "Duplicate Schedules From Library"))
+            {
+                transaction.Start();
+                foreach (var file in Directory.GetFiles(libraryPath, "*.rvt", searchOption).OrderBy(x => x, StringComparer.OrdinalIgnoreCase))
+                {
+                    var source = doc.Application.OpenDocumentFile(file);
+                    try
+                    {
+                        var schedules = new FilteredElementCollector(source).OfClass(typeof(ViewSchedule))
+                            .Where(x => names.Add(x.Name)).Select(x => x.Id).ToList();
+                        if (schedules.Count > 0)
+                            copied += ElementTransformUtils.CopyElements(source, schedules, doc, Transform.Identity, new CopyPasteOptions()).Count;
+                    }
+                    finally
+                    {
+                        source.Close(false);
+                    }
+                }
+                transaction.Commit();
+            }
+            return copied;
+        }
     }
 }

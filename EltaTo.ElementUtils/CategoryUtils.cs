@@ -39,5 +39,13 @@ namespace EltaTo.ElementUtils
             var category = document == null ? null : Category.GetCategory(document, builtInCategory);
             return category?.Name ?? LabelUtils.GetLabelFor(builtInCategory);
         }
+
+        /// <summary>
+        /// The element is there and still in its document.
+        /// </summary>
+        public static bool IsValidElement(Element element)
+        {
+            return element != null && element.IsValidObject;
+        }
     }
 }

@@ -21,6 +21,17 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
+        /// The element the reference points to, or null when the document or the reference is
+        /// missing or no element has it.
+        /// </summary>
+        public static Element GetElement(Document document, Reference reference)
+        {
+            if (document == null || reference == null)
+                return null;
+            return document.GetElement(reference);
+        }
+
+        /// <summary>
         /// The element of that id value, or null when the document is missing or no element has it.
         /// </summary>
         public static Element GetElement(Document document, long id)

@@ -59,5 +59,22 @@ namespace EltaTo.ElementUtils
         {
             DocumentUtils.DeleteElement(document, uniqueId);
         }
+
+        /// <summary>
+        /// Deletes the element when it is still in the document. Needs an open transaction.
+        /// </summary>
+        public static void DeleteElement(this Document document, Element element)
+        {
+            DocumentUtils.DeleteElement(element);
+        }
+
+        /// <summary>
+        /// The project name of the project information; the document's title when it has none.
+        /// </summary>
+        public static string GetProjectNameOrTitle(this Document document)
+        {
+            string name = document.ProjectInformation?.get_Parameter(BuiltInParameter.PROJECT_NAME)?.AsString();
+            return string.IsNullOrWhiteSpace(name) ? document.Title : name;
+        }
     }
 }

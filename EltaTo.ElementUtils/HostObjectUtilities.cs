@@ -27,5 +27,22 @@ namespace EltaTo.ElementUtils
         {
             return host?.Document?.GetElement(host.GetTypeId()) as HostObjAttributes;
         }
+
+        /// <summary>
+        /// The point a host is placed by: the start of its location line, its location point, or
+        /// else the lowest corner of its box; null when it has none of them.
+        /// </summary>
+        public static XYZ GetHostObjectOrigin(this HostObject host)
+        {
+            switch (host?.Location)
+            {
+                case LocationCurve curve when curve.Curve != null:
+                    return curve.Curve.GetEndPoint(0);
+                case LocationPoint point:
+                    return point.Point;
+                default:
+                    return host?.get_BoundingBox(null)?.Min;
+            }
+        }
     }
 }

@@ -216,5 +216,14 @@ namespace EltaTo.ElementUtils
         {
             return GetParameter(element, name) != null;
         }
+
+        /// <summary>
+        /// The number in the element's parameter of that name; 0 when it has none or no value.
+        /// </summary>
+        public static double GetParameterValueAsDoubleNotNullable(Element element, string name)
+        {
+            var parameter = GetParameter(element, name);
+            return parameter == null || !parameter.HasValue ? 0 : parameter.AsDouble();
+        }
     }
 }

@@ -120,5 +120,25 @@ namespace EltaTo.Geometry
         {
             return f.GetFaceCenter(null);
         }
+
+        /// <summary>
+        /// The face the reference points to, with the transform of the instance it belongs to
+        /// (identity for other elements); null when the reference is not to a face.
+        /// </summary>
+        public static FaceAndTransfom GetFaceFromReference(Reference reference, Document doc)
+        {
+            Element element = reference == null ? null : doc.GetElement(reference);
+            if (!(element?.GetGeometryObjectFromReference(reference) is Face face))
+                return null;
+            return new FaceAndTransfom(face, (element as Instance)?.GetTransform() ?? Transform.Identity);
+        }
+
+        /// <summary>
+        /// The face's normal turned by its transform.
+        /// </summary>
+        public static XYZ GetNormal(FaceAndTransfom faceAndTransform)
+        {
+            return faceAndTransform.T.OfVector(faceAndTransform.Face.GetNormal());
+        }
     }
 }

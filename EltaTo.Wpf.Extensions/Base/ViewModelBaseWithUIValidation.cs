@@ -23,6 +23,17 @@ namespace EltaTo.Wpf.Extensions.Base
             set => SetProperty(ref _uiStatus, value);
         }
 
+        private bool _hasErrors;
+
+        /// <summary>
+        /// The view shows at least one validation error.
+        /// </summary>
+        public bool HasErrors
+        {
+            get => _hasErrors;
+            set => SetProperty(ref _hasErrors, value);
+        }
+
         /// <summary>
         /// Records the error shown for the property, replacing an earlier one.
         /// </summary>

@@ -5,5 +5,9 @@ namespace EltaTo.SplitExtentions.Models
     /// </summary>
     public class SidePanel
     {
+        /// <summary>
+        /// UniqueId of the roof the panel was cut from.
+        /// </summary>
+        public string HostGUID { get; set; }
     }
 }

@@ -48,5 +48,21 @@ namespace Autodesk.Revit.DB
 
             return copies;
         }
+
+        public static ICollection<ElementId> CopyElements(Document sourceDocument, ICollection<ElementId> elementsToCopy, Document destinationDocument, Transform transform, CopyPasteOptions options)
+        {
+            var copies = new List<ElementId>();
+            foreach (Element element in elementsToCopy.Select(sourceDocument.GetElement).Where(e => e != null))
+            {
+                Element copy = element.CopyInto(destinationDocument);
+                if (transform != null && copy.Location is LocationCurve curve)
+                    curve.Curve = curve.Curve.CreateTransformed(transform);
+                else if (transform != null && copy.Location is LocationPoint point)
+                    point.Point = transform.OfPoint(point.Point);
+                copies.Add(copy.Id);
+            }
+
+            return copies;
+        }
     }
 }

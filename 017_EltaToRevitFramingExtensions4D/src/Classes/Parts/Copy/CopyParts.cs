@@ -315,13 +315,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Parts.Copy
             {
                 return;
             }
-            var allSourceFaces = sourcePart.GetFacesAll().OfType<PlanarFace>().ToList();
+            var allSourceFaces = FaceUtils.GetFacesAll(sourcePart).OfType<PlanarFace>().ToList();
             if (allSourceFaces.Count == 0)
             {
                 return;
             }
 
-            foreach (var partToOffsetFace in partToOffset.GetFacesAll().OfType<PlanarFace>().ToList())
+            foreach (var partToOffsetFace in FaceUtils.GetFacesAll(partToOffset).OfType<PlanarFace>().ToList())
             {
                 if (!partToOffset.CanOffsetFace(partToOffsetFace))
                 {

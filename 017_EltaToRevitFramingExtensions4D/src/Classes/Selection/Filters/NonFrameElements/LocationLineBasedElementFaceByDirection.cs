@@ -30,7 +30,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Selection.Filters.NonFrameEle
             var r = GetFaceFromReference(reference);
             // Faces that cannot be resolved are rejected. Normals opposite the direction also
             // count, so either side of a member qualifies.
-            return r != null && r.GetNormal().IsVectorsEqualAnySide(_directionAnySide);
+            return r != null && FaceUtils.GetNormal(r).IsVectorsEqualAnySide(_directionAnySide);
         }
 
         public FaceAndTransfom GetFaceFromReference(Reference r) => FaceUtils.GetFaceFromReference(r, _doc);
