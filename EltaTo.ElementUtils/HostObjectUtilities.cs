@@ -62,5 +62,22 @@ namespace EltaTo.ElementUtils
             Reference reference = references?.FirstOrDefault();
             return reference == null ? null : host.GetGeometryObjectFromReference(reference) as Face;
         }
+
+        /// <summary>
+        /// The point a host is placed by: the start of its location line, its location point, or
+        /// else the lowest corner of its box; null when it has none of them.
+        /// </summary>
+        public static XYZ GetHostObjectOrigin(this HostObject host)
+        {
+            switch (host?.Location)
+            {
+                case LocationCurve curve when curve.Curve != null:
+                    return curve.Curve.GetEndPoint(0);
+                case LocationPoint point:
+                    return point.Point;
+                default:
+                    return host?.get_BoundingBox(null)?.Min;
+            }
+        }
     }
 }
