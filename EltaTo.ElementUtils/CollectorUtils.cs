@@ -142,18 +142,6 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
-        /// The document's element types of the given class.
-        /// </summary>
-        public static List<Element> GetElementTypesOfClass(Document document, Type elementTypeClass)
-        {
-            return new FilteredElementCollector(document)
-                .OfClass(elementTypeClass)
-                .WhereElementIsElementType()
-                .ToElements()
-                .ToList();
-        }
-
-        /// <summary>
         /// The wall types of the document.
         /// </summary>
         public static List<WallType> GetWallTypes(Document document)

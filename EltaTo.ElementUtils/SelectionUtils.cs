@@ -165,14 +165,6 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
-        /// The selected elements that the filter allows (all of them without a filter).
-        /// </summary>
-        public static List<Element> GetElementsFromSelection(this UIDocument uiDoc, ISelectionFilter filter = null)
-        {
-            return GetSelectionElements(uiDoc).Where(element => filter == null || filter.AllowElement(element)).ToList();
-        }
-
-        /// <summary>
         /// Asks the user to pick elements one at a time until count are picked (any number when
         /// count is 0) or the pick is ended with Escape. An element picked again is skipped unless
         /// allowRepeatedPick is set. Null when nothing is picked, or when count is set and the

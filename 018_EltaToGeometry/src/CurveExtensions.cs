@@ -20,13 +20,5 @@ namespace EltaTo.Geometry
         {
             return CurveConnectionUtils.GetCurvesConnectionData(c, other, 1e-5).IsConnected;
         }
-
-        /// <summary>
-        /// The curve's start and end.
-        /// </summary>
-        public static List<XYZ> GetEndPoints(this Curve c)
-        {
-            return new List<XYZ> { c.GetEndPoint(0), c.GetEndPoint(1) };
-        }
     }
 }

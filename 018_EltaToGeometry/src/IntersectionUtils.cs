@@ -197,26 +197,6 @@ namespace EltaTo.Geometry
         }
 
         /// <summary>
-        /// The point where the two curves cross once both are moved along the plane's normal onto
-        /// the plane; null when they do not meet there.
-        /// </summary>
-        public static XYZ GetCurvesIntersectionPointOnPlane(Plane plane, Curve c1, Curve c2)
-        {
-            return GetCurvesIntersectionPoint(CurveOnPlane(plane, c1), CurveOnPlane(plane, c2), null);
-        }
-
-        private static Curve CurveOnPlane(Plane plane, Curve curve)
-        {
-            if (curve is Line line && !line.IsBound)
-            {
-                XYZ direction = line.Direction - plane.Normal * line.Direction.DotProduct(plane.Normal);
-                return direction.IsZeroLength() ? null : Line.CreateUnbound(ProjectionUtils.ProjectOnPlane(plane, line.Origin), direction.Normalize());
-            }
-
-            return curve?.CurveProjectionOnPlane(plane);
-        }
-
-        /// <summary>
         /// Point where the line meets the plane (see the overload without a reference point); a line
         /// meets a plane once, so the reference point does not change the answer.
         /// </summary>
