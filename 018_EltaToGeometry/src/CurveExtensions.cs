@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Autodesk.Revit.DB;
 
 namespace EltaTo.Geometry
@@ -19,14 +18,6 @@ namespace EltaTo.Geometry
         public static bool IsCurvesConnectedWithEndPoints(this Curve c, Curve other)
         {
             return CurveConnectionUtils.GetCurvesConnectionData(c, other, 1e-5).IsConnected;
-        }
-
-        /// <summary>
-        /// The curve's start and end.
-        /// </summary>
-        public static List<XYZ> GetEndPoints(this Curve c)
-        {
-            return new List<XYZ> { c.GetEndPoint(0), c.GetEndPoint(1) };
         }
     }
 }

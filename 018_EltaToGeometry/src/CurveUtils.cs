@@ -64,7 +64,7 @@ namespace EltaTo.Geometry
         /// <summary>
         /// The curves share an end point within the tolerance.
         /// </summary>
-        public static bool AreConnected(this Curve first, Curve second, double tolerance = 0.0001)
+        public static bool AreConnected(Curve first, Curve second, double tolerance)
         {
             if (first == null || second == null || !first.IsBound || !second.IsBound)
             {
@@ -83,20 +83,6 @@ namespace EltaTo.Geometry
             }
 
             return false;
-        }
-
-        /// <summary>
-        /// Both curves have an end at the point, within the tolerance.
-        /// </summary>
-        public static bool AreConnectedInEndPoint(this Curve first, Curve second, XYZ point, double tolerance = 0.0001)
-        {
-            return first != null && second != null && point != null && first.IsBound && second.IsBound
-                   && HasEndAt(first, point, tolerance) && HasEndAt(second, point, tolerance);
-        }
-
-        private static bool HasEndAt(Curve curve, XYZ point, double tolerance)
-        {
-            return curve.GetEndPoint(0).DistanceTo(point) <= tolerance || curve.GetEndPoint(1).DistanceTo(point) <= tolerance;
         }
 
         public static XYZ GetMiddlePointOfCurve(Curve c)

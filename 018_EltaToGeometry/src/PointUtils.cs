@@ -72,7 +72,7 @@ namespace EltaTo.Geometry
         /// </summary>
         public static double Get2DDistance(this XYZ a, XYZ b)
         {
-            return Extensions.PointOnCurveExtensions.Get2DDistance(a, b);
+            return new XYZ(a.X - b.X, a.Y - b.Y, 0).GetLength();
         }
 
         /// <summary>
