@@ -1,18 +1,17 @@
 using System.Collections.Generic;
 using EltaTo.Revit.Extentions.Calculate.Intersections;
-using EltaTo.Revit.FramingExtensions4D.Classes.Bounding;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
 {
     public static class WallFramingManagerExtensions
     {
         /// <summary>
-        /// The boxes of the frame's openings as the openings stand, without the real height and
-        /// width their members give them.
+        /// FrameBoxes.GetOpeningBoxesNoHeightWidth for the frame the manager frames.
         /// </summary>
         public static List<OrientedXYZBox> GetOpeningBoxesNoHeightWidth(this WallFramingManager frameManager)
         {
-            return OrientedXyzBoxUtils.GetOpeningBoxes(frameManager.Frame, frameManager.FrameHost.Document, false, false);
+            return FrameBoxes.GetOpeningBoxesNoHeightWidth(frameManager);
         }
     }
 }

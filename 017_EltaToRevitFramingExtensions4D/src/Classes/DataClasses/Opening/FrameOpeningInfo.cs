@@ -114,13 +114,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
         /// bottom and top offsets when asked. A joined opening takes the offsets of its most left
         /// opening.
         /// </summary>
-        public Line GetLeftCurveWithOpeningOffset(FrameVectorBase fv, FrameOpening fOpening, bool withBottomOffset = false, bool withTopOffset = false)
+        public Line GetLeftCurveWithOpeningOffset(FrameVectorBase fv, FrameOpening fOpening = null, bool withBottomOffset = false, bool withTopOffset = false)
         {
             OpeningOffsets offsets = GetOffsets(fOpening, true);
             return OffsetSideLine(GetLeftLine(fv), fv.LeftToRight.Negate() * offsets.LeftOffset, fv, offsets, withBottomOffset, withTopOffset);
         }
 
-        public Line GetRightCurveWithOpeningOffset(FrameVectorBase fv, FrameOpening fOpening, bool withBottomOffset = false, bool withTopOffset = false)
+        public Line GetRightCurveWithOpeningOffset(FrameVectorBase fv, FrameOpening fOpening = null, bool withBottomOffset = false, bool withTopOffset = false)
         {
             OpeningOffsets offsets = GetOffsets(fOpening, false);
             return OffsetSideLine(GetRightLine(fv), fv.LeftToRight * offsets.RightOffset, fv, offsets, withBottomOffset, withTopOffset);

@@ -182,7 +182,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update
         /// A box around the members of each of the frame's openings; with includeAdditionalElements
         /// a box around each of its additional elements too.
         /// </summary>
-        public List<OrientedBoundingBoxFromElements> GetOpeningBoxesFromElements(bool includeAdditionalElements)
+        public List<OrientedBoundingBoxFromElements> GetOpeningBoxesFromElements(bool includeAdditionalElements = false)
         {
             var boxes = new List<OrientedBoundingBoxFromElements>();
             TotalFrame frame = _frame ?? _frameManager?.Frame;
