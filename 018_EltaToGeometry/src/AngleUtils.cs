@@ -14,6 +14,15 @@ namespace EltaTo.Geometry
         }
 
         /// <summary>
+        /// Angle between the lines of the two vectors, whichever way each points: 0 to PI / 2.
+        /// </summary>
+        public static double GetMinAngle(this XYZ a, XYZ b)
+        {
+            double angle = a.AngleTo(b);
+            return System.Math.Min(angle, System.Math.PI - angle);
+        }
+
+        /// <summary>
         /// Angle from vector a to vector b turning counterclockwise around the normal, both taken
         /// on the plane of that normal: 0 to 2 PI. With smallest the turn the other way is taken
         /// when shorter (0 to PI); with ofLines a turn past PI/2 is measured to the reversed b (0

@@ -11,7 +11,7 @@ namespace EltaTo.Geometry
         /// without it the point must lie between the line's ends. Null for a line parallel to the
         /// plane, a miss, or a curve that is not a line.
         /// </summary>
-        public static XYZ CurvePlaneIntersection(Curve c, Plane p, bool projection)
+        public static XYZ CurvePlaneIntersection(this Curve c, Plane p, bool projection = true)
         {
             if (c is not Line line || p == null)
                 return null;
@@ -177,6 +177,15 @@ namespace EltaTo.Geometry
             for (int i = 0; i < results.Size; i++)
                 points.Add(results.get_Item(i).XYZPoint);
             return points;
+        }
+
+        /// <summary>
+        /// The first point where the curves cross; null when they do not.
+        /// </summary>
+        public static XYZ GetIntersectPointFirst(this Curve c1, Curve c2)
+        {
+            List<XYZ> points = c1.GetIntersectPointsReal(c2);
+            return points.Count > 0 ? points[0] : null;
         }
 
         /// <summary>
