@@ -31,5 +31,13 @@ namespace EltaTo.ElementUtils
             return new FilteredElementCollector(fi.Document).WhereElementIsNotElementType()
                 .Where(e => e.Id != fi.Id && getHost(e)?.Id == fi.Id).ToList();
         }
+
+        /// <summary>
+        /// The direction the instance faces (for a beam: across it, to its front side).
+        /// </summary>
+        public static XYZ GetFacingOrientation(this FamilyInstance fi)
+        {
+            return fi.FacingOrientation;
+        }
     }
 }
