@@ -29,14 +29,6 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
-        /// The elements the user has selected that the filter allows (all of them without one).
-        /// </summary>
-        public static List<Element> GetElementsFromSelection(this UIDocument uiDoc, ISelectionFilter filter = null)
-        {
-            return GetSelectionElements(uiDoc).Where(element => filter == null || filter.AllowElement(element)).ToList();
-        }
-
-        /// <summary>
         /// The selected elements that the filter allows; when there are none, the user is asked to
         /// pick some.
         /// </summary>
