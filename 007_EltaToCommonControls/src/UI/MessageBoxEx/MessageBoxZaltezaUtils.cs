@@ -18,5 +18,14 @@ namespace EltaTo.CommonControls.UI.MessageBoxEx
                 MessageDialogIcon.Question);
             return result == MessageDialogResult.Yes;
         }
+
+        /// <summary>
+        /// Asks the question with Yes and No, Yes the default answer; true for "Yes". The dialog
+        /// stands by itself whatever owner window is given.
+        /// </summary>
+        public static bool ShowYesNoMessage(string message, System.Windows.Window owner = null)
+        {
+            return MessageBoxService.ShowYesNo(message, string.Empty) == MessageDialogResult.Yes;
+        }
     }
 }
