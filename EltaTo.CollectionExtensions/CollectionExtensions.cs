@@ -19,6 +19,16 @@ namespace EltaTo.CollectionExtensions
         }
 
         /// <summary>
+        /// Swaps the items at the two indexes.
+        /// </summary>
+        public static void SwapIndexes<T>(this IList<T> list, int index1, int index2)
+        {
+            T item = list[index1];
+            list[index1] = list[index2];
+            list[index2] = item;
+        }
+
+        /// <summary>
         /// The items as a set, equal items (by the comparer) kept once.
         /// </summary>
         public static HashSet<T> ToHashSetExt<T>(this IEnumerable<T> source, IEqualityComparer<T> comparer = null)

@@ -46,6 +46,48 @@ namespace EltaTo.ElementUtils
             return ValueString(GetParameter(element, builtInParameter));
         }
 
+        /// <summary>
+        /// The whole number the element's built-in parameter holds; defaultValue when the element
+        /// has no such parameter or it holds no whole number.
+        /// </summary>
+        public static int GetParameterValueAsInteger(this Element element, BuiltInParameter builtInParameter, int defaultValue)
+        {
+            Parameter parameter = GetParameter(element, builtInParameter);
+            return parameter != null && parameter.HasValue && parameter.StorageType == StorageType.Integer ? parameter.AsInteger() : defaultValue;
+        }
+
+        /// <summary>
+        /// The number the element's built-in parameter holds; defaultValue when the element has no
+        /// such parameter or it holds no number.
+        /// </summary>
+        public static double GetParameterValueAsDouble(this Element element, BuiltInParameter builtInParameter, double defaultValue)
+        {
+            Parameter parameter = GetParameter(element, builtInParameter);
+            return parameter != null && parameter.HasValue && parameter.StorageType == StorageType.Double ? parameter.AsDouble() : defaultValue;
+        }
+
+        /// <summary>
+        /// Writes the value into the element's parameter of that name; false when the element or
+        /// the parameter is missing, it is read-only or the value does not fit its storage.
+        /// </summary>
+        public static bool SetParameterValue(Element element, string name, object value)
+        {
+            return element != null && element.SetParameterValue(name, value);
+        }
+
+        public static bool SetParameterValue(Element element, BuiltInParameter builtInParameter, object value)
+        {
+            return element != null && element.SetParameterValue(builtInParameter, value);
+        }
+
+        /// <summary>
+        /// Writes a yes/no value (1 or 0) into the parameter; false when it is missing or read-only.
+        /// </summary>
+        public static bool SetParameterValue(Parameter parameter, bool value)
+        {
+            return parameter != null && !parameter.IsReadOnly && parameter.Set(value ? 1 : 0);
+        }
+
         private static string ValueString(Parameter parameter)
         {
             if (parameter == null || !parameter.HasValue)

@@ -41,6 +41,14 @@ namespace EltaTo.ElementUtils
             view.UnhideElements(elements.Select(element => element.Id).ToList());
         }
 
+        /// <summary>
+        /// The views of the document that are view templates.
+        /// </summary>
+        public static List<View> GetViewTemplatesInDocument(Document doc)
+        {
+            return new FilteredElementCollector(doc).OfClass(typeof(View)).Cast<View>().Where(view => view.IsTemplate).ToList();
+        }
+
         private static UIDocument GetUiDocument(List<Element> elements)
         {
             Document document = elements?.FirstOrDefault(element => element != null)?.Document;

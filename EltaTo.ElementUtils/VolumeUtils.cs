@@ -12,5 +12,13 @@ namespace EltaTo.ElementUtils
         {
             return element.GetElementSolids().Sum(s => s.Volume);
         }
+
+        /// <summary>
+        /// True when the element's solids hold some volume.
+        /// </summary>
+        public static bool IsNonZeroVolume(Element element)
+        {
+            return GetElementVolume(element) > 0;
+        }
     }
 }

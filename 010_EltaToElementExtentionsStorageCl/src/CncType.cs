@@ -103,5 +103,7 @@ public enum CncType
 
     [Description(ExtensionString = ".cnf", DisplayString = "Easy-Frame EZX")]
     EasyFrameEzx,
+    [Description(ExtensionString = "", DisplayString = "Side and Trim")]
+    SideAndTrim,
 
 }

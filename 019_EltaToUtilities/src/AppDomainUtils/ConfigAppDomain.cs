@@ -94,7 +94,7 @@ namespace EltaTo.Utilities.AppDomainUtils
         /// Returns defaulValue when the key is unset or the read throws. A non-string value comes
         /// back via ToString.
         /// </summary>
-        public static string GetValue(string code, string defaulValue)
+        public static string GetValue(string code, string defaulValue = "")
         {
             try
             {

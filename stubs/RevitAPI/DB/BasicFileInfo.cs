@@ -13,6 +13,9 @@ namespace Autodesk.Revit.DB
 
         public bool IsSavedInCurrentVersion { get; }
 
+        /// <summary>The host version the file was saved in: this one's, as the stand-in reads no file format.</summary>
+        public string GetSavedInVersion() => new ApplicationServices.Application().VersionNumber;
+
         public static BasicFileInfo Extract(string file) => new BasicFileInfo(file);
     }
 }

@@ -1,3 +1,4 @@
+using EltaTo.CollectionExtensions;
 using EltaTo.ElementUtils;
 using EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Config;
 using EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers;
@@ -387,7 +388,7 @@ public class FrameElementsSortMarker
 
                 // A part can appear under several hosts. Deduplicating by element id keeps it from
                 // being sorted twice.
-                partsToSort = partsToSort.DistinctBy(x => x.Id.IntOrLong()).ToList();
+                partsToSort = partsToSort.DistinctByExt(x => x.Id.IntOrLong()).ToList();
                 FilterOutZeroVolumeElements(ref partsToSort);
                 SortMarkHellper.SortMarkByXml(_doc, _xmlPaths, partsToSort);
             }

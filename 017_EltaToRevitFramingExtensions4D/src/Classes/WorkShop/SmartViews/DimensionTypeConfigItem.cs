@@ -175,7 +175,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews
 
                 if (logTextNoteTypesMissing && !string.IsNullOrWhiteSpace(Name) && typeof(T) == typeof(TextNoteType))
                 {
-                    AssemblyErrorLoger.Log(ReportItemType.TextNoteTypeNotFoundInCurrentProject, string.Format(SmartAssembliesML.GetString(SmartAssemblies.warnTextNoteTypeNotFoundInCurrentProject), Name));
+                    AssemblyErrorLoger.Log(ReportItemType.TextNoteTypeNotFoundInCurrentProject, string.Format(SmartAssembliesML.GetString(Resources.ML.SmartAssemblies.warnTextNoteTypeNotFoundInCurrentProject), Name));
                 }
             }
             catch { }
@@ -219,7 +219,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews
 
                 if (!string.IsNullOrWhiteSpace(Name))
                 {
-                    AssemblyErrorLoger.Log(ReportItemType.DimensonTypeNotFoundnCurrentProject, string.Format(SmartAssembliesML.GetString(SmartAssemblies.warnDimensonTypeNotFoundnCurrentProject), Name));
+                    AssemblyErrorLoger.Log(ReportItemType.DimensonTypeNotFoundnCurrentProject, string.Format(SmartAssembliesML.GetString(Resources.ML.SmartAssemblies.warnDimensonTypeNotFoundnCurrentProject), Name));
                 }
             }
             catch { }

@@ -286,10 +286,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews
                         // Sheets and schedules are not reported, so these warnings cover model
                         // views only.
                         if (!(v is ViewSheet || v is ViewSchedule))
-                            AssemblyErrorLoger.Log(ReportItemType.ViewTemplateNotFoundInCurrentProject, v, string.Format(SmartAssembliesML.GetString(SmartAssemblies.warnViewTemplateNotFoundInCurrentProject), ViewTemplateName));
+                            AssemblyErrorLoger.Log(ReportItemType.ViewTemplateNotFoundInCurrentProject, v, string.Format(SmartAssembliesML.GetString(Resources.ML.SmartAssemblies.warnViewTemplateNotFoundInCurrentProject), ViewTemplateName));
                     }
                     else if (itemConfig != null)
-                        AssemblyErrorLoger.Log(ReportItemType.ViewTemplateNotFoundInCurrentProject, itemConfig, string.Format(SmartAssembliesML.GetString(SmartAssemblies.warnViewTemplateNotFoundInCurrentProject), ViewTemplateName));
+                        AssemblyErrorLoger.Log(ReportItemType.ViewTemplateNotFoundInCurrentProject, itemConfig, string.Format(SmartAssembliesML.GetString(Resources.ML.SmartAssemblies.warnViewTemplateNotFoundInCurrentProject), ViewTemplateName));
                 }
             }
             catch { }
@@ -349,7 +349,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews
                         {
                             if (!(view is ViewSheet || view is ViewSchedule))
                             {
-                                AssemblyErrorLoger.Log(ReportItemType.ViewTemplateIsInvalidForView, view, string.Format(SmartAssembliesML.GetString(SmartAssemblies.warnViewTemplateIsInvalidForView), ViewTemplateName));
+                                AssemblyErrorLoger.Log(ReportItemType.ViewTemplateIsInvalidForView, view, string.Format(SmartAssembliesML.GetString(Resources.ML.SmartAssemblies.warnViewTemplateIsInvalidForView), ViewTemplateName));
                             }
                         }
 

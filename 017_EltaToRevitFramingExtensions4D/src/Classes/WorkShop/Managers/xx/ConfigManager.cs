@@ -8,7 +8,6 @@ using EltaTo.Revit.Extentions.Utilities;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.ExtendedData;
 using EltaTo.Revit.FramingExtensions4D.Classes.XmlConfigurations;
 using EltaTo.Revit.FramingExtensions4D.Forms;
-using EltaTo.Utilities.FileUtils;
 using EltaTo.Wpf.Extensions;
 using Autodesk.Revit.DB;
 using System;

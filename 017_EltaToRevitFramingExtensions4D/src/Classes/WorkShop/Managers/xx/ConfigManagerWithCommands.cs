@@ -701,7 +701,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx
         {
             try
             {
-                this.InitNewItemBeforeAdd(c, newItem);
+                InitNewItemBeforeAdd(c, newItem);
 
                 if (index != (-1))
                 {
