@@ -23,9 +23,18 @@ namespace EltaTo.ElementUtils
         /// <summary>
         /// The type of the host (a wall, floor or roof type); null when it has none.
         /// </summary>
-        public static HostObjAttributes GetHostObjectType(Element host)
+        public static HostObjAttributes GetHostObjectType(this Element host)
         {
             return host?.Document?.GetElement(host.GetTypeId()) as HostObjAttributes;
+        }
+
+        /// <summary>
+        /// A curtain wall, or the type of one.
+        /// </summary>
+        public static bool IsCurtainWall(Element hostOrType)
+        {
+            var wallType = hostOrType as WallType ?? (hostOrType as Wall)?.WallType;
+            return wallType != null && wallType.Kind == WallKind.Curtain;
         }
     }
 }

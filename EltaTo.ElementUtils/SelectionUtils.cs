@@ -29,6 +29,16 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
+        /// The selected elements that the filter allows; with no filter, all selected elements.
+        /// </summary>
+        public static List<Element> GetElementsFromSelection(this UIDocument uiDoc, ISelectionFilter filter = null)
+        {
+            return GetSelectionElements(uiDoc)
+                .Where(element => filter == null || filter.AllowElement(element))
+                .ToList();
+        }
+
+        /// <summary>
         /// Selects the elements; when addToSelection is set, the ones already selected stay.
         /// </summary>
         public static void SelectElements(UIDocument uiDoc, ICollection<ElementId> elementIds, bool addToSelection)

@@ -126,5 +126,14 @@ namespace EltaTo.Utilities
         {
             return values.Max();
         }
+
+        /// <summary>
+        /// The value rounded to the digits of the default tolerance, so that noise below it (a
+        /// converted length such as 12.499999999 mm) is dropped.
+        /// </summary>
+        public static double RoundTruncate(this double value)
+        {
+            return Math.Round(value, 6);
+        }
     }
 }
