@@ -8,11 +8,11 @@ namespace EltaTo.Revit.Extentions.Utilities
     public static class MessageBoxUtilities
     {
         /// <summary>
-        /// Shows the message with an OK button and the icon; with topMost the box stays above the
-        /// host's windows, with showInTaskbar its owner window shows in the taskbar, with
-        /// spaceBefore an empty line stands above the message.
+        /// Shows the message with an OK button and the icon and gives back how it was closed; with
+        /// topMost the box stays above the host's windows, with showInTaskbar its owner window
+        /// shows in the taskbar, with spaceBefore an empty line stands above the message.
         /// </summary>
-        public static void ShowMessage1(string message, MessageBoxIcon icon = MessageBoxIcon.Information, bool topMost = true, bool showInTaskbar = false, bool spaceBefore = false)
+        public static DialogResult ShowMessage1(string message, MessageBoxIcon icon = MessageBoxIcon.Information, bool topMost = true, bool showInTaskbar = false, bool spaceBefore = false)
         {
             if (spaceBefore)
             {
@@ -21,7 +21,7 @@ namespace EltaTo.Revit.Extentions.Utilities
 
             using (var owner = new Form { TopMost = topMost, ShowInTaskbar = showInTaskbar })
             {
-                MessageBox.Show(owner, message, string.Empty, MessageBoxButtons.OK, icon);
+                return MessageBox.Show(owner, message, string.Empty, MessageBoxButtons.OK, icon);
             }
         }
 
@@ -35,6 +35,14 @@ namespace EltaTo.Revit.Extentions.Utilities
             {
                 return MessageBox.Show(owner, message, string.Empty, MessageBoxButtons.YesNo, icon);
             }
+        }
+
+        /// <summary>
+        /// Shows the text with an OK button, as an information.
+        /// </summary>
+        public static void ShowMessageWithText(string text)
+        {
+            ShowText(text, MessageBoxIcon.Information);
         }
 
         /// <summary>

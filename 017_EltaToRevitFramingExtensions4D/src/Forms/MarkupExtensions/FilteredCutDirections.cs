@@ -131,7 +131,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.MarkupExtensions
                         return nameAttributes[0].GetLocalizedString((key,defaultValue)=>FramingLocalizationUtils.GetString(key,defaultValue));
                     }
 
-                    var attributes = (LocalizedAttribute[])memberInfos.GetCustomAttributes(typeof(LocalizedAttribute), false);
+                    var attributes = (EltaTo.Revit.Extentions.Common.Controls.Modify2MenuCommands.OrientationForm.LocalizedAttribute[])memberInfos.GetCustomAttributes(typeof(EltaTo.Revit.Extentions.Common.Controls.Modify2MenuCommands.OrientationForm.LocalizedAttribute), false);
                     if (attributes.Length != 0)
                     {
                         if (string.IsNullOrEmpty(attributes[0].Description) == false)
