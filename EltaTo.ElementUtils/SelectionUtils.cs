@@ -29,6 +29,14 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
+        /// The selected elements that the filter allows; with no filter, all selected elements.
+        /// </summary>
+        public static List<Element> GetElementsFromSelection(this UIDocument uiDoc, ISelectionFilter filter = null)
+        {
+            return GetSelectionElements(uiDoc).Where(element => filter == null || filter.AllowElement(element)).ToList();
+        }
+
+        /// <summary>
         /// The selected elements that the filter allows; when there are none, the user is asked to
         /// pick some.
         /// </summary>

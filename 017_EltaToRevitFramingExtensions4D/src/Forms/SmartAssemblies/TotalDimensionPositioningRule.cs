@@ -1,12 +1,9 @@
 namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies
 {
     /// <summary>
-    /// Where the total dimension of an assembly view lies: outside the other dimension lines or
-    /// next to the element.
+    /// Where the total dimension of an assembly view lies (a stored setting; no value is named yet).
     /// </summary>
     public enum TotalDimensionPositioningRule
     {
-        Outermost,
-        NextToElement
     }
 }
