@@ -11,5 +11,13 @@ namespace EltaTo.Geometry
         {
             return CurveUtils.GetMiddlePointOfCurve(c);
         }
+
+        /// <summary>
+        /// An end of the curve meets an end of the other within 1e-5 feet.
+        /// </summary>
+        public static bool IsCurvesConnectedWithEndPoints(this Curve c, Curve other)
+        {
+            return CurveConnectionUtils.GetCurvesConnectionData(c, other, 1e-5).IsConnected;
+        }
     }
 }

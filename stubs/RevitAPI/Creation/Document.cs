@@ -45,6 +45,10 @@ namespace Autodesk.Revit.Creation
             FamilyInstance instance = Place(symbol, new LocationPoint(location), null, null, StructuralType.NonStructural);
             instance.HostFace = face?.Reference;
             instance.HandOrientation = referenceDirection.Normalize();
+            // On a planar face the instance faces across its hand: the face normal crossed with the hand.
+            XYZ facing = (face as PlanarFace)?.FaceNormal.CrossProduct(instance.HandOrientation);
+            if (facing != null && !facing.IsZeroLength())
+                instance.FacingOrientation = facing.Normalize();
             return instance;
         }
 
@@ -68,6 +72,29 @@ namespace Autodesk.Revit.Creation
             FamilyInstance instance = Place(symbol, new LocationCurve(position), Owner.GetElement(reference), null, StructuralType.NonStructural);
             instance.HostFace = reference;
             return instance;
+        }
+
+        /// <summary>
+        /// A union fitting joining two connectors that meet: an instance at their point, turned along the run, of the
+        /// duct fitting category for ducts and the pipe fitting category otherwise.
+        /// </summary>
+        public FamilyInstance NewUnionFitting(Connector connector, Connector connector2)
+        {
+            if (connector == null || connector2 == null)
+                throw new Exceptions.ArgumentNullException(connector == null ? nameof(connector) : nameof(connector2));
+            if (connector.Origin.DistanceTo(connector2.Origin) > 1e-6)
+                throw new Exceptions.ArgumentException("The connectors do not meet.");
+
+            BuiltInCategory category = connector.Owner is Autodesk.Revit.DB.Mechanical.Duct ? BuiltInCategory.OST_DuctFitting : BuiltInCategory.OST_PipeFitting;
+            var fitting = new FamilyInstance(Owner)
+            {
+                Category = Category.GetCategory(Owner, category),
+                Location = new LocationPoint(connector.Origin),
+                LevelId = connector.Owner?.LevelId ?? ElementId.InvalidElementId,
+            };
+            if (connector.Owner?.Location is LocationCurve run && run.Curve is Line line)
+                fitting.HandOrientation = line.Direction;
+            return fitting;
         }
 
         public Group NewGroup(ICollection<ElementId> elementIds)

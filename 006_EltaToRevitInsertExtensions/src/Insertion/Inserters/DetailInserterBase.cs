@@ -19,6 +19,7 @@ using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs;
 using EltaTo.ElementUtils;
 using EltaTo.Utilities;
 using EltaTo.Revit.InsertExtensions.Insertion.SmartRotateFlip;
+using EltaTo.Revit.InsertExtensions.Common.ExtensionMethods;
 using EltaTo.Revit.InsertExtensions.Spliting;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails;
 using TransformationUtils = EltaTo.ElementUtils.TransformationUtils;
@@ -405,7 +406,8 @@ namespace EltaTo.Revit.InsertExtensions.Insertion.Inserters
             }
 
             gk = rule;
-            // A missing or non-symbol element gives null here and fails on the next line.
+            // A missing or non-symbol element (a fabrication part type) gives null here, and there
+            // is nothing to activate.
             _familySymbol =
                 _doc.GetElement(gk.DetailSettings.FamilySymbolId) as FamilySymbol;
             _familySymbol.ActivateSymbolIfNeeded();
