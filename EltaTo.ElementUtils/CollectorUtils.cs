@@ -21,6 +21,17 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
+        /// The element the reference points to, or null when the document or the reference is
+        /// missing or no element has it.
+        /// </summary>
+        public static Element GetElement(Document document, Reference reference)
+        {
+            if (document == null || reference == null)
+                return null;
+            return document.GetElement(reference);
+        }
+
+        /// <summary>
         /// The element of that id value, or null when the document is missing or no element has it.
         /// </summary>
         public static Element GetElement(Document document, long id)
@@ -98,11 +109,44 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
+        /// The elements of these unique ids that the document holds.
+        /// </summary>
+        public static List<Element> GetElements(Document document, IEnumerable<string> uniqueIds)
+        {
+            return uniqueIds.Select(uniqueId => GetElement(document, uniqueId)).Where(x => x != null).ToList();
+        }
+
+        /// <summary>
+        /// The document's element types of the given class.
+        /// </summary>
+        public static List<Element> GetElementTypesOfClass(Document document, Type elementClass)
+        {
+            return new FilteredElementCollector(document).OfClass(elementClass).WhereElementIsElementType().ToElements().ToList();
+        }
+
+        /// <summary>
         /// Every element of the class in the document.
         /// </summary>
         public static List<T> GetElements<T>(this Document document) where T : Element
         {
             return new FilteredElementCollector(document).OfClass(typeof(T)).Cast<T>().ToList();
+        }
+
+        /// <summary>
+        /// Every element of the class in the document, types included (a class of types gives the
+        /// types).
+        /// </summary>
+        public static List<T> GetElementsOfClass<T>(Document document) where T : Element
+        {
+            return GetElements<T>(document);
+        }
+
+        /// <summary>
+        /// The wall types of the document.
+        /// </summary>
+        public static List<WallType> GetWallTypes(Document document)
+        {
+            return GetElements<WallType>(document);
         }
     }
 }

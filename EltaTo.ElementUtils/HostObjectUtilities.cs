@@ -22,6 +22,14 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
+        /// True for a host that carries load: one marked structural.
+        /// </summary>
+        public static bool IsBearing(HostObject host)
+        {
+            return host?.get_Parameter(BuiltInParameter.WALL_STRUCTURAL_SIGNIFICANT)?.AsInteger() == 1;
+        }
+
+        /// <summary>
         /// The type of the host (a wall, floor or roof type); null when it has none.
         /// </summary>
         public static HostObjAttributes GetHostObjectType(this Element host)
@@ -53,6 +61,23 @@ namespace EltaTo.ElementUtils
                 : HostObjectUtils.GetTopFaces(host);
             Reference reference = references?.FirstOrDefault();
             return reference == null ? null : host.GetGeometryObjectFromReference(reference) as Face;
+        }
+
+        /// <summary>
+        /// The point a host is placed by: the start of its location line, its location point, or
+        /// else the lowest corner of its box; null when it has none of them.
+        /// </summary>
+        public static XYZ GetHostObjectOrigin(this HostObject host)
+        {
+            switch (host?.Location)
+            {
+                case LocationCurve curve when curve.Curve != null:
+                    return curve.Curve.GetEndPoint(0);
+                case LocationPoint point:
+                    return point.Point;
+                default:
+                    return host?.get_BoundingBox(null)?.Min;
+            }
         }
     }
 }

@@ -86,6 +86,33 @@ namespace EltaTo.Geometry
         }
 
         /// <summary>
+        /// Where the two curves cross once both are pushed onto the plane (along its normal);
+        /// null when they do not.
+        /// </summary>
+        public static XYZ GetCurvesIntersectionPointOnPlane(Plane plane, Curve c1, Curve c2)
+        {
+            return GetCurvesIntersectionPoint(OnPlane(plane, c1), OnPlane(plane, c2));
+        }
+
+        private static Curve OnPlane(Plane plane, Curve curve)
+        {
+            XYZ Project(XYZ point) => point - plane.Normal * (point - plane.Origin).DotProduct(plane.Normal);
+            if (curve is Line line)
+            {
+                if (!line.IsBound)
+                {
+                    XYZ direction = Project(line.Origin + line.Direction) - Project(line.Origin);
+                    return Line.CreateUnbound(Project(line.Origin), direction);
+                }
+
+                return Line.CreateBound(Project(line.GetEndPoint(0)), Project(line.GetEndPoint(1)));
+            }
+
+            XYZ start = curve.GetEndPoint(0);
+            return curve.CreateTransformed(Transform.CreateTranslation(Project(start) - start));
+        }
+
+        /// <summary>
         /// The point where the two curves cross (within their bounds where they are bound); of
         /// several, the one nearest the point given, else the first. Null when they do not meet.
         /// </summary>
@@ -167,26 +194,6 @@ namespace EltaTo.Geometry
         public static bool IsCurvesIntersectingInAnyWay(this Curve c1, Curve c2)
         {
             return IsIntersectingAnyWay(c1.Intersect(c2));
-        }
-
-        /// <summary>
-        /// The point where the two curves cross once both are moved along the plane's normal onto
-        /// the plane; null when they do not meet there.
-        /// </summary>
-        public static XYZ GetCurvesIntersectionPointOnPlane(Plane plane, Curve c1, Curve c2)
-        {
-            return GetCurvesIntersectionPoint(CurveOnPlane(plane, c1), CurveOnPlane(plane, c2), null);
-        }
-
-        private static Curve CurveOnPlane(Plane plane, Curve curve)
-        {
-            if (curve is Line line && !line.IsBound)
-            {
-                XYZ direction = line.Direction - plane.Normal * line.Direction.DotProduct(plane.Normal);
-                return direction.IsZeroLength() ? null : Line.CreateUnbound(ProjectionUtils.ProjectOnPlane(plane, line.Origin), direction.Normalize());
-            }
-
-            return curve?.CurveProjectionOnPlane(plane);
         }
 
         /// <summary>
