@@ -74,6 +74,21 @@ namespace EltaTo.ElementExtentions
         private SubTransaction _subTransaction;
 
         /// <summary>
+        /// The outer transaction; a caller that opened its own hands it over here, so that a job run
+        /// through this holder works inside it, and reads it back afterwards.
+        /// </summary>
+        public Transaction Transaction
+        {
+            get => _transaction;
+            set => _transaction = value;
+        }
+
+        /// <summary>
+        /// The transaction group around the job's transactions, handed over and read back the same way.
+        /// </summary>
+        public TransactionGroup TransactionGroup { get; set; }
+
+        /// <summary>
         /// Opens the outer transaction on the document (the project when none is given), with the
         /// failures preprocessor when one is given; while one is open, another start does nothing.
         /// </summary>

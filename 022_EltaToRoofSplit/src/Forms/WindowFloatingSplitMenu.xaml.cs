@@ -704,7 +704,7 @@ namespace EltaTo.RoofSplit.Forms
             RoofSplitManager.CreateLineStylesForDesigner(_splitManager.DocH.Doc);
             // This handler is attached to the cAllignOneByOne item, but that item is not added to
             // ManagerMenuItems, so it cannot be reached from the window.
-            var changed = _splitManager.AllignSplits(EltaTo.SplitExtentions.Enums.AllignType.AllignOneByOne, new SplitExtentions.Models.LayoutSplitOptions(GLOBAL_SETTINGS.ALLOW_CENTER_FOR_FREE_BOTH, GLOBAL_SETTINGS.ALLOW_DGLR_BIGGER_THEN_STUD_SPACING));
+            var changed = _splitManager.AllignSplits(EltaTo.SplitExtentions.Enums.AllignType.OneByOne, new SplitExtentions.Models.LayoutSplitOptions(GLOBAL_SETTINGS.ALLOW_CENTER_FOR_FREE_BOTH, GLOBAL_SETTINGS.ALLOW_DGLR_BIGGER_THEN_STUD_SPACING));
             _splitManager.DocH.CommitTransaction(!changed);
 
             listViewCommands.IsEnabled = true;
@@ -718,8 +718,7 @@ namespace EltaTo.RoofSplit.Forms
         {
             _splitManager.DocH.StartTransaction(((sender as MenuItem).Header).ToString());
             RoofSplitManager.CreateLineStylesForDesigner(_splitManager.DocH.Doc);
-            // The "split by one" button maps to AllignMiddle.
-            var changed = _splitManager.AllignSplits(EltaTo.SplitExtentions.Enums.AllignType.AllignMiddle, new SplitExtentions.Models.LayoutSplitOptions(GLOBAL_SETTINGS.ALLOW_CENTER_FOR_FREE_BOTH, GLOBAL_SETTINGS.ALLOW_DGLR_BIGGER_THEN_STUD_SPACING));
+            var changed = _splitManager.AllignSplits(EltaTo.SplitExtentions.Enums.AllignType.SplitsByOne, new SplitExtentions.Models.LayoutSplitOptions(GLOBAL_SETTINGS.ALLOW_CENTER_FOR_FREE_BOTH, GLOBAL_SETTINGS.ALLOW_DGLR_BIGGER_THEN_STUD_SPACING));
             _splitManager.DocH.CommitTransaction(!changed);
 
             listViewCommands.IsEnabled = true;
@@ -733,8 +732,7 @@ namespace EltaTo.RoofSplit.Forms
         {
             _splitManager.DocH.StartTransaction(((sender as MenuItem).Header).ToString());
             RoofSplitManager.CreateLineStylesForDesigner(_splitManager.DocH.Doc);
-            // AllignTwoSplitsByOneSpace is the mode used for the "splits by two" button.
-            var changed = _splitManager.AllignSplits(EltaTo.SplitExtentions.Enums.AllignType.AllignTwoSplitsByOneSpace, new SplitExtentions.Models.LayoutSplitOptions(GLOBAL_SETTINGS.ALLOW_CENTER_FOR_FREE_BOTH, GLOBAL_SETTINGS.ALLOW_DGLR_BIGGER_THEN_STUD_SPACING));
+            var changed = _splitManager.AllignSplits(EltaTo.SplitExtentions.Enums.AllignType.SplitsByTwo, new SplitExtentions.Models.LayoutSplitOptions(GLOBAL_SETTINGS.ALLOW_CENTER_FOR_FREE_BOTH, GLOBAL_SETTINGS.ALLOW_DGLR_BIGGER_THEN_STUD_SPACING));
             _splitManager.DocH.CommitTransaction(!changed);
 
             listViewCommands.IsEnabled = true;
@@ -840,7 +838,7 @@ namespace EltaTo.RoofSplit.Forms
         private void cDeleteAllSidePanels_Task(object sender, EventArgs e)
         {
             _splitManager.DocH.StartTransaction(((sender as MenuItem).Header).ToString());
-            // CreateForType selects which group is deleted: SidePanels here and Roofs in the
+            // CreateForType selects which group is deleted: SidePanels here and RoofPanels in the
             // roof-panel command.
             _splitManager.DeleteRoof(EltaTo.SplitExtentions.Enums.CreateForType.SidePanels);
             _splitManager.DocH.CommitTransaction(false);
@@ -855,7 +853,7 @@ namespace EltaTo.RoofSplit.Forms
         private void cDeleteAllRoofPanels_Task(object sender, EventArgs e)
         {
             _splitManager.DocH.StartTransaction(((sender as MenuItem).Header).ToString());
-            _splitManager.DeleteRoof(EltaTo.SplitExtentions.Enums.CreateForType.Roofs);
+            _splitManager.DeleteRoof(EltaTo.SplitExtentions.Enums.CreateForType.RoofPanels);
             _splitManager.DocH.CommitTransaction(false);
 
             listViewCommands.IsEnabled = true;

@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
+using EltaTo.Common.Excecutors.Implementations;
+using EltaTo.Common.Excecutors.Interfaces;
+using EltaTo.ElementExtentions;
 using EltaTo.SplitExtentions;
 using EltaTo.SplitExtentions.Enums;
 using EltaTo.SplitExtentions.Models;
@@ -30,7 +33,21 @@ namespace EltaTo.RoofSplit.SplitManager
         {
             _uidoc = uiApp.ActiveUIDocument;
             _doc = _uidoc.Document;
+            DocH = new DocumentContainer(uiApp);
+            TaskExecutor = new ActionExecutor(uiApp);
         }
+
+        /// <summary>
+        /// The document the floating menu's jobs run on, with the transaction each job opens and
+        /// commits (or rolls back when it changed nothing).
+        /// </summary>
+        public DocumentContainer DocH { get; }
+
+        /// <summary>
+        /// Hands the floating menu's jobs to the host, which runs them when it is idle: the menu
+        /// stays open between commands, outside the host's API context.
+        /// </summary>
+        public IExecutor<Action> TaskExecutor { get; }
 
         /// <summary>
         /// Lays the layout of each selected roof anew: split lines up the slope of every top face,
