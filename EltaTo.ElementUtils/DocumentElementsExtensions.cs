@@ -14,6 +14,15 @@ namespace EltaTo.ElementUtils
             return new FilteredElementCollector(document).OfClass(typeof(Family)).Cast<Family>().ToList();
         }
 
+        /// <summary>
+        /// The family types of the category loaded in the document.
+        /// </summary>
+        public static List<FamilySymbol> GetFamilySymbolsOfCategory(this Document document, BuiltInCategory category)
+        {
+            return new FilteredElementCollector(document).OfClass(typeof(FamilySymbol)).OfCategory(category)
+                .Cast<FamilySymbol>().ToList();
+        }
+
         public static List<Level> GetAllLevels(this Document document)
         {
             return new FilteredElementCollector(document).OfClass(typeof(Level)).Cast<Level>().ToList();
@@ -58,6 +67,23 @@ namespace EltaTo.ElementUtils
         public static void DeleteElement(this Document document, string uniqueId)
         {
             DocumentUtils.DeleteElement(document, uniqueId);
+        }
+
+        /// <summary>
+        /// Deletes the element when it is still in the document. Needs an open transaction.
+        /// </summary>
+        public static void DeleteElement(this Document document, Element element)
+        {
+            DocumentUtils.DeleteElement(element);
+        }
+
+        /// <summary>
+        /// The project name of the project information; the document's title when it has none.
+        /// </summary>
+        public static string GetProjectNameOrTitle(this Document document)
+        {
+            string name = document.ProjectInformation?.get_Parameter(BuiltInParameter.PROJECT_NAME)?.AsString();
+            return string.IsNullOrWhiteSpace(name) ? document.Title : name;
         }
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Autodesk.Revit.DB;
 
 namespace EltaTo.ElementUtils
@@ -21,11 +22,62 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
+        /// True for a host that carries load: one marked structural.
+        /// </summary>
+        public static bool IsBearing(HostObject host)
+        {
+            return host?.get_Parameter(BuiltInParameter.WALL_STRUCTURAL_SIGNIFICANT)?.AsInteger() == 1;
+        }
+
+        /// <summary>
         /// The type of the host (a wall, floor or roof type); null when it has none.
         /// </summary>
         public static HostObjAttributes GetHostObjectType(this Element host)
         {
             return host?.Document?.GetElement(host.GetTypeId()) as HostObjAttributes;
+        }
+
+        /// <summary>
+        /// The host bears load: a wall or floor marked structural.
+        /// </summary>
+        public static bool IsStructural(this HostObject host)
+        {
+            switch (host)
+            {
+                case Wall wall: return wall.GetParameterValueAsBooleanNotNullable(BuiltInParameter.WALL_STRUCTURAL_SIGNIFICANT);
+                case Floor floor: return floor.GetParameterValueAsBooleanNotNullable(BuiltInParameter.FLOOR_PARAM_IS_STRUCTURAL);
+                default: return false;
+            }
+        }
+
+        /// <summary>
+        /// The face the host's openings are seen in: a wall's exterior side, the top of other
+        /// hosts; null when the host gives none.
+        /// </summary>
+        public static Face GetFaceForOpeningAnalysis(this HostObject host)
+        {
+            IList<Reference> references = host is Wall
+                ? HostObjectUtils.GetSideFaces(host, ShellLayerType.Exterior)
+                : HostObjectUtils.GetTopFaces(host);
+            Reference reference = references?.FirstOrDefault();
+            return reference == null ? null : host.GetGeometryObjectFromReference(reference) as Face;
+        }
+
+        /// <summary>
+        /// The point a host is placed by: the start of its location line, its location point, or
+        /// else the lowest corner of its box; null when it has none of them.
+        /// </summary>
+        public static XYZ GetHostObjectOrigin(this HostObject host)
+        {
+            switch (host?.Location)
+            {
+                case LocationCurve curve when curve.Curve != null:
+                    return curve.Curve.GetEndPoint(0);
+                case LocationPoint point:
+                    return point.Point;
+                default:
+                    return host?.get_BoundingBox(null)?.Min;
+            }
         }
     }
 }

@@ -11,7 +11,7 @@ namespace EltaTo.Geometry
         /// without it the point must lie between the line's ends. Null for a line parallel to the
         /// plane, a miss, or a curve that is not a line.
         /// </summary>
-        public static XYZ CurvePlaneIntersection(Curve c, Plane p, bool projection)
+        public static XYZ CurvePlaneIntersection(this Curve c, Plane p, bool projection = true)
         {
             if (c is not Line line || p == null)
                 return null;
@@ -86,6 +86,33 @@ namespace EltaTo.Geometry
         }
 
         /// <summary>
+        /// Where the two curves cross once both are pushed onto the plane (along its normal);
+        /// null when they do not.
+        /// </summary>
+        public static XYZ GetCurvesIntersectionPointOnPlane(Plane plane, Curve c1, Curve c2)
+        {
+            return GetCurvesIntersectionPoint(OnPlane(plane, c1), OnPlane(plane, c2));
+        }
+
+        private static Curve OnPlane(Plane plane, Curve curve)
+        {
+            XYZ Project(XYZ point) => point - plane.Normal * (point - plane.Origin).DotProduct(plane.Normal);
+            if (curve is Line line)
+            {
+                if (!line.IsBound)
+                {
+                    XYZ direction = Project(line.Origin + line.Direction) - Project(line.Origin);
+                    return Line.CreateUnbound(Project(line.Origin), direction);
+                }
+
+                return Line.CreateBound(Project(line.GetEndPoint(0)), Project(line.GetEndPoint(1)));
+            }
+
+            XYZ start = curve.GetEndPoint(0);
+            return curve.CreateTransformed(Transform.CreateTranslation(Project(start) - start));
+        }
+
+        /// <summary>
         /// The point where the two curves cross (within their bounds where they are bound); of
         /// several, the one nearest the point given, else the first. Null when they do not meet.
         /// </summary>
@@ -150,6 +177,15 @@ namespace EltaTo.Geometry
             for (int i = 0; i < results.Size; i++)
                 points.Add(results.get_Item(i).XYZPoint);
             return points;
+        }
+
+        /// <summary>
+        /// The first point where the curves cross; null when they do not.
+        /// </summary>
+        public static XYZ GetIntersectPointFirst(this Curve c1, Curve c2)
+        {
+            List<XYZ> points = c1.GetIntersectPointsReal(c2);
+            return points.Count > 0 ? points[0] : null;
         }
 
         /// <summary>

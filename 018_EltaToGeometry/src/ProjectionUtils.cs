@@ -10,7 +10,7 @@ namespace EltaTo.Geometry
         /// Projection of the point on the curve; a line counts as unbound (the point may fall
         /// beyond its ends), other curves take the nearest point on them.
         /// </summary>
-        public static XYZ GetPointProjected(Curve c, XYZ p)
+        public static XYZ GetPointProjected(this Curve c, XYZ p)
         {
             if (c is Line line)
             {
@@ -77,6 +77,15 @@ namespace EltaTo.Geometry
             return Line.CreateBound(
                 start - direction * (plane.Normal.DotProduct(start - plane.Origin) / along),
                 end - direction * (plane.Normal.DotProduct(end - plane.Origin) / along));
+        }
+
+        /// <summary>
+        /// The vector without its part along the plane's normal.
+        /// </summary>
+        public static XYZ VectorProjectionOnPlane(XYZ vector, XYZ planeNormal)
+        {
+            var normal = planeNormal.Normalize();
+            return vector - normal * normal.DotProduct(vector);
         }
 
         /// <summary>
