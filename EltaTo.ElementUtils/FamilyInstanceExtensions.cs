@@ -34,5 +34,13 @@ namespace EltaTo.ElementUtils
                 }
             }
         }
+
+        /// <summary>
+        /// The direction the instance faces (for a beam: across it, to its front side).
+        /// </summary>
+        public static XYZ GetFacingOrientation(this FamilyInstance fi)
+        {
+            return fi.FacingOrientation;
+        }
     }
 }

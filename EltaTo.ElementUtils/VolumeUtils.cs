@@ -18,7 +18,7 @@ namespace EltaTo.ElementUtils
         /// </summary>
         public static bool IsNonZeroVolume(Element element)
         {
-            return GetElementVolume(element) > 0;
+            return ElementSolidsExtensions.IsNonZeroVolume(element);
         }
     }
 }

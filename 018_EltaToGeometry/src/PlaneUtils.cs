@@ -40,11 +40,54 @@ namespace EltaTo.Geometry
         }
 
         /// <summary>
+        /// The side of the plane the point is on: 1 on the side the normal points to, -1 on the
+        /// other, 0 on the plane (within 1e-6).
+        /// </summary>
+        public static int PointSideOfPlane(Plane p, XYZ point)
+        {
+            double distance = p.Normal.DotProduct(point - p.Origin);
+            return distance > 1e-6 ? 1 : distance < -1e-6 ? -1 : 0;
+        }
+
+        /// <summary>
         /// The plane through origin spanned by two perpendicular directions.
         /// </summary>
         public static Plane NewPlane(XYZ basisX, XYZ basisY, XYZ origin)
         {
             return Plane.CreateByOriginAndBasis(origin, basisX.Normalize(), basisY.Normalize());
+        }
+
+        /// <summary>
+        /// The point moved along the plane's normal onto the plane.
+        /// </summary>
+        public static XYZ PointProjectionOnPlane(this Plane plane, XYZ p)
+        {
+            return ProjectionUtils.ProjectOnPlane(plane, p);
+        }
+
+        /// <summary>
+        /// Distance of the point from the plane (not signed).
+        /// </summary>
+        public static double DistanceToPlane(Plane plane, XYZ point)
+        {
+            return System.Math.Abs(plane.Normal.Normalize().DotProduct(point - plane.Origin));
+        }
+
+        /// <summary>
+        /// Both ends of the curve lie on the plane within the tolerance.
+        /// </summary>
+        public static bool IsCurveOnPlane(Plane plane, Curve curve, double tolerance)
+        {
+            return DistanceToPlane(plane, curve.GetEndPoint(0)) <= tolerance && DistanceToPlane(plane, curve.GetEndPoint(1)) <= tolerance;
+        }
+
+        /// <summary>
+        /// Point where the line between the two points meets the plane; null when it misses it
+        /// between them.
+        /// </summary>
+        public static XYZ LinePlaneIntersection(this Plane plane, XYZ start, XYZ end)
+        {
+            return IntersectionUtils.CurvePlaneIntersection(Line.CreateBound(start, end), plane, false);
         }
     }
 }

@@ -13,6 +13,7 @@ using EltaTo.ProgressBar;
 using EltaTo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort.Providers.FramingCncMarkingProviders;
+using EltaTo.Revit.FramingExtensions4D.Classes.Selection;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Utilities.Extensions;
 
