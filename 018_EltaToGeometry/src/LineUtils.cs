@@ -286,6 +286,15 @@ namespace EltaTo.Geometry
     }
 
     /// <summary>
+    /// The line cut back at the plane it crosses, keeping the part on the side the plane's normal
+    /// points to.
+    /// </summary>
+    public static Line TrimLineToPlane(this Line line, Plane plane)
+    {
+      return TrimLineToPlane(line, plane, plane.Normal.DotProduct(line.GetEndPoint(0) - plane.Origin) > 0);
+    }
+
+    /// <summary>
     /// The start and end points of all curves, in curve order.
     /// </summary>
     public static List<XYZ> GetPointsOfCurves(List<Curve> curves)
