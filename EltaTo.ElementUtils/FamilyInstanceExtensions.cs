@@ -39,5 +39,26 @@ namespace EltaTo.ElementUtils
             return new FilteredElementCollector(fi.Document).WhereElementIsNotElementType()
                 .Where(e => e.Id != fi.Id && getHost(e)?.Id == fi.Id).ToList();
         }
+
+        /// <summary>
+        /// Each element in place of the innermost instances nested in it, at any depth; an element
+        /// with nothing nested in it stands for itself.
+        /// </summary>
+        public static IEnumerable<Element> GetAllLowestLevelSubcomonents(this List<Element> elements)
+        {
+            foreach (Element element in elements)
+            {
+                List<Element> nested = (element as FamilyInstance)?.GetSubComponents();
+                if (nested == null || nested.Count == 0)
+                {
+                    yield return element;
+                    continue;
+                }
+                foreach (Element lowest in nested.GetAllLowestLevelSubcomonents())
+                {
+                    yield return lowest;
+                }
+            }
+        }
     }
 }

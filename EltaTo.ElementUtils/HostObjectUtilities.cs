@@ -79,5 +79,14 @@ namespace EltaTo.ElementUtils
                     return host?.get_BoundingBox(null)?.Min;
             }
         }
+
+        /// <summary>
+        /// A curtain wall, or the type of one.
+        /// </summary>
+        public static bool IsCurtainWall(Element hostOrType)
+        {
+            var wallType = hostOrType as WallType ?? (hostOrType as Wall)?.WallType;
+            return wallType != null && wallType.Kind == WallKind.Curtain;
+        }
     }
 }

@@ -29,7 +29,7 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
-        /// The elements the user has selected that the filter allows (all of them without one).
+        /// The selected elements that the filter allows; with no filter, all selected elements.
         /// </summary>
         public static List<Element> GetElementsFromSelection(this UIDocument uiDoc, ISelectionFilter filter = null)
         {

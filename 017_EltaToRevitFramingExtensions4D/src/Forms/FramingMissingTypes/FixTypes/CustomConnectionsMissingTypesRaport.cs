@@ -273,7 +273,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.FramingMissingTypes.FixTypes
         {
             // Runs the check first, because it sets FoundInCurrentProject, which the loop below
             // reads.
-            _ = TemporalyFindTypesByIdCustomConnectionHelper.CheckTypes(config, _typeChecker);
+            TemporalyFindTypesByIdCustomConnectionHelper.CheckTypes(config, _typeChecker);
 
             List<SerializedTypeByDepth> missingTypes = [];
             foreach (ItemInJoinVm item in config.Items)

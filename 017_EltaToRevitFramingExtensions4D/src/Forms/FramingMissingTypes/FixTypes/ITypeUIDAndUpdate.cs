@@ -11,6 +11,11 @@ public interface ITypeUIDAndUpdate
 {
     string TypeUID { get; set; }
 
+    /// <summary>
+    /// The unique id of the type that replaces the missing one.
+    /// </summary>
+    string NewTypeUID { get; }
+
     string MissingTypeFamilyName { get; }
 
     string MissingTypeName { get; }
