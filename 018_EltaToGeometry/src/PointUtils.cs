@@ -72,7 +72,7 @@ namespace EltaTo.Geometry
         /// </summary>
         public static double Get2DDistance(XYZ a, XYZ b)
         {
-            return new XYZ(a.X - b.X, a.Y - b.Y, 0).GetLength();
+            return Extensions.PointOnCurveExtensions.Get2DDistance(a, b);
         }
 
         /// <summary>
@@ -120,6 +120,29 @@ namespace EltaTo.Geometry
                 new CylindricalFace(bottom, XYZ.BasisZ, XYZ.BasisX * radius, XYZ.BasisY * radius, new List<CurveLoop> { Circle(bottom), Circle(top) })
             };
             return new Solid(faces, null, Math.PI * radius * radius * height);
+        }
+
+        /// <summary>
+        /// The points ordered along direction, lowest first.
+        /// </summary>
+        public static List<XYZ> SortPointsInDirection(List<XYZ> points, XYZ direction)
+        {
+            return Extensions.PointExtensions.SortPointsInDirection(points, direction);
+        }
+
+        /// <summary>
+        /// The point lies on the side of the plane its normal points to, farther than the
+        /// tolerance; with includeOnPlane a point on the plane (within the tolerance) counts too.
+        /// </summary>
+        public static bool IsPointInFrontOfPlaneByNormal(this XYZ point, Plane plane, bool includeOnPlane, double tolerance)
+        {
+            double signedDistance = plane.Normal.Normalize().DotProduct(point - plane.Origin);
+            return includeOnPlane ? signedDistance >= -tolerance : signedDistance > tolerance;
+        }
+
+        public static bool IsTwoPointsEqual(XYZ a, XYZ b)
+        {
+            return a.IsTwoPointsEqual(b);
         }
     }
 }
