@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Plumbing;
+using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Model;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
@@ -171,6 +172,25 @@ namespace Program.Tests._006
             Assert.True(((LocationPoint)detail.Location).Point.IsAlmostEqualTo(new XYZ(0, 0.1, 5)));
             Assert.True(detail.HandOrientation.IsAlmostEqualTo(XYZ.BasisZ));
             Assert.True(detail.FacingOrientation.IsAlmostEqualTo(XYZ.BasisX));
+        }
+
+        [Fact]
+        public void TheHangerToolLeavesTopAndBottomConnectionsOfAnUprightPipeOut()
+        {
+            Pipe pipe = NewPipe(XYZ.Zero, new XYZ(0, 0, 10));
+            SDRule rule = Rule(SmartDetailsTreeNodeType.PointSideRules, Location.Top);
+            rule.ConnTypeSettings.ConnectionType = ConnectionType.Vertical;
+
+            SmartDetailsGlobalSettings.SmartDetailsToolType = SmartDetailsToolType.MepHangers;
+            try
+            {
+                Assert.Empty(Insert(pipe, rule, new XYZ(0, 0, 5)));
+            }
+            finally
+            {
+                SmartDetailsGlobalSettings.SmartDetailsToolType = SmartDetailsToolType.SmartDetails;
+            }
+            Assert.Single(Insert(pipe, rule, new XYZ(0, 0, 5)));
         }
 
         [Fact]

@@ -126,13 +126,16 @@ public class ElementHost : ElementHostBase
     /// <summary>
     /// The direction a face-based detail is given along the face it is placed on: along the
     /// host's length, or on its end faces (searched along the length) across it, or up it when
-    /// it has no width.
+    /// it has no width; on the end faces of an upright host, which has no line across it, the
+    /// project's X (its Y when searching along X).
     /// </summary>
     public XYZ GetReferenceDirection(XYZ faceSearchingDirection, Location location, IPlaceOnHostSideValidator placeOnHostSideValidator, bool reverseBeam)
     {
+        XYZ searching = faceSearchingDirection.Normalize();
         return GetDefiningLines()
             .Select(l => l.Direction)
-            .First(d => d.CrossProduct(faceSearchingDirection.Normalize()).GetLength() > Tolerance);
+            .FirstOrDefault(d => d.CrossProduct(searching).GetLength() > Tolerance)
+            ?? (XYZ.BasisX.CrossProduct(searching).GetLength() > Tolerance ? XYZ.BasisX : XYZ.BasisY);
     }
 
     /// <summary>
