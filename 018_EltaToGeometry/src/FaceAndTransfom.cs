@@ -37,16 +37,23 @@ namespace EltaTo.Geometry
         }
 
         /// <summary>
-        /// The model points where the line crosses the face; empty when it does not.
+        /// The model points the line shares with the face: where it crosses it, or its ends when
+        /// it lies on it; empty when they do not meet.
         /// </summary>
         public List<XYZ> GetIntersections(Line line)
         {
             List<XYZ> points = new List<XYZ>();
-            if (Face.Intersect(line.CreateTransformed(ToModel.Inverse), out IntersectionResultArray results) == SetComparisonResult.Overlap)
+            SetComparisonResult result = Face.Intersect(line.CreateTransformed(ToModel.Inverse), out IntersectionResultArray results);
+            if (result == SetComparisonResult.Subset)
             {
-                foreach (IntersectionResult result in results)
+                points.Add(line.GetEndPoint(0));
+                points.Add(line.GetEndPoint(1));
+            }
+            else if (result == SetComparisonResult.Overlap)
+            {
+                foreach (IntersectionResult hit in results)
                 {
-                    points.Add(ToModel.OfPoint(result.XYZPoint));
+                    points.Add(ToModel.OfPoint(hit.XYZPoint));
                 }
             }
             return points;

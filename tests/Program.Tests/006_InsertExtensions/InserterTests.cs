@@ -37,12 +37,15 @@ namespace Program.Tests._006
         private class Layouter : IDetailsLayouter
         {
             private readonly PointDetailInsertion[] _insertions;
+            private readonly Line[] _lines;
 
             public Layouter(params PointDetailInsertion[] insertions) => _insertions = insertions;
 
+            public Layouter(params Line[] lines) => _lines = lines;
+
             public IEnumerable<PointDetailInsertion> LayoutPoints(Line layoutLine, Line arrayLine) => _insertions;
 
-            public IEnumerable<Line> LayoutLines(Line layoutLine, Line arrayLine) => new Line[0];
+            public IEnumerable<Line> LayoutLines(Line layoutLine, Line arrayLine) => _lines;
 
             public IEnumerable<DetailsLayout> GetDetailLayouts(Line layoutLine) => new DetailsLayout[0];
 
@@ -117,6 +120,20 @@ namespace Program.Tests._006
             Assert.True(instance.HandOrientation.IsAlmostEqualTo(XYZ.BasisX));
             Assert.Equal(_symbol.Id, instance.GetTypeId());
             Assert.Equal(beam.Id, detail.HostElementId);
+        }
+
+        [Fact]
+        public void ALineRuleLaysTheDetailOnTheHostFaceOnItsSideAlongTheLayoutLine()
+        {
+            Element beam = SolidBeam();
+            SDRule rule = Rule(SmartDetailsTreeNodeType.HorizontalLineSideRules, Location.Left);
+            var layout = Line.CreateBound(new XYZ(2, 0, -0.5), new XYZ(8, 0, -0.5));
+
+            var detail = Assert.Single(DetailInserterFactory.Create(Host(beam), new Layouter(layout), rule).InsertDetails(rule)).Detail;
+
+            var line = (Line)((LocationCurve)detail.Location).Curve;
+            Assert.True(line.GetEndPoint(0).IsAlmostEqualTo(new XYZ(2, 0.25, -0.5)));
+            Assert.True(line.GetEndPoint(1).IsAlmostEqualTo(new XYZ(8, 0.25, -0.5)));
         }
 
         [Fact]
