@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Plumbing;
+using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Model;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
@@ -36,12 +37,15 @@ namespace Program.Tests._006
         private class Layouter : IDetailsLayouter
         {
             private readonly PointDetailInsertion[] _insertions;
+            private readonly Line[] _lines;
 
             public Layouter(params PointDetailInsertion[] insertions) => _insertions = insertions;
 
+            public Layouter(params Line[] lines) => _lines = lines;
+
             public IEnumerable<PointDetailInsertion> LayoutPoints(Line layoutLine, Line arrayLine) => _insertions;
 
-            public IEnumerable<Line> LayoutLines(Line layoutLine, Line arrayLine) => new Line[0];
+            public IEnumerable<Line> LayoutLines(Line layoutLine, Line arrayLine) => _lines;
 
             public IEnumerable<DetailsLayout> GetDetailLayouts(Line layoutLine) => new DetailsLayout[0];
 
@@ -119,6 +123,20 @@ namespace Program.Tests._006
         }
 
         [Fact]
+        public void ALineRuleLaysTheDetailOnTheHostFaceOnItsSideAlongTheLayoutLine()
+        {
+            Element beam = SolidBeam();
+            SDRule rule = Rule(SmartDetailsTreeNodeType.HorizontalLineSideRules, Location.Left);
+            var layout = Line.CreateBound(new XYZ(2, 0, -0.5), new XYZ(8, 0, -0.5));
+
+            var detail = Assert.Single(DetailInserterFactory.Create(Host(beam), new Layouter(layout), rule).InsertDetails(rule)).Detail;
+
+            var line = (Line)((LocationCurve)detail.Location).Curve;
+            Assert.True(line.GetEndPoint(0).IsAlmostEqualTo(new XYZ(2, 0.25, -0.5)));
+            Assert.True(line.GetEndPoint(1).IsAlmostEqualTo(new XYZ(8, 0.25, -0.5)));
+        }
+
+        [Fact]
         public void ASystemOfBeamsInLineHostsEachDetailOnTheBeamItStandsOn()
         {
             Element first = SolidBeam(0, 10), second = SolidBeam(10, 20);
@@ -171,6 +189,25 @@ namespace Program.Tests._006
             Assert.True(((LocationPoint)detail.Location).Point.IsAlmostEqualTo(new XYZ(0, 0.1, 5)));
             Assert.True(detail.HandOrientation.IsAlmostEqualTo(XYZ.BasisZ));
             Assert.True(detail.FacingOrientation.IsAlmostEqualTo(XYZ.BasisX));
+        }
+
+        [Fact]
+        public void TheHangerToolLeavesTopAndBottomConnectionsOfAnUprightPipeOut()
+        {
+            Pipe pipe = NewPipe(XYZ.Zero, new XYZ(0, 0, 10));
+            SDRule rule = Rule(SmartDetailsTreeNodeType.PointSideRules, Location.Top);
+            rule.ConnTypeSettings.ConnectionType = ConnectionType.Vertical;
+
+            SmartDetailsGlobalSettings.SmartDetailsToolType = SmartDetailsToolType.MepHangers;
+            try
+            {
+                Assert.Empty(Insert(pipe, rule, new XYZ(0, 0, 5)));
+            }
+            finally
+            {
+                SmartDetailsGlobalSettings.SmartDetailsToolType = SmartDetailsToolType.SmartDetails;
+            }
+            Assert.Single(Insert(pipe, rule, new XYZ(0, 0, 5)));
         }
 
         [Fact]
