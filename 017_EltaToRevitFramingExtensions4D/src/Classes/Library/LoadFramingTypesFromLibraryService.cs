@@ -17,7 +17,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.StartUp;
 using System.IO;
 using System.Linq;
 using Ac.Mui;
-using Localization = Ac.Mui.Localization;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Library
 {

@@ -22,7 +22,6 @@ using Point = System.Windows.Point;
 using EltaTo.ElementUtils;
 using System.Runtime.CompilerServices;
 using Ac.Mui;
-using Localization = Ac.Mui.Localization;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.TrimExtend

@@ -4,7 +4,6 @@ using EltaTo.CommonControls.Services;
 using EltaTo.CommonControls.UI.RepositoriesUI.RepositoryPath.View;
 using EltaTo.Utilities;
 using Environment = System.Environment;
-using AppDomainUtils = EltaTo.Utilities.AppDomainUtils;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
 {

@@ -1,7 +1,6 @@
 using System;
 using EltaTo.Common.DTO;
 using EltaTo.CommonControls.Services;
-using AppDomainUtils = EltaTo.Utilities.AppDomainUtils;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
 {
