@@ -53,6 +53,14 @@ namespace EltaTo.CollectionExtensions
         }
 
         /// <summary>
+        /// The items that match, in order, as a new list.
+        /// </summary>
+        public static List<T> FindAllExt<T>(this IEnumerable<T> source, Func<T, bool> match)
+        {
+            return source.Where(match).ToList();
+        }
+
+        /// <summary>
         /// Runs the action on every item, in order.
         /// </summary>
         public static void ForEachExt<T>(this IEnumerable<T> source, Action<T> action)

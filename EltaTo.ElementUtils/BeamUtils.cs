@@ -19,6 +19,8 @@ namespace EltaTo.ElementUtils
 
         public static double GetH(Element element) => GetSize(element, "h");
 
+        public static double GetBeamH(this Element element) => GetH(element);
+
         public static double GetTF(Element element) => GetSize(element, "tf");
 
         private static double GetSize(Element element, string name)

@@ -142,6 +142,14 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
+        /// Every element of the class in each of the documents, in the order of the documents.
+        /// </summary>
+        public static List<T> GetElementsOfClass<T>(this IEnumerable<Document> documents) where T : Element
+        {
+            return documents.SelectMany(GetElements<T>).ToList();
+        }
+
+        /// <summary>
         /// The wall types of the document.
         /// </summary>
         public static List<WallType> GetWallTypes(Document document)

@@ -70,6 +70,15 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
+        /// Deletes the elements of the ids that the document still holds. Needs an open
+        /// transaction.
+        /// </summary>
+        public static void DeleteElement(this Document document, ICollection<ElementId> elementIds)
+        {
+            DocumentUtils.DeleteElements(elementIds?.ToList(), document);
+        }
+
+        /// <summary>
         /// Deletes the element when it is still in the document. Needs an open transaction.
         /// </summary>
         public static void DeleteElement(this Document document, Element element)

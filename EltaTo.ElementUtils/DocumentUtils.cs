@@ -49,6 +49,15 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
+        /// Deletes the elements from the document, those that are still valid. Needs an open
+        /// transaction.
+        /// </summary>
+        public static void DeleteElements(List<Element> elements, Document doc)
+        {
+            DeleteElements(elements?.Where(e => e != null && e.IsValidObject).Select(e => e.Id).ToList(), doc);
+        }
+
+        /// <summary>
         /// Deletes the element from its document; a missing or already deleted element is passed
         /// over. Needs an open transaction.
         /// </summary>
@@ -75,7 +84,7 @@ namespace EltaTo.ElementUtils
         /// <summary>
         /// True for the same document, or two documents opened from the same file.
         /// </summary>
-        public static bool IsDocumentsEqual(Document a, Document b)
+        public static bool IsDocumentsEqual(this Document a, Document b)
         {
             return a == b || (a != null && b != null && !string.IsNullOrEmpty(a.PathName) && a.PathName == b.PathName);
         }

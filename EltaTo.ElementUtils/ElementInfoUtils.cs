@@ -10,6 +10,16 @@ namespace EltaTo.ElementUtils
     public static class ElementInfoUtils
     {
         /// <summary>
+        /// "Family: Type" with the family name read from the element's family name parameter, which
+        /// types that belong to no loadable family carry; else as GetFamilyAndTypeName.
+        /// </summary>
+        public static string GetFamilyAndTypeNameFromParameter(this Element element)
+        {
+            var familyName = element?.get_Parameter(BuiltInParameter.ALL_MODEL_FAMILY_NAME)?.AsString();
+            return string.IsNullOrEmpty(familyName) ? GetFamilyAndTypeName(element) : familyName + ": " + element.Name;
+        }
+
+        /// <summary>
         /// The types (symbols) of the family; none for a missing family.
         /// </summary>
         public static List<FamilySymbol> Symbols(Family family)

@@ -90,5 +90,24 @@ namespace EltaTo.ElementUtils
                     return false;
             }
         }
+
+        /// <summary>
+        /// The value of the element's built-in parameter as its storage holds it; null when the
+        /// element has no such parameter or it has no value.
+        /// </summary>
+        public static object GetParameterValue(this Element element, BuiltInParameter builtInParameter)
+        {
+            return element?.get_Parameter(builtInParameter).GetParameterValue();
+        }
+
+        /// <summary>
+        /// The value of the parameter of that name on the element, else on its type, as its storage
+        /// holds it; null when neither has it or it has no value.
+        /// </summary>
+        public static object GetParameterValueInstaceOrType(this Element element, string name)
+        {
+            var instance = false;
+            return element?.GetParameter_InstanceOrType(name, ref instance).GetParameterValue();
+        }
     }
 }

@@ -19,6 +19,14 @@ namespace EltaTo.Utilities
         }
 
         /// <summary>
+        /// Of the two values the one nearer to the target; the first on a tie.
+        /// </summary>
+        public static double PickNearest(double first, double second, double target)
+        {
+            return Math.Abs(second - target) < Math.Abs(first - target) ? second : first;
+        }
+
+        /// <summary>
         /// True for an angle (radians) of no turn: 0 or a full turn, within the tolerance.
         /// </summary>
         public static bool Is0Or360Angle(this double angle)

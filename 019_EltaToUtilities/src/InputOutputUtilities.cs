@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 
 namespace EltaTo.Utilities
 {
@@ -91,6 +92,22 @@ namespace EltaTo.Utilities
             {
                 CopyDirectoryAndSubDirectories(directory, Path.Combine(destinationPath, Path.GetFileName(directory)), forceCopy, searchPattern);
             }
+        }
+
+        /// <summary>
+        /// A folder with no files or subfolders; a missing folder counts as empty.
+        /// </summary>
+        public static bool IsDirectoryEmpty(string path)
+        {
+            return !Directory.Exists(path) || !Directory.EnumerateFileSystemEntries(path).Any();
+        }
+
+        /// <summary>
+        /// The folder that holds the file or folder; a trailing separator is ignored.
+        /// </summary>
+        public static string GetParentDirectory(string path)
+        {
+            return Path.GetDirectoryName(path.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar));
         }
     }
 }

@@ -25,5 +25,20 @@ namespace EltaTo.Common.DTO
         {
             return GetConfigPath()?.PathText;
         }
+
+        /// <summary>
+        /// Makes the path the text of the active location; a personal location is made for it when
+        /// there is none.
+        /// </summary>
+        public void SetPath(string path)
+        {
+            var active = GetConfigPath();
+            if (active == null)
+            {
+                Configs.Add(ConfigPath.Create(PathType.Personal, System.Guid.NewGuid(), true, path));
+                return;
+            }
+            active.PathText = path;
+        }
     }
 }

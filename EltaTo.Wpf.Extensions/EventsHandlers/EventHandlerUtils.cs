@@ -13,7 +13,7 @@ namespace EltaTo.Wpf.Extensions.EventsHandlers
         /// event after the target was collected passes the wrapper to unregister, which takes it off
         /// the event. A handler of a static method needs no wrapping and is returned as it is.
         /// </summary>
-        public static TDelegate MakeWeakSpecial<TDelegate>(TDelegate handler, Action<TDelegate> unregister)
+        public static TDelegate MakeWeakSpecial<TDelegate>(this TDelegate handler, Action<TDelegate> unregister)
             where TDelegate : Delegate
         {
             if (handler.Target == null)

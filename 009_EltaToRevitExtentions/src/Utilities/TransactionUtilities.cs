@@ -17,5 +17,22 @@ namespace EltaTo.Revit.Extentions.Utilities
                 transaction.Commit(failureHandlingOptions);
             return failureHandlingOptions;
         }
+
+        /// <summary>
+        /// Starts the transaction and gives it the failure handling options, those handed back by
+        /// an earlier commit; null options keep the transaction's own.
+        /// </summary>
+        public static TransactionStatus Start(this Transaction transaction, FailureHandlingOptions failureHandlingOptions)
+        {
+            var status = transaction.Start();
+            if (failureHandlingOptions != null)
+                transaction.SetFailureHandlingOptions(failureHandlingOptions);
+            return status;
+        }
+
+        public static bool IsCommitted(this Transaction transaction)
+        {
+            return transaction != null && transaction.GetStatus() == TransactionStatus.Committed;
+        }
     }
 }

@@ -10,7 +10,7 @@ namespace EltaTo.Utilities.Comparers
     {
         private readonly bool _ignoreCase;
 
-        public AlphanumComparatorFast(bool ignoreCase)
+        public AlphanumComparatorFast(bool ignoreCase = false)
         {
             _ignoreCase = ignoreCase;
         }

@@ -15,5 +15,9 @@ namespace Autodesk.Revit.DB
         public override bool Equals(object obj) => obj is GuidEnum other && other.Guid == Guid;
 
         public override int GetHashCode() => Guid.GetHashCode();
+
+        public static bool operator ==(GuidEnum first, GuidEnum second) => first is null ? second is null : first.Equals(second);
+
+        public static bool operator !=(GuidEnum first, GuidEnum second) => !(first == second);
     }
 }

@@ -393,7 +393,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
                 // The category is stored as a folder name so that the second Persist call below
                 // writes into that category's subfolder.
                 _repository.DefaultConfigInfo.CategoryName = SmartDetailsGlobalSettings.ConvertFromCategoryDisplayNameToRepositoryFolderName(_configurationsUiControl.cbCategories.SelectedValue.ToString());
-                _repository.DefaultConfigInfo.ConfigurationName = GetCurentConfig(throwsException: false).ConfigurationName;
+                _repository.DefaultConfigInfo.ConfigurationName = GetCurentConfig(false).ConfigurationName;
                 _repository.DefaultConfigInfo.GroupName = _filterConfigsByGroupManager?.CurrentGroup?.Name;
                  
                 // The default is written twice, at the root and in the category folder, so that

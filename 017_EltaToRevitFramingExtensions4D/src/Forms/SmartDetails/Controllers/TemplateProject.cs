@@ -2,11 +2,9 @@ using Autodesk.Revit.DB;
 using System;
 using System.Collections.Generic;
 using EltaTo.CommonControls.Services;
-using EltaTo.Repository.UserSettings;
 using EltaTo.Utilities;
 using EltaTo.Common.DTO;
 using EltaTo.Repository.Repositories.Interfaces;
-using EltaTo.Extentions.Revit;
 using EltaTo.ElementUtils;
 using EltaTo.Revit.MenuBuilder;
 

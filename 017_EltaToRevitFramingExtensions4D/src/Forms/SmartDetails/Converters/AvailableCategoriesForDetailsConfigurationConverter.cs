@@ -3,6 +3,7 @@ using Autodesk.Revit.DB;
 namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Converters
 {
     using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs;
+    using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Model;
     using System;
     using System.Collections.Generic;
     using System.Globalization;

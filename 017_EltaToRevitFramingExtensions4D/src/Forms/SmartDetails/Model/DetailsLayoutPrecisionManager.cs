@@ -19,10 +19,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Model
             if (!_precision.IsZero())
             {
                 // With precision 0.5 and distance 1.3, more is 1.5 and less is 1.0; PickNearest
-                // chooses between these two.
+                // chooses the one nearer to the distance.
                 var more = RoundUpToNearest(distance, _precision);
                 var less = RoundDownToNearest(distance, _precision);
-                distance = DoubleUtilities.PickNearest(more, less, _precision);
+                distance = DoubleUtilities.PickNearest(more, less, distance);
             }
             return distance;
         }

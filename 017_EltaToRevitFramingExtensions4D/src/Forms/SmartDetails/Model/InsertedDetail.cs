@@ -289,7 +289,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Model
                         var entity = element.GetEntity(schema);
                         if (entity != null && entity.IsValid())
                         {
-                            info = EltaTo.Utilities.SerializationUtils.Serializer.DeserializeXml(entity.Get<IDictionary<string, string>>(InsertedElementsInformation.FieldName)[InsertedElementsInformation.FieldName], typeof(IHInfo), useCustomBinder: true) as IHInfo;
+                            info = EltaTo.Utilities.SerializationUtils.Serializer.DeserializeXml(entity.Get<IDictionary<string, string>>(InsertedElementsInformation.FieldName)[InsertedElementsInformation.FieldName], typeof(IHInfo), true) as IHInfo;
                             SmartDetailsConfigurationMigrator.Migrate(info);
                             MigrateConnectionTypeFromDepricatedVersions.GetMigrator().Migrate(info);
                             info?.GetAllSmartDetailConfigurations().ForEach(config => config.InitalizeConfiguration());
@@ -427,7 +427,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Model
                     try
                     {
                         var detailsHostedOnDetail = elements
-                                                    .SelectMany(x => SubComponentsUtils.GetSubComponents(x as FamilyInstance))
+                                                    .SelectMany(x => FamilyInstanceExtensions.GetSubComponents(x as FamilyInstance))
                                                     .Where(SmartDetailSupportedCategories.IsCategorySupported)
                                                     .Select(GetPersisteDetailHost)
                                                     .Where(x => x.HostInfo != null);

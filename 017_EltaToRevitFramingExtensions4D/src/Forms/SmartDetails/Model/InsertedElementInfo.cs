@@ -209,7 +209,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Model
             try
             {
                 // Hangers without a resolvable host are skipped, and any exception is swallowed.
-                var host = HostUtils.GetHost(hanger);
+                var host = FamilyInstanceExtensions.GetHost(hanger);
                 if (host != null)
                 {
                     var info = FindOrCreateNew(host);

@@ -5,6 +5,7 @@ using Autodesk.Revit.UI;
 
 using EltaTo.ElementUtils.GeometryUtils;
 
+using EltaTo.Revit.Extentions.MEP.Common;
 using EltaTo.Utilities;
 
 using EltaTo.ElementUtils;

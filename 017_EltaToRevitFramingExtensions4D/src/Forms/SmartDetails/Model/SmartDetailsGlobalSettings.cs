@@ -85,5 +85,21 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Model
         {
             return SmartDetailsToolType.IsSmartDetails();
         }
+
+        /// <summary>
+        /// The repository folder of a category's configurations; a name of no known category is
+        /// its own folder name.
+        /// </summary>
+        public static string ConvertFromCategoryDisplayNameToRepositoryFolderName(string categoryName)
+        {
+            var bic = Configurations.SmartDetailSupportedCategories.GetBuiltInCategoryFromName(categoryName);
+            return bic == BuiltInCategory.INVALID ? categoryName : Configurations.SmartDetailSupportedCategories.GetCategoryFolderName(bic);
+        }
+
+        public static string ConvertFromRepositoryFolderNameToCategoryDisplayName(string folderName)
+        {
+            var bic = Configurations.SmartDetailSupportedCategories.GetBuiltInCategoryFromName(folderName);
+            return bic == BuiltInCategory.INVALID ? folderName : Configurations.SmartDetailSupportedCategories.GetCategoryLocalizedNameFromBuiltInCategory(bic);
+        }
     }
 }

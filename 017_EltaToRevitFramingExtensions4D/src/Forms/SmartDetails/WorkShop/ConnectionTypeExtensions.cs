@@ -92,7 +92,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop
         /// Returns null for any category that is not a key in the L/T join table, including the -1
         /// placeholder.
         /// </summary>
-        public static ConnectionType? GetLtJoinFromCategory(BuiltInCategory bic)
+        public static ConnectionType? GetLtJoinFromCategory(this BuiltInCategory bic)
         {
             if (ConnectionEnumUtils.IsConfigurationOfCategoryIsAllowedToHaveEndConnections(bic))
             {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Xml.Serialization;
 using Autodesk.Revit.DB;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
 
@@ -73,6 +74,27 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules
         public bool PlaceDetailOnOppositeSideWhenLButt { get; set; }
 
         public bool DoNotPlaceDetailInPointIfAnotherDetailExists { get; set; }
+
+        /// <summary>
+        /// The family type that connected elements must be of, kept by unique id and by family and
+        /// type name so that it is found again in another project; empty for any type.
+        /// </summary>
+        public string FamilySymboUID { get; set; }
+
+        public string FamilyName { get; set; }
+
+        public string FamilyTypeName { get; set; }
+
+        [XmlIgnore]
+        public SearchForCategoriesViewModel CategoriesVm { get; set; }
+
+        [XmlIgnore]
+        public SearchingRuleClassComboBoxVm SearchingRuleClassComboBoxVm => _searchingRuleClassComboBoxVm ?? (_searchingRuleClassComboBoxVm = new SearchingRuleClassComboBoxVm(this));
+
+        private SearchingRuleClassComboBoxVm _searchingRuleClassComboBoxVm;
+
+        [XmlIgnore]
+        public ConfigurationCategoryVm ConnectionDirectionsVm { get; } = new ConfigurationCategoryVm();
 
         /// <summary>
         /// Replaces the direction, and the list of directions with that one direction.

@@ -1,4 +1,7 @@
 using System.ComponentModel;
+using System.Linq;
+using Autodesk.Revit.DB;
+using EltaTo.ElementUtils;
 using System.Xml.Serialization;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.View;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs;
@@ -50,6 +53,19 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules
         public string RuleName
         {
             get { return DisplayName; }
+        }
+
+        /// <summary>
+        /// What the rule is meant for, in the user's words.
+        /// </summary>
+        public string Description { get; set; }
+
+        /// <summary>
+        /// The rule's name; a rule never named is called by the number of its tab.
+        /// </summary>
+        public string GetRuleName()
+        {
+            return string.IsNullOrWhiteSpace(DisplayName) ? Ac.Mui.Localization.GetString("globalCaptionRule") + " " + (SelectedTabIndex + 1) : DisplayName;
         }
 
         public int SelectedTabIndex { get; set; }
@@ -183,6 +199,23 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules
         public bool IsVerticalSideLineRuleObsolete()
         {
             return GetType() == typeof(LineVerticalSideFaces);
+        }
+
+        /// <summary>
+        /// Finds the rule's detail type again in the current document, by unique id first and then
+        /// by family and type name; a type that is no longer there leaves the rule without one.
+        /// </summary>
+        public void RefreshDetailFamilySymbol()
+        {
+            var doc = DetailSettings.doc;
+            if (doc == null)
+            {
+                return;
+            }
+            var symbol = (string.IsNullOrEmpty(DetailSettings.FamilySymboUID) ? null : CollectorUtils.GetElement(doc, DetailSettings.FamilySymboUID) as FamilySymbol)
+                ?? new FilteredElementCollector(doc).OfClass(typeof(FamilySymbol)).Cast<FamilySymbol>()
+                    .FirstOrDefault(s => s.FamilyName == DetailSettings.FamilyName && s.Name == DetailSettings.FamilyTypeName);
+            DetailSettings.FamilySymbolId = symbol?.Id ?? ElementId.InvalidElementId;
         }
 
         public event PropertyChangedEventHandler PropertyChanged;

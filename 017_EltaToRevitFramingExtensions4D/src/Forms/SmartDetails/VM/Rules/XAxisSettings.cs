@@ -22,6 +22,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules
         double _startLayoutRotate;
         bool _isRotated90Degrees;
 
+        [XmlIgnore]
+        public ConfigurationCategoryVm PlacementSidesVm { get; } = new ConfigurationCategoryVm();
+
         public Location Location
         {
             get { return _location; }

@@ -64,6 +64,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs
 
         public string FamilyTypeName { get; set; }
 
+        /// <summary>
+        /// Which family types of the connected elements the rule reacts to.
+        /// </summary>
+        public ConnectionFamilyTypeFilter Filter { get; set; } = new ConnectionFamilyTypeFilter();
+
         public LineBasedElementPlacementType LineElementPlacementType { get; set; }
 
         public GeometryCutJoinType GeometryCutJoinType { get; set; }
