@@ -12,6 +12,8 @@ namespace EltaTo.ElementUtils.SelectionFilter
     public class ElementCategoryFilter : ISelectionFilter
     {
         private readonly ISelectionFilter _additionalFilter;
+        private readonly Document _document;
+        private readonly bool _allowLinkedElements;
 
         public ElementCategoryFilter(BuiltInCategory[] allowedCategories, bool checkIfElementIsInstance, ISelectionFilter additionalFilter)
         {
@@ -25,12 +27,27 @@ namespace EltaTo.ElementUtils.SelectionFilter
         {
         }
 
+        /// <summary>
+        /// Elements of the category in the document; with allowLinkedElements also the links, and
+        /// within them the elements of the category.
+        /// </summary>
+        public ElementCategoryFilter(BuiltInCategory allowedCategory, Document document, bool allowLinkedElements)
+            : this(new[] { allowedCategory }, false, null)
+        {
+            _document = document;
+            _allowLinkedElements = allowLinkedElements;
+        }
+
         public List<BuiltInCategory> AllowedCategories { get; }
 
         public bool CheckIfElementIsInstance { get; }
 
         public virtual bool AllowElement(Element element)
         {
+            if (_allowLinkedElements && element is RevitLinkInstance)
+            {
+                return true;
+            }
             if (element?.Category == null || element is ElementType)
             {
                 return false;
@@ -48,6 +65,10 @@ namespace EltaTo.ElementUtils.SelectionFilter
 
         public virtual bool AllowReference(Reference reference, XYZ position)
         {
+            if (_allowLinkedElements && _document?.GetElement(reference) is RevitLinkInstance link)
+            {
+                return AllowElement(link.GetLinkDocument()?.GetElement(reference.LinkedElementId));
+            }
             return true;
         }
     }

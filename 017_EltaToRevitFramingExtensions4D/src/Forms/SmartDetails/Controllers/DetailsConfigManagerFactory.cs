@@ -2,6 +2,7 @@ using EltaTo.CommonControls.UI.TreeConfiguration;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Model;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs;
+using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.InserdDetailsDialog;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using System.Collections.Generic;
@@ -20,7 +21,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
             SmartDetailsConfiguration? externalConfigFromElement = null,
             bool isOneUpdate = false,
             bool canBeModless = true,
-            Common.Excecutors.Implementations.ActionExecutor actionExecutor = null)
+            EltaTo.Common.Excecutors.Implementations.ActionExecutor actionExecutor = null)
         {
             // The pipe-hanger tool type gets its own manager; that constructor takes no document
             // and no action executor, so those arguments are dropped on that path.

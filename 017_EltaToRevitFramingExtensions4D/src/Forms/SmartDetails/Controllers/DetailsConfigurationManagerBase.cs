@@ -27,8 +27,6 @@ using Mui = Ac.Mui;
 namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
 {
     using EltaTo.CollectionExtensions;
-    using EltaTo.CommonControls.UI.Extensions;
-    using EltaTo.ElementExtentions.Extensions;
     using EltaTo.ElementUtils;
     using EltaTo.ElementUtils.SelectionFilter;
     using EltaTo.Revit.FramingExtensions4D.Classes;
@@ -474,7 +472,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
                                 {
                                 }
 
-                                SmartDetailsErrorLogItem.SmartDetailsErrorLoger.
+                                View.SmartDetailsErrorLogItem.SmartDetailsErrorLoger.
                                 InitResetLogItems();
                                 SmartConnectionsGlobalTransaction.Transaction.Commit();
                             });
@@ -1326,7 +1324,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
                                 {
                                 }
 
-                                SmartDetailsErrorLogItem.SmartDetailsErrorLoger.
+                                View.SmartDetailsErrorLogItem.SmartDetailsErrorLoger.
                                 InitResetLogItems();
 
                                 try

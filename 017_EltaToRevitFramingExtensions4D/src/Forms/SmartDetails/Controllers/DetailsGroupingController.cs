@@ -3,7 +3,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.FrameSupp
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Model;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Model.Configurations;
-using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Services;
+using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.InserdDetailsDialog;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs.ConfigurationGroup;
 using EltaTo.Wpf.Styles;

@@ -14,7 +14,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Converters
         /// </summary>
         public static List<Element> GetInsertedElements(Element element)
         {
-            var infoVar = Maybe<SmartDetailHost>.Some(element.GetPersisteDetailHost());
+            var infoVar = Maybe<SmartDetailHost>.Some(IHInfo.GetPersisteDetailHost(element));
             var insertedElements = new List<Element>();
             infoVar.Do(
                 info =>

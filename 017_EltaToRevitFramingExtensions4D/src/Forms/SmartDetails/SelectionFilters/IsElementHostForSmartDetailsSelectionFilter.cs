@@ -6,6 +6,7 @@ using Autodesk.Revit.DB.Structure;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Model;
 using EltaTo.ElementExtentions;
 using EltaTo.ElementUtils;
+using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Utils;
 namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.SelectionFilters
 {
     /// <summary>

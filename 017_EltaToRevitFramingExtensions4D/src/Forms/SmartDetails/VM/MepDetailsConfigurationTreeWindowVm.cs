@@ -8,7 +8,6 @@ using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Converters;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Model.Configurations;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs;
-using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WallLink.ModelLinkConfiguration;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers;
 using EltaTo.Wpf.Extensions;
 using EltaTo.Wpf.Extensions.EventsHandlers.WeakAction;
@@ -124,7 +123,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM
                 InitTreeNode(sdTabs,
                     imagesDirPath + "PointBasedSplitTree.png",
                     "treenodePointBasedSplitTopBottomFaces",
-                    enableButtons: true,
+                    isVisible: true,
                     SmartDetailsTreeNodeType.PointHeightRules);
             }
             else
@@ -149,8 +148,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM
                     InitTreeNode(sdTabs,
                         imagesDirPath+ "PointSideFacesTree.png",
                         "treenodePointBasedSideFace",
-                        enableButtons: buttonsEnabled,
-                        nodeType: SmartDetailsTreeNodeType.PointSideRules);
+                        isVisible: buttonsEnabled,
+                        treeNodeType: SmartDetailsTreeNodeType.PointSideRules);
                 }
             }
 

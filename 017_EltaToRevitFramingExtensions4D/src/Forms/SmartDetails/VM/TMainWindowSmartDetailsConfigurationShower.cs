@@ -7,8 +7,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM
     using System.Collections.Generic;
     using System.Linq;
     using Autodesk.Revit.UI;
-    using EltaTo.CommonControls.Misc;
-    using EltaTo.CommonControls.UI.TabControlEx.ViewModels;
     using EltaTo.CommonControls.UI.TreeConfiguration;
     using EltaTo.CommonControls.UI.TreeConfiguration.Classes;
     using EltaTo.CommonControls.UI.TreeConfiguration.Classes.Interfaces;
@@ -24,8 +22,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM
     using System.Windows.Controls;
     using System.Windows.Input;
     using EltaTo.Common.Excecutors.Implementations;
-    using EltaTo.Wpf.Controls.TabHostControl;
-    using DataGridTabbed;
     using EltaTo.DataAnalytics.GoogleAnalytics;
 
     /// <summary>

@@ -9,10 +9,9 @@ using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Model;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Model.Configurations;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs.ConfigurationGroup;
-using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.View.GroupingView;
+using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers;
 
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.View.GroupingWindow;
-using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.View.InsertFRs;
 
 using Prism.Events;
 

@@ -7,8 +7,6 @@ using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Model.Configurations;
 using EltaTo.Wpf.Extensions;
 using EltaTo.Wpf.Extensions.EventsHandlers.WeakAction;
 using Autodesk.Revit.DB;
-using ElementUtils;
-using SplitExtentions;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
