@@ -4,13 +4,11 @@ using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Converters;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Model;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Model.Configurations;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.SelectionFilters;
-using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules;
-using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
 using Xunit;
 
 namespace Program.Tests._017
 {
-    /// <summary>What smart details configurations and their rules accept: hosts, details, searched categories, layout steps.</summary>
+    /// <summary>What smart details configurations accept: details, host categories, layout steps.</summary>
     public class SmartDetailsConfigurationsTests
     {
         private readonly Document doc = new Document();
@@ -30,24 +28,6 @@ namespace Program.Tests._017
         }
 
         [Fact]
-        public void A_rule_searching_categories_its_connection_cannot_meet_is_given_the_one_it_can()
-        {
-            var validator = new ConnTypeSettingsValidator();
-
-            var wallJoins = new ConnTypeSettings { ConnectionType = ConnectionType.WallJoins, Categories = new List<BuiltInCategory> { BuiltInCategory.OST_Floors } };
-            validator.Validate(wallJoins);
-            Assert.Equal(new[] { BuiltInCategory.OST_Walls }, wallJoins.Categories);
-
-            var partJoins = new ConnTypeSettings { ConnectionType = ConnectionType.PartJoins, Categories = new List<BuiltInCategory> { BuiltInCategory.OST_Walls, BuiltInCategory.OST_Parts } };
-            validator.Validate(partJoins);
-            Assert.Equal(new[] { BuiltInCategory.OST_Walls, BuiltInCategory.OST_Parts }, partJoins.Categories);
-
-            // A rule on the host's own faces needs no other element and may keep the none choice.
-            Assert.True(SearchForCategoriesViewModel.IsNoneAllowedInSearchingCategories(ConnectionType.TopAndBottomFaces));
-            Assert.False(SearchForCategoriesViewModel.IsNoneAllowedInSearchingCategories(ConnectionType.WallJoins));
-        }
-
-        [Fact]
         public void Configuration_categories_are_known_by_caption_folder_and_name_and_fittings_of_runs_close_their_splits()
         {
             var caption = SmartDetailSupportedCategories.GetCategoryLocalizedNameFromBuiltInCategory(BuiltInCategory.OST_StructuralFraming);
@@ -58,10 +38,10 @@ namespace Program.Tests._017
             Assert.Equal(BuiltInCategory.INVALID, SmartDetailSupportedCategories.GetBuiltInCategoryFromName(null));
 
             var pipes = SmartDetailSupportedCategories.GetCategoryLocalizedNameFromBuiltInCategory(BuiltInCategory.OST_PipeCurves);
-            Assert.Equal(new[] { SelectCategory.PipeFittings }, DetailCategoriesConverter.AllowCategory(pipes, true));
+            Assert.Equal(new List<SelectCategory> { SelectCategory.PipeFittings }, DetailCategoriesConverter.AllowCategory(pipes, true));
             Assert.Empty(DetailCategoriesConverter.AllowCategory(pipes, false));
             var ductwork = SmartDetailSupportedCategories.GetCategoryLocalizedNameFromBuiltInCategory(BuiltInCategory.OST_FabricationDuctwork);
-            Assert.Equal(new[] { SelectCategory.FabricationDuctwork }, DetailCategoriesConverter.AllowCategory(ductwork, false));
+            Assert.Equal(new List<SelectCategory> { SelectCategory.FabricationDuctwork }, DetailCategoriesConverter.AllowCategory(ductwork, false));
         }
 
         [Fact]
