@@ -21,6 +21,14 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
+        /// The element is of one of the categories given.
+        /// </summary>
+        public static bool IsElementOfCategory(this Element element, params BuiltInCategory[] builtInCategories)
+        {
+            return element.IsElementOfCategory((IEnumerable<BuiltInCategory>)builtInCategories);
+        }
+
+        /// <summary>
         /// Whether the category, given by the value of its id, is one of the built-in categories.
         /// </summary>
         public static bool IsCategoryOneOf(long categoryId, IEnumerable<BuiltInCategory> builtInCategories)

@@ -18,5 +18,10 @@ namespace EltaTo.ElementUtils
         {
             document.Regenerate();
         }
+
+        public static void RefreshActiveView(UIDocument uiDoc)
+        {
+            uiDoc.RefreshActiveView();
+        }
     }
 }

@@ -73,5 +73,20 @@ namespace EltaTo.ElementUtils
             }
             return new XYZ(centroids.Average(p => p.X), centroids.Average(p => p.Y), centroids.Average(p => p.Z));
         }
+
+        /// <summary>
+        /// The largest planar face of the element's solids whose normal points along the
+        /// direction; null when none does.
+        /// </summary>
+        public static PlanarFace GetBiggestFaceByDirection(this Element element, XYZ direction)
+        {
+            XYZ normal = direction.Normalize();
+            return element.GetElementSolids()
+                .SelectMany(s => s.Faces.Cast<Face>())
+                .OfType<PlanarFace>()
+                .Where(f => f.FaceNormal.IsAlmostEqualTo(normal))
+                .OrderByDescending(f => f.Area)
+                .FirstOrDefault();
+        }
     }
 }

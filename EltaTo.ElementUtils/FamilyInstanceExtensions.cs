@@ -60,5 +60,22 @@ namespace EltaTo.ElementUtils
                 }
             }
         }
+
+        /// <summary>
+        /// The instances nested in the family instance, as a set; empty when it has none.
+        /// </summary>
+        public static ElementSet GetSubComponentsAsElementSet(this FamilyInstance instance)
+        {
+            var result = new ElementSet();
+            foreach (ElementId id in instance.GetSubComponentIds())
+            {
+                Element element = instance.Document.GetElement(id);
+                if (element != null)
+                {
+                    result.Insert(element);
+                }
+            }
+            return result;
+        }
     }
 }

@@ -7,6 +7,12 @@ namespace EltaTo.ElementUtils
     public static class HostObjectUtilities
     {
         /// <summary>
+        /// A floor or roof whose top is broken into several faces takes its direction from its
+        /// single bottom face instead, unless this is switched off.
+        /// </summary>
+        public static bool Is_BottomFaceAllowedInVectorCalculations { get; set; } = true;
+
+        /// <summary>
         /// References to the host's faces of the layer, in the order the host gives them
         /// (layers from exterior to interior).
         /// </summary>
@@ -87,6 +93,62 @@ namespace EltaTo.ElementUtils
         {
             var wallType = hostOrType as WallType ?? (hostOrType as Wall)?.WallType;
             return wallType != null && wallType.Kind == WallKind.Curtain;
+        }
+
+        /// <summary>
+        /// The direction up the host: up for a host with a location line (a wall); up the slope
+        /// of the face a floor or roof is framed on; for a flat one, across its longer side.
+        /// </summary>
+        public static XYZ GetHostObjectBottomToTopVector(HostObject host)
+        {
+            if (host.Location is LocationCurve)
+            {
+                return XYZ.BasisZ;
+            }
+
+            PlanarFace face = GetFaceForVectors(host);
+            if (face != null && !face.FaceNormal.CrossProduct(XYZ.BasisZ).IsZeroLength())
+            {
+                XYZ normal = face.FaceNormal;
+                return (XYZ.BasisZ - normal * normal.DotProduct(XYZ.BasisZ)).Normalize();
+            }
+
+            BoundingBoxXYZ box = host.get_BoundingBox(null);
+            bool alongX = box == null || box.Max.X - box.Min.X >= box.Max.Y - box.Min.Y;
+            return XYZ.BasisZ.CrossProduct(alongX ? XYZ.BasisX : XYZ.BasisY);
+        }
+
+        /// <summary>
+        /// A floor whose top was shape edited into several faces while its single bottom face
+        /// stays level, so that it is framed flat along its bottom.
+        /// </summary>
+        public static bool IsSlabShapeEditedAndFrameHorizontally(HostObject host)
+        {
+            if (!(host is Floor) || HostObjectUtils.GetTopFaces(host).Count < 2 || !Is_BottomFaceAllowedInVectorCalculations)
+            {
+                return false;
+            }
+
+            IList<Reference> bottom = HostObjectUtils.GetBottomFaces(host);
+            return bottom.Count == 1 && host.GetGeometryObjectFromReference(bottom[0]) is PlanarFace face
+                && face.FaceNormal.CrossProduct(XYZ.BasisZ).IsZeroLength();
+        }
+
+        /// <summary>
+        /// The face a floor or roof takes its direction from: its largest top face, or its single
+        /// bottom face where the top has several and that is allowed.
+        /// </summary>
+        private static PlanarFace GetFaceForVectors(HostObject host)
+        {
+            IList<Reference> references = HostObjectUtils.GetTopFaces(host);
+            IList<Reference> bottom = HostObjectUtils.GetBottomFaces(host);
+            if (references.Count > 1 && Is_BottomFaceAllowedInVectorCalculations && bottom.Count == 1)
+            {
+                references = bottom;
+            }
+
+            return references.Select(r => host.GetGeometryObjectFromReference(r)).OfType<PlanarFace>()
+                .OrderByDescending(f => f.Area).FirstOrDefault();
         }
     }
 }

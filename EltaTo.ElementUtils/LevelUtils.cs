@@ -31,5 +31,13 @@ namespace EltaTo.ElementUtils
             }
             return levels.OrderBy(level => Math.Abs(level.ProjectElevation - elevation)).First();
         }
+
+        /// <summary>
+        /// The element's level; null when it has none.
+        /// </summary>
+        public static Level GetLevel(Element element)
+        {
+            return element.GetLevel(false);
+        }
     }
 }

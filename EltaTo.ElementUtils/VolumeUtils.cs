@@ -20,5 +20,13 @@ namespace EltaTo.ElementUtils
         {
             return ElementSolidsExtensions.IsNonZeroVolume(element);
         }
+
+        /// <summary>
+        /// The volume of all the element's solids, in internal units.
+        /// </summary>
+        public static double GetVolume(this Element element)
+        {
+            return GetElementVolume(element);
+        }
     }
 }

@@ -37,6 +37,45 @@ namespace EltaTo.Revit.UnitUtilities
             return MillimetersToFeet(millimeters);
         }
 
+        /// <summary>
+        /// A length in the internal unit (feet) in millimetres.
+        /// </summary>
+        public static double ConvertFromInternalUnitsToMillimeters(double feet)
+        {
+            return feet * MillimetersInFoot;
+        }
+
+        /// <summary>
+        /// A length in the internal unit (feet) in inches.
+        /// </summary>
+        public static double ConvertFromInternalUnitsToDecimalInches(double feet)
+        {
+            return feet * 12d;
+        }
+
+        /// <summary>
+        /// A length in millimetres in a metric document, else in inches; when rounded, to two
+        /// places, or to whole units when asked.
+        /// </summary>
+        public static double ConvertToLengthToMillimetersOrDecimalInchesFromApiWithRounding(double apiValue, Document doc, bool withRounding, bool roundToWholeUnits)
+        {
+            double value = doc.DisplayUnitSystem == DisplayUnit.METRIC
+                ? ConvertFromInternalUnitsToMillimeters(apiValue)
+                : ConvertFromInternalUnitsToDecimalInches(apiValue);
+            return withRounding ? Math.Round(value, roundToWholeUnits ? 0 : 2, MidpointRounding.AwayFromZero) : value;
+        }
+
+        /// <summary>
+        /// An angle in radians in the document's angle display unit, rounded to its display
+        /// accuracy.
+        /// </summary>
+        public static double ConvertAngleFromApiWithRounding(double apiValue, Document doc)
+        {
+            var format = doc.GetUnits().GetFormatOptions(SpecTypeId.Angle);
+            var value = UnitUtils.ConvertFromInternalUnits(apiValue, format.GetUnitTypeId());
+            return format.Accuracy > 0 ? Math.Round(value / format.Accuracy) * format.Accuracy : value;
+        }
+
         private static FormatOptions LengthFormat(Document doc)
         {
             return doc.GetUnits().GetFormatOptions(SpecTypeId.Length);

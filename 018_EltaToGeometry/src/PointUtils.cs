@@ -85,6 +85,16 @@ namespace EltaTo.Geometry
         }
 
         /// <summary>
+        /// How far apart the points lie along the direction; none when that is within the
+        /// tolerance.
+        /// </summary>
+        public static double GetDistance(this XYZ a, XYZ b, XYZ direction, double tolerance)
+        {
+            double distance = a.GetDistance(b, direction);
+            return distance <= tolerance ? 0 : distance;
+        }
+
+        /// <summary>
         /// Index (0 or 1) of the end of the curve nearer to the point.
         /// </summary>
         public static int GetCurveEndIndexCloserToPoint(Curve c, XYZ point)

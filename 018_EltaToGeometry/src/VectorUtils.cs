@@ -86,6 +86,14 @@ namespace EltaTo.Geometry
         }
 
         /// <summary>
+        /// The direction from the first point to the second within the plane, of length one.
+        /// </summary>
+        public static XYZ GetVectorOnPlane(XYZ from, XYZ to, Plane plane)
+        {
+            return (to - from).GetVectorOnPlane(plane);
+        }
+
+        /// <summary>
         /// The vectors point the same way or opposite ways (unit vectors compared within the
         /// host's tolerance).
         /// </summary>

@@ -19,6 +19,14 @@ namespace EltaTo.Utilities
         }
 
         /// <summary>
+        /// A number that can be used: neither NaN nor infinite.
+        /// </summary>
+        public static bool IsValid(double value)
+        {
+            return !double.IsNaN(value) && !double.IsInfinity(value);
+        }
+
+        /// <summary>
         /// True for an angle (radians) of no turn: 0 or a full turn, within the tolerance.
         /// </summary>
         public static bool Is0Or360Angle(this double angle)

@@ -70,9 +70,18 @@ namespace EltaTo.ElementUtils.PartUtilities
         }
 
         /// <summary>
+        /// The host object an element stands for: the element itself when it is a host object,
+        /// the host a part was made from, else null.
+        /// </summary>
+        public static HostObject GetParentHostObject(this Element element)
+        {
+            return element as HostObject ?? (element as Part)?.GetPartsHost() as HostObject;
+        }
+
+        /// <summary>
         /// The host object (wall, floor, roof) the part was made from, or null.
         /// </summary>
-        public static HostObject GetPartsHost(this Part part)
+        public static Element GetPartsHost(this Part part)
         {
             return part.GetPartParent() as HostObject;
         }

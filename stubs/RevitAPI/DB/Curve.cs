@@ -93,9 +93,13 @@ namespace Autodesk.Revit.DB
             return IsInside(parameter);
         }
 
-        public virtual void MakeUnbound()
+        /// <summary>
+        /// Unbinds the curve in place; the curve itself is given back, so that calls can chain.
+        /// </summary>
+        public virtual Curve MakeUnbound()
         {
             IsBound = false;
+            return this;
         }
 
         public Curve Clone() => Copy();

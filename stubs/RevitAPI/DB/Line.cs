@@ -43,13 +43,14 @@ namespace Autodesk.Revit.DB
             return new Line(origin, direction.Normalize(), 0, 0, false);
         }
 
-        public override void MakeUnbound()
+        public override Curve MakeUnbound()
         {
             if (IsBound)
             {
                 // The host keeps the parameterisation; the origin stays the start point.
                 IsBound = false;
             }
+            return this;
         }
 
         protected override XYZ PointAt(double parameter) => Origin.Add(Direction.Multiply(parameter));

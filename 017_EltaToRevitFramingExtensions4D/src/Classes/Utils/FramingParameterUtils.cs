@@ -32,6 +32,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
             return element.SetParameterValue(parameterName, value);
         }
 
+        public static bool SetParameterValue(Element element, BuiltInParameter builtInParameter, object value) => element != null && element.SetParameterValue(builtInParameter, value);
+
+        public static double GetParameterValueAsDoubleNotNullable(this Element element, BuiltInParameter builtInParameter) => ParameterUtilsAc.GetParameterValueAsDoubleNotNullable(element, builtInParameter);
+
         public static double GetParameterValueInstaceOrTypeDoubleNotNulable(this Element element, string parameterName)
         {
             return AsDouble(GetParameter(element, parameterName, true));

@@ -19,6 +19,19 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
             return EnumHellper.GetDescription(value);
         }
 
+        public static string GetDescription(this OpeningHeaderType type)
+        {
+            return EnumHellper.GetDescription(type);
+        }
+
+        /// <summary>
+        /// A header laid out by a custom join instead of by its type's name.
+        /// </summary>
+        public static bool IsCustomHeader(this OpeningHeaderType type)
+        {
+            return type == OpeningHeaderType.CustomHeaderType;
+        }
+
         public static int GetCountInYDirectionFirst(this OpeningHeaderType type)
         {
             return GetCount(type, "(?<Count>\\d)Y", 0);

@@ -1,6 +1,7 @@
 using System;
 using System.Text.RegularExpressions;
 
+using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Frame;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
@@ -11,6 +12,19 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
     /// </summary>
     public static class OpeningSillTypeUtils
     {
+        public static string GetDescription(this OpeningSillType type)
+        {
+            return EnumHellper.GetDescription(type);
+        }
+
+        /// <summary>
+        /// A sill laid out by a custom join instead of by its type's name.
+        /// </summary>
+        public static bool IsCustomSill(this OpeningSillType type)
+        {
+            return type == OpeningSillType.CustomSillType;
+        }
+
         public static int GetCountInYDirectionFirst(this OpeningSillType type)
         {
             var match = Regex.Match(Enum.GetName(typeof(OpeningSillType), type), "(?<Count>\\d)Y");

@@ -16,7 +16,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Nogging;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.CreateUpdate.Common;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
 using EltaTo.Revit.FramingExtensions4D.Classes.Selection;
-using EltaTo.Revit.FramingExtensions4D.Classes.Services.Calculate.Extensions;
+using EltaTo.Utilities;
 using EltaTo.Revit.FramingExtensions4D.Classes.Services.Search;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Frame;

@@ -18,7 +18,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins
             Groups.Add(new CustomJoinItemAnalysisInfo(groupTopLeft, groupTopRight, item));
         }
 
-        public XYZ GetLast(CustomJoinItemWithType item, XYZ defaultPoint, double dimensionInXAxis)
+        public XYZ GetLast(CustomJoinItemWithType item, XYZ defaultPoint, double dimensionInXAxis = 0)
         {
             return GetLast(item.JoinItemDefinition.Position, item.JoinItemDefinition.AllignType, defaultPoint, dimensionInXAxis);
         }

@@ -25,7 +25,7 @@ public static class SlopeAngleCalculator
     {
         try
         {
-            if (GLOBAL_STATE.FRAME_HOST_TYPE != EnumFrameHostType.FloorsThatSlope)
+            if (GLOBAL_STATE.FRAME_HOST_TYPE != FrameHostType.FloorsThatSlope)
             {
                 List<FamilyInstance> beams = frameManager.Frame.GetAllFrameBeams(doc, true, false);
                 SetSlopeWithGround(frameManager, beams);
@@ -46,7 +46,7 @@ public static class SlopeAngleCalculator
     {
         try
         {
-            if (GLOBAL_STATE.FRAME_HOST_TYPE != EnumFrameHostType.FloorsThatSlope)
+            if (GLOBAL_STATE.FRAME_HOST_TYPE != FrameHostType.FloorsThatSlope)
             {
                 TotalFrame frame = frameManager.Frame;
                 // Members whose location curve yields no vector are skipped and keep their

@@ -40,7 +40,7 @@ public class StartEndAngleIntersectionCalculator
     {
         try
         {
-            if (GLOBAL_STATE.FRAME_HOST_TYPE != EnumFrameHostType.FloorsThatSlope)
+            if (GLOBAL_STATE.FRAME_HOST_TYPE != FrameHostType.FloorsThatSlope)
             {
                 // The document is regenerated first, so that segment lines reflect beams that were
                 // just created or modified.
