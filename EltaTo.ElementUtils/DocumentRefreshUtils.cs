@@ -14,6 +14,19 @@ namespace EltaTo.ElementUtils
             uiDoc.RefreshActiveView();
         }
 
+        public static void RefreshActiveView(UIDocument uiDoc)
+        {
+            uiDoc.RefreshActiveView();
+        }
+
+        /// <summary>
+        /// Redraws the active view of the document, which the user sees.
+        /// </summary>
+        public static void RefreshActiveView(Document document)
+        {
+            RefreshActiveView(new UIDocument(document));
+        }
+
         public static void RegenerateDocument(this Document document)
         {
             document.Regenerate();

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Mechanical;
 
 namespace EltaTo.ElementUtils
 {
@@ -26,7 +27,7 @@ namespace EltaTo.ElementUtils
         /// The element's type as an element, read from typeDocument or, when that is null, from
         /// the element's own document; null for a missing element or one without a type.
         /// </summary>
-        public static Element GetObjectTypeAsElement(Element element, Document typeDocument)
+        public static Element GetObjectTypeAsElement(Element element, Document typeDocument = null)
         {
             return element?.GetObjectTypeAsElement(typeDocument);
         }
@@ -46,6 +47,26 @@ namespace EltaTo.ElementUtils
             if (type == null)
                 return useElementNameWithoutType ? element.Name ?? "" : "";
             return string.IsNullOrEmpty(type.FamilyName) ? type.Name : type.FamilyName + ": " + type.Name;
+        }
+
+        /// <summary>
+        /// The family name, the type name and "Family: Type" of the element's type; with
+        /// findSpace also the space the element stands in. Names stay as given for an element
+        /// without a type.
+        /// </summary>
+        public static void GetFamilyAndTypeInfo(Element element, ref string familyName, ref string typeName, ref string familyAndType, ref Space space, bool findSpace)
+        {
+            if (element == null)
+                return;
+            var type = element as ElementType ?? element.GetObjectTypeAsElement(null) as ElementType;
+            if (type != null)
+            {
+                familyName = type.FamilyName ?? "";
+                typeName = type.Name ?? "";
+                familyAndType = element.GetFamilyAndTypeName(false);
+            }
+            if (findSpace && element is FamilyInstance familyInstance)
+                space = familyInstance.Space;
         }
 
         /// <summary>

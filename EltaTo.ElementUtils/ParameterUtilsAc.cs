@@ -88,6 +88,14 @@ namespace EltaTo.ElementUtils
             return parameter != null && !parameter.IsReadOnly && parameter.Set(value ? 1 : 0);
         }
 
+        /// <summary>
+        /// The parameter's value as text, as for a parameter by name.
+        /// </summary>
+        public static string GetParameterValueString(Parameter parameter)
+        {
+            return ValueString(parameter);
+        }
+
         private static string ValueString(Parameter parameter)
         {
             if (parameter == null || !parameter.HasValue)

@@ -7,7 +7,7 @@ namespace EltaTo.DataAnalytics.GoogleAnalytics
     /// </summary>
     public static class Ga4TrackerHelper
     {
-        public static void AttachGATrakcingToWindow(Window window, bool trackClosing = true)
+        public static void AttachGATrakcingToWindow(this Window window, bool trackClosing = true)
         {
             var name = window.GetType().Name;
             window.Loaded += (sender, args) => Ga4Helper.SendSuccessEventToGa(name, "Opened");

@@ -11,7 +11,7 @@ namespace EltaTo.Revit.Extentions.GravityPoint
     /// <summary>
     /// Finds the gravity point of an element: the centroid of its solids weighted by their volume.
     /// </summary>
-    public class GravityPointManager
+    public partial class GravityPointManager
     {
         private UIApplication _uiApp;
         private Element _element;

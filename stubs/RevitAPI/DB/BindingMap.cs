@@ -38,6 +38,8 @@ namespace Autodesk.Revit.DB
 
         public bool Contains(Definition definition) => _bindings.ContainsKey(definition);
 
+        public DefinitionBindingMapIterator ForwardIterator() => new DefinitionBindingMapIterator(_bindings);
+
         private static StorageType StorageTypeOf(ForgeTypeId dataType)
         {
             if (dataType == SpecTypeId.String.Text)

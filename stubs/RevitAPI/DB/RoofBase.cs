@@ -7,5 +7,11 @@ namespace Autodesk.Revit.DB
             : base(document)
         {
         }
+
+        public RoofType RoofType
+        {
+            get => Document?.GetElement(GetTypeId()) as RoofType;
+            set => TypeId = value?.Id ?? ElementId.InvalidElementId;
+        }
     }
 }

@@ -364,10 +364,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses
 
         /// <summary>
         /// Every beam of the frame's own framing: plates, studs, frame ends, T joins, openings,
-        /// ridges and noggings. allFamilyInstances adds the bracing, additional and external
+        /// ridges and noggings. createAllFamilyInstances adds the bracing, additional and external
         /// elements; includeDetails adds the details and holes.
         /// </summary>
-        public List<FamilyInstance> GetAllFrameBeams(Document doc, bool allFamilyInstances = true, bool includeDetails = true)
+        public List<FamilyInstance> GetAllFrameBeams(Document doc, bool createAllFamilyInstances = true, bool includeDetails = true)
         {
             var segments = new List<VerticalFrameSegment>();
             segments.AddRange(GetAllPlateSegments());
@@ -386,7 +386,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses
                 result.AddRange(opening.GetAllBeams(doc, false, false));
             }
 
-            if (allFamilyInstances)
+            if (createAllFamilyInstances)
             {
                 result.AddRange(BracingManager?.GetAllBeams(doc) ?? new List<FamilyInstance>());
                 result.AddRange(BracingGroupManager?.GetAllBeams(doc) ?? new List<FamilyInstance>());

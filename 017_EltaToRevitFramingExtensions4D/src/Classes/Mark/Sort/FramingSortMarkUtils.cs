@@ -202,7 +202,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort
                             // gets sorted.
                             if (strConnections)
                             {
-                                var insertedFrameDetails = fi.GetInsertedElements();
+                                var insertedFrameDetails = InsertedDetailsUtils.GetInsertedElements(fi);
                                 insertedFrameDetails = insertedFrameDetails.GetAllLowestLevelSubcomonents().ToList();
                                 FilterOutNeeded(strConnections, insertedFrameDetails);
                                 allFrameElementsInProject.AddRange(insertedFrameDetails);

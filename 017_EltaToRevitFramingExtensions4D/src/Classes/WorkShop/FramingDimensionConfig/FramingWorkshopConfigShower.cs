@@ -1,5 +1,6 @@
 using System.Windows;
 using Ac.Mui;
+using EltaTo.Revit.FramingExtensions4D.Classes.Dimensions;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Classes.Views;
 using EltaTo.Revit.FramingExtensions4D.Forms;

@@ -345,7 +345,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx
                     // templates and list runs only after a confirmed edit on the name-based path.
                     if (result.HasValue && result.Value == true && index == (-1))
                     {
-                        if (!EltaTo.Revit.FramingExtensions4D.Classes.GLOBAL_SETTINGS.UseFramingDimensioningSystem)
+                        if (!EltaTo.Revit.FramingExtensions4D.GLOBAL_SETTINGS.UseFramingDimensioningSystem)
                         {
                             SmartAssembliesCache.RefreshDimensioningConfigsCache();
                         }
