@@ -7,16 +7,10 @@ using System.Windows.Controls;
 using EltaTo.CommonControls.Filtering.Implementations;
 using EltaTo.CommonControls.Filtering.Implementations.Persistance;
 using EltaTo.ElementExtentions.StorageClasses;
-using EltaTo.Revit.Extentions.Layouts;
-using EltaTo.Revit.JoinGeometry.Forms;
-using EltaTo.Revit.JoinGeometry.Storage.Utilities;
-using EltaTo.Svg.Assets;
-using EltaTo.Utilities.Helpers;
 using EltaTo.Wpf.Extensions.Base;
 using EltaTo.Utilities;
 using Autodesk.Revit.DB;
 using EltaTo.Wpf.Extensions.Enums;
-using EltaTo.Wpf.Extensions.Extensions;
 using EltaTo.Wpf.Styles;
 using System.Windows.Controls.Primitives;
 using Autodesk.Revit.DB.Structure;
@@ -26,11 +20,9 @@ using EltaTo.Common.UI;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using EltaTo.Revit.FramingExtensions4D.Forms.HostLink;
-using EltaTo.Wpf.Styles.Contracts.Buttons;
 using EltaTo.Wpf.Styles.CustomTemplates.IconButtons;
 using EltaTo.Wpf.Styles.CustomTemplates.TabControls;
 using Ac.Mui;
-using EltaTo.Wpf.PopUps;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Horizontal.Service;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Vertical;
@@ -42,18 +34,13 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewMod
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.FramingDimensionConfig;
-using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.WorkShopDrawingForm;
-using EltaTo.Revit.FramingExtensions4D.Forms.Dimension;
-using EltaTo.Revit.FramingExtensions4D.Forms.Openings;
 using EltaTo.Revit.FramingExtensions4D.Forms.RP;
 using EltaTo.Revit.UnitUtilities;
 using Tallenex.Revit.Framing4D.UI;
 using Tallenex.Revit.Framing4D.UI.ViewModels;
-using Tallenex.Revit.Framing4D.UI.Views.FramingConfigSelection;
 using System.Windows.Media;
 using static Ac.Mui.Localization;
 using Colors = System.Windows.Media.Colors;
-using Matrix = EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config.Matrix;
 
 
 namespace EltaTo.Revit.FramingExtensions4D.Forms

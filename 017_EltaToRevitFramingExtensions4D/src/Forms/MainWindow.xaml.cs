@@ -11,18 +11,8 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Media3D;
 using Tallenex.Revit.Framing4D.UI.ViewModels.FrameHostTypes;
-using EltaTo.Collections;
-using EltaTo.Common.Tuples;
-using EltaTo.CommonControls.Extensions;
 using EltaTo.CommonControls.UI.View;
-using EltaTo.CommonControls.ViewModel.Base;
 using EltaTo.ElementUtils;
-using EltaTo.Geometry.Extensions.GeometryElementExt;
-using EltaTo.Geometry.Extentions.GeometryOjectModel.Element3DOperation;
-using EltaTo.Naming;
-using EltaTo.Repository.Serialization;
-using EltaTo.Revit.FramingDimensioning.Culculation.FramingDimensioning.ConfigurationModel;
-using EltaTo.Revit.FramingDimensioning.Extensions;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
@@ -34,26 +24,20 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.XmlSettings;
-using EltaTo.Revit.FramingExtensions4D.Classes.Exceptions;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Mark;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model.Database;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewModel;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
-using EltaTo.Revit.FramingExtensions4D.Classes.Revit;
-using EltaTo.Revit.FramingExtensions4D.Classes.Revit.Configuration;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop;
-using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Helper;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.VM;
 using EltaTo.Wpf.Extensions.EventsHandlers;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using HelixToolkit.Wpf;
-using BOARDIS = EltaTo.Naming.BOARD;
 using Brush = System.Windows.Media.Brush;
 using Color = System.Windows.Media.Color;
 using ComboBox = System.Windows.Controls.ComboBox;
@@ -119,7 +103,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms {
         {
             try
             {
-                var unused1 = Wpf.Preload.Preloader.Load();
+                Wpf.Preload.Preloader.Load();
 
                 InitializeComponent();
 
@@ -129,7 +113,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms {
                 // assemblies are loaded when the XAML refers to them; the results are never used.
                 var unused2 = new BoxVisual3D(){};//necessary for xaml references
 
-                var unused3 = Wpf.Preload.Preloader.Load();
+                Wpf.Preload.Preloader.Load();
                 var unused = new SimpleFilteringView() { };
 
                 // Binds the standard Help command so F1 and Help menu items reach CanHelpExecute

@@ -14,7 +14,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
         /// when no default is given.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static string GetString(string key, string defaultValue = "")
+        public static string GetString(this string key, string defaultValue = "")
         {
             if (!string.IsNullOrWhiteSpace(defaultValue))
             {
