@@ -87,5 +87,23 @@ namespace EltaTo.ElementUtils
         {
             return projectDocument != null && projectDocument.Equals(elementDocument);
         }
+
+        /// <summary>
+        /// The document and the documents of its loaded links, each once.
+        /// </summary>
+        public static List<Document> GetAllDocuments(this Document doc)
+        {
+            var docs = new List<Document> { doc };
+            foreach (var link in new FilteredElementCollector(doc).OfClass(typeof(RevitLinkInstance)).Cast<RevitLinkInstance>())
+            {
+                var linkDoc = link.GetLinkDocument();
+                if (linkDoc != null && !docs.Any(d => IsDocumentsEqual(d, linkDoc)))
+                {
+                    docs.Add(linkDoc);
+                }
+            }
+
+            return docs;
+        }
     }
 }

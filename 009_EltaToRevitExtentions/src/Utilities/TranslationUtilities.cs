@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Forms;
 
 namespace EltaTo.Revit.Extentions.Utilities
@@ -38,6 +39,23 @@ namespace EltaTo.Revit.Extentions.Utilities
         public static string GetMessageText(string key)
         {
             return Ac.Mui.Localization.GetString(typeof(TranslationUtilities).Assembly, key, key);
+        }
+
+        /// <summary>
+        /// The caption of an enum value: the text of its Localized attribute, else the value's
+        /// name; empty for null.
+        /// </summary>
+        public static string GetMultilanguageString(object enumValue)
+        {
+            if (enumValue == null)
+            {
+                return string.Empty;
+            }
+
+            var field = enumValue.GetType().GetField(enumValue.ToString());
+            var attribute = field?.GetCustomAttributes(typeof(EltaTo.Revit.Extentions.Common.Controls.Modify2MenuCommands.OrientationForm.LocalizedAttribute), false)
+                .OfType<EltaTo.Revit.Extentions.Common.Controls.Modify2MenuCommands.OrientationForm.LocalizedAttribute>().FirstOrDefault();
+            return attribute != null && !string.IsNullOrEmpty(attribute.Description) ? attribute.Description : enumValue.ToString();
         }
     }
 }

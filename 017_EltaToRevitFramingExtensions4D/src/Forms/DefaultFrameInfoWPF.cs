@@ -10,7 +10,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
     /// <summary>
     /// The view models of all tabs of the configuration window, made from one frame configuration.
     /// </summary>
-    public class DefaultFrameInfoWPF
+    public partial class DefaultFrameInfoWPF
     {
         /// <summary>
         /// The controller of the opening (or joined opening) configuration the window edits; null

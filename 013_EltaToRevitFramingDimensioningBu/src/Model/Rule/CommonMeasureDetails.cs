@@ -12,5 +12,10 @@ namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule
         public DisplayModel DimensionType { get; set; } = new DisplayModel();
 
         public RecursiveFilterSetModel HostFilter { get; set; } = new RecursiveFilterSetModel();
+
+        /// <summary>
+        /// Whether the rule's measures count into the total dimension of the view.
+        /// </summary>
+        public bool IncludeIntoTotal { get; set; }
     }
 }

@@ -1,3 +1,5 @@
+using Autodesk.Revit.DB;
+
 namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule
 {
     /// <summary>
@@ -10,8 +12,16 @@ namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule
         int GroupId { get; set; }
         bool IsPointBased { get; set; }
         /// <summary>
+        /// The category whose parameters the rule's filters read; -1 for the rule's own category.
+        /// </summary>
+        BuiltInCategory FilterParameterCategory { get; set; }
+        /// <summary>
         /// The number of measure or tagging tabs (details) the rule has.
         /// </summary>
         int DetailsCount { get; }
+        /// <summary>
+        /// Whether the rule may filter by the parameters of another category than its own.
+        /// </summary>
+        bool IsMultiCategoryFiltersAvailable();
     }
 }

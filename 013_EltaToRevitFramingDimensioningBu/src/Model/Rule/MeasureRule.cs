@@ -1,3 +1,4 @@
+using Autodesk.Revit.DB;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -37,6 +38,20 @@ namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule
         public long Category { get; set; }
 
         public int GroupId { get; set; }
+
+        /// <summary>
+        /// The category whose parameters the rule's filters read; -1 for the rule's own category.
+        /// </summary>
+        public BuiltInCategory FilterParameterCategory { get; set; } = (BuiltInCategory)(-1);
+
+        /// <summary>
+        /// Point and face based details (groups 1 and 2), other point based (3) and line based (6)
+        /// rules may filter by the parameters of another category than their own.
+        /// </summary>
+        public bool IsMultiCategoryFiltersAvailable()
+        {
+            return this.IsFaceOrHostPointBasedDetails() || GroupId == 3 || GroupId == 6;
+        }
 
         public bool IsPointBased { get; set; }
 

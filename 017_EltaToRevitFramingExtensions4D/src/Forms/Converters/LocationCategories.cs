@@ -7,6 +7,7 @@ using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
 using EltaTo.Wpf.Extensions.Enums;
 using Autodesk.Revit.DB;
+using Location = EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop.Location;
 
 namespace EltaTo.Revit.FramingExtensions4D.Forms.Converters
 {
