@@ -32,9 +32,5 @@ namespace EltaTo.ElementUtils
             document.Regenerate();
         }
 
-        public static void RefreshActiveView(UIDocument uiDoc)
-        {
-            uiDoc.RefreshActiveView();
-        }
     }
 }
