@@ -70,6 +70,14 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
+        /// Deletes the element when it is still in its document. Needs an open transaction.
+        /// </summary>
+        public static void DeleteElement(this Element element)
+        {
+            DocumentUtils.DeleteElement(element);
+        }
+
+        /// <summary>
         /// Deletes the element when it is still in the document. Needs an open transaction.
         /// </summary>
         public static void DeleteElement(this Document document, Element element)

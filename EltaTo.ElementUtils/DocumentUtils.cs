@@ -52,7 +52,7 @@ namespace EltaTo.ElementUtils
         /// Deletes the element from its document; a missing or already deleted element is passed
         /// over. Needs an open transaction.
         /// </summary>
-        public static void DeleteElement(this Element element)
+        public static void DeleteElement(Element element)
         {
             if (element != null && element.IsValidObject)
             {
