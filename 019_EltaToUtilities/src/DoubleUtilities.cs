@@ -19,19 +19,19 @@ namespace EltaTo.Utilities
         }
 
         /// <summary>
-<<<<<<< HEAD
         /// Of the two values the one nearer to the target; the first on a tie.
         /// </summary>
         public static double PickNearest(double first, double second, double target)
         {
             return Math.Abs(second - target) < Math.Abs(first - target) ? second : first;
-=======
+        }
+
+        /// <summary>
         /// A number that can be used: neither NaN nor infinite.
         /// </summary>
         public static bool IsValid(double value)
         {
             return !double.IsNaN(value) && !double.IsInfinity(value);
->>>>>>> main
         }
 
         /// <summary>
