@@ -39,6 +39,25 @@ namespace EltaTo.ElementExtentions
             return name;
         }
 
+        /// <summary>
+        /// The parameters of the element's type that the given group shows; none for an element
+        /// without a type.
+        /// </summary>
+        public static List<TypeParameterInfo> GetAllTypeParameters(Document doc, Element element, ForgeTypeId groupTypeId)
+        {
+            var result = new List<TypeParameterInfo>();
+            if (doc?.GetElement(element?.GetTypeId()) is not Element type)
+                return result;
+
+            foreach (Parameter parameter in type.Parameters)
+            {
+                if (parameter?.Definition != null && parameter.Definition.GetGroupTypeId() == groupTypeId)
+                    result.Add(new TypeParameterInfo(parameter));
+            }
+
+            return result;
+        }
+
         private static string AskName()
         {
             using (var form = new Form())

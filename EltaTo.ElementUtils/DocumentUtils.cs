@@ -49,6 +49,15 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
+        /// Deletes the elements from the document, those still valid in it; an empty or missing
+        /// list deletes nothing. Needs an open transaction.
+        /// </summary>
+        public static void DeleteElements<T>(this List<T> elements, Document doc) where T : Element
+        {
+            DeleteElements(elements?.Where(e => e != null && e.IsValidObject).Select(e => e.Id).ToList(), doc);
+        }
+
+        /// <summary>
         /// Deletes the element from its document; a missing or already deleted element is passed
         /// over. Needs an open transaction.
         /// </summary>

@@ -267,5 +267,16 @@ namespace EltaTo.ElementUtils
             var parameter = GetParameter(element, name);
             return parameter == null || !parameter.HasValue ? 0 : parameter.AsDouble();
         }
+
+        /// <summary>
+        /// The yes/no parameter of that name of the element, or else of its type, as a bool; false
+        /// when neither has it or it has no value.
+        /// </summary>
+        public static bool GetParameterValueAsBooleanNotNullableInstanceOrType(this Element element, string name)
+        {
+            var instance = false;
+            var parameter = element?.GetParameter_InstanceOrType(name, ref instance);
+            return parameter != null && parameter.HasValue && parameter.AsInteger() == 1;
+        }
     }
 }

@@ -135,5 +135,14 @@ namespace EltaTo.Revit.UnitUtilities
         {
             return dataType != null && dataType.TypeId != null && dataType.TypeId.StartsWith("autodesk.revit.category.family", StringComparison.Ordinal);
         }
+
+        /// <summary>
+        /// True for the identifier of a spec (a kind of value with units, such as length), so a
+        /// value can be set in it; false for no identifier or one of anything else.
+        /// </summary>
+        public static bool IsValidUnitType(ForgeTypeId unitType)
+        {
+            return unitType != null && !unitType.Empty() && unitType.TypeId.StartsWith("autodesk.spec", StringComparison.Ordinal);
+        }
     }
 }

@@ -59,6 +59,14 @@ namespace EltaTo.Geometry
             return points;
         }
 
+        /// <summary>
+        /// The face's normal where the transform places the face in the model.
+        /// </summary>
+        public XYZ GetNormal()
+        {
+            return ToModel.OfVector(FaceUtils.GetNormal(Face));
+        }
+
         private Transform ToModel => T ?? Transform.Identity;
     }
 }

@@ -22,6 +22,15 @@ namespace EltaTo.Geometry
             return c.Project(p)?.XYZPoint;
         }
 
+        /// <summary>
+        /// The point of the face nearest to the given point (its foot on the face); null where the
+        /// point does not project inside the face.
+        /// </summary>
+        public static XYZ GetPointProjected(this Face f, XYZ p)
+        {
+            return f?.Project(p)?.XYZPoint;
+        }
+
         public static XYZ ProjectOnPlane(Plane plane, XYZ p)
         {
             return p - plane.Normal * plane.Normal.DotProduct(p - plane.Origin);

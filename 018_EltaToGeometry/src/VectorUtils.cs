@@ -105,6 +105,15 @@ namespace EltaTo.Geometry
         }
 
         /// <summary>
+        /// True when the vectors are parallel, pointing the same way or opposite ways: their unit
+        /// vectors' cross product is shorter than the tolerance.
+        /// </summary>
+        public static bool IsCollinearVectors(this XYZ a, XYZ b, double tolerance = 1e-9)
+        {
+            return a.Normalize().CrossProduct(b.Normalize()).GetLength() < tolerance;
+        }
+
+        /// <summary>
         /// The vectors point the same way or opposite ways (their unit vectors' cross product is
         /// shorter than 1e-6); a zero or null vector is parallel to none.
         /// </summary>

@@ -26,6 +26,16 @@ namespace EltaTo.ElementUtils.CreateElementUtils
             return doc.Create.NewFamilyInstance(reference, line, symbol);
         }
 
+        /// <summary>
+        /// A face-hosted instance on the face at the point, its reference direction given (a zero
+        /// direction lets the face choose).
+        /// </summary>
+        public static FamilyInstance NewFamilyInstance(this Document doc, Face face, XYZ location, XYZ referenceDirection, FamilySymbol symbol)
+        {
+            Activate(symbol);
+            return doc.Create.NewFamilyInstance(face, location, referenceDirection, symbol);
+        }
+
         private static void Activate(FamilySymbol symbol)
         {
             if (symbol != null && !symbol.IsActive)

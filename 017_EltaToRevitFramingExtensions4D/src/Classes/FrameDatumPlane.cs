@@ -117,6 +117,22 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes
             return PointProjectionOnPlane(point);
         }
 
+        /// <summary>
+        /// The line between the line's ends put onto the datum (the points of the surface they
+        /// project to); null for no line or where the ends meet.
+        /// </summary>
+        public Line LineProjectationOnPlane(Line line)
+        {
+            if (line == null)
+            {
+                return null;
+            }
+
+            var start = PointProjectionOnPlane(line.GetEndPoint(0));
+            var end = PointProjectionOnPlane(line.GetEndPoint(1));
+            return start.IsAlmostEqualTo(end) ? null : Line.CreateBound(start, end);
+        }
+
         public List<XYZ> PushPointsOnPlane(List<XYZ> points)
         {
             return points?.Select(PointProjectionOnPlane).ToList();

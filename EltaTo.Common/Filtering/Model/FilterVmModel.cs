@@ -18,6 +18,7 @@ namespace EltaTo.Common.Filtering.Model
         private ICriteriaComparer<T, TSource, TValue> _currentCriteria;
         private string _currentSearchTerm;
         private bool _lodaded;
+        private FilterBooleanOperation _currentBooleanOperation;
         // Kept as the number of its Visibility so that the model loads without the presentation assemblies.
         private int _booleanOperationVisibility;
 
@@ -56,6 +57,15 @@ namespace EltaTo.Common.Filtering.Model
         {
             get => _currentSearchTerm;
             set => SetProperty(ref _currentSearchTerm, value);
+        }
+
+        /// <summary>
+        /// The operation that joins the rule to the next one.
+        /// </summary>
+        public virtual FilterBooleanOperation CurrentBooleanOperation
+        {
+            get => _currentBooleanOperation;
+            set => SetProperty(ref _currentBooleanOperation, value);
         }
 
         /// <summary>

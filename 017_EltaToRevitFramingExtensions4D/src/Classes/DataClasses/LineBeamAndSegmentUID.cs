@@ -54,11 +54,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses
         /// <summary>
         /// Finds the beam again in the frame (the segment's beam in the kept slot, else the beam
         /// by its UID) and takes its UID and location line. Returns null, and keeps what was known,
-        /// when the beam is gone.
+        /// when the beam is gone. Without searchFrameSegments the frame's segments are not looked
+        /// through for the segment: only the segment kept here and the beam's UID are used.
         /// </summary>
-        public FamilyInstance GetSegmentBeamAndRefreshInfo(Document doc, TotalFrame frame)
+        public FamilyInstance GetSegmentBeamAndRefreshInfo(Document doc, TotalFrame frame, bool searchFrameSegments = true)
         {
-            VerticalFrameSegment segment = VerticalSegment ?? (string.IsNullOrEmpty(SegmentUID) ? null : frame?.FindAnySegmentByBeamUid(SegmentUID));
+            VerticalFrameSegment segment = VerticalSegment ?? (string.IsNullOrEmpty(SegmentUID) || !searchFrameSegments ? null : frame?.FindAnySegmentByBeamUid(SegmentUID));
             FamilyInstance beam = null;
 
             if (segment != null && int.TryParse(BeamIndexInSegment, out int index))

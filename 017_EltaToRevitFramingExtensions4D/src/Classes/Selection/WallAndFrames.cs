@@ -24,13 +24,20 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Selection
         public List<TotalFrame> Frames { get; set; } = new List<TotalFrame>();
 
         /// <summary>
+        /// The frames are all the host holds (the host was picked), not the frames of members
+        /// picked on it.
+        /// </summary>
+        public bool IsAllFramesFromHost { get; set; }
+
+        /// <summary>
         /// The host with the frames stored on it.
         /// </summary>
         public static WallAndFrames Get(FramingHost frameHost)
         {
             return new WallAndFrames(frameHost)
             {
-                Frames = TotalFrameUtils.GetTotalFramesFromElement(frameHost)
+                Frames = TotalFrameUtils.GetTotalFramesFromElement(frameHost),
+                IsAllFramesFromHost = true
             };
         }
 

@@ -159,7 +159,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details
                 // Only frames with no configuration yet are kept, so existing setups are not
                 // overwritten by this command. Hosts that end up with no frames are dropped on the
                 // next line.
-                x.Frames.RemoveAll(frame => frame.GetConfigurationType() != FrameConfigurationType.None);
+                x.Frames.RemoveAll(frame => frame.GetConfigurationType() != DefaultConfig.Config.ConfigurationType.NONE);
             });
             //From All Host Frames take the one that does not have already existing settings
             hosts.RemoveAll(x => x.Frames.Count == 0);

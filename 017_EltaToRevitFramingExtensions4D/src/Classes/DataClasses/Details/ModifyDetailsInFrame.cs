@@ -40,7 +40,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details
                 if (frameDetailsConfiguration!= null)
                 {
                     frameDetailsConfiguration.IsModifyInstanceConfiguration = true;
-                    frameDetailsConfiguration.IsValid = FrameDetailsConfigurationUtils.IsAllTypesValid(frameDetailsConfiguration, DefaultSettingsUtilities.InitMaterialClassTypes(_doc, forceLoadIfAnyIsLoaded: false));
+                    frameDetailsConfiguration.IsValid = FrameDetailsConfigurationUtils.IsAllTypesValid(frameDetailsConfiguration, DefaultSettingsUtilities.InitMaterialClassTypes(_doc));
                     
                     var repository = FrameDetailsConfigurationRepositoryModifyInstance.GetRepository(frameDetailsConfiguration);
                     var result =

@@ -123,7 +123,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
             // The base-class parameters are created first. The lookups below rely on their names
             // carrying the group-name prefix, while the brace parameters added afterwards use bare
             // names.
-            CreateRuleParameters(_ruleParameters, doc, valueToSameAs, beamCache, GLOBAL_STATE.GetFamilyFilter(doc, ct, applyFilter: true, _extendEndsIsEnabled), onlyRegularViews, false, GLOBAL_STATE.GetFamilyStrictByFiltervalue(ct, applyFilter: true));
+            CreateRuleParameters(_ruleParameters, doc, valueToSameAs, beamCache, GLOBAL_STATE.GetFamilyFilter(doc, ct, brace: true, _extendEndsIsEnabled), onlyRegularViews, false, GLOBAL_STATE.GetFamilyStrictByFiltervalue(ct, brace: true));
 
             try
             {
@@ -134,7 +134,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                     RuleParameterExtended ruleParameterA = RuleParameters.First<RuleParameterExtended>(x => x.Name == this._base.GroupName + "ruleBeamType");
                     if (ruleParameterA != null)
                     {
-                        DefaultSettingsUtilities.FillBeamTypes(doc, _typesFilter, MaterialClassTypes, GLOBAL_STATE.GetCurrentStructuralMaterialType(), ruleParameterA, GLOBAL_STATE.GetFamilyFilter(doc, ct, applyFilter: true, _extendEndsIsEnabled), ct, GLOBAL_STATE.GetFamilyStrictByFiltervalue(ct, applyFilter: true));
+                        DefaultSettingsUtilities.FillBeamTypes(doc, _typesFilter, MaterialClassTypes, GLOBAL_STATE.GetCurrentStructuralMaterialType(), ruleParameterA, GLOBAL_STATE.GetFamilyFilter(doc, ct, brace: true, _extendEndsIsEnabled), ct, GLOBAL_STATE.GetFamilyStrictByFiltervalue(ct, brace: true));
                     }
                 }
                 catch { }

@@ -2,6 +2,10 @@ using System.Linq;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.AdditionalVerticalBlock;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Common;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripples.Top;
+using EltaTo.Revit.FramingExtensions4D.Classes.Services.Search;
 using Autodesk.Revit.DB;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Vertical.VerticalBlock
@@ -20,6 +24,43 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement
         {
             _frameManager = frameManager;
             _framePolygon = framePolygon;
+        }
+
+        /// <summary>
+        /// The line a member of a block stands on at the point: up the frame through the point,
+        /// from the bottom plate to the top plate of the frame's stud nearest to it (that stud's
+        /// segment is given back). Null when the frame has no studs.
+        /// </summary>
+        protected Line GetInsertLine(XYZ point, out VerticalFrameSegment insertSegment, FamilySymbol symbol)
+        {
+            var frame = _frameManager.Frame;
+            var leftToRight = frame.CommonWallFrameInfo.FrameV.LeftToRight;
+            insertSegment = frame.GetStudSegments()
+                .Where(x => x?.ProfileCurve?.GetLine() != null)
+                .OrderBy(x => System.Math.Abs((x.ProfileCurve.GetLine().GetEndPoint(0) - point).DotProduct(leftToRight)))
+                .FirstOrDefault();
+            if (insertSegment == null)
+            {
+                return null;
+            }
+
+            var studLine = insertSegment.ProfileCurve.GetLine();
+            var shift = leftToRight * (point - studLine.GetEndPoint(0)).DotProduct(leftToRight);
+            var line = new CrippleInsertLineData { InsertLine = studLine.CreateTransformed(Transform.CreateTranslation(shift)) as Line };
+            var cut = new StudsUpdaterCustom(_frameManager, null, null).GetInsertLine(insertSegment, line, out _, out _);
+            return cut?.InsertLine as Line;
+        }
+
+        /// <summary>
+        /// Gives a member of a block the parameters of a stud on the segment it stands on (the
+        /// plates it joins, its kind and item).
+        /// </summary>
+        protected void UpdateParameters(FamilyInstance beam, CustomJoinItemAnalyzed item, VerticalFrameSegment insertSegment,
+            FramingBeam framingBeam, LockToElementSettings settings)
+        {
+            var frame = _frameManager.Frame;
+            StudCreatorUpdaterBase.UpdateParameters(_frameManager, beam, item, insertSegment,
+                frame.FindTopProfileSegment(insertSegment?.TopUID), frame.FindBottomProfileSegment(insertSegment?.BottomUID), framingBeam);
         }
 
         protected XYZ GetZeroPoint(IVerticalBlock block, LockToElementSettings settings)

@@ -215,7 +215,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                     Name = "pickElementToOffsetFrom", Command = new EltaTo.Wpf.Extensions.Base.RelayCommandWithRS((param) =>
                     {
                         RefreshTypesInComboboxClicked();
-                    }, (param) => true), CommandCaption =Localization.GetString("labelActivateTypesFilter"), ReadOnly = isModifyFrame
+                    }, (param) => true), CommandCaption =Ac.Mui.Localization.GetString("labelActivateTypesFilter"), ReadOnly = isModifyFrame
                 };
                 RuleParameters.Add(refreshVisibility);
 

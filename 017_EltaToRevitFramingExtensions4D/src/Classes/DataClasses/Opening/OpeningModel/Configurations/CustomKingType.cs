@@ -1,4 +1,5 @@
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
+using EltaTo.Revit.FramingExtensions4D.Frame;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel.Configurations
 {
@@ -10,5 +11,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningMo
         public CustomConnectionBase CustomKingTypeLeft { get; set; } = new CustomConnectionBase();
 
         public CustomConnectionBase CustomKingTypeRight { get; set; } = new CustomConnectionBase();
+
+        /// <summary>
+        /// The side has king studs: its connection holds at least one member.
+        /// </summary>
+        public bool HasCount(FrameSide side)
+        {
+            var connection = side == FrameSide.Left ? CustomKingTypeLeft : CustomKingTypeRight;
+            return connection?.Definition?.GetTotalBeamCount() > 0;
+        }
     }
 }

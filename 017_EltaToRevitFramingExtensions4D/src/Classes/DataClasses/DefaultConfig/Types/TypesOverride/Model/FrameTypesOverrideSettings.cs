@@ -267,7 +267,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Typ
                         if (!tch.FindAndUpdateType(to.Type, GLOBAL_SETTINGS.GlobalBeamsCache, t))
                         {
                             result = false;
-                            Log(to.Type, configuration.GUID, StudTypeUtilities.GetEnumName(fTyp.FrameElementType));
+                            Log(to.Type, configuration.GUID, StudTypeUtilities.GetEnumName(fTyp.FrameElementType, configuration.LinkedConfiguration.FrameConfigurationType));
                         }
 
                         // A missing bound is treated as unrestricted and is neither checked nor
@@ -277,7 +277,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Typ
                             if (!to.Preconditions.From.FindAndUpdateType(doc))
                             {
                                 result = false;
-                                LogLevel(to.Preconditions.From, configuration.GUID, StudTypeUtilities.GetEnumName(fTyp.FrameElementType));
+                                LogLevel(to.Preconditions.From, configuration.GUID, StudTypeUtilities.GetEnumName(fTyp.FrameElementType, configuration.LinkedConfiguration.FrameConfigurationType));
                             }
                         }
 
@@ -286,7 +286,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Typ
                             if (!to.Preconditions.To.FindAndUpdateType(doc))
                             {
                                 result = false;
-                                LogLevel(to.Preconditions.To, configuration.GUID, StudTypeUtilities.GetEnumName(fTyp.FrameElementType));
+                                LogLevel(to.Preconditions.To, configuration.GUID, StudTypeUtilities.GetEnumName(fTyp.FrameElementType, configuration.LinkedConfiguration.FrameConfigurationType));
                             }
                         }
                     }

@@ -43,8 +43,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Typ
                 // Saved window settings are loaded after the defaults above, so stored sizes
                 // replace them.
                 ConfigurabelWindowSettingsAutomatic.BindWindowSettingsToFile(window.Form, 
-                    iniSettingsFileName: "FrameOverridesWindowSettings.xml", 
-                    autoLoadSettings: true, bindChanges: true);
+                    "FrameOverridesWindowSettings.xml", 
+                    initializeViewFromGlobalSettings: true);
 
                 return window.Form.ShowDialog();
 
