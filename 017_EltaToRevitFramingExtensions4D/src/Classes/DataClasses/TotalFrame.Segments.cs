@@ -334,12 +334,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses
         }
 
         /// <summary>
-        /// Beams of the additional horizontal elements; the filter picks the elements.
+        /// Beams of the additional horizontal elements of the frame given (this one by default).
         /// </summary>
-        public List<FamilyInstance> GetAdditionalHorizontalBeams(Document doc, Predicate<AdditionalElement.AdditionalElementCreateData> filter = null)
+        public List<FamilyInstance> GetAdditionalHorizontalBeams(Document doc, TotalFrame frame = null)
         {
-            var horizontal = AdditionalElementsManager?.GetAllHorizontal() ?? new List<AdditionalElement.AdditionalElementCreateData>();
-            return horizontal.Where(x => x?.CreatedSegment != null && (filter == null || filter(x)))
+            frame ??= this;
+            var horizontal = frame.AdditionalElementsManager?.GetAllHorizontal() ?? new List<AdditionalElement.AdditionalElementCreateData>();
+            return horizontal.Where(x => x?.CreatedSegment != null)
                 .SelectMany(x => x.CreatedSegment.GetAllBeams(doc)).Where(x => x != null).ToList();
         }
 

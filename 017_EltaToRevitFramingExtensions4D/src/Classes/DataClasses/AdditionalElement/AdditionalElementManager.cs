@@ -18,7 +18,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Horizontal.AdditionalHorizontalElement;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement

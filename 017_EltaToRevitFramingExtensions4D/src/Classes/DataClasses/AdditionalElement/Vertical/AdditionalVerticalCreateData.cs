@@ -77,7 +77,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement
         {
             if (!AdditionalElementCreateData.IsAdditionalElementRotationDisabled())
             {
-                if (GLOBAL_STATE.FRAME_HOST_TYPE != Revit.FramingExtensions4D.Views.ViewModels.ViewModel.RevitElementType.Wall &&
+                if (GLOBAL_STATE.FRAME_HOST_TYPE != FrameHostType.Wall &&
                     GLOBAL_STATE.IsWoodTool())
                     externalVector = externalVector.Negate();
                 else

@@ -4,7 +4,6 @@ using System.Linq;
 using EltaTo.Geometry;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Horizontal;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Horizontal.AdditionalHorizontalElement;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs;

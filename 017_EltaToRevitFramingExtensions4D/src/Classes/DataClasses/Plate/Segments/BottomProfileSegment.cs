@@ -1,3 +1,4 @@
+using Autodesk.Revit.DB;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Plate.Segments
@@ -8,6 +9,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Plate.Segments
     /// </summary>
     public class BottomProfileSegment : ProfileSegment
     {
+        public BottomProfileSegment()
+        {
+        }
+
+        public BottomProfileSegment(Curve curve, int number, Frame.FrameSide side) : base(curve, number, side)
+        {
+        }
+
         /// <summary>
         /// Marks the segment that the plates running uncut through the openings are laid on.
         /// </summary>
