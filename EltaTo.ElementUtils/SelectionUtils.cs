@@ -132,6 +132,35 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
+        /// Asks the user to pick one element that the filter allows and gives the point the pick
+        /// was made at; null (and no point) when the pick is cancelled. The selection is emptied
+        /// once the pick is made.
+        /// </summary>
+        public static Element PromptUserToSelectInModel(this UIDocument uiDoc, ISelectionFilter selectionFilter, string prompt, out XYZ pickedPoint)
+        {
+            pickedPoint = null;
+            try
+            {
+                Reference reference = uiDoc.Selection.PickObject(ObjectType.Element, selectionFilter, prompt);
+                if (reference == null)
+                {
+                    return null;
+                }
+
+                pickedPoint = reference.GlobalPoint;
+                return uiDoc.Document.GetElement(reference);
+            }
+            catch (OperationCanceledException)
+            {
+                return null;
+            }
+            finally
+            {
+                ClearSelection(uiDoc);
+            }
+        }
+
+        /// <summary>
         /// Makes the element the only one selected; with show the view also turns to it.
         /// </summary>
         public static void SelectElement(UIDocument uiDoc, Element element, bool show)

@@ -6,7 +6,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging
     /// <summary>
     /// The splitting of a frame's free vertical noggings by its horizontal noggings.
     /// </summary>
-    public class VerticalFreeNoggingsFromHorSplitter
+    public partial class VerticalFreeNoggingsFromHorSplitter
     {
         /// <summary>
         /// A row of horizontal noggings that is inserted and splits the other noggings.

@@ -59,7 +59,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement
             }
         }
 
-        private static bool Place(AdditionalVerticalAdditionalStudCreateData support, WallFramingManager frameManager, Document doc)
+        internal static bool Place(AdditionalVerticalAdditionalStudCreateData support, WallFramingManager frameManager, Document doc)
         {
             var frame = frameManager.Frame;
             var fv = frame.CommonWallFrameInfo.FrameV;

@@ -1,0 +1,48 @@
+using System.Linq;
+using Autodesk.Revit.DB;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
+
+namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging
+{
+    public partial class VerticalFreeNoggingsFromHorSplitter
+    {
+        /// <summary>
+        /// The stud a piece of a split stud was cut from; null when the element is no such piece.
+        /// </summary>
+        public static VerticalFrameSegment GetVerticalOriginalSegmentFromSplitedStudInstaceUid(TotalFrame frame, Document doc,
+            string pieceUid)
+        {
+            return GetVerticalOriginalSegmentFromSplitedStudInstaceUid(frame, doc, pieceUid, out _);
+        }
+
+        /// <summary>
+        /// The stud a piece of a split stud was cut from: the frame's stud segment one of whose
+        /// members holds the piece (by its unique id) among its split pieces, with that member's
+        /// number in the segment. Null, and an empty number, when the element is no such piece.
+        /// </summary>
+        public static VerticalFrameSegment GetVerticalOriginalSegmentFromSplitedStudInstaceUid(TotalFrame frame, Document doc,
+            string pieceUid, out string beamIndexInSegment)
+        {
+            beamIndexInSegment = string.Empty;
+            if (frame == null || string.IsNullOrEmpty(pieceUid))
+            {
+                return null;
+            }
+
+            foreach (var segment in frame.GetStudSegments())
+            {
+                var members = segment?.ProfileCurve?.FramingBeamsMngr?.FramingBeams;
+                for (int index = 0; index < (members?.Count ?? 0); index++)
+                {
+                    if (members[index]?.SplittedBeams?.Any(x => x?.BeamUID == pieceUid) == true)
+                    {
+                        beamIndexInSegment = index.ToString();
+                        return segment;
+                    }
+                }
+            }
+
+            return null;
+        }
+    }
+}
