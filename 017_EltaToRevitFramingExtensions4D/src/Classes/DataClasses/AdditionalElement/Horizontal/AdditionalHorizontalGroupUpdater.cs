@@ -117,7 +117,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement
         /// Where the element's (endless) line passes the member's line (the nearest point of it
         /// where they pass each other); null where either is missing or they run side by side.
         /// </summary>
-        private static XYZ Meet(Line line, Line member)
+        internal static XYZ Meet(Line line, Line member)
         {
             if (line == null || member == null)
             {
