@@ -91,7 +91,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Additiona
 
                                 double currentLayerWidth = this._frame.GetCurrentLayerWidth();
                                 FamilySymbol crippleStudSymbol = OpeningUpdater.GetTopCrippleSymbol(fOpening, studSymbol2, _doc, currentLayerWidth, false);
-                                TopCrippleStudsManager topCrippleStudsManager = fOpening.TopCrippleStudsManager;
+                                CrippleStudManager topCrippleStudsManager = fOpening.TopCrippleStudsManager;
                                 double topOffset = fOpening.GetTopOffset(true);
                                 bool autoAlignCripples = this._frame.CommonWallFrameInfo.ToolsSettings.AutoAllignCripplesWithStuds.Value;
                                 SharedSegmentAndHeader segmentAndHeader = new SharedSegmentAndHeader(fOpening, this._doc, this._frame);
