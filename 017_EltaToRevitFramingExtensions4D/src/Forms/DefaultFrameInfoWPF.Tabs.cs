@@ -1,15 +1,33 @@
+using Autodesk.Revit.DB;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Vertical;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Connections.T.VM;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details;
+using EltaTo.Revit.FramingExtensions4D.Classes.Split.StudSplit;
+using EltaTo.Revit.FramingExtensions4D.Classes.Split.StudSplit.ViewModel;
 using EltaTo.Wpf.Extensions.ObservableCollections;
 
 namespace EltaTo.Revit.FramingExtensions4D.Forms
 {
     public partial class DefaultFrameInfoWPF
     {
+        /// <summary>
+        /// The window of the settings a frame's studs are split with: one category holding the
+        /// one tab of the settings, captioned as the caller asks. The tab is handed back so the
+        /// caller reads the edits into the settings when the window closes.
+        /// </summary>
+        public DefaultFrameInfoWPF(StudSplitSettings splitSettings, TotalFrame frame, Document doc, int mode, MainWindow window,
+            FrameHostType ft, FormShowReason formShowReason, string tabCaption, out SplitStudSettingsVm splitStudSettingsVm)
+        {
+            Frame = frame;
+            splitStudSettingsVm = new SplitStudSettingsVm(splitSettings, doc, tabCaption);
+            TreeTabs.Add(new NameIRuleParameterProviderExtended(tabCaption,
+                new ObservableCollectionEx<IRuleParameterExtendedProvider> { splitStudSettingsVm }, splitStudSettingsVm.TAG));
+        }
+
         /// <summary>
         /// The categories of the window's list, each with the tabs it shows; the list binds to it.
         /// </summary>
