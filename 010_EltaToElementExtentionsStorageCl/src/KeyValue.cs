@@ -13,6 +13,11 @@ public class KeyValue
     public string Value { get; set; }
 
     /// <summary>
+    /// The key, for the lists that select an item by it.
+    /// </summary>
+    public string KeyPROP => Key;
+
+    /// <summary>
     /// A mark a drop-down list keeps with the item.
     /// </summary>
     public string Tag { get; set; }
