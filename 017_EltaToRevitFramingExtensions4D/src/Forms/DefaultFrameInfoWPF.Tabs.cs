@@ -6,6 +6,9 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Connect
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing;
+using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Classes.Split.StudSplit;
 using EltaTo.Revit.FramingExtensions4D.Classes.Split.StudSplit.ViewModel;
 using EltaTo.Wpf.Extensions.ObservableCollections;
@@ -24,8 +27,48 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
         {
             Frame = frame;
             splitStudSettingsVm = new SplitStudSettingsVm(splitSettings, doc, tabCaption);
-            TreeTabs.Add(new NameIRuleParameterProviderExtended(tabCaption,
-                new ObservableCollectionEx<IRuleParameterExtendedProvider> { splitStudSettingsVm }, splitStudSettingsVm.TAG));
+            AddTreeTab(tabCaption, splitStudSettingsVm);
+        }
+
+        /// <summary>
+        /// The window of one brace of a frame: one category holding the brace's tab, its types
+        /// offered by the frame's types filter and its ends extended where the frame's formulas
+        /// are on.
+        /// </summary>
+        public DefaultFrameInfoWPF(BracingInfo bracingInfo, TotalFrame totalWallFrame, Document doc, int mode, MainWindow window,
+            BeamTypesCahce beamCache, FrameHostType ft)
+        {
+            Frame = totalWallFrame;
+            var ct = totalWallFrame.GetConfigurationType();
+            var vm = new BracingInfoVM(bracingInfo, totalWallFrame.CommonWallFrameInfo.Filter, ct,
+                totalWallFrame.CommonWallFrameInfo.ToolsSettings.EnableFormulasForWoodElements);
+            vm.CreateRuleParameters(doc, beamCache, ct);
+            AddTreeTab(FramingLocalizationUtils.GetString("globalCaptionBracing"), vm);
+        }
+
+        /// <summary>
+        /// The window of one additional horizontal element of a frame: one category holding its
+        /// tab, whose rows follow why the window is shown (a configuration, the type of elements
+        /// about to be placed, or a placed element).
+        /// </summary>
+        public DefaultFrameInfoWPF(AdditionalElementCreateData additionalElementInfo, TotalFrame totalWallFrame, Document doc, int mode,
+            MainWindow window, BeamTypesCahce beamCache, FrameHostType ft, FormShowReason formShowReason)
+        {
+            Frame = totalWallFrame;
+            AdditionlElementInfo = additionalElementInfo;
+            HorAdditionalElementInfoVm = new HorAdditionalElementVM(additionalElementInfo, totalWallFrame.CommonWallFrameInfo.Filter,
+                totalWallFrame.CommonWallFrameInfo.ToolsSettings.EnableFormulasForWoodElements, totalWallFrame.GetConfigurationType(), totalWallFrame)
+            {
+                showReason = formShowReason
+            };
+            HorAdditionalElementInfoVm.CreateRuleParameters(doc, beamCache, GLOBAL_STATE.GetCurrentStructuralMaterialType());
+            AddTreeTab(FramingLocalizationUtils.GetString("treeHorizontalAdditionalElements"), HorAdditionalElementInfoVm);
+        }
+
+        private void AddTreeTab(string caption, IRuleParameterExtendedProvider tab)
+        {
+            TreeTabs.Add(new NameIRuleParameterProviderExtended(caption,
+                new ObservableCollectionEx<IRuleParameterExtendedProvider> { tab }, tab.TAG));
         }
 
         /// <summary>
