@@ -8,6 +8,8 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing.BraceGroups;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing.BraceGroups.VM;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Classes.Split.StudSplit;
 using EltaTo.Revit.FramingExtensions4D.Classes.Split.StudSplit.ViewModel;
@@ -43,6 +45,22 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
             var vm = new BracingInfoVM(bracingInfo, totalWallFrame.CommonWallFrameInfo.Filter, ct,
                 totalWallFrame.CommonWallFrameInfo.ToolsSettings.EnableFormulasForWoodElements);
             vm.CreateRuleParameters(doc, beamCache, ct);
+            AddTreeTab(FramingLocalizationUtils.GetString("globalCaptionBracing"), vm);
+        }
+
+        /// <summary>
+        /// The window of one group of braces of a frame: one category holding the tab of the
+        /// group's settings, whose rows follow why the window is shown; lengths in the
+        /// document's units.
+        /// </summary>
+        public DefaultFrameInfoWPF(BraceGroup braceGroup, TotalFrame totalWallFrame, Document doc, int mode, MainWindow window,
+            BeamTypesCahce beamCache, FrameHostType ft, FormShowReason formShowReason)
+        {
+            Frame = totalWallFrame;
+            var ct = totalWallFrame.GetConfigurationType();
+            var vm = new BraceGroupSettingsVM(braceGroup.Settings, formShowReason, totalWallFrame.CommonWallFrameInfo.Filter, ct,
+                totalWallFrame.CommonWallFrameInfo.ToolsSettings.EnableFormulasForWoodElements);
+            vm.CreateRuleParameters(doc, "", beamCache, ct);
             AddTreeTab(FramingLocalizationUtils.GetString("globalCaptionBracing"), vm);
         }
 
