@@ -65,6 +65,24 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
         }
 
         /// <summary>
+        /// The window of one additional vertical element of a frame: one category holding its
+        /// tab, with the rows of a placed element when it is modified and, where asked, the button
+        /// that picks the element its start offset is measured from.
+        /// </summary>
+        public DefaultFrameInfoWPF(AdditionalVerticalInfo additionalVerticalElementInfo, TotalFrame totalWallFrame, Document doc, int mode,
+            MainWindow window, BeamTypesCahce beamCache, FrameHostType ft, bool isModify, AdditionalElementType additionalElementType,
+            bool showSelectStartOffsetElementButton)
+        {
+            Frame = totalWallFrame;
+            AdditionlVertElementInfo = additionalVerticalElementInfo;
+            var ct = totalWallFrame.GetConfigurationType();
+            VerAdditionalElementInfoVm = new VerAdditionalElementVM(additionalVerticalElementInfo, ct, totalWallFrame.CommonWallFrameInfo.Filter);
+            VerAdditionalElementInfoVm.CreateRuleParameters(doc, beamCache, ct, GLOBAL_STATE.GetCurrentStructuralMaterialType(),
+                additionalElementType, MainWindow.EventAggregator, isModify, showSelectStartOffsetElementButton);
+            AddTreeTab(FramingLocalizationUtils.GetString("globalCaptionAdditionalStud"), VerAdditionalElementInfoVm);
+        }
+
+        /// <summary>
         /// The window of one additional horizontal element of a frame: one category holding its
         /// tab, whose rows follow why the window is shown (a configuration, the type of elements
         /// about to be placed, or a placed element).
