@@ -49,10 +49,10 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
-        /// Deletes the elements from the document, those that are still valid. Needs an open
-        /// transaction.
+        /// Deletes the elements from the document, those still valid in it; an empty or missing
+        /// list deletes nothing. Needs an open transaction.
         /// </summary>
-        public static void DeleteElements(List<Element> elements, Document doc)
+        public static void DeleteElements<T>(this List<T> elements, Document doc) where T : Element
         {
             DeleteElements(elements?.Where(e => e != null && e.IsValidObject).Select(e => e.Id).ToList(), doc);
         }
@@ -84,7 +84,7 @@ namespace EltaTo.ElementUtils
         /// <summary>
         /// True for the same document, or two documents opened from the same file.
         /// </summary>
-        public static bool IsDocumentsEqual(this Document a, Document b)
+        public static bool IsDocumentsEqual(Document a, Document b)
         {
             return a == b || (a != null && b != null && !string.IsNullOrEmpty(a.PathName) && a.PathName == b.PathName);
         }
