@@ -3,14 +3,10 @@ using Ac;
 using EltaTo.Common.Excecutors.Implementations;
 using EltaTo.CommonControls.UI.TreeConfiguration;
 using EltaTo.Repository.Common;
-using EltaTo.Repository.CompliteRuleSetRepository;
-using EltaTo.Revit.Extentions.EltaTo.Common.Elements.SetElementHandler;
 using EltaTo.Revit.Extentions.Common.ConfigurationFiles;
-using EltaTo.Revit.Extentions.Revit.GeometryUtils;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Model;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Model.Configurations;
-using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Model.Joining;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.View;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.InserdDetailsDialog;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules;
@@ -393,7 +389,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
                 // The category is stored as a folder name so that the second Persist call below
                 // writes into that category's subfolder.
                 _repository.DefaultConfigInfo.CategoryName = SmartDetailsGlobalSettings.ConvertFromCategoryDisplayNameToRepositoryFolderName(_configurationsUiControl.cbCategories.SelectedValue.ToString());
-                _repository.DefaultConfigInfo.ConfigurationName = GetCurentConfig(throwsException: false).ConfigurationName;
+                _repository.DefaultConfigInfo.ConfigurationName = GetCurentConfig(false).ConfigurationName;
                 _repository.DefaultConfigInfo.GroupName = _filterConfigsByGroupManager?.CurrentGroup?.Name;
                  
                 // The default is written twice, at the root and in the category folder, so that
