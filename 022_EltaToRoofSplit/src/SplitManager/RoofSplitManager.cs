@@ -3,9 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
+using Autodesk.Revit.UI.Selection;
 using EltaTo.Common.Excecutors.Implementations;
 using EltaTo.Common.Excecutors.Interfaces;
 using EltaTo.ElementExtentions;
+using EltaTo.ElementUtils;
 using EltaTo.SplitExtentions;
 using EltaTo.SplitExtentions.Enums;
 using EltaTo.SplitExtentions.Models;
@@ -58,35 +60,88 @@ namespace EltaTo.RoofSplit.SplitManager
         /// </summary>
         public bool SplitRoof(SplitType splitType, LayoutSplitOptions splitOptions)
         {
-            var settings = SplitPanelSettings.Open();
-            bool changed = false;
-            foreach (RoofBase roof in SelectedRoofs())
-            {
-                changed |= DeleteLayout(roof);
-                var faces = HostObjectUtils.GetTopFaces(roof).Select(r => roof.GetGeometryObjectFromReference(r)).OfType<PlanarFace>().ToList();
-                bool wholeRoof = splitType == SplitType.RoofToRoof || splitType == SplitType.SideByFace;
-                foreach (PlanarFace face in faces)
-                {
-                    XYZ right = RightOf(face);
-                    if (wholeRoof && Math.Abs(right.DotProduct(RightOf(faces[0]))) > 1 - Tolerance)
-                    {
-                        right = RightOf(faces[0]);
-                    }
-                    XYZ start = (wholeRoof ? faces.SelectMany(Corners) : Corners(face)).OrderBy(p => p.DotProduct(right)).First();
-                    double end = Corners(face).Max(p => (p - start).DotProduct(right));
-                    double first = Corners(face).Min(p => (p - start).DotProduct(right));
-                    for (double position = settings.Spacing; settings.Spacing > Tolerance && position < end - Tolerance; position += settings.Spacing)
-                    {
-                        if (position > first + Tolerance)
-                        {
-                            changed |= AddLayoutCurve(roof, face, start, right, position) != null;
-                        }
-                    }
-                }
+            return LayRoofs(SelectedRoofs(), splitType);
+        }
 
-                _hostSchema.Save(_doc, new HostInfo { HostGuid = roof.UniqueId });
+        /// <summary>
+        /// Lays the layouts of the selected roofs that have one anew, as SplitRoof lays them; a
+        /// roof without a layout is left as it is.
+        /// </summary>
+        public bool UpdateSplitRoof(SplitType splitType, LayoutSplitOptions splitOptions)
+        {
+            return LayRoofs(SelectedRoofs().Where(HasLayout), splitType);
+        }
+
+        /// <summary>
+        /// Lays the layout of one picked roof face anew, as SplitRoof lays it on every face of a
+        /// roof; false when the pick is cancelled or meets no roof face.
+        /// </summary>
+        public bool SplitRoofByFace(SplitType splitType, LayoutSplitOptions splitOptions)
+        {
+            return PickRoofFace(out RoofBase roof, out PlanarFace face) && LayFace(roof, face, splitType);
+        }
+
+        /// <summary>
+        /// As SplitRoofByFace, for a face of a roof that has a layout already.
+        /// </summary>
+        public bool UpdateSplitRoofByFace(SplitType splitType, LayoutSplitOptions splitOptions)
+        {
+            return PickRoofFace(out RoofBase roof, out PlanarFace face) && HasLayout(roof) && LayFace(roof, face, splitType);
+        }
+
+        /// <summary>
+        /// Removes the layout curves that lie on one picked roof face; the other faces keep
+        /// theirs.
+        /// </summary>
+        public bool DeleteLayoutFromSide()
+        {
+            return PickRoofFace(out RoofBase roof, out PlanarFace face) && DeleteLayout(roof, face);
+        }
+
+        private bool LayRoofs(IEnumerable<RoofBase> roofs, SplitType splitType)
+        {
+            bool changed = false;
+            foreach (RoofBase roof in roofs.ToList())
+            {
+                changed |= DeleteLayout(roof, null);
+                foreach (PlanarFace face in TopFaces(roof))
+                {
+                    changed |= LayFace(roof, face, splitType);
+                }
             }
 
+            return changed;
+        }
+
+        /// <summary>
+        /// Replaces the layout curves of the roof face by split lines one split spacing apart. A
+        /// roof-to-roof or side split measures the spacing from the start of the whole roof,
+        /// along one direction for the faces whose eaves run alike, so their splits line up; a
+        /// split by segments measures it from the start of the face along its own eave.
+        /// </summary>
+        private bool LayFace(RoofBase roof, PlanarFace face, SplitType splitType)
+        {
+            var settings = SplitPanelSettings.Open();
+            List<PlanarFace> faces = TopFaces(roof);
+            bool changed = DeleteLayout(roof, face);
+            bool wholeRoof = splitType == SplitType.RoofToRoof || splitType == SplitType.SideByFace;
+            XYZ right = RightOf(face);
+            if (wholeRoof && Math.Abs(right.DotProduct(RightOf(faces[0]))) > 1 - Tolerance)
+            {
+                right = RightOf(faces[0]);
+            }
+            XYZ start = (wholeRoof ? faces.SelectMany(Corners) : Corners(face)).OrderBy(p => p.DotProduct(right)).First();
+            double end = Corners(face).Max(p => (p - start).DotProduct(right));
+            double first = Corners(face).Min(p => (p - start).DotProduct(right));
+            for (double position = settings.Spacing; settings.Spacing > Tolerance && position < end - Tolerance; position += settings.Spacing)
+            {
+                if (position > first + Tolerance)
+                {
+                    changed |= AddLayoutCurve(roof, face, start, right, position) != null;
+                }
+            }
+
+            _hostSchema.Save(_doc, new HostInfo { HostGuid = roof.UniqueId });
             return changed;
         }
 
@@ -98,6 +153,29 @@ namespace EltaTo.RoofSplit.SplitManager
         /// or without a split in the middle itself).
         /// </summary>
         public bool SplitPanelToPanels(SplitBy splitType, LayoutSplitOptions splitOptions)
+        {
+            var settings = SplitPanelSettings.Open();
+            return SplitSelectedPanel(width => PanelSplitPositions(splitType, splitOptions, width, settings));
+        }
+
+        /// <summary>
+        /// Splits the panel between the two selected layout curves of one roof face once, at the
+        /// start offset of the panel settings measured from the first curve towards the second;
+        /// in the middle instead when that offset leaves no panel and the options allow it.
+        /// </summary>
+        public bool SplitPanelBySelected(LayoutSplitOptions splitOptions)
+        {
+            double offset = SplitPanelSettings.Open().DGL1;
+            return SplitSelectedPanel(width => offset > Tolerance && offset < width - Tolerance
+                ? new[] { offset }
+                : splitOptions != null && splitOptions.AllowCenterForFreeBoth ? new[] { width / 2 } : new double[0]);
+        }
+
+        /// <summary>
+        /// Adds layout curves across the panel between the two selected layout curves of one
+        /// roof face, at the positions the panel's width gives, measured from the first curve.
+        /// </summary>
+        private bool SplitSelectedPanel(Func<double, IEnumerable<double>> positionsByWidth)
         {
             List<ModelCurve> edges = SelectedLayoutCurves();
             if (edges.Count != 2)
@@ -117,10 +195,8 @@ namespace EltaTo.RoofSplit.SplitManager
 
             XYZ across = second.Origin - first.Origin;
             across -= first.Direction * across.DotProduct(first.Direction);
-            double width = across.GetLength();
-            var settings = SplitPanelSettings.Open();
             bool changed = false;
-            foreach (double position in PanelSplitPositions(splitType, splitOptions, width, settings))
+            foreach (double position in positionsByWidth(across.GetLength()))
             {
                 changed |= AddLayoutCurve(roof, face, first.Origin, across.Normalize(), position) != null;
             }
@@ -151,7 +227,7 @@ namespace EltaTo.RoofSplit.SplitManager
             bool changed = false;
             foreach (RoofBase roof in SelectedRoofs())
             {
-                changed |= DeleteLayout(roof);
+                changed |= DeleteLayout(roof, null);
                 _hostSchema.DeleteAllFrom(_doc, roof.UniqueId);
             }
 
@@ -272,13 +348,16 @@ namespace EltaTo.RoofSplit.SplitManager
         }
 
         /// <summary>
-        /// Deletes the layout curves of the roof; false when it had none.
+        /// Deletes the layout curves of the roof, or only those on the face when one is given;
+        /// false when there were none.
         /// </summary>
-        private bool DeleteLayout(RoofBase roof)
+        private bool DeleteLayout(RoofBase roof, PlanarFace face)
         {
             var filter = new LayotCurveInfoFilter(_layoutCurveSchema, roof.UniqueId);
             List<ElementId> curves = new FilteredElementCollector(_doc).OfClass(typeof(ModelCurve)).ToElements()
-                .Where(filter.Belongs).Select(e => e.Id).ToList();
+                .Where(filter.Belongs)
+                .Where(c => face == null || ((c as ModelCurve)?.GeometryCurve is Line line && FaceOf(roof, line) == face))
+                .Select(e => e.Id).ToList();
             if (curves.Count == 0)
             {
                 return false;
@@ -288,12 +367,41 @@ namespace EltaTo.RoofSplit.SplitManager
             return true;
         }
 
+        private bool HasLayout(RoofBase roof)
+        {
+            return _hostSchema.GetAll(_doc).Any(h => h.HostGuid == roof.UniqueId);
+        }
+
+        /// <summary>
+        /// Asks the user for a top face of a roof; false when the pick is cancelled or meets no
+        /// roof's top face.
+        /// </summary>
+        private bool PickRoofFace(out RoofBase roof, out PlanarFace face)
+        {
+            face = null;
+            Reference picked = SelectionUtils.PromptUserToSelectAndGetReference(DocH.UiApp, ObjectType.Face, null, Localization.GetString("messageSelectRoofFace", "Select roof face"));
+            roof = picked == null ? null : _doc.GetElement(picked.ElementId) as RoofBase;
+            if (roof != null)
+            {
+                List<PlanarFace> faces = TopFaces(roof);
+                var pickedFace = roof.GetGeometryObjectFromReference(picked) as PlanarFace;
+                face = faces.FirstOrDefault(f => f == pickedFace);
+            }
+
+            return face != null;
+        }
+
+        private static List<PlanarFace> TopFaces(RoofBase roof)
+        {
+            return HostObjectUtils.GetTopFaces(roof).Select(r => roof.GetGeometryObjectFromReference(r)).OfType<PlanarFace>().ToList();
+        }
+
         /// <summary>
         /// The top face of the roof that the line lies on.
         /// </summary>
         private static PlanarFace FaceOf(RoofBase roof, Line line)
         {
-            return HostObjectUtils.GetTopFaces(roof).Select(r => roof.GetGeometryObjectFromReference(r)).OfType<PlanarFace>()
+            return TopFaces(roof)
                 .FirstOrDefault(f => Math.Abs((line.Origin - f.Origin).DotProduct(f.FaceNormal)) < Tolerance
                                      && Math.Abs(line.Direction.DotProduct(f.FaceNormal)) < Tolerance);
         }

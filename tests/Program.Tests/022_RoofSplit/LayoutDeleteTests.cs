@@ -71,5 +71,20 @@ namespace Program.Tests._022
             CreatedPanelPersistanceSchema.SaveInfo(panel, new SidePanel());
             return panel;
         }
+
+        [Fact]
+        public void Deleting_the_layout_of_a_picked_face_leaves_the_other_faces_layout()
+        {
+            var doc = new Document();
+            var roof = RoofModel.NewGableRoof(doc);
+            RoofModel.LayoutLine(doc, roof, new XYZ(1, 0, 0), new XYZ(1, 4, 3));
+            var back = RoofModel.LayoutLine(doc, roof, new XYZ(2, 8, 0), new XYZ(2, 4, 3));
+            var manager = new RoofSplitManager(RoofModel.Select(doc, roof));
+
+            Assert.True(manager.DeleteLayoutFromSide());
+            Assert.False(manager.DeleteLayoutFromSide());
+
+            Assert.Equal(new[] { back.Id }, RoofModel.LayoutCurves(doc, roof).Select(c => c.Id));
+        }
     }
 }

@@ -59,5 +59,25 @@ namespace Program.Tests._022
             Assert.False(new RoofSplitManager(RoofModel.Select(doc, first)).SplitPanelToPanels(SplitBy.Middle, null));
             Assert.False(new RoofSplitManager(RoofModel.Select(doc, first, foreign)).SplitPanelToPanels(SplitBy.Middle, null));
         }
+
+        [Fact]
+        public void A_panel_split_from_the_first_selected_curve_lies_at_the_start_offset_or_in_the_middle_when_it_leaves_no_panel()
+        {
+            foreach (var (offset, options, expected) in new[] { (1.5, new LayoutSplitOptions(false, false), new[] { 2.5 }), (12.0, new LayoutSplitOptions(true, false), new[] { 6.0 }), (12.0, new LayoutSplitOptions(false, false), new double[0]) })
+            {
+                var settings = SplitPanelSettings.Open();
+                settings.DGL1 = offset;
+                settings.Save();
+                var doc = new Document();
+                var roof = RoofModel.NewGableRoof(doc);
+                var first = RoofModel.LayoutLine(doc, roof, new XYZ(1, 0, 0), new XYZ(1, 4, 3));
+                var second = RoofModel.LayoutLine(doc, roof, new XYZ(11, 0, 0), new XYZ(11, 4, 3));
+
+                new RoofSplitManager(RoofModel.Select(doc, first, second)).SplitPanelBySelected(options);
+
+                Assert.Equal(expected, RoofModel.LayoutCurves(doc, roof).Where(c => c.Id != first.Id && c.Id != second.Id)
+                    .Select(c => System.Math.Round(((Line)c.GeometryCurve).Origin.X, 6)));
+            }
+        }
     }
 }

@@ -55,5 +55,23 @@ namespace Program.Tests._022
             Assert.False(new RoofSplitManager(RoofModel.Select(doc)).SplitRoof(SplitType.RoofToRoof, new LayoutSplitOptions(false, false)));
             Assert.Empty(new FilteredElementCollector(doc).OfClass(typeof(ModelCurve)).ToElements());
         }
+
+        [Fact]
+        public void A_picked_face_alone_is_split_and_an_update_passes_over_roofs_without_a_layout()
+        {
+            var settings = SplitPanelSettings.Open();
+            settings.Spacing = 5;
+            settings.Save();
+            var doc = new Document();
+            var roof = RoofModel.NewGableRoof(doc);
+            var manager = new RoofSplitManager(RoofModel.Select(doc, roof));
+
+            Assert.False(manager.UpdateSplitRoof(SplitType.RoofToRoof, new LayoutSplitOptions(false, false)));
+            Assert.True(manager.SplitRoofByFace(SplitType.RoofToRoof, new LayoutSplitOptions(false, false)));
+
+            var lines = RoofModel.LayoutCurves(doc, roof).Select(c => (Line)c.GeometryCurve).ToList();
+            Assert.Equal(new[] { 5.0, 10.0 }, lines.Select(l => System.Math.Round(l.Origin.X, 6)).OrderBy(x => x));
+            Assert.All(lines, l => Assert.True(System.Math.Max(l.GetEndPoint(0).Y, l.GetEndPoint(1).Y) <= 4 + 1e-9));
+        }
     }
 }

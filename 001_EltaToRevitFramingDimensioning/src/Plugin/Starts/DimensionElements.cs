@@ -76,7 +76,7 @@ namespace EltaTo.Revit.FramingDimensioning.Plugin.Starts
             {
                 new MessageDialogService().ShowOkDialogWithImage(Localization.GetString("smartDimensions", "smartDimensions"),
                     Localization.GetString("noElementsSelected", "noElementsSelected"),
-                    MessageDialogResult.Alert);
+                    MessageDialogResult.OK);
                 return Result.Failed;
             }
 
@@ -103,7 +103,7 @@ namespace EltaTo.Revit.FramingDimensioning.Plugin.Starts
                 if (!elementsToMeasure.Any())
                 {
                     new MessageDialogService().ShowOkDialogWithImage("Smart Dimensions", "No elements selected. Please select elements in the view to apply the command.",
-                        MessageDialogResult.Alert);
+                        MessageDialogResult.OK);
                     return Result.Failed;
                 }
             }

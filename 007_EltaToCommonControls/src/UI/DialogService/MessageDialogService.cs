@@ -93,8 +93,8 @@ namespace EltaTo.CommonControls.UI.DialogService {
     public MessageDialogResult ShowOkDialogWithImage(
       string title, 
       string text, 
-      MessageDialogResult defaultResult = MessageDialogResult.OK, 
-      ImageSource? imageSource = null) {
+      MessageDialogResult defaultResult, 
+      ImageSource? imageSource) {
       var v = new MessageDialogView(title, text, defaultResult, MessageDialogResult.OK);
       if (imageSource != null) {
         // The view starts the image at 0 by 0, so an image only takes up space when a source is

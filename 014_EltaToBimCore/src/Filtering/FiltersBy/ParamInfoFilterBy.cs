@@ -29,5 +29,13 @@ namespace EltaTo.BimCore.Filtering.FiltersBy
         public IValueConverter<object, object> CriteriaValueConverterToApi => _paramInfo.ValueConverterToApi;
 
         public IValueConverter<object, object> CriteriaValueConverterFromApi => _paramInfo.ValueConverterFromApi;
+
+        /// <summary>
+        /// Shown as the parameter: its name and where it comes from.
+        /// </summary>
+        public override string ToString()
+        {
+            return _paramInfo.ToString();
+        }
     }
 }
