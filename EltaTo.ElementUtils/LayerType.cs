@@ -13,6 +13,16 @@ namespace EltaTo.ElementUtils
         Core,
         Sheathing,
         CavityInsulation,
-        Siding
+        Siding,
+
+        /// <summary>
+        /// Any face of the host, as the host gives it.
+        /// </summary>
+        Revit,
+
+        /// <summary>
+        /// The face the layout settings of the tools place the layout on.
+        /// </summary>
+        Zalteza
     }
 }

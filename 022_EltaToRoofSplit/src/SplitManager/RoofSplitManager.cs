@@ -26,6 +26,11 @@ namespace EltaTo.RoofSplit.SplitManager
     {
         private const double Tolerance = 1.0e-6;
 
+        /// <summary>
+        /// The line style of the layout curves: a subcategory of the lines.
+        /// </summary>
+        private const string LayoutLineStyle = "Roof Split Layout";
+
         private readonly UIDocument _uidoc;
         private readonly Document _doc;
         private readonly LayoutCurvePersistanceSchema _layoutCurveSchema = LayoutCurvePersistanceSchema.CreatePanelingLayoutCurveDataSchema();
@@ -50,6 +55,19 @@ namespace EltaTo.RoofSplit.SplitManager
         /// stays open between commands, outside the host's API context.
         /// </summary>
         public IExecutor<Action> TaskExecutor { get; }
+
+        /// <summary>
+        /// Makes sure the document has the line styles the layout is designed with; a style the
+        /// document has already is left as it is.
+        /// </summary>
+        public static void CreateLineStylesForDesigner(Document doc)
+        {
+            Category lines = Category.GetCategory(doc, BuiltInCategory.OST_Lines);
+            if (lines != null && !lines.SubCategories.Contains(LayoutLineStyle))
+            {
+                doc.Settings.Categories.NewSubcategory(lines, LayoutLineStyle);
+            }
+        }
 
         /// <summary>
         /// Lays the layout of each selected roof anew: split lines up the slope of every top face,

@@ -9,6 +9,8 @@ namespace Autodesk.Revit.DB
     {
         private readonly Dictionary<BuiltInCategory, Category> _items = new Dictionary<BuiltInCategory, Category>();
 
+        private static long _lastSubcategoryId = 900000000;
+
         public int Size => _items.Count;
 
         public bool IsEmpty => _items.Count == 0;
@@ -47,6 +49,16 @@ namespace Autodesk.Revit.DB
         }
 
         public bool Contains(string name) => get_Item(name) != null;
+
+        /// <summary>Adds a subcategory of that name to the category; a name the category has already is refused.</summary>
+        public Category NewSubcategory(Category parentCategory, string name)
+        {
+            if (parentCategory == null || string.IsNullOrEmpty(name) || parentCategory.SubCategories.Contains(name))
+                throw new Exceptions.ArgumentException("The subcategory cannot be made: no parent, no name or a name in use.");
+            var subcategory = new Category(parentCategory, new ElementId(++_lastSubcategoryId), name);
+            parentCategory.SubCategories.Insert(name, subcategory);
+            return subcategory;
+        }
 
         public IEnumerator GetEnumerator() => _items.Values.GetEnumerator();
     }

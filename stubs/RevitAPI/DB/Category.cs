@@ -11,6 +11,16 @@ namespace Autodesk.Revit.DB
             CategoryType = categoryType;
         }
 
+        /// <summary>A subcategory of the parent, made by Categories.NewSubcategory, with an id of its own.</summary>
+        internal Category(Category parent, ElementId id, string name)
+        {
+            BuiltInCategory = BuiltInCategory.INVALID;
+            Id = id;
+            Name = name;
+            CategoryType = parent.CategoryType;
+            Parent = parent;
+        }
+
         public ElementId Id { get; }
 
         public string Name { get; set; }
@@ -31,6 +41,8 @@ namespace Autodesk.Revit.DB
         public bool IsTagCategory => BuiltInCategory.ToString().EndsWith("Tags");
 
         public Material Material { get; set; }
+
+        public CategoryNameMap SubCategories { get; } = new CategoryNameMap();
 
         public static Category GetCategory(Document document, BuiltInCategory categoryId) => document.Settings.Categories.get_Item(categoryId);
 

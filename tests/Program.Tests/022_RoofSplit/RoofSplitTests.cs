@@ -73,5 +73,16 @@ namespace Program.Tests._022
             Assert.Equal(new[] { 5.0, 10.0 }, lines.Select(l => System.Math.Round(l.Origin.X, 6)).OrderBy(x => x));
             Assert.All(lines, l => Assert.True(System.Math.Max(l.GetEndPoint(0).Y, l.GetEndPoint(1).Y) <= 4 + 1e-9));
         }
+
+        [Fact]
+        public void The_layout_line_style_is_made_once()
+        {
+            var doc = new Document();
+
+            RoofSplitManager.CreateLineStylesForDesigner(doc);
+            RoofSplitManager.CreateLineStylesForDesigner(doc);
+
+            Assert.Equal(1, Category.GetCategory(doc, BuiltInCategory.OST_Lines).SubCategories.Size);
+        }
     }
 }
