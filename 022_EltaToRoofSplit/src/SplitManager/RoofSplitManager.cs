@@ -195,24 +195,11 @@ namespace EltaTo.RoofSplit.SplitManager
         /// </summary>
         private bool SplitSelectedPanel(Func<double, IEnumerable<double>> positionsByWidth)
         {
-            List<ModelCurve> edges = SelectedLayoutCurves();
-            if (edges.Count != 2)
+            if (!SelectedPanel(out RoofBase roof, out PlanarFace face, out Line first, out XYZ across))
             {
                 return false;
             }
 
-            LayoutCurve info = _layoutCurveSchema.GetLayoutCurveInfoFromElement(edges[0]);
-            var roof = _doc.GetElement(info.HostGuid) as RoofBase;
-            Line first = edges[0].GeometryCurve as Line;
-            Line second = edges[1].GeometryCurve as Line;
-            PlanarFace face = roof == null || first == null || second == null ? null : FaceOf(roof, first);
-            if (face == null || info.HostGuid != _layoutCurveSchema.GetLayoutCurveInfoFromElement(edges[1])?.HostGuid)
-            {
-                return false;
-            }
-
-            XYZ across = second.Origin - first.Origin;
-            across -= first.Direction * across.DotProduct(first.Direction);
             bool changed = false;
             foreach (double position in positionsByWidth(across.GetLength()))
             {
@@ -220,6 +207,63 @@ namespace EltaTo.RoofSplit.SplitManager
             }
 
             return changed;
+        }
+
+        /// <summary>
+        /// The panel between the two selected layout curves of one roof face: the roof, the face,
+        /// the first curve and the way across the panel from it to the second; false unless two
+        /// layout curves of one face are selected.
+        /// </summary>
+        private bool SelectedPanel(out RoofBase roof, out PlanarFace face, out Line first, out XYZ across)
+        {
+            List<ModelCurve> edges = SelectedLayoutCurves();
+            LayoutCurve info = edges.Count == 2 ? _layoutCurveSchema.GetLayoutCurveInfoFromElement(edges[0]) : null;
+            roof = info == null ? null : _doc.GetElement(info.HostGuid) as RoofBase;
+            first = edges.Count == 2 ? edges[0].GeometryCurve as Line : null;
+            Line second = edges.Count == 2 ? edges[1].GeometryCurve as Line : null;
+            face = roof == null || first == null || second == null ? null : FaceOf(roof, first);
+            across = null;
+            if (face == null || info.HostGuid != _layoutCurveSchema.GetLayoutCurveInfoFromElement(edges[1])?.HostGuid)
+            {
+                return false;
+            }
+
+            across = second.Origin - first.Origin;
+            across -= first.Direction * across.DotProduct(first.Direction);
+            return true;
+        }
+
+        /// <summary>
+        /// Removes the layout curves that lie between the two selected layout curves of one roof
+        /// face: the panel between them becomes one again.
+        /// </summary>
+        public bool DeleteLayoutFromRegion()
+        {
+            if (!SelectedPanel(out RoofBase roof, out PlanarFace face, out Line first, out XYZ across))
+            {
+                return false;
+            }
+
+            double width = across.GetLength();
+            XYZ direction = across.Normalize();
+            bool Between(XYZ point)
+            {
+                double distance = (point - first.Origin).DotProduct(direction);
+                return distance > Tolerance && distance < width - Tolerance;
+            }
+
+            var filter = new LayotCurveInfoFilter(_layoutCurveSchema, roof.UniqueId);
+            List<ElementId> inside = new FilteredElementCollector(_doc).OfClass(typeof(ModelCurve)).ToElements()
+                .Where(filter.Belongs)
+                .Where(c => (c as ModelCurve)?.GeometryCurve is Line line && FaceOf(roof, line) == face && Between(line.Origin))
+                .Select(c => c.Id).ToList();
+            if (inside.Count == 0)
+            {
+                return false;
+            }
+
+            _doc.Delete(inside);
+            return true;
         }
 
         /// <summary>

@@ -86,5 +86,22 @@ namespace Program.Tests._022
 
             Assert.Equal(new[] { back.Id }, RoofModel.LayoutCurves(doc, roof).Select(c => c.Id));
         }
+
+        [Fact]
+        public void Deleting_the_layout_of_a_panel_removes_the_curves_between_the_two_selected_ones_only()
+        {
+            var doc = new Document();
+            var roof = RoofModel.NewGableRoof(doc);
+            var outside = RoofModel.LayoutLine(doc, roof, new XYZ(0.5, 0, 0), new XYZ(0.5, 4, 3));
+            var first = RoofModel.LayoutLine(doc, roof, new XYZ(1, 0, 0), new XYZ(1, 4, 3));
+            RoofModel.LayoutLine(doc, roof, new XYZ(5, 0, 0), new XYZ(5, 4, 3));
+            var second = RoofModel.LayoutLine(doc, roof, new XYZ(11, 0, 0), new XYZ(11, 4, 3));
+            var manager = new RoofSplitManager(RoofModel.Select(doc, first, second));
+
+            Assert.True(manager.DeleteLayoutFromRegion());
+            Assert.False(manager.DeleteLayoutFromRegion());
+
+            Assert.Equal(new[] { outside.Id, first.Id, second.Id }, RoofModel.LayoutCurves(doc, roof).Select(c => c.Id));
+        }
     }
 }
