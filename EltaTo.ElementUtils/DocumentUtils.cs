@@ -19,6 +19,14 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
+        /// The link instances placed in the document.
+        /// </summary>
+        public static IList<Element> GetLinkedDocumentsInstances(this Document document)
+        {
+            return new FilteredElementCollector(document).OfClass(typeof(RevitLinkInstance)).ToElements();
+        }
+
+        /// <summary>
         /// Deletes the elements of the given UniqueIds that the document holds; ids it does not
         /// hold are passed over. Needs an open transaction.
         /// </summary>
