@@ -20,6 +20,12 @@ namespace EltaTo.CommonControls.UI.TreeConfiguration.Classes
         /// colour).
         /// </summary>
         Custom = Set,
-        Default = Standart
+        Default = Standart,
+        /// <summary>
+        /// A tagging rule with a tag family chosen (shown as set), and one with none (the standard
+        /// colour).
+        /// </summary>
+        TagFamilySetOnly = Set,
+        Neutral = Standart
     }
 }

@@ -40,6 +40,14 @@ namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Enumerations
         NearestReference,
         NearestSpace,
         /// <summary>
+        /// The side a tag looks at an element from in a view: its front or back (the view's right
+        /// runs along the element) or its left or right (the view's up runs along it); All until
+        /// the side is known.
+        /// </summary>
+        FrontBack,
+        LeftRight,
+        All,
+        /// <summary>
         /// The names the settings tabs use for ParallelSection and NearestElement.
         /// </summary>
         ParallelView = ParallelSection,
