@@ -97,6 +97,14 @@ namespace EltaTo.Geometry
         }
 
         /// <summary>
+        /// The point moved onto the plane through the origin with the normal.
+        /// </summary>
+        public static XYZ PointProjectionOnPlane(XYZ normal, XYZ origin, XYZ p)
+        {
+            return ProjectOnPlane(Plane.CreateByNormalAndOrigin(normal, origin), p);
+        }
+
+        /// <summary>
         /// Foot of the perpendicular from the point on the curve, a line taken as unbound.
         /// </summary>
         public static XYZ GetPointProjectedPerpendicular(Curve c, XYZ p)

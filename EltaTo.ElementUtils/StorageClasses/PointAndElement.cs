@@ -22,5 +22,11 @@ namespace EltaTo.ElementUtils.StorageClasses
         public Element Element { get; set; }
 
         public bool DoNotDeleteElementCreatedInThisPositionByOpeningProtectionBoxes { get; set; }
+
+        /// <summary>
+        /// What the finder of the point noted about it, such as whether the line truly crossed
+        /// the element there.
+        /// </summary>
+        public object AdditionalData { get; set; }
     }
 }

@@ -22,6 +22,28 @@ namespace EltaTo.Common.Excecutors.AppDomainBasedStatic
             AppDomain.CurrentDomain.SetData(ModellesFramingDomainName, execute);
         }
 
+        /// <summary>
+        /// The executor that runs model tasks of a framing window: the one registered under the
+        /// name, else the framing command's, else one that runs a task at once.
+        /// </summary>
+        public static Action<Action> GetModellesFramingTaskExecutor(string modelessDomainName)
+        {
+            foreach (string name in new[] { modelessDomainName, ModellesFramingDomainName })
+            {
+                object registered = string.IsNullOrWhiteSpace(name) ? null : AppDomain.CurrentDomain.GetData(name);
+                if (registered is IExecutor<Action> executor)
+                {
+                    return executor.Execute;
+                }
+                if (registered is Action<Action> execute)
+                {
+                    return execute;
+                }
+            }
+
+            return task => task();
+        }
+
         public static void ExecuteTaskModalOrModless(Action task, string modelessDomainName)
         {
             object registered = string.IsNullOrWhiteSpace(modelessDomainName)

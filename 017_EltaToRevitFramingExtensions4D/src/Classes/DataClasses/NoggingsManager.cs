@@ -40,6 +40,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses
                 .ToList();
         }
 
+        public List<FamilyInstance> GetAllBeams(Document doc)
+        {
+            return GetAllSegments().SelectMany(x => x.GetAllBeams(doc)).ToList();
+        }
+
         public List<FamilyInstance> GetAllArray1Beams(Document doc)
         {
             return (Noggings ?? new List<HorizontalFrameSegment>()).Where(x => x != null).SelectMany(x => x.GetAllBeams(doc)).ToList();

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Autodesk.Revit.DB;
 using EltaTo.Revit.FramingExtensions4D.Frame;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
@@ -29,6 +30,15 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
         public List<VerticalFrameSegment> GetAllSegments()
         {
             return GetLeftSegments().Concat(GetRightSegments()).ToList();
+        }
+
+        /// <summary>
+        /// The members of the studs of the side, or of both sides when none is given.
+        /// </summary>
+        public List<FamilyInstance> GetAllBeams(Document doc, FrameSide? side)
+        {
+            var segments = side == FrameSide.Left ? GetLeftSegments() : side == FrameSide.Right ? GetRightSegments() : GetAllSegments();
+            return segments.SelectMany(x => x.GetAllBeams(doc)).ToList();
         }
 
         private static List<VerticalFrameSegment> GetSegments(VerticalFrameSegmentGroup group)

@@ -138,7 +138,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing
                     // A full frame update runs only when the short update setting is off; its
                     // result becomes the return value.
                     if (!GLOBAL_SETTINGS.UseShortUpdateWerePossible)
-                        return frameHost.GetUpdaterForFrame(frame).UpdateFrame(frame);
+                        return FramingUpdater.GetUpdaterForFrame(frameHost, frame).UpdateFrame(frame);
                 }
             }
             catch

@@ -98,7 +98,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing
                     // When the short update setting is on, the method falls through and returns
                     // false.
                     if (!GLOBAL_SETTINGS.UseShortUpdateWerePossible)
-                        return frameHost.GetUpdaterForFrame(frame).UpdateFrame(frame);
+                        return FramingUpdater.GetUpdaterForFrame(frameHost, frame).UpdateFrame(frame);
                 }
             }
             catch
