@@ -301,7 +301,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing
                       new List<FamilyInstance>() { placedBrace },
                       frame.CommonWallFrameInfo.StartToEndDirection.GetXYZ(),
                       CalculateFormulasForEnds.Both,
-                      useHouseRoundingTolerance: true);
+                      true);
 
                     // A full frame update runs only when short updates are off globally, the
                     // caller did not disable it, and brace operations do not force short updates.

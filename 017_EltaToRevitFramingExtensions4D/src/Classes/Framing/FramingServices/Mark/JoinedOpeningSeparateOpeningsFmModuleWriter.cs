@@ -56,7 +56,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Mark 
           var elements = item.Elements;
           // Members are marked preassembled before the module is built, even if a later step in
           // this pass throws.
-          elements.ForEach(beam => beam.SetPreassembledParameter(true));
+          elements.ForEach(beam => CustomJoinFmModuleManager.SetPreassembledParameter(beam, true));
 
           fmModuleType = "JoinedOpening";
           // With wall mark W1, opening mark D2 and number 3 this gives "JoinedOpening W1 D2 3".

@@ -174,7 +174,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing.BraceGroups.V
             horizontalBracingsParameters.Add(RuleParameterExtended.CreateBooleanParameter("addEverySecondHorizontalRule", global::Ac.Mui.Localization.GetString("globalCaptionAddEveySecond"), _base.AddEverySecondHorizontal));
             // Starts read-only when every-second is off; the addEverySecondHorizontalRule handler
             // keeps it in step afterwards.
-            horizontalBracingsParameters.Add(RuleParameterExtended.CreateBooleanParameter("EverySecondHorizontalStartsFromEvenNumber", global::Ac.Mui.Localization.GetString("globalCaptionEverySecondHorizontalStartsFromEvenNumber"), _base.EverySecondHorizontalStartsFromEvenNumber, readOnly: !_base.AddEverySecondHorizontal));       
+            horizontalBracingsParameters.Add(RuleParameterExtended.CreateBooleanParameter("EverySecondHorizontalStartsFromEvenNumber", global::Ac.Mui.Localization.GetString("globalCaptionEverySecondHorizontalStartsFromEvenNumber"), _base.EverySecondHorizontalStartsFromEvenNumber, isReadOnly: !_base.AddEverySecondHorizontal));       
             horizontalBracingsParameters.Add(RuleParameterExtended.CreateBooleanParameter("addHorizontalAsInvisibleRule", global::Ac.Mui.Localization.GetString("globalCaptionAddAsInvisible"), _base.AddHorizontalAsInvisible));
 
 
