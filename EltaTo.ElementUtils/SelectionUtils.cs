@@ -47,6 +47,17 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
+        /// The first selected element of the document that the filter allows; when there is
+        /// none, the user is asked to pick one (null when the pick is cancelled).
+        /// </summary>
+        public static Element GetElementFromSelectionOrPrompt(Document doc, ISelectionFilter filter, string prompt)
+        {
+            var uiDoc = new UIDocument(doc);
+            return GetElementsFromSelection(uiDoc, filter).FirstOrDefault()
+                ?? PromptUserToSelectInModel(uiDoc, ObjectType.Element, filter, prompt);
+        }
+
+        /// <summary>
         /// Asks the user to pick elements that the filter allows; none when the pick is cancelled.
         /// The selection is emptied afterwards.
         /// </summary>

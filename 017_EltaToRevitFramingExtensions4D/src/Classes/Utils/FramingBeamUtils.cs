@@ -18,7 +18,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
 
         public static double GetH(this Element element) => BeamUtils.GetH(element);
 
-        public static double GetTF(Element element) => BeamUtils.GetTF(element);
+        public static double GetTF(this Element element) => BeamUtils.GetTF(element);
 
         public static double GetBf(Element element)
         {
