@@ -86,11 +86,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Bounding
         }
 
         /// <summary>
-        /// True when the line, seen across the frame, passes through the box. With addZ the line
-        /// must also come within the box's depth along the facing direction; with includeEdges a
-        /// line that only touches the box's border counts too.
+        /// True when the line (a curve taken from end to end), seen across the frame, passes through
+        /// the box. With addZ the line must also come within the box's depth along the facing
+        /// direction; with includeEdges a line that only touches the box's border counts too.
         /// </summary>
-        public bool IsIntersecting(Line line, bool addZ, bool includeEdges = false)
+        public bool IsIntersecting(Curve line, bool addZ, bool includeEdges = false)
         {
             if (line == null || mergedBox == null)
             {
@@ -190,7 +190,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Bounding
                 (faceOffset, cutOffset) = (cutOffset, faceOffset);
             }
 
-            List<T> crossed = boxes.FindAll(b => IsMemberCrossing(b, line, faceOffset, cutOffset));
+            Line testedLine = line;
+            List<T> crossed = boxes.FindAll(b => IsMemberCrossing(b, testedLine, faceOffset, cutOffset));
             if (!crossed.Any())
             {
                 return false;
