@@ -64,7 +64,7 @@ namespace EltaTo.ElementUtils
         /// Deletes the element from its document; a missing or already deleted element is passed
         /// over. Needs an open transaction.
         /// </summary>
-        public static void DeleteElement(this Element element)
+        public static void DeleteElement(Element element)
         {
             if (element != null && element.IsValidObject)
             {
@@ -98,6 +98,24 @@ namespace EltaTo.ElementUtils
         public static bool IsActiveUIDocument(Document projectDocument, Document elementDocument)
         {
             return projectDocument != null && projectDocument.Equals(elementDocument);
+        }
+
+        /// <summary>
+        /// The document and the documents of its loaded links, each once.
+        /// </summary>
+        public static List<Document> GetAllDocuments(this Document doc)
+        {
+            var docs = new List<Document> { doc };
+            foreach (var link in new FilteredElementCollector(doc).OfClass(typeof(RevitLinkInstance)).Cast<RevitLinkInstance>())
+            {
+                var linkDoc = link.GetLinkDocument();
+                if (linkDoc != null && !docs.Any(d => IsDocumentsEqual(d, linkDoc)))
+                {
+                    docs.Add(linkDoc);
+                }
+            }
+
+            return docs;
         }
     }
 }
