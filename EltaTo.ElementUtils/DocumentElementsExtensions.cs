@@ -78,6 +78,14 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
+        /// The elements of the ids that the document holds, in the order of the ids.
+        /// </summary>
+        public static List<Element> GetElements(this Document document, IEnumerable<ElementId> ids)
+        {
+            return ids?.Select(id => document.GetElement(id)).Where(e => e != null).ToList() ?? new List<Element>();
+        }
+
+        /// <summary>
         /// The project name of the project information; the document's title when it has none.
         /// </summary>
         public static string GetProjectNameOrTitle(this Document document)

@@ -39,7 +39,7 @@ namespace EltaTo.ElementUtils
         /// Deletes the elements of the ids from the document, those it holds still; an empty or
         /// missing list deletes nothing. Needs an open transaction.
         /// </summary>
-        public static void DeleteElements(List<ElementId> elementIds, Document doc)
+        public static void DeleteElements(ICollection<ElementId> elementIds, Document doc)
         {
             var ids = elementIds?.Where(id => doc.GetElement(id) != null).ToList();
             if (ids != null && ids.Any())
@@ -69,6 +69,18 @@ namespace EltaTo.ElementUtils
             if (!string.IsNullOrEmpty(uniqueId))
             {
                 DeleteElement(doc.GetElement(uniqueId));
+            }
+        }
+
+        /// <summary>
+        /// Deletes the element from the given document; a missing element or one the document no
+        /// longer holds is passed over. Needs an open transaction.
+        /// </summary>
+        public static void DeleteElement(Document doc, Element element)
+        {
+            if (element != null && element.IsValidObject && doc.GetElement(element.Id) != null)
+            {
+                doc.Delete(element.Id);
             }
         }
 

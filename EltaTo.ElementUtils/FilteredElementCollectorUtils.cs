@@ -33,7 +33,7 @@ namespace EltaTo.ElementUtils
         /// The other elements whose bounding box meets the element's: placed ones only, unless
         /// element types are asked for.
         /// </summary>
-        public static FilteredElementCollector GetFilteredElementCollectorByBoundingBoxXYZ(this Element element, bool includeElementTypes)
+        public static FilteredElementCollector GetFilteredElementCollectorByBoundingBoxXYZ(this Element element, bool includeElementTypes = false)
         {
             var box = element.get_BoundingBox(null);
             var filter = new LogicalAndFilter(

@@ -38,6 +38,14 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
+        /// True for a wall type whose function is interior; false for any other type.
+        /// </summary>
+        public static bool IsInteriorWallType(HostObjAttributes hostType)
+        {
+            return hostType is WallType wallType && wallType.Function == WallFunction.Interior;
+        }
+
+        /// <summary>
         /// The host bears load: a wall or floor marked structural.
         /// </summary>
         public static bool IsStructural(this HostObject host)

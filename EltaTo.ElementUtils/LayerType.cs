@@ -2,7 +2,8 @@ namespace EltaTo.ElementUtils
 {
     /// <summary>
     /// Layer (side) of a wall, floor or roof whose faces are read, or the kind of material layer
-    /// of a framed host (its core, sheathing, cavity insulation or siding).
+    /// of a framed host (its core, sheathing, cavity insulation or siding); Revit: the face as the
+    /// host model gives it, whatever layer it bounds.
     /// </summary>
     public enum LayerType
     {
@@ -13,6 +14,7 @@ namespace EltaTo.ElementUtils
         Core,
         Sheathing,
         CavityInsulation,
-        Siding
+        Siding,
+        Revit
     }
 }

@@ -34,6 +34,19 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
+        /// Writes this parameter's value into the target parameter; false when either is missing,
+        /// this one has no value, or the target is read-only or stores another kind of value.
+        /// </summary>
+        public static bool SetParameterValue(this Parameter source, Parameter target)
+        {
+            if (source == null || target == null || source.StorageType != target.StorageType)
+            {
+                return false;
+            }
+            return SetValue(target, source.GetParameterValue());
+        }
+
+        /// <summary>
         /// The stored value as its storage holds it (a number, a text or an element id); null when
         /// the parameter has no value.
         /// </summary>

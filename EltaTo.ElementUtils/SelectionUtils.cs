@@ -132,6 +132,33 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
+        /// Asks the user to pick one element that the filter allows and gives out the point the
+        /// pick was made at; null (and no point) when the pick is cancelled. When
+        /// clearSelectionAfterPick is set, the selection is emptied once the pick is made.
+        /// </summary>
+        public static Element PromptUserToSelectInModel(UIDocument uiDoc, ObjectType objectType, ISelectionFilter filter, string prompt, out XYZ pickPoint, bool clearSelectionAfterPick)
+        {
+            pickPoint = null;
+            try
+            {
+                Reference reference = uiDoc.Selection.PickObject(objectType, filter, prompt);
+                pickPoint = reference?.GlobalPoint;
+                return reference == null ? null : uiDoc.Document.GetElement(reference);
+            }
+            catch (OperationCanceledException)
+            {
+                return null;
+            }
+            finally
+            {
+                if (clearSelectionAfterPick)
+                {
+                    ClearSelection(uiDoc);
+                }
+            }
+        }
+
+        /// <summary>
         /// Makes the element the only one selected; with show the view also turns to it.
         /// </summary>
         public static void SelectElement(UIDocument uiDoc, Element element, bool show)

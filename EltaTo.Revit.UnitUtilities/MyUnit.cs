@@ -111,6 +111,15 @@ namespace EltaTo.Revit.UnitUtilities
         }
 
         /// <summary>
+        /// An area in square feet as the document shows areas: in its area display unit, rounded
+        /// to its display accuracy.
+        /// </summary>
+        public static string ConvertAreaFromApiToVisibleStringValue(double apiValue, Document doc)
+        {
+            return ConvertFromApiToVisibleStringValue(apiValue, doc, SpecTypeId.Area);
+        }
+
+        /// <summary>
         /// The angle typed in the document's angle display unit (a trailing degree sign allowed),
         /// in radians. Does not throw: success tells whether the text was read, and unreadable
         /// text gives 0.

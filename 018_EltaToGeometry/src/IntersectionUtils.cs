@@ -77,6 +77,26 @@ namespace EltaTo.Geometry
         }
 
         /// <summary>
+        /// The points where the curve meets the faces of the element's geometry; each face it
+        /// meets is added to the faces.
+        /// </summary>
+        public static List<XYZ> FindIntersectionsMethod(Curve c, Element e, ref List<Face> faces)
+        {
+            faces ??= new List<Face>();
+            var points = new List<XYZ>();
+            foreach (Face f in FaceUtils.GetFacesAll(e))
+            {
+                var hits = FindIntersectionMethod(c, f);
+                if (hits.Count > 0)
+                {
+                    faces.Add(f);
+                    points.AddRange(hits);
+                }
+            }
+            return points;
+        }
+
+        /// <summary>
         /// Point where the line, between its ends, meets the plane; null for a miss or a line
         /// parallel to the plane.
         /// </summary>

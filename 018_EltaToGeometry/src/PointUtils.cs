@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Autodesk.Revit.DB;
 
 namespace EltaTo.Geometry
@@ -82,6 +83,22 @@ namespace EltaTo.Geometry
         public static double GetDistance(this XYZ a, XYZ b, XYZ direction)
         {
             return Math.Abs((b - a).DotProduct(direction.Normalize()));
+        }
+
+        /// <summary>
+        /// How far apart the points lie along the vector (a length, whatever the vector's sense).
+        /// </summary>
+        public static double GetDistanceByVector(this XYZ a, XYZ b, XYZ vector)
+        {
+            return GetDistance(a, b, vector);
+        }
+
+        /// <summary>
+        /// The one of the points nearest to the point; null when there are none.
+        /// </summary>
+        public static XYZ GetClossetPointTo(this XYZ point, IEnumerable<XYZ> points)
+        {
+            return points?.Where(p => p != null).OrderBy(p => p.DistanceTo(point)).FirstOrDefault();
         }
 
         /// <summary>

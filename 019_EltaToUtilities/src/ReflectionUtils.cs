@@ -55,5 +55,37 @@ namespace EltaTo.Utilities
                     property.SetValue(target, property.GetValue(source));
             }
         }
+
+        /// <summary>
+        /// Copies into target the values of every public instance property that source has under
+        /// the same name and that target can write (a copy constructor's work); indexers and
+        /// properties of another type are skipped. Referenced objects are shared, not copied.
+        /// </summary>
+        public static void CloneObject(object target, object source)
+        {
+            if (target == null || source == null)
+            {
+                return;
+            }
+
+            var sourceType = source.GetType();
+
+            foreach (var targetProperty in target.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
+            {
+                if (!targetProperty.CanWrite || targetProperty.GetIndexParameters().Length != 0)
+                {
+                    continue;
+                }
+
+                var sourceProperty = sourceType.GetProperty(targetProperty.Name, BindingFlags.Public | BindingFlags.Instance);
+                if (sourceProperty == null || !sourceProperty.CanRead || sourceProperty.GetIndexParameters().Length != 0
+                    || !targetProperty.PropertyType.IsAssignableFrom(sourceProperty.PropertyType))
+                {
+                    continue;
+                }
+
+                targetProperty.SetValue(target, sourceProperty.GetValue(source));
+            }
+        }
     }
 }

@@ -18,9 +18,10 @@ namespace Autodesk.Revit.DB
                 RotateElement(document, id, axis, angle);
         }
 
-        public static void MirrorElements(Document document, ICollection<ElementId> elementsToMirror, Plane plane, bool mirrorCopies)
+        public static IList<ElementId> MirrorElements(Document document, ICollection<ElementId> elementsToMirror, Plane plane, bool mirrorCopies)
         {
             Transform reflection = Transform.CreateReflection(plane);
+            var mirrored = new List<ElementId>();
             foreach (Element element in elementsToMirror.Select(document.GetElement).Where(e => e != null).ToList())
             {
                 Element target = mirrorCopies ? element.CopyInto(document) : element;
@@ -30,7 +31,9 @@ namespace Autodesk.Revit.DB
                     point.Point = reflection.OfPoint(point.Point);
                 if (target is FamilyInstance instance)
                     instance.Mirrored = !instance.Mirrored;
+                mirrored.Add(target.Id);
             }
+            return mirrored;
         }
 
         public static ICollection<ElementId> CopyElement(Document document, ElementId elementToCopy, XYZ translation) =>

@@ -11,5 +11,7 @@ namespace Autodesk.Revit.DB
         public Transform Transform { get; set; } = Transform.Identity;
 
         public Transform GetTransform() => Transform;
+
+        public Transform GetTotalTransform() => Transform;
     }
 }

@@ -26,6 +26,9 @@ namespace Autodesk.Revit.DB
         public Reference CreateLinkReference(RevitLinkInstance linkInstance) =>
             new Reference(null) { ElementId = linkInstance.Id, LinkedElementId = ElementId, GlobalPoint = GlobalPoint };
 
+        public Reference CreateReferenceInLink() =>
+            new Reference(null) { ElementId = LinkedElementId, GlobalPoint = GlobalPoint, UVPoint = UVPoint, ElementReferenceType = ElementReferenceType };
+
         public bool EqualTo(Reference other) => other != null && ElementId == other.ElementId && LinkedElementId == other.LinkedElementId;
     }
 }

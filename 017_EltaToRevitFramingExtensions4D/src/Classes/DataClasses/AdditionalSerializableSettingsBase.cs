@@ -16,6 +16,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses
             SerializedSettings[key] = Serializer.SerializeXml(value);
         }
 
+        public void RemoveSerializedSetting(string key) => SerializedSettings?.Remove(key);
+
         /// <summary>
         /// False, with the default value, where the key is missing or its text is not of the type.
         /// </summary>

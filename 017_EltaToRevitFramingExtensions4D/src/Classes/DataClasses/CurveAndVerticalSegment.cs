@@ -18,6 +18,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses
             JoinedOpeningUid = joinedOpeningUid;
         }
 
+        public CurveAndVerticalSegment(Curve curve, VerticalFrameSegment segment) : this(curve, segment, (Element)null, null, null) { }
+
         /// <summary>
         /// A piece of another bounding curve: the settings of the source are kept.
         /// </summary>

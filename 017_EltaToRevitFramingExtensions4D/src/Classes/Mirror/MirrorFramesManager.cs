@@ -43,7 +43,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Mirror
                 // With copyElements true the originals stay in place and the returned ids belong
                 // to the new mirrored copies.
                 var mirroredElementsIds = ElementTransformUtils
-                                                .MirrorElements(_doc, allElements.Select(x => x.Id).ToList(), mirrorPlane, copyElements: true);
+                                                .MirrorElements(_doc, allElements.Select(x => x.Id).ToList(), mirrorPlane, mirrorCopies: true);
 
                 // Ids that no longer resolve to an element are dropped before the copies are
                 // repaired.

@@ -197,7 +197,7 @@ public class TopBottomPlateSplitManager
                             changesMade = true;
                             frame.SplitsOfFrame.Splits
                                 .RemoveAll(split => split.SplitReason == SplitReasons.TopBottomPlateSplit);
-                            var bottomPlates = frame.GetAllBottomPlateBeams(uiDoc.Document);
+                            var bottomPlates = frame.GetAllBottomPlateBeams(uiDoc.Document, true);
                             // Split lengthening is reset to zero at both ends on every plate, so
                             // no extension from a removed split is left behind. The document is
                             // regenerated before the frame update.
@@ -206,7 +206,7 @@ public class TopBottomPlateSplitManager
                             bottomPlates.ForEach(x =>
                                 ParameterUtilsAc.SetParameterValue(x, GLOBAL_PARAMETERS.SPLIT_LENGTHEN_END, 0));
 
-                            var topPlates = frame.GetAllTopPlateBeams(uiDoc.Document);
+                            var topPlates = frame.GetAllTopPlateBeams(uiDoc.Document, true);
                             topPlates.ForEach(x =>
                                 ParameterUtilsAc.SetParameterValue(x, GLOBAL_PARAMETERS.SPLIT_LENGTHEN_START, 0));
                             topPlates.ForEach(x =>

@@ -123,7 +123,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
 
                         // A plate whose location line runs bottom to top is oriented like a stud,
                         // so it is turned to face outside the frame rather than by parameter.
-                        if (fv.BottomToTop.IsCollinearVectors(locHorizontal))
+                        if (VectorUtils.IsCollinearVectors(fv.BottomToTop, locHorizontal))
                         {
                             if (!item.Rotate90)
                             {

@@ -773,7 +773,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
         private static Curve GetTestLine(Wall wall, int wallEnd, HostObjectProfileInLayer wall0Profile, Curve testLine, Curve lcOfTestWall = null)
         {
             // The unbound copy is the fallback result if projection throws.
-            Curve resultLine = testLine.MakeUnbound();
+            Curve resultLine = CurveUtils.MakeUnbound(testLine);
 
             try
             {

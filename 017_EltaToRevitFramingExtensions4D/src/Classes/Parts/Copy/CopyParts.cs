@@ -64,7 +64,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Parts.Copy
                 // (10,5,0) give (10,5,0).
                 _displacementBetweenOrigins = _targetFramingHostOrigin-_sourceFramingHostOrigin;
                 _doc = sourceFramingHost.Document;
-                Plane plane = targetFramingHost.Fv.Normal.NewPlane(_targetFramingHostOrigin);
+                Plane plane = PlaneUtils.NewPlane(targetFramingHost.Fv.Normal, _targetFramingHostOrigin);
                 _sketchPlane = SketchPlane.Create(_doc, plane);
                 _partSplitInfoProvider = new PartSplitInfoProvider();
             }
@@ -295,7 +295,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Parts.Copy
                 // Only parameters that have no value on the target are sent through the source's
                 // parameter of the same name. Any failure skips the rest of the copying, but the
                 // face offsets are still applied.
-                var notFilledParameters = (targetPart.Parameters().Where(x => !x.HasValue)).ToList();
+                var notFilledParameters = (targetPart.GetOrderedParameters().Where(x => !x.HasValue)).ToList();
                 foreach (var param in notFilledParameters)
                 { 
                     sourcePart.LookupParameter(param.Definition.Name).SetParameterValue(param);

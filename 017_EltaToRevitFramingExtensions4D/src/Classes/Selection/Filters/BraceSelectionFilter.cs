@@ -48,7 +48,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Selection.Filters
                     }
 
                     // Null stud info throws here, and the catch turns it into false.
-                    var host = elem.GetStudInfoFromElement().GetFrameHost(elem.Document);
+                    var host = StudInfo.GetStudInfoFromElement(elem).GetFrameHost(elem.Document);
 
                     if (host != null)
                     {

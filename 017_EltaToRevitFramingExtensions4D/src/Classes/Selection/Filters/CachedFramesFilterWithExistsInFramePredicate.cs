@@ -38,7 +38,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Selection.Filters
 
                     // GetStudInfoFromElement is not null-checked here. A null result throws, and
                     // the catch turns it into false.
-                    var host = elem.GetStudInfoFromElement().GetFrameHost(elem.Document);
+                    var host = StudInfo.GetStudInfoFromElement(elem).GetFrameHost(elem.Document);
 
                     if (host != null)
                     {

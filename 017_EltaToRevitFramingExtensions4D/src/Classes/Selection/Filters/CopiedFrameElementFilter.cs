@@ -11,7 +11,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Selection.Filters
     {
         public override bool AllowElement(Element element)
         {
-            var studInfo = element.GetStudInfoFromElement();
+            var studInfo = StudInfo.GetStudInfoFromElement(element);
             // Null stud info is rejected before the base filter runs.
             return studInfo != null && base.AllowElement(element) && studInfo.StudUid != element.UniqueId;
         }

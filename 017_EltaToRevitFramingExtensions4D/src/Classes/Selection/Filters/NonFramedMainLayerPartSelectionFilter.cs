@@ -32,7 +32,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Selection.Filters
             _allowExcludedParts = allowExcludedParts;
             // Fetched once at construction, so later category changes are not seen by this
             // instance.
-            _builtinCategoriesOfFramingTool = GLOBAL_STATE.GetBuiltinCategoriesOfToolInt();
+            _builtinCategoriesOfFramingTool = GLOBAL_STATE.GetBuiltinCategoriesOfToolInt(false);
         }
 
         public bool AllowElement(Element elem)

@@ -18,7 +18,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Selection.Filters
 
         public NonFramedPartSelectionFilter()
         {
-            _builtinCategoriesOfFramingTool = GLOBAL_STATE.GetBuiltinCategoriesOfToolInt();
+            _builtinCategoriesOfFramingTool = GLOBAL_STATE.GetBuiltinCategoriesOfToolInt(false);
         }
 
         public bool AllowElement(Element elem)

@@ -38,7 +38,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Selection.Filters
         {
             try
             {
-                var studInfo = elem.GetStudInfoFromElement();
+                var studInfo = StudInfo.GetStudInfoFromElement(elem);
                 if (studInfo != null)
                 {
                     if (_neededFrame != null)

@@ -50,7 +50,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Selection.Filters
 
                     // Unlike the brace filter, null stud info is handled explicitly and leaves the
                     // host null instead of throwing.
-                    var localHost = elem.GetStudInfoFromElement();
+                    var localHost = StudInfo.GetStudInfoFromElement(elem);
 
                     FramingHost host = null;
                     if (localHost != null)

@@ -120,7 +120,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Selection.FrameHost
                     {
                         // When the element carries no stud info, the null-conditional gives a null
                         // host and the element is rejected.
-                        var hostObject = element.GetStudInfoFromElement()?.GetFrameHost(element.Document);
+                        var hostObject = StudInfo.GetStudInfoFromElement(element)?.GetFrameHost(element.Document);
                         if (hostObject != null)
                         {
                             // The predicate is tested on the parent host, not on the frame host

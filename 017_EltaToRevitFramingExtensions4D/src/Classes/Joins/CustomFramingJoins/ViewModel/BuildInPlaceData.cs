@@ -23,8 +23,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.View
         /// </summary>
         public void SetTo(Element element)
         {
-            element.SetParameterValue(GLOBAL_PARAMETERS.BUILD_IN_PLACE, BuildInPlace);
-            element.SetParameterValue(GLOBAL_PARAMETERS.LINK_TO_WALL, LinkToConnectedWall);
+            FramingParameterUtils.SetParameterValue(element, GLOBAL_PARAMETERS.BUILD_IN_PLACE, BuildInPlace);
+            FramingParameterUtils.SetParameterValue(element, GLOBAL_PARAMETERS.LINK_TO_WALL, LinkToConnectedWall);
         }
 
     }

@@ -58,7 +58,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.View
             #region 1 tabName: START
             {
                 // Create the menu tabs data
-                var tabData = new CustomJoinVmTabProvider();
+                var tabData = new Forms.CustomJoinsWindow.CustomJoinVmTabProvider();
                 tabData.Data = _sas;
 
                 // Create a priority tab list

@@ -40,7 +40,7 @@ public class SeparateCustomJoinsFromTFolderMigrator
 		{
 			// Source is the direct T-join identity with no frame type, which is where these stud
 			// types were stored.
-			CustomJoinTypeIdentity customJoinTypeIdentity = new CustomJoinTypeIdentity(WallJoinType.T, isDirectWallJoin: true, CustomJoinVmRepository.GetNoneConfigurationType());
+			CustomJoinTypeIdentity customJoinTypeIdentity = new CustomJoinTypeIdentity(WallJoinType.T, isExtendEndsEnabled: true, CustomJoinVmRepository.GetNoneConfigurationType());
 			if (Directory.Exists(CustomJoinVmRepository.GetPathToConfigs(customJoinTypeIdentity)))
 			{
 				foreach (DeserializedObjectFromFile<CustomJoinVm> configuration in CustomJoinVmRepository.GetCustomJoinRepository(customJoinTypeIdentity).Configurations)

@@ -28,7 +28,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.CncNailing
         /// </summary>
         bool _refresh = true;
 
-        public ConfigManagerCncNailingSettings(TreeConfigMainWindow form, Document doc) : base(doc, form)
+        public ConfigManagerCncNailingSettings(EltaTo.CommonControls.UI.TreeConfiguration.TreeConfigMainWindow form, Document doc) : base(doc, form)
         {
             PathToConfigs = CncNailingConfigurationVM.GetPath();
 

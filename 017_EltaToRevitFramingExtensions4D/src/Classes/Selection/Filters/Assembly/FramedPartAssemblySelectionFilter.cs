@@ -17,8 +17,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Selection.Filters.Assembly
                 if (CategoryUtils.IsElementOfCategory(elem, BuiltInCategory.OST_GenericModel))
                 {
 
-                    FrameAssemblyInfo info = elem.Get();
-                    if (info?.FrameAssemblyType == FrameAssemblyType.FramedPart) return true;
+                    Classes.Assembly.FrameAssemblyInfo info = Classes.Assembly.Persistance.FrameAssemblyInfoPersistance.Get(elem);
+                    if (info?.FrameAssemblyType == Classes.Assembly.FrameAssemblyType.FramedPart) return true;
 
                 }
             }

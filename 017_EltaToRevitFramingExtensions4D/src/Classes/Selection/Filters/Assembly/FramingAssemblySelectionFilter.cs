@@ -26,14 +26,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Selection.Filters.Assembly
                 {
                     if (CategoryUtils.IsElementOfCategory(elem, BuiltInCategory.OST_GenericModel))
                     {
-                        if (elem.HasExtendedData())
+                        if (Classes.Assembly.Persistance.FrameAssemblyInfoPersistance.HasExtendedData(elem))
                         {
                             return true;
                         }
                     }
                     else if (_allowAssemblyNestedElements && elem.AssemblyInstanceId != ElementId.InvalidElementId)
                     {
-                        if (CollectorUtils.GetElement(elem.Document, elem.AssemblyInstanceId) is AssemblyInstance ins && ins.HasExtendedData())
+                        if (CollectorUtils.GetElement(elem.Document, elem.AssemblyInstanceId) is AssemblyInstance ins && Classes.Assembly.Persistance.FrameAssemblyInfoPersistance.HasExtendedData(ins))
                         {
                             return true;
                         }

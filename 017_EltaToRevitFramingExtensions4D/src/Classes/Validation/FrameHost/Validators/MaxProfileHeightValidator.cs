@@ -26,7 +26,7 @@ public class MaxProfileHeightValidator : IPreFrameValidator
   /// </summary>
   public ValidationResult Validate()
   {
-    var profile = BaseProfileManager.CalculateProfile( _host.ParentHost , null , null , null ) ;
+    var profile = BaseProfileManager.CalculateProfile( _host.ParentHost ) ;
     if ( profile != null )
     {
       var points = CurveUtils.GetEndPoints( CurveArrayUtils.ToList( profile ) , true ).ToList() ;

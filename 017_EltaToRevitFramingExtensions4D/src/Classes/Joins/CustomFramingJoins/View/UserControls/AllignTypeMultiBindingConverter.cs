@@ -141,7 +141,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.View
             {
                 return false;
             }
-            else if (joinDefinitionItems[currentIndex].JoinItemDefinition.Position == JoinItemPositionType.Head)
+            else if (joinDefinitionItems[currentIndex].JoinItemDefinition.Position == JoinItemPossition.Head)
             {
                 return true;
             }
@@ -163,7 +163,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.View
             {
                 return false;
             }
-            else if (joinDefinitionItems[currentIndex + 1].JoinItemDefinition.Position == JoinItemPositionType.Head && joinDefinitionItems[currentIndex + 1].JoinItemDefinition.Position == JoinItemPositionType.Head)
+            else if (joinDefinitionItems[currentIndex + 1].JoinItemDefinition.Position == JoinItemPossition.Head && joinDefinitionItems[currentIndex + 1].JoinItemDefinition.Position == JoinItemPossition.Head)
             {
                 if (joinDefinitionItems[currentIndex + 1].JoinItemDefinition.AllignType == JoinItemAllignType.AttachToPrevious || joinDefinitionItems[currentIndex + 1].JoinItemDefinition.AllignType == JoinItemAllignType.JoinWithPrevious)
                 {
@@ -186,7 +186,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.View
             {
                 return true;
             }
-            else if (joinDefinitionItems[currentIndex].JoinItemDefinition.Position != JoinItemPositionType.Head)
+            else if (joinDefinitionItems[currentIndex].JoinItemDefinition.Position != JoinItemPossition.Head)
             {
                 return true;
             }

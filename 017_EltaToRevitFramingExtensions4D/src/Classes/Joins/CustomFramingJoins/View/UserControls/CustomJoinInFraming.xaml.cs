@@ -215,7 +215,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.View
             {
                 DataContext = _customConnectionWithTypes
             };
-            GoogleAnalytics.Ga4TrackerHelper.AttachGATrakcingToWindow(copyLayoutWindow, false);
+            DataAnalytics.GoogleAnalytics.Ga4TrackerHelper.AttachGATrakcingToWindow(copyLayoutWindow, false);
             if (copyLayoutWindow.ShowDialog() == true)
             {
                 ApplyLayout(copyLayoutWindow.SelectedLayout);

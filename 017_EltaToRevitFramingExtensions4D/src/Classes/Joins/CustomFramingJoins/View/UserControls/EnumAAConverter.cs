@@ -28,7 +28,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.View
             // The description has to be computed after Value is set, because the multilanguage
             // text is looked up from the member.
             enumerationMember.Description = enumerationMember.Description
-            = enumerationMember.GetMultilanguageString();
+            = ((Enum)enumerationMember.Value).GetMultilanguageString();
 
             return enumerationMember;
         }
