@@ -1,5 +1,5 @@
 // Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.Units, the display units of a document; format options
-// set for a spec are kept and handed back for it.
+// set for a spec are kept and handed back for it; areas show in square metres or square feet to 0.01.
 using System.Collections.Generic;
 
 namespace Autodesk.Revit.DB
@@ -18,7 +18,9 @@ namespace Autodesk.Revit.DB
         public void SetFormatOptions(ForgeTypeId specTypeId, FormatOptions options) => _setOptions[specTypeId.TypeId] = options;
 
         public FormatOptions GetFormatOptions(ForgeTypeId specTypeId) =>
-            _setOptions.TryGetValue(specTypeId.TypeId, out FormatOptions options) ? options : new FormatOptions(specTypeId == SpecTypeId.Angle ? UnitTypeId.Degrees
+            _setOptions.TryGetValue(specTypeId.TypeId, out FormatOptions options) ? options
+            : specTypeId == SpecTypeId.Area ? new FormatOptions(UnitSystem == UnitSystem.Metric ? UnitTypeId.SquareMeters : UnitTypeId.SquareFeet) { Accuracy = 0.01 }
+            : new FormatOptions(specTypeId == SpecTypeId.Angle ? UnitTypeId.Degrees
                 : UnitSystem == UnitSystem.Metric ? UnitTypeId.Millimeters : UnitTypeId.FeetFractionalInches);
     }
 }

@@ -1,6 +1,10 @@
+using System.IO;
 using System.Linq;
 using Autodesk.Revit.DB;
+using CsvHelper;
 using EltaTo.Revit.FramingExtensions4D.Classes.Validation.FrameHost;
+using EltaTo.Revit.FramingExtensions4D.Classes.Validation.FrameHost.AreaReport;
+using EltaTo.Revit.FramingExtensions4D.Classes.Validation.FrameHost.View;
 using Xunit;
 using static Program.Tests._017.Walls;
 
@@ -32,6 +36,24 @@ namespace Program.Tests._017
             var typeResult = Assert.Single(model.CompoundStructureValidationResults);
             Assert.Same(type, typeResult.Element);
             Assert.Equal(type.Id.ToString(), typeResult.ElementId);
+        }
+
+        [Fact]
+        public void The_area_report_is_written_in_the_documents_area_unit()
+        {
+            var type = WallType(doc, (0.3, MaterialFunctionAssignment.Structure, Material(doc, "Studs")));
+            var wall = Wall(doc, type, XYZ.Zero, new XYZ(10, 0, 0), 9);
+            var line = new AreaReportLine { Element = wall, HostFunction = "Exterior", GrossArea = 107.639, AreaWithOpenings = 96.875, OpeningsArea = 10.764 };
+            var text = new StringWriter();
+            using (var csv = new CsvWriter(text))
+            {
+                csv.Configuration.RegisterClassMap(new AreaReportLineMap(doc));
+                csv.WriteRecords(new[] { line });
+            }
+
+            var rows = text.ToString().Split(new[] { '\r', '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
+            Assert.Equal("Function,Wall Id,Wall Mark,Gross Area,Area,Openings Area,Openings Area as % of Gross", rows[0]);
+            Assert.Equal($"Exterior,{wall.Id},{wall.Id},10,9,1,10", rows[1]);
         }
     }
 }

@@ -190,7 +190,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Bounding
                 (faceOffset, cutOffset) = (cutOffset, faceOffset);
             }
 
-            List<T> crossed = boxes.FindAll(b => IsMemberCrossing(b, line, faceOffset, cutOffset));
+            Line lineToTest = line;
+            List<T> crossed = boxes.FindAll(b => IsMemberCrossing(b, lineToTest, faceOffset, cutOffset));
             if (!crossed.Any())
             {
                 return false;
