@@ -86,7 +86,7 @@ namespace EltaTo.ElementUtils
         /// <summary>
         /// Selects the elements; when addToSelection is set, the ones already selected stay.
         /// </summary>
-        public static void SelectElements(this UIDocument uiDoc, ICollection<Element> elements, bool addToSelection)
+        public static void SelectElements(this UIDocument uiDoc, IEnumerable<Element> elements, bool addToSelection)
         {
             SelectElements(uiDoc, elements.Select(element => element.Id).ToList(), addToSelection);
         }

@@ -308,6 +308,29 @@ namespace EltaTo.Geometry
         }
 
         /// <summary>
+        /// The curves' chords run in the same or the opposite direction: the cross product of
+        /// their unit directions is shorter than the tolerance. A missing curve is parallel to none.
+        /// </summary>
+        public static bool AreParallel(Curve c, Curve other, double tolerance)
+        {
+            if (c == null || other == null)
+                return false;
+            XYZ a = VectorUtils.GetVectorOfCurve(c);
+            XYZ b = VectorUtils.GetVectorOfCurve(other);
+            if (a.IsZeroLength() || b.IsZeroLength())
+                return false;
+            return a.CrossProduct(b).GetLength() < tolerance;
+        }
+
+        /// <summary>
+        /// The line lengthened by atStart before its start and by atEnd after its end.
+        /// </summary>
+        public static Line LengthenLine(Line line, double atStart, double atEnd)
+        {
+            return (Line)line.LenthenCurve(atStart, atEnd);
+        }
+
+        /// <summary>
         /// Where the curves meet: the crossing points, or for curves lying along each other the
         /// end points of each that lie on the other.
         /// </summary>

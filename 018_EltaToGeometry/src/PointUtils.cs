@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Autodesk.Revit.DB;
 
 namespace EltaTo.Geometry
@@ -82,6 +83,59 @@ namespace EltaTo.Geometry
         public static double GetDistance(this XYZ a, XYZ b, XYZ direction)
         {
             return Math.Abs((b - a).DotProduct(direction.Normalize()));
+        }
+
+        /// <summary>
+        /// How far apart the points lie along the direction, at most maxDistance.
+        /// </summary>
+        public static double GetDistance(XYZ a, XYZ b, XYZ direction, double maxDistance)
+        {
+            return Math.Min(GetDistance(a, b, direction), maxDistance);
+        }
+
+        /// <summary>
+        /// The smallest coordinate of the points on each axis.
+        /// </summary>
+        public static XYZ GetXYZMinFromMany(this IEnumerable<XYZ> points)
+        {
+            return points.Aggregate(GetXYZMin);
+        }
+
+        /// <summary>
+        /// The largest coordinate of the points on each axis.
+        /// </summary>
+        public static XYZ GetXYZMaxFromMany(this IEnumerable<XYZ> points)
+        {
+            return points.Aggregate(GetXYZMax);
+        }
+
+        /// <summary>
+        /// The axis-aligned outline that holds all the points.
+        /// </summary>
+        public static Outline GetOutlineFromPoints(this IEnumerable<XYZ> points)
+        {
+            var list = points.ToList();
+            return new Outline(list.GetXYZMinFromMany(), list.GetXYZMaxFromMany());
+        }
+
+        /// <summary>
+        /// The points lie equally far along the direction (within 1e-6).
+        /// </summary>
+        public static bool IsPointsEqualInVector(this XYZ a, XYZ b, XYZ direction)
+        {
+            return Math.Abs((b - a).DotProduct(direction.Normalize())) < 1e-6;
+        }
+
+        /// <summary>
+        /// Of the curves' end points, the one lying farthest along the direction; null for no
+        /// curves.
+        /// </summary>
+        public static XYZ GetMostDistantPoint(this IEnumerable<Curve> curves, XYZ direction)
+        {
+            return curves.Where(c => c != null)
+                .SelectMany(c => new[] { c.GetEndPoint(0), c.GetEndPoint(1) })
+                .OrderBy(p => p.DotProduct(direction))
+                .LastOrDefault();
         }
 
         /// <summary>

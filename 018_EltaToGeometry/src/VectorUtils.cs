@@ -86,6 +86,31 @@ namespace EltaTo.Geometry
         }
 
         /// <summary>
+        /// The unit vector from point a to point b laid in the plane (the part of b - a along the
+        /// plane); the zero vector where the points meet or lie on one normal of the plane.
+        /// </summary>
+        public static XYZ GetVectorOnPlane(XYZ a, XYZ b, Plane plane)
+        {
+            return (b - a).GetVectorOnPlane(plane);
+        }
+
+        /// <summary>
+        /// The vector points the same way as the other, or is the zero vector.
+        /// </summary>
+        public static bool IsVectorsEqualOrZero(this XYZ a, XYZ b)
+        {
+            return a.IsZeroLength() || a.Normalize().IsAlmostEqualTo(b.Normalize());
+        }
+
+        /// <summary>
+        /// Point a lies farther than point b along the direction (by more than 1e-6).
+        /// </summary>
+        public static bool IsPointGreatherThenInVector(XYZ a, XYZ b, XYZ direction)
+        {
+            return (a - b).DotProduct(direction.Normalize()) > 1e-6;
+        }
+
+        /// <summary>
         /// The vectors point the same way or opposite ways (unit vectors compared within the
         /// host's tolerance).
         /// </summary>

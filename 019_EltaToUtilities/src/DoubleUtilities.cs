@@ -27,6 +27,14 @@ namespace EltaTo.Utilities
         }
 
         /// <summary>
+        /// True for an angle (radians) of a quarter or three quarters of a turn, within the tolerance.
+        /// </summary>
+        public static bool Is90Or270Angle(this double angle)
+        {
+            return IsDoublesEqual(angle, Math.PI / 2) || IsDoublesEqual(angle, 3 * Math.PI / 2);
+        }
+
+        /// <summary>
         /// The cosine of the angle, or 1 where the cosine is zero, so a length divided by it to
         /// follow a slope stays as it is at a right angle instead of dividing by zero.
         /// </summary>

@@ -20,6 +20,11 @@ namespace EltaTo.ElementUtils.SelectionFilter
             _additionalFilter = additionalFilter;
         }
 
+        public ElementCategoryFilter(BuiltInCategory[] allowedCategories)
+            : this(allowedCategories, false, null)
+        {
+        }
+
         public ElementCategoryFilter(BuiltInCategory allowedCategory, ISelectionFilter additionalFilter, bool checkIfElementIsInstance)
             : this(new[] { allowedCategory }, checkIfElementIsInstance, additionalFilter)
         {

@@ -24,5 +24,13 @@ namespace EltaTo.Geometry.Comparers
         return 0;
       return dx.CompareTo(dy);
     }
+
+    /// <summary>
+    /// x lies farther along the direction than y.
+    /// </summary>
+    public bool IsGreater(XYZ x, XYZ y)
+    {
+      return Compare(x, y) > 0;
+    }
   }
 }

@@ -166,7 +166,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses
         }
 
         public static Curve GetBottomSegmentLineForNoggingsNoBeams(WallFramingManager frameManager, Document doc, ProfileSegment segment, TotalFrame frame,
-            FrameDatumPlane profilePlane, bool zero)
+            FrameDatumPlane profilePlane, bool zero = false)
         {
             return GetBottomSegmentLineForNoggingsNoBeams(out _, out _, frameManager, doc, segment, frame, profilePlane, zero);
         }
@@ -187,7 +187,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses
         }
 
         public static Curve GetTopSegmentLineForNoggingsNoBeams(WallFramingManager frameManager, Document doc, ProfileSegment segment, TotalFrame frame,
-            FrameDatumPlane profilePlane, bool zero)
+            FrameDatumPlane profilePlane, bool zero = false)
         {
             return GetTopSegmentLineForNoggingsNoBeams(frameManager, out _, out _, doc, segment, frame, profilePlane, zero);
         }

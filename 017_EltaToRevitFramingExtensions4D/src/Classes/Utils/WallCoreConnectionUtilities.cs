@@ -316,7 +316,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
         /// thick as the stud width, and their heights overlap. Values are rounded to 5 decimals
         /// before comparing, so a core of 0.291666664 against a stud of 0.29166667 counts as equal.
         /// </summary>
-        public static bool IsConnectionValidAgainstRules(Wall wall, Wall neighboorWall, double verticalStudB)
+        public static bool IsConnectionValidAgainstRules(Wall wall, Wall neighboorWall, double verticalStudB = 0)
         {
             try
             {

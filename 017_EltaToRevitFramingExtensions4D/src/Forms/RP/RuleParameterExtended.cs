@@ -362,7 +362,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.RP
         /// <summary>
         /// Получает значение параметра как целочисленное
         /// </summary>
-        public int GetValueInteger(int defauldValue)
+        public int GetValueInteger(int defauldValue = 0)
         {
             int result = defauldValue;
             try

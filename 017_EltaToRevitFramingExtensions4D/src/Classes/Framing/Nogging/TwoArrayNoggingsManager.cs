@@ -493,7 +493,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging
 
 
                 if (_noggingInfo.StudsType.IsVerticalNoggingSingle() &&
-                    _noggingInfo.FrameHostJoinTypeFilter != JoinTypes.WallJoinType.ALL)
+                    _noggingInfo.FrameHostJoinTypeFilter != FramingJoins.JoinTypes.WallJoinType.ALL)
                 {
                     bool isArrayPassingWallEndsConnectionFilter = IsArrayPassingWallEndsConnectionFilter(currentArray);
                     // In siding mode with a known array number, both arrays are judged together.

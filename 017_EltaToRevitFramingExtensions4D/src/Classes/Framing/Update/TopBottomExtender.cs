@@ -149,7 +149,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update
                 // after it uncalculated.
                 beamsForExtendingConnectingFrame.SelectMany(x => x.Item2).ForEachExt(plate =>
                 {
-                    BeamAutoParameterFiller.AutoCalculateFormulas(plate, connectingFrame, CalculateFormulasForEnds.Both, onlySpecialValuesNeeded: false);
+                    BeamAutoParameterFiller.AutoCalculateFormulas(plate, connectingFrame, CalculateFormulasForEnds.Both);
                 });
             }
             catch { }

@@ -38,7 +38,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update
             var currentCondition = oddIndex;
             
             // If it's an "FV", swap the logic
-            if (IsFVJoin(connectionInfo.Wall0JoinType))
+            if (connectionInfo.Wall0JoinType.IsFVJoin())
             {
                 connectingCondition = oddIndex;
                 currentCondition = evenIndex;
@@ -145,7 +145,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update
         /// </summary>
         public static double CalculateVMoveDelta(double joinAngleStartT, double h, WallJoinType joinType, bool opposite = false)
         {
-            var vMoveDeltaValue = ((h / 2) / AutoFormulaManagerBase.Iif(IsDoublesEqual(joinAngleStartT, 0), 1, Math.Sin(joinAngleStartT)));
+            var vMoveDeltaValue = ((h / 2) / AutoFormulaManagerBase.Iif(joinAngleStartT.IsDoublesEqual(0), 1, Math.Sin(joinAngleStartT)));
 
             // The shift is negated for VL joins. The opposite flag has no effect of its own, since
             // the second test already requires a VL join.

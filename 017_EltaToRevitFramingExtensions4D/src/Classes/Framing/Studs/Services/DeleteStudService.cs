@@ -207,6 +207,15 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs.Services
 
         #region Settings
 
+        /// <summary>
+        /// A member with the delete setting loses its beams in the model (the member alone, as no
+        /// profile curve is given).
+        /// </summary>
+        public static bool DeleteStudIfHasDeleteSetting(FramingBeam fb, Document doc)
+        {
+            return DeleteStudIfHasDeleteSetting(fb, doc, null, true);
+        }
+
         public static bool DeleteStudIfHasDeleteSetting(FramingBeam fb, Document doc, ProfileCurve profileCurve, bool onlyFramingBeam = false)
         {
             if (fb != null && fb.GetBoolSetting(DeletedStudSettingKey))

@@ -138,7 +138,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlate
                 "SlopedAndNonSlopedPlateAreSymmetrical",
                 FramingLocalizationUtils.GetString("globalCaptionSlopedAndNonSlopedPlatesAreSymmetrical", ""),
                 areSymmetrical,
-                true, readOnly: false);
+                true, isReadOnly: false);
 
             // Subscribed weakly so the rule parameter does not keep this view model alive after
             // the panel is closed.

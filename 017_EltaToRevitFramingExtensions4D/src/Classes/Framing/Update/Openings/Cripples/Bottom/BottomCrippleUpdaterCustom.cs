@@ -191,7 +191,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripp
 
                         // Deleted or locked slots skip without advancing counter, so following
                         // items use the slot index of the skipped one.
-                        if (StudDeleteService.DeleteStudIfHasDeleteSetting(fb, _doc, segment.ProfileCurve) ||
+                        if (DeleteStudService.DeleteStudIfHasDeleteSetting(fb, _doc, segment.ProfileCurve) ||
                             BeamCreator.IsBeamLocked(beam))
                         {
                             continue;

@@ -89,7 +89,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlate
         /// Return bottom plate height
         /// </summary>
         public static double GetBottomPlateTotalHeight(this TotalFrame frame, Document doc,
-            ProfileSegment blockSegment)
+            ProfileSegment blockSegment = null)
         {
             return BottomProfileInsertLineCalculator.GetBlockHeight(frame, doc, blockSegment, true);
         }
@@ -105,7 +105,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlate
         }
 
         internal static double GetTopPlateTotalHeight(this TotalFrame frame, Document doc,
-            ProfileSegment blockSegment)
+            ProfileSegment blockSegment = null)
         {
             return TopProfileInsertLineCalculator.GetBlockHeight(frame, doc, blockSegment, true);            
         }
