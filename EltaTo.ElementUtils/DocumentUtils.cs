@@ -49,6 +49,27 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
+        /// Deletes the elements from the document, those still valid; a missing list deletes
+        /// nothing. Needs an open transaction.
+        /// </summary>
+        public static void DeleteElements(IEnumerable<Element> elements, Document doc)
+        {
+            DeleteElements(elements?.Where(x => x != null && x.IsValidObject).Select(x => x.Id).ToList(), doc);
+        }
+
+        /// <summary>
+        /// Deletes the element from the document when it is still valid there. Needs an open
+        /// transaction.
+        /// </summary>
+        public static void DeleteElement(Document doc, Element element)
+        {
+            if (element != null && element.IsValidObject && doc.GetElement(element.Id) != null)
+            {
+                doc.Delete(element.Id);
+            }
+        }
+
+        /// <summary>
         /// Deletes the element from its document; a missing or already deleted element is passed
         /// over. Needs an open transaction.
         /// </summary>

@@ -43,12 +43,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Plate
         /// The settings for the segment: the sloped block when the segment does not run along
         /// the frame's left-to-right direction.
         /// </summary>
-        public static PlateSettings GetSegmentPlateSetting(ProfileSegment segment, TotalFrame frame, StudType plateType)
+        public static PlateSettings GetSegmentPlateSetting(this ProfileSegment segment, TotalFrame frame, StudType plateType)
         {
             return GetDefaultPlateBlock(frame?.GetDefaultFrameInfo(), plateType, IsSloped(segment, frame));
         }
 
-        private static bool IsSloped(ProfileSegment segment, TotalFrame frame)
+        public static bool IsSloped(this ProfileSegment segment, TotalFrame frame)
         {
             Curve curve = segment?.ProfileCurve?.GetCurve();
             XYZ leftToRight = frame?.CommonWallFrameInfo?.FrameV?.LeftToRight;

@@ -22,6 +22,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Features;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Extend;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Nogging.Bays;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewModel;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;

@@ -1,0 +1,9 @@
+namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Plate.Segments
+{
+    /// <summary>
+    /// A node of the bottom profile framed from the segment on its right.
+    /// </summary>
+    public class BottomRightProfileNode : BottomProfileNode
+    {
+    }
+}
