@@ -181,7 +181,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile {
           // Horizontal blocking is added to a vertical run only for automatic diagonal placement
           // with long bays. The filter lists managers ordered before this one whose placement is
           // not automatic. When this blocking's own settings are not found, the list is empty.
-          if (_noggingInfo.DiagonalSettings.PlacementType == DiagonalCrippleStudPlacementType.Automatic &&
+          if (_noggingInfo.DiagonalSettings.PlacementType == DiagonalNoggingPlacementType.Automatic &&
               _noggingInfo.IsLongBays()) {
             filterNoggingManagers = noggingmanagers => {
               var toRemove = new List<NoggingsManager>();
@@ -189,7 +189,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile {
               if (indexOf != -1)
                 for (var i = 0; i < indexOf; i++)
                   if (noggingmanagers[i].Settings.Settings.DiagonalSettings.PlacementType !=
-                      DiagonalCrippleStudPlacementType.Automatic)
+                      DiagonalNoggingPlacementType.Automatic)
                     toRemove.Add(noggingmanagers[i]);
               return toRemove;
             };
