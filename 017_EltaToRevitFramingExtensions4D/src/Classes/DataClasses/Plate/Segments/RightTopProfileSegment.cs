@@ -1,0 +1,9 @@
+namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Plate.Segments
+{
+    /// <summary>
+    /// A segment of the top profile's right-hand group, laid from the frame's right end.
+    /// </summary>
+    public class RightTopProfileSegment : TopProfileSegment
+    {
+    }
+}
