@@ -14,7 +14,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses
         /// <summary>
         /// The host the member was framed on, or null for an element that is no frame member.
         /// </summary>
-        public static FramingHost GetFramedHostObjectFromStud(Element stud)
+        public static FramingHost GetFramedHostObjectFromStud(this Element stud)
         {
             return StudInfo.GetStudInfoFromElement(stud)?.GetFrameHost(stud.Document);
         }

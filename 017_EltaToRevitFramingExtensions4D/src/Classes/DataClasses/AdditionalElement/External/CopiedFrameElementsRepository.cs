@@ -17,7 +17,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement
         /// <summary>
         /// Keeps the element (once) on a new segment along its location line.
         /// </summary>
-        public void Add(FamilyInstance element, StudType studType)
+        public void Add(Element element, StudType studType)
         {
             Remove(element);
             var segment = new VerticalFrameSegment((element.Location as LocationCurve)?.Curve);
