@@ -49,12 +49,12 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
-        /// Deletes the elements from the document, those still valid; a missing list deletes
-        /// nothing. Needs an open transaction.
+        /// Deletes the elements from the document, those still valid in it; an empty or missing
+        /// list deletes nothing. Needs an open transaction.
         /// </summary>
-        public static void DeleteElements(IEnumerable<Element> elements, Document doc)
+        public static void DeleteElements<T>(this List<T> elements, Document doc) where T : Element
         {
-            DeleteElements(elements?.Where(x => x != null && x.IsValidObject).Select(x => x.Id).ToList(), doc);
+            DeleteElements(elements?.Where(e => e != null && e.IsValidObject).Select(e => e.Id).ToList(), doc);
         }
 
         /// <summary>
@@ -107,6 +107,24 @@ namespace EltaTo.ElementUtils
         public static bool IsActiveUIDocument(Document projectDocument, Document elementDocument)
         {
             return projectDocument != null && projectDocument.Equals(elementDocument);
+        }
+
+        /// <summary>
+        /// The document and the documents of its loaded links, each once.
+        /// </summary>
+        public static List<Document> GetAllDocuments(this Document doc)
+        {
+            var docs = new List<Document> { doc };
+            foreach (var link in new FilteredElementCollector(doc).OfClass(typeof(RevitLinkInstance)).Cast<RevitLinkInstance>())
+            {
+                var linkDoc = link.GetLinkDocument();
+                if (linkDoc != null && !docs.Any(d => IsDocumentsEqual(d, linkDoc)))
+                {
+                    docs.Add(linkDoc);
+                }
+            }
+
+            return docs;
         }
     }
 }

@@ -88,6 +88,14 @@ namespace EltaTo.ElementUtils
             return parameter != null && !parameter.IsReadOnly && parameter.Set(value ? 1 : 0);
         }
 
+        /// <summary>
+        /// The parameter's value as text, as for a parameter by name.
+        /// </summary>
+        public static string GetParameterValueString(Parameter parameter)
+        {
+            return ValueString(parameter);
+        }
+
         private static string ValueString(Parameter parameter)
         {
             if (parameter == null || !parameter.HasValue)
@@ -266,6 +274,17 @@ namespace EltaTo.ElementUtils
         {
             var parameter = GetParameter(element, name);
             return parameter == null || !parameter.HasValue ? 0 : parameter.AsDouble();
+        }
+
+        /// <summary>
+        /// The yes/no parameter of that name of the element, or else of its type, as a bool; false
+        /// when neither has it or it has no value.
+        /// </summary>
+        public static bool GetParameterValueAsBooleanNotNullableInstanceOrType(this Element element, string name)
+        {
+            var instance = false;
+            var parameter = element?.GetParameter_InstanceOrType(name, ref instance);
+            return parameter != null && parameter.HasValue && parameter.AsInteger() == 1;
         }
     }
 }

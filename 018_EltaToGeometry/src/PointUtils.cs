@@ -86,11 +86,13 @@ namespace EltaTo.Geometry
         }
 
         /// <summary>
-        /// How far apart the points lie along the direction, at most maxDistance.
+        /// How far apart the points lie along the direction; none when that is within the
+        /// tolerance.
         /// </summary>
-        public static double GetDistance(XYZ a, XYZ b, XYZ direction, double maxDistance)
+        public static double GetDistance(this XYZ a, XYZ b, XYZ direction, double tolerance)
         {
-            return Math.Min(GetDistance(a, b, direction), maxDistance);
+            double distance = a.GetDistance(b, direction);
+            return distance <= tolerance ? 0 : distance;
         }
 
         /// <summary>

@@ -86,12 +86,11 @@ namespace EltaTo.Geometry
         }
 
         /// <summary>
-        /// The unit vector from point a to point b laid in the plane (the part of b - a along the
-        /// plane); the zero vector where the points meet or lie on one normal of the plane.
+        /// The direction from the first point to the second within the plane, of length one.
         /// </summary>
-        public static XYZ GetVectorOnPlane(XYZ a, XYZ b, Plane plane)
+        public static XYZ GetVectorOnPlane(XYZ from, XYZ to, Plane plane)
         {
-            return (b - a).GetVectorOnPlane(plane);
+            return (to - from).GetVectorOnPlane(plane);
         }
 
         /// <summary>
@@ -127,6 +126,15 @@ namespace EltaTo.Geometry
         public static bool IsCollinearVectors(XYZ a, XYZ b)
         {
             return a.Normalize().CrossProduct(b.Normalize()).IsZeroLength();
+        }
+
+        /// <summary>
+        /// True when the vectors are parallel, pointing the same way or opposite ways: their unit
+        /// vectors' cross product is shorter than the tolerance.
+        /// </summary>
+        public static bool IsCollinearVectors(this XYZ a, XYZ b, double tolerance = 1e-9)
+        {
+            return a.Normalize().CrossProduct(b.Normalize()).GetLength() < tolerance;
         }
 
         /// <summary>

@@ -1,94 +1,105 @@
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
+using EltaTo.Geometry;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins
 {
     /// <summary>
-    /// Sizes of a block of members (a custom join laid from its end along an axis): its whole
-    /// size, where its middle lies and where its last member stands, measured from the join end.
+    /// Sizes of a custom join (a block of members) laid out along one axis from the join end:
+    /// its total size, how far its first member's centre lies from either side, and where the
+    /// last member that others connect to sits.
     /// </summary>
-    public class CustomJoinDimensionAnalyzer : CustomJoinAnalyzer
+    public class CustomJoinDimensionAnalyzer
     {
-        public CustomJoinDimensionAnalyzer(CustomConnectionBase block, double currentLayerWidth, Document doc,
+        private readonly CustomJoinAnalyzer _analyzer;
+
+        public CustomJoinDimensionAnalyzer(CustomConnectionBase customConnection, double currentLayerWidth, Document doc,
             IFamilySymbolAndDimensionDataProvider familySymbolAndDimensionProvider = null)
-            : base(block, currentLayerWidth, doc, null, null, familySymbolAndDimensionProvider)
         {
+            _analyzer = customConnection == null
+                ? null
+                : new CustomJoinAnalyzer(customConnection, currentLayerWidth, doc, null, null, familySymbolAndDimensionProvider);
         }
 
         /// <summary>
-        /// The size of the block along the axis: from the join end to the far side of its last
-        /// member, or, with fromJoinEnd false, from the near side of its first member.
+        /// The block's size along xAxis: from the join end (or, without the first spacing, from
+        /// the start of the nearest member) to the end of the farthest member. 0 for no block.
         /// </summary>
-        public double GetCustomDimension(XYZ xAxis, XYZ yAxis, bool fromJoinEnd = true)
+        public double GetCustomDimension(XYZ xAxis, XYZ yAxis, bool withFirstSpacing = true)
         {
-            var ranges = GetItemRanges(xAxis, yAxis);
-            if (ranges.Count == 0)
+            var items = Analyze(xAxis, yAxis);
+            if (items.Count == 0)
             {
                 return 0;
             }
-            double end = ranges.Max(x => x.End);
-            return fromJoinEnd ? end : end - ranges.Min(x => x.Start);
+
+            var end = items.Max(x => Distance(x.EndPoint, xAxis));
+            var start = withFirstSpacing ? 0 : items.Min(x => Distance(x.StartPoint, xAxis));
+            return end - start;
         }
 
         /// <summary>
-        /// Where the middle of the block's members lies: toCenter from the join end, toOuter from
-        /// the middle to the far side of the last member (both 0 for an empty block).
+        /// Distances along xAxis from the centre of the block's first member to the far end of
+        /// the block (toEnd) and to its start (toStart).
         /// </summary>
-        public void GetDistanceFromCenter(XYZ xAxis, XYZ yAxis, out double toOuter, out double toCenter)
+        public void GetDistanceFromCenter(XYZ xAxis, XYZ yAxis, out double toEnd, out double toStart)
         {
-            toOuter = 0;
-            toCenter = 0;
-            var ranges = GetItemRanges(xAxis, yAxis);
-            if (ranges.Count == 0)
+            toEnd = 0;
+            toStart = 0;
+            var items = Analyze(xAxis, yAxis);
+            if (items.Count == 0)
             {
                 return;
             }
-            double start = ranges.Min(x => x.Start);
-            double end = ranges.Max(x => x.End);
-            toCenter = (start + end) / 2;
-            toOuter = end - toCenter;
+
+            var center = Distance(items[0].MidPoint, xAxis);
+            toEnd = items.Max(x => Distance(x.EndPoint, xAxis)) - center;
+            toStart = center - items.Min(x => Distance(x.StartPoint, xAxis));
         }
 
         /// <summary>
-        /// The member farthest from the join end, which members running through the block reach:
-        /// the distance from the join end to its middle, its size along the axis (its flange) and
-        /// its index in the block; 0, 0 and -1 for an empty block.
+        /// Distance from the join end to the centre of the member that stops members passing
+        /// through the block: the farthest member of a row (members joined to the previous one
+        /// share its row, diagonal braces take no room). Gives its size along xAxis and its index
+        /// among the block's members; -1 and 0 when the block has no such member.
         /// </summary>
         public double GetPassThroughFromJoinEnd(XYZ xAxis, XYZ yAxis, out double flangeOfElementThatStopsPassThrough, out int flangeElementIndex)
         {
             flangeOfElementThatStopsPassThrough = 0;
             flangeElementIndex = -1;
-            var ranges = GetItemRanges(xAxis, yAxis);
-            if (ranges.Count == 0)
+            var stopping = Analyze(xAxis, yAxis)
+                .Where(x => !x.Item.JoinItemDefinition.IsDiagonalBraceGroup
+                            && x.Item.JoinItemDefinition.AllignType != JoinItemAllignType.JoinWithPrevious)
+                .OrderBy(x => Distance(x.EndPoint, xAxis))
+                .ThenBy(x => x.Index)
+                .LastOrDefault();
+            if (stopping == null)
             {
                 return 0;
             }
-            var last = ranges.OrderBy(x => x.Center).Last();
-            flangeOfElementThatStopsPassThrough = last.End - last.Start;
-            flangeElementIndex = last.Item.Index;
-            return last.Center;
+
+            flangeOfElementThatStopsPassThrough = Distance(stopping.EndPoint, xAxis) - Distance(stopping.StartPoint, xAxis);
+            flangeElementIndex = stopping.Index;
+            return Distance(stopping.MidPoint, xAxis);
         }
 
-        /// <summary>
-        /// The block's members laid from a join end at the origin, with the distances of their
-        /// near side, middle and far side along the axis. A diagonal brace has no size along it.
-        /// </summary>
-        private List<(CustomJoinItemAnalyzed Item, double Start, double Center, double End)> GetItemRanges(XYZ xAxis, XYZ yAxis)
+        private List<CustomJoinItemAnalyzedData> Analyze(XYZ xAxis, XYZ yAxis)
         {
-            var axis = xAxis.Normalize();
-            ExternalToConnectionAxis = yAxis;
-            return AnalyzeEnd(XYZ.Zero, xAxis, yAxis, -1)
-                .Select(item =>
-                {
-                    double center = item.TranslationFromZeroXAxis.DotProduct(axis);
-                    double half = item.Item.JoinItemDefinition.IsDiagonalBraceGroup
-                        ? 0
-                        : GetDimensionInXAxis(item.Item, item.Symbol) / 2;
-                    return (item, center - half, center, center + half);
-                })
-                .ToList();
+            if (_analyzer == null)
+            {
+                return new List<CustomJoinItemAnalyzedData>();
+            }
+
+            _analyzer.InitAxis(xAxis, yAxis);
+            _analyzer.ExternalToConnectionAxis = yAxis;
+            return _analyzer.AnalyzeZZ(XYZ.Zero, xAxis);
+        }
+
+        private static double Distance(XYZ point, XYZ xAxis)
+        {
+            return XYZ.Zero.GetDistanceInVerctorWithSign(point, xAxis);
         }
     }
 }
