@@ -94,6 +94,22 @@ namespace EltaTo.Geometry
         }
 
         /// <summary>
+        /// The vector points the same way as the other, or is the zero vector.
+        /// </summary>
+        public static bool IsVectorsEqualOrZero(this XYZ a, XYZ b)
+        {
+            return a.IsZeroLength() || a.Normalize().IsAlmostEqualTo(b.Normalize());
+        }
+
+        /// <summary>
+        /// Point a lies farther than point b along the direction (by more than 1e-6).
+        /// </summary>
+        public static bool IsPointGreatherThenInVector(XYZ a, XYZ b, XYZ direction)
+        {
+            return (a - b).DotProduct(direction.Normalize()) > 1e-6;
+        }
+
+        /// <summary>
         /// The vectors point the same way or opposite ways (unit vectors compared within the
         /// host's tolerance).
         /// </summary>

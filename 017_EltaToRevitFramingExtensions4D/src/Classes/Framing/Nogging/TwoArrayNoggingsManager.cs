@@ -22,6 +22,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Features;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Extend;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Nogging.Bays;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewModel;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
@@ -493,7 +494,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging
 
 
                 if (_noggingInfo.StudsType.IsVerticalNoggingSingle() &&
-                    _noggingInfo.FrameHostJoinTypeFilter != JoinTypes.WallJoinType.ALL)
+                    _noggingInfo.FrameHostJoinTypeFilter != FramingJoins.JoinTypes.WallJoinType.ALL)
                 {
                     bool isArrayPassingWallEndsConnectionFilter = IsArrayPassingWallEndsConnectionFilter(currentArray);
                     // In siding mode with a known array number, both arrays are judged together.
