@@ -66,18 +66,6 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
-        /// Deletes the element from the document when it is still valid there. Needs an open
-        /// transaction.
-        /// </summary>
-        public static void DeleteElement(Document doc, Element element)
-        {
-            if (element != null && element.IsValidObject && doc.GetElement(element.Id) != null)
-            {
-                doc.Delete(element.Id);
-            }
-        }
-
-        /// <summary>
         /// Deletes the element from its document; a missing or already deleted element is passed
         /// over. Needs an open transaction.
         /// </summary>

@@ -175,14 +175,6 @@ namespace EltaTo.Geometry
         }
 
         /// <summary>
-        /// The vectors are equal, or either of them has no length.
-        /// </summary>
-        public static bool IsVectorsEqualOrZero(this XYZ a, XYZ b)
-        {
-            return a.IsZeroLength() || b.IsZeroLength() || a.IsAlmostEqualTo(b);
-        }
-
-        /// <summary>
         /// The vector turned by the angle (radians) about the axis, counterclockwise when the axis
         /// points at the viewer.
         /// </summary>
