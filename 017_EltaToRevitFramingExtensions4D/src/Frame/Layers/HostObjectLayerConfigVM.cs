@@ -14,6 +14,7 @@ using EltaTo.Revit.FramingExtensions4D.Frame.PartCsvExport;
 using EltaTo.Revit.FramingExtensions4D.NewFolder;
 using EltaTo.Revit.UnitUtilities;
 using EltaTo.Utilities.Extensions;
+using Config = EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 
 namespace EltaTo.Revit.FramingExtensions4D.Frame.Layers
 {

@@ -5,6 +5,7 @@ using System.Windows.Data;
 using System.Windows.Markup;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using EltaTo.Wpf.Extensions.Enums;
+using Config = EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.UI_Controls.Stud
 {

@@ -8,6 +8,7 @@ using EltaTo.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Config = EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Roof.HipValley.Mark
 {
