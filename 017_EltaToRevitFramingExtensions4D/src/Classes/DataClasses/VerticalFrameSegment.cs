@@ -84,6 +84,42 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses
             ProfileCurve?.RemoveAllBeams(doc);
         }
 
+        /// <summary>
+        /// The segment as the one member picked on it: a copy with the segment's UID, number, side
+        /// and joins, the member's own line and only the slot holding the member (by the UID
+        /// given, else the member's); null without a segment.
+        /// </summary>
+        public static VerticalFrameSegment Convert(FamilyInstance stud, VerticalFrameSegment segment, string beamUid = null)
+        {
+            if (segment == null)
+            {
+                return null;
+            }
+
+            var result = new VerticalFrameSegment
+            {
+                UID = segment.UID,
+                Number = segment.Number,
+                Side = segment.Side,
+                TopUID = segment.TopUID,
+                BottomUID = segment.BottomUID,
+                CurveFacePlane = segment.CurveFacePlane
+            };
+            Curve curve = (stud?.Location as LocationCurve)?.Curve ?? segment.ProfileCurve?.GetCurve();
+            if (curve != null)
+            {
+                result.ProfileCurve.SetCurve(curve);
+            }
+
+            FramingBeam framingBeam = segment.ProfileCurve?.FramingBeamsMngr?.Find(beamUid ?? stud?.UniqueId);
+            if (framingBeam != null)
+            {
+                result.ProfileCurve.FramingBeamsMngr.AddFramingBeam(framingBeam);
+            }
+
+            return result;
+        }
+
         public static bool HasFramingBeams(VerticalFrameSegment segment)
         {
             return segment?.ProfileCurve?.FramingBeamsMngr?.FramingBeams?.Count > 0;

@@ -74,12 +74,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Selection
         }
 
         /// <summary>
-        /// The host runs along an arc.
+        /// The host runs along an arc: its parent host (or main element), or with false the
+        /// element framed itself.
         /// </summary>
-        public bool IsArc()
+        public bool IsArc(bool fromParentHost = true)
         {
-            var host = FrameHost?.GetParentHostOrMainElement();
-            return host?.Location is LocationCurve locationCurve && locationCurve.Curve is Arc;
+            return FrameHost?.IsArc(fromParentHost) == true;
         }
 
         /// <summary>

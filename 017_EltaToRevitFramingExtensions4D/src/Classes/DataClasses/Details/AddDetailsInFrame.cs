@@ -166,7 +166,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details
             if (hosts.Any())
             {
                 var lastUsedProvider =
-                    new EltaTo.Revit.FramingDimensioning.Common.Providers.FuncProvider<string>(
+                    new EltaTo.Common.ValueProviders.Implementations.FuncProvider<string>(
                         FrameDetailsConfigurationRepository.GetLastUsedConfigurationName);
 
                 var repo = FrameDetailsConfigurationRepository.GetRepository();

@@ -70,6 +70,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
             // truss.
             return ParentHost ?? DirectFrameHost;
         }
+        public bool IsArc(bool fromParentHost = true) => (fromParentHost ? GetParentHostOrMainElement() : DirectFrameHost)?.Location is LocationCurve { Curve: Arc };
         public Document Document { get; set; }
         public FrameVectors Fv
         {

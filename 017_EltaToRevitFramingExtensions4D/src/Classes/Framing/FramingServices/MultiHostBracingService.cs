@@ -1,0 +1,59 @@
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update;
+using EltaTo.Revit.FramingExtensions4D.Classes.Selection;
+
+namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
+
+/// <summary>
+/// Brace commands over the members picked on several hosts.
+/// </summary>
+public static class MultiHostBracingService
+{
+    /// <summary>
+    /// Deletes the braces among the members picked, frame by frame: their beams leave the model,
+    /// the braces leave the frame's bracing, and each frame that lost one is framed again.
+    /// Members that are no brace are left alone; Cancelled only when the user stopped an update.
+    /// </summary>
+    public static Result PromptToDeleteBrace(UIDocument uiDoc, List<WallStudSelectionManager.FrameHostAndStudsWithFrame> hostsAndStuds)
+    {
+        Document doc = uiDoc.Document;
+        foreach (WallStudSelectionManager.FrameHostAndStudsWithFrame hostAndStuds in hostsAndStuds ?? new List<WallStudSelectionManager.FrameHostAndStudsWithFrame>())
+        {
+            foreach (var studsInFrame in hostAndStuds.StudsInFrames)
+            {
+                TotalFrame frame = studsInFrame.Item2;
+                if (frame?.BracingManager?.Braces == null)
+                {
+                    continue;
+                }
+
+                List<DiagonalFrameSegment> braces = studsInFrame.Item1
+                    .Select(x => frame.BracingManager.GetBraceByBeamUid(x.UniqueId))
+                    .Where(x => x != null)
+                    .Distinct()
+                    .ToList();
+                if (!braces.Any())
+                {
+                    continue;
+                }
+
+                foreach (DiagonalFrameSegment brace in braces)
+                {
+                    brace.RemoveAllBeams(doc);
+                    frame.BracingManager.Braces.Remove(brace);
+                }
+
+                if (FramingUpdater.GetUpdaterForFrame(hostAndStuds.FrameHost, frame).UpdateFrame(frame, true))
+                {
+                    return Result.Cancelled;
+                }
+            }
+        }
+
+        return Result.Succeeded;
+    }
+}
