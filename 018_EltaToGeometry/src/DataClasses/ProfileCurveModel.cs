@@ -68,6 +68,16 @@ namespace EltaTo.Geometry.DataClasses
         }
 
         /// <summary>
+        /// The outline is a triangle: three straight sides, once sides that shrink to a point are
+        /// left out.
+        /// </summary>
+        public bool IsTriangle()
+        {
+            List<Curve> sides = AllCurves.Where(x => x != null && x.Length > 1e-9).ToList();
+            return sides.Count == 3 && sides.All(x => x is Line);
+        }
+
+        /// <summary>
         /// The curves as one loop, each starting where the one before ends, the way a profile's
         /// curve array runs: bottom left to right, right side up, top right to left, left side
         /// down.

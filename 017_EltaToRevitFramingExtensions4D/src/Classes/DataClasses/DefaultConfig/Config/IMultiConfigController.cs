@@ -11,6 +11,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Con
     {
         string DefaultConfig { get; set; }
 
+        /// <summary>
+        /// The configuration to show when the list is made again, asked for by name.
+        /// </summary>
+        string ActiveConfigName { get; set; }
+
         void RefreshControls(ConfigurationType ct, StructuralMaterialType mt = StructuralMaterialType.Undefined);
 
         void SetConfigurationControls();

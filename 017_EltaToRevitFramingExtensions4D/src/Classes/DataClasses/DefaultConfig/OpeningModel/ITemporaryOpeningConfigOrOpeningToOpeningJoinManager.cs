@@ -1,4 +1,5 @@
 using System.Windows;
+using Autodesk.Revit.DB.Structure;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel
 {
@@ -9,5 +10,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Ope
     public interface ITemporaryOpeningConfigOrOpeningToOpeningJoinManager
     {
         void btSave_Click(object sender, RoutedEventArgs e);
+
+        /// <summary>
+        /// Makes the configuration list again for the material chosen.
+        /// </summary>
+        void RefreshControls(StructuralMaterialType mt);
     }
 }

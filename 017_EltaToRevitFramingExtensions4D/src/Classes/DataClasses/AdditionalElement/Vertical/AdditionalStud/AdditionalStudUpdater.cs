@@ -61,6 +61,27 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement
             }
         }
 
+        /// <summary>
+        /// A group one of whose members is marked to be deleted leaves the frame whole: the
+        /// members' beams leave the model and the members leave the frame's additional elements.
+        /// </summary>
+        public static void DeleteAdditionalVerticalGroupIfDeleteNeeded(TotalFrame frame,
+            IGrouping<string, AdditionalVerticalCreateData> group, Document doc)
+        {
+            var members = group?.Where(x => x != null).ToList() ?? new List<AdditionalVerticalCreateData>();
+            if (!members.Any(x => x.DeleteGroup))
+            {
+                return;
+            }
+
+            foreach (var member in members)
+            {
+                member.CreatedSegment?.ProfileCurve?.RemoveAllBeams(doc);
+                frame?.AdditionalElementsManager?.Vertical?.Remove(member);
+                frame?.AdditionalElementsManager?.VerticalSupportStuds?.Remove(member as AdditionalVerticalAdditionalStudCreateData);
+            }
+        }
+
         private class Placer : VerticalBlockBase
         {
             private readonly List<OrientedXYZBox> _openingBoxes;
