@@ -9,7 +9,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Lay
     using EltaTo.Repository.Configuration.Interfaces;
     using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
     using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.LayeredConfigs;
-    using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes;
     using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Tables.Common;
     using EltaTo.Utilities.AppDomainUtils;
 

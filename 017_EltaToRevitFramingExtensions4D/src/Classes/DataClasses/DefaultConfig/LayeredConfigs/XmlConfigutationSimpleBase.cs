@@ -4,7 +4,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Lay
 
     using EltaTo.Common.Persistance;
     using EltaTo.Repository.Configuration;
-    using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes;
     using EltaTo.Utilities.AppDomainUtils;
 
     using static System.Collections.Specialized.BitVector32;
