@@ -102,13 +102,13 @@ namespace EltaTo.Geometry
         }
 
         /// <summary>
-        /// How far apart the points lie along the direction; none when that is within the
-        /// tolerance.
+        /// How far apart the points lie along the direction; a distance that differs from the
+        /// given length by no more than the comparison tolerance is that length exactly.
         /// </summary>
-        public static double GetDistance(this XYZ a, XYZ b, XYZ direction, double tolerance)
+        public static double GetDistance(this XYZ a, XYZ b, XYZ direction, double length)
         {
             double distance = a.GetDistance(b, direction);
-            return distance <= tolerance ? 0 : distance;
+            return Math.Abs(distance - length) <= 1e-6 ? length : distance;
         }
 
         /// <summary>

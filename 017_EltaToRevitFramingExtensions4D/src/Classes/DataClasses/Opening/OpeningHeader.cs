@@ -49,11 +49,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
         }
 
         /// <summary>
-        /// The member laid last, the farthest from the opening.
+        /// The member laid last, the farthest from the opening; zero-volume members are passed
+        /// over when asked.
         /// </summary>
-        public FamilyInstance GetLastHeaderBeam(Document doc)
+        public FamilyInstance GetLastHeaderBeam(Document doc, bool onlyNonZeroVolume = false)
         {
-            return GetAllBeams(doc, false).LastOrDefault();
+            return GetAllBeams(doc, onlyNonZeroVolume).LastOrDefault();
         }
 
         /// <summary>

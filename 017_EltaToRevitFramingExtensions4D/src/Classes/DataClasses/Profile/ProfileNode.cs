@@ -25,5 +25,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Profile
         /// True where the profile turns a corner at the node, so a vertical stud stands there.
         /// </summary>
         public bool NeedsVerticalStud { get; set; }
+
+        /// <summary>
+        /// True on the nodes whose ridge reaches farthest out of the frame: the highest of the top
+        /// profile, the lowest of the bottom profile.
+        /// </summary>
+        public bool IsHighestRidge { get; set; }
     }
 }

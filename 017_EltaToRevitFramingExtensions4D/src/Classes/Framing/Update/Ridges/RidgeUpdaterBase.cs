@@ -16,7 +16,7 @@ using Autodesk.Revit.DB;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Ridges;
 
-public class RidgeUpdaterBase
+public partial class RidgeUpdaterBase
 {
     #region Protected Fields
 

@@ -43,5 +43,28 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils.FrameElements.Limits
         {
             return GetBoxes(frame, frameHost?.Document, Plates);
         }
+
+        /// <summary>
+        /// What the vertical noggings (secondary vertical studs) of a manager may not overlap: the
+        /// plates, the members of the frame's other vertical nogging managers and those of the
+        /// further stud types given.
+        /// </summary>
+        public static List<OrientedBoundingBoxFromElements> GetProtectionBoxesCantSecondaryVerticalStud(NoggingsManager manager, TotalFrame frame,
+            FramingHost frameHost, List<StudType> furtherStudTypes)
+        {
+            var boxes = GetBoxes(frame, frameHost?.Document, Plates.Concat(furtherStudTypes ?? new List<StudType>()).Distinct().ToList());
+            var frameVectors = frame?.CommonWallFrameInfo?.FrameV;
+            if (frameVectors == null || frameHost?.Document == null)
+            {
+                return boxes;
+            }
+
+            XYZ startToEnd = frame.CommonWallFrameInfo.StartToEndDirection?.GetXYZ() ?? frameVectors.LeftToRight;
+            var others = (frame.VerticalNoggingManagers?.Managers ?? new List<NoggingsManager>()).Where(x => x != null && !ReferenceEquals(x, manager));
+            boxes.AddRange(others.SelectMany(x => x.GetAllBeams(frameHost.Document))
+                .Where(beam => beam.GetLocationCurveLine() != null)
+                .Select(beam => new OrientedBoundingBoxFromElements(frameVectors.Normal, startToEnd, frameVectors.BottomToTop, new List<FamilyInstance> { beam })));
+            return boxes;
+        }
     }
 }
