@@ -357,7 +357,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripp
                         placementData = _fOpening.TopCrippleStudsManager.GetCripplePlacementData(topCrippleLength,
                             _frame, _doc, _fOpening, spacingAndOffsetSetManually: true);
 
-                        if (!_useVerticalSegments && BottomCrippleUpdater.IsTopCripplesAllowed(_fOpening, headerFrameExists))
+                        if (!_useVerticalSegments && OpeningUpdater.IsTopCripplesAllowed(_fOpening, headerFrameExists))
                         {
                             _verticalSegments = TopCripplesFroBottomCrippleAlign;
                             _useVerticalSegments = true;
