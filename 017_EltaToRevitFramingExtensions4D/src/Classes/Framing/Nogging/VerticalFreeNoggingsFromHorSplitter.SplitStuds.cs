@@ -16,6 +16,15 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging
         }
 
         /// <summary>
+        /// The stud segment whose split member has the piece (by its unique id); null when the
+        /// element is no such piece.
+        /// </summary>
+        public static VerticalFrameSegment GetSplitedBeamSegmentBySplitedBeamSplitUid(TotalFrame frame, string pieceUid)
+        {
+            return GetVerticalOriginalSegmentFromSplitedStudInstaceUid(frame, null, pieceUid, out _);
+        }
+
+        /// <summary>
         /// The stud a piece of a split stud was cut from: the frame's stud segment one of whose
         /// members holds the piece (by its unique id) among its split pieces, with that member's
         /// number in the segment. Null, and an empty number, when the element is no such piece.

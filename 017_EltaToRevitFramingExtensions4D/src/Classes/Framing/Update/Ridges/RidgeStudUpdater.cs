@@ -3,7 +3,6 @@ using EltaTo.Geometry;
 using EltaTo.Geometry.Comparers;
 using EltaTo.ProgressBar;
 using EltaTo.Revit.Extentions.Calculate.Intersections;
-using EltaTo.Revit.FramingExtensions4D.Classes.Settings.Default;
 using EltaTo.Revit.FramingExtensions4D.Classes.Bounding;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
