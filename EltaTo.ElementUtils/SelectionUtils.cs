@@ -176,7 +176,7 @@ namespace EltaTo.ElementUtils
         /// pick was made at; null (and no point) when the pick is cancelled. When
         /// clearSelectionAfterPick is set, the selection is emptied once the pick is made.
         /// </summary>
-        public static Element PromptUserToSelectInModel(UIDocument uiDoc, ObjectType objectType, ISelectionFilter filter, string prompt, out XYZ pickPoint, bool clearSelectionAfterPick)
+        public static Element PromptUserToSelectInModel(UIDocument uiDoc, ObjectType objectType, ISelectionFilter filter, string prompt, out XYZ pickPoint, bool clearSelectionAfterPick = true)
         {
             pickPoint = null;
             try

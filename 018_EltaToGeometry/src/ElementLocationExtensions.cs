@@ -23,13 +23,5 @@ namespace EltaTo.Geometry
         {
             return (element?.Location as LocationPoint)?.Point;
         }
-
-        /// <summary>
-        /// Unit vector from the start to the end of the element's location curve.
-        /// </summary>
-        public static XYZ GetVectorOfElementLocationCurve(this Element element)
-        {
-            return element.GetLocationCurveCurve().GetVectorOfCurve();
-        }
     }
 }

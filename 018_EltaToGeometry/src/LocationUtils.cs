@@ -14,6 +14,14 @@ namespace EltaTo.Geometry
         }
 
         /// <summary>
+        /// Unit vector from the start to the end of the element's location curve.
+        /// </summary>
+        public static XYZ GetVectorOfElementLocationCurve(this Element element)
+        {
+            return GetLocationCurveCurve(element).GetVectorOfCurve();
+        }
+
+        /// <summary>
         /// The start point of the element's location line; null when the element is not placed by
         /// a curve.
         /// </summary>

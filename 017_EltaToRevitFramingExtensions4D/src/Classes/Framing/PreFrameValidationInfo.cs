@@ -5,6 +5,7 @@ using EltaTo.ProgressBar;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
+using EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies;
 using Autodesk.Revit.DB;
 using Brite.Controls;
 using MessageBoxExButton = Brite.Controls.MessageBoxExButton;

@@ -1,5 +1,7 @@
+using System;
 using Autodesk.Revit.DB;
 using EltaTo.ElementUtils;
+using EltaTo.Revit.UnitUtilities;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
 {
@@ -24,6 +26,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
         {
             var parameter = GetParameter(element, Bf);
             return parameter != null && parameter.StorageType == StorageType.Double ? parameter.AsDouble() : 0;
+        }
+
+        /// <summary>
+        /// The flange thickness in mils (thousandths of an inch), rounded: 0.054 in gives "54".
+        /// </summary>
+        public static string GetFmMis(Element element)
+        {
+            return ((int)Math.Round(MyUnit.ConvertFromInternalUnitsToDecimalInches(GetTF(element)) * 1000.0, MidpointRounding.AwayFromZero)).ToString();
         }
 
         public static void SetB(FamilySymbol symbol, double value) => Set(symbol, B, value);

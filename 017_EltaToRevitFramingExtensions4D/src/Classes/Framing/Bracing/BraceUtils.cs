@@ -346,10 +346,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing
                                 frame.PersistOn(host, updater.MainLayer);
                             }
 
-                            // A brace picked on a left stud takes its bottom slope from the start
-                            // corner, and otherwise from the end corner. The top slope follows the
+                            // A brace picked on a horizontal member takes its bottom slope from the
+                            // start corner, and otherwise from the end corner. The top slope follows the
                             // same rule at the far end.
-                            if (startPoint.PickedSegmentType == FramingProfileSegmentType.LeftStud)
+                            if (startPoint.PickedSegmentType == BracePickedType.Horizontal)
                             {
                                 Brace.BraceUpdater.SetBracingBottomSlope(braceBeam, cornerStart, frame);
                             }
@@ -358,7 +358,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing
                                 Brace.BraceUpdater.SetBracingBottomSlope(braceBeam, cornerEnd, frame);
                             }
 
-                            if (endPoint.PickedSegmentType == FramingProfileSegmentType.LeftStud)
+                            if (endPoint.PickedSegmentType == BracePickedType.Horizontal)
                             {
                                 Brace.BraceUpdater.SetBracingTopSlope(braceBeam, cornerBeam_StartAtEndPoint, frame);
                             }
@@ -372,7 +372,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing
                             // values win.
                             NoggingUpdaterUtils.CopyParameters(updater._frameManager.FramingSymbols.VerticalStudSymbol.Symbol, null, braceBeam);
 
-                            if (startPoint.PickedSegmentType == FramingProfileSegmentType.LeftStud)
+                            if (startPoint.PickedSegmentType == BracePickedType.Horizontal)
                             {
                                 NoggingUpdaterUtils.CopyParameterFromJoinedElement(braceBeam, cornerStart);
                             }

@@ -3,6 +3,7 @@
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using EltaTo.CollectionExtensions;
+using EltaTo.ElementUtils;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.Services.GetFrameElement;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;

@@ -59,7 +59,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Align
 
             var arrayDir = XYZ.Zero;
 
-            if (array.ArrayDirection != ArrayDirection.Equal)
+            if (array.ArrayDirection != ArrayFromTopBottom.None)
             {
                 if (ArrayFromTopBottomUtils.IsFromBottom(array.ArrayDirection))
                 {

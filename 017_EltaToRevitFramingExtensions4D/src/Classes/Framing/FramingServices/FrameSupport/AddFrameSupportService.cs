@@ -5,7 +5,6 @@ using Autodesk.Revit.UI.Selection;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing.Brace;
-using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing.Brace.BraceDimensioning;
 using EltaTo.Revit.FramingExtensions4D.Classes.Selection;
 using EltaTo.Revit.FramingExtensions4D.Classes.Selection.Filters;
 using EltaTo.Revit.FramingExtensions4D.Classes.Selection.Filters.NonFrameElements;
@@ -51,7 +50,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Frame
                     SelectionUtils.ClearSelection(_uiDoc);
                     if (panel != null)
                     {
-                        if (panel.IsArc(false))
+                        if (panel.IsArc())
                         {
                             return Result.Cancelled;
                         }

@@ -9,6 +9,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.FrameSupp
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.FrameSupport.Model;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.FrameSupport.View;
 using EltaTo.Revit.FramingExtensions4D.Classes.Selection;
+using EltaTo.Common.ValueProviders.Implementations;
 using EltaTo.Common.ValueProviders.Interfaces;
 using EltaTo.ElementUtils;
 using EltaTo.Repository.Repositories.Interfaces;

@@ -11,6 +11,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins.Migrate.O
 	using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel.Configurations;
 	using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 	using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Types.TypesOverride;
+	using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 
 	/// <summary>
 	/// Creates top and bottom cripple blocks from the obsolete flat cripple settings, only where a

@@ -1,4 +1,5 @@
 using EltaTo.BimCore.Filtering;
+using EltaTo.BimCore.Services.ElementFilterProviders;
 using EltaTo.Common.Filtering.Implementations;
 using EltaTo.Common.Filtering.Interfaces;
 using EltaTo.ElementExtentions;

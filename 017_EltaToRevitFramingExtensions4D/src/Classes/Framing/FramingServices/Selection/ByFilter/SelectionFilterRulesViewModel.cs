@@ -145,9 +145,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Selec
             var resultShowDialog = getValueView.ShowDialog(
                 FramingLocalizationUtils.GetString("globalLabelNewConfiguration", ""),
                 FramingLocalizationUtils.GetString("globalCaptionConfigurationName", ""),
-                defaultUserValue: string.Empty,
-                integerCheck: null,
-                doubleCheck: null,
+                initialValue: string.Empty,
+                okBtnText: null,
+                okBtnTextTooltip: null,
                 true);
 
             if (resultShowDialog != true)
