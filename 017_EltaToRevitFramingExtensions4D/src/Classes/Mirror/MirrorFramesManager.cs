@@ -90,9 +90,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Mirror
                             new MirroredFrameHostInfoProvider().SetValue(frameHost, new MirroredFrameHostInfo(originalWall.FrameHost.UniqueId));
                             framesCopiedFrom.ForEachExt(frame =>
                             {
-                                // Marks are forced so the copies are re-marked instead of keeping
+                                // The copies are marked anew instead of keeping
                                 // the values copied from the originals.
-                                FrameMarker.GetFrameMarker(frame, new FramingHost(frameHost))?.SetFramingMark(frame, forceRemark: true);
+                                FrameMarker.GetFrameMarker(frame, new FramingHost(frameHost))?.SetFramingMark(frame);
                             });
                         }
                     }
@@ -145,7 +145,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Mirror
                             new MirroredFrameHostInfoProvider().SetValue(frameHost, new MirroredFrameHostInfo(original.FrameHost.UniqueId));
                             framesCopiedFrom.ForEachExt(frame =>
                             {
-                                FrameMarker.GetFrameMarker(frame, new FramingHost(frameHost))?.SetFramingMark(frame, forceRemark: true);
+                                FrameMarker.GetFrameMarker(frame, new FramingHost(frameHost))?.SetFramingMark(frame);
                             });
                         }
                     }

@@ -9,7 +9,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
     /// How one end of a wall meets a neighbouring wall: the two walls and their ends at the join,
     /// how they touch, the kind of join and the part each wall takes in it.
     /// </summary>
-    public class WallJoinInfo
+    public partial class WallJoinInfo
     {
         public WallJoinInfo(Wall wall0, Wall wall1, WallConnectionType connectionType, WallJoinType wallJoinType,
             WallJoinType wall0JoinType, WallJoinType wall1JoinType, int wall0End, int wall1End)
