@@ -181,6 +181,15 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
+        /// The parameter of that name on the element, else on its type; null when neither has it.
+        /// </summary>
+        public static Parameter GetParameter_InstanceOrType(Element element, string name)
+        {
+            var instance = false;
+            return element?.GetParameter_InstanceOrType(name, ref instance);
+        }
+
+        /// <summary>
         /// The value of the parameter of that name on the element, else on its type, as text; ""
         /// when neither has it or it has no value.
         /// </summary>

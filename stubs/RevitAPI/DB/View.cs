@@ -38,6 +38,8 @@ namespace Autodesk.Revit.DB
 
         public ElementId AssociatedAssemblyInstanceId { get; set; } = ElementId.InvalidElementId;
 
+        public BoundingBoxXYZ CropBox { get; set; } = new BoundingBoxXYZ();
+
         public bool CanModifyDisplayStyle() => !IsTemplate;
 
         public bool CanModifyViewDiscipline() => !IsTemplate;

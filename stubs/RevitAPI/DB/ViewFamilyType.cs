@@ -7,5 +7,7 @@ namespace Autodesk.Revit.DB
             : base(document)
         {
         }
+
+        public ViewFamily ViewFamily { get; set; } = ViewFamily.Invalid;
     }
 }

@@ -14,6 +14,8 @@ namespace Autodesk.Revit.DB
 
         private XYZ BoxCenter { get; set; } = XYZ.Zero;
 
+        public XYZ GetBoxCenter() => BoxCenter;
+
         public static Viewport Create(Document document, ElementId viewSheetId, ElementId viewId, XYZ point) =>
             new Viewport(document) { SheetId = viewSheetId, ViewId = viewId, BoxCenter = point, OwnerViewId = viewSheetId };
     }

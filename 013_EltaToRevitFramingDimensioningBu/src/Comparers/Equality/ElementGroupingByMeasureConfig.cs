@@ -57,5 +57,26 @@ namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Comparers.Equality
             long category = element?.Category?.Id.Value ?? 0;
             return category == (long)BuiltInCategory.OST_Columns || category == (long)BuiltInCategory.OST_StructuralColumns;
         }
+
+        /// <summary>
+        /// The group of the rules that cover an element no rule of its own category covers, tried
+        /// in this order: 6 drawn along a curve (not a point or face based detail, not a hosted
+        /// point based instance), 4 a column, 1 a point or face based detail or a hosted point
+        /// based instance, 2 any other instance placed by a point; 0 for none of these.
+        /// </summary>
+        public static int GetGroupId(Element element)
+        {
+            bool isPointFaceBasedDetail = IsPointFaceBasedDetail(element);
+            bool isHostedPointBased = IsHosted(element) && IsPointBasedElement(element);
+            if (IsFamilyCurveBased(element) && IsLineBasedElement(element) && !isPointFaceBasedDetail && !isHostedPointBased)
+                return 6;
+            if (IsColumn(element))
+                return 4;
+            if (isPointFaceBasedDetail || isHostedPointBased)
+                return 1;
+            if (IsPointBasedElement(element))
+                return 2;
+            return 0;
+        }
     }
 }

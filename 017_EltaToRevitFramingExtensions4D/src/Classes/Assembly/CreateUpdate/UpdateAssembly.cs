@@ -10,7 +10,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate
     /// <summary>
     /// Building and updating the assemblies of framed hosts.
     /// </summary>
-    public static class UpdateAssembly
+    public static partial class UpdateAssembly
     {
         /// <summary>
         /// The frames of the host by the kind of layer each frames, taken from the frame's

@@ -130,7 +130,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly
             {
                 foreach (AssemblyInstance assemblyInstance in _mainAndSecondaryAssemblies.AllAssembliesOfMainType)
                 {
-                    DocumentUtils.Delete(updater.GetAllViewsOfHost(assemblyInstance, true), _uiDoc.Document);
+                    DocumentUtils.DeleteElements(updater.GetAllViewsOfHost(assemblyInstance, true), _uiDoc.Document);
                 }
             }
             else

@@ -172,7 +172,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.Priority
                     var elementToEvaluate =
                         WorkshopDrawings.TextNote.TextNoteFormula.TextNoteFormulaEvaluator.GetElementToEvaluate(
                             elementsInCut, ruleCategoryId, ruleGroupId,
-                            FramingDimensioning.BusinessLogic.Comparers.Equality.ElementGroupingByMeasureConfig.
+                            EltaTo.Revit.FramingDimensioning.BusinessLogic.Comparers.Equality.ElementGroupingByMeasureConfig.
                                 GetGroupId);
 
                     bool builtInEvaluated = false;
