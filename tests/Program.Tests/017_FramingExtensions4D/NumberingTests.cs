@@ -1,5 +1,12 @@
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Xml.Serialization;
 using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Config;
+using EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort;
+using EltaTo.Utilities.AppDomainUtils;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark.Numbering;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort.Number;
 using Xunit;
@@ -39,6 +46,41 @@ namespace Program.Tests._017
             Assert.True(SortAndNumberingType.SortStrConnectionsByMark.IsStrConnectionsRelated());
             Assert.True(SortAndNumberingType.WritePossitionForCncMark.IsStrConnectionsRelated());
             Assert.False(SortAndNumberingType.WritePossitionForCncMark.IsStrFramingRelated());
+        }
+
+        [Fact]
+        public void SortMarkingAFramesMembersGivesEqualMembersOneMarkNumberedInTheSortOrder()
+        {
+            var doc = new Document();
+            new UIApplication(doc.Application).ActiveUIDocument = new UIDocument(doc);
+            var sortMark = new ExternalDefinition("Sort Mark", SpecTypeId.String.Text, System.Guid.NewGuid());
+            var member = new ExternalDefinition("Member", SpecTypeId.String.Text, System.Guid.NewGuid());
+            var x = new[] { 5.0, 1.0, 3.0, 7.0 };
+            var elements = new[] { "Stud", "Plate", "Stud", "Stud" }.Select((kind, i) =>
+            {
+                var element = Member(doc, new XYZ(x[i], 0, 0), new XYZ(x[i], 0, 8));
+                element.AddParameter(sortMark, StorageType.String);
+                element.AddParameter(member, StorageType.String).Set(kind);
+                return element;
+            }).ToList();
+
+            var config = new SMConfig();
+            config.ParamsSortBy.Add(config.PredefinedParameters.ParameterPositionX);
+            config.ParamsNumberBy.Add(new SMParameter(SpecTypeId.String.Text, SMParameter.ParameterType.Parameter,
+                SMParameter.ParameterSource.InstanceShared, SMParameter.ParameterStorageType.String,
+                SMParameter.ParameterStorageType.String, "Member", "Member", true));
+            config.Mark.Add(new SMMarkPart { Parameter = config.PredefinedParameters.ParameterSortMarkNumber, Prefix = "F-", StartNr = 1 });
+            var path = Path.Combine(Path.GetTempPath(), "sortmark", "PelreLia.Revit.BID.SortMark.Config.SMConfig-Framing-Sort Mark-test.xml");
+            var stored = ApplicationData.GetFileName(path, false);
+            using (var stream = File.Create(stored))
+            {
+                new XmlSerializer(typeof(SMConfig)).Serialize(stream, config);
+            }
+
+            SortMarkHellper.SortMarkByXml(doc, new List<string> { path }, elements.Cast<Element>().ToList());
+            File.Delete(stored);
+
+            Assert.Equal(new[] { "F-2", "F-1", "F-2", "F-2" }, elements.Select(e => e.LookupParameter("Sort Mark").AsString()));
         }
     }
 }
