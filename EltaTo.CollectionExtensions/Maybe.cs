@@ -24,17 +24,9 @@ namespace EltaTo.CollectionExtensions
         public bool HasValue { get; }
 
         /// <summary>
-        /// Throws when there is no value.
+        /// The value, or the type's default when there is none: callers test it against null.
         /// </summary>
-        public T Value
-        {
-            get
-            {
-                if (!HasValue)
-                    throw new InvalidOperationException("The value is missing.");
-                return _value;
-            }
-        }
+        public T Value => _value;
 
         /// <summary>
         /// Runs the action on the value, only when there is one.

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Text.RegularExpressions;
 
+using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Frame;
 
@@ -22,6 +23,17 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
         public static string GetDescription(this OpeningHeaderType type)
         {
             return EnumHellper.GetDescription(type);
+        }
+
+        /// <summary>
+        /// Whether a header of this layout can be made of members of the given kind: a custom
+        /// header always, a named layout only of header members (header or top support header).
+        /// </summary>
+        public static bool IsConfigurationAllowed(OpeningHeaderType type, StudType headerStudType)
+        {
+            return type.IsCustomHeader()
+                   || headerStudType == StudType.HeaderStud
+                   || headerStudType == StudType.TopSupportHeaderStud;
         }
 
         /// <summary>

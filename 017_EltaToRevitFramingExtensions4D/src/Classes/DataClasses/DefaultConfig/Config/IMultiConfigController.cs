@@ -11,6 +11,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Con
     {
         string DefaultConfig { get; set; }
 
+        string ActiveConfigName { get; set; }
+
         void RefreshControls(ConfigurationType ct, StructuralMaterialType mt = StructuralMaterialType.Undefined);
 
         void SetConfigurationControls();

@@ -9,5 +9,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Ope
     public interface ITemporaryOpeningConfigOrOpeningToOpeningJoinManager
     {
         void btSave_Click(object sender, RoutedEventArgs e);
+
+        void RefreshControls(Autodesk.Revit.DB.Structure.StructuralMaterialType mt);
     }
 }
