@@ -84,7 +84,7 @@ namespace EltaTo.ElementUtils
         /// <summary>
         /// True for the same document, or two documents opened from the same file.
         /// </summary>
-        public static bool IsDocumentsEqual(Document a, Document b)
+        public static bool IsDocumentsEqual(this Document a, Document b)
         {
             return a == b || (a != null && b != null && !string.IsNullOrEmpty(a.PathName) && a.PathName == b.PathName);
         }
