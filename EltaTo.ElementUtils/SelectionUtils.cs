@@ -47,6 +47,17 @@ namespace EltaTo.ElementUtils
         }
 
         /// <summary>
+        /// The first selected element of the document that the filter allows; when there is
+        /// none, the user is asked to pick one (null when the pick is cancelled).
+        /// </summary>
+        public static Element GetElementFromSelectionOrPrompt(Document doc, ISelectionFilter filter, string prompt)
+        {
+            var uiDoc = new UIDocument(doc);
+            return GetElementsFromSelection(uiDoc, filter).FirstOrDefault()
+                ?? PromptUserToSelectInModel(uiDoc, ObjectType.Element, filter, prompt);
+        }
+
+        /// <summary>
         /// Asks the user to pick elements that the filter allows; none when the pick is cancelled.
         /// The selection is emptied afterwards.
         /// </summary>
@@ -86,7 +97,7 @@ namespace EltaTo.ElementUtils
         /// <summary>
         /// Selects the elements; when addToSelection is set, the ones already selected stay.
         /// </summary>
-        public static void SelectElements(this UIDocument uiDoc, ICollection<Element> elements, bool addToSelection)
+        public static void SelectElements(this UIDocument uiDoc, IEnumerable<Element> elements, bool addToSelection)
         {
             SelectElements(uiDoc, elements.Select(element => element.Id).ToList(), addToSelection);
         }
@@ -157,6 +168,33 @@ namespace EltaTo.ElementUtils
             finally
             {
                 ClearSelection(uiDoc);
+            }
+        }
+
+        /// <summary>
+        /// Asks the user to pick one element that the filter allows and gives out the point the
+        /// pick was made at; null (and no point) when the pick is cancelled. When
+        /// clearSelectionAfterPick is set, the selection is emptied once the pick is made.
+        /// </summary>
+        public static Element PromptUserToSelectInModel(UIDocument uiDoc, ObjectType objectType, ISelectionFilter filter, string prompt, out XYZ pickPoint, bool clearSelectionAfterPick)
+        {
+            pickPoint = null;
+            try
+            {
+                Reference reference = uiDoc.Selection.PickObject(objectType, filter, prompt);
+                pickPoint = reference?.GlobalPoint;
+                return reference == null ? null : uiDoc.Document.GetElement(reference);
+            }
+            catch (OperationCanceledException)
+            {
+                return null;
+            }
+            finally
+            {
+                if (clearSelectionAfterPick)
+                {
+                    ClearSelection(uiDoc);
+                }
             }
         }
 

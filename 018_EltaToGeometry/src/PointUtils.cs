@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Autodesk.Revit.DB;
 
 namespace EltaTo.Geometry
@@ -85,6 +86,22 @@ namespace EltaTo.Geometry
         }
 
         /// <summary>
+        /// How far apart the points lie along the vector (a length, whatever the vector's sense).
+        /// </summary>
+        public static double GetDistanceByVector(this XYZ a, XYZ b, XYZ vector)
+        {
+            return GetDistance(a, b, vector);
+        }
+
+        /// <summary>
+        /// The one of the points nearest to the point; null when there are none.
+        /// </summary>
+        public static XYZ GetClossetPointTo(this XYZ point, IEnumerable<XYZ> points)
+        {
+            return points?.Where(p => p != null).OrderBy(p => p.DistanceTo(point)).FirstOrDefault();
+        }
+
+        /// <summary>
         /// How far apart the points lie along the direction; none when that is within the
         /// tolerance.
         /// </summary>
@@ -92,6 +109,51 @@ namespace EltaTo.Geometry
         {
             double distance = a.GetDistance(b, direction);
             return distance <= tolerance ? 0 : distance;
+        }
+
+        /// <summary>
+        /// The smallest coordinate of the points on each axis.
+        /// </summary>
+        public static XYZ GetXYZMinFromMany(this IEnumerable<XYZ> points)
+        {
+            return points.Aggregate(GetXYZMin);
+        }
+
+        /// <summary>
+        /// The largest coordinate of the points on each axis.
+        /// </summary>
+        public static XYZ GetXYZMaxFromMany(this IEnumerable<XYZ> points)
+        {
+            return points.Aggregate(GetXYZMax);
+        }
+
+        /// <summary>
+        /// The axis-aligned outline that holds all the points.
+        /// </summary>
+        public static Outline GetOutlineFromPoints(this IEnumerable<XYZ> points)
+        {
+            var list = points.ToList();
+            return new Outline(list.GetXYZMinFromMany(), list.GetXYZMaxFromMany());
+        }
+
+        /// <summary>
+        /// The points lie equally far along the direction (within 1e-6).
+        /// </summary>
+        public static bool IsPointsEqualInVector(this XYZ a, XYZ b, XYZ direction)
+        {
+            return Math.Abs((b - a).DotProduct(direction.Normalize())) < 1e-6;
+        }
+
+        /// <summary>
+        /// Of the curves' end points, the one lying farthest along the direction; null for no
+        /// curves.
+        /// </summary>
+        public static XYZ GetMostDistantPoint(this IEnumerable<Curve> curves, XYZ direction)
+        {
+            return curves.Where(c => c != null)
+                .SelectMany(c => new[] { c.GetEndPoint(0), c.GetEndPoint(1) })
+                .OrderBy(p => p.DotProduct(direction))
+                .LastOrDefault();
         }
 
         /// <summary>

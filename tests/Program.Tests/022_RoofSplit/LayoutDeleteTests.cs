@@ -71,5 +71,37 @@ namespace Program.Tests._022
             CreatedPanelPersistanceSchema.SaveInfo(panel, new SidePanel());
             return panel;
         }
+
+        [Fact]
+        public void Deleting_the_layout_of_a_picked_face_leaves_the_other_faces_layout()
+        {
+            var doc = new Document();
+            var roof = RoofModel.NewGableRoof(doc);
+            RoofModel.LayoutLine(doc, roof, new XYZ(1, 0, 0), new XYZ(1, 4, 3));
+            var back = RoofModel.LayoutLine(doc, roof, new XYZ(2, 8, 0), new XYZ(2, 4, 3));
+            var manager = new RoofSplitManager(RoofModel.Select(doc, roof));
+
+            Assert.True(manager.DeleteLayoutFromSide());
+            Assert.False(manager.DeleteLayoutFromSide());
+
+            Assert.Equal(new[] { back.Id }, RoofModel.LayoutCurves(doc, roof).Select(c => c.Id));
+        }
+
+        [Fact]
+        public void Deleting_the_layout_of_a_panel_removes_the_curves_between_the_two_selected_ones_only()
+        {
+            var doc = new Document();
+            var roof = RoofModel.NewGableRoof(doc);
+            var outside = RoofModel.LayoutLine(doc, roof, new XYZ(0.5, 0, 0), new XYZ(0.5, 4, 3));
+            var first = RoofModel.LayoutLine(doc, roof, new XYZ(1, 0, 0), new XYZ(1, 4, 3));
+            RoofModel.LayoutLine(doc, roof, new XYZ(5, 0, 0), new XYZ(5, 4, 3));
+            var second = RoofModel.LayoutLine(doc, roof, new XYZ(11, 0, 0), new XYZ(11, 4, 3));
+            var manager = new RoofSplitManager(RoofModel.Select(doc, first, second));
+
+            Assert.True(manager.DeleteLayoutFromRegion());
+            Assert.False(manager.DeleteLayoutFromRegion());
+
+            Assert.Equal(new[] { outside.Id, first.Id, second.Id }, RoofModel.LayoutCurves(doc, roof).Select(c => c.Id));
+        }
     }
 }
