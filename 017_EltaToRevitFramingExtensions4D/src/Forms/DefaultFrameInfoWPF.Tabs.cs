@@ -1,7 +1,12 @@
+using System;
 using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Structure;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Vertical;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.AdditionalVerticalBlock;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Connections.L;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Joins;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Connections.T.VM;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
@@ -13,6 +18,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing.BraceGroups.VM;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Classes.Split.StudSplit;
 using EltaTo.Revit.FramingExtensions4D.Classes.Split.StudSplit.ViewModel;
+using EltaTo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 using EltaTo.Wpf.Extensions.ObservableCollections;
 
 namespace EltaTo.Revit.FramingExtensions4D.Forms
@@ -28,8 +34,84 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
             FrameHostType ft, FormShowReason formShowReason, string tabCaption, out SplitStudSettingsVm splitStudSettingsVm)
         {
             Frame = frame;
-            splitStudSettingsVm = new SplitStudSettingsVm(splitSettings, doc, tabCaption);
-            AddTreeTab(tabCaption, splitStudSettingsVm);
+            var vm = new SplitStudSettingsVm(splitSettings, doc, tabCaption);
+            splitStudSettingsVm = vm;
+            AddTreeTab(tabCaption, vm, vm.UpdateFromRuleParameters);
+        }
+
+        /// <summary>
+        /// The window of the settings of a vertical block: one category holding the one tab of
+        /// the block's members, captioned as the caller asks, its types offered by the frame's
+        /// types filter for the material. The tab is handed back so the caller reads the edits
+        /// into the settings when the window closes.
+        /// </summary>
+        public DefaultFrameInfoWPF(AdditionalVerticalBlockSettings settings, TotalFrame frame, Document doc, int mode, MainWindow window,
+            BeamTypesCahce beamCache, FrameHostType ft, StructuralMaterialType mt, string tabCaption,
+            out AdditionalVerticalBlockVm additionalVerticalBlockVm)
+        {
+            Frame = frame;
+            var vm = new AdditionalVerticalBlockVm(settings, frame.CommonWallFrameInfo.Filter, doc, MainWindow.EventAggregator, tabCaption);
+            vm.CreateCustomJoinRuleParameters(beamCache, frame.GetConfigurationType(), mt, false);
+            additionalVerticalBlockVm = vm;
+            AddTreeTab(tabCaption, vm, d => vm.UpdateFromRuleParameters());
+        }
+
+        /// <summary>
+        /// The window of one T join of a frame: one category holding the join's tab, built from
+        /// the join's own configuration, its types offered by the frame's types filter.
+        /// </summary>
+        public DefaultFrameInfoWPF(TJoinInfo tJoinInfo, TotalFrame totalWallFrame, Document doc, int mode, MainWindow window,
+            BeamTypesCahce beamCache, FrameHostType ft)
+        {
+            Frame = totalWallFrame;
+            var vm = new TJoinInfoVm(totalWallFrame.CommonWallFrameInfo.Filter,
+                totalWallFrame.CommonWallFrameInfo.ToolsSettings.EnableFormulasForWoodElements, MainWindow.EventAggregator);
+            vm.CreateRuleParameters(tJoinInfo, doc, totalWallFrame, beamCache, totalWallFrame.GetConfigurationType());
+            AddTreeTab(FramingLocalizationUtils.GetString("globalCaptionTConnection", "T Connection"), vm,
+                d => vm.UpdateFromRuleParameters(tJoinInfo, d), "TConnection");
+        }
+
+        /// <summary>
+        /// The window of one end of a frame: one category holding the end's tab, a V join tab for
+        /// the ends of V joins and an L join tab for every other end, built from the end's own
+        /// connection and limited to the members of the end's profile.
+        /// </summary>
+        public DefaultFrameInfoWPF(EndFrameSegment endSegment, TotalFrame totalWallFrame, Document doc, int mode, MainWindow window,
+            BeamTypesCahce beamCache, FrameHostType ft)
+        {
+            Frame = totalWallFrame;
+            var ct = totalWallFrame.GetConfigurationType();
+            var filter = totalWallFrame.CommonWallFrameInfo.Filter;
+            var extendEnds = totalWallFrame.CommonWallFrameInfo.ToolsSettings.EnableFormulasForWoodElements;
+            if (IsVJoin(endSegment.JoinType))
+            {
+                var vm = new VJoinInfoVm(endSegment.ConnectionConfig, endSegment.JoinType, filter, extendEnds, MainWindow.EventAggregator);
+                vm.CreateRuleParameters(endSegment, doc, totalWallFrame.DefaultFrameInfo, beamCache, ct);
+                AddTreeTab(FramingLocalizationUtils.GetString("globalCaptionVConnectionTree", "V Connection"), vm,
+                    d => vm.UpdateFromRuleParameters(endSegment), "VConnection");
+            }
+            else
+            {
+                var vm = new LJoinInfoVm(endSegment.ConnectionConfig, endSegment.JoinType, filter, extendEnds, MainWindow.EventAggregator);
+                vm.CreateRuleParameters(endSegment, doc, totalWallFrame, beamCache, ct);
+                AddTreeTab(FramingLocalizationUtils.GetString("globalCaptionLConnection", "L Connection"), vm,
+                    d => vm.UpdateFromRuleParameters(), "LConnection");
+            }
+        }
+
+        private static bool IsVJoin(WallJoinType joinType)
+        {
+            switch (joinType)
+            {
+                case WallJoinType.V:
+                case WallJoinType.VI:
+                case WallJoinType.VFE:
+                case WallJoinType.VFI:
+                case WallJoinType.VNone:
+                    return true;
+                default:
+                    return false;
+            }
         }
 
         /// <summary>
@@ -45,7 +127,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
             var vm = new BracingInfoVM(bracingInfo, totalWallFrame.CommonWallFrameInfo.Filter, ct,
                 totalWallFrame.CommonWallFrameInfo.ToolsSettings.EnableFormulasForWoodElements);
             vm.CreateRuleParameters(doc, beamCache, ct);
-            AddTreeTab(FramingLocalizationUtils.GetString("globalCaptionBracing"), vm);
+            AddTreeTab(FramingLocalizationUtils.GetString("globalCaptionBracing"), vm, vm.UpdateFromRuleParameters);
         }
 
         /// <summary>
@@ -61,7 +143,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
             var vm = new BraceGroupSettingsVM(braceGroup.Settings, formShowReason, totalWallFrame.CommonWallFrameInfo.Filter, ct,
                 totalWallFrame.CommonWallFrameInfo.ToolsSettings.EnableFormulasForWoodElements);
             vm.CreateRuleParameters(doc, "", beamCache, ct);
-            AddTreeTab(FramingLocalizationUtils.GetString("globalCaptionBracing"), vm);
+            AddTreeTab(FramingLocalizationUtils.GetString("globalCaptionBracing"), vm, vm.UpdateFromRuleParameters);
         }
 
         /// <summary>
@@ -79,7 +161,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
             VerAdditionalElementInfoVm = new VerAdditionalElementVM(additionalVerticalElementInfo, ct, totalWallFrame.CommonWallFrameInfo.Filter);
             VerAdditionalElementInfoVm.CreateRuleParameters(doc, beamCache, ct, GLOBAL_STATE.GetCurrentStructuralMaterialType(),
                 additionalElementType, MainWindow.EventAggregator, isModify, showSelectStartOffsetElementButton);
-            AddTreeTab(FramingLocalizationUtils.GetString("globalCaptionAdditionalStud"), VerAdditionalElementInfoVm);
+            AddTreeTab(FramingLocalizationUtils.GetString("globalCaptionAdditionalStud"), VerAdditionalElementInfoVm,
+                d => VerAdditionalElementInfoVm.UpdateFromRuleParameters(d));
         }
 
         /// <summary>
@@ -98,13 +181,20 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
                 showReason = formShowReason
             };
             HorAdditionalElementInfoVm.CreateRuleParameters(doc, beamCache, GLOBAL_STATE.GetCurrentStructuralMaterialType());
-            AddTreeTab(FramingLocalizationUtils.GetString("treeHorizontalAdditionalElements"), HorAdditionalElementInfoVm);
+            AddTreeTab(FramingLocalizationUtils.GetString("treeHorizontalAdditionalElements"), HorAdditionalElementInfoVm,
+                HorAdditionalElementInfoVm.UpdateFromRuleParameters);
         }
 
-        private void AddTreeTab(string caption, IRuleParameterExtendedProvider tab)
+        /// <summary>
+        /// Adds a category holding one tab, tagged with the tab's tag unless another is given,
+        /// and keeps how the tab's rows are read back into its settings.
+        /// </summary>
+        private void AddTreeTab(string caption, IRuleParameterExtendedProvider tab, Action<Document> updateFromRuleParameters,
+            string tag = null)
         {
             TreeTabs.Add(new NameIRuleParameterProviderExtended(caption,
-                new ObservableCollectionEx<IRuleParameterExtendedProvider> { tab }, tab.TAG));
+                new ObservableCollectionEx<IRuleParameterExtendedProvider> { tab }, tag ?? tab.TAG));
+            _modelUpdaters.Add(updateFromRuleParameters);
         }
 
         /// <summary>
