@@ -91,6 +91,60 @@ namespace Autodesk.Revit.DB
 
         internal Parameter CopyFor(Element element) => new Parameter(element, Definition, StorageType) { _value = _value, ReadOnly = ReadOnly, UserModifiable = UserModifiable };
 
+        /// <summary>
+        /// Sets the value from text as AsValueString writes it (a length in millimetres, or in
+        /// feet and inches for imperial documents, an angle in degrees, Yes or No); text that
+        /// does not read leaves the value and gives false.
+        /// </summary>
+        public bool SetValueString(string valueString)
+        {
+            string text = valueString?.Trim() ?? string.Empty;
+            switch (StorageType)
+            {
+                case StorageType.String:
+                    return Set(valueString);
+                case StorageType.Integer:
+                    if (Definition.GetDataType() == SpecTypeId.Boolean.YesNo)
+                        return (text == "Yes" || text == "No") && Set(text == "Yes" ? 1 : 0);
+                    return int.TryParse(text, NumberStyles.Integer, CultureInfo.CurrentCulture, out int number) && Set(number);
+                case StorageType.Double:
+                    ForgeTypeId spec = Definition.GetDataType();
+                    if (spec == SpecTypeId.Length && Element?.Document?.DisplayUnitSystem == DisplayUnit.IMPERIAL)
+                        return TryReadFeetAndInches(text, out double feet) && Set(feet);
+                    if (!double.TryParse(text.TrimEnd('°'), NumberStyles.Float, CultureInfo.CurrentCulture, out double value))
+                        return false;
+                    if (spec == SpecTypeId.Angle)
+                        value = UnitUtils.ConvertToInternalUnits(value, UnitTypeId.Degrees);
+                    else if (spec == SpecTypeId.Length)
+                        value = UnitUtils.ConvertToInternalUnits(value, UnitTypeId.Millimeters);
+                    return Set(value);
+                default:
+                    return false;
+            }
+        }
+
+        private static bool TryReadFeetAndInches(string text, out double feet)
+        {
+            feet = 0;
+            bool negative = text.StartsWith("-", StringComparison.Ordinal);
+            string[] parts = text.TrimStart('-').Replace("\"", string.Empty).Split('\'');
+            if (parts.Length > 2 || !double.TryParse(parts[0].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out feet))
+                return false;
+            if (parts.Length == 2)
+            {
+                string inchesText = parts[1].Replace("-", " ").Trim();
+                if (inchesText.Length > 0)
+                {
+                    if (!double.TryParse(inchesText, NumberStyles.Float, CultureInfo.InvariantCulture, out double inches))
+                        return false;
+                    feet += inches / 12;
+                }
+            }
+            if (negative)
+                feet = -feet;
+            return true;
+        }
+
         public bool Set(double value) => Store(StorageType.Double, value);
 
         public bool Set(int value) => Store(StorageType.Integer, value);
