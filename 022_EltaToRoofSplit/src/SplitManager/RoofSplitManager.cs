@@ -13,6 +13,8 @@ using EltaTo.SplitExtentions.Enums;
 using EltaTo.SplitExtentions.Models;
 using EltaTo.SplitExtentions.Persistance.Schemas;
 using EltaTo.SplitExtentions.Providers;
+using EltaTo.SplitExtentions.Utilities;
+using EltaTo.RoofSplit.Forms;
 
 namespace EltaTo.RoofSplit.SplitManager
 {
@@ -22,7 +24,7 @@ namespace EltaTo.RoofSplit.SplitManager
     /// splits; the panels of a face lie between two neighbouring layout curves. Every job reports
     /// whether it changed the model.
     /// </summary>
-    public class RoofSplitManager
+    public partial class RoofSplitManager
     {
         private const double Tolerance = 1.0e-6;
 
@@ -427,6 +429,171 @@ namespace EltaTo.RoofSplit.SplitManager
 
             _doc.Delete(curves);
             return true;
+        }
+
+        /// <summary>
+        /// Lines up the split lines of the roof's other slopes with the selected layout curve:
+        /// SplitsByOne moves, on each other slope whose eave runs alike, the layout curve nearest
+        /// to the selected one to its place along the eave; SplitsByTwo does so for the two
+        /// selected curves of a panel; OneByOne does so for every layout curve of the selected
+        /// curve's slope, one by one. False when nothing moved.
+        /// </summary>
+        public bool AllignSplits(AllignType allignType, LayoutSplitOptions splitOptions)
+        {
+            List<ModelCurve> selected = SelectedLayoutCurves();
+            if (selected.Count == 0 || (allignType == AllignType.SplitsByTwo && selected.Count != 2))
+            {
+                return false;
+            }
+
+            LayoutCurve info = _layoutCurveSchema.GetLayoutCurveInfoFromElement(selected[0]);
+            var roof = info == null ? null : _doc.GetElement(info.HostGuid) as RoofBase;
+            PlanarFace face = roof == null || !(selected[0].GeometryCurve is Line line) ? null : FaceOf(roof, line);
+            if (face == null)
+            {
+                return false;
+            }
+
+            XYZ right = RightOf(face);
+            List<ModelCurve> references = allignType == AllignType.OneByOne ? LayoutCurvesOn(roof, face) : selected;
+            var moved = new HashSet<ElementId>(references.Select(c => c.Id));
+            bool changed = false;
+            foreach (PlanarFace other in TopFaces(roof).Where(f => f != face && Math.Abs(RightOf(f).DotProduct(right)) > 1 - Tolerance))
+            {
+                foreach (ModelCurve reference in references)
+                {
+                    double target = ((Line)reference.GeometryCurve).Origin.DotProduct(right);
+                    ModelCurve nearest = LayoutCurvesOn(roof, other).Where(c => !moved.Contains(c.Id))
+                        .OrderBy(c => Math.Abs(((Line)c.GeometryCurve).Origin.DotProduct(right) - target)).FirstOrDefault();
+                    if (nearest == null)
+                    {
+                        continue;
+                    }
+
+                    moved.Add(nearest.Id);
+                    if (Math.Abs(((Line)nearest.GeometryCurve).Origin.DotProduct(right) - target) < Tolerance)
+                    {
+                        continue;
+                    }
+
+                    ModelCurve aligned = AddLayoutCurve(roof, other, XYZ.Zero, right, target);
+                    if (aligned != null)
+                    {
+                        moved.Add(aligned.Id);
+                        _doc.Delete(nearest.Id);
+                        changed = true;
+                    }
+                }
+            }
+
+            return changed;
+        }
+
+        /// <summary>
+        /// Makes anew the side panels of one picked roof face that has side panels already, by
+        /// its present layout; false when the pick is cancelled or the face has none.
+        /// </summary>
+        public bool ModifyRoofSidePanelsLayout()
+        {
+            return PickRoofFace(out RoofBase roof, out PlanarFace face)
+                   && RoofToPanelsSplit.PanelsOf(_doc, roof, face, BuiltInCategory.OST_Walls).Count > 0
+                   && RoofToPanelsSplit.CreatePanels(_doc, roof, face, BuiltInCategory.OST_Walls, _layoutCurveSchema).Count > 0;
+        }
+
+        /// <summary>
+        /// Makes panels from the layouts: the side panels of one picked face, the roof panels of
+        /// every face of the selected roofs, or (for both) the roof panels of the face that the
+        /// two selected layout curves lie on. False when none was made.
+        /// </summary>
+        public bool CreateRoofFromPanel(CreateForType creationType = CreateForType.Both)
+        {
+            switch (creationType)
+            {
+                case CreateForType.SidePanels:
+                    return CreateRoofPanelsForSide();
+                case CreateForType.RoofPanels:
+                    return CreateAllPanels();
+                case CreateForType.Both:
+                    return SelectedPanel(out RoofBase roof, out PlanarFace face, out Line first, out XYZ across)
+                           && RoofToPanelsSplit.CreatePanels(_doc, roof, face, BuiltInCategory.OST_Roofs, _layoutCurveSchema).Count > 0;
+                default:
+                    return false;
+            }
+        }
+
+        /// <summary>
+        /// Makes anew the side panels of one picked roof face by its layout.
+        /// </summary>
+        public bool CreateRoofPanelsForSide()
+        {
+            return PickRoofFace(out RoofBase roof, out PlanarFace face)
+                   && RoofToPanelsSplit.CreatePanels(_doc, roof, face, BuiltInCategory.OST_Walls, _layoutCurveSchema).Count > 0;
+        }
+
+        /// <summary>
+        /// Makes anew the roof panels of every face of the selected roofs by their layouts.
+        /// </summary>
+        public bool CreateAllPanels()
+        {
+            bool changed = false;
+            foreach (RoofBase roof in SelectedRoofs())
+            {
+                foreach (PlanarFace face in TopFaces(roof))
+                {
+                    changed |= RoofToPanelsSplit.CreatePanels(_doc, roof, face, BuiltInCategory.OST_Roofs, _layoutCurveSchema).Count > 0;
+                }
+            }
+
+            return changed;
+        }
+
+        /// <summary>
+        /// Splits the selected panel once at the start offset of the panel settings, as
+        /// SplitPanelBySelected; the settings are asked for first when the form is to be shown,
+        /// and nothing is split when it is cancelled.
+        /// </summary>
+        public bool SplitPanelByFirstToSecondWithOffset(bool showOffsetSettingForm, LayoutSplitOptions splitOptions)
+        {
+            return (!showOffsetSettingForm || OpenSplitPanelSettings()) && SplitPanelBySelected(splitOptions);
+        }
+
+        /// <summary>
+        /// Shows the panel split settings (spacing and the start and end offsets) and saves them
+        /// when they are accepted.
+        /// </summary>
+        public bool OpenSplitPanelSettings()
+        {
+            return OpenSettings(false);
+        }
+
+        /// <summary>
+        /// Shows the roof split settings (the spacing of the layout's split lines) and saves them
+        /// when they are accepted.
+        /// </summary>
+        public bool OpenSplitRoofSettings()
+        {
+            return OpenSettings(true);
+        }
+
+        private static bool OpenSettings(bool roof)
+        {
+            SplitPanelSettings settings = SplitPanelSettings.Open();
+            var window = new WindowSplitSettings(settings, roof);
+            if (window.ShowDialog() != true)
+            {
+                return false;
+            }
+
+            settings.Save();
+            return true;
+        }
+
+        private List<ModelCurve> LayoutCurvesOn(RoofBase roof, PlanarFace face)
+        {
+            var filter = new LayotCurveInfoFilter(_layoutCurveSchema, roof.UniqueId);
+            return new FilteredElementCollector(_doc).OfClass(typeof(ModelCurve)).ToElements()
+                .Where(filter.Belongs).OfType<ModelCurve>()
+                .Where(c => c.GeometryCurve is Line line && FaceOf(roof, line) == face).ToList();
         }
 
         private bool HasLayout(RoofBase roof)

@@ -117,6 +117,14 @@ namespace Autodesk.Revit.DB
             return deleted;
         }
 
+        /// <summary>Removes the schema's entities from every element of the document; the schema stays known to the session.</summary>
+        public void EraseSchemaAndAllEntities(ExtensibleStorage.Schema schema)
+        {
+            foreach (Element element in AllElements)
+                element.EraseEntities(schema.GUID);
+            IsModified = true;
+        }
+
         /// <summary>The space whose box holds the point (spaces have no boundaries here).</summary>
         public Mechanical.Space GetSpaceAtPoint(XYZ point) => SpatialAt<Mechanical.Space>(point);
 

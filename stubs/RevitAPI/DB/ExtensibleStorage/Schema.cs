@@ -41,6 +41,8 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
 
         public static Schema Lookup(Guid guid) => Registered.TryGetValue(guid, out Schema schema) ? schema : null;
 
+        public static IList<Schema> ListSchemas() => Registered.Values.ToList();
+
         public Field GetField(string fieldName) => _fields.FirstOrDefault(f => f.FieldName == fieldName);
 
         public IList<Field> ListFields() => _fields.ToList();
