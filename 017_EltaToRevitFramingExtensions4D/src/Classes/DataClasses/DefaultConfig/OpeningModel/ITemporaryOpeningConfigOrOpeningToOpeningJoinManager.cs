@@ -1,5 +1,4 @@
 using System.Windows;
-using Autodesk.Revit.DB.Structure;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel
 {
@@ -11,9 +10,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Ope
     {
         void btSave_Click(object sender, RoutedEventArgs e);
 
-        /// <summary>
-        /// Makes the configuration list again for the material chosen.
-        /// </summary>
-        void RefreshControls(StructuralMaterialType mt);
+        void RefreshControls(Autodesk.Revit.DB.Structure.StructuralMaterialType mt);
     }
 }
