@@ -8,7 +8,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update
     /// end meets another member. A slope is the signed angle, in radians, between a square cut of
     /// the member and a cut along the other member's line.
     /// </summary>
-    public static class BlockingUpdater
+    public static partial class BlockingUpdater
     {
         /// <summary>
         /// The slope of the cut at the start of a member that meets the other member, measured on
