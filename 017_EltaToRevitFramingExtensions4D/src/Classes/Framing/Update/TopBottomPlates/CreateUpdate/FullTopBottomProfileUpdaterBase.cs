@@ -142,6 +142,41 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlate
             }
         }
 
+        /// <summary>
+        /// A segment that ends the profile at the wall's left (right) side, where asked for that
+        /// side, is lengthened there over the flange of the member it ends on.
+        /// </summary>
+        public static void AddWallSideOffsetsIfNeeded(ProfileSegment segment, Curve insertCurve, XYZ leftToRight, bool atLeft, bool atRight)
+        {
+            if (segment == null || insertCurve == null || leftToRight == null)
+            {
+                return;
+            }
+
+            bool startIsLeft = (insertCurve.GetEndPoint(1) - insertCurve.GetEndPoint(0)).DotProduct(leftToRight) >= 0;
+            if (atLeft && segment.IsEndLeft)
+            {
+                LengthenOverFlange(segment, startIsLeft);
+            }
+
+            if (atRight && segment.IsEndRight)
+            {
+                LengthenOverFlange(segment, !startIsLeft);
+            }
+        }
+
+        private static void LengthenOverFlange(ProfileSegment segment, bool atStart)
+        {
+            if (atStart)
+            {
+                segment.LengthenAnalyticalLines0 += segment.StartFlange;
+            }
+            else
+            {
+                segment.LengthenAnalyticalLines1 += segment.EndFlange;
+            }
+        }
+
         private static double GetGap(FramingBeam framingBeam, string key)
         {
             if (!framingBeam.HasSetting(key))
