@@ -17,6 +17,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses
         Reilling,
         StandardDoor,
         CONTENT_HOST,
-        FromFramingFramework
+        FromFramingFramework,
+        INSIDE_FRAME
     }
 }

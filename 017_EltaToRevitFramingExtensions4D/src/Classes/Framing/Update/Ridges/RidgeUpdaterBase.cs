@@ -161,7 +161,7 @@ public partial class RidgeUpdaterBase
                                 // For inside frames the segment is projected onto the parent
                                 // host's location line; a point on a host end picks the opposite
                                 // end index from the fallback rule below.
-                                if (GLOBAL_STATE.FRAME_HOST_TYPE == TYPE.INSIDE_FRAME)
+                                if (GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostType.INSIDE_FRAME)
                                 {
                                     var p11 = tp.ProfileCurve.GetStartPoint();
                                     var p22 = tp.ProfileCurve.GetEndPoint();
