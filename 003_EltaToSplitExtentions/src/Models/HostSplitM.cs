@@ -48,5 +48,13 @@ namespace EltaTo.SplitExtentions.Models
 
             return new HostSplitM(new HostM(roof, faceInfo, transformForLinkedCase));
         }
+
+        /// <summary>
+        /// The roof taken as a whole, with no face picked on it; null without a roof.
+        /// </summary>
+        public static HostSplitM Create(RoofBase roof, Transform transformForLinkedCase)
+        {
+            return roof == null ? null : new HostSplitM(new HostM(roof, null, transformForLinkedCase));
+        }
     }
 }

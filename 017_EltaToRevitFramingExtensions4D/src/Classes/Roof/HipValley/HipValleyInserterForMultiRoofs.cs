@@ -1,7 +1,4 @@
 using EltaTo.BimCore.Models;
-using EltaTo.BimCore.Services.RevitUToGeometryAnalyzer;
-using EltaTo.BimCore.Services.Units;
-using EltaTo.CollectionExtentions;
 using EltaTo.Common.ValueProviders.Interfaces;
 using EltaTo.ElementExtentions;
 using EltaTo.ElementUtils;
@@ -304,7 +301,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Roof.HipValley
             try
             {
                 var structuralFilter =
-                    new EltaTo.ElementUtils.SelectionFilter.ElementCategoryFilter(BuiltInCategory.OST_StructuralFraming, null, false);
+                    new EltaTo.ElementUtils.SelectionFilter.ElementCategoryFilter(BuiltInCategory.OST_StructuralFraming, (ISelectionFilter)null, false);
 
                 var filterHip = new PredicatesSelectionFilter(
                     x => structuralFilter.AllowElement(x) &&
@@ -359,7 +356,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Roof.HipValley
             try
             {
                 var structuralFilter =
-                    new EltaTo.ElementUtils.SelectionFilter.ElementCategoryFilter(BuiltInCategory.OST_StructuralFraming, null, false);
+                    new EltaTo.ElementUtils.SelectionFilter.ElementCategoryFilter(BuiltInCategory.OST_StructuralFraming, (ISelectionFilter)null, false);
 
                 var filterHip = new PredicatesSelectionFilter(
                     x => structuralFilter.AllowElement(x) &&
