@@ -5,7 +5,13 @@ using Autodesk.Revit.DB;
 using EltaTo.ElementUtils;
 using EltaTo.GeometryAnalyzer.Analyzers;
 using EltaTo.GeometryAnalyzer.HostModel;
+using EltaTo.ElementExtentions;
+using EltaTo.GeometryAnalyzer.Models;
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.HipValley;
+using EltaTo.SplitExtentions.Models;
+using EltaTo.SplitExtentions.Selection.RoofsProviders;
+using EltaTo.SplitExtentions.Utilities;
+using Autodesk.Revit.UI;
 using Xunit;
 
 namespace Program.Tests._017
@@ -22,6 +28,13 @@ namespace Program.Tests._017
             var analyzer = new RoofAnalyzer(new HostM(roof, null, null));
             analyzer.AnalyzeLayerFacesForBeamTypes();
             return analyzer;
+        }
+
+        private RoofBase Roof(params PlanarFace[] faces)
+        {
+            var roof = new RoofBase(doc) { Category = Category.GetCategory(doc, BuiltInCategory.OST_Roofs) };
+            roof.Geometry = new GeometryElement(new GeometryObject[] { new Solid(faces, null, 1) });
+            return roof;
         }
 
         private static PlanarFace Face(params XYZ[] corners)
@@ -76,6 +89,43 @@ namespace Program.Tests._017
             new HipValleyParamsProvider().Provide(analyzer).ForEach(x => x.P.ParameterProvider.SetValue(member, x.Value));
 
             Assert.Equal("R-2", sortMark.AsString());
+        }
+
+        [Fact]
+        public void A_roof_taken_with_the_face_picked_on_the_roof_it_meets_finds_the_hip_between_them_and_nothing_without_a_shared_edge()
+        {
+            var top = new XYZ(4, 4, 2);
+            var roofA = Roof(Face(XYZ.Zero, new XYZ(4, 0, 0), top));
+            var roofB = Roof(Face(XYZ.Zero, top, new XYZ(0, 4, 0)));
+            var far = Roof(Face(new XYZ(20, 0, 0), new XYZ(24, 0, 0), new XYZ(24, 4, 2)));
+            var provider = new ConnectedRoofsAnalyzerProvider(new DocumentContainer());
+            HostSplitM With(RoofBase roof, RoofBase other) =>
+                HostSplitM.Create(new DocumentContainer(), roof, new FaceInfo(other.Geometry.OfType<Solid>().Single().Faces.Cast<Face>().Single(), other, null),
+                    null, null, null, LayerType.Top, hostCanBeSplit: false);
+
+            var analyzer = provider.Provide(With(roofA, roofB));
+
+            Assert.Equal(RoofBeamType.Hip, analyzer.RoofEdgeBeams.Single().RoofbeamType);
+            Assert.Same(roofA, analyzer.HostModel.HostElement);
+            Assert.Null(provider.Provide(With(roofA, far)));
+        }
+
+        [Fact]
+        public void Roofs_selected_in_the_model_are_read_whole_one_analyzer_a_roof()
+        {
+            var gable = Roof(Face(new XYZ(0, 0, 0), new XYZ(12, 0, 0), new XYZ(12, 4, 3), new XYZ(0, 4, 3)),
+                Face(new XYZ(12, 8, 0), new XYZ(0, 8, 0), new XYZ(0, 4, 3), new XYZ(12, 4, 3)));
+            var shed = Roof(Face(new XYZ(20, 0, 0), new XYZ(24, 0, 0), new XYZ(24, 4, 2)));
+            var uiApp = new UIApplication(doc.Application) { ActiveUIDocument = new UIDocument(doc) };
+            uiApp.ActiveUIDocument.Selection.SetElementIds(new[] { gable.Id, shed.Id, new FamilyInstance(doc).Id });
+
+            var analyzers = HostSplitMUtils.GetRoofAnalyzerOrPromptToSelectIncludindLinked(uiApp, true);
+            analyzers.ForEach(x => x.AnalyzeLayerFacesForBeamTypes());
+
+            Assert.Equal(new[] { gable.UniqueId, shed.UniqueId }, analyzers.Select(x => x.HostModel.Guid));
+            Assert.All(analyzers, x => Assert.Null(((HostSplitM)x.SelectedHostInUiWhichLeadedToFormingThisObject.Single()).HostModel.SelectedFace));
+            Assert.Equal(RoofBeamType.Ridge, analyzers[0].RoofEdgeBeams.Single().RoofbeamType);
+            Assert.Empty(analyzers[1].RoofEdgeBeams);
         }
     }
 }
