@@ -21,5 +21,13 @@ namespace EltaTo.ElementUtils
         {
             return InstanceVoidCutUtils.GetCuttingVoidInstances(e).Select(id => e.Document.GetElement(id)).Where(x => x != null).ToList();
         }
+
+        /// <summary>
+        /// The solid encloses some volume.
+        /// </summary>
+        public static bool IsNonEmpty(this Solid solid)
+        {
+            return solid != null && solid.Volume > 1e-9;
+        }
     }
 }

@@ -1,8 +1,11 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 using EltaTo.CompoundStructureExtensions.Utilities;
 using EltaTo.ElementUtils.PartUtilities;
+using EltaTo.GeometryAnalyzer.ValueObjects;
+using EltaTo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.PartAndFrame;
 using Xunit;
 using static Program.Tests._017.Walls;
 
@@ -66,6 +69,28 @@ namespace Program.Tests._017
             wall.ResetPartsToOriginal();
             Assert.Empty(wall.GetAllParts());
             Assert.Equal(3, wall.CreateParts().Count);
+        }
+
+        private FamilyInstance Beam(XYZ start, XYZ end) =>
+            new FamilyInstance(doc) { Location = new LocationCurve(Line.CreateBound(start, end)) };
+
+        [Fact]
+        public void Members_within_the_depth_swept_from_the_part_outline_are_under_it_and_others_not()
+        {
+            var corners = new[] { XYZ.Zero, new XYZ(4, 0, 0), new XYZ(4, 4, 0), new XYZ(0, 4, 0) };
+            var part = new PartAnalysisInfo
+            {
+                ProfileModel = new ProfileByVectors { ContourLoop = corners.Select((p, i) => (Curve)Line.CreateBound(p, corners[(i + 1) % 4])).ToList() }
+            };
+            var under = Beam(new XYZ(1, 1, -0.5), new XYZ(3, 1, -0.5));
+            var belowTheDepth = Beam(new XYZ(1, 1, -2), new XYZ(3, 1, -2));
+            var aside = Beam(new XYZ(6, 1, -0.5), new XYZ(9, 1, -0.5));
+
+            var found = UnderPartBeamsLookup.ForPartInfo(part).SetExtrusionData(XYZ.BasisZ, 1)
+                .FindUnderPartBeams(new List<FamilyInstance> { under, belowTheDepth, aside });
+
+            Assert.Equal(new[] { under }, found);
+            Assert.Throws<ArgumentNullException>(() => UnderPartBeamsLookup.ForPartInfo(null));
         }
     }
 }
