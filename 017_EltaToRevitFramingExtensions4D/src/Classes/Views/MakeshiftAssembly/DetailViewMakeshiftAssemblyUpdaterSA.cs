@@ -81,7 +81,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly
                     }
 
                     item.SetViewByConfig(view, config, assemblyData, false, true, "", true, false);
-                    view.Name = GetViewName(config.DetailViewNameSettings, item, assembly, assemblyData.MainElement);
+                    item.SetViewName(view, GetViewName(config.DetailViewNameSettings, item, assembly, assemblyData.MainElement), "", true);
                     AssemblyInfo.Persist(view, host.UniqueId, HostFieldName);
                     views.Add(view);
                 }
