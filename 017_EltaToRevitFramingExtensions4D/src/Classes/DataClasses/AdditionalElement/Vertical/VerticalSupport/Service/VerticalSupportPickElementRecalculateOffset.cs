@@ -3,7 +3,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement
     /// <summary>
     /// Lets the user pick a frame member and gives the offset of a vertical support stud from it.
     /// </summary>
-    public class VerticalSupportPickElementRecalculateOffset
+    public partial class VerticalSupportPickElementRecalculateOffset
     {
     }
 }
