@@ -1,0 +1,86 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using EltaTo.Revit.Extentions.UValue;
+using EltaTo.Revit.FramingExtensions4D.Forms;
+using EltaTo.Utilities.AppDomainUtils;
+using Program.Tests._019;
+using Xunit;
+
+namespace Program.Tests._017
+{
+    /// <summary>Types of structural framing changed in the list of the category's types.</summary>
+    [Collection(AppDomainSettingsCollection.Name)]
+    public class ModifyStructuralTypesTests : IDisposable
+    {
+        private readonly string product = "ProgramTests" + Guid.NewGuid().ToString("N");
+        private readonly string appData = Path.Combine(Path.GetTempPath(), "ProgramTests" + Guid.NewGuid().ToString("N"));
+        private readonly string configHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+        private readonly Document doc = new Document();
+
+        public ModifyStructuralTypesTests()
+        {
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", appData);
+            ConfigAppDomain.SetValue("ApplicationData_ProductG51", product);
+            ConfigAppDomain.SetValue("ApplicationData_SubProductG51", "Sub");
+        }
+
+        public void Dispose()
+        {
+            ConfigAppDomain.SetValue("ApplicationData_ProductG51", null);
+            ConfigAppDomain.SetValue("ApplicationData_SubProductG51", null);
+            foreach (string folder in new[] { appData, appData + "\\" + product, Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), product) })
+            {
+                if (Directory.Exists(folder))
+                {
+                    Directory.Delete(folder, true);
+                }
+            }
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configHome);
+        }
+
+        private FamilySymbol Type(string name, BuiltInCategory category, string comments)
+        {
+            var type = new FamilySymbol(doc)
+            {
+                Name = name,
+                Family = new Family(doc) { Name = "F" + name },
+                Category = doc.Settings.Categories.get_Item(category)
+            };
+            type.AddParameter(new InternalDefinition("Comments", SpecTypeId.String.Text), StorageType.String).Set(comments);
+            return type;
+        }
+
+        [Fact]
+        public void A_value_changed_in_the_list_of_framing_types_is_written_into_the_type_on_OK_and_other_categories_are_not_listed()
+        {
+            var beam = Type("B1", BuiltInCategory.OST_StructuralFraming, "old");
+            var connection = Type("C1", BuiltInCategory.OST_StructConnections, "kept");
+            var uiApp = new UIApplication(doc.Application) { ActiveUIDocument = new UIDocument(doc) };
+            int listed = -1;
+            var timer = new Timer { Interval = 20 };
+            timer.Tick += (sender, e) =>
+            {
+                var form = Application.OpenForms.OfType<ModifyForm>().FirstOrDefault();
+                if (form == null)
+                    return;
+                timer.Stop();
+                var grid = form.Controls.OfType<DataGridView>().Single();
+                listed = grid.Rows.Count;
+                grid.Rows[0].Cells["Comments"].Value = "new";
+                form.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+            };
+            timer.Start();
+
+            var result = ModifyStructuralFramingsForm.ModifyStructuralFramingTypes(uiApp);
+
+            Assert.Equal(Result.Succeeded, result);
+            Assert.Equal(1, listed);
+            Assert.Equal("new", beam.LookupParameter("Comments").AsString());
+            Assert.Equal("kept", connection.LookupParameter("Comments").AsString());
+        }
+    }
+}
