@@ -82,5 +82,34 @@ namespace Program.Tests._017
             Assert.Equal("new", beam.LookupParameter("Comments").AsString());
             Assert.Equal("kept", connection.LookupParameter("Comments").AsString());
         }
+
+        [Fact]
+        public void Without_types_of_the_category_the_list_does_not_open_the_user_is_told_and_the_command_is_cancelled()
+        {
+            Type("B1", BuiltInCategory.OST_StructuralFraming, "old");
+            var uiApp = new UIApplication(doc.Application) { ActiveUIDocument = new UIDocument(doc) };
+            bool listOpened = false, told = false;
+            var timer = new Timer { Interval = 20 };
+            timer.Tick += (sender, e) =>
+            {
+                foreach (var form in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    listOpened |= form is ModifyForm;
+                    told |= form.GetType().Name.Contains("MessageBox");
+                    if (form is ModifyForm || form.GetType().Name.Contains("MessageBox"))
+                    {
+                        timer.Stop();
+                        form.Close();
+                    }
+                }
+            };
+            timer.Start();
+
+            var result = ModifyStructuralConnectionsForm.ModifyStructuralConnectionTypes(uiApp);
+
+            Assert.Equal(Result.Cancelled, result);
+            Assert.False(listOpened);
+            Assert.True(told);
+        }
     }
 }
