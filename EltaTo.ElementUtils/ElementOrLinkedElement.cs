@@ -39,5 +39,18 @@ namespace EltaTo.ElementUtils
         {
             return LinkedInstance != null;
         }
+
+        /// <summary>
+        /// The loaded links of the document by the path of the linked document (the document id
+        /// that elements of linked files are recorded with); the first instance of a file that
+        /// is linked more than once.
+        /// </summary>
+        public static System.Collections.Generic.Dictionary<string, RevitLinkInstance> GetRevitLinkedDocuments(Document doc)
+        {
+            return new FilteredElementCollector(doc).OfClass(typeof(RevitLinkInstance)).Cast<RevitLinkInstance>()
+                .Where(link => link.GetLinkDocument() != null)
+                .GroupBy(link => link.GetLinkDocument().PathName)
+                .ToDictionary(g => g.Key, g => g.First());
+        }
     }
 }

@@ -6,6 +6,14 @@ namespace EltaTo.ElementUtils
     public static class ParameterValueExtensions
     {
         /// <summary>
+        /// Writes a yes/no value (1 or 0) into the parameter; false when it is missing or read-only.
+        /// </summary>
+        public static bool SetParameterValue(this Parameter parameter, bool value)
+        {
+            return ParameterUtilsAc.SetParameterValue(parameter, value);
+        }
+
+        /// <summary>
         /// Writes a yes/no value (1 or 0) into the element's built-in parameter; false when the
         /// element has no such parameter or it is read-only.
         /// </summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using EltaTo.Common.Logger;
 using EltaTo.Common.ValueProviders.Implementations;
 using EltaTo.CommonControls.Filtering.Implementations.Persistance;
 using EltaTo.ElementUtils;

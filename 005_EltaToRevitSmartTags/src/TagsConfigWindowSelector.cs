@@ -1,4 +1,3 @@
-using EltaTo.CommonControls.UI.Base;
 using EltaTo.CommonControls.UI.RepositoriesUI.RepositoryManager.Views;
 using EltaTo.Common;
 using EltaTo.Common.UI;

@@ -29,6 +29,33 @@ namespace EltaTo.Geometry
         }
 
         /// <summary>
+        /// The part of the vector that lies along the plane (the vector less its part along the
+        /// normal).
+        /// </summary>
+        public static XYZ Project(this Plane p, XYZ vector)
+        {
+            XYZ normal = p.Normal.Normalize();
+            return vector - normal * normal.DotProduct(vector);
+        }
+
+        /// <summary>
+        /// The line projected onto the plane, between its projected end points when bound, else
+        /// unbound through the first of them along the projected direction; null when it projects
+        /// onto one point.
+        /// </summary>
+        public static Line Project(this Plane p, Line line, bool bound)
+        {
+            XYZ start = ProjectionUtils.ProjectOnPlane(p, line.GetEndPoint(0));
+            XYZ end = ProjectionUtils.ProjectOnPlane(p, line.GetEndPoint(1));
+            if (start.IsAlmostEqualTo(end))
+            {
+                return null;
+            }
+
+            return bound ? Line.CreateBound(start, end) : Line.CreateUnbound(start, (end - start).Normalize());
+        }
+
+        /// <summary>
         /// The vector lies along the plane (its part along the normal is under 1e-6 of its
         /// length); a zero or null vector lies along none.
         /// </summary>

@@ -5,7 +5,6 @@ using System.Linq;
 
 using Ac.Mui;
 
-using EltaTo.Common.Helpers;
 using EltaTo.ElementUtils;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Factories.Helpers;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.DTOs;

@@ -1,11 +1,9 @@
 using EltaTo.CollectionExtensions;
 using EltaTo.Common.Excecutors.Implementations;
-using EltaTo.Repository.Interfaces;
 using EltaTo.Revit.FramingDimensioning.DataAccess.ConfigurationRepositories;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.BaseUI;
 using EltaTo.Revit.SmartTags.BusinessLogic.Model.Rule;
-using EltaTo.Revit.SmartTags.ExecutionTagging.Extentions;
 using GongSolutions.Wpf.DragDrop;
 using GongSolutions.Wpf.DragDrop.Utilities;
 using Prism.Events;

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Prism.Events;
 using GongSolutions.Wpf.DragDrop;
-using EltaTo.Common.Logging;
 using EltaTo.Common.UI;
 using EltaTo.CommonControls.UI.TreeConfiguration;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;

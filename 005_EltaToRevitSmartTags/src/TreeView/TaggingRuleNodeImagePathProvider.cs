@@ -1,4 +1,3 @@
-using EltaTo.Common.Extensions;
 using EltaTo.Common.ValueProviders.Interfaces;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
 using Autodesk.Revit.DB;

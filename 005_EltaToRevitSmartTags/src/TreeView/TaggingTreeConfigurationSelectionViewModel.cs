@@ -3,20 +3,14 @@ using EltaTo.Common.Excecutors.Implementations;
 using EltaTo.CommonControls.UI.GetValueViews;
 using EltaTo.CommonControls.UI.TreeConfiguration;
 using EltaTo.CommonControls.UI.TreeConfiguration.Classes.Interfaces;
-using EltaTo.CommonControls.UI.TreeConfiguration.TreeConfigEventArgs;
 using EltaTo.Common.UI.ViewInitialization;
 using EltaTo.Common.UI.ViewInitialization.ViewInitiliazers;
 using EltaTo.Revit.FramingDimensioning.DataAccess.ConfigurationRepositories;
-using EltaTo.Revit.FramingDimensioning.Plugin.Entities;
-using EltaTo.Revit.FramingDimensioning.Plugin.Finders.Implementations;
 using EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Base;
 using EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.MessageViewModels;
 using EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewModels.TreeViewModels;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.BaseUI;
 using EltaTo.Revit.SmartTags.BusinessLogic.Model.Rule;
-using EltaTo.Revit.SmartTags.ExecutionTagging;
-using EltaTo.Revit.SmartTags.ExecutionTagging.Extentions;
-using EltaTo.Wpf.Extensions.Extentions;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Electrical;
 using Autodesk.Revit.DB.Mechanical;
@@ -31,7 +25,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags;
 using Ac.Mui;
-using EltaTo.Revit.SmartTags.BusinessLogic.Entities;
 
 namespace EltaTo.Revit.SmartTags.TreeView
 {

@@ -1,4 +1,3 @@
-using EltaTo.CommonControls.UI.ListBox;
 using EltaTo.CommonControls.UI.TreeConfiguration.Classes;
 using EltaTo.CommonControls.UI.TreeConfiguration.Classes.Interfaces;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
@@ -19,21 +18,11 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using EltaTo.Common.ValueProviders.Interfaces;
 using EltaTo.Revit.FramingExtensions4D.Classes;
-using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags.Extensions;
-using EltaTo.Revit.SmartTags.BusinessLogic.Helpers;
 using EltaTo.Common.Filtering.Interfaces;
-using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags.Serialization;
 using System.Collections.Specialized;
-using EltaTo.Common.Validators;
 using EltaTo.ElementUtils;
 using EltaTo.CollectionExtensions;
-using EltaTo.Revit.FramingExtensions4D.Classes.DimensioningTags;
-using EltaTo.Revit.SmartTags.BusinessLogic.Helpers.Services.Tagging;
-using EltaTo.Revit.SmartTags.BusinessLogic.Model.Enums;
-using EltaTo.Revit.SmartTags.BusinessLogic.Helpers.Services;
-using EltaTo.Wpf.Extensions.Patterns;
 using System.Windows.Threading;
-using EltaTo.Revit.FramingDimensioning.Components.Text.TextOptions.Model;
 
 namespace EltaTo.Revit.SmartTags.TreeView
 {

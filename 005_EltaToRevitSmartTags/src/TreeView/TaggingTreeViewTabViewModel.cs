@@ -1,7 +1,6 @@
 using EltaTo.CommonControls.UI.TreeConfiguration.Classes.Interfaces;
 using EltaTo.Revit.FramingExtensions4D.Classes;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags;
-using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags.Extensions;
 using EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Base;
 using EltaTo.Wpf.Extensions.Base;
 using EltaTo.Wpf.Extensions.EventsHandlers.WeakAction;
@@ -9,8 +8,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Input;
 using System.Windows.Threading;
-using EltaTo.Revit.FramingDimensioning.Components.Text.TextOptions.Model;
-using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags.Serialization;
 
 namespace EltaTo.Revit.SmartTags.TreeView
 {

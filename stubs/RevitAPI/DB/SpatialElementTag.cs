@@ -10,7 +10,7 @@ namespace Autodesk.Revit.DB
 
         public XYZ TagHeadPosition { get; set; } = XYZ.Zero;
 
-        public TagOrientation TagOrientation { get; set; } = TagOrientation.Horizontal;
+        public SpatialElementTagOrientation TagOrientation { get; set; } = SpatialElementTagOrientation.Horizontal;
 
         public bool HasLeader { get; set; }
     }

@@ -14,6 +14,15 @@ namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule
         }
 
         /// <summary>
+        /// Group 1 holds the point and face based details, group 7 the point and face based
+        /// utilities.
+        /// </summary>
+        public static bool IsPointFaceBasedRule(this IRuleTaggingMeasure rule)
+        {
+            return rule.GroupId == 1 || rule.GroupId == 7;
+        }
+
+        /// <summary>
         /// Whether the rule's category is that of columns, structural or architectural.
         /// </summary>
         public static bool IsColumnCategory(this IRuleTaggingMeasure rule)
