@@ -99,7 +99,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlate
         /// This always returns the fixed distance 0.328, and both the frame and the flag are
         /// ignored.
         /// </summary>
-        public static double GetCutOnEndsSearchDistance(this TotalFrame frame, bool takeRealSizeNotRecalculated = false)
+        public static double GetCutOnEndsSearchDistance(TotalFrame frame, bool takeRealSizeNotRecalculated = false)
         {
             return 0.328;
         }
