@@ -3,232 +3,229 @@ using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 using EltaTo.ElementUtils;
-using EltaTo.Geometry;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
+using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
+using EltaTo.Revit.FramingExtensions4D.Classes.Services.GetFrameElement;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Frame;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing.BraceGroups
 {
     /// <summary>
-    /// Lays a brace group between its two boundary members: nodes along the members at the
-    /// group's spacing, a diagonal across each bay running from one member to the other in turn
-    /// (zig-zag), and with bridging nogging a horizontal across the members at the nodes.
+    /// A group of diagonal braces between two members of a frame (two studs, the members beside a
+    /// header): the braces run from one member to the other and back, one spacing up each time,
+    /// over the height both members share less the group's start and end offsets; bridging
+    /// noggings run across at each step where the group asks for them.
     /// </summary>
     public class BraceGroupUpdater
     {
-        private const double Tolerance = 1e-6;
-
         private readonly TotalFrame _frame;
         private readonly FramingHost _frameHost;
         private readonly FamilySymbol _commonVerticalType;
-        private readonly bool _regenerate;
+        private readonly bool _cutStuds;
 
-        public BraceGroupUpdater(TotalFrame frame, FramingHost frameHost, FamilySymbol commonVerticalType, bool regenerate)
+        public BraceGroupUpdater(TotalFrame frame, FramingHost frameHost, FamilySymbol commonVerticalType, bool cutStuds)
         {
             _frame = frame;
             _frameHost = frameHost;
             _commonVerticalType = commonVerticalType;
-            _regenerate = regenerate;
+            _cutStuds = cutStuds;
         }
 
         /// <summary>
-        /// The opening the group's members belong to, when the group is laid for one.
+        /// The opening the group's members belong to, when a header lays them.
         /// </summary>
-        public string OpeningUid { get; set; }
+        public string OpeningUid { get; set; } = string.Empty;
 
         /// <summary>
-        /// A group of the settings (a copy of them when asked, so the group's own changes stay its
-        /// own) between the boundary, with its members worked out; no members when the boundary
-        /// members do not face each other.
+        /// The group the boundary needs with the settings (a copy of them when asked): its items
+        /// worked out, no members laid yet.
         /// </summary>
         public static BraceGroup GetNeededBraceGroup(BraceGroupBoundary boundary, TotalFrame frame, FramingHost frameHost,
             BraceGroupSettings settings, bool copySettings)
         {
             var group = new BraceGroup(copySettings ? settings.CloneXML() : settings, boundary);
-            group.Items = CalculateItems(group);
+            group.Items = CalculateItems(group, frame);
             return group;
         }
 
         /// <summary>
-        /// Lays the group again between its boundary members as they now stand, of the types of
-        /// its settings.
+        /// The group's items worked out again from its boundary and settings (members of items no
+        /// longer needed are deleted) and its members laid with the group's types.
         /// </summary>
         public void UpdateBraceGroup(BraceGroup group)
         {
-            var doc = _frameHost.Document;
-            group.Boundary.Refresh(doc, _frame.CommonWallFrameInfo.FrameV);
-            group.RemoveAllBeams(doc);
-            group.Items = CalculateItems(group);
+            Document doc = _frameHost.Document;
+            double layerWidth = _frame.GetCurrentLayerWidth();
+            var needed = CalculateItems(group, _frame);
+            for (int i = 0; i < group.Items.Count; i++)
+            {
+                if (i < needed.Count && group.Items[i].IsHorizontal == needed[i].IsHorizontal)
+                {
+                    needed[i].ProfileCurve.FramingBeamsMngr = group.Items[i].ProfileCurve.FramingBeamsMngr;
+                }
+                else
+                {
+                    group.Items[i].RemoveAllBeams(doc);
+                }
+            }
 
-            double width = _frame.GetCurrentLayerWidth();
-            var verticalType = group.Settings.GetFramingSymbol(doc, width) ?? _commonVerticalType;
-            var horizontalType = group.Settings.AddBridgingNogging ? group.Settings.HorizontalType?.GetFramingSymbol(doc, width) : null;
-            CreateUpdate(group, verticalType, horizontalType);
-            CutBraceGroup(group);
+            group.Items = needed;
+            FamilySymbol horizontal = group.Settings.AddBridgingNogging ? group.Settings.HorizontalType?.GetFramingSymbol(doc, layerWidth) : null;
+            CreateUpdate(group, group.Settings.GetFramingSymbol(doc, layerWidth), horizontal);
         }
 
         /// <summary>
-        /// Places a member for each item: the diagonals of the vertical type, the horizontals of
-        /// the horizontal type (none without it). The members the items had are removed first.
+        /// Lays each item's member: the diagonal type for braces (the frame's common stud type when
+        /// none is given), the horizontal type for bridging; an item already laid is moved.
         /// </summary>
         public void CreateUpdate(BraceGroup group, FamilySymbol verticalType, FamilySymbol horizontalType)
         {
-            var doc = _frameHost.Document;
-            var level = _frameHost.DirectFrameHost.GetLevel();
-            var settings = _frame.GetCreateBeamData();
-            foreach (var item in group.Items)
+            Document doc = _frameHost.Document;
+            Level level = _frameHost.DirectFrameHost?.GetLevel();
+            foreach (BraceGroupItem item in group.Items)
             {
-                item.RemoveAllBeams(doc);
-                var type = item.IsHorizontal ? horizontalType : verticalType ?? _commonVerticalType;
-                var curve = item.ProfileCurve.GetCurve();
-                if (type == null || curve == null)
+                FamilySymbol symbol = item.IsHorizontal ? horizontalType : verticalType ?? _commonVerticalType;
+                Curve line = item.ProfileCurve.GetCurve();
+                if (symbol == null || line == null)
                 {
+                    item.RemoveAllBeams(doc);
                     continue;
                 }
 
-                var beam = BeamCreator.CreateBeam(settings, _frameHost.UniqueId, doc, type, level, curve,
-                    _frame.CommonWallFrameInfo.ToolsSettings.DissallowJoins == true, group.Settings.Rotate180, OpeningUid, false);
-                if (beam == null)
+                var manager = item.ProfileCurve.FramingBeamsMngr;
+                FamilyInstance beam = manager.FramingBeams.FirstOrDefault()?.GetBeam(doc) as FamilyInstance;
+                if (beam != null)
                 {
+                    UtilsWallPlus.AssignLocationCurve(beam, line, symbol, manager, true);
                     continue;
                 }
 
-                BeamCreator.SetReferenceLevel(beam, level);
-                BeamCreator.SetCenterAndOtherCommonParameters(beam, settings);
-                BeamCreator.SetBuildInPlace(beam, group.Settings.BuildInPlace);
-                if (!item.IsHorizontal)
+                beam = BeamCreator.CreateBeam(_frame.GetCreateBeamData(), _frameHost.UniqueId, doc, symbol, level, line, true,
+                    group.Settings.Rotate180, OpeningUid);
+                if (beam != null)
                 {
-                    BraceUtils.SetBraceInsertLeftRight(beam, item.BracingPossition, curve.GetVectorOfCurve(), _frame.CommonWallFrameInfo.FrameV.LeftToRight);
+                    manager.FramingBeams.Clear();
+                    manager.AddFramingBeam(new FramingBeam(beam, item.IsHorizontal ? "BridgingNogging" : "Brace"));
                 }
-
-                item.ProfileCurve.FramingBeamsMngr.AddFramingBeam(new FramingBeam(beam));
-            }
-
-            if (_regenerate)
-            {
-                DocumentRefreshUtils.RegenerateDocument(doc);
             }
         }
 
         /// <summary>
-        /// The group's members and the boundary members cut each other as the settings say: the
-        /// diagonals by the stud cut, the horizontals by the horizontal cut.
+        /// Where the group's settings ask for cuts, its members and the frame's studs they cross
+        /// cut one another: the braces cut the studs, or the studs the braces.
         /// </summary>
         public void CutBraceGroup(BraceGroup group)
         {
-            var doc = _frameHost.Document;
-            var others = new List<FamilyInstance> { group.Boundary.GetBoundaryElement1(doc), group.Boundary.GetBoundaryElement2(doc) }
-                .Where(x => x != null)
-                .ToList();
-            foreach (var item in group.Items)
-            {
-                var cutType = item.IsHorizontal ? group.Settings.CutStudsHorizontal : group.Settings.CutStuds;
-                item.GetAllBeams(doc).ForEach(beam => TotalFrameCutUtils.CutByType(doc, beam, others, cutType));
-            }
-
-            if (_regenerate)
-            {
-                DocumentRefreshUtils.RegenerateDocument(doc);
-            }
-        }
-
-        /// <summary>
-        /// The nodes run along the first boundary member over the stretch both members share, from
-        /// the start offset to the end offset, at the group's spacing; nodes closer to the ends
-        /// than the start and end spacings are left out.
-        /// </summary>
-        private static List<BraceGroupItem> CalculateItems(BraceGroup group)
-        {
-            var items = new List<BraceGroupItem>();
-            var line1 = group.Boundary?.Boundary1?.SegmentLine;
-            var line2 = group.Boundary?.Boundary2?.SegmentLine;
-            if (line1 == null || line2 == null)
-            {
-                return items;
-            }
-
-            var settings = group.Settings;
-            var direction = line1.Direction.Normalize();
-            var origin = line1.GetEndPoint(0);
-            double Along(XYZ p) => (p - origin).DotProduct(direction);
-            double start = Math.Max(Math.Min(Along(line1.GetEndPoint(0)), Along(line1.GetEndPoint(1))), Math.Min(Along(line2.GetEndPoint(0)), Along(line2.GetEndPoint(1))));
-            double end = Math.Min(Math.Max(Along(line1.GetEndPoint(0)), Along(line1.GetEndPoint(1))), Math.Max(Along(line2.GetEndPoint(0)), Along(line2.GetEndPoint(1))));
-            var unbound2 = CurveUtils.MakeUnbound(line2);
-            double gap = unbound2.GetPointProjected(origin).DistanceTo(origin);
-            if (end - start < Tolerance || gap < Tolerance)
-            {
-                return items;
-            }
-
-            double runStart = start + settings.StartOffset;
-            double runEnd = end - settings.EndOffset;
-            double spacing = settings.GetSpacing(runEnd - runStart, gap, 0);
-            if (spacing < Tolerance)
-            {
-                return items;
-            }
-
-            var nodes = new List<double>();
-            for (double t = runStart; t <= runEnd + Tolerance; t += spacing)
-            {
-                if (t >= start + settings.StartSpacing - Tolerance && t <= end - settings.EndSpacing + Tolerance)
-                {
-                    nodes.Add(t);
-                }
-            }
-
-            if (settings.AddLastDiagonal && nodes.Count > 0 && runEnd - nodes.Last() > Tolerance && runEnd <= end - settings.EndSpacing + Tolerance)
-            {
-                nodes.Add(runEnd);
-            }
-
-            XYZ On1(double t) => origin + direction * t;
-            XYZ On2(double t) => unbound2.GetPointProjected(On1(t));
-            double offset = settings.AddBridgingNogging ? settings.GetOffset(0) : settings.OffsetForTwoDiagonalBracesJoin.HasValue ? settings.GetOffsetOffsetForTwoDiagonalBracesJoin(0) / 2 : 0;
-
-            int number = 0;
-            for (int k = 0; k < nodes.Count; k++)
-            {
-                if (settings.AddBridgingNogging && IsHorizontalAdded(settings, k))
-                {
-                    AddItem(items, On1(nodes[k]), On2(nodes[k]), number++, true, settings, k);
-                }
-
-                if (settings.AddDiagonalBracing && k + 1 < nodes.Count && nodes[k + 1] - nodes[k] > 2 * offset + Tolerance)
-                {
-                    double from = nodes[k] + offset;
-                    double to = nodes[k + 1] - offset;
-                    bool fromFirst = k % 2 == 0;
-                    AddItem(items, fromFirst ? On1(from) : On2(from), fromFirst ? On2(to) : On1(to), number++, false, settings, k);
-                }
-            }
-
-            return items;
-        }
-
-        private static bool IsHorizontalAdded(BraceGroupSettings settings, int nodeIndex)
-        {
-            if (!settings.AddEverySecondHorizontal)
-            {
-                return true;
-            }
-
-            return settings.EverySecondHorizontalStartsFromEvenNumber ? nodeIndex % 2 == 0 : nodeIndex % 2 == 1;
-        }
-
-        private static void AddItem(List<BraceGroupItem> items, XYZ start, XYZ end, int number, bool isHorizontal, BraceGroupSettings settings, int sideIndex)
-        {
-            if (start.DistanceTo(end) < Tolerance)
+            if (!_cutStuds || group?.Settings == null)
             {
                 return;
             }
 
-            items.Add(new BraceGroupItem(Line.CreateBound(start, end), number, FrameSide.Undefined, settings.GetAddToSide(sideIndex % 2 + 1), settings.BuildInPlace)
+            Document doc = _frameHost.Document;
+            var studs = _frame.GetBeams(doc, new List<StudType> { StudType.VerticalStud }).Where(x => x != null && x.IsValidObject).ToList();
+            foreach (BraceGroupItem item in group.Items)
             {
-                IsHorizontal = isHorizontal,
-            });
+                BridgingCutType cut = item.IsHorizontal ? group.Settings.CutStudsHorizontal : group.Settings.CutStuds;
+                if (cut == BridgingCutType.NoCut)
+                {
+                    continue;
+                }
+
+                foreach (FamilyInstance member in item.GetAllBeams(doc))
+                {
+                    var filter = new ElementIntersectsElementFilter(member);
+                    foreach (FamilyInstance stud in studs.Where(x => x.Id != member.Id && filter.PassesFilter(x)))
+                    {
+                        if (cut == BridgingCutType.BridgingElementCutsOtherElements)
+                        {
+                            SolidSolidCutUtils.AddCutBetweenSolids(doc, stud, member);
+                        }
+                        else
+                        {
+                            SolidSolidCutUtils.AddCutBetweenSolids(doc, member, stud);
+                        }
+                    }
+                }
+            }
+        }
+
+        private static List<BraceGroupItem> CalculateItems(BraceGroup group, TotalFrame frame)
+        {
+            var result = new List<BraceGroupItem>();
+            Line first = group?.Boundary?.Boundary1?.SegmentLine;
+            Line second = group?.Boundary?.Boundary2?.SegmentLine;
+            var settings = group?.Settings;
+            if (first == null || second == null || settings == null || frame?.CommonWallFrameInfo?.FrameV == null)
+            {
+                return result;
+            }
+
+            XYZ up = frame.CommonWallFrameInfo.FrameV.BottomToTop;
+            XYZ leftToRight = frame.CommonWallFrameInfo.FrameV.LeftToRight;
+            double bottom = Math.Max(Low(first, up), Low(second, up)) + settings.StartOffset;
+            double top = Math.Min(High(first, up), High(second, up)) - settings.EndOffset;
+            double length = top - bottom;
+            double between = Math.Abs((second.GetEndPoint(0) - first.GetEndPoint(0)).DotProduct(leftToRight));
+            if (length <= 1e-6 || between <= 1e-6)
+            {
+                return result;
+            }
+
+            double spacing = settings.GetSpacing(length, between, frame.CommonWallFrameInfo.FrameHostSlope);
+            if (double.IsNaN(spacing) || double.IsInfinity(spacing) || spacing <= 1e-6)
+            {
+                return result;
+            }
+
+            int steps = (int)Math.Floor(length / spacing + 1e-9);
+            if (settings.AddLastDiagonal && length - steps * spacing > 1e-6)
+            {
+                steps++;
+            }
+
+            for (int i = 0; i <= steps; i++)
+            {
+                double from = bottom + i * spacing;
+                if (settings.AddBridgingNogging && from <= top + 1e-6)
+                {
+                    result.Add(NewItem(At(first, up, from), At(second, up, from), result.Count, settings, true));
+                }
+
+                double to = Math.Min(from + spacing, top);
+                if (settings.AddDiagonalBracing && i < steps && to - from > 1e-6)
+                {
+                    bool fromFirst = i % 2 == 0;
+                    result.Add(NewItem(At(fromFirst ? first : second, up, from), At(fromFirst ? second : first, up, to), result.Count, settings, false));
+                }
+            }
+
+            return result;
+        }
+
+        private static BraceGroupItem NewItem(XYZ start, XYZ end, int number, BraceGroupSettings settings, bool horizontal)
+        {
+            return new BraceGroupItem(Line.CreateBound(start, end), number, FrameSide.Left, settings.GetAddToSide(number), settings.BuildInPlace)
+            {
+                IsHorizontal = horizontal
+            };
+        }
+
+        private static double Low(Line line, XYZ up) => Math.Min(line.GetEndPoint(0).DotProduct(up), line.GetEndPoint(1).DotProduct(up));
+
+        private static double High(Line line, XYZ up) => Math.Max(line.GetEndPoint(0).DotProduct(up), line.GetEndPoint(1).DotProduct(up));
+
+        /// <summary>
+        /// The point of the line at the height (along up); the line's start where it does not rise.
+        /// </summary>
+        private static XYZ At(Line line, XYZ up, double height)
+        {
+            XYZ start = line.GetEndPoint(0);
+            XYZ direction = line.GetEndPoint(1) - start;
+            double rise = direction.DotProduct(up);
+            return Math.Abs(rise) < 1e-9 ? start : start + direction * ((height - start.DotProduct(up)) / rise);
         }
     }
 }
