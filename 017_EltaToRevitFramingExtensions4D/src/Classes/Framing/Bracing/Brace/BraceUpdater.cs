@@ -1,19 +1,22 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
-using EltaTo.ElementUtils;
 using EltaTo.Geometry;
 using EltaTo.Revit.Extentions.Calculate.Intersections;
+using EltaTo.Revit.FramingExtensions4D.Classes.Bounding;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
-using EltaTo.Revit.FramingExtensions4D.Classes.Services.Search;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update;
+using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
+using EltaTo.Revit.FramingExtensions4D.Classes.Services.GetFrameElement;
+using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing.Brace
 {
     /// <summary>
-    /// Joins a brace to the members it was picked on: the segments its ends meet, its side in the
-    /// depth of the frame, the slopes of its end cuts and its length; and lays the braces of a
-    /// frame again between those members after the frame was updated.
+    /// The diagonal braces of a frame: what their ends meet, their side in the wall, the plates at
+    /// their ends, their angle and the cut slopes of their ends; and the braces laid again along
+    /// their lines when the frame is updated.
     /// </summary>
     public class BraceUpdater
     {
@@ -25,159 +28,181 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing.Brace
         }
 
         /// <summary>
-        /// Each brace is laid again where the members of its two picks now cross, with the brace
-        /// offsets of its settings. A brace whose members are gone, or that now crosses an opening
-        /// where the tool settings forbid it, is removed with its beam.
+        /// Each brace's member moved onto its line; a brace whose line now crosses an opening
+        /// loses its member.
         /// </summary>
         public void UpdateBracing(TotalFrame frame, List<OrientedXYZBox> openingBoxes)
         {
-            var doc = _frameManager.FrameHost.Document;
-            var fv = frame.CommonWallFrameInfo.FrameV;
-            foreach (var brace in frame.BracingManager.Braces.ToList())
+            Document doc = _frameManager.FrameHost.Document;
+            foreach (DiagonalFrameSegment brace in frame?.BracingManager?.Braces ?? new List<DiagonalFrameSegment>())
             {
-                var beam = brace.GetAllBeams(doc).FirstOrDefault();
-                var start = GetCrossingPoint(brace.StartInfo, doc, frame);
-                var end = GetCrossingPoint(brace.EndInfo, doc, frame);
-                if (beam == null || start == null || end == null || start.IsAlmostEqualTo(end))
+                try
                 {
-                    RemoveBrace(frame, brace, doc);
-                    continue;
+                    if (!(brace?.ProfileCurve?.GetCurve() is Line line))
+                    {
+                        continue;
+                    }
+
+                    if (line.IsLineIntersectingBoxes(openingBoxes ?? new List<OrientedXYZBox>()))
+                    {
+                        brace.RemoveAllBeams(doc);
+                        continue;
+                    }
+
+                    foreach (FamilyInstance beam in brace.GetAllBeams(doc))
+                    {
+                        UtilsWallPlus.AssignLocationCurve(beam, line, beam.Symbol, brace.ProfileCurve.FramingBeamsMngr);
+                        UpdateBraceParameters(beam, brace, frame, frame.CommonWallFrameInfo.FrameV);
+                    }
                 }
-
-                brace.StartInfo.GetCornerBeams(doc, out var startV, out var startH);
-                brace.EndInfo.GetCornerBeams(doc, out var endV, out var endH);
-                var picked = VectorUtils.GetVector(start, end);
-                BracingManager.ApplyBraceOffsets(frame, picked, VectorUtils.PickVector(fv.LeftToRight, picked), brace.StartInfo, brace.EndInfo,
-                    ref start, ref end, startV, startH, endV, endH, brace.BracingSettings, brace.BraceDrawDirectionIsFromTopToBottom);
-
-                var line = Line.CreateBound(start, end);
-                if (!frame.CommonWallFrameInfo.ToolsSettings.AllowBraceAnOpeningIntersection
-                    && openingBoxes != null && openingBoxes.Any(x => x.IsIntersecting(line, true)))
+                catch
                 {
-                    RemoveBrace(frame, brace, doc);
-                    continue;
                 }
-
-                beam.SetLocationCurveCurve(line);
-                brace.ProfileCurve.SetCurve(line);
-                SetBraceStartEndData(brace, beam, startH, startV, endH, endV, frame);
-                UpdateBraceParameters(beam, brace, frame, fv);
             }
         }
 
         /// <summary>
-        /// The brace's bottom joins the segment of the horizontal member at its start (else of the
-        /// vertical one there), its top the segment of the horizontal member at its end.
+        /// The brace's start takes the data of the lower member nearer it, its end that of the
+        /// upper member nearer it (width, T join, flange).
         /// </summary>
-        public static void SetBraceStartEndData(DiagonalFrameSegment brace, FamilyInstance braceBeam,
-            FamilyInstance startHorizontal, FamilyInstance startVertical,
-            FamilyInstance endHorizontal, FamilyInstance endVertical, TotalFrame frame)
+        public static void SetBraceStartEndData(DiagonalFrameSegment segment, FamilyInstance brace, FamilyInstance bottomRight, FamilyInstance bottomLeft,
+            FamilyInstance topRight, FamilyInstance topLeft, TotalFrame frame)
         {
-            brace.BottomUID = GetSegmentUid(frame, startHorizontal) ?? GetSegmentUid(frame, startVertical) ?? brace.BottomUID;
-            brace.TopUID = GetSegmentUid(frame, endHorizontal) ?? GetSegmentUid(frame, endVertical) ?? brace.TopUID;
-            VerticalFrameSegment.SetSideParameterToBeam(braceBeam, brace.Side);
-        }
-
-        /// <summary>
-        /// Sets the insert side of the brace by its position and its lean, and moves it across the
-        /// frame's depth to the side of the member it starts on: by half the difference of their
-        /// depths, none when centred.
-        /// </summary>
-        public static void SetLeftRightAndSideOffsetAndRotate(FamilyInstance braceBeam, DiagonalFrameSegment brace, TotalFrame frame,
-            FamilySymbol startSymbol, BracingInfo braceSettings)
-        {
-            var fv = frame.CommonWallFrameInfo.FrameV;
-            var braceDirection = ProjectionUtils.VectorProjectionOnPlane(braceBeam.GetVectorOfElementLocationCurve(), fv.Normal);
-            BraceUtils.SetBraceInsertLeftRight(braceBeam, brace.BracingPossition, braceDirection, fv.LeftToRight);
-
-            double sideOffset = 0;
-            if (brace.BracingPossition == BraceAddPossiton.ToExternalSide || brace.BracingPossition == BraceAddPossiton.ToInternalSide)
-            {
-                sideOffset = Math.Max(0, (BeamUtils.GetH(startSymbol) - BeamUtils.GetH(braceBeam)) / 2.0);
-            }
-
-            braceBeam.SetParameterValue(GLOBAL_PARAMETERS.BRACE_SIDE_OFFSET, sideOffset);
-        }
-
-        /// <summary>
-        /// A brace with an end picked on a horizontal member (a top or bottom plate) cuts the
-        /// plates when its settings ask for it.
-        /// </summary>
-        public static void FindLeftRightPlatesForBrace(TotalFrame frame, DiagonalFrameSegment brace, Document doc)
-        {
-            bool endsOnPlate = brace.StartInfo?.PickedSegmentType == BracePickedType.Horizontal
-                               || brace.EndInfo?.PickedSegmentType == BracePickedType.Horizontal;
-            bool cut = endsOnPlate && (brace.BracingSettings?.CutTopBottomPlates ?? false);
-            brace.GetAllBeams(doc).ForEach(x => x.SetParameterValue(GLOBAL_PARAMETERS.BRACE_TOP_BOTTOM_PLATES, cut));
-        }
-
-        /// <summary>
-        /// The brace's segment takes the brace's line, and the brace its angle to the frame's
-        /// left-to-right direction.
-        /// </summary>
-        public static void UpdateBraceParameters(FamilyInstance braceBeam, DiagonalFrameSegment brace, TotalFrame frame, FrameVectors fv)
-        {
-            if (braceBeam.GetLocationCurveCurve() is not Line line)
+            if (!(segment?.ProfileCurve?.GetCurve() is Line line) || brace == null)
             {
                 return;
             }
 
-            brace.ProfileCurve.SetCurve(line);
-            BraceUtils.SetBraceAngle(line.GetVectorOfCurve().GetMinAngle(fv.LeftToRight), line, fv, braceBeam);
-        }
+            FamilyInstance atStart = Nearest(line.GetEndPoint(0), bottomRight, bottomLeft);
+            FamilyInstance atEnd = Nearest(line.GetEndPoint(1), topRight, topLeft);
+            if (atStart != null)
+            {
+                brace.SetStartData(atStart, true, true, false, false, false);
+            }
 
-        public static void SetBracingBottomSlope(FamilyInstance braceBeam, FamilyInstance cornerBeam, TotalFrame frame)
-        {
-            SetSlope(braceBeam, cornerBeam, frame, GLOBAL_PARAMETERS.BRACE_SLOPE_ANGLE_START);
-        }
-
-        public static void SetBracingTopSlope(FamilyInstance braceBeam, FamilyInstance cornerBeam, TotalFrame frame)
-        {
-            SetSlope(braceBeam, cornerBeam, frame, GLOBAL_PARAMETERS.BRACE_SLOPE_ANGLE_END);
+            if (atEnd != null)
+            {
+                brace.SetEndData(atEnd, true, true, false, false, false);
+            }
         }
 
         /// <summary>
-        /// The end is cut along the face of the member it meets: the slope is the angle, in the
-        /// frame's plane, between the brace and that member, at most a right angle.
+        /// The brace's side in the wall: its insert flag for the side it is added to, and its side
+        /// offset, half the room the layer leaves beside it, toward the external side (the
+        /// internal side the other way, none at the center); turned as its settings ask.
         /// </summary>
-        private static void SetSlope(FamilyInstance braceBeam, FamilyInstance cornerBeam, TotalFrame frame, string parameterName)
+        public static void SetLeftRightAndSideOffsetAndRotate(FamilyInstance brace, DiagonalFrameSegment segment, TotalFrame frame, FamilySymbol studSymbol,
+            BracingInfo braceSettings)
         {
-            if (braceBeam == null || cornerBeam?.GetLocationCurveCurve() == null)
+            var fv = frame?.CommonWallFrameInfo?.FrameV;
+            if (brace == null || fv == null || !(segment?.ProfileCurve?.GetCurve() is Line line))
             {
                 return;
             }
 
-            var normal = frame.CommonWallFrameInfo.FrameV.Normal;
-            var braceVector = ProjectionUtils.VectorProjectionOnPlane(braceBeam.GetVectorOfElementLocationCurve(), normal);
-            var cornerVector = ProjectionUtils.VectorProjectionOnPlane(cornerBeam.GetVectorOfElementLocationCurve(), normal);
-            braceBeam.SetParameterValue(parameterName, braceVector.GetMinAngle(cornerVector));
-        }
-
-        private XYZ GetCrossingPoint(BracingPickedPointInfo info, Document doc, TotalFrame frame)
-        {
-            var picked = info?.PickedSegment?.GetSegmentBeamAndRefreshInfo(doc, _frameManager);
-            var crossing = info?.ClosestIntersectingSegment?.GetSegmentBeamAndRefreshInfo(doc, _frameManager);
-            var pickedCurve = picked?.GetLocationCurveCurve();
-            var crossingCurve = crossing?.GetLocationCurveCurve();
-            if (pickedCurve == null || crossingCurve == null)
+            BraceUtils.ResetBraceInsertLeftRightParameter(brace);
+            BraceUtils.SetBraceInsertLeftRight(brace, segment.BracingPossition, line.Direction, frame.CommonWallFrameInfo.StartToEndDirection.GetXYZ());
+            double room = frame.GetCurrentLayerWidth() - brace.GetB();
+            double offset = 0;
+            if (segment.BracingPossition == BraceAddPossiton.ToExternalSide)
             {
-                return null;
+                offset = room / 2;
+            }
+            else if (segment.BracingPossition == BraceAddPossiton.ToInternalSide)
+            {
+                offset = -room / 2;
             }
 
-            var plane = PlaneUtils.NewPlane(frame.CommonWallFrameInfo.FrameV.Normal, pickedCurve.GetEndPoint(0));
-            return CurveUtils.MakeUnbound(pickedCurve.CurveProjectionOnPlane(plane))
-                .GetCurvesIntersectionPoint(CurveUtils.MakeUnbound(crossingCurve.CurveProjectionOnPlane(plane)));
+            FramingParameterUtils.SetParameterValue(brace, GLOBAL_PARAMETERS.BRACE_SIDE_OFFSET, offset);
+            CommonTypeInfoBase.RotateBeamRevit(frame.GetCreateBeamData(), brace, fv.LeftToRight, braceSettings?.Rotate180 == true, null);
         }
 
-        private static string GetSegmentUid(TotalFrame frame, FamilyInstance beam)
+        /// <summary>
+        /// The plates nearest the brace's two ends become what the ends meet.
+        /// </summary>
+        public static void FindLeftRightPlatesForBrace(TotalFrame frame, DiagonalFrameSegment segment, Document doc)
         {
-            return beam == null ? null : frame.FindAnySegmentByBeamUid(beam.UniqueId, out _)?.UID;
+            if (frame == null || doc == null || !(segment?.ProfileCurve?.GetCurve() is Line line))
+            {
+                return;
+            }
+
+            var plates = frame.GetBeams(doc, new List<StudType> { StudType.TopStud, StudType.BottomStud })
+                .Where(x => x?.GetLocationCurveLine() != null)
+                .ToList();
+            segment.StartInfo ??= new BracingPickedPointInfo();
+            segment.EndInfo ??= new BracingPickedPointInfo();
+            SetPlate(segment.StartInfo, line.GetEndPoint(0), plates);
+            SetPlate(segment.EndInfo, line.GetEndPoint(1), plates);
         }
 
-        private static void RemoveBrace(TotalFrame frame, DiagonalFrameSegment brace, Document doc)
+        /// <summary>
+        /// The brace's angle to the frame's left-to-right direction (signed by its lean) and
+        /// whether it cuts the plates.
+        /// </summary>
+        public static void UpdateBraceParameters(FamilyInstance brace, DiagonalFrameSegment segment, TotalFrame frame, FrameVectors fv)
         {
-            brace.RemoveAllBeams(doc);
-            frame.BracingManager.Braces.Remove(brace);
+            if (brace == null || fv == null || !(segment?.ProfileCurve?.GetCurve() is Line line))
+            {
+                return;
+            }
+
+            BraceUtils.SetBraceAngle(AngleUtils.GetMinAngle(line.Direction, fv.LeftToRight), line, fv, brace);
+            if (segment.BracingSettings != null)
+            {
+                FramingParameterUtils.SetParameterValue(brace, GLOBAL_PARAMETERS.BRACE_TOP_BOTTOM_PLATES, segment.BracingSettings.CutTopBottomPlates);
+            }
+        }
+
+        /// <summary>
+        /// The cut at the brace's start runs along the member it starts on.
+        /// </summary>
+        public static void SetBracingBottomSlope(FamilyInstance brace, FamilyInstance member, TotalFrame frame)
+        {
+            SetSlope(brace, member, frame, GLOBAL_PARAMETERS.BRACE_SLOPE_ANGLE_START, true);
+        }
+
+        /// <summary>
+        /// The cut at the brace's end runs along the member it ends on.
+        /// </summary>
+        public static void SetBracingTopSlope(FamilyInstance brace, FamilyInstance member, TotalFrame frame)
+        {
+            SetSlope(brace, member, frame, GLOBAL_PARAMETERS.BRACE_SLOPE_ANGLE_END, false);
+        }
+
+        private static void SetSlope(FamilyInstance brace, FamilyInstance member, TotalFrame frame, string parameter, bool atStart)
+        {
+            Line braceLine = brace?.GetLocationCurveLine();
+            Line memberLine = member?.GetLocationCurveLine();
+            XYZ normal = frame?.CommonWallFrameInfo?.FrameV?.Normal;
+            if (braceLine == null || memberLine == null || normal == null)
+            {
+                return;
+            }
+
+            double slope = atStart
+                ? BlockingUpdater.GetStartSlopeNewWay(braceLine.Direction, memberLine.Direction, normal, true, false)
+                : BlockingUpdater.GetEndSlopeNewWay(braceLine.Direction, memberLine.Direction, false, normal, true);
+            FramingParameterUtils.SetParameterValue(brace, parameter, slope);
+        }
+
+        private static void SetPlate(BracingPickedPointInfo info, XYZ point, List<FamilyInstance> plates)
+        {
+            FamilyInstance plate = plates.OrderBy(x => x.GetLocationCurveLine().Distance(point)).FirstOrDefault();
+            if (plate == null)
+            {
+                return;
+            }
+
+            info.ClosestIntersectingSegment = new LineBeamAndSegmentUID(plate.GetLocationCurveLine(), plate.UniqueId, plate, StudType.INVALID);
+            info.ClosestIntersectingSegmentType = BracePickedType.Horizontal;
+        }
+
+        private static FamilyInstance Nearest(XYZ point, params FamilyInstance[] members)
+        {
+            return members.Where(x => x?.GetLocationCurveLine() != null)
+                .OrderBy(x => x.GetLocationCurveLine().Distance(point))
+                .FirstOrDefault();
         }
     }
 }
