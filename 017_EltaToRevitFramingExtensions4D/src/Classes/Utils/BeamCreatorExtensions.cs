@@ -24,24 +24,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
         }
 
         /// <summary>
-        /// BeamCreator.SetStartData called on the member.
-        /// </summary>
-        public static void SetStartData(this FamilyInstance beam, FamilyInstance connected, bool setB, bool isTConnection, bool isButtConnection,
-            bool useCutOffset, bool isAnalytical, bool setFlange = false)
-        {
-            BeamCreator.SetStartData(beam, connected, setB, isTConnection, isButtConnection, useCutOffset, isAnalytical, setFlange);
-        }
-
-        /// <summary>
-        /// BeamCreator.SetEndData called on the member.
-        /// </summary>
-        public static void SetEndData(this FamilyInstance beam, FamilyInstance connected, bool setB, bool isTConnection, bool isButtConnection,
-            bool useCutOffset, bool isAnalytical, bool setFlange = false)
-        {
-            BeamCreator.SetEndData(beam, connected, setB, isTConnection, isButtConnection, useCutOffset, isAnalytical, setFlange);
-        }
-
-        /// <summary>
         /// BeamCreator.GetSlope of the vector for the member: none when the member is turned by the
         /// slope.
         /// </summary>
