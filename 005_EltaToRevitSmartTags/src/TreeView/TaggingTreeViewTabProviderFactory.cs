@@ -29,7 +29,7 @@ public class TaggingTreeViewTabProviderFactory
         foreach (TaggingRule rule in rules)
         {
             NestedTreeViewTabModel currentTabAdder = CreateNonNestedRuleTabProviders(rule, initAdditionallyFilters);
-            availableTabs.Add(new TaggingTreeViewTabViewModel(currentTabAdder) { TAG = "DimensionsTabsInTab", Rule = rule });
+            availableTabs.Add(new TaggingTreeViewTabViewModel(currentTabAdder, currentTabAdder.DisplayName) { TAG = "DimensionsTabsInTab", Rule = rule });
             ruleCounter++;
         }
 
