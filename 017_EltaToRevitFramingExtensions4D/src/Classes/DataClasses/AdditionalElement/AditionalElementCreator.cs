@@ -826,7 +826,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement
                     DefaultSettingsUtilities.InitMaterialClassTypes(_doc),
                     FormShowReason.ModifyTypeBeforePlacingInstanceConfiguration);
                 form.buttonCancel.Content = Localization.GetString("globalCaptionClose");
-                form.SetTitle(caption: _formCaption);
+                form.SetTitle(title: _formCaption);
                 form.ShowDialogModifyAdditional(() =>
                     {
                         form.Init(createData, _currentFrame, _doc, 99,
@@ -864,7 +864,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement
                 form.Init(createData, _currentFrame, _doc, 999, DefaultSettingsUtilities.InitMaterialClassTypes(_doc), isModify, additionalElementType, true);
 
                 form.buttonCancel.Content = Localization.GetString("globalCaptionClose");
-                form.SetTitle(caption:_formCaption);
+                form.SetTitle(title:_formCaption);
                 form.ShowDialogModifySupportStud(() =>
                     {
                         form.Init(createData, _currentFrame, _doc, 999,
