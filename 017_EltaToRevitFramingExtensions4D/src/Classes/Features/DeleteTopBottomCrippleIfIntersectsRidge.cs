@@ -26,37 +26,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Features
         /// </summary>
         public void Delete(List<FamilyInstance> ridgeBeams)
         {
-            var ridges = (ridgeBeams ?? new List<FamilyInstance>()).Where(x => x != null && x.IsValidObject).ToList();
-            if (!ridges.Any())
-            {
-                return;
-            }
-
-            var doc = ridges[0].Document;
-            doc.RegenerateDocument();
-            var cripples = GetFramesOf(ridges, doc)
-                .SelectMany(x => x.GetBeams(doc, new List<StudType> { StudType.TopCrippleStud, StudType.BottomCripleStud }))
-                .Where(x => x != null && x.IsValidObject)
-                .ToList();
-            foreach (var ridge in ridges)
-            {
-                var filter = new ElementIntersectsElementFilter(ridge);
-                foreach (var cripple in cripples.Where(x => x.IsValidObject && x.Id != ridge.Id && filter.PassesFilter(x)).ToList())
-                {
-                    DocumentUtils.DeleteElement(cripple);
-                }
-            }
-        }
-
-        private static IEnumerable<TotalFrame> GetFramesOf(List<FamilyInstance> elements, Document doc)
-        {
-            return elements
-                .Select(x => StudInfo.GetStudInfoFromElement(x)?.GetFrameHost(doc))
-                .Where(x => x != null)
-                .GroupBy(x => x.UniqueId)
-                .Select(x => x.First())
-                .SelectMany(host => TotalFrameUtils.GetTotalFramesFromElement(host)
-                    .Where(frame => elements.Any(e => frame.ContainsElement(e.UniqueId))));
+            DeleteTopSupportIfItersectsExternalAdditionalHorizontalElements.DeleteIntersectedMembers(ridgeBeams,
+                new List<StudType> { StudType.TopCrippleStud, StudType.BottomCripleStud });
         }
     }
 }

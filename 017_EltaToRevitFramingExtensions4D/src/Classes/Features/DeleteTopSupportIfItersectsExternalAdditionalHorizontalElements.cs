@@ -20,7 +20,16 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Features
         /// </summary>
         public void Delete(List<FamilyInstance> additionalHorizontalElements)
         {
-            var elements = (additionalHorizontalElements ?? new List<FamilyInstance>()).Where(x => x != null && x.IsValidObject).ToList();
+            DeleteIntersectedMembers(additionalHorizontalElements, new List<StudType> { StudType.TopSupportHeaderStud });
+        }
+
+        /// <summary>
+        /// Deletes each member of the given kinds, in the elements' frames, that one of the
+        /// elements intersects.
+        /// </summary>
+        internal static void DeleteIntersectedMembers(List<FamilyInstance> intersectingElements, List<StudType> memberTypes)
+        {
+            var elements = (intersectingElements ?? new List<FamilyInstance>()).Where(x => x != null && x.IsValidObject).ToList();
             if (!elements.Any())
             {
                 return;
@@ -28,16 +37,16 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Features
 
             var doc = elements[0].Document;
             doc.RegenerateDocument();
-            var topSupports = GetFramesOf(elements, doc)
-                .SelectMany(x => x.GetBeams(doc, new List<StudType> { StudType.TopSupportHeaderStud }))
+            var members = GetFramesOf(elements, doc)
+                .SelectMany(x => x.GetBeams(doc, memberTypes))
                 .Where(x => x != null && x.IsValidObject)
                 .ToList();
             foreach (var element in elements)
             {
                 var filter = new ElementIntersectsElementFilter(element);
-                foreach (var topSupport in topSupports.Where(x => x.IsValidObject && filter.PassesFilter(x)).ToList())
+                foreach (var member in members.Where(x => x.IsValidObject && x.Id != element.Id && filter.PassesFilter(x)).ToList())
                 {
-                    DocumentUtils.DeleteElement(topSupport);
+                    DocumentUtils.DeleteElement(member);
                 }
             }
         }
