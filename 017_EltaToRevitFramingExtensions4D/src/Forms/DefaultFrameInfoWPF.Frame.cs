@@ -40,6 +40,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
             MainWindow window, FrameHostType ft, ConfigurationType ct, Action<ConfigurationType, StructuralMaterialType> refreshControls)
         {
             _configuration = config;
+            _window = window;
             var mt = GLOBAL_STATE.GetCurrentStructuralMaterialType();
             var extendEnds = config.DefaultWallFrame?.ToolsSettings?.EnableFormulasForWoodElements ?? false;
             AddFrameSettings(config, config.DefaultWallFrame?.Filter ?? GetEmptyTypesFilter(), extendEnds, false, doc, beamCache, ct, mt);
@@ -66,6 +67,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
             MainWindow window, FrameHostType ft)
         {
             Frame = frame;
+            _window = window;
             var mt = GLOBAL_STATE.GetCurrentStructuralMaterialType();
             AddFrameSettings(frame.DefaultFrameInfo, frame.CommonWallFrameInfo.Filter,
                 frame.CommonWallFrameInfo.ToolsSettings.EnableFormulasForWoodElements, true, doc, beamCache, frame.GetConfigurationType(), mt);
@@ -117,7 +119,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
 
         /// <summary>
         /// The categories of the settings a configuration and a frame share: common settings,
-        /// wall framing (stud block and plates, each plate with its sloped twin) and bracing.
+        /// wall framing (stud block and plates, each plate with its sloped twin), noggings,
+        /// bracing and the tool settings.
         /// </summary>
         private void AddFrameSettings(DefaultFrameInfo dfi, TypesFilter filter, bool extendEnds, bool isInstanceConfiguration,
             Document doc, BeamTypesCahce beamCache, ConfigurationType ct, StructuralMaterialType mt)
@@ -156,6 +159,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
 
             TreeTabs.Add(new NameIRuleParameterProviderExtended(FramingLocalizationUtils.GetString("globalCaptionWallFraming", "Wall Framing"),
                 wallTabs, "WallFraming"));
+            AddNoggings(dfi, filter, extendEnds, isInstanceConfiguration, doc, beamCache, ct, mt);
 
             var bracing = new BracingInfoVM(dfi.BracingSettings, filter, ct, extendEnds);
             bracing.CreateRuleParameters(doc, beamCache, ct);
@@ -169,6 +173,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
             _modelUpdaters.Add(bracing.UpdateFromRuleParameters);
             _modelUpdaters.Add(cornerBracing.UpdateFromRuleParameters);
             _modelUpdaters.Add(braceGroup.UpdateFromRuleParameters);
+            AddToolSettings(dfi, doc);
         }
     }
 }

@@ -5,7 +5,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
     /// <summary>
     /// The nogging tabs of the configuration window and the ordering of those tabs by dragging.
     /// </summary>
-    public class NoggingInfoVmsManager
+    public partial class NoggingInfoVmsManager
     {
         /// <summary>
         /// Lets the tabs of the tab control be dragged to another place among them, or stops it.

@@ -18,6 +18,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
             GLOBAL_SETTINGS.ALLOW_DGLR_BIGGER_THEN_STUD_SPACING = AllowFirstLastSpacingBiggerThenStudSpacing;
             GLOBAL_SETTINGS.AutomaticallyLoadTypesByNameFromLibrary = AutomaticallyLoadTypesByNameFromLibrary;
             GLOBAL_SETTINGS.AutomaticallyCreateNewTypes = AllowToCreateNewTypes;
+            GLOBAL_SETTINGS.TEMPORARY_FIND_TYPES_BY_ID = FindTypesById;
 
             if (GLOBAL_STATE.FRAMING_ASSEMBLIES_DYNAMIC_SETTINGS != null)
             {

@@ -109,6 +109,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 
         public bool AllowToCreateNewTypes { get; set; }
 
+        /// <summary>
+        /// The member types of configurations are found by their ids, not by their names.
+        /// </summary>
+        public bool FindTypesById { get; set; }
+
         public bool BottomPlateAllowOnlyOnSloped { get; set; }
 
         public bool BottomPlateAllowOnlyOnHorizontal { get; set; }
