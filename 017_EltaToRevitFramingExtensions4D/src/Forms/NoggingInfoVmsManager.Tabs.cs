@@ -131,19 +131,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
                 (settings.DiagonalSettings ?? new DiagonalNoggingSettings()).PlacementType));
 
             row.Block ??= new NoggingBlock();
-            CustomJoinVmBase block = null;
-            if (row.Block.Block != null)
-            {
-                block = new CustomJoinVmBase(row.Block.Block, _extendEnds, _studType, _isInstanceConfiguration, _filter, _doc, true,
-                    MainWindow.EventAggregator, null) { TAG = _tag, GroupName = _tag };
-                block.CreateCustomJoinRuleParameters(_beamCache, _ct, _mt, _isInstanceConfiguration);
-                rules.Add(new RuleParameterExtended
-                {
-                    ValueObject = new ObservableCollectionEx<IRuleParameterExtendedProvider> { block },
-                    ToolTipDescription = "TabsInTab"
-                });
-            }
-
+            var updateBlock = row.Block.Block == null ? null : AddBlockTab(row.Block, rules);
             _updaters.Add(d =>
             {
                 settings.InsertNoggings = insertNoggings_Rule.GetValueBoolean();
@@ -157,13 +145,30 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
                 NoggingInfoVM.UpdateRuleCrossTopBottomSlopedStud(settings, rules);
                 NoggingInfoVM.UpdateRuleFrameHostStructuralFilterRule(rules, settings);
                 NoggingInfoVM.UpdateDiagonalNoggingPlacementTypRule(rules, settings);
-                if (block != null)
-                {
-                    block.UpdateCustomJoinParameters();
-                    row.Block.Block = block.CustomConnection;
-                }
+                updateBlock?.Invoke();
             });
             return tab;
+        }
+
+        /// <summary>
+        /// The tab of the row's block of members, shown inside the row's tab; hands back how the
+        /// block the tab ends with is put back into the row.
+        /// </summary>
+        private Action AddBlockTab(NoggingBlock block, ObservableCollectionEx<RuleParameterExtended> rules)
+        {
+            var vm = new CustomJoinVmBase(block.Block, _extendEnds, _studType, _isInstanceConfiguration, _filter, _doc, true,
+                MainWindow.EventAggregator, null) { TAG = _tag, GroupName = _tag };
+            vm.CreateCustomJoinRuleParameters(_beamCache, _ct, _mt, _isInstanceConfiguration);
+            rules.Add(new RuleParameterExtended
+            {
+                ValueObject = new ObservableCollectionEx<IRuleParameterExtendedProvider> { vm },
+                ToolTipDescription = "TabsInTab"
+            });
+            return () =>
+            {
+                vm.UpdateCustomJoinParameters();
+                block.Block = vm.CustomConnection;
+            };
         }
 
         /// <summary>
