@@ -84,9 +84,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
         /// </summary>
         private List<NoggingSettings> GetRows()
         {
-            return _frameManagers?.Managers != null
-                ? _frameManagers.Managers.Select(x => x.Settings).ToList()
-                : _rows;
+            var rows = _frameManagers?.Managers != null ? _frameManagers.Managers.Select(x => x.Settings) : _rows;
+            return rows.Where(x => x?.Settings != null).ToList();
         }
 
         /// <summary>
@@ -94,7 +93,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
         /// </summary>
         public void Refresh()
         {
-            var rows = GetRows().Where(x => x?.Settings != null).ToList();
+            var rows = GetRows();
             ViewModels.Clear();
             _updaters.Clear();
             insertNoggings_Rule = RuleParameterExtended.CreateBooleanParameter("insertNoggings",
@@ -208,7 +207,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
                 return;
             }
 
-            new DefaultDropHandler().Drop(dropInfo);
+            if (!ReferenceEquals(dropInfo.TargetCollection, ViewModels))
+            {
+                // The tab control shows a list of its own: the tab is moved there too.
+                new DefaultDropHandler().Drop(dropInfo);
+            }
+
             var to = dropInfo.InsertIndex > from ? dropInfo.InsertIndex - 1 : dropInfo.InsertIndex;
             MoveRow(from, Math.Max(0, Math.Min(to, ViewModels.Count - 1)));
         }
