@@ -9,12 +9,10 @@ using EltaTo.Common.UI;
 using EltaTo.Common.UI.ViewInitialization.ViewInitiliazers;
 using EltaTo.CommonControls.UI.RepositoriesUI.RepositoryManager;
 using EltaTo.CommonControls.UI.RepositoriesUI.RepositoryManager.ViewModels;
-using EltaTo.CommonControls.UI.RepositoryManager.Helpers;
 using EltaTo.ElementUtils;
 using EltaTo.Revit.FramingDimensioning.DataAccess.Repositories;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags;
 using EltaTo.Revit.FramingExtensions4D.Forms;
-using EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Views.Details;
 using EltaTo.UploadingEditingFramework.RepositoryManagerHelpers.Views;
 using EltaTo.Wpf.Styles;
 using Autodesk.Revit.UI;
@@ -51,8 +49,8 @@ namespace EltaTo.Revit.SmartTags.ConfigWindows
             {
                 
                 var targetItem = dropInfo.TargetItem as TreeViewItemModel;
-                var conf = targetItem.Value as DeserializedObjectFromFile<TaggingConfiguration>;
-                conf.ObjectFromFile.ConfigurationName = sourceItem.FullName;
+                var conf = targetItem.Value as EltaTo.Repository.Common.DeserializedObjectFromFile<TaggingConfiguration>;
+                conf.Item.ConfigurationName = sourceItem.FullName;
             };
 
             frmUploadJointTypes.MoveItemAction =
@@ -68,7 +66,7 @@ namespace EltaTo.Revit.SmartTags.ConfigWindows
                 new SqlItemModel
                 {
                     ID = TaggingRepository.ConfigurationForAllMessage,
-                    Name = EltaTo.CommonControls.UI.RepositoryManager.ViewModels.RepositoriesUIViewModel.NewFolderName,
+                    Name = RepositoriesUIViewModel.NewFolderName,
                     FullName = char.ConvertFromUtf32(46),// Character code "."
                     PreviewImageFullPath = string.Empty,
                 });
@@ -77,13 +75,13 @@ namespace EltaTo.Revit.SmartTags.ConfigWindows
                 new SqlItemModel
                 {
                     ID = TaggingRepository.ConfigurationForAllMessage,
-                    Name = EltaTo.CommonControls.UI.RepositoryManager.ViewModels.RepositoriesUIViewModel.NewFileName,
+                    Name = RepositoriesUIViewModel.NewFileName,
                     FullName = char.ConvertFromUtf32(93),//Character code "]"
                     PreviewImageFullPath = string.Empty,
                 });
 
             var repo = new FileRepository(
-                TaggingRepository.RepositoryFullPath,
+                TaggingRepository.RepositoryPath,
                 ".xml");
 
             var editConfigurationListvm = new EditConfigurationListViewModel<TaggingConfiguration>(

@@ -30,7 +30,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags
         [XmlIgnore]
         public string ConfigurationName
         {
-            get { return Name; }
+            get { return Name; } set { Name = value; }
         }
 
         public List<TaggingRule> TaggingRules

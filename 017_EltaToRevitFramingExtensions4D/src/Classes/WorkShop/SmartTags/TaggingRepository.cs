@@ -28,6 +28,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags
         }
 
         public static string RepositoryPath { get { return _repositoryPath; } }
+        public static string ConfigurationForAllMessage => Localization.GetString("smartTagsConfigurationForAll", "Configuration for all");
 
         protected static void SetDocument(Document doc)
         {

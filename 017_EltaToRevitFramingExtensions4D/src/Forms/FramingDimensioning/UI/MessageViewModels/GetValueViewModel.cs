@@ -9,7 +9,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.MessageV
 /// Asks for a name that must be a valid file name, must differ from the initial value and must not
 /// be reserved.
 /// </summary>
-public class GetValueViewModel : ViewModelBaseForDetails
+public class GetValueViewModel : ViewModelBaseForDetails, EltaTo.Common.UI.ViewInitialization.IClosableViewModel
 {
     private string   _initialValue;
     private string   _value;

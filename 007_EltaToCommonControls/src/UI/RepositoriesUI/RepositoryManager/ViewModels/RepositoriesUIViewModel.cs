@@ -1,4 +1,4 @@
-namespace EltaTo.CommonControls.UI.RepositoryManager.ViewModels
+namespace EltaTo.CommonControls.UI.RepositoriesUI.RepositoryManager.ViewModels
 {
     /// <summary>
     /// The repository manager: the names its new folders and files are given, and whether the
