@@ -725,7 +725,7 @@ public partial class SmartTagsCreator : ISmartTags
                          elementToTag,
                          true
                            ,
-                         null, tagOutlineDelta, stopSearchOutoutOfHostElementFound: true);
+                         null, tagOutlineDelta, forceSearchLoop: true);
         }
 
         return XYZ.Zero;
@@ -798,7 +798,7 @@ public partial class SmartTagsCreator : ISmartTags
                                                                                             && !(isHosted && isPointBasedElement))
         {
             taggingRules = tggConfig.TaggingRules.Where(x => x.GroupId == 6
-                                                             && x.FilterParameterCategory == element.Category.Id.IntOrLong());
+                                                             && (long)x.FilterParameterCategory == element.Category.Id.IntOrLong());
         }
         else if (ElementGroupingByMeasureConfig.IsColumn(element))
         {
@@ -807,12 +807,12 @@ public partial class SmartTagsCreator : ISmartTags
         else if (isPointFaceBasedDetail || (isHosted && isPointBasedElement))
         {
             taggingRules = tggConfig.TaggingRules.Where(x => x.GroupId == 1
-                                                             && x.FilterParameterCategory == element.Category.Id.IntOrLong());
+                                                             && (long)x.FilterParameterCategory == element.Category.Id.IntOrLong());
         }
         else if (isPointBasedElement)
         {
             taggingRules = tggConfig.TaggingRules.Where(x => x.GroupId == 2
-                                                             && x.FilterParameterCategory == element.Category.Id.IntOrLong());
+                                                             && (long)x.FilterParameterCategory == element.Category.Id.IntOrLong());
         }
 
         if (taggingRules == null)

@@ -71,7 +71,7 @@ namespace EltaTo.Revit.SmartTags
         {
             // -1 means "not set": the filter category falls back to the rule category, and then to
             // a fixed category chosen by the rule's group id.
-            elCategoryId = rule.FilterParameterCategory == -1 ? rule.Category : rule.FilterParameterCategory;
+            elCategoryId = (long)rule.FilterParameterCategory == -1 ? rule.Category : (long)rule.FilterParameterCategory;
             elCategoryId = elCategoryId == -1 && (rule.GroupId == 1 || rule.GroupId == 2) ? -2009030 : elCategoryId;
             elCategoryId = elCategoryId == -1 && rule.GroupId == 4 ? -2001330 : elCategoryId;
             elCategoryId = elCategoryId == -1 && rule.GroupId == 6 ? -2001320 : elCategoryId;
