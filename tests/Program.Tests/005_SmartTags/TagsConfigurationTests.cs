@@ -1,6 +1,7 @@
+using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
-using Autodesk.Revit.UI;
+using EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Enumerations;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags;
 using EltaTo.Revit.SmartTags;
 using Xunit;
@@ -10,14 +11,19 @@ namespace Program.Tests._005
     public class TagsConfigurationTests
     {
         [Fact]
-        public void A_tagging_configuration_saved_after_the_smart_tags_start_is_read_back_with_its_rules()
+        public void A_tagging_configuration_saved_in_the_document_s_folder_is_read_back_with_its_rules()
         {
-            var doc = new Document();
-            doc.ActiveView = new View(doc);
-            var uiApp = new UIApplication(doc.Application) { ActiveUIDocument = new UIDocument(doc) };
-            SmartTagsInitializer.PrepareSmartTags(uiApp, true);
+            SmartTagsInitializer.SetTaggingConfigPath(new Document());
 
-            var configuration = TaggingConfiguration.CreateDefault("Walls and beams");
+            var configuration = new TaggingConfiguration
+            {
+                Name = "Walls and beams",
+                TaggingRules = new List<TaggingRule>
+                {
+                    new TaggingRule(new[] { ElementViewType.Plan }, (long)BuiltInCategory.OST_Walls),
+                    new TaggingRule(new[] { ElementViewType.Plan, ElementViewType.Section }, (long)BuiltInCategory.OST_StructuralFraming),
+                }
+            };
             TaggingRepository.GetRepository().Save(configuration);
 
             var read = TaggingRepository.GetTaggingConfigs().Single(c => c.ID == configuration.ID);
