@@ -257,33 +257,35 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses
 
         /// <summary>
         /// The vertical members beside the openings (kings and trimmers of each side) with the
-        /// id of their opening and their side.
+        /// id of their opening and, for the members of a joined opening, the id of the joined
+        /// opening.
         /// </summary>
-        public List<Tuple<VerticalFrameSegment, string, FrameSide>> GetAllOpeningVerticalSegmentsWithOpeningUid()
+        public List<Tuple<VerticalFrameSegment, string, string>> GetAllOpeningVerticalSegmentsWithOpeningUid()
         {
-            var result = new List<Tuple<VerticalFrameSegment, string, FrameSide>>();
+            var result = new List<Tuple<VerticalFrameSegment, string, string>>();
             foreach (var opening in FrameOpenings ?? new List<FrameOpening>())
             {
-                void Add(IEnumerable<VerticalFrameSegment> segments, FrameSide side)
+                void Add(IEnumerable<VerticalFrameSegment> segments, string joinedOpeningUid = null)
                 {
                     if (segments == null)
                     {
                         return;
                     }
 
-                    result.AddRange(segments.Where(x => x != null).Select(x => new Tuple<VerticalFrameSegment, string, FrameSide>(x, opening.OpeningInfo?.OpeningUID, side)));
+                    result.AddRange(segments.Where(x => x != null).Select(x => new Tuple<VerticalFrameSegment, string, string>(x, opening.OpeningInfo?.OpeningUID, joinedOpeningUid)));
                 }
 
-                Add(opening.KingStudsManager?.GetLeftSegments(), FrameSide.Left);
-                Add(opening.KingStudsManager?.GetRightSegments(), FrameSide.Right);
-                Add(opening.TrimmerStudsManager?.GetLeftSegments(), FrameSide.Left);
-                Add(opening.TrimmerStudsManager?.GetRightSegments(), FrameSide.Right);
+                Add(opening.KingStudsManager?.GetLeftSegments());
+                Add(opening.KingStudsManager?.GetRightSegments());
+                Add(opening.TrimmerStudsManager?.GetLeftSegments());
+                Add(opening.TrimmerStudsManager?.GetRightSegments());
                 if (opening.IsJoinedOpening() && opening.JoinedOpening != null)
                 {
-                    Add(opening.JoinedOpening.LeftKingManager?.KingStudManager?.GetLeftSegments(), FrameSide.Left);
-                    Add(opening.JoinedOpening.RightKingManager?.KingStudManager?.GetRightSegments(), FrameSide.Right);
-                    Add(opening.JoinedOpening.LeftTrimmerManager?.GetAllSegments(), FrameSide.Left);
-                    Add(opening.JoinedOpening.RightTrimmerManager?.GetAllSegments(), FrameSide.Right);
+                    var joinedUid = opening.JoinedOpening.OpeningUid;
+                    Add(opening.JoinedOpening.LeftKingManager?.KingStudManager?.GetLeftSegments(), joinedUid);
+                    Add(opening.JoinedOpening.RightKingManager?.KingStudManager?.GetRightSegments(), joinedUid);
+                    Add(opening.JoinedOpening.LeftTrimmerManager?.GetAllSegments(), joinedUid);
+                    Add(opening.JoinedOpening.RightTrimmerManager?.GetAllSegments(), joinedUid);
                 }
             }
 

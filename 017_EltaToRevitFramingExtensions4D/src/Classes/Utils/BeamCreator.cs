@@ -443,13 +443,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
         /// meets it in a T, by a butt joint, at the cut offset of its type, with its analytical
         /// line carried to it, and the flange (half that width) it stands over.
         /// </summary>
-        public static void SetStartData(FamilyInstance beam, FamilyInstance connected, bool setB, bool isTConnection, bool isButtConnection,
+        public static void SetStartData(this FamilyInstance beam, FamilyInstance connected, bool setB, bool isTConnection, bool isButtConnection,
             bool useCutOffset, bool isAnalytical, bool setFlange = false)
         {
             SetEndData(beam, connected, 0, setB, isTConnection, isButtConnection, useCutOffset, isAnalytical, setFlange);
         }
 
-        public static void SetEndData(FamilyInstance beam, FamilyInstance connected, bool setB, bool isTConnection, bool isButtConnection,
+        public static void SetEndData(this FamilyInstance beam, FamilyInstance connected, bool setB, bool isTConnection, bool isButtConnection,
             bool useCutOffset, bool isAnalytical, bool setFlange = false)
         {
             SetEndData(beam, connected, 1, setB, isTConnection, isButtConnection, useCutOffset, isAnalytical, setFlange);

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using EltaTo.Revit.FramingExtensions4D.Classes.Bounding;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Features;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs.Calculator.BetweenOpenings;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.CreateUpdate;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
@@ -39,6 +40,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
         public bool EnableMainAssemblyAndCopiesSystem { get; set; }
 
         public bool? AutoAllignCripplesWithStuds { get; set; } = false;
+
+        /// <summary>
+        /// When set, the studs are laid from the openings by these options instead of from the
+        /// frame's ends.
+        /// </summary>
+        public StudsBetweenOpeningOptions StudsBetweenOpenings { get; set; }
 
         public bool AutoAllignCriplesWithNearestLeftStud { get; set; }
 

@@ -25,7 +25,8 @@ public class BetweenOpeningsStudsCalculator : BySpacingStudCalculator, IStudsCal
         out VerticalFrameSegmentGroup rightVerticalSegmentGroup)
     {
         var frameDir = dus.FrameHost.Fv.LeftToRight;
-        var bounds = new HorizontalOpeningBoundsProvider(dus.Frame, dus.FrameHost.Document, new StudsBetweenOpeningOptions()).GetOpeningPlanes();
+        var bounds = new HorizontalOpeningBoundsProvider(dus.Frame, dus.FrameHost.Document,
+            StudsBetweenOpeningOptions.Get(dus.Frame) ?? new StudsBetweenOpeningOptions()).GetOpeningPlanes();
         var leftOrigin = TotalFrameUtils.GetLeftRightOrigin(dus, FrameSide.Left);
         var rightOrigin = TotalFrameUtils.GetLeftRightOrigin(dus, FrameSide.Right);
         var spacing = dus.Frame.CommonWallFrameInfo.Spacing;
