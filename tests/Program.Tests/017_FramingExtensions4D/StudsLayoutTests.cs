@@ -1,12 +1,16 @@
+using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 using EltaTo.CompoundStructureExtensions.Utilities;
+using EltaTo.Geometry.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs.Calculator;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs.Calculator.BetweenOpenings;
 using EltaTo.Revit.FramingExtensions4D.Frame;
 using Xunit;
 using static Program.Tests._017.Walls;
@@ -26,7 +30,8 @@ namespace Program.Tests._017
         }
 
         /// <summary>The places along the wall of the left and right studs of a wall 10 long, 8 high.</summary>
-        private static (double[] Left, double[] Right) Studs(SpacingType spacingType, double spacing, double firstFromLeft = 0)
+        private static (double[] Left, double[] Right) Studs(SpacingType spacingType, double spacing, double firstFromLeft = 0,
+            StudsBetweenOpeningOptions fromOpenings = null, params (double From, double To)[] openings)
         {
             var doc = new Document();
             var type = WallType(doc, (0.3, MaterialFunctionAssignment.Structure, Material(doc, "Studs")));
@@ -39,6 +44,20 @@ namespace Program.Tests._017
             };
             var host = new FramingHost(wall);
             frame.CommonWallFrameInfo.SetFromHost(host, null);
+            frame.CommonWallFrameInfo.ToolsSettings.StudsBetweenOpenings = fromOpenings;
+            foreach (var (from, to) in openings)
+            {
+                XYZ a = new XYZ(from, 0, 2), b = new XYZ(to, 0, 2), c = new XYZ(to, 0, 5), d = new XYZ(from, 0, 5);
+                frame.FrameOpenings.Add(new FrameOpening
+                {
+                    OpeningInfo = new FrameOpeningInfo
+                    {
+                        ProfileOfOpening = new ProfileCurveModel(new List<Curve> { Line.CreateBound(a, b) }, new List<Curve> { Line.CreateBound(a, d) },
+                            new List<Curve> { Line.CreateBound(b, c) }, new List<Curve> { Line.CreateBound(d, c) })
+                    }
+                });
+            }
+
             var manager = new WallFramingManager(host, HostObjectProfileUtilities.GetAllLayers(type)[0], null, frame);
 
             StudsCalculatorFactory.Create(manager).GetLeftRightStudGroups(out var left, out var right);
@@ -65,6 +84,18 @@ namespace Program.Tests._017
             var both = Studs(SpacingType.Both, 3);
             Assert.Equal(new[] { 3.0 }, both.Left);
             Assert.Equal(new[] { 7.0 }, both.Right);
+        }
+
+        [Fact]
+        public void StudsLaidFromOpeningsRunFromEachOpeningsRightSideOrFromBothSidesToTheMiddleBetweenThem()
+        {
+            var between = Studs(SpacingType.Start, 1.5, 0, new StudsBetweenOpeningOptions(), (2, 3), (7, 8));
+            Assert.Equal(new[] { 0.5 }, between.Left);
+            Assert.Equal(new[] { 4.5, 6, 9.5 }, between.Right);
+
+            var bothSides = Studs(SpacingType.Start, 1.5, 0, new StudsBetweenOpeningOptions { FromBothSidesOfOpenings = true }, (2, 3), (7, 8));
+            Assert.Equal(new[] { 0.5, 5.5 }, bothSides.Left);
+            Assert.Equal(new[] { 4.5, 9.5 }, bothSides.Right);
         }
     }
 }
