@@ -11,7 +11,13 @@ namespace Autodesk.Revit.DB
         {
         }
 
+        /// <summary>
+        /// The instances hosted by this element; with shadows, also the instances that cut it
+        /// with their voids.
+        /// </summary>
         public IList<ElementId> FindInserts(bool addRectOpenings, bool includeShadows, bool includeEmbeddedWalls, bool includeSharedEmbeddedInserts) =>
-            Document.AllElements.OfType<FamilyInstance>().Where(i => i.Host == this).Select(i => i.Id).ToList();
+            Document.AllElements.OfType<FamilyInstance>().Where(i => i.Host == this).Select(i => i.Id)
+                .Concat(includeShadows ? InstanceVoidCutUtils.GetCuttingVoidInstances(this) : new List<ElementId>())
+                .Distinct().ToList();
     }
 }
