@@ -11,6 +11,11 @@ namespace EltaTo.Common.Filtering.Interfaces
     public interface IFilterBy<T, TSource, TValue>
     {
         string Guid { get; }
+
+        /// <summary>
+        /// What the rule filters by, as the user picks it (e.g. the parameter's name).
+        /// </summary>
+        string Name { get; }
         IValueGeterAndSetter<T, TSource, TValue> ValueProvider { get; }
         List<ICriteriaComparer<T, TSource, TValue>> Criterias { get; }
         IValueConverter<object, object> CriteriaValueConverterToApi { get; }

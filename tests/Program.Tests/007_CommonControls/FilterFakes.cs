@@ -55,10 +55,12 @@ namespace Program.Tests._007
         public FilterByValue(string name)
         {
             Guid = "by-" + name;
+            Name = name;
             ValueProvider = new ValueByName(name);
         }
 
         public string Guid { get; }
+        public string Name { get; }
         public IValueGeterAndSetter<Item, string, object> ValueProvider { get; }
         public List<ICriteriaComparer<Item, string, object>> Criterias { get; } = new List<ICriteriaComparer<Item, string, object>> { new EqualsComparer() };
         public IValueConverter<object, object> CriteriaValueConverterToApi { get; } = new EmptyValueConverter();

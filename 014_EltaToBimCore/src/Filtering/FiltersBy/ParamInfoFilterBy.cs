@@ -22,6 +22,8 @@ namespace EltaTo.BimCore.Filtering.FiltersBy
 
         public string Guid => _paramInfo.Uid;
 
+        public string Name => _paramInfo.Name;
+
         public IValueGeterAndSetter<Element, Parameter, object> ValueProvider => _paramInfo.ParameterProvider;
 
         public List<ICriteriaComparer<Element, Parameter, object>> Criterias => new List<ICriteriaComparer<Element, Parameter, object>> { _paramInfo.CriteriaComparer };

@@ -1,6 +1,7 @@
 using System.Linq;
 using Autodesk.Revit.DB;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Types.TypesOverride;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.CommonOpeningConfiguration;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Plate.Segments;
@@ -12,6 +13,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.Model;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
 using EltaTo.Revit.FramingExtensions4D.Frame;
+using EltaTo.Utilities.SerializationUtils;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses
 {
@@ -268,6 +270,34 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses
             }
 
             return layers.Take(index).Sum(x => x.Width);
+        }
+
+        /// <summary>
+        /// The top and bottom plates (sloped or not) of the frame's configuration that have no
+        /// block, as in a configuration kept from before plates were set up as blocks, take a copy
+        /// of the current configuration's block, so the frame is updated with plates.
+        /// </summary>
+        public void InitPlatesSettingsIfEmpty()
+        {
+            var configuration = GetDefaultFrameInfo();
+            var current = DefaultConfigurationName.GetCurrentConfig();
+            if (configuration == null || current == null || ReferenceEquals(configuration, current))
+            {
+                return;
+            }
+
+            foreach (var plateType in new[] { StudType.TopStud, StudType.BottomStud })
+            {
+                foreach (var sloped in new[] { false, true })
+                {
+                    var settings = PlateSegmentSeparateBlock.GetDefaultPlateBlock(configuration, plateType, sloped);
+                    var source = PlateSegmentSeparateBlock.GetDefaultPlateBlock(current, plateType, sloped);
+                    if (settings != null && settings.Block == null && source?.Block != null)
+                    {
+                        settings.Block = Serializer.CloneObjectByXmlSerialization(source.Block);
+                    }
+                }
+            }
         }
     }
 }

@@ -29,9 +29,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Selection
         /// <param name="activeViewOnly">Picks in the active view even when elements are selected.</param>
         /// <param name="sortFrames">Puts the frames of core layers first.</param>
         /// <param name="additionalFilter">Allows only the elements it allows as well.</param>
+        /// <param name="initFramePlatesConfigsIfNeeded">Frames whose configuration has plates without a block take the current configuration's.</param>
         public static List<WallAndFrames> GetHostsAndFramesFromStudOrHost(Document doc, UIDocument uiDoc, string prompt = "",
             bool pickWhenNothingSelected = true, bool isOpeningsSelectStudsHorizontalVertical = true, bool includeParts = false,
-            bool includeUnframedHosts = false, bool activeViewOnly = false, bool sortFrames = false, ISelectionFilter additionalFilter = null)
+            bool includeUnframedHosts = false, bool activeViewOnly = false, bool sortFrames = false, ISelectionFilter additionalFilter = null,
+            bool initFramePlatesConfigsIfNeeded = true)
         {
             ISelectionFilter studFilter = new StudSelectionFilter();
             ISelectionFilter hostFilter = new FramedHostObjectSelectionFilter(includeUnframedHosts, null, includeParts);
@@ -58,6 +60,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Selection
                 if (sortFrames)
                 {
                     hostAndFrames.SortFrames();
+                }
+
+                if (initFramePlatesConfigsIfNeeded)
+                {
+                    hostAndFrames.Frames.ForEach(x => x.InitPlatesSettingsIfEmpty());
                 }
 
                 result.Add(hostAndFrames);

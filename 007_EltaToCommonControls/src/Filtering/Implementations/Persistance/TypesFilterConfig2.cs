@@ -131,6 +131,18 @@ namespace EltaTo.CommonControls.Filtering.Implementations.Persistance
             return new TypesFilterInstance(typesFilter, availableFilters);
         }
 
+        /// <summary>
+        /// The rules find what they filter by among the parameters of the document's types; a
+        /// filter with an additional filter gives an instance that applies it too.
+        /// </summary>
+        public static TypesFilterInstance GetTypesFilterInstance(TypesFilter typesFilter, Document doc)
+        {
+            var availableFilters = TypesFilterAvailableFilters.Get(typesFilter, doc);
+            return typesFilter is TypesFilterWithAdditionalFilter withAdditionalFilter
+                ? new TypesFilterInstanceWithAdditionalFilter(withAdditionalFilter, availableFilters)
+                : new TypesFilterInstance(typesFilter, availableFilters);
+        }
+
         public TypesFilterInstance(TypesFilter typesFilter, List<IFilterBy<Element, Parameter, object>> availableFilters)
         {
             this._typesFilter = typesFilter;
@@ -173,7 +185,7 @@ namespace EltaTo.CommonControls.Filtering.Implementations.Persistance
         /// <summary>
         /// With no rules every element is allowed.
         /// </summary>
-        public bool AllowElement(Element element)
+        public virtual bool AllowElement(Element element)
         {
             if (Filters.Any())
             {
@@ -278,7 +290,7 @@ namespace EltaTo.CommonControls.Filtering.Implementations.Persistance
             }
         }
 
-        public string GetUid()
+        public virtual string GetUid()
         {
             var result = String.Empty;
 

@@ -4,7 +4,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups
     /// Settings of the frames groups: hosts framed alike, whose frames are copied from one to the
     /// others.
     /// </summary>
-    public static class FrameGroupUtils
+    public static partial class FrameGroupUtils
     {
         /// <summary>
         /// Whether details are added to the frames of a group as well; the frames group menu ticks
