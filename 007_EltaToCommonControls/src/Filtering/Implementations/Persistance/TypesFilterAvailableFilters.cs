@@ -38,6 +38,12 @@ namespace EltaTo.CommonControls.Filtering.Implementations.Persistance
                         result.Add(filter);
                     }
                 }
+
+                // Every rule has found what it filters by: the other types need not be read.
+                if (wanted.All(x => result.Any(f => f.Guid == x || f.Guid.StartsWith(x + "-"))))
+                {
+                    break;
+                }
             }
 
             return result;
