@@ -280,22 +280,29 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses
         public void InitPlatesSettingsIfEmpty()
         {
             var configuration = GetDefaultFrameInfo();
-            var current = DefaultConfigurationName.GetCurrentConfig();
-            if (configuration == null || current == null || ReferenceEquals(configuration, current))
+            var plateTypes = new[] { StudType.TopStud, StudType.BottomStud };
+            var withoutBlock = plateTypes
+                .SelectMany(plateType => new[] { false, true }.Select(sloped => (plateType, sloped)))
+                .Where(x => PlateSegmentSeparateBlock.GetDefaultPlateBlock(configuration, x.plateType, x.sloped) is { Block: null })
+                .ToList();
+            if (!withoutBlock.Any())
             {
                 return;
             }
 
-            foreach (var plateType in new[] { StudType.TopStud, StudType.BottomStud })
+            var current = DefaultConfigurationName.GetCurrentConfig();
+            if (current == null || ReferenceEquals(configuration, current))
             {
-                foreach (var sloped in new[] { false, true })
+                return;
+            }
+
+            foreach (var (plateType, sloped) in withoutBlock)
+            {
+                var source = PlateSegmentSeparateBlock.GetDefaultPlateBlock(current, plateType, sloped);
+                if (source?.Block != null)
                 {
-                    var settings = PlateSegmentSeparateBlock.GetDefaultPlateBlock(configuration, plateType, sloped);
-                    var source = PlateSegmentSeparateBlock.GetDefaultPlateBlock(current, plateType, sloped);
-                    if (settings != null && settings.Block == null && source?.Block != null)
-                    {
-                        settings.Block = Serializer.CloneObjectByXmlSerialization(source.Block);
-                    }
+                    PlateSegmentSeparateBlock.GetDefaultPlateBlock(configuration, plateType, sloped).Block =
+                        Serializer.CloneObjectByXmlSerialization(source.Block);
                 }
             }
         }
