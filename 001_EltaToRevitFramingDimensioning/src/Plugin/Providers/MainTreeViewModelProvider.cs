@@ -1,19 +1,21 @@
 using Ac.Mui;
 using EltaTo.Common.Excecutors.Implementations;
 using EltaTo.Common.UI.ViewInitialization;
+using System.Linq;
 using EltaTo.Common.ValueProviders.Interfaces;
 using EltaTo.CommonControls.UI.TreeConfiguration;
-using EltaTo.Repository.Repositories.Interfaces;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
+using EltaTo.Revit.FramingDimensioning.Common.Factories;
+using EltaTo.Revit.FramingExtensions4D.Classes.Dimensions;
 using EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewModels.TreeViewModels;
 
 namespace EltaTo.Revit.FramingDimensioning.Plugin.Providers;
 
 /// <summary>
 /// Builds the smart dimensions configuration window's view model from the shared services held by
-/// an ItemsProvider: the window, the configurations to choose from (those of the provider's
-/// repository unless another one is given), the last used one chosen first, and the user's
-/// proficiency settings.
+/// an ItemsProvider: the window, the configurations of the provider's repository to choose from
+/// (with none there, the one the given factory makes is written first), the last used one chosen
+/// first, and the user's proficiency settings.
 /// </summary>
 public class MainTreeViewModelProvider : IProvider<MainTreeViewModel>
 {
@@ -24,17 +26,17 @@ public class MainTreeViewModelProvider : IProvider<MainTreeViewModel>
 
     private readonly ItemsProvider _provider;
     private readonly IViewInitializer _viewInitializer;
-    private readonly IGetRepositoryWithMaybe<MeasureConfiguration> _repository;
+    private readonly IFactory<MeasureConfiguration, string> _configurationFactory;
     private readonly bool _showAsDialog;
     private readonly bool _ignoreInvisible;
     private bool _modifyDimensions;
 
     public MainTreeViewModelProvider(ItemsProvider provider, IViewInitializer viewInitializer = null,
-        IGetRepositoryWithMaybe<MeasureConfiguration> repository = null, bool showAsDialog = false, bool ignoreInvisible = false)
+        IFactory<MeasureConfiguration, string> configurationFactory = null, bool showAsDialog = false, bool ignoreInvisible = false)
     {
         _provider = provider;
         _viewInitializer = viewInitializer;
-        _repository = repository;
+        _configurationFactory = configurationFactory;
         _showAsDialog = showAsDialog;
         _ignoreInvisible = ignoreInvisible;
     }
@@ -67,7 +69,13 @@ public class MainTreeViewModelProvider : IProvider<MainTreeViewModel>
             window.Title = Localization.GetString("cModifyDimensions");
         }
 
-        var selection = new TreeConfigurationSelectionViewModel(_repository ?? _provider.MeasureConfigRepository, _provider.MeasureConfigCollectionProvider);
+        var repository = _provider.MeasureConfigRepository;
+        if (_configurationFactory != null && !repository.Get().Any())
+        {
+            repository.Save(_configurationFactory.Create(SmartDimensionConfigurationRepository.DefaultConfigurationName));
+        }
+
+        var selection = new TreeConfigurationSelectionViewModel(repository, _provider.MeasureConfigCollectionProvider);
         return new MainTreeViewModel(window, selection, _provider.UserProficiencyRepository.Load(), _showAsDialog);
     }
 }

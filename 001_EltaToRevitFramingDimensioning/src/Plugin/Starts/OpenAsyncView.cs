@@ -5,6 +5,7 @@ using EltaTo.Common.UI;
 using EltaTo.Common.ValueProviders.Interfaces;
 using EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Views;
 using EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewModels;
+using EltaTo.Revit.FramingExtensions4D.UI;
 using EltaTo.Revit.FramingDimensioning.Plugin.Providers;
 
 namespace EltaTo.Revit.FramingDimensioning.Plugin.Starts

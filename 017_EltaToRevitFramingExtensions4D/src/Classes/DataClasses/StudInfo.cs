@@ -84,6 +84,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses
         }
 
         /// <summary>
+        /// The element is a member of an opening's framing.
+        /// </summary>
+        public static bool StudInfoHasOpeningData(Element element)
+        {
+            return !string.IsNullOrEmpty(GetStudInfoFromElement(element)?.OpeningUID);
+        }
+
+        /// <summary>
         /// What the member carries, or null for an element that is no frame member.
         /// </summary>
         public static StudInfo GetStudInfoFromElement(Element element)

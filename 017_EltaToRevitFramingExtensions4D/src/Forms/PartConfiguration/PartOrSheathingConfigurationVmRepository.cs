@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using EltaTo.Repository.Common;
 using EltaTo.Repository.Configuration;
 using EltaTo.Repository.Configuration.Interfaces;
 using EltaTo.Repository.Repositories.Implementations;
@@ -31,6 +33,22 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration
             return typeof(T) == typeof(SheathingConfigurationVM)
                 ? GLOBAL_PARAMETERS.GetSplitSheathingPartsConfigPath()
                 : GLOBAL_PARAMETERS.GetSplitPartsConfigPath();
+        }
+
+        /// <summary>
+        /// Part configurations read from files of the older format take their opening settings
+        /// from the older offsets.
+        /// </summary>
+        protected override IEnumerable<DeserializedObjectFromFile<T>> OnAllConfigurationsWasReadFromRepository(IEnumerable<DeserializedObjectFromFile<T>> configs)
+        {
+            foreach (var config in configs)
+            {
+                if (config.Item is PartConfigurationVM part && part.AdditionalOpeningOffsets != null)
+                {
+                    part.MigrateObsoleteOpeningOffsetsSettings();
+                }
+            }
+            return configs;
         }
     }
 }
