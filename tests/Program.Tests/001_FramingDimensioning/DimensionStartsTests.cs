@@ -1,0 +1,118 @@
+using System;
+using System.IO;
+using System.Linq;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
+using EltaTo.Revit.FramingDimensioning.Common.Selectors;
+using EltaTo.Revit.FramingDimensioning.Plugin.Providers;
+using EltaTo.Revit.FramingDimensioning.Plugin.Starts;
+using EltaTo.Utilities.AppDomainUtils;
+using Program.Tests._019;
+using Xunit;
+using ElementViewType = EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Enumerations.ElementViewType;
+
+namespace Program.Tests._001
+{
+    /// <summary>The smart dimensions' starts on a beam in a plan view, with the configurations in a folder of their own.</summary>
+    [Collection(AppDomainSettingsCollection.Name)]
+    public class DimensionStartsTests : IDisposable
+    {
+        private readonly string product = "ProgramTests" + Guid.NewGuid().ToString("N");
+        private readonly string appData = Path.Combine(Path.GetTempPath(), "ProgramTests" + Guid.NewGuid().ToString("N"));
+        private readonly string configHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+        private readonly string configurations;
+        private readonly Document doc = new Document();
+        private readonly UIApplication uiApp;
+        private readonly FamilyInstance beam;
+        private readonly MeasureConfiguration config = new MeasureConfiguration { Name = "Beams" };
+
+        public DimensionStartsTests()
+        {
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", appData);
+            ConfigAppDomain.SetValue("ApplicationData_ProductG51", product);
+            ConfigAppDomain.SetValue("ApplicationData_SubProductG51", "Sub");
+            configurations = Directory.CreateDirectory(Path.Combine(appData, "Configurations")).FullName;
+            doc.ActiveView = new View(doc);
+            beam = new FamilyInstance(doc)
+            {
+                Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_StructuralFraming),
+                Location = new LocationCurve(Line.CreateBound(new XYZ(0, 0, 0), new XYZ(4, 0, 0))),
+            };
+            var rule = new MeasureRule(new[] { ElementViewType.Horizontal }) { Category = (long)BuiltInCategory.OST_StructuralFraming };
+            rule.MeasureDetails[0].HorizontalDetails.Measure = true;
+            config.Rules.Add(rule);
+            uiApp = new UIApplication(doc.Application) { ActiveUIDocument = new UIDocument(doc) };
+        }
+
+        public void Dispose()
+        {
+            ConfigAppDomain.SetValue("ApplicationData_ProductG51", null);
+            ConfigAppDomain.SetValue("ApplicationData_SubProductG51", null);
+            foreach (string folder in new[] { appData, Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), product) })
+            {
+                if (Directory.Exists(folder))
+                {
+                    Directory.Delete(folder, true);
+                }
+            }
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configHome);
+        }
+
+        private ItemsProvider Items() => ItemsProviderFactory.Create(uiApp, configurations);
+
+        private Result Apply() =>
+            new ApplyDimensionElements(new ElementsSelectorFromSelection(uiApp.ActiveUIDocument), true, configurations, config).Start(uiApp);
+
+        private int DimensionsInDocument() => new FilteredElementCollector(doc).OfClass(typeof(Dimension)).Count();
+
+        [Fact]
+        public void Selected_elements_are_dimensioned_by_the_configuration_and_a_second_run_replaces_the_first()
+        {
+            uiApp.ActiveUIDocument.Selection.SetElementIds(new[] { beam.Id });
+
+            Assert.Equal(Result.Succeeded, Apply());
+            var first = Items().DimensionGroupRepository.Get().Single();
+            Assert.Equal(Result.Succeeded, Apply());
+
+            var group = Items().DimensionGroupRepository.Get().Single();
+            Assert.NotEqual(first.ID, group.ID);
+            Assert.Equal(config.ID, group.ConfigID);
+            Assert.Equal(new[] { beam.Id.Value }, group.ElementsInDocument.Select(e => e.ElementId));
+            Assert.Equal(group.Dimensions.Count, DimensionsInDocument());
+            Assert.NotEmpty(group.Dimensions);
+            Assert.Equal(config.ID, Items().AppSettingsRepository.Get().Single().LastUsedConfiguration);
+        }
+
+        [Fact]
+        public void Dimensions_are_updated_after_the_element_moves_and_then_deleted_from_the_view()
+        {
+            Items().MeasureConfigRepository.Save(config);
+            uiApp.ActiveUIDocument.Selection.SetElementIds(new[] { beam.Id });
+            Apply();
+            var before = Items().DimensionGroupRepository.Get().Single();
+            beam.Location = new LocationCurve(Line.CreateBound(new XYZ(0, 2, 0), new XYZ(6, 2, 0)));
+
+            Assert.Equal(Result.Succeeded, new UpdateDimensionsInView(configurations).Start(uiApp));
+
+            var after = Items().DimensionGroupRepository.Get().Single();
+            Assert.NotEqual(before.ID, after.ID);
+            Assert.Equal(after.Dimensions.Count, DimensionsInDocument());
+
+            Assert.Equal(Result.Succeeded, new DeleteDimensionsInView(configurations).Start(uiApp));
+            Assert.Empty(Items().DimensionGroupRepository.Get());
+            Assert.Equal(0, DimensionsInDocument());
+        }
+
+        [Fact]
+        public void A_start_with_nothing_selected_changes_nothing()
+        {
+            Assert.Equal(Result.Failed, Apply());
+            Assert.Equal(Result.Cancelled, new DimensionElement(configurations).Start(uiApp));
+            Assert.Equal(Result.Cancelled, new DeleteDimensions(configurations).Start(uiApp));
+
+            Assert.Empty(Items().DimensionGroupRepository.Get());
+            Assert.Equal(0, DimensionsInDocument());
+        }
+    }
+}
