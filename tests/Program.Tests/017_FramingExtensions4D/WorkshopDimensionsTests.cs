@@ -8,6 +8,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.VM;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningConfig;
+using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
 using Xunit;
 
 namespace Program.Tests._017
@@ -82,6 +83,29 @@ namespace Program.Tests._017
             Assert.Equal(1, line.Direction.X, 9);
             // Below the stud by the type's snap distance at the view's scale, times the factor.
             Assert.Equal(1 - 0.01 * 20 * 1.5, line.GetEndPoint(0).Z, 9);
+        }
+
+        [Fact]
+        public void AFramesFrontElevationAsksForItsStudLinesBelowAndOnlyItsFrontStaysEditableOnceRead()
+        {
+            var front = new FrameDimensionConfig(RevitAssemblyViewType.ElevationFront);
+            Assert.Equal(new List<FrameDimensionType> { FrameDimensionType.Horizontal, FrameDimensionType.Vertical, FrameDimensionType.Studs, FrameDimensionType.AdditionalStuds },
+                front.FrameDimensionsConfigItems.Select(x => x.FrameDimensioningType).ToList());
+            Assert.Equal(new List<FrameDimensionPositionType> { FrameDimensionPositionType.Top, FrameDimensionPositionType.Right, FrameDimensionPositionType.Bottom, FrameDimensionPositionType.Bottom },
+                front.FrameDimensionsConfigItems.Select(x => x.PositionType).ToList());
+            Assert.False(front.ReadOnly);
+
+            var top = new FrameDimensionConfig(RevitAssemblyViewType.ElevationTop);
+            Assert.False(top.IsDimensionNeeded(FrameDimensionType.Studs));
+            Assert.Equal(FrameDimensionPositionType.Bottom, top.GetDimensionParameters(FrameDimensionType.Horizontal).PositionType);
+            Assert.True(top.ReadOnly);
+
+            // The back elevation of a sheathing layer, read from its file.
+            var back = new FrameDimensionConfig(RevitAssemblyViewType.ElevationBack);
+            Assert.False(back.ReadOnly || back.ViewGraphicsConfig.DimensionFrameAndSheetingVisible);
+            back.InitAferDeserialized(new Document(), RevitAssemblyViewType.ElevationBack, FrameLayerType.Sheeting);
+            Assert.True(back.ReadOnly);
+            Assert.True(back.ViewGraphicsConfig.DimensionFrameAndSheetingVisible);
         }
     }
 }
