@@ -4,7 +4,10 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using EltaTo.CompoundStructureExtensions.Utilities;
 using EltaTo.ElementUtils.PartUtilities;
+using EltaTo.Geometry;
 using EltaTo.GeometryAnalyzer.ValueObjects;
+using EltaTo.Revit.FramingExtensions4D;
+using EltaTo.Revit.FramingExtensions4D.Classes.Parts.Merge;
 using EltaTo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.PartAndFrame;
 using Xunit;
 using static Program.Tests._017.Walls;
@@ -91,6 +94,34 @@ namespace Program.Tests._017
 
             Assert.Equal(new[] { under }, found);
             Assert.Throws<ArgumentNullException>(() => UnderPartBeamsLookup.ForPartInfo(null));
+        }
+
+        // A piece of the wall's face from x0 to x1 along the wall, as tall as the wall, seen along the frame's normal.
+        private static void Piece(Part piece, double x0, double x1, FrameVectors fv)
+        {
+            var corners = new[] { new XYZ(x0, 0, 0), new XYZ(x1, 0, 0), new XYZ(x1, 0, 9), new XYZ(x0, 0, 9) };
+            var loop = CurveLoop.Create(corners.Select((p, i) => (Curve)Line.CreateBound(p, corners[(i + 1) % 4])).ToList());
+            piece.Geometry = new GeometryElement(new GeometryObject[] { new Solid(new List<Face> { new PlanarFace(Plane.CreateByNormalAndOrigin(fv.Normal, XYZ.Zero), new List<CurveLoop> { loop }) }, null, 1) });
+            piece.get_Parameter(BuiltInParameter.DPART_HEIGHT_COMPUTED).Set(9.0);
+            piece.get_Parameter(BuiltInParameter.DPART_LENGTH_COMPUTED).Set(x1 - x0);
+        }
+
+        [Fact]
+        public void Pieces_side_by_side_are_merged_only_when_one_sheet_holds_them_joined()
+        {
+            var wall = LayeredWall();
+            var fv = new FrameVectors(wall);
+            var siding = wall.CreateParts()[0];
+            PartUtils.DivideParts(doc, new[] { siding.Id }, new List<ElementId>(), new List<Curve> { Line.CreateBound(new XYZ(4, -1, 0), new XYZ(4, 1, 0)) }, ElementId.InvalidElementId);
+            var pieces = siding.GetAllParts();
+            Piece(pieces[1], 4, 12, fv);
+            Piece(pieces[0], 0, 4, fv);
+
+            Assert.False(new PartsMerger().MergePartsLeftToRight(siding, new SheetDimensions { Length = 10, Width = 9 }, fv));
+            Assert.True(new PartsMerger().MergePartsLeftToRight(siding, new SheetDimensions { Length = 12, Width = 9 }, fv));
+
+            var merged = Assert.Single(new FilteredElementCollector(doc).OfClass(typeof(Part)).Cast<Part>().Where(PartUtils.IsMergedPart));
+            Assert.Equal(pieces.Select(p => p.Id).OrderBy(id => id.IntegerValue), PartUtils.GetMergedParts(merged).OrderBy(id => id.IntegerValue));
         }
     }
 }

@@ -2,8 +2,10 @@ using System.IO;
 using System.Linq;
 using Autodesk.Revit.DB;
 using CsvHelper;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Classes.Validation.FrameHost;
 using EltaTo.Revit.FramingExtensions4D.Classes.Validation.FrameHost.AreaReport;
+using EltaTo.Revit.FramingExtensions4D.Classes.Validation.FrameHost.Validators;
 using EltaTo.Revit.FramingExtensions4D.Classes.Validation.FrameHost.View;
 using Xunit;
 using static Program.Tests._017.Walls;
@@ -54,6 +56,22 @@ namespace Program.Tests._017
             var rows = text.ToString().Split(new[] { '\r', '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
             Assert.Equal("Function,Wall Id,Wall Mark,Gross Area,Area,Openings Area,Openings Area as % of Gross", rows[0]);
             Assert.Equal($"Exterior,{wall.Id},{wall.Id},10,9,1,10", rows[1]);
+        }
+
+        [Fact]
+        public void A_host_higher_than_the_limit_or_without_a_rectangular_outline_fails_before_framing()
+        {
+            var type = WallType(doc, (0.3, MaterialFunctionAssignment.Structure, Material(doc, "Studs")));
+            var wall = new FramingHost(Wall(doc, type, XYZ.Zero, new XYZ(10, 0, 0), 9));
+            var curved = new FramingHost(new Wall(doc) { WallType = type, Location = new LocationCurve(Arc.Create(new XYZ(-5, 0, 0), new XYZ(5, 0, 0), new XYZ(0, 5, 0))) });
+
+            var tooHigh = new MaxProfileHeightValidator(wall, 8).Validate();
+
+            Assert.False(tooHigh.IsValid);
+            Assert.Same(wall.ParentHost, tooHigh.Element);
+            Assert.True(new MaxProfileHeightValidator(wall, 9).Validate().IsValid);
+            Assert.True(new SimpleRectangleProfileValidator(wall).Validate().IsValid);
+            Assert.False(new SimpleRectangleProfileValidator(curved).Validate().IsValid);
         }
     }
 }
