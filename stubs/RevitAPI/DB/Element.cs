@@ -168,7 +168,7 @@ namespace Autodesk.Revit.DB
         internal void EraseEntities(Guid schemaGuid) => _entities.Remove(schemaGuid);
 
         /// <summary>The box given to the element, else the box of its geometry, else of its location; null when it has none.</summary>
-        public BoundingBoxXYZ get_BoundingBox(View view)
+        public virtual BoundingBoxXYZ get_BoundingBox(View view)
         {
             if (BoundingBox != null)
                 return BoundingBox;
