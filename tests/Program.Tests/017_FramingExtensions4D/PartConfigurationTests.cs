@@ -9,8 +9,7 @@ using Xunit;
 namespace Program.Tests._017
 {
     /// <summary>
-    /// Part (paneling) configurations as the framing reads and saves them. A whole configuration can't be
-    /// serialized under Mono (its split settings hold a WPF type), so its settings are saved one by one.
+    /// Part (paneling) configurations as the framing reads and saves them, their settings saved one by one.
     /// </summary>
     public class PartConfigurationTests
     {

@@ -1,0 +1,62 @@
+using System;
+using System.IO;
+using EltaTo.Revit.FramingExtensions4D;
+using EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration;
+using EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM;
+using EltaTo.Utilities.AppDomainUtils;
+using Program.Tests._019;
+using Xunit;
+
+namespace Program.Tests._017
+{
+    /// <summary>Part (paneling) configurations saved to their folder and read back by their repository.</summary>
+    [Collection(AppDomainSettingsCollection.Name)]
+    public class PartConfigurationStorageTests : IDisposable
+    {
+        private readonly string product = "ProgramTests" + Guid.NewGuid().ToString("N");
+        private readonly string appData = Path.Combine(Path.GetTempPath(), "ProgramTests" + Guid.NewGuid().ToString("N"));
+        private readonly string configHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+
+        public PartConfigurationStorageTests()
+        {
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", appData);
+            ConfigAppDomain.SetValue("ApplicationData_ProductG51", product);
+            ConfigAppDomain.SetValue("ApplicationData_SubProductG51", "Sub");
+        }
+
+        public void Dispose()
+        {
+            ConfigAppDomain.SetValue("ApplicationData_ProductG51", null);
+            ConfigAppDomain.SetValue("ApplicationData_SubProductG51", null);
+            foreach (string folder in new[] { appData, Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), product) })
+            {
+                if (Directory.Exists(folder))
+                {
+                    Directory.Delete(folder, true);
+                }
+            }
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configHome);
+        }
+
+        [Fact]
+        public void A_saved_part_configuration_is_read_back_with_its_settings_and_an_older_file_gets_its_opening_ranges()
+        {
+            var saved = new PartConfigurationVM { ConfigurationName = "Wall boards" };
+            saved.SheatingDimensionSettings.Horizontal = new SheetDimensions { Length = 8, Width = 4 };
+            saved.SplitSettings.SplitS = new EltaTo.SplitExtentions.SplitSettings { SplitByFixedNumber = 3 };
+            saved.Persist();
+            File.WriteAllText(Path.Combine(GLOBAL_PARAMETERS.GetSplitPartsConfigPath(), "Old boards.xml"),
+                "<PartConfigurationVM><ConfigurationName>Old boards</ConfigurationName>" +
+                "<AdditionalOpeningOffsets><Offset><TopOffset>0.25</TopOffset></Offset></AdditionalOpeningOffsets></PartConfigurationVM>");
+
+            var repository = PartOrSheathingConfigurationVmRepository<PartConfigurationVM>.GetRepository();
+
+            var read = repository.GetConfiguration("Wall boards");
+            Assert.Equal(saved.GUID, read.GUID);
+            Assert.Equal(4, read.SheatingDimensionSettings.Horizontal.Width);
+            Assert.Equal(3, read.SplitSettings.SplitS.SplitByFixedNumber);
+            var old = repository.GetConfiguration("Old boards");
+            Assert.Equal(0.25, old.OpeningsSettings.Window.OpeningLayerSettings[0].TopOffset);
+        }
+    }
+}
