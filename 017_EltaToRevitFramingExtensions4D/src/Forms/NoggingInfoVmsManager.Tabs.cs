@@ -228,11 +228,16 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
                 return;
             }
 
-            var settings = GetRows()[from];
-            Move(_rows, _rows.IndexOf(settings), to);
+            // The row goes to the place of the row whose tab it takes, rows without settings (and
+            // without tabs) staying where they are among the others.
+            var rows = GetRows();
+            var settings = rows[from];
+            var target = rows[to];
+            Move(_rows, _rows.IndexOf(settings), _rows.IndexOf(target));
             if (_frameManagers?.Managers != null)
             {
-                Move(_frameManagers.Managers, from, to);
+                Move(_frameManagers.Managers, _frameManagers.Managers.FindIndex(x => x.Settings == settings),
+                    _frameManagers.Managers.FindIndex(x => x.Settings == target));
             }
 
             ViewModels.Move(from, to);
@@ -248,7 +253,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
 
         private static void Move<T>(List<T> list, int from, int to)
         {
-            if (from < 0 || from >= list.Count || to >= list.Count)
+            if (from < 0 || to < 0 || from >= list.Count || to >= list.Count)
             {
                 return;
             }

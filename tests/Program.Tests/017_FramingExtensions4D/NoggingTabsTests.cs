@@ -61,26 +61,28 @@ namespace Program.Tests._017
         [Fact]
         public void A_dragged_tab_moves_its_row_in_the_frame_and_its_configuration_and_keeps_its_edits()
         {
-            var rows = new[] { "a", "b", "c" }.Select(x => new NoggingSettings { Settings = new NoggingInfo { GroupName = x } }).ToList();
+            // The row without settings ("-") has no tab and keeps its place among the others.
+            var rows = new[] { "a", null, "b", "c" }
+                .Select(x => new NoggingSettings { Settings = x == null ? null : new NoggingInfo { GroupName = x } }).ToList();
             var frame = new FrameNoggingsManagers { Managers = rows.Select(x => new NoggingsManager(x)).ToList() };
             var tabs = Tabs(rows, frame);
-            string Order(IEnumerable<NoggingSettings> r) => string.Concat(r.Select(x => x.Settings.GroupName));
+            string Order(IEnumerable<NoggingSettings> r) => string.Concat(r.Select(x => x.Settings?.GroupName ?? "-"));
 
             tabs.Drop(new TabDrop(tabs.ViewModels[2], tabs.ViewModels, 0));
-            Assert.Equal("cab", Order(rows));
-            Assert.Equal("cab", Order(frame.Managers.Select(x => x.Settings)));
+            Assert.Equal("ca-b", Order(rows));
+            Assert.Equal("ca-b", Order(frame.Managers.Select(x => x.Settings)));
             Assert.Equal(new[] { 0, 1, 2 }, tabs.ViewModels.Cast<NoggingInfoVM>().Select(x => x.Index));
 
             // Dropped after itself, a tab goes to the place before the drop point.
-            tabs.Drop(new TabDrop(tabs.ViewModels[0], tabs.ViewModels, 2));
-            Assert.Equal("acb", Order(rows));
+            tabs.Drop(new TabDrop(tabs.ViewModels[0], tabs.ViewModels, 3));
+            Assert.Equal("a-bc", Order(rows));
             // Anything else dropped leaves the tabs alone.
             tabs.Drop(new TabDrop("text", tabs.ViewModels, 0));
-            Assert.Equal("acb", Order(frame.Managers.Select(x => x.Settings)));
+            Assert.Equal("a-bc", Order(frame.Managers.Select(x => x.Settings)));
 
             Rules(tabs, 1).SetValueStringForParameter("rotateBySlope", "False");
             tabs.UpdateFromRuleParameters(doc);
-            Assert.Equal(new[] { true, false, true }, rows.Select(x => x.Settings.RotateBySlope));
+            Assert.Equal(new bool?[] { true, null, false, true }, rows.Select(x => x.Settings?.RotateBySlope));
         }
 
         private class TabDrop : IDropInfo
