@@ -1,6 +1,7 @@
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using Autodesk.Revit.DB;
 using EltaTo.Utilities;
+using System.Xml.Serialization;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.SideCutOutOpening
 {
@@ -27,8 +28,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.SideC
     public class LengthenPlateNearSideCutOpening
     {
         /// <summary>
-        /// <see cref="Element"/> cripple finded near properly side cut.
+        /// <see cref="Element"/> cripple finded near properly side cut; not stored with the frame.
         /// </summary>
+        [XmlIgnore]
         public Element CrippleBeam { get; set; }
         /// <summary>
         /// Distance of needed lengthen.

@@ -1,0 +1,49 @@
+using System.Linq;
+using Autodesk.Revit.DB;
+using EltaTo.CompoundStructureExtensions.Utilities;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
+using EltaTo.Revit.FramingExtensions4D.Frame;
+using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
+using Program.Tests._017;
+
+namespace Program.Tests._016
+{
+    /// <summary>
+    /// A framed host as framing leaves it: members that carry their host, and the host's stored
+    /// frame whose stud segments hold those members.
+    /// </summary>
+    internal static class Frames
+    {
+        public static Wall Wall(Document doc) =>
+            Walls.Wall(doc, Walls.WallType(doc, (0.3, MaterialFunctionAssignment.Structure, Walls.Material(doc, "Studs"))), XYZ.Zero, new XYZ(10, 0, 0), 8);
+
+        public static FamilyInstance Member(Document doc, XYZ start, XYZ end) => new FamilyInstance(doc)
+        {
+            Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_StructuralFraming),
+            Location = new LocationCurve(Line.CreateBound(start, end)),
+        };
+
+        /// <summary>The host's frame of its first layer with one stud a member, stored on the host.</summary>
+        public static TotalFrame FrameStuds(Element host, params FamilyInstance[] studs)
+        {
+            var layer = HostObjectProfileUtilities.GetAllLayers((HostObjAttributes)host.Document.GetElement(host.GetTypeId()))[0];
+            var frame = new TotalFrame { LayerInfo = new HostObjectLayerForConfig(host.Document, layer) };
+            frame.CommonWallFrameInfo.WallUID = host.UniqueId;
+            var group = new VerticalFrameSegmentGroup(FrameSide.Left, 1);
+            foreach (var stud in studs)
+            {
+                var segment = new VerticalFrameSegment(((LocationCurve)stud.Location).Curve, group.Segments.Count + 1);
+                segment.ProfileCurve.FramingBeamsMngr.FramingBeams.Add(new FramingBeam(stud));
+                group.Segments.Add(segment);
+                StudInfo.PersistOn(stud, host.UniqueId);
+            }
+
+            frame.VerticalSegmentGroups.Add(group);
+            frame.PersistOn(new FramingHost(host), layer);
+            return frame;
+        }
+
+        public static TotalFrame StoredFrame(Element host) => new FramingHost(host).GetTotalFramesFromElement().Single();
+    }
+}
