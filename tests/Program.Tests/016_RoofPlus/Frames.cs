@@ -2,6 +2,7 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using EltaTo.CompoundStructureExtensions.Utilities;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Frame;
 using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
@@ -42,6 +43,17 @@ namespace Program.Tests._016
             frame.VerticalSegmentGroups.Add(group);
             frame.PersistOn(new FramingHost(host), layer);
             return frame;
+        }
+
+        /// <summary>A brace of the member added to the host's stored frame.</summary>
+        public static void Brace(Element host, TotalFrame frame, FamilyInstance member)
+        {
+            var brace = new DiagonalFrameSegment(((LocationCurve)member.Location).Curve, 1, FrameSide.Left, default, false);
+            brace.ProfileCurve.FramingBeamsMngr.FramingBeams.Add(new FramingBeam(member));
+            frame.BracingManager = new BracingManager();
+            frame.BracingManager.Braces.Add(brace);
+            StudInfo.PersistOn(member, host.UniqueId);
+            frame.PersistOn(new FramingHost(host), frame.LayerInfo.MainLayer);
         }
 
         public static TotalFrame StoredFrame(Element host) => new FramingHost(host).GetTotalFramesFromElement().Single();

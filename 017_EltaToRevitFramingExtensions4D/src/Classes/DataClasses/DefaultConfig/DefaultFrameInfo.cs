@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Xml.Serialization;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing.BraceGroups;
@@ -13,8 +14,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
     /// The frame settings of a framing configuration: the common settings, the wall frame (stud
     /// spacing, offsets, frame end joins), the vertical studs, the plates of each kind (apart for
     /// sloped segments unless they are the same), the noggings and vertical noggings, ridges and
-    /// bracing. A frame keeps a copy of the configuration it was made with.
+    /// bracing. A frame keeps a copy of the configuration it was made with, which may be a whole
+    /// framing configuration.
     /// </summary>
+    [XmlInclude(typeof(FrameConfigurationInfo))]
     public class DefaultFrameInfo
     {
         public string ConfigurationName { get; set; } = "";

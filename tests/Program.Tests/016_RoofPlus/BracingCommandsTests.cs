@@ -1,0 +1,28 @@
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using Program.Tests._019;
+using Xunit;
+
+namespace Program.Tests._016
+{
+    /// <summary>The bracing commands on a framed host.</summary>
+    [Collection(AppDomainSettingsCollection.Name)]
+    public class BracingCommandsTests : RoofPlusCommands
+    {
+        [Fact]
+        public void Deleting_a_brace_removes_its_member_and_the_brace_from_the_stored_frame()
+        {
+            var wall = Frames.Wall(Doc);
+            var stud = Frames.Member(Doc, new XYZ(2, 0, 0), new XYZ(2, 0, 8));
+            var member = Frames.Member(Doc, new XYZ(2, 0, 0), new XYZ(6, 0, 8));
+            Frames.Brace(wall, Frames.FrameStuds(wall, stud), member);
+            string uid = member.UniqueId;
+
+            Assert.Equal(Result.Succeeded, Run("cDeleteAdditionalElementsOrBraceOrCopiedElements", member));
+
+            Assert.Null(Doc.GetElement(uid));
+            Assert.NotNull(Doc.GetElement(stud.UniqueId));
+            Assert.Empty(Frames.StoredFrame(wall).BracingManager.Braces);
+        }
+    }
+}
