@@ -56,6 +56,18 @@ namespace Program.Tests._016
             frame.PersistOn(new FramingHost(host), frame.LayerInfo.MainLayer);
         }
 
+        /// <summary>A nogging of the member added to the host's stored frame.</summary>
+        public static void Nogging(Element host, TotalFrame frame, FamilyInstance member)
+        {
+            var nogging = new HorizontalFrameSegment(((LocationCurve)member.Location).Curve, 1);
+            nogging.ProfileCurve.FramingBeamsMngr.FramingBeams.Add(new FramingBeam(member));
+            var row = new NoggingsManager();
+            row.Noggings.Add(nogging);
+            frame.NoggingManagers.Managers.Add(row);
+            StudInfo.PersistOn(member, host.UniqueId);
+            frame.PersistOn(new FramingHost(host), frame.LayerInfo.MainLayer);
+        }
+
         public static TotalFrame StoredFrame(Element host) => new FramingHost(host).GetTotalFramesFromElement().Single();
     }
 }
