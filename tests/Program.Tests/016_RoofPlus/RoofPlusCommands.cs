@@ -1,8 +1,11 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using Ac.Mui;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
+using EltaTo.Common.Excecutors.AppDomainBasedStatic;
 using EltaTo.Revit.RoofPlus;
 using EltaTo.Utilities.AppDomainUtils;
 
@@ -10,7 +13,7 @@ namespace Program.Tests._016
 {
     /// <summary>
     /// Runs the roof commands' protected start on a stand-in document, with the user folders the
-    /// command makes kept in a temp folder and the app-domain settings it writes put back afterwards.
+    /// command makes kept in a temp folder and the app-domain settings, language and cultures it sets put back afterwards.
     /// </summary>
     public abstract class RoofPlusCommands : IDisposable
     {
@@ -28,6 +31,10 @@ namespace Program.Tests._016
         private readonly string appData = Path.Combine(Path.GetTempPath(), "ProgramTests" + Guid.NewGuid().ToString("N"));
         private readonly string configHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
         private readonly string[] settings = SettingsTheStartWrites.Select(key => AppDomain.CurrentDomain.GetData(key) as string).ToArray();
+        private readonly object framingExecutor = AppDomain.CurrentDomain.GetData(TaskExecutor.ModellesFramingDomainName);
+        private readonly string language = Localization.Language;
+        private readonly CultureInfo culture = CultureInfo.CurrentCulture;
+        private readonly CultureInfo uiCulture = CultureInfo.CurrentUICulture;
 
         protected readonly Document Doc = new Document();
         protected readonly UIApplication UiApp;
@@ -45,13 +52,18 @@ namespace Program.Tests._016
         protected Result Run(string action, params Element[] selected)
         {
             UiApp.ActiveUIDocument.Selection.SetElementIds(selected.Select(e => e.Id).ToList());
-            var core = new Core { UiApp = UiApp, Action = action, TransactionName = Ac.Mui.Localization.GetString(action) };
+            var core = new Core { UiApp = UiApp, Action = action, TransactionName = Localization.GetString(action) };
             core.StartProtected();
             return core.Result;
         }
 
         public void Dispose()
         {
+            // The start registers its executor for modeless framing tasks and sets the language and cultures.
+            AppDomain.CurrentDomain.SetData(TaskExecutor.ModellesFramingDomainName, framingExecutor);
+            Localization.Language = language;
+            CultureInfo.CurrentCulture = culture;
+            CultureInfo.CurrentUICulture = uiCulture;
             for (int i = 0; i < SettingsTheStartWrites.Length; i++)
             {
                 ConfigAppDomain.SetValue(SettingsTheStartWrites[i], settings[i]);
