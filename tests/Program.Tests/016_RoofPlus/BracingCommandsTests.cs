@@ -24,5 +24,21 @@ namespace Program.Tests._016
             Assert.NotNull(Doc.GetElement(stud.UniqueId));
             Assert.Empty(Frames.StoredFrame(wall).BracingManager.Braces);
         }
+
+        [Fact]
+        public void Deleting_a_brace_takes_the_selected_brace_and_leaves_a_selected_stud()
+        {
+            var wall = Frames.Wall(Doc);
+            var stud = Frames.Member(Doc, new XYZ(2, 0, 0), new XYZ(2, 0, 8));
+            var member = Frames.Member(Doc, new XYZ(2, 0, 0), new XYZ(6, 0, 8));
+            Frames.Brace(wall, Frames.FrameStuds(wall, stud), member);
+            string uid = member.UniqueId;
+
+            Assert.Equal(Result.Succeeded, Run("cDeleteBrace", stud, member));
+
+            Assert.Null(Doc.GetElement(uid));
+            Assert.NotNull(Doc.GetElement(stud.UniqueId));
+            Assert.Empty(Frames.StoredFrame(wall).BracingManager.Braces);
+        }
     }
 }

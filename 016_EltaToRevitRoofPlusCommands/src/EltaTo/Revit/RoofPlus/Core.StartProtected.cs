@@ -10,14 +10,19 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Cut;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.FrameModules;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.FrameSupport;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs.Services;
 using EltaTo.Revit.FramingExtensions4D.Classes.Library;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort.Number;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mirror;
+using EltaTo.Revit.FramingExtensions4D.Classes.Parts.Split;
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.HipValley;
+using EltaTo.Revit.FramingExtensions4D.Classes.Selection;
+using EltaTo.Revit.FramingExtensions4D.Classes.Selection.Filters;
 using EltaTo.Revit.FramingExtensions4D.Classes.Split;
 using EltaTo.Revit.FramingExtensions4D.Classes.TrimExtend;
+using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Classes.Validation.FrameHost;
 using EltaTo.Revit.FramingExtensions4D.Forms.FramingMissingTypes.FixTypes;
 using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
@@ -129,10 +134,15 @@ namespace EltaTo.Revit.RoofPlus
                     return new MultiHostFramingService(_uiDoc).FrameLayers(FrameLayerType.Nailer);
                 case "cFrameSidingLayers":
                     return new MultiHostFramingService(_uiDoc).FrameLayers(FrameLayerType.Siding, FrameLayerType.VerticalSiding);
+                case "cFrameAllLayers":
+                    return new MultiHostFramingService(_uiDoc).FrameLayers(FrameLayerTypeUtils.GetAllLayersToFrame());
                 case "cFrameByLines":
                     return new FrameByLinesService().FrameByLines(_uiDoc);
                 case "cUpdateFrame":
                     return new MultiHostFrameUpdater(_uiDoc).UpdateFrame();
+                case "cDeleteFrame":
+                    FramedHostObjectSelectionManager.GetHostsAndFramesFromStudOrHost(_doc, _uiDoc).ForEach(x => x.Frames.ForEach(f => f.DeleteFrameFrom(x.FrameHost)));
+                    return Result.Succeeded;
                 case "cModifyFrame":
                     return ModifyFrame(_uiDoc);
                 case "cSaveFramingAsConfiguration":
@@ -203,6 +213,10 @@ namespace EltaTo.Revit.RoofPlus
                     return AditionalElementCreator.DeleteAdditionalElementsOrBraceOrCopiedElements(_uiDoc);
                 case "cAutoAddBracesBetweenTwo":
                     return new BracingBetweenTwoCreator(_uiDoc).PromptToCreateBracingBetweenTwo();
+                case "cAddCornerBrace":
+                    return new AddFrameSupportService(_uiDoc).PromtToAdd();
+                case "cDeleteBrace":
+                    return MultiHostBracingService.PromptToDeleteBrace(_uiDoc, WallStudSelectionManager.GetSelectedStudsWithFramePairs(_uiDoc, new BraceSelectionFilter(), FramingLocalizationUtils.GetString("messageSelectStud")));
                 case "cDetailConfiguration":
                     return FrameDetailsShowConfiguration.ShowConfigurationWindow(_doc, TransactionName);
                 case "cAddDetailsWithConfiguration":
@@ -261,6 +275,9 @@ namespace EltaTo.Revit.RoofPlus
                     return SheathingConfigurationVM.ShowPartConfigurationWindow(UiApp);
                 case "cNonSheathingPartConfigurationForm":
                     return PartConfigurationVM.ShowPartConfigurationWindow(UiApp);
+                case "cSplitParts":
+                    new PartSplitter(_doc).SplitParts(TransactionName, FramedHostObjectSelectionManager.GetHostsAndFramesFromStudOrHost(_doc, _uiDoc));
+                    return Result.Succeeded;
             }
 
             return Result.Failed;
