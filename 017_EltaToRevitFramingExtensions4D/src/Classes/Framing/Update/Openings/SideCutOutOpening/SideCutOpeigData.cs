@@ -29,6 +29,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.SideC
         /// <summary>
         /// <see cref="Element"/> cripple finded near properly side cut.
         /// </summary>
+        [System.Xml.Serialization.XmlIgnore]
         public Element CrippleBeam { get; set; }
         /// <summary>
         /// Distance of needed lengthen.
