@@ -1,16 +1,8 @@
 using System.Linq;
 using Autodesk.Revit.DB;
-using EltaTo.CompoundStructureExtensions.Utilities;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.BeamsFromModelLines;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
-using EltaTo.Revit.FramingExtensions4D.Classes.Framing;
-using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
-using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using Xunit;
-using static Program.Tests._017.Walls;
 
 namespace Program.Tests._017
 {
@@ -24,22 +16,7 @@ namespace Program.Tests._017
         [Fact]
         public void Horizontal_lines_become_noggings_at_their_height_vertical_lines_studs_at_their_distance_and_one_between_noggings_a_support_stud()
         {
-            var timber = new FamilySymbol(doc)
-            {
-                Name = "45x145", Family = new Family(doc) { Name = "Timber" },
-                Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_StructuralFraming)
-            };
-            var type = WallType(doc, (0.5, MaterialFunctionAssignment.Structure, Material(doc, "Timber")));
-            var wall = new FramingHost(Wall(doc, type, XYZ.Zero, new XYZ(10, 0, 0), 8));
-            var layer = HostObjectProfileUtilities.GetAllLayers(type)[0];
-            var config = new FrameConfigurationInfo("Exterior");
-            config.DefaultWallFrame.SPLM = 2;
-            config.DefaultVerticalStudsInfo.TypeUID = timber.UniqueId;
-            config.DefaultVerticalStudsInfo.Block = new CustomConnectionBase();
-            config.DefaultVerticalStudsInfo.Block.Definition.Items.Add(new CustomJoinItemWithType { TypeDefinition = new SerializedTypeByDepth(timber) });
-            config.NoggingsConfiguration.Noggings.Add(new NoggingSettings(NoggingInfo.GetConfig(), (TotalFrame)null));
-            var manager = new WallFramingManager(wall, layer, config);
-            manager.FrameWall();
+            var manager = FramedWalls.Frame(doc);
 
             new ElementsFromLinesManager(manager).AddStudsAndNoggings(new[]
             {
@@ -49,7 +26,7 @@ namespace Program.Tests._017
             });
 
             // As the frame stored on the wall holds them.
-            var added = TotalFrameUtils.GetTotalFrameFromElement(wall, layer).AdditionalElementsManager;
+            var added = TotalFrameUtils.GetTotalFrameFromElement(manager.FrameHost, manager.Frame.LayerInfo.MainLayer).AdditionalElementsManager;
             Assert.Equal(new[] { 4.0, 6.0 }, added.Horizontal.Select(x => x.Offset));
             Assert.Equal(new[] { 5.0, 7.0 }, added.Vertical.Select(x => x.Settings.LockToElementSettings.Offset));
             Assert.Single(added.VerticalSupportStuds);

@@ -1,9 +1,10 @@
+using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details.AdditionalDetails;
-using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update;
+using EltaTo.Revit.FramingExtensions4D.Classes.Selection;
 using Xunit;
 
 namespace Program.Tests._017
@@ -59,29 +60,43 @@ namespace Program.Tests._017
         }
 
         [Fact]
-        public void Another_details_configuration_replaces_a_frames_settings_and_keeps_what_was_placed_so_it_is_deleted_before_the_details_are_made_again()
+        public void Details_added_with_another_configuration_delete_those_placed_before_and_the_frame_is_stored_with_a_copy_of_it()
         {
-            var frame = new TotalFrame();
+            var manager = FramedWalls.Frame(doc);
+            var frame = manager.Frame;
             AddDetailsInFrame.AssignDetailsConfiguration(frame, new FrameDetailsConfiguration { ConfigurationName = "Nailing" });
             var placed = Detail(DetailType("Nail plate"), Member());
             frame.DetailsOnStudsJoistsManager.PlacedElements.Add(placed.UniqueId);
-            var onStuds = frame.DetailsOnStudsJoistsManager;
+            frame.PersistOn(manager.FrameHost, frame.LayerInfo.MainLayer);
             var screwing = new FrameDetailsConfiguration { ConfigurationName = "Screwing" };
+            screwing.DetailsOnStud.TypeName = "Screw 6x90";
 
-            AddDetailsInFrame.AssignDetailsConfiguration(frame, screwing);
-
-            Assert.Equal(screwing.GUID, frame.FrameDetailsId.GUID);
-            Assert.Same(onStuds, frame.DetailsOnStudsJoistsManager);
-            Assert.Same(screwing.DetailsOnStud, frame.DetailsOnStudsJoistsManager.VertHoleSettings);
-            Assert.Same(screwing.DetailsOnPlates, frame.DetailsOnHorizontalManager.VertHoleSettings);
-            Assert.Same(screwing.HolesOnPlates, frame.VerticalHoleManager.VertHoleSettings);
-            Assert.Same(screwing.AdditionalDetails, frame.AdditionalDetailsManager.Settings);
-            Assert.Equal((true, false), (frame.DetailsOnHorizontalManager.DetailsOnHorizontal, frame.DetailsOnHorizontalManager.DetailsOnStuds));
-            Assert.Equal((false, true), (onStuds.DetailsOnHorizontal, onStuds.DetailsOnStuds));
-
-            FramingUpdater.DeleteAllDetails(frame, doc);
+            Assert.Equal(Result.Succeeded, new AddDetailsInFrame(doc, new List<WallAndFrames> { WallAndFrames.Get(manager.FrameHost) }, screwing).AddUpdateDetails(false));
 
             Assert.Null(doc.GetElement(placed.Id));
+            var stored = TotalFrameUtils.GetTotalFrameFromElement(manager.FrameHost, frame.LayerInfo.MainLayer);
+            Assert.Equal(screwing.GUID, stored.FrameDetailsId.GUID);
+            Assert.Equal("Screw 6x90", stored.DetailsOnStudsJoistsManager.VertHoleSettings.TypeName);
+            Assert.True(stored.DetailsOnStudsJoistsManager.DetailsOnStuds);
+            Assert.True(stored.DetailsOnHorizontalManager.DetailsOnHorizontal);
+        }
+
+        [Fact]
+        public void Updating_the_details_of_a_selected_framed_wall_deletes_the_details_placed_before_and_nothing_selected_cancels()
+        {
+            var manager = FramedWalls.Frame(doc);
+            var frame = manager.Frame;
+            AddDetailsInFrame.AssignDetailsConfiguration(frame, new FrameDetailsConfiguration { ConfigurationName = "Nailing" });
+            var placed = Detail(DetailType("Nail plate"), Member());
+            frame.DetailsOnStudsJoistsManager.PlacedElements.Add(placed.UniqueId);
+            frame.PersistOn(manager.FrameHost, frame.LayerInfo.MainLayer);
+            new UIDocument(doc).Selection.SetElementIds(new[] { manager.FrameHost.ParentHost.Id });
+
+            Assert.Equal(Result.Succeeded, AddDetailsShow.UpdateDetails(doc));
+
+            Assert.Null(doc.GetElement(placed.Id));
+            Assert.Empty(new UIDocument(doc).Selection.GetElementIds());
+            Assert.Equal(Result.Cancelled, AddDetailsShow.UpdateDetails(doc));
         }
     }
 }

@@ -1,0 +1,41 @@
+using Autodesk.Revit.DB;
+using EltaTo.CompoundStructureExtensions.Utilities;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
+using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
+using static Program.Tests._017.Walls;
+
+namespace Program.Tests._017
+{
+    /// <summary>
+    /// A wall 10 long and 8 high along X, of one timber layer, framed with studs 2 apart and one
+    /// nogging row, as the framing manager frames it.
+    /// </summary>
+    public static class FramedWalls
+    {
+        public static WallFramingManager Frame(Document doc)
+        {
+            var timber = new FamilySymbol(doc)
+            {
+                Name = "45x145", Family = new Family(doc) { Name = "Timber" },
+                Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_StructuralFraming)
+            };
+            var type = WallType(doc, (0.5, MaterialFunctionAssignment.Structure, Material(doc, "Timber")));
+            var wall = Wall(doc, type, XYZ.Zero, new XYZ(10, 0, 0), 8);
+            wall.Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_Walls);
+            var config = new FrameConfigurationInfo("Exterior");
+            config.DefaultWallFrame.SPLM = 2;
+            config.DefaultVerticalStudsInfo.TypeUID = timber.UniqueId;
+            config.DefaultVerticalStudsInfo.Block = new CustomConnectionBase();
+            config.DefaultVerticalStudsInfo.Block.Definition.Items.Add(new CustomJoinItemWithType { TypeDefinition = new SerializedTypeByDepth(timber) });
+            config.NoggingsConfiguration.Noggings.Add(new NoggingSettings(NoggingInfo.GetConfig(), (TotalFrame)null));
+            var manager = new WallFramingManager(new FramingHost(wall), HostObjectProfileUtilities.GetAllLayers(type)[0], config);
+            manager.FrameWall();
+            return manager;
+        }
+    }
+}
