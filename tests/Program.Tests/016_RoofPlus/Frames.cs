@@ -2,6 +2,7 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using EltaTo.CompoundStructureExtensions.Utilities;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Frame;
@@ -16,8 +17,12 @@ namespace Program.Tests._016
     /// </summary>
     internal static class Frames
     {
-        public static Wall Wall(Document doc) =>
-            Walls.Wall(doc, Walls.WallType(doc, (0.3, MaterialFunctionAssignment.Structure, Walls.Material(doc, "Studs"))), XYZ.Zero, new XYZ(10, 0, 0), 8);
+        public static Wall Wall(Document doc)
+        {
+            var wall = Walls.Wall(doc, Walls.WallType(doc, (0.3, MaterialFunctionAssignment.Structure, Walls.Material(doc, "Studs"))), XYZ.Zero, new XYZ(10, 0, 0), 8);
+            wall.Category = Category.GetCategory(doc, BuiltInCategory.OST_Walls);
+            return wall;
+        }
 
         public static FamilyInstance Member(Document doc, XYZ start, XYZ end) => new FamilyInstance(doc)
         {
@@ -41,6 +46,28 @@ namespace Program.Tests._016
             }
 
             frame.VerticalSegmentGroups.Add(group);
+            frame.PersistOn(new FramingHost(host), layer);
+            return frame;
+        }
+
+        /// <summary>
+        /// The host's frame of its first layer, laid out along the host, with the members as its end members: the
+        /// first at the left end, the others at the right end; stored on the host.
+        /// </summary>
+        public static TotalFrame FrameEnds(Element host, params FamilyInstance[] members)
+        {
+            var layer = HostObjectProfileUtilities.GetAllLayers((HostObjAttributes)host.Document.GetElement(host.GetTypeId()))[0];
+            var frame = new TotalFrame { DefaultFrameInfo = new DefaultFrameInfo() };
+            frame.CommonWallFrameInfo.SetFromHost(new FramingHost(host), null);
+            for (int i = 0; i < members.Length; i++)
+            {
+                var end = new EndFrameSegment { Side = i == 0 ? FrameSide.Left : FrameSide.Right };
+                end.ProfileCurve.SetCurve(((LocationCurve)members[i].Location).Curve);
+                end.ProfileCurve.FramingBeamsMngr.FramingBeams.Add(new FramingBeam(members[i]));
+                frame.SideSegments.Add(end);
+                StudInfo.PersistOn(members[i], host.UniqueId);
+            }
+
             frame.PersistOn(new FramingHost(host), layer);
             return frame;
         }

@@ -1,11 +1,20 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Ac.Mui;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using EltaTo.Common.Excecutors.AppDomainBasedStatic;
+using EltaTo.CompoundStructureExtensions.Utilities;
+using EltaTo.Revit.Extentions.InsertElements;
+using EltaTo.Revit.FramingDimensioning.Plugin.Starts;
+using EltaTo.Revit.FramingExtensions4D;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Symbols;
+using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
+using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop;
 using EltaTo.Revit.RoofPlus;
 using EltaTo.Utilities.AppDomainUtils;
 
@@ -13,7 +22,8 @@ namespace Program.Tests._016
 {
     /// <summary>
     /// Runs the roof commands' protected start on a stand-in document, with the user folders the
-    /// command makes kept in a temp folder and the app-domain settings, language and cultures it sets put back afterwards.
+    /// command makes kept in a temp folder and the app-domain settings, language, cultures and static framing settings
+    /// it sets put back afterwards.
     /// </summary>
     public abstract class RoofPlusCommands : IDisposable
     {
@@ -28,7 +38,19 @@ namespace Program.Tests._016
             "PelreLiaRevitBidExtentionsG51.MainTool.SpecialFolderForUserSpecificFiles", "Ac.RevitTRME.Extentions.LibraryUnitType",
         };
 
-        private readonly string appData = Path.Combine(Path.GetTempPath(), "ProgramTests" + Guid.NewGuid().ToString("N"));
+        /// <summary>The classes whose static settings the command's start and end write.</summary>
+        private static readonly Type[] SettingHolders =
+        {
+            typeof(GLOBAL_STATE), typeof(GLOBAL_SETTINGS), typeof(GLOBAL_PARAMETERS), typeof(UniqueComparer), typeof(GlobalTransaction),
+            typeof(FramingSymbolUtils), typeof(BeamCreator), typeof(HostObjectProfileUtilities), typeof(SheetTemplateConfigItem), typeof(AssemblyViewConfig),
+        };
+
+        protected readonly string AppData = Path.Combine(Path.GetTempPath(), "ProgramTests" + Guid.NewGuid().ToString("N"));
+        private readonly List<(FieldInfo Field, object Value)> staticSettings = SettingHolders
+            .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+            .Where(f => !f.IsInitOnly && !f.IsLiteral)
+            .Select(f => (f, f.GetValue(null)))
+            .ToList();
         private readonly string configHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
         private readonly string[] settings = SettingsTheStartWrites.Select(key => AppDomain.CurrentDomain.GetData(key) as string).ToArray();
         private readonly object framingExecutor = AppDomain.CurrentDomain.GetData(TaskExecutor.ModellesFramingDomainName);
@@ -42,7 +64,7 @@ namespace Program.Tests._016
         protected RoofPlusCommands()
         {
             // Under Mono the roaming application data folder follows XDG_CONFIG_HOME.
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", appData);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", AppData);
             Doc.ActiveView = new View(Doc);
             UiApp = new UIApplication(Doc.Application);
             UiApp.ActiveUIDocument = new UIDocument(Doc) { Application = UiApp };
@@ -53,6 +75,22 @@ namespace Program.Tests._016
         {
             UiApp.ActiveUIDocument.Selection.SetElementIds(selected.Select(e => e.Id).ToList());
             var core = new Core { UiApp = UiApp, Action = action, TransactionName = Localization.GetString(action) };
+            core.StartProtected();
+            return core.Result;
+        }
+
+        /// <summary>A smart dimensions command, its Core built as the command builds it.</summary>
+        protected Result RunSmartDimensions(string action)
+        {
+            var core = new Core { UiApp = UiApp, Action = action, IsSmartDimensionsCommand = true, TransactionName = Localization.GetString(action) };
+            core.StartProtected();
+            return core.Result;
+        }
+
+        /// <summary>A command built with a start of its own.</summary>
+        protected Result Run(ICommandStart start, string transactionName)
+        {
+            var core = new Core(UiApp, start, transactionName);
             core.StartProtected();
             return core.Result;
         }
@@ -69,9 +107,10 @@ namespace Program.Tests._016
                 ConfigAppDomain.SetValue(SettingsTheStartWrites[i], settings[i]);
             }
 
-            if (Directory.Exists(appData))
+            staticSettings.ForEach(s => s.Field.SetValue(null, s.Value));
+            if (Directory.Exists(AppData))
             {
-                Directory.Delete(appData, true);
+                Directory.Delete(AppData, true);
             }
 
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configHome);

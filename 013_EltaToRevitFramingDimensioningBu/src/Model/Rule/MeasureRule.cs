@@ -12,6 +12,7 @@ namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule
     /// One dimensioning rule: the elements it selects (category or group) and one measure tab for
     /// each view type the rule is available in.
     /// </summary>
+    [System.Xml.Serialization.XmlInclude(typeof(RebarMeasureRule))]
     public class MeasureRule : IRuleTaggingMeasure
     {
         public MeasureRule() : this(Enumerable.Empty<ElementViewType>())

@@ -8,6 +8,10 @@ namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule
     /// </summary>
     public class RebarMeasureRule : MeasureRule
     {
+        public RebarMeasureRule()
+        {
+        }
+
         public RebarMeasureRule(IEnumerable<ElementViewType> availableViews) : base(availableViews)
         {
         }

@@ -81,6 +81,9 @@ namespace EltaTo.Revit.RoofPlus
 
             if (IsSmartDimensionsCommand)
             {
+                // The smart dimensions starts open transactions of their own, which the host
+                // refuses while another is open: the command's transaction closes first, in its group.
+                _transaction.Commit();
                 return ExecuteSmartDimensionsCommand(Action);
             }
 
