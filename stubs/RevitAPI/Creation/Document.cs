@@ -31,8 +31,12 @@ namespace Autodesk.Revit.Creation
             return instance;
         }
 
-        public FamilyInstance NewFamilyInstance(Curve curve, FamilySymbol symbol, Level level, StructuralType structuralType) =>
-            Place(symbol, new LocationCurve(curve), null, level, structuralType);
+        public FamilyInstance NewFamilyInstance(Curve curve, FamilySymbol symbol, Level level, StructuralType structuralType)
+        {
+            if (curve == null || !curve.IsBound)
+                throw new Exceptions.ArgumentException("The curve is unbound.");
+            return Place(symbol, new LocationCurve(curve), null, level, structuralType);
+        }
 
         public FamilyInstance NewFamilyInstance(XYZ origin, FamilySymbol symbol, View specView) =>
             Place(symbol, new LocationPoint(origin), null, null, StructuralType.NonStructural, specView);

@@ -9,10 +9,26 @@ namespace Autodesk.Revit.DB
 
         public LocationCurve(Curve curve)
         {
-            Curve = curve;
+            _curve = curve?.Clone();
         }
 
-        public Curve Curve { get; set; }
+        private Curve _curve;
+
+        /// <summary>
+        /// As in the host, the element keeps its own curve: a copy is taken when it is set and
+        /// handed out when it is read, so changing a curve read (unbinding it, say) leaves the
+        /// element where it is.
+        /// </summary>
+        public Curve Curve
+        {
+            get => _curve?.Clone();
+            set
+            {
+                if (value != null && !value.IsBound)
+                    throw new Exceptions.ArgumentException("The curve is unbound.");
+                _curve = value?.Clone();
+            }
+        }
 
         public ElementArray get_ElementsAtJoin(int end) => _joined.TryGetValue(end, out ElementArray elements) ? elements : (_joined[end] = new ElementArray());
 

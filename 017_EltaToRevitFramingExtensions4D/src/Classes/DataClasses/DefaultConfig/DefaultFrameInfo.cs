@@ -13,8 +13,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
     /// The frame settings of a framing configuration: the common settings, the wall frame (stud
     /// spacing, offsets, frame end joins), the vertical studs, the plates of each kind (apart for
     /// sloped segments unless they are the same), the noggings and vertical noggings, ridges and
-    /// bracing. A frame keeps a copy of the configuration it was made with.
+    /// bracing. A frame keeps a copy of the configuration it was made with, saved with it.
     /// </summary>
+    [System.Xml.Serialization.XmlInclude(typeof(FrameConfigurationInfo))]
     public class DefaultFrameInfo
     {
         public string ConfigurationName { get; set; } = "";

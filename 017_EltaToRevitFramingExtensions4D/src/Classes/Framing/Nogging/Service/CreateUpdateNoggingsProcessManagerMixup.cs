@@ -192,7 +192,7 @@ public class CreateUpdateNoggingsProcessManagerMixup
 		FramePolygon framePolygon, FamilySymbol verticalStudSymbol, 
 		List<OrientedBoundingBoxFromElements> openingBoxesFromElements)
 	{
-		if (fMngr.Frame.VerticalFreeNoggingManager.Settings.Settings.InsertNoggings)
+		if (fMngr.Frame.VerticalFreeNoggingManager?.Settings.Settings.InsertNoggings == true)
 		{
 			if (Progress.IsShown && Progress.WasTerminatedByUser)	
 				return true;

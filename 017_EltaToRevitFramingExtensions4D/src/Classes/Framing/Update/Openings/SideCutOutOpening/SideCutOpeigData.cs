@@ -27,8 +27,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.SideC
     public class LengthenPlateNearSideCutOpening
     {
         /// <summary>
-        /// <see cref="Element"/> cripple finded near properly side cut.
+        /// <see cref="Element"/> cripple finded near properly side cut; not saved with the frame,
+        /// as a model element can't be.
         /// </summary>
+        [System.Xml.Serialization.XmlIgnore]
         public Element CrippleBeam { get; set; }
         /// <summary>
         /// Distance of needed lengthen.

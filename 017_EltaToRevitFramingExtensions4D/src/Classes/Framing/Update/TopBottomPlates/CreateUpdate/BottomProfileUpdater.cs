@@ -32,7 +32,7 @@ public class BottomProfileUpdater
 
 	private readonly Func<bool, ProfileSegment, double> _setMostLeftandRightFlangeCallback;
 	private FrameVectors _frameVectors;
-	private readonly StudType _studType;
+	private readonly StudType _studType = StudType.BottomStud;
 
 	public BottomProfileUpdater(TotalFrame frame, WallFramingManager frameManager,
 		List<OrientedXYZBox> openingBoxes,
@@ -53,8 +53,7 @@ public class BottomProfileUpdater
 		_frameVectors = frameManager.FrameHost.Fv;
 
 		_profileSideData = TmpProfileSideDataUtils.GetProfileSideData(frame, isBottomPad);
-		// Only the pad case sets the stud type here; otherwise the field keeps the enum's default
-		// value.
+		// Only the pad case sets the stud type here; otherwise the field keeps the bottom plate's.
 		if (isBottomPad != false)
 		{
 			_studType = StudType.BottomPad;
