@@ -12,6 +12,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Cut;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.FrameModules;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs.Services;
 using EltaTo.Revit.FramingExtensions4D.Classes.Library;
+using EltaTo.Revit.FramingExtensions4D.Classes.Mark.NumberingSetup.View;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort.Number;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mirror;
@@ -258,6 +259,17 @@ namespace EltaTo.Revit.RoofPlus
                     return new SortMarkAllFramesByNumberingSetup(_doc, _libraryPath).SortMark(TransactionName);
                 case "cPartNumbering":
                     return new PartsSorter(_doc).Process();
+                case "cSortAssemblyElementsById":
+                    return FrameElementsSortMarker.GetStrFamingByIdSortMarker(_doc, _libraryPath, TransactionName).SortMark();
+                case "cSortAssemblyElementsByMark":
+                    return FrameElementsSortMarker.GetStrFamingByMarkSortMarker(_doc, _libraryPath, TransactionName).SortMark();
+                case "cSortStructuralFramingByAssemblyName":
+                    return FrameElementsSortMarker.GetStrFamingByAssemblyNameSortMarker(_doc, _libraryPath, TransactionName).SortMark();
+                case "cElementNumberingSetup":
+                    NumberingSetupView.ShowForm(UiApp, TransactionName);
+                    return Result.Succeeded;
+                case "cWritePositionsForCNCMarking":
+                    return FramingCncMarking.GetCncMarker(_uiDoc).WriteCncPositionsForMarking(new NumberingSetupFramesCache(_doc).AllFramesByHost, true);
 
                 // Parts.
                 case "cSheathingConfigurationForm":
