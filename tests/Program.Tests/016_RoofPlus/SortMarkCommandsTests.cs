@@ -1,7 +1,11 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Xml.Serialization;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
+using EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Config;
+using EltaTo.Revit.RoofPlus;
 using Program.Tests._019;
 using Xunit;
 
@@ -12,11 +16,13 @@ namespace Program.Tests._016
     public class SortMarkCommandsTests : RoofPlusCommands
     {
         private readonly ExternalDefinition hostMemberSortMark = new ExternalDefinition("FM HostMemberSortMark", SpecTypeId.String.Text, Guid.NewGuid());
+        private readonly ExternalDefinition sortMark = new ExternalDefinition("FM SortMark", SpecTypeId.String.Text, Guid.NewGuid());
 
         private FamilyInstance Member(double x)
         {
             var member = Frames.Member(Doc, new XYZ(x, 0, 0), new XYZ(x, 0, 8));
             member.AddParameter(hostMemberSortMark, StorageType.String);
+            member.AddParameter(sortMark, StorageType.String);
             return member;
         }
 
@@ -28,15 +34,38 @@ namespace Program.Tests._016
         }
 
         [Fact]
-        public void Sorting_the_structural_framing_by_mark_gives_each_frames_members_the_mark_of_their_host()
+        public void Sorting_the_structural_framing_by_mark_numbers_the_members_by_their_hosts_mark_with_the_librarys_by_mark_configuration()
         {
-            var members = new[] { Member(0), Member(10), Member(0) };
+            var members = new[] { Member(0), Member(10), Member(5) };
             FramedWall("W-1", members[0], members[1]);
             FramedWall("W-2", members[2]);
+            // The library's configuration: in the order of the members' positions, one number for each host mark.
+            var config = new SMConfig();
+            config.ParamsSortBy.Add(config.PredefinedParameters.ParameterPositionX);
+            config.ParamsNumberBy.Add(new SMParameter(SpecTypeId.String.Text, SMParameter.ParameterType.Parameter,
+                SMParameter.ParameterSource.InstanceShared, SMParameter.ParameterStorageType.String,
+                SMParameter.ParameterStorageType.String, "FM HostMemberSortMark", "FM HostMemberSortMark", true));
+            config.Mark.Add(new SMMarkPart { Parameter = config.PredefinedParameters.ParameterSortMarkNumber, Prefix = "F-", StartNr = 1 });
+            // The library of the command's installed component, in its folder of the document's (metric) units.
+            var library = Path.Combine(Path.GetDirectoryName(typeof(Core).Assembly.Location), "Library", "Metric");
+            Directory.CreateDirectory(library);
+            var path = Path.Combine(library, "PelreLia.Revit.BID.SortMark.Config.SMConfig-Structural Framing-FM SortMark.xml");
+            using (var stream = File.Create(path))
+            {
+                new XmlSerializer(typeof(SMConfig)).Serialize(stream, config);
+            }
 
-            Assert.Equal(Result.Succeeded, Run("cSortAssemblyElementsByMark"));
+            try
+            {
+                Assert.Equal(Result.Succeeded, Run("cSortAssemblyElementsByMark"));
+            }
+            finally
+            {
+                File.Delete(path);
+            }
 
             Assert.Equal(new[] { "W-1", "W-1", "W-2" }, members.Select(m => m.LookupParameter("FM HostMemberSortMark").AsString()));
+            Assert.Equal(new[] { "F-1", "F-1", "F-2" }, members.Select(m => m.LookupParameter("FM SortMark").AsString()));
         }
     }
 }
