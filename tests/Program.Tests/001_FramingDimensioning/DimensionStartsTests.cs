@@ -17,11 +17,8 @@ namespace Program.Tests._001
 {
     /// <summary>The smart dimensions' starts on a beam in a plan view, with the configurations in a folder of their own.</summary>
     [Collection(AppDomainSettingsCollection.Name)]
-    public class DimensionStartsTests : IDisposable
+    public class DimensionStartsTests : UserFolders
     {
-        private readonly string product = "ProgramTests" + Guid.NewGuid().ToString("N");
-        private readonly string appData = Path.Combine(Path.GetTempPath(), "ProgramTests" + Guid.NewGuid().ToString("N"));
-        private readonly string configHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
         private readonly string configurations;
         private readonly Document doc = new Document();
         private readonly UIApplication uiApp;
@@ -30,9 +27,6 @@ namespace Program.Tests._001
 
         public DimensionStartsTests()
         {
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", appData);
-            ConfigAppDomain.SetValue("ApplicationData_ProductG51", product);
-            ConfigAppDomain.SetValue("ApplicationData_SubProductG51", "Sub");
             configurations = Directory.CreateDirectory(Path.Combine(appData, "Configurations")).FullName;
             doc.ActiveView = new View(doc);
             beam = new FamilyInstance(doc)
@@ -44,20 +38,6 @@ namespace Program.Tests._001
             rule.MeasureDetails[0].HorizontalDetails.Measure = true;
             config.Rules.Add(rule);
             uiApp = new UIApplication(doc.Application) { ActiveUIDocument = new UIDocument(doc) };
-        }
-
-        public void Dispose()
-        {
-            ConfigAppDomain.SetValue("ApplicationData_ProductG51", null);
-            ConfigAppDomain.SetValue("ApplicationData_SubProductG51", null);
-            foreach (string folder in new[] { appData, Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), product) })
-            {
-                if (Directory.Exists(folder))
-                {
-                    Directory.Delete(folder, true);
-                }
-            }
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configHome);
         }
 
         private ItemsProvider Items() => ItemsProviderFactory.Create(uiApp, configurations);

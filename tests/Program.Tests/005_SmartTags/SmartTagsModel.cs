@@ -10,6 +10,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags.Enums;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.VM;
 using EltaTo.Revit.SmartTags;
 using EltaTo.Utilities.AppDomainUtils;
+using Program.Tests._019;
 
 namespace Program.Tests._005
 {
@@ -17,12 +18,9 @@ namespace Program.Tests._005
     /// A saved model with a plan view, two beam tag types and a beam configuration, its settings in a folder of its own,
     /// prepared for smart tags as the program's start prepares it.
     /// </summary>
-    public sealed class SmartTagsModel : IDisposable
+    public sealed class SmartTagsModel : UserFolders
     {
         private const string UserFolderKey = "PelreLiaRevitBidExtentionsG51.SpecialFolderForUserSpecificFiles";
-        private readonly string product = "ProgramTests" + Guid.NewGuid().ToString("N");
-        private readonly string appData = Path.Combine(Path.GetTempPath(), "ProgramTests" + Guid.NewGuid().ToString("N"));
-        private readonly string configHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
 
         public Document Doc { get; } = new Document();
         public View View { get; }
@@ -34,9 +32,6 @@ namespace Program.Tests._005
 
         public SmartTagsModel()
         {
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", appData);
-            ConfigAppDomain.SetValue("ApplicationData_ProductG51", product);
-            ConfigAppDomain.SetValue("ApplicationData_SubProductG51", "Sub");
             ConfigAppDomain.SetValue(UserFolderKey, Path.Combine(appData, "User"));
             Doc.PathName = Path.Combine(appData, "Model.rvt");
             View = new View(Doc);
@@ -87,22 +82,13 @@ namespace Program.Tests._005
 
         public IndependentTag TagOfType(FamilySymbol type) => Tags().Single(t => t.GetTypeId() == type.Id);
 
-        public void Dispose()
+        public override void Dispose()
         {
             foreach (string key in new[] { "ApplicationData_ProductG51", "ApplicationData_SubProductG51", UserFolderKey, "ApplicationData_ConfigsRootPath" })
             {
                 ConfigAppDomain.SetValue(key, null);
             }
-
-            foreach (string folder in new[] { appData, Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), product) })
-            {
-                if (Directory.Exists(folder))
-                {
-                    Directory.Delete(folder, true);
-                }
-            }
-
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configHome);
+            base.Dispose();
         }
     }
 }

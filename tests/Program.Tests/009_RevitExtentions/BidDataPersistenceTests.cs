@@ -18,34 +18,8 @@ using ElementFilter = EltaTo.Revit.Extentions.BIDGUI.BidDataFormInfoPersistance.
 namespace Program.Tests._009_RevitExtentions
 {
     [Collection(AppDomainSettingsCollection.Name)]
-    public class BidDataPersistenceTests : IDisposable
+    public class BidDataPersistenceTests : UserFolders
     {
-        private readonly string product = "ProgramTests" + Guid.NewGuid().ToString("N");
-        private readonly string appData = Path.Combine(Path.GetTempPath(), "ProgramTests" + Guid.NewGuid().ToString("N"));
-        private readonly string configHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
-
-        public BidDataPersistenceTests()
-        {
-            // Under Mono the roaming application data folder follows XDG_CONFIG_HOME: kept in a temp folder.
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", appData);
-            ConfigAppDomain.SetValue("ApplicationData_ProductG51", product);
-            ConfigAppDomain.SetValue("ApplicationData_SubProductG51", "Sub");
-        }
-
-        public void Dispose()
-        {
-            ConfigAppDomain.SetValue("ApplicationData_ProductG51", null);
-            ConfigAppDomain.SetValue("ApplicationData_SubProductG51", null);
-            foreach (string folder in new[] { appData, Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), product) })
-            {
-                if (Directory.Exists(folder))
-                {
-                    Directory.Delete(folder, true);
-                }
-            }
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configHome);
-        }
-
         private static ElementFilterSelected Read(ElementInfoBidDataController controller, out ElementFilter filter)
         {
             controller.GetFilter(out filter, out ElementFilterSelected selected);

@@ -13,35 +13,9 @@ using Xunit;
 namespace Program.Tests._009_RevitExtentions
 {
     [Collection(AppDomainSettingsCollection.Name)]
-    public class SortGridsTests : IDisposable
+    public class SortGridsTests : UserFolders
     {
-        private readonly string product = "ProgramTests" + Guid.NewGuid().ToString("N");
-        private readonly string appData = Path.Combine(Path.GetTempPath(), "ProgramTests" + Guid.NewGuid().ToString("N"));
-        private readonly string configHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
         private readonly Document _doc = new Document();
-
-        public SortGridsTests()
-        {
-            // Under Mono the roaming application data folder follows XDG_CONFIG_HOME: kept in a temp folder.
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", appData);
-            ConfigAppDomain.SetValue("ApplicationData_ProductG51", product);
-            ConfigAppDomain.SetValue("ApplicationData_SubProductG51", "Sub");
-        }
-
-        public void Dispose()
-        {
-            ConfigAppDomain.SetValue("ApplicationData_ProductG51", null);
-            ConfigAppDomain.SetValue("ApplicationData_SubProductG51", null);
-            // The settings writer joins its folders with backslashes, which stay in the name here.
-            foreach (string folder in new[] { appData, appData + "\\" + product, Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), product) })
-            {
-                if (Directory.Exists(folder))
-                {
-                    Directory.Delete(folder, true);
-                }
-            }
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configHome);
-        }
 
         private Grid GridFrom(double x0, double y0, double x1, double y1, string name)
         {

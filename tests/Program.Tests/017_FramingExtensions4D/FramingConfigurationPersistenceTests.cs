@@ -26,33 +26,8 @@ namespace Program.Tests._017
     /// type, and the opening configurations kept beside them.
     /// </summary>
     [Collection(AppDomainSettingsCollection.Name)]
-    public class FramingConfigurationPersistenceTests : IDisposable
+    public class FramingConfigurationPersistenceTests : UserFolders
     {
-        private readonly string product = "ProgramTests" + Guid.NewGuid().ToString("N");
-        private readonly string appData = Path.Combine(Path.GetTempPath(), "ProgramTests" + Guid.NewGuid().ToString("N"));
-        private readonly string configHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
-
-        public FramingConfigurationPersistenceTests()
-        {
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", appData);
-            ConfigAppDomain.SetValue("ApplicationData_ProductG51", product);
-            ConfigAppDomain.SetValue("ApplicationData_SubProductG51", "Sub");
-        }
-
-        public void Dispose()
-        {
-            ConfigAppDomain.SetValue("ApplicationData_ProductG51", null);
-            ConfigAppDomain.SetValue("ApplicationData_SubProductG51", null);
-            foreach (string folder in new[] { appData, Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), product) })
-            {
-                if (Directory.Exists(folder))
-                {
-                    Directory.Delete(folder, true);
-                }
-            }
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configHome);
-        }
-
         [Fact]
         public void A_saved_configuration_is_read_back_by_its_name_with_its_settings_and_opening_ranges()
         {

@@ -15,35 +15,15 @@ namespace Program.Tests._017
 {
     /// <summary>The global settings the framing reads: the user's tool settings and what the tool in use allows.</summary>
     [Collection(AppDomainSettingsCollection.Name)]
-    public class GlobalSettingsTests : IDisposable
+    public class GlobalSettingsTests : UserFolders
     {
-        private readonly string product = "ProgramTests" + Guid.NewGuid().ToString("N");
-        private readonly string appData = Path.Combine(Path.GetTempPath(), "ProgramTests" + Guid.NewGuid().ToString("N"));
-        private readonly string configHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
-
-        public GlobalSettingsTests()
-        {
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", appData);
-            ConfigAppDomain.SetValue("ApplicationData_ProductG51", product);
-            ConfigAppDomain.SetValue("ApplicationData_SubProductG51", "Sub");
-        }
-
-        public void Dispose()
+        public override void Dispose()
         {
             GLOBAL_STATE.FRAME_HOST_TYPE = FrameHostType.WallFrame;
             GLOBAL_STATE.WPT = WallPlusType.WoodAndSteel;
             GLOBAL_STATE.IsRalvolixTool = false;
             new ToolSettings { DissallowJoins = false, AutoAllignCripplesWithStuds = true, AllowFirstLastSpacingBiggerThenStudSpacing = true }.SetSettingsToStaticFields(null);
-            ConfigAppDomain.SetValue("ApplicationData_ProductG51", null);
-            ConfigAppDomain.SetValue("ApplicationData_SubProductG51", null);
-            foreach (string folder in new[] { appData, Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), product) })
-            {
-                if (Directory.Exists(folder))
-                {
-                    Directory.Delete(folder, true);
-                }
-            }
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configHome);
+            base.Dispose();
         }
 
         [Fact]

@@ -12,34 +12,15 @@ namespace Program.Tests._019
     }
 
     [Collection(AppDomainSettingsCollection.Name)]
-    public class ApplicationDataTests : IDisposable
+    public class ApplicationDataTests : UserFolders
     {
-        private readonly string product = "ProgramTests" + Guid.NewGuid().ToString("N");
-        private readonly string appData = Path.Combine(Path.GetTempPath(), "ProgramTests" + Guid.NewGuid().ToString("N"));
-        private readonly string configHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
-
-        public ApplicationDataTests()
-        {
-            // Under Mono the roaming application data folder follows XDG_CONFIG_HOME: kept in a temp folder.
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", appData);
-            ConfigAppDomain.SetValue("ApplicationData_ProductG51", product);
-            ConfigAppDomain.SetValue("ApplicationData_SubProductG51", "Sub");
-        }
-
-        public void Dispose()
+        public override void Dispose()
         {
             foreach (string key in new[] { "ApplicationData_ProductG51", "ApplicationData_SubProductG51", "ApplicationData_SubProductG51StaticFolder", "ApplicationData_SubProductG51_HACK" })
             {
                 ConfigAppDomain.SetValue(key, null);
             }
-            foreach (string folder in new[] { appData, Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), product) })
-            {
-                if (Directory.Exists(folder))
-                {
-                    Directory.Delete(folder, true);
-                }
-            }
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configHome);
+            base.Dispose();
         }
 
         [Fact]
