@@ -1,3 +1,5 @@
+using System.Xml.Serialization;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel.Configurations;
@@ -12,6 +14,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
     /// cripple settings are those of the former configurations, read once to make the custom
     /// connections and blocks (see the migrations of openings to custom joins).
     /// </summary>
+    [XmlInclude(typeof(FrameInfoOpeningConfig))]
     public class DefaultOpeningFrameInfoBase
     {
         public OpeningOffsets OffsetInfo { get; set; } = new OpeningOffsets();

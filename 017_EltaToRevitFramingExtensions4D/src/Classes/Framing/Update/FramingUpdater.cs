@@ -232,6 +232,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update
             }
 
             StartProgress(startNewProgress, progressCaption ?? string.Empty, showCancelButton);
+            // FrameWall lays the plates and end members in segments of its own: the members of those the frame holds go first.
+            frame.GetAllPlateSegments().Concat<VerticalFrameSegment>(frame.SideSegments ?? new List<EndFrameSegment>()).ToList().ForEach(x => x.RemoveAllBeams(_doc));
             if (_frameManager.FrameWall())
             {
                 return true;
