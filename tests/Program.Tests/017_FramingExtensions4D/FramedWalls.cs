@@ -1,3 +1,4 @@
+using System.Linq;
 using Autodesk.Revit.DB;
 using EltaTo.CompoundStructureExtensions.Utilities;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
@@ -37,5 +38,30 @@ namespace Program.Tests._017
             manager.FrameWall();
             return manager;
         }
+
+        /// <summary>A configuration that frames studs and plates of one timber type, 0.15 by 0.3, with studs 2 apart.</summary>
+        public static FrameConfigurationInfo TimberConfig(Document doc, out FamilySymbol timber)
+        {
+            timber = new FamilySymbol(doc) { Name = "45x95", Family = new Family(doc) { Name = "Timber" }, Category = Category.GetCategory(doc, BuiltInCategory.OST_StructuralFraming) };
+            timber.AddParameter(new InternalDefinition("b", SpecTypeId.Length), StorageType.Double).Set(0.15);
+            timber.AddParameter(new InternalDefinition("h", SpecTypeId.Length), StorageType.Double).Set(0.3);
+            var config = new FrameConfigurationInfo("Wood");
+            config.DefaultVerticalStudsInfo.TypeUID = timber.UniqueId;
+            config.DefaultVerticalStudsInfo.Block = Block(timber);
+            config.TopPlateSettings.Block = Block(timber);
+            config.BottomPlateSettings.Block = Block(timber);
+            config.DefaultWallFrame.Spacing = 2;
+            return config;
+        }
+
+        /// <summary>A block of one member of the type.</summary>
+        public static CustomConnectionBase Block(FamilySymbol type) => new CustomConnectionBase
+        {
+            Definition = { Items = { new CustomJoinItemWithType { JoinItemDefinition = { Count = 1 }, TypeDefinition = new SerializedTypeByDepth(type) } } }
+        };
+
+        /// <summary>The location lines of the members in the document.</summary>
+        public static Line[] Members(Document doc) => new FilteredElementCollector(doc).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>()
+            .Where(x => x.Location is LocationCurve).Select(x => (Line)((LocationCurve)x.Location).Curve).ToArray();
     }
 }

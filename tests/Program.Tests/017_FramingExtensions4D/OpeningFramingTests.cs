@@ -17,6 +17,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using EltaTo.Utilities.AppDomainUtils;
 using Program.Tests._019;
 using Xunit;
+using static Program.Tests._017.FramedWalls;
 using static Program.Tests._017.Walls;
 
 namespace Program.Tests._017
@@ -31,26 +32,10 @@ namespace Program.Tests._017
     {
         private readonly Document doc = new Document();
 
-        private static CustomConnectionBase Block(FamilySymbol type) => new CustomConnectionBase
-        {
-            Definition = { Items = { new CustomJoinItemWithType { JoinItemDefinition = { Count = 1 }, TypeDefinition = new SerializedTypeByDepth(type) } } }
-        };
-
-        private Line[] Members() => new FilteredElementCollector(doc).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>()
-            .Where(x => x.Location is LocationCurve).Select(x => (Line)((LocationCurve)x.Location).Curve).ToArray();
-
         [Fact]
         public void A_window_given_its_configuration_is_framed_with_trimmers_under_a_header_kings_beside_them_and_a_sill_and_the_wall_keeps_one_frame_with_its_studs_moved()
         {
-            var timber = new FamilySymbol(doc) { Name = "45x95", Family = new Family(doc) { Name = "Timber" }, Category = Category.GetCategory(doc, BuiltInCategory.OST_StructuralFraming) };
-            timber.AddParameter(new InternalDefinition("b", SpecTypeId.Length), StorageType.Double).Set(0.15);
-            timber.AddParameter(new InternalDefinition("h", SpecTypeId.Length), StorageType.Double).Set(0.3);
-            var config = new FrameConfigurationInfo("Wood");
-            config.DefaultVerticalStudsInfo.TypeUID = timber.UniqueId;
-            config.DefaultVerticalStudsInfo.Block = Block(timber);
-            config.TopPlateSettings.Block = Block(timber);
-            config.BottomPlateSettings.Block = Block(timber);
-            config.DefaultWallFrame.Spacing = 2;
+            var config = TimberConfig(doc, out var timber);
             var type = WallType(doc, (0.3, MaterialFunctionAssignment.Structure, Material(doc, "Studs")));
             var wall = Wall(doc, type, XYZ.Zero, new XYZ(10, 0, 0), 8);
             var window = new FamilyInstance(doc)
@@ -81,7 +66,7 @@ namespace Program.Tests._017
             new OpeningSettingApplyer(doc, frame).Apply(opening, openingConfig);
             FramingUpdater.GetUpdaterForFrame(host, frame).Update(frame);
 
-            var members = Members();
+            var members = Members(doc);
             var horizontals = members.Where(x => Math.Abs(x.Direction.Z) < 1e-9).OrderBy(x => x.Origin.Z).ToArray();
             var verticals = members.Where(x => Math.Abs(x.Direction.Z) > 1 - 1e-9).OrderBy(x => x.Origin.X).ToArray();
             Assert.Equal(new[] { 0.075, 1.925, 5.075, 7.925 }, horizontals.Select(x => x.Origin.Z).ToArray(), new Tolerance());

@@ -14,6 +14,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using EltaTo.Utilities.AppDomainUtils;
 using Program.Tests._019;
 using Xunit;
+using static Program.Tests._017.FramedWalls;
 using static Program.Tests._017.Walls;
 
 namespace Program.Tests._017
@@ -28,23 +29,10 @@ namespace Program.Tests._017
     {
         private readonly Document doc = new Document();
 
-        private static CustomConnectionBase Block(FamilySymbol type) => new CustomConnectionBase
-        {
-            Definition = { Items = { new CustomJoinItemWithType { JoinItemDefinition = { Count = 1 }, TypeDefinition = new SerializedTypeByDepth(type) } } }
-        };
-
         /// <summary>A wall 10 long, 8 high, framed with one timber 0.15 by 0.3 for studs, plates and braces, studs 2 apart.</summary>
         private (FramingHost Host, TotalFrame Stored) FramedWall()
         {
-            var timber = new FamilySymbol(doc) { Name = "45x95", Family = new Family(doc) { Name = "Timber" }, Category = Category.GetCategory(doc, BuiltInCategory.OST_StructuralFraming) };
-            timber.AddParameter(new InternalDefinition("b", SpecTypeId.Length), StorageType.Double).Set(0.15);
-            timber.AddParameter(new InternalDefinition("h", SpecTypeId.Length), StorageType.Double).Set(0.3);
-            var config = new FrameConfigurationInfo("Wood");
-            config.DefaultVerticalStudsInfo.TypeUID = timber.UniqueId;
-            config.DefaultVerticalStudsInfo.Block = Block(timber);
-            config.TopPlateSettings.Block = Block(timber);
-            config.BottomPlateSettings.Block = Block(timber);
-            config.DefaultWallFrame.Spacing = 2;
+            var config = TimberConfig(doc, out var timber);
             config.BraceGroupSettings.TypeUID = timber.UniqueId;
             config.BraceGroupSettings.AddDiagonalBracing = true;
             config.BraceGroupSettings.Spacing = 2;
@@ -57,9 +45,6 @@ namespace Program.Tests._017
             return (host, TotalFrameUtils.GetTotalFrameFromElement(host, layer));
         }
 
-        private Line[] Members() => new FilteredElementCollector(doc).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>()
-            .Select(x => (Line)((LocationCurve)x.Location).Curve).ToArray();
-
         private static double[] Xs(Line line) => new[] { line.GetEndPoint(0).X, line.GetEndPoint(1).X };
 
         private static double[] Zs(Line line) => new[] { line.GetEndPoint(0).Z, line.GetEndPoint(1).Z };
@@ -69,7 +54,7 @@ namespace Program.Tests._017
         {
             var (_, stored) = FramedWall();
 
-            var members = Members();
+            var members = Members(doc);
             var plates = members.Where(x => Math.Abs(x.Direction.Z) < 1e-9).OrderBy(x => x.Origin.Z).ToArray();
             var studs = members.Where(x => Math.Abs(x.Direction.Z) > 1 - 1e-9).OrderBy(x => x.Origin.X).ToArray();
             Assert.Equal(2, plates.Length);
@@ -88,11 +73,11 @@ namespace Program.Tests._017
             var (host, frame) = FramedWall();
             var studs = new FilteredElementCollector(doc).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>()
                 .Where(x => Math.Abs(((Line)((LocationCurve)x.Location).Curve).Direction.Z) > 1 - 1e-9).OrderBy(x => ((LocationCurve)x.Location).Curve.GetEndPoint(0).X).ToArray();
-            int before = Members().Length;
+            int before = Members(doc).Length;
 
             new BracingBetweenTwoCreator(new UIDocument(doc)).CreateBracingBetweenTwo(frame, host, studs[0], studs[1]);
 
-            var braces = Members().Skip(before).ToArray();
+            var braces = Members(doc).Skip(before).ToArray();
             Assert.Equal(4, braces.Length);
             Assert.All(braces, x => Assert.Equal(new[] { 2.075, 4.075 }, Xs(x).OrderBy(v => v).ToArray(), new Tolerance()));
             Assert.Equal(new[] { 0.15, 2.075, 4.0, 5.925, 7.85 }, braces.SelectMany(Zs).Distinct(new Tolerance()).OrderBy(z => z).ToArray(), new Tolerance());
