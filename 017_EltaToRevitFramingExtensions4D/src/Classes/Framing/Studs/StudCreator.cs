@@ -12,12 +12,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs
         }
 
         /// <summary>
-        /// True when the user cancelled framing meanwhile.
+        /// True when the user cancelled framing meanwhile. A frame framed again (an update) hands
+        /// the members of its studs, with their settings, to the new layout as the stud updater
+        /// does, so no member of the old layout is left behind.
         /// </summary>
         public bool CreateStuds()
         {
-            _frameManager.Frame.VerticalSegmentGroups = GetStudGroups();
-            PlaceStudMembers();
+            new StudUpdater(_frameManager, _frameBoxes).UpdateStuds();
             return IsCancelled();
         }
     }
