@@ -94,12 +94,14 @@ namespace Autodesk.Revit.DB
         }
 
         /// <summary>
-        /// Unbinds the curve in place; the curve itself is given back, so that calls can chain.
+        /// An unbound copy of the curve, with the same parameterisation; the curve itself stays as it is. The parts
+        /// use the curve given back, never the statement form.
         /// </summary>
-        public virtual Curve MakeUnbound()
+        public Curve MakeUnbound()
         {
-            IsBound = false;
-            return this;
+            Curve unbound = Copy();
+            unbound.IsBound = false;
+            return unbound;
         }
 
         public Curve Clone() => Copy();

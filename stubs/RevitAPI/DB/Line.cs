@@ -43,16 +43,6 @@ namespace Autodesk.Revit.DB
             return new Line(origin, direction.Normalize(), 0, 0, false);
         }
 
-        public override Curve MakeUnbound()
-        {
-            if (IsBound)
-            {
-                // The host keeps the parameterisation; the origin stays the start point.
-                IsBound = false;
-            }
-            return this;
-        }
-
         protected override XYZ PointAt(double parameter) => Origin.Add(Direction.Multiply(parameter));
 
         protected override XYZ TangentAt(double parameter) => Direction;

@@ -131,7 +131,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlate
 
                 // The unbound copy lets split points that lie beyond the insert curve's ends still
                 // project onto its line.
-                var isUnbound = insertCurve.Clone().MakeUnbound();
+                var isUnbound = insertCurve.MakeUnbound();
                 // Split info at both ends or at neither: both ends are projected from the split
                 // line. Otherwise only the split end is projected and the other keeps the insert
                 // curve's endpoint.

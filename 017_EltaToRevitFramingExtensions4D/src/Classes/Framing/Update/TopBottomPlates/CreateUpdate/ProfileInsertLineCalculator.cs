@@ -45,7 +45,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlate
                     if (leftLengthen != null || rightLengthen != null) {
                         // Both intersections are taken on the unbound copy, so an end can be moved
                         // outward beyond the original segment as well as trimmed inward.
-                        var unbound = insertCurve.Clone().MakeUnbound();
+                        var unbound = insertCurve.MakeUnbound();
                         if (rightLengthen?.Plane != null) {
                             var intersectWithRightPlane = unbound.CurvePlaneIntersection(rightLengthen.Plane, true);
                             if (intersectWithRightPlane != null) {
@@ -87,7 +87,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlate
                 {
                     if (leftLengthen != null || rightLengthen != null)
                     {
-                        var unbound = insertCurve.Clone().MakeUnbound();
+                        var unbound = insertCurve.MakeUnbound();
                         if (rightLengthen?.Plane != null)
                         {
                             // The right plane pairs with endOrigin, and the left plane below pairs
