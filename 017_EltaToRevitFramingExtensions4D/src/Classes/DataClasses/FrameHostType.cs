@@ -1,7 +1,8 @@
 namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses
 {
     /// <summary>
-    /// The framing tool at work, by the kind of host it frames.
+    /// The framing tool at work, by the kind of host it frames. Wall and Roof are the wall and roof
+    /// tools under the names their add-ins set.
     /// </summary>
     public enum FrameHostType
     {
@@ -12,8 +13,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses
         RafterFrame,
         CltFrame,
         FloorsThatSlope,
-        Wall,
-        Roof,
+        Wall = WallFrame,
+        Roof = RoofFrame,
         Reilling,
         StandardDoor,
         CONTENT_HOST,

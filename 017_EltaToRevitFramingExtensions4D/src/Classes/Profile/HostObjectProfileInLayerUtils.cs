@@ -11,7 +11,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Profile
     /// <summary>
     /// The outline of a wall in one of its layers: the band the wall's location line sweeps from
     /// its base up to its height, moved to the middle of the layer, with the openings of the
-    /// elements cut in the wall.
+    /// elements cut in the wall. A roof's outline is its top face moved down to the middle of the
+    /// layer, its inner loops the openings.
     /// </summary>
     public static class HostObjectProfileInLayerUtils
     {
@@ -26,11 +27,16 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Profile
         /// With frameLayersByCurrentLayerProfile the profile is taken in the layer as the host has
         /// it now, and the frame's offsets cut it: its ends move in by the left and right offsets,
         /// its bottom up and its top down by the bottom and top offsets. Null for a host that is no
-        /// wall with a location curve.
+        /// wall with a location curve or roof with a flat top face.
         /// </summary>
         public static HostObjectProfileInLayer GetFrameHostsProfileInLayer(FramingHost frameHost, CompoundStructureLayerInfo layer,
             bool frameLayersByCurrentLayerProfile = false, OffsetInfo offsets = null)
         {
+            if (frameHost?.ParentHost is RoofBase roof)
+            {
+                return GetRoofProfileInLayer(frameHost, roof, layer, frameLayersByCurrentLayerProfile);
+            }
+
             if (!(frameHost?.ParentHost is Wall wall) || !(wall.Location is LocationCurve location) || location.Curve == null)
             {
                 return null;
@@ -74,6 +80,40 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Profile
                 result.ProfileWithOpenings.Append(edge);
             }
 
+            return result;
+        }
+
+        private static HostObjectProfileInLayer GetRoofProfileInLayer(FramingHost frameHost, RoofBase roof, CompoundStructureLayerInfo layer,
+            bool frameLayersByCurrentLayerProfile)
+        {
+            var result = new HostObjectProfileInLayer(frameHost, layer, new CurveArray(), new CurveArray(), null);
+            CompoundStructureLayerInfo profileLayer = frameLayersByCurrentLayerProfile ? result.GetCurrentLayer() : layer;
+            PlanarFace top = RoofUtilities.GetTopOrBottomFaces(roof, true).Cast<Face>().OfType<PlanarFace>().FirstOrDefault();
+            if (top == null || profileLayer?.Layer == null)
+            {
+                return null;
+            }
+
+            // The layers lie under the top face one after another, from the exterior.
+            double depth = result.GetAllLayers(true).Where(x => x.LayerIndex < profileLayer.LayerIndex).Sum(x => x.Layer.Width)
+                           + profileLayer.Layer.Width / 2;
+            Transform down = Transform.CreateTranslation(-top.FaceNormal * depth);
+            IList<CurveLoop> loops = top.GetEdgesAsCurveLoops();
+            for (int i = 0; i < loops.Count; i++)
+            {
+                foreach (Curve edge in loops[i])
+                {
+                    Curve moved = edge.CreateTransformed(down);
+                    if (i == 0)
+                    {
+                        result.Profile.Append(moved);
+                    }
+
+                    result.ProfileWithOpenings.Append(moved);
+                }
+            }
+
+            result.ProfilePlane = new FrameDatumPlane(frameHost, Plane.CreateByNormalAndOrigin(top.FaceNormal, down.OfPoint(top.Origin)));
             return result;
         }
 
