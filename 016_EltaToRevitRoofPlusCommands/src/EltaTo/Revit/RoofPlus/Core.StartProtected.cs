@@ -1,5 +1,6 @@
 using System;
 using Autodesk.Revit.UI;
+using EltaTo.ElementExtentions;
 using EltaTo.Revit.Extentions.Utilities;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.BeamsFromModelLines;
@@ -18,7 +19,10 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort.Number;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mirror;
 using EltaTo.Revit.FramingExtensions4D.Classes.Parts.Split;
+using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders;
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.HipValley;
+using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Sleepers;
+using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Sleepers.Providers;
 using EltaTo.Revit.FramingExtensions4D.Classes.Selection;
 using EltaTo.Revit.FramingExtensions4D.Classes.Selection.Filters;
 using EltaTo.Revit.FramingExtensions4D.Classes.Split;
@@ -242,11 +246,42 @@ namespace EltaTo.Revit.RoofPlus
                 case "cModifyOneOpeningOfJoinedOpening":
                     return new JoinedOpeningSubOpeningModifyer(_uiDoc).PromptToModifySubOpeningOfJoinedOpening();
 
-                // Ridges.
+                // Ridges, hips and valleys, sleepers and girders: the plain commands take the framing
+                // layer's configurations, the roofing ones the siding layer's.
+                case "cInsertRidge":
+                    return new HipValleyInserterForMultiRoofs(UiApp).InsertRidge(FrameLayerType.Frame, TransactionName);
+                case "cInsertAllRidges":
+                    return new HipValleyInserterForMultiRoofs(UiApp).InsertAllRidges(FrameLayerType.Frame, TransactionName);
+                case "cInsertRidgeRoofing":
+                    return new HipValleyInserterForMultiRoofs(UiApp).InsertRidge(FrameLayerType.Siding, TransactionName);
+                case "cInsertAllRidgesRoofing":
+                    return new HipValleyInserterForMultiRoofs(UiApp).InsertAllRidges(FrameLayerType.Siding, TransactionName);
                 case "cDeleteAllRidges":
                     return new HipValleyInserterForMultiRoofs(UiApp).PromptToDeleteAllRidges();
                 case "cDeleteRidge":
                     return new HipValleyInserterForMultiRoofs(UiApp).PromptToDeleteSingleRidge();
+                case "cInsertHipValley":
+                    return new HipValleyInserterForMultiRoofs(UiApp).InsertHipValley(FrameLayerType.Frame, TransactionName);
+                case "cInsertHipValleyRoofing":
+                    return new HipValleyInserterForMultiRoofs(UiApp).InsertHipValley(FrameLayerType.Siding, TransactionName);
+                case "cInsertHipValleyBetweenTwoRoofs":
+                    return new HipValleyInserterForMultiRoofs(UiApp).InsertHipValleyBetweenTwoRoofs(FrameLayerType.Frame, TransactionName);
+                case "cInsertHipValleyCapsBetweenTwoFaces":
+                    return new HipValleyInserterForMultiRoofs(UiApp).InsertHipValleyBetweenTwoRoofs(FrameLayerType.Siding, TransactionName);
+                case "cDeleteHipValley":
+                    return new HipValleyInserterForMultiRoofs(UiApp).PromptToDeleteAllHipValleys();
+                case "cConfigureHipValley":
+                    return new HipValleyInserterForMultiRoofs(UiApp).PromptToConfigureHipValley();
+                case "cInsertSleeper":
+                    return new SleeperInserterProvider(new DocumentContainer(UiApp, false, true), TransactionName).Provide().Insert().Count > 0 ? Result.Succeeded : Result.Cancelled;
+                case "cDeleteSleepers":
+                    return new SleepersDeleterProvider(new DocumentContainer(UiApp, false, true)).Provide().Delete() ? Result.Succeeded : Result.Cancelled;
+                case "cInsertGirder":
+                    return new WoodenGirderInserterFactory(TransactionName).Construct(UiApp)?.Insert() == true ? Result.Succeeded : Result.Cancelled;
+                case "cModifyGirder":
+                    return new WoodenGirderUpdaterFactory(TransactionName).Construct(UiApp)?.Modify() == true ? Result.Succeeded : Result.Cancelled;
+                case "cDeleteAllGirders":
+                    return new WoodenGirderDeleterFactory().Construct(UiApp).Delete() ? Result.Succeeded : Result.Cancelled;
 
                 // Selection.
                 case "cSelectElementsInFrame":
