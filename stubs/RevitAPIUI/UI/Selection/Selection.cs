@@ -1,5 +1,6 @@
 // Stand-in for the host API (RevitAPIUI): Autodesk.Revit.UI.Selection.Selection, the selected element ids. Picks take
-// the selected elements (that the filter allows) in place of the user's clicks; with none, the user has cancelled.
+// the selected elements (that the filter allows) in place of the user's clicks; with none, the user has cancelled. A face
+// pick takes the first face of the element's solids.
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
@@ -47,7 +48,7 @@ namespace Autodesk.Revit.UI.Selection
         public Reference PickObject(ObjectType objectType, ISelectionFilter selectionFilter) => PickObject(objectType, selectionFilter, string.Empty);
 
         public Reference PickObject(ObjectType objectType, ISelectionFilter selectionFilter, string statusPrompt) =>
-            Picks(selectionFilter).FirstOrDefault() ?? throw new Exceptions.OperationCanceledException("The user cancelled the pick.");
+            Picks(objectType, selectionFilter).FirstOrDefault() ?? throw new Exceptions.OperationCanceledException("The user cancelled the pick.");
 
         public IList<Reference> PickObjects(ObjectType objectType) => PickObjects(objectType, null, string.Empty);
 
@@ -57,21 +58,28 @@ namespace Autodesk.Revit.UI.Selection
 
         public IList<Reference> PickObjects(ObjectType objectType, ISelectionFilter selectionFilter, string statusPrompt)
         {
-            List<Reference> picks = Picks(selectionFilter).ToList();
+            List<Reference> picks = Picks(objectType, selectionFilter).ToList();
             return picks.Count > 0 ? picks : throw new Exceptions.OperationCanceledException("The user cancelled the pick.");
         }
 
-        private IEnumerable<Reference> Picks(ISelectionFilter filter)
+        private IEnumerable<Reference> Picks(ObjectType objectType, ISelectionFilter filter)
         {
             foreach (ElementId id in Ids)
             {
                 Element element = _document.GetElement(id);
                 if (element == null || (filter != null && !filter.AllowElement(element)))
                     continue;
-                var reference = new Reference(element);
+                var reference = objectType == ObjectType.Face ? FaceReference(element) : new Reference(element);
                 if (filter == null || filter.AllowReference(reference, reference.GlobalPoint))
                     yield return reference;
             }
+        }
+
+        /// <summary>The reference of the first face of the element's solids, the element's when it has none.</summary>
+        private static Reference FaceReference(Element element)
+        {
+            Face face = element.Geometry?.OfType<Solid>().SelectMany(s => s.Faces.Cast<Face>()).FirstOrDefault();
+            return face == null ? new Reference(element) : face.Reference ?? (face.Reference = new Reference(element));
         }
     }
 }

@@ -1,5 +1,7 @@
 using System;
 using Autodesk.Revit.UI;
+using EltaTo.ElementExtentions;
+using EltaTo.ElementUtils;
 using EltaTo.Revit.Extentions.Utilities;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.BeamsFromModelLines;
@@ -21,6 +23,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Parts.Split;
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.HipValley;
 using EltaTo.Revit.FramingExtensions4D.Classes.Selection;
 using EltaTo.Revit.FramingExtensions4D.Classes.Selection.Filters;
+using EltaTo.Revit.FramingExtensions4D.Classes.Settings;
 using EltaTo.Revit.FramingExtensions4D.Classes.Split;
 using EltaTo.Revit.FramingExtensions4D.Classes.TrimExtend;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
@@ -29,6 +32,8 @@ using EltaTo.Revit.FramingExtensions4D.Forms.FramingMissingTypes.FixTypes;
 using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
 using EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM;
 using EltaTo.Revit.SmartTags.ConfigWindows;
+using EltaTo.RoofSplit.SplitManager;
+using EltaTo.SplitExtentions.Utilities;
 using EltaTo.Survey.BusinessLogic;
 using EltaTo.Utilities.AppDomainUtils;
 using static EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.MultiHostMiscServices;
@@ -279,6 +284,8 @@ namespace EltaTo.Revit.RoofPlus
                     return FrameElementsSortMarker.GetStrFamingByMarkSortMarker(_doc, _libraryPath, TransactionName).SortMark();
                 case "cSortStructuralFramingByAssemblyName":
                     return FrameElementsSortMarker.GetStrFamingByAssemblyNameSortMarker(_doc, _libraryPath, TransactionName).SortMark();
+                case "cSortAssemblyElements":
+                    return FramingSortMarkUtils.SortMarkFramingAndPart(_doc, _libraryPath, FramingSortMarkUtils.FrameSortType.ByMark, false, TransactionName, ValidFrameHostTypes.GetValidFrameHostTypes());
                 case "cElementNumberingSetup":
                     NumberingSetupView.ShowForm(UiApp, TransactionName);
                     return Result.Succeeded;
@@ -293,6 +300,18 @@ namespace EltaTo.Revit.RoofPlus
                 case "cSplitParts":
                     new PartSplitter(_doc).SplitParts(TransactionName, FramedHostObjectSelectionManager.GetHostsAndFramesFromStudOrHost(_doc, _uiDoc));
                     return Result.Succeeded;
+
+                // Roof panels: the roof cut into panels between its layout curves.
+                case "cSplitRoofToPanels":
+                    return RoofToPanelsSplit.Split(new DocumentContainer(UiApp), LayerType.Zalteza);
+                case "cUpdateRoofSplitedPanels":
+                    return new RoofSplitManager(UiApp).CreateAllPanels() ? Result.Succeeded : Result.Failed;
+                case "cDeleteRoofToPanels":
+                    return new RoofSlpit.DeleteRoofPanelsService(UiApp).DeleteRoofPanels();
+
+                // Where the configuration files are kept.
+                case "cConfigurePaths":
+                    return ConfigurationRepositoryPathUtils.ConfigurePath(TransactionName) ? Result.Succeeded : Result.Cancelled;
             }
 
             return Result.Failed;
