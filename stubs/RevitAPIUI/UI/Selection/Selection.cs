@@ -1,5 +1,6 @@
 // Stand-in for the host API (RevitAPIUI): Autodesk.Revit.UI.Selection.Selection, the selected element ids. Picks take
 // the selected elements (that the filter allows) in place of the user's clicks; with none, the user has cancelled.
+// A pick of whole elements asks the filter of the element only, as the host does; other picks ask of the reference too.
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
@@ -47,7 +48,7 @@ namespace Autodesk.Revit.UI.Selection
         public Reference PickObject(ObjectType objectType, ISelectionFilter selectionFilter) => PickObject(objectType, selectionFilter, string.Empty);
 
         public Reference PickObject(ObjectType objectType, ISelectionFilter selectionFilter, string statusPrompt) =>
-            Picks(selectionFilter).FirstOrDefault() ?? throw new Exceptions.OperationCanceledException("The user cancelled the pick.");
+            Picks(objectType, selectionFilter).FirstOrDefault() ?? throw new Exceptions.OperationCanceledException("The user cancelled the pick.");
 
         public IList<Reference> PickObjects(ObjectType objectType) => PickObjects(objectType, null, string.Empty);
 
@@ -57,11 +58,11 @@ namespace Autodesk.Revit.UI.Selection
 
         public IList<Reference> PickObjects(ObjectType objectType, ISelectionFilter selectionFilter, string statusPrompt)
         {
-            List<Reference> picks = Picks(selectionFilter).ToList();
+            List<Reference> picks = Picks(objectType, selectionFilter).ToList();
             return picks.Count > 0 ? picks : throw new Exceptions.OperationCanceledException("The user cancelled the pick.");
         }
 
-        private IEnumerable<Reference> Picks(ISelectionFilter filter)
+        private IEnumerable<Reference> Picks(ObjectType objectType, ISelectionFilter filter)
         {
             foreach (ElementId id in Ids)
             {
@@ -69,7 +70,7 @@ namespace Autodesk.Revit.UI.Selection
                 if (element == null || (filter != null && !filter.AllowElement(element)))
                     continue;
                 var reference = new Reference(element);
-                if (filter == null || filter.AllowReference(reference, reference.GlobalPoint))
+                if (filter == null || objectType == ObjectType.Element || filter.AllowReference(reference, reference.GlobalPoint))
                     yield return reference;
             }
         }

@@ -25,12 +25,16 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Split;
 using EltaTo.Revit.FramingExtensions4D.Classes.TrimExtend;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Classes.Validation.FrameHost;
+using EltaTo.Revit.FramingExtensions4D;
+using EltaTo.Revit.FramingExtensions4D.Forms;
 using EltaTo.Revit.FramingExtensions4D.Forms.FramingMissingTypes.FixTypes;
+using EltaTo.Revit.FramingExtensions4D.Forms.HostLink;
 using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
 using EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM;
 using EltaTo.Revit.SmartTags.ConfigWindows;
 using EltaTo.Survey.BusinessLogic;
 using EltaTo.Utilities.AppDomainUtils;
+using Tallenex.Revit.Framing4D.UI.ViewModels.FrameHostTypes;
 using static EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.MultiHostMiscServices;
 
 namespace EltaTo.Revit.RoofPlus
@@ -169,6 +173,17 @@ namespace EltaTo.Revit.RoofPlus
                     return new CustomConnectionsMissingTypesRaport().CheckCustomConnectionTypes(_uiDoc, TransactionName);
                 case "cWorkshopDrawingConfig":
                     return ShowWorkshopDrawingConfig(_doc, TransactionName, () => new ShowSmartTagsPanel().Start(UiApp));
+                case "cAddSecondaryFrame":
+                    return new MultiHostFramingService(_uiDoc).FrameLayers(FrameLayerType.SecondaryFrame);
+                case "cFrameAllAditionalLayers":
+                    // Every layer kind framed besides the main frame.
+                    return new MultiHostFramingService(_uiDoc).FrameLayers(Array.FindAll(FrameLayerTypeUtils.GetAllLayersToFrame(), x => x != FrameLayerType.Frame));
+                case "cWallLink":
+                    return LinkHostObjectLayers.ShowWallLinkWindow(_uiDoc, TransactionName, FrameHostTypesMegaConfig.GetAllLinkInfo, GLOBAL_STATE.GetToolFrameHostString());
+                case "cModifyStructuralConnections":
+                    return ModifyStructuralConnectionsForm.ModifyStructuralConnectionTypes(UiApp);
+                case "cModifyStructuralFramings":
+                    return ModifyStructuralFramingsForm.ModifyStructuralFramingTypes(UiApp);
 
                 // Studs, plates and the elements copied into frames.
                 case "cDeleteStuds":
@@ -215,6 +230,10 @@ namespace EltaTo.Revit.RoofPlus
                     return PromptToAdditionalElement(_uiDoc, GetModifyAdditionalElementsCaptions());
                 case "cDeleteAdditionalElementsOrBraceOrCopiedElements":
                     return AditionalElementCreator.DeleteAdditionalElementsOrBraceOrCopiedElements(_uiDoc);
+                case "cDeleteDetails":
+                    return AditionalElementCreator.PromptToDeleteAdditionalElement(_uiDoc);
+                case "cRemoveExternalFreeFrameElementOrRemoveExternalElementsAssHorAdditional":
+                    return new AddFreeExternalFrameElementService(_uiDoc).PromtToRemoveExternalFreeFrameElement();
                 case "cAutoAddBracesBetweenTwo":
                     return new BracingBetweenTwoCreator(_uiDoc).PromptToCreateBracingBetweenTwo();
                 case "cAddCornerBrace":

@@ -49,9 +49,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Selection.Filters
                             if (frames != null)
                             {
                                 AddToCache(host.UniqueId, frames);
-                                // The element's own frame is found by any segment first. The
-                                // narrower predicate then decides.
-                                var frame = frames.FirstOrDefault(x => x.FindAnySegmentByBeamUid(elem.UniqueId, out _) != null);
+                                // The element's own frame is found first, by any segment or
+                                // element it holds (added and copied ones too). The narrower
+                                // predicate then decides.
+                                var frame = frames.FirstOrDefault(x => x.ContainsElement(elem.UniqueId));
                                 if (frame != null)
                                 {
                                     return ExistInFrame(frame, elem);

@@ -41,6 +41,15 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement
             {
                 var group = (frame.AdditionalElementsManager?.GetAllHorizontal() ?? new List<AdditionalElementCreateData>())
                     .FindAll(x => x != null && x.GroupUid == groupUid);
+                // A group marked to be deleted leaves the frame whole: the beams of its members
+                // (and of the members nested in them) leave the model, its members the frame.
+                if (group.Any(x => x.DeleteGroup))
+                {
+                    group.ForEach(x => x.DeleteAllBeams(doc));
+                    frame.AdditionalElementsManager.Horizontal.RemoveAll(x => group.Contains(x));
+                    group.Clear();
+                }
+
                 var marker = FrameMarker.GetFrameMarker(frame, frameManager.FrameHost);
                 foreach (var element in group)
                 {
