@@ -1,6 +1,7 @@
 // Stand-in for the host API (RevitAPIUI): Autodesk.Revit.UI.Selection.Selection, the selected element ids. Picks take
 // the selected elements (that the filter allows) in place of the user's clicks; with none, the user has cancelled. A face
-// pick takes the first face of the element's solids.
+// pick takes the first face of the element's solids. A pick of whole elements asks the filter of the element only, as the
+// host does; other picks ask of the reference too.
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
@@ -70,7 +71,7 @@ namespace Autodesk.Revit.UI.Selection
                 if (element == null || (filter != null && !filter.AllowElement(element)))
                     continue;
                 var reference = objectType == ObjectType.Face ? FaceReference(element) : new Reference(element);
-                if (filter == null || filter.AllowReference(reference, reference.GlobalPoint))
+                if (filter == null || objectType == ObjectType.Element || filter.AllowReference(reference, reference.GlobalPoint))
                     yield return reference;
             }
         }
