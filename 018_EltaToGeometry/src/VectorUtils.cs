@@ -15,11 +15,11 @@ namespace EltaTo.Geometry
         }
 
         /// <summary>
-        /// Unit vector from the curve's start to its end.
+        /// Unit vector from the curve's start to its end; a line's direction, bound or not.
         /// </summary>
         public static XYZ GetVectorOfCurve(this Curve c)
         {
-            return GetVector(c.GetEndPoint(0), c.GetEndPoint(1));
+            return c is Line line ? line.Direction.Normalize() : GetVector(c.GetEndPoint(0), c.GetEndPoint(1));
         }
 
         /// <summary>

@@ -353,9 +353,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
 				{
 					return true;
 				}
-				// T-join splits must be known before the plate updaters are created, because each
-				// updater receives the split list at construction.
-				updater._neededTJoinSplits = updater.RecalculateNeedSplits(WallConnectionInfo);
+				// T-join splits and the frame's recorded plate splits must be known before the plate
+				// updaters are created, because each updater receives the split lists at construction.
+				updater.PrepareSplitInfo(WallConnectionInfo);
 				TopProfileUpdater topUpdater = TopProfileUpdaterFactory.Create(this, updater.OpeningBoxes, updater._neededTJoinSplits, updater._neededTopBottomPlateSplits, updater.SetFlangeForTop, false);
 				TopProfileUpdater topCoverUpdater = TopProfileUpdaterFactory.Create(this, updater.OpeningBoxes, updater._neededTJoinSplits, updater._neededTopBottomPlateSplits, updater.SetFlangeForTop, true);
 				topUpdater.Update(Frame.GetCurrentTopPlatesProfileModel(), NeededTopProfileModel, true, true, true, true, true);

@@ -6,6 +6,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.BeamsFromModelLines;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details.AdditionalDetails;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.JoinedOpenings.Modify;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Cut;
@@ -22,6 +23,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Roof.HipValley;
 using EltaTo.Revit.FramingExtensions4D.Classes.Selection;
 using EltaTo.Revit.FramingExtensions4D.Classes.Selection.Filters;
 using EltaTo.Revit.FramingExtensions4D.Classes.Split;
+using EltaTo.Revit.FramingExtensions4D.Classes.Split.StudSplit;
 using EltaTo.Revit.FramingExtensions4D.Classes.TrimExtend;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Classes.Validation.FrameHost;
@@ -203,6 +205,28 @@ namespace EltaTo.Revit.RoofPlus
                     return new TrimExtendFrameElementService(_uiDoc).PromtToTrimExtendFrameElement();
                 case "cCutWithBeamEnds":
                     return new CutWithBeamEnds(_uiDoc).CutBeamEnds();
+
+                // Cuts, splits and alignment.
+                case "cCutBeams":
+                    return MultiHostCutBeamsService.Cut(MultiHostCutBeamsService.GetBeams(_uiDoc, TransactionName).ConvertAll(x => Tuple.Create(x, MultiHostCutBeamsService.GetBeamsInBBox(x))));
+                case "cUnCutBeams":
+                    return MultiHostCutBeamsService.Uncut(MultiHostCutBeamsService.GetBeams(_uiDoc, TransactionName).ConvertAll(x => Tuple.Create(x, MultiHostCutBeamsService.GetBeamsInBBox(x))));
+                case "cCutBeamEnds":
+                    return MultiHostCutBeamsService.Cut(MultiHostCutBeamsService.GetBeams(_uiDoc, TransactionName).ConvertAll(x => Tuple.Create(x, MultiHostCutBeamsService.GetBemsIntersectingEnds(_uiDoc, x, MultiHostCutBeamsService.GetBeamsInBBox(x)))));
+                case "cUnCutBeamEnds":
+                    return MultiHostCutBeamsService.Uncut(MultiHostCutBeamsService.GetBeams(_uiDoc, TransactionName).ConvertAll(x => Tuple.Create(x, MultiHostCutBeamsService.GetBemsIntersectingEnds(_uiDoc, x, MultiHostCutBeamsService.GetBeamsInBBox(x)))));
+                case "cAutoSplitStud":
+                    FramedHostObjectSelectionManager.GetHostsAndFramesFromStudOrHost(_doc, _uiDoc).ForEach(x => x.Frames.ForEach(f => new AllFrameStudSplitter(f, x.FrameHost, true).Split()));
+                    return Result.Succeeded;
+                case "cAutoSplitAllFramesStuds":
+                    new NumberingSetupFramesCache(_doc).AllFramesByHost.ForEach(x => x.Frames.ForEach(f => new AllFrameStudSplitter(f, x.FrameHost, true).Split()));
+                    return Result.Succeeded;
+                case "cAutoSplitTopBottomPlates":
+                    FramedHostObjectSelectionManager.GetHostsAndFramesFromStudOrHost(_doc, _uiDoc).ForEach(x => x.Frames.ForEach(f => AutoPlateSplitter.AutoSplitAndUpdate(WallFramingManager.GetFrameManager(x.FrameHost, f), true)));
+                    return Result.Succeeded;
+                case "cAutoSplitAllFramesTopBottomPlates":
+                    new NumberingSetupFramesCache(_doc).AllFramesByHost.ForEach(x => x.Frames.ForEach(f => AutoPlateSplitter.AutoSplitAndUpdate(WallFramingManager.GetFrameManager(x.FrameHost, f), true)));
+                    return Result.Succeeded;
 
                 // Additional elements, bracing and details.
                 case "cAddAditionalElement":
