@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Generic;
+using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using EltaTo.ElementExtentions;
 using EltaTo.ElementUtils;
 using EltaTo.Revit.Extentions.Utilities;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.BeamsFromModelLines;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details;
@@ -159,8 +162,7 @@ namespace EltaTo.Revit.RoofPlus
                 case "cUpdateFrame":
                     return new MultiHostFrameUpdater(_uiDoc).UpdateFrame();
                 case "cDeleteFrame":
-                    FramedHostObjectSelectionManager.GetHostsAndFramesFromStudOrHost(_doc, _uiDoc).ForEach(x => x.Frames.ForEach(f => f.DeleteFrameFrom(x.FrameHost)));
-                    return Result.Succeeded;
+                    return ForEachFrame(false, (host, frame) => frame.DeleteFrameFrom(host));
                 case "cModifyFrame":
                     return ModifyFrame(_uiDoc);
                 case "cSaveFramingAsConfiguration":
@@ -231,25 +233,21 @@ namespace EltaTo.Revit.RoofPlus
 
                 // Cuts, splits and alignment.
                 case "cCutBeams":
-                    return MultiHostCutBeamsService.Cut(MultiHostCutBeamsService.GetBeams(_uiDoc, TransactionName).ConvertAll(x => Tuple.Create(x, MultiHostCutBeamsService.GetBeamsInBBox(x))));
+                    return MultiHostCutBeamsService.Cut(PickedBeamsAndCutters(false));
                 case "cUnCutBeams":
-                    return MultiHostCutBeamsService.Uncut(MultiHostCutBeamsService.GetBeams(_uiDoc, TransactionName).ConvertAll(x => Tuple.Create(x, MultiHostCutBeamsService.GetBeamsInBBox(x))));
+                    return MultiHostCutBeamsService.Uncut(PickedBeamsAndCutters(false));
                 case "cCutBeamEnds":
-                    return MultiHostCutBeamsService.Cut(MultiHostCutBeamsService.GetBeams(_uiDoc, TransactionName).ConvertAll(x => Tuple.Create(x, MultiHostCutBeamsService.GetBemsIntersectingEnds(_uiDoc, x, MultiHostCutBeamsService.GetBeamsInBBox(x)))));
+                    return MultiHostCutBeamsService.Cut(PickedBeamsAndCutters(true));
                 case "cUnCutBeamEnds":
-                    return MultiHostCutBeamsService.Uncut(MultiHostCutBeamsService.GetBeams(_uiDoc, TransactionName).ConvertAll(x => Tuple.Create(x, MultiHostCutBeamsService.GetBemsIntersectingEnds(_uiDoc, x, MultiHostCutBeamsService.GetBeamsInBBox(x)))));
+                    return MultiHostCutBeamsService.Uncut(PickedBeamsAndCutters(true));
                 case "cAutoSplitStud":
-                    FramedHostObjectSelectionManager.GetHostsAndFramesFromStudOrHost(_doc, _uiDoc).ForEach(x => x.Frames.ForEach(f => new AllFrameStudSplitter(f, x.FrameHost, true).Split()));
-                    return Result.Succeeded;
+                    return ForEachFrame(false, (host, frame) => new AllFrameStudSplitter(frame, host, true).Split());
                 case "cAutoSplitAllFramesStuds":
-                    new NumberingSetupFramesCache(_doc).AllFramesByHost.ForEach(x => x.Frames.ForEach(f => new AllFrameStudSplitter(f, x.FrameHost, true).Split()));
-                    return Result.Succeeded;
+                    return ForEachFrame(true, (host, frame) => new AllFrameStudSplitter(frame, host, true).Split());
                 case "cAutoSplitTopBottomPlates":
-                    FramedHostObjectSelectionManager.GetHostsAndFramesFromStudOrHost(_doc, _uiDoc).ForEach(x => x.Frames.ForEach(f => AutoPlateSplitter.AutoSplitAndUpdate(WallFramingManager.GetFrameManager(x.FrameHost, f), true)));
-                    return Result.Succeeded;
+                    return ForEachFrame(false, (host, frame) => AutoPlateSplitter.AutoSplitAndUpdate(WallFramingManager.GetFrameManager(host, frame), true));
                 case "cAutoSplitAllFramesTopBottomPlates":
-                    new NumberingSetupFramesCache(_doc).AllFramesByHost.ForEach(x => x.Frames.ForEach(f => AutoPlateSplitter.AutoSplitAndUpdate(WallFramingManager.GetFrameManager(x.FrameHost, f), true)));
-                    return Result.Succeeded;
+                    return ForEachFrame(true, (host, frame) => AutoPlateSplitter.AutoSplitAndUpdate(WallFramingManager.GetFrameManager(host, frame), true));
 
                 // Additional elements, bracing and details.
                 case "cAddAditionalElement":
@@ -392,6 +390,27 @@ namespace EltaTo.Revit.RoofPlus
             }
 
             return Result.Failed;
+        }
+
+        /// <summary>
+        /// The picked beams, each with the beams that cut it: every beam whose box meets its box, or only those at
+        /// its ends.
+        /// </summary>
+        private List<Tuple<FamilyInstance, List<Element>>> PickedBeamsAndCutters(bool endsOnly)
+        {
+            return MultiHostCutBeamsService.GetBeams(_uiDoc, TransactionName).ConvertAll(x => Tuple.Create(x, endsOnly
+                ? MultiHostCutBeamsService.GetBemsIntersectingEnds(_uiDoc, x, MultiHostCutBeamsService.GetBeamsInBBox(x))
+                : MultiHostCutBeamsService.GetBeamsInBBox(x)));
+        }
+
+        /// <summary>The work done on each frame of the selected hosts (of the selected members' hosts), or of every framed host.</summary>
+        private Result ForEachFrame(bool allHosts, Action<FramingHost, TotalFrame> work)
+        {
+            List<WallAndFrames> hosts = allHosts
+                ? new NumberingSetupFramesCache(_doc).AllFramesByHost
+                : FramedHostObjectSelectionManager.GetHostsAndFramesFromStudOrHost(_doc, _uiDoc);
+            hosts.ForEach(x => x.Frames.ForEach(frame => work(x.FrameHost, frame)));
+            return Result.Succeeded;
         }
     }
 }
