@@ -1,7 +1,9 @@
 // Stand-in for the host API (RevitAPIUI): Autodesk.Revit.UI.Selection.Selection, the selected element ids. Picks take
 // the selected elements (that the filter allows) in place of the user's clicks; with none, the user has cancelled. A face
 // pick takes the first face of the element's solids. A pick of whole elements asks the filter of the element only, as the
-// host does; other picks ask of the reference too.
+// host does; other picks ask of the reference too. The elements that the user clicks when a command asks for picks after
+// it has read and cleared the selection (a second member, a target) are given beforehand (`ClickNext`): picks take them
+// first, in order, each once.
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
@@ -12,6 +14,7 @@ namespace Autodesk.Revit.UI.Selection
     public class Selection
     {
         private static readonly ConditionalWeakTable<Document, List<ElementId>> SelectedIds = new ConditionalWeakTable<Document, List<ElementId>>();
+        private static readonly ConditionalWeakTable<Document, List<ElementId>> Clicks = new ConditionalWeakTable<Document, List<ElementId>>();
 
         private readonly Document _document;
         private List<ElementId> _ownIds = new List<ElementId>();
@@ -42,6 +45,9 @@ namespace Autodesk.Revit.UI.Selection
 
         public void SetElementIds(ICollection<ElementId> elementIds) => Ids = elementIds.Distinct().ToList();
 
+        /// <summary>Not of the host: the elements the user will click, in order, when the command asks for picks.</summary>
+        public void ClickNext(params ElementId[] elementIds) => Clicks.GetOrCreateValue(_document).AddRange(elementIds);
+
         public Reference PickObject(ObjectType objectType) => PickObject(objectType, null, string.Empty);
 
         public Reference PickObject(ObjectType objectType, string statusPrompt) => PickObject(objectType, null, statusPrompt);
@@ -49,7 +55,8 @@ namespace Autodesk.Revit.UI.Selection
         public Reference PickObject(ObjectType objectType, ISelectionFilter selectionFilter) => PickObject(objectType, selectionFilter, string.Empty);
 
         public Reference PickObject(ObjectType objectType, ISelectionFilter selectionFilter, string statusPrompt) =>
-            Picks(objectType, selectionFilter).FirstOrDefault() ?? throw new Exceptions.OperationCanceledException("The user cancelled the pick.");
+            TakeClicks(objectType, selectionFilter, true).FirstOrDefault() ?? Picks(Ids, objectType, selectionFilter).FirstOrDefault()
+            ?? throw new Exceptions.OperationCanceledException("The user cancelled the pick.");
 
         public IList<Reference> PickObjects(ObjectType objectType) => PickObjects(objectType, null, string.Empty);
 
@@ -59,13 +66,25 @@ namespace Autodesk.Revit.UI.Selection
 
         public IList<Reference> PickObjects(ObjectType objectType, ISelectionFilter selectionFilter, string statusPrompt)
         {
-            List<Reference> picks = Picks(objectType, selectionFilter).ToList();
+            List<Reference> picks = TakeClicks(objectType, selectionFilter, false);
+            picks = picks.Count > 0 ? picks : Picks(Ids, objectType, selectionFilter).ToList();
             return picks.Count > 0 ? picks : throw new Exceptions.OperationCanceledException("The user cancelled the pick.");
         }
 
-        private IEnumerable<Reference> Picks(ObjectType objectType, ISelectionFilter filter)
+        /// <summary>The clicks given beforehand that the filter allows (the first only, for a single pick), taken off the list.</summary>
+        private List<Reference> TakeClicks(ObjectType objectType, ISelectionFilter filter, bool single)
         {
-            foreach (ElementId id in Ids)
+            if (_document == null || !Clicks.TryGetValue(_document, out List<ElementId> clicks))
+                return new List<Reference>();
+            List<Reference> picks = Picks(clicks, objectType, filter).ToList();
+            picks = single ? picks.Take(1).ToList() : picks;
+            picks.ForEach(x => clicks.Remove(x.ElementId));
+            return picks;
+        }
+
+        private IEnumerable<Reference> Picks(IEnumerable<ElementId> ids, ObjectType objectType, ISelectionFilter filter)
+        {
+            foreach (ElementId id in ids.ToList())
             {
                 Element element = _document.GetElement(id);
                 if (element == null || (filter != null && !filter.AllowElement(element)))

@@ -1,0 +1,90 @@
+using System.Linq;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Structure;
+using Autodesk.Revit.UI;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
+using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
+using EltaTo.Revit.RoofPlus;
+using Program.Tests._017;
+using Tallenex.Revit.Framing4D.UI.ViewModels.FrameHostTypes;
+using Xunit;
+
+namespace Program.Tests._016
+{
+    /// <summary>The roof commands run on roofs that the test builds, framed as the roof tool frames them.</summary>
+    public abstract class FramedRoofCommands : RoofPlusCommands
+    {
+        // A roof 10 along the eave, rising 3 over 6.
+        protected readonly XYZ[] Corners = { new XYZ(0, 0, 3), new XYZ(10, 0, 3), new XYZ(10, 6, 6), new XYZ(0, 6, 6) };
+
+        /// <summary>
+        /// The roof, its top face and the layers of its type from the top, each linked as its kind to a configuration
+        /// of timber members 2 apart.
+        /// </summary>
+        protected RoofBase Roof(out PlanarFace face, params (double Width, MaterialFunctionAssignment Function, FrameLayerType Kind)[] layers)
+        {
+            Core.SetStaticFieldsAndDirectories(Doc);
+            var config = FramedWalls.TimberConfig(Doc, out var timber);
+            timber.Family.FamilyPlacementType = FamilyPlacementType.CurveDrivenStructural;
+            timber.Family.StructuralMaterialType = StructuralMaterialType.Wood;
+            timber.AddParameter(new InternalDefinition("Usage", SpecTypeId.String.Text), StorageType.String).Set("Rafter");
+            config.Persist();
+            var type = new RoofType(Doc) { Name = "Roof type" };
+            type.SetCompoundStructure(CompoundStructure.CreateSimpleCompoundStructure(layers
+                .Select(x => new CompoundStructureLayer(x.Width, x.Function, Walls.Material(Doc, "Timber"))).ToList()));
+            var links = new HostObjectAttrbutesAndLayerInfo(type);
+            for (int i = 0; i < layers.Length; i++)
+            {
+                // The first row is the virtual layer over the structure.
+                links.LayerInfo[i + 1].FramingLayerType = layers[i].Kind;
+                links.LayerInfo[i + 1].CreateWall = true;
+                links.LayerInfo[i + 1].ConfigurationName = "Wood";
+                links.LayerInfo[i + 1].ConfigurationGUID = config.GUID;
+            }
+            links.PersistOn(type);
+            var top = new CurveLoop();
+            for (int i = 0; i < 4; i++)
+            {
+                top.Append(Line.CreateBound(Corners[i], Corners[(i + 1) % 4]));
+            }
+            face = new PlanarFace(Plane.CreateByThreePoints(Corners[0], Corners[1], Corners[2]), new[] { top });
+            var roof = new RoofBase(Doc) { RoofType = type, Category = Category.GetCategory(Doc, BuiltInCategory.OST_Roofs) };
+            roof.Geometry = new GeometryElement(new GeometryObject[] { new Solid(new Face[] { face }, null, 1) });
+            return roof;
+        }
+
+        /// <summary>
+        /// A roof of one layer 0.5 thick framed by the framing command: plates at eave and ridge, rafters 2 apart up the
+        /// slope; the selection is left empty.
+        /// </summary>
+        protected RoofBase FramedRoof()
+        {
+            var roof = Roof(out _, (0.5, MaterialFunctionAssignment.Structure, FrameLayerType.Frame));
+            Assert.Equal(Result.Succeeded, Run("cFrameAllLayers", roof));
+            UiApp.ActiveUIDocument.Selection.SetElementIds(new ElementId[0]);
+            return roof;
+        }
+
+        /// <summary>The framing members in the model, as family instances along their location lines.</summary>
+        protected FamilyInstance[] Members() => new FilteredElementCollector(Doc).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>()
+            .Where(x => x.Location is LocationCurve).ToArray();
+
+        /// <summary>The members that run up the slope (not level), from left to right.</summary>
+        protected FamilyInstance[] Rafters() => Members().Where(x => !IsLevel(x)).OrderBy(x => Start(x).X).ToArray();
+
+        /// <summary>The level members (plates at eave and ridge), from the eave up.</summary>
+        protected FamilyInstance[] Plates() => Members().Where(IsLevel).OrderBy(x => Start(x).Z).ToArray();
+
+        protected static XYZ Start(FamilyInstance member) => ((LocationCurve)member.Location).Curve.GetEndPoint(0);
+
+        private static bool IsLevel(FamilyInstance member)
+        {
+            var curve = ((LocationCurve)member.Location).Curve;
+            return System.Math.Abs(curve.GetEndPoint(0).Z - curve.GetEndPoint(1).Z) < 1e-9;
+        }
+
+        /// <summary>The host's one stored frame.</summary>
+        protected static TotalFrame StoredFrame(Element host) => new FramingHost(host).GetTotalFramesFromElement().Single();
+    }
+}
