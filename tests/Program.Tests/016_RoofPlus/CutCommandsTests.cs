@@ -46,5 +46,30 @@ namespace Program.Tests._016
             Assert.Equal(Result.Succeeded, Run("cUnCutBeams", stud));
             Assert.Empty(SolidSolidCutUtils.GetCuttingSolids(stud));
         }
+
+        [Fact]
+        public void Inverting_the_cuts_of_a_selected_stud_makes_the_members_it_was_cut_by_cut_by_it_and_those_it_cut_cut_it()
+        {
+            SolidSolidCutUtils.AddCutBetweenSolids(Doc, stud, plate);
+            SolidSolidCutUtils.AddCutBetweenSolids(Doc, nogging, stud);
+
+            Assert.Equal(Result.Succeeded, Run("cInverseCuts", stud, plate));
+
+            Assert.Equal(new[] { stud.Id }, SolidSolidCutUtils.GetCuttingSolids(plate));
+            Assert.Equal(new[] { nogging.Id }, SolidSolidCutUtils.GetCuttingSolids(stud));
+            Assert.Empty(SolidSolidCutUtils.GetCuttingSolids(nogging));
+        }
+
+        [Fact]
+        public void Cutting_a_selected_stud_with_voids_cuts_it_by_the_member_across_it_that_carries_voids_alone()
+        {
+            // The nogging's voids cut a member of no frame already: it carries voids; the plate carries none.
+            InstanceVoidCutUtils.AddInstanceVoidCut(Doc, Frames.Member(Doc, new XYZ(0, 5, 4), new XYZ(10, 5, 4)), nogging);
+
+            Assert.Equal(Result.Succeeded, Run("cCutBeamsWithVoid", stud));
+
+            Assert.Equal(new[] { nogging.Id }, InstanceVoidCutUtils.GetCuttingVoidInstances(stud));
+            Assert.Empty(SolidSolidCutUtils.GetCuttingSolids(stud));
+        }
     }
 }

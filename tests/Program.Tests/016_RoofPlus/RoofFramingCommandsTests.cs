@@ -49,5 +49,17 @@ namespace Program.Tests._016
             Assert.Equal(new[] { 0.6 }, Depths(face).Distinct());
             Assert.Single(new FramingHost(roof).GetTotalFramesFromElement());
         }
+
+        [Fact]
+        public void Framing_a_selected_roof_by_the_first_frame_command_frames_its_main_frame_layer_and_leaves_its_secondary_layer()
+        {
+            var roof = Roof(out var face, (0.5, MaterialFunctionAssignment.Structure, FrameLayerType.Frame),
+                (0.2, MaterialFunctionAssignment.Substrate, FrameLayerType.SecondaryFrame));
+
+            Assert.Equal(Result.Succeeded, Run("cFrameWallEnds", roof));
+
+            Assert.Equal(new[] { 0.25 }, Depths(face).Distinct());
+            Assert.Single(new FramingHost(roof).GetTotalFramesFromElement());
+        }
     }
 }

@@ -18,6 +18,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Cut;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.FrameModules;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.FrameSupport;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs.Services;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update;
 using EltaTo.Revit.FramingExtensions4D.Classes.Library;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark.NumberingSetup.View;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort;
@@ -387,6 +388,16 @@ namespace EltaTo.Revit.RoofPlus
                 // Where the configuration files are kept.
                 case "cConfigurePaths":
                     return ConfigurationRepositoryPathUtils.ConfigurePath(TransactionName) ? Result.Succeeded : Result.Cancelled;
+
+                // Cuts, trims, frame-level commands, openings, external elements, details and calculations.
+                case "cFrameWallEnds":
+                    return new MultiHostFramingService(_uiDoc).FrameLayers(FrameLayerType.Frame);
+                case "cInverseCuts":
+                    return MultiHostCutBeamsService.Inverse(PickedBeamsAndCutters(false));
+                case "cCutBeamsWithVoid":
+                    return MultiHostCutBeamsService.CutWithVoids(PickedBeamsAndCutters(false));
+                case "cDeleteFrameDetails":
+                    return ForEachFrame(false, (host, frame) => FramingUpdater.DeleteDetails(host, frame));
             }
 
             return Result.Failed;

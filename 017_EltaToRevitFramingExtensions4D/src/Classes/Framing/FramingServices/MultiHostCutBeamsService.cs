@@ -4,6 +4,7 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
+using EltaTo.ElementUtils;
 using EltaTo.ProgressBar;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
@@ -105,6 +106,66 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
                 foreach (var cutter in cutters.Where(x => cutting.Contains(x.Id)))
                 {
                     SolidSolidCutUtils.RemoveCutBetweenSolids(beam.Document, beam, cutter);
+                }
+            }
+
+            return Result.Succeeded;
+        }
+
+        /// <summary>
+        /// Turns round the cuts between each member and the members listed with it: where one of
+        /// them cuts the other, the other now cuts the one. Every pair is turned once, even when
+        /// both of its members were listed. Cancelled when the user stops the work.
+        /// </summary>
+        public static Result Inverse(List<Tuple<FamilyInstance, List<Element>>> beamsAndOthers)
+        {
+            var cuts = new List<Tuple<Element, Element>>();
+            foreach (var (beam, others) in beamsAndOthers)
+            {
+                foreach (var other in others)
+                {
+                    if (SolidSolidCutUtils.GetCuttingSolids(beam).Contains(other.Id))
+                    {
+                        cuts.Add(Tuple.Create<Element, Element>(beam, other));
+                    }
+                    else if (SolidSolidCutUtils.GetCuttingSolids(other).Contains(beam.Id))
+                    {
+                        cuts.Add(Tuple.Create<Element, Element>(other, beam));
+                    }
+                }
+            }
+
+            foreach (var (cut, cutter) in cuts.GroupBy(x => (x.Item1.Id, x.Item2.Id)).Select(x => x.First()))
+            {
+                if (Progress.WasTerminatedByUser)
+                {
+                    return Result.Cancelled;
+                }
+
+                SolidSolidCutUtils.RemoveCutBetweenSolids(cut.Document, cut, cutter);
+                SolidSolidCutUtils.AddCutBetweenSolids(cut.Document, cutter, cut);
+            }
+
+            return Result.Succeeded;
+        }
+
+        /// <summary>
+        /// Cuts each member by the voids of the members listed with it that carry voids, skipping
+        /// those that cut it so already. Cancelled when the user stops the work.
+        /// </summary>
+        public static Result CutWithVoids(List<Tuple<FamilyInstance, List<Element>>> beamsAndCutters)
+        {
+            foreach (var (beam, cutters) in beamsAndCutters)
+            {
+                if (Progress.WasTerminatedByUser)
+                {
+                    return Result.Cancelled;
+                }
+
+                var cutting = InstanceVoidCutUtils.GetCuttingVoidInstances(beam);
+                foreach (var cutter in cutters.Where(x => !cutting.Contains(x.Id) && beam.CantCutVoids(x)))
+                {
+                    InstanceVoidCutUtils.AddInstanceVoidCut(beam.Document, beam, cutter);
                 }
             }
 

@@ -12,6 +12,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Bounding;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.AdditionalVerticalBlock;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Vertical;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details.AdditionalDetails;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
@@ -158,6 +159,21 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update
             details.AddRange(frame.DetailsOnStudsJoistsManager?.GetAllBeams(doc) ?? new List<FamilyInstance>());
             details.AddRange(frame.AdditionalDetailsManager?.GetAllBeams(doc) ?? new List<FamilyInstance>());
             DocumentUtils.DeleteElements(doc, details.Where(x => x != null && x.IsValidObject).Select(x => x.UniqueId).Distinct().ToList());
+        }
+
+        /// <summary>
+        /// Deletes the details placed in the frame and drops the settings they were placed by, so
+        /// that updating the frame or its details does not place them again; the frame is written
+        /// back on its host.
+        /// </summary>
+        public static void DeleteDetails(FramingHost frameHost, TotalFrame frame)
+        {
+            DeleteAllDetails(frame, frameHost.Document);
+            frame.DetailsOnHorizontalManager = null;
+            frame.DetailsOnStudsJoistsManager = null;
+            frame.AdditionalDetailsManager = null;
+            frame.FrameDetailsId = new FrameDetailsIdentity();
+            frame.PersistOn(frameHost, frame.LayerInfo.MainLayer);
         }
 
         public FrameMarker GetFrameMarker()
