@@ -398,6 +398,10 @@ namespace EltaTo.Revit.RoofPlus
                     return MultiHostCutBeamsService.CutWithVoids(PickedBeamsAndCutters(false));
                 case "cDeleteFrameDetails":
                     return ForEachFrame(false, (host, frame) => FramingUpdater.DeleteDetails(host, frame));
+                case "cTrimToFace":
+                    return new TrimToFaceService(_uiDoc).PromtToTrimToFace();
+                case "cTrimmExtendRunsOfElements":
+                    return new TrimExtendRunsService(_uiDoc).PromtToTrimExtendRuns();
             }
 
             return Result.Failed;
