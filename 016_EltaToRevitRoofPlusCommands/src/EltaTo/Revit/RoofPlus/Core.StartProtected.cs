@@ -17,6 +17,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Cut;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.FrameModules;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.FrameSupport;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Selection.ByFilter;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs.Services;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update;
 using EltaTo.Revit.FramingExtensions4D.Classes.Library;
@@ -402,6 +403,8 @@ namespace EltaTo.Revit.RoofPlus
                     return new TrimToFaceService(_uiDoc).PromtToTrimToFace();
                 case "cTrimmExtendRunsOfElements":
                     return new TrimExtendRunsService(_uiDoc).PromtToTrimExtendRuns();
+                case "cSelectElementsByFilter":
+                    return new FrameElementSelectionService(_uiDoc).PromptToSelectElementsByFilter();
             }
 
             return Result.Failed;

@@ -10,6 +10,8 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Selection;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using System.Collections.Generic;
+using System.Linq;
+using EltaTo.ElementUtils;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Selection.ByFilter;
 
@@ -48,6 +50,33 @@ public class FrameElementSelectionService
                 new EmptyFilter<Element>())
             .Provide(_selectionCategories);
         return elementsInfo;
+    }
+
+    /// <summary>
+    /// Shows the filter window for the frames of the selected hosts (of the selected members'
+    /// hosts); on OK, the members of those frames that pass the filter built there become the
+    /// selection. Cancelled when no frame is selected or the window is closed otherwise.
+    /// </summary>
+    public Result PromptToSelectElementsByFilter()
+    {
+        var hostsWithFrames = FramedHostObjectSelectionManager.GetHostsAndFramesFromStudOrHost(_uiDocument.Document, _uiDocument);
+        if (!hostsWithFrames.Any())
+        {
+            return Result.Cancelled;
+        }
+
+        var window = new FilterWindow { DataContext = new SelectionFilterRulesViewModel(this) };
+        return window.ShowDialog() == true ? SelectElements(hostsWithFrames) : Result.Cancelled;
+    }
+
+    /// <summary>
+    /// The members of the hosts' frames that pass the selection filter become the selection.
+    /// </summary>
+    public Result SelectElements(List<WallAndFrames> hostsWithFrames)
+    {
+        var ids = GetAllBeamsFromHosts(hostsWithFrames).Where(SelectionFilter.Belongs).Select(x => x.Id).Distinct().ToList();
+        SelectionUtils.SelectElements(_uiDocument, ids, false);
+        return Result.Succeeded;
     }
 
     private List<FamilyInstance> GetAllBeamsFromHosts(List<WallAndFrames> hostsWithFrames)
