@@ -13,6 +13,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details.AdditionalDet
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.JoinedOpenings.Modify;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Cut;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.FrameModules;
@@ -405,6 +406,12 @@ namespace EltaTo.Revit.RoofPlus
                     return new TrimExtendRunsService(_uiDoc).PromtToTrimExtendRuns();
                 case "cSelectElementsByFilter":
                     return new FrameElementSelectionService(_uiDoc).PromptToSelectElementsByFilter();
+                case "cChangeToDefaultWallFraming":
+                    return new DefaultFramingService(_uiDoc).ChangeToDefaultFraming();
+                case "cUpdateFrameByMaxSpacing":
+                    return ForEachFrame(false, (host, frame) => FramingUpdater.UpdateByMaxSpacing(host, frame));
+                case "cReverseOpeningFrameEndIntersectionResolveType":
+                    return ForEachFrame(false, (host, frame) => FrameEndUtils.ReverseIntersectionResolveTypes(host, frame));
             }
 
             return Result.Failed;

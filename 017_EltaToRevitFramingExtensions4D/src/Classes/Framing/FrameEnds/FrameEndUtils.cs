@@ -1,6 +1,9 @@
+using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
+using EltaTo.Revit.FramingExtensions4D.Classes.Bounding;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Frame;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds
@@ -21,6 +24,23 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds
 
             sideSegment.GetWallEndFramingSymbol(doc, frame, out double sideOffset);
             return sideOffset;
+        }
+
+        /// <summary>
+        /// Turns round, at each end of the frame that has a connection, how an element reaching
+        /// into the end's box is dealt with (its members deleted or moved); the frame is written
+        /// back on its host.
+        /// </summary>
+        public static void ReverseIntersectionResolveTypes(FramingHost frameHost, TotalFrame frame)
+        {
+            foreach (var settings in (frame.SideSegments ?? new List<EndFrameSegment>()).Select(x => x?.ConnectionConfig?.MiscFrameEndSettings).Where(x => x != null))
+            {
+                settings.IntersectionResolveType = settings.IntersectionResolveType == ElementIntersectsBoundingBoxResolveType.Delete
+                    ? ElementIntersectsBoundingBoxResolveType.Move
+                    : ElementIntersectsBoundingBoxResolveType.Delete;
+            }
+
+            frame.PersistOn(frameHost, frame.LayerInfo.MainLayer);
         }
     }
 }

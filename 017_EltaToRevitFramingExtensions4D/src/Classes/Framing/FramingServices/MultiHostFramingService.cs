@@ -66,6 +66,11 @@ public class MultiHostFramingService
 
     #endregion Constructor
 
+    /// <summary>
+    /// How a layer that is framed already is framed again; the user is asked unless it is set.
+    /// </summary>
+    protected FrameAction FrameActionForAllConflicts { get; set; } = FrameAction.PromtToSelectAction;
+
     #region Method
 
     /// <summary>
@@ -124,7 +129,7 @@ public class MultiHostFramingService
                 List<FrameLayerData> layersToFrame =
                     GetValidatedLayersToFrame(selectedWalls, frameLayerTypes, globalDetails);
 
-                if (FrameLayers(layersToFrame) == Result.Cancelled)
+                if (FrameLayers(layersToFrame, FrameActionForAllConflicts) == Result.Cancelled)
                 {
                     return Result.Cancelled;
                 }

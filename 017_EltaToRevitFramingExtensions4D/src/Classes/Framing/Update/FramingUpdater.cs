@@ -176,6 +176,26 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update
             frame.PersistOn(frameHost, frame.LayerInfo.MainLayer);
         }
 
+        /// <summary>
+        /// Lays the frame's studs anew at the largest even spacing no larger than the spacing set:
+        /// the distance between its ends parted into as few equal bays as keep within it. The
+        /// spacing found is kept on the frame, which is written back on its host.
+        /// </summary>
+        public static void UpdateByMaxSpacing(FramingHost frameHost, TotalFrame frame)
+        {
+            var updater = GetUpdaterForFrame(frameHost, frame);
+            var left = TotalFrameUtils.GetLeftRightOrigin(updater._frameManager, FrameSide.Left);
+            var right = TotalFrameUtils.GetLeftRightOrigin(updater._frameManager, FrameSide.Right);
+            var info = frame.CommonWallFrameInfo;
+            if (left != null && right != null && info.Spacing > 0)
+            {
+                var length = PointUtils.GetDistance(left, right, frameHost.Fv.LeftToRight);
+                info.Spacing = length / Math.Ceiling(length / info.Spacing);
+            }
+
+            updater.UpdateFrame(frame);
+        }
+
         public FrameMarker GetFrameMarker()
         {
             return FrameMarker.GetFrameMarker(_frame, _frameHost);
