@@ -63,6 +63,18 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses
         }
 
         /// <summary>
+        /// The element is no frame member any more: what it carried of its frame is dropped.
+        /// </summary>
+        public static void Remove(Element element)
+        {
+            var schema = GetSchema(false);
+            if (schema != null)
+            {
+                element.DeleteEntity(schema);
+            }
+        }
+
+        /// <summary>
         /// Stores again what the member carries, with the member's own id, once its parameters
         /// were worked out.
         /// </summary>

@@ -412,6 +412,14 @@ namespace EltaTo.Revit.RoofPlus
                     return ForEachFrame(false, (host, frame) => FramingUpdater.UpdateByMaxSpacing(host, frame));
                 case "cReverseOpeningFrameEndIntersectionResolveType":
                     return ForEachFrame(false, (host, frame) => FrameEndUtils.ReverseIntersectionResolveTypes(host, frame));
+                case "cAddExternalElementsAssHorAdditional":
+                    return new ExternalHorizontalAdditionalElementService(_uiDoc).PromtToAddExternalElements(false);
+                case "cAddExternalElementsAssHorAdditionalOnSlopedSplitingVertically":
+                    return new ExternalHorizontalAdditionalElementService(_uiDoc).PromtToAddExternalElements(true);
+                case "cRemoveExternalElementsAssHorAdditional":
+                    return new ExternalHorizontalAdditionalElementService(_uiDoc).PromtToRemoveExternalElements(false);
+                case "cDeleteExternalElementsAssHorAdditional":
+                    return new ExternalHorizontalAdditionalElementService(_uiDoc).PromtToRemoveExternalElements(true);
             }
 
             return Result.Failed;
