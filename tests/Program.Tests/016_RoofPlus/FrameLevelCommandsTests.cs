@@ -72,6 +72,25 @@ namespace Program.Tests._016
         }
 
         [Fact]
+        public void Setting_the_lowest_framing_point_to_a_selected_plate_keeps_its_height_and_writes_each_members_height_above_it()
+        {
+            FramedRoof();
+            foreach (var member in Members())
+            {
+                member.AddParameter(new InternalDefinition("FM Delta Z", SpecTypeId.Length), StorageType.Double);
+            }
+
+            double eave = Start(Plates()[0]).Z;
+
+            Assert.Equal(Result.Succeeded, Run("cSetLowestFramingPoint", Plates()[0]));
+
+            Assert.Equal(eave, DeltaZFromProjectPersistedPoint.GetLowestFramingPointZ(Doc));
+            // Every member starts at its lowest end.
+            Assert.All(Members(), x => Assert.Equal(Start(x).Z - eave, x.LookupParameter("FM Delta Z").AsDouble(), 6));
+            Assert.True(Plates()[1].LookupParameter("FM Delta Z").AsDouble() > 2.5);
+        }
+
+        [Fact]
         public void Reversing_the_frame_end_intersection_resolve_type_stores_the_other_type_at_each_end_of_the_selected_roofs_frame_that_has_a_connection()
         {
             var roof = FramedRoof();

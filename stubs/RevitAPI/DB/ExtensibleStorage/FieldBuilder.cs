@@ -27,6 +27,12 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
 
         internal ForgeTypeId SpecTypeId { get; private set; }
 
+        public FieldBuilder SetSpec(ForgeTypeId specTypeId)
+        {
+            SpecTypeId = specTypeId;
+            return this;
+        }
+
         public FieldBuilder SetDocumentation(string documentation)
         {
             Documentation = documentation ?? string.Empty;

@@ -420,6 +420,8 @@ namespace EltaTo.Revit.RoofPlus
                     return new ExternalHorizontalAdditionalElementService(_uiDoc).PromtToRemoveExternalElements(false);
                 case "cDeleteExternalElementsAssHorAdditional":
                     return new ExternalHorizontalAdditionalElementService(_uiDoc).PromtToRemoveExternalElements(true);
+                case "cSetLowestFramingPoint":
+                    return DeltaZFromProjectPersistedPoint.PromptToSetLowestFramingPoint(_uiDoc);
             }
 
             return Result.Failed;
