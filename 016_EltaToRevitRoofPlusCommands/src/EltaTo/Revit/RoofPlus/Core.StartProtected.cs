@@ -422,6 +422,8 @@ namespace EltaTo.Revit.RoofPlus
                     return new ExternalHorizontalAdditionalElementService(_uiDoc).PromtToRemoveExternalElements(true);
                 case "cSetLowestFramingPoint":
                     return DeltaZFromProjectPersistedPoint.PromptToSetLowestFramingPoint(_uiDoc);
+                case "cModifyMultiOpening":
+                    return new OpeningModifyer(_uiDoc).PromptToChangeOpeningsParameters();
             }
 
             return Result.Failed;
