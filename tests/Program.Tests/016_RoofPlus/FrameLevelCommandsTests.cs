@@ -91,6 +91,19 @@ namespace Program.Tests._016
         }
 
         [Fact]
+        public void Opening_the_dimensioning_plane_of_a_selected_roof_makes_the_middle_of_its_framed_layer_the_work_plane_of_the_view()
+        {
+            var roof = FramedRoof();
+
+            Assert.Equal(Result.Succeeded, Run("cOpenDimensioningPlane", roof));
+
+            var plane = Doc.ActiveView.SketchPlane.GetPlane();
+            var normal = (Corners[1] - Corners[0]).CrossProduct(Corners[2] - Corners[1]).Normalize();
+            Assert.True(plane.Normal.CrossProduct(normal).IsZeroLength());
+            Assert.Equal(0.25, Math.Abs((Corners[0] - plane.Origin).DotProduct(normal)), 6);
+        }
+
+        [Fact]
         public void Reversing_the_frame_end_intersection_resolve_type_stores_the_other_type_at_each_end_of_the_selected_roofs_frame_that_has_a_connection()
         {
             var roof = FramedRoof();

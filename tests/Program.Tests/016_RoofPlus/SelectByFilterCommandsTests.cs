@@ -28,7 +28,7 @@ namespace Program.Tests._016
         }
 
         [Fact]
-        public void Selecting_by_a_filter_selects_the_members_of_the_selected_roofs_frame_that_pass_it_and_no_other_member()
+        public void Selecting_by_a_filter_selects_the_members_of_the_roofs_frame_that_pass_it_and_no_other_member()
         {
             var roof = FramedRoof();
             // A frame of a timber configuration (its members are sorted by the kind of layer they frame).

@@ -424,6 +424,8 @@ namespace EltaTo.Revit.RoofPlus
                     return DeltaZFromProjectPersistedPoint.PromptToSetLowestFramingPoint(_uiDoc);
                 case "cModifyMultiOpening":
                     return new OpeningModifyer(_uiDoc).PromptToChangeOpeningsParameters();
+                case "cOpenDimensioningPlane":
+                    return DimensioningPlaneService.OpenDimensioningPlane(_uiDoc);
             }
 
             return Result.Failed;
