@@ -66,5 +66,18 @@ namespace Program.Tests._016
             Assert.Null(Doc.GetElement(uid));
             Assert.Empty(StoredFrame(roof).AdditionalElementsManager.Horizontal);
         }
+
+        [Fact]
+        public void Removing_a_selected_rafter_as_an_external_element_ends_without_taking_it_out_of_its_frame()
+        {
+            var beam = Beam(2);
+            var roof = FramedRoofWith(beam);
+            var rafter = Rafters()[0];
+
+            Assert.Equal(Result.Cancelled, Run("cRemoveExternalElementsAssHorAdditional", rafter));
+
+            Assert.NotNull(StudInfo.GetStudInfoFromElement(rafter));
+            Assert.NotNull(External(roof, beam));
+        }
     }
 }
