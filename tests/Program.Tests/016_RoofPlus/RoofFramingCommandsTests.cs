@@ -19,6 +19,10 @@ namespace Program.Tests._016
         private double[] Depths(PlanarFace face) => FramedWalls.Members(Doc)
             .SelectMany(x => new[] { x.GetEndPoint(0), x.GetEndPoint(1) }).Select(x => Math.Round((Corners[0] - x).DotProduct(face.FaceNormal), 6)).ToArray();
 
+        /// <summary>A roof of a main frame layer 0.5 thick over a secondary frame layer 0.2 thick.</summary>
+        private RoofBase TwoLayerRoof(out PlanarFace face) => Roof(out face, (0.5, MaterialFunctionAssignment.Structure, FrameLayerType.Frame),
+            (0.2, MaterialFunctionAssignment.Substrate, FrameLayerType.SecondaryFrame));
+
         [Fact]
         public void Framing_a_selected_roof_lays_plates_along_eave_and_ridge_and_rafters_up_the_slope_in_the_middle_of_its_linked_layer()
         {
@@ -40,8 +44,7 @@ namespace Program.Tests._016
         [Fact]
         public void Framing_the_additional_layers_of_a_selected_roof_frames_its_secondary_layer_and_leaves_its_main_frame_layer()
         {
-            var roof = Roof(out var face, (0.5, MaterialFunctionAssignment.Structure, FrameLayerType.Frame),
-                (0.2, MaterialFunctionAssignment.Substrate, FrameLayerType.SecondaryFrame));
+            var roof = TwoLayerRoof(out var face);
 
             Assert.Equal(Result.Succeeded, Run("cFrameAllAditionalLayers", roof));
 
@@ -53,8 +56,7 @@ namespace Program.Tests._016
         [Fact]
         public void Framing_a_selected_roof_by_the_first_frame_command_frames_its_main_frame_layer_and_leaves_its_secondary_layer()
         {
-            var roof = Roof(out var face, (0.5, MaterialFunctionAssignment.Structure, FrameLayerType.Frame),
-                (0.2, MaterialFunctionAssignment.Substrate, FrameLayerType.SecondaryFrame));
+            var roof = TwoLayerRoof(out var face);
 
             Assert.Equal(Result.Succeeded, Run("cFrameWallEnds", roof));
 
