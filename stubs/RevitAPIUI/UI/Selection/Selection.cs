@@ -2,8 +2,8 @@
 // the selected elements (that the filter allows) in place of the user's clicks; with none, the user has cancelled. A face
 // pick takes the first face of the element's solids. A pick of whole elements asks the filter of the element only, as the
 // host does; other picks ask of the reference too. The elements that the user clicks when a command asks for picks after
-// it has read and cleared the selection (a second member, a target) are given beforehand (`ClickNext`): picks take them
-// first, in order, each once.
+// it has read and cleared the selection (a second member, a target) are given beforehand (`ClickNext`), each with the
+// point clicked on it where the command reads it: picks take them first, in order, each once.
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
@@ -14,7 +14,7 @@ namespace Autodesk.Revit.UI.Selection
     public class Selection
     {
         private static readonly ConditionalWeakTable<Document, List<ElementId>> SelectedIds = new ConditionalWeakTable<Document, List<ElementId>>();
-        private static readonly ConditionalWeakTable<Document, List<ElementId>> Clicks = new ConditionalWeakTable<Document, List<ElementId>>();
+        private static readonly ConditionalWeakTable<Document, List<(ElementId Id, XYZ Point)>> Clicks = new ConditionalWeakTable<Document, List<(ElementId Id, XYZ Point)>>();
 
         private readonly Document _document;
         private List<ElementId> _ownIds = new List<ElementId>();
@@ -46,7 +46,10 @@ namespace Autodesk.Revit.UI.Selection
         public void SetElementIds(ICollection<ElementId> elementIds) => Ids = elementIds.Distinct().ToList();
 
         /// <summary>Not of the host: the elements the user will click, in order, when the command asks for picks.</summary>
-        public void ClickNext(params ElementId[] elementIds) => Clicks.GetOrCreateValue(_document).AddRange(elementIds);
+        public void ClickNext(params ElementId[] elementIds) => Clicks.GetOrCreateValue(_document).AddRange(elementIds.Select(x => (x, (XYZ)null)));
+
+        /// <summary>Not of the host: the element the user will click next, at the point clicked on it.</summary>
+        public void ClickNext(ElementId elementId, XYZ point) => Clicks.GetOrCreateValue(_document).Add((elementId, point));
 
         public Reference PickObject(ObjectType objectType) => PickObject(objectType, null, string.Empty);
 
@@ -74,11 +77,21 @@ namespace Autodesk.Revit.UI.Selection
         /// <summary>The clicks given beforehand that the filter allows (the first only, for a single pick), taken off the list.</summary>
         private List<Reference> TakeClicks(ObjectType objectType, ISelectionFilter filter, bool single)
         {
-            if (_document == null || !Clicks.TryGetValue(_document, out List<ElementId> clicks))
-                return new List<Reference>();
-            List<Reference> picks = Picks(clicks, objectType, filter).ToList();
-            picks = single ? picks.Take(1).ToList() : picks;
-            picks.ForEach(x => clicks.Remove(x.ElementId));
+            var picks = new List<Reference>();
+            if (_document == null || !Clicks.TryGetValue(_document, out List<(ElementId Id, XYZ Point)> clicks))
+                return picks;
+            foreach (var click in clicks.ToList())
+            {
+                Reference reference = Picks(new[] { click.Id }, objectType, filter).FirstOrDefault();
+                if (reference == null)
+                    continue;
+                reference.GlobalPoint = click.Point ?? reference.GlobalPoint;
+                clicks.Remove(click);
+                picks.Add(reference);
+                if (single)
+                    break;
+            }
+
             return picks;
         }
 
