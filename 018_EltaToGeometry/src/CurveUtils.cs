@@ -56,9 +56,7 @@ namespace EltaTo.Geometry
                 return null;
             }
 
-            Curve copy = curve.Clone();
-            copy.MakeUnbound();
-            return copy;
+            return curve.MakeUnbound();
         }
 
         /// <summary>

@@ -37,12 +37,19 @@ namespace EltaTo.Geometry
         }
 
         /// <summary>
-        /// The curve projected onto the plane: a line gives the line between its projected ends, an
-        /// arc the arc through its projected ends and middle. Null when the ends project onto one
-        /// point or the arc's points onto one line.
+        /// The curve projected onto the plane: a line gives the line between its projected ends (an
+        /// unbound line the unbound line through its projected origin), an arc the arc through its
+        /// projected ends and middle. Null when the ends project onto one point or the arc's points
+        /// onto one line.
         /// </summary>
         public static Curve CurveProjectionOnPlane(this Curve curve, Plane plane)
         {
+            if (curve is Line { IsBound: false } line)
+            {
+                XYZ origin = ProjectOnPlane(plane, line.Origin);
+                return Line.CreateUnbound(origin, ProjectOnPlane(plane, line.Origin + line.Direction) - origin);
+            }
+
             XYZ start = ProjectOnPlane(plane, curve.GetEndPoint(0));
             XYZ end = ProjectOnPlane(plane, curve.GetEndPoint(1));
             try
