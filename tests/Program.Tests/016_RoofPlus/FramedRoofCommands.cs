@@ -20,7 +20,7 @@ namespace Program.Tests._016
 
         /// <summary>
         /// The roof, its top face and the layers of its type from the top, each linked as its kind to a configuration
-        /// of timber members 2 apart.
+        /// of timber members 2 apart, braced with the same timber.
         /// </summary>
         protected RoofBase Roof(out PlanarFace face, params (double Width, MaterialFunctionAssignment Function, FrameLayerType Kind)[] layers)
         {
@@ -29,6 +29,8 @@ namespace Program.Tests._016
             timber.Family.FamilyPlacementType = FamilyPlacementType.CurveDrivenStructural;
             timber.Family.StructuralMaterialType = StructuralMaterialType.Wood;
             timber.AddParameter(new InternalDefinition("Usage", SpecTypeId.String.Text), StorageType.String).Set("Rafter");
+            config.BracingSettings.TypeUID = config.CornerBracingSettings.TypeUID = config.BraceGroupSettings.TypeUID = timber.UniqueId;
+            config.CornerBracingSettings.HorizontalOffset = 1;
             config.Persist();
             var type = new RoofType(Doc) { Name = "Roof type" };
             type.SetCompoundStructure(CompoundStructure.CreateSimpleCompoundStructure(layers

@@ -13,6 +13,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details.AdditionalDet
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.JoinedOpenings.Modify;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing.Brace;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Cut;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.FrameModules;
@@ -387,6 +388,18 @@ namespace EltaTo.Revit.RoofPlus
                 // Where the configuration files are kept.
                 case "cConfigurePaths":
                     return ConfigurationRepositoryPathUtils.ConfigurePath(TransactionName) ? Result.Succeeded : Result.Cancelled;
+
+                // Bracing, corner braces, brace groups and vertical blocks.
+                case "cAddBracingBetweenStuds":
+                    return MultiHostBracingService.PromptToAddBrace(_uiDoc);
+                case "cAddBracingBetweenStudsInternal":
+                    return MultiHostBracingService.PromptToAddBrace(_uiDoc, BraceAddPossiton.ToInternalSide);
+                case "cAddBracingBetweenStudsCenterNonContinious":
+                    return MultiHostBracingService.PromptToAddBrace(_uiDoc, BraceAddPossiton.ToCenter, false);
+                case "cAddCornerBraceExternalSide":
+                    return new AddFrameSupportService(_uiDoc, BraceAddPossiton.ToExternalSide).PromtToAdd();
+                case "cAddCornerBraceInternalSide":
+                    return new AddFrameSupportService(_uiDoc, BraceAddPossiton.ToInternalSide).PromtToAdd();
             }
 
             return Result.Failed;

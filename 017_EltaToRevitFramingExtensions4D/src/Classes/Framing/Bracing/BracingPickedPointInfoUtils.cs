@@ -164,6 +164,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing
                     else
                     {
                         bracingPickedPointInfo.PickedSegmentType = BracePickedType.Vertical;
+                        // The stud's line is carried on past its ends: a stud stops at the faces of
+                        // the plates it meets, whose lines run through their middles.
+                        selectedStudLc = CurveUtils.MakeUnbound(selectedStudLc);
                         //we get all horizontal
                         var allHorizontals = frame.GetHorizontalLinesAndBeams(doc, true, true, false, true).FindAll(x => x != null && x.SegmentLine != null && Geometry.IntersectionUtils.GetCurvesIntersectionPoint(x.SegmentLine, selectedStudLc) != null);
                         //then we get the closest one to start stud picked point

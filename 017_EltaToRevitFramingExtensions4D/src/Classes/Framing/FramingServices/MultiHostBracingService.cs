@@ -3,8 +3,12 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing.Brace;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update;
 using EltaTo.Revit.FramingExtensions4D.Classes.Selection;
+using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 
@@ -55,5 +59,33 @@ public static class MultiHostBracingService
         }
 
         return Result.Succeeded;
+    }
+
+    /// <summary>
+    /// Adds a brace between two members of a frame: the member picked first (at the point picked on
+    /// it) and the one the brace then asks for, with the frame's bracing settings, to the side given
+    /// (without one, the side the settings name). A brace that is not continuous is cut by the
+    /// members it crosses instead of cutting them. Cancelled when the first pick is no member of a
+    /// frame.
+    /// </summary>
+    public static Result PromptToAddBrace(UIDocument uiDoc, BraceAddPossiton? side = null, bool continuous = true)
+    {
+        WallAndFrames hostAndFrames = StudSelectionManager.GetSingleFrameFromStud(uiDoc, out FamilyInstance stud, out XYZ point, false,
+            FramingLocalizationUtils.GetString("messageSelectStudOrPlate"));
+        if (hostAndFrames == null || stud == null)
+        {
+            return Result.Cancelled;
+        }
+
+        TotalFrame frame = hostAndFrames.Frames[0];
+        frame.InitBracingManagerIfEmpty(frame.GetDefaultFrameInfo());
+        BracingInfo settings = frame.BracingManager.BracingSettings;
+        if (!continuous)
+        {
+            settings = settings.CloneXML();
+            settings.CutType = BridgingCutType.OtherElementsCutsBridgingElement;
+        }
+
+        return BraceUtils.AddBrace(uiDoc, hostAndFrames, stud, point, out _, out _, side ?? settings.AddToSide, settings);
     }
 }

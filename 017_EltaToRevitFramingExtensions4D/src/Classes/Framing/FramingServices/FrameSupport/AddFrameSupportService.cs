@@ -15,7 +15,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Frame
 {
     /// <summary>
     /// Interactive placement loop: pick a line-based structural framing member, then a stud or
-    /// plate, and add a centred corner brace, repeating until a pick is cancelled or adding fails.
+    /// plate, and add a corner brace to its side (the centre unless one is given), repeating until a
+    /// pick is cancelled or adding fails.
     /// </summary>
     public class AddFrameSupportService
     {
@@ -27,6 +28,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Frame
         public AddFrameSupportService(UIDocument uiDoc)
         {
             _uiDoc = uiDoc;
+        }
+
+        public AddFrameSupportService(UIDocument uiDoc, BraceAddPossiton bracePossition) : this(uiDoc)
+        {
+            _bracePossition = bracePossition;
         }
 
         /// <summary>
@@ -64,7 +70,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Frame
                         }
 
                         // The bracing manager must exist before its CornerBracingSettings are
-                        // read; the shared settings are then forced to a centred corner brace.
+                        // read; the shared settings are then forced to a corner brace on the side.
                         panel.Frames[0].InitBracingManagerIfEmpty(panel.Frames[0].GetDefaultFrameInfo());
                         var braceInfo = panel.Frames[0].BracingManager.CornerBracingSettings;
                         braceInfo.IsCornerBrace = _isCornerBrace;

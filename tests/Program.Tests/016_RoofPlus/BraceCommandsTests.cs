@@ -1,0 +1,101 @@
+using System.Linq;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing.Brace;
+using Program.Tests._019;
+using Xunit;
+
+namespace Program.Tests._016
+{
+    /// <summary>The bracing commands on a framed roof: braces between its rafters and corner braces from its plates.</summary>
+    [Collection(AppDomainSettingsCollection.Name)]
+    public class BraceCommandsTests : FramedRoofCommands
+    {
+        /// <summary>The member clicked at the distance along it from its start.</summary>
+        private void Click(FamilyInstance member, double distance) => UiApp.ActiveUIDocument.Selection.ClickNext(member.Id,
+            Start(member) + ((Line)((LocationCurve)member.Location).Curve).Direction * distance);
+
+        /// <summary>The member the command lays, the first rafter clicked low and the third high.</summary>
+        private FamilyInstance BraceBetweenRafters(string action, out FamilyInstance[] rafters)
+        {
+            rafters = Rafters();
+            var before = Members();
+            Click(rafters[0], 1);
+            Click(rafters[2], 5);
+            Assert.Equal(Result.Succeeded, Run(action));
+            return Members().Except(before).Single();
+        }
+
+        private static bool Cuts(Element cutting, Element cut) => SolidSolidCutUtils.GetCuttingSolids(cut).Contains(cutting.Id);
+
+        [Fact]
+        public void Adding_a_brace_lays_it_from_the_eave_plate_on_the_first_rafter_to_the_ridge_plate_on_the_second_cutting_the_rafters_it_crosses()
+        {
+            var roof = FramedRoof();
+            var plates = Plates();
+
+            var brace = BraceBetweenRafters("cAddBracingBetweenStuds", out var rafters);
+
+            var line = ((LocationCurve)brace.Location).Curve;
+            Assert.True(line.GetEndPoint(0).IsAlmostEqualTo(new XYZ(Start(rafters[0]).X, Start(plates[0]).Y, Start(plates[0]).Z)));
+            Assert.True(line.GetEndPoint(1).IsAlmostEqualTo(new XYZ(Start(rafters[2]).X, Start(plates[1]).Y, Start(plates[1]).Z)));
+            Assert.Equal(BraceAddPossiton.ToCenter, StoredFrame(roof).BracingManager.Braces.Single().BracingPossition);
+            Assert.True(Cuts(brace, rafters[1]));
+            Assert.False(Cuts(brace, rafters[3]));
+        }
+
+        [Fact]
+        public void Adding_an_internal_brace_puts_it_to_the_internal_side()
+        {
+            var roof = FramedRoof();
+
+            BraceBetweenRafters("cAddBracingBetweenStudsInternal", out _);
+
+            Assert.Equal(BraceAddPossiton.ToInternalSide, StoredFrame(roof).BracingManager.Braces.Single().BracingPossition);
+        }
+
+        [Fact]
+        public void Adding_a_non_continuous_brace_puts_it_in_the_centre_cut_by_the_rafter_it_crosses()
+        {
+            var roof = FramedRoof();
+
+            var brace = BraceBetweenRafters("cAddBracingBetweenStudsCenterNonContinious", out var rafters);
+
+            Assert.Equal(BraceAddPossiton.ToCenter, StoredFrame(roof).BracingManager.Braces.Single().BracingPossition);
+            Assert.True(Cuts(rafters[1], brace));
+            Assert.False(Cuts(brace, rafters[1]));
+        }
+
+        [Fact]
+        public void Adding_a_brace_with_the_roof_picked_in_place_of_a_member_ends_without_a_change()
+        {
+            var roof = FramedRoof();
+            int members = Members().Length;
+
+            Assert.Equal(Result.Cancelled, Run("cAddBracingBetweenStuds", roof));
+
+            Assert.Equal(members, Members().Length);
+            Assert.Empty(StoredFrame(roof).BracingManager.Braces);
+        }
+
+        [Fact]
+        public void Adding_corner_braces_to_the_external_and_the_internal_side_lays_a_member_for_each_and_stores_its_side()
+        {
+            var roof = FramedRoof();
+            var plates = Plates();
+            var rafters = Rafters();
+            int members = Members().Length;
+
+            Click(plates[0], 3);
+            Click(rafters[1], 1.5);
+            Assert.Equal(Result.Succeeded, Run("cAddCornerBraceExternalSide"));
+            Click(plates[0], 7);
+            Click(rafters[3], 1.5);
+            Assert.Equal(Result.Succeeded, Run("cAddCornerBraceInternalSide"));
+
+            Assert.Equal(members + 2, Members().Length);
+            Assert.Equal(new[] { BraceAddPossiton.ToExternalSide, BraceAddPossiton.ToInternalSide },
+                StoredFrame(roof).BracingManager.Braces.Select(x => x.BracingPossition).ToArray());
+        }
+    }
+}
