@@ -97,5 +97,23 @@ namespace Program.Tests._016
             Assert.Equal(new[] { BraceAddPossiton.ToExternalSide, BraceAddPossiton.ToInternalSide },
                 StoredFrame(roof).BracingManager.Braces.Select(x => x.BracingPossition).ToArray());
         }
+
+        [Fact]
+        public void Deleting_a_brace_group_removes_all_its_members_and_the_group_from_the_stored_frame()
+        {
+            var roof = FramedRoof();
+            var rafters = Rafters();
+            var members = Members();
+            Click(rafters[0], 1);
+            Click(rafters[1], 1);
+            Assert.Equal(Result.Succeeded, Run("cAutoAddBracesBetweenTwo"));
+            var group = Members().Except(members).ToArray();
+            Assert.NotEmpty(group);
+
+            Assert.Equal(Result.Succeeded, Run("cDeleteBraceGroup", group[0]));
+
+            Assert.Equal(members.Length, Members().Length);
+            Assert.Empty(StoredFrame(roof).BracingGroupManager.Groups);
+        }
     }
 }

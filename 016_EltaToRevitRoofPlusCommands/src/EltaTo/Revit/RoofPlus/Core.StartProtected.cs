@@ -31,6 +31,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Sleepers;
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Sleepers.Providers;
 using EltaTo.Revit.FramingExtensions4D.Classes.Selection;
 using EltaTo.Revit.FramingExtensions4D.Classes.Selection.Filters;
+using EltaTo.Revit.FramingExtensions4D.Classes.Services.Search;
 using EltaTo.Revit.FramingExtensions4D.Classes.Settings;
 using EltaTo.Revit.FramingExtensions4D.Classes.Split;
 using EltaTo.Revit.FramingExtensions4D.Classes.Split.StudSplit;
@@ -400,6 +401,10 @@ namespace EltaTo.Revit.RoofPlus
                     return new AddFrameSupportService(_uiDoc, BraceAddPossiton.ToExternalSide).PromtToAdd();
                 case "cAddCornerBraceInternalSide":
                     return new AddFrameSupportService(_uiDoc, BraceAddPossiton.ToInternalSide).PromtToAdd();
+                case "cDeleteBraceGroup":
+                    return MultiHostBracingService.PromptToDeleteBraceGroup(_uiDoc, WallStudSelectionManager.GetSelectedStudsWithFramePairs(_uiDoc,
+                        new CachedFramesFilterWithExistsInFramePredicate((frame, member) => frame.FindBracingGroupSegmentByBeamUid(member.UniqueId) != null),
+                        FramingLocalizationUtils.GetString("messageSelectStud")));
             }
 
             return Result.Failed;

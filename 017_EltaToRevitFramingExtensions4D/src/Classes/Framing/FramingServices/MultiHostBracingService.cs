@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
@@ -8,6 +9,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing.Brace;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update;
 using EltaTo.Revit.FramingExtensions4D.Classes.Selection;
+using EltaTo.Revit.FramingExtensions4D.Classes.Services.Search;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
@@ -24,33 +26,47 @@ public static class MultiHostBracingService
     /// </summary>
     public static Result PromptToDeleteBrace(UIDocument uiDoc, List<WallStudSelectionManager.FrameHostAndStudsWithFrame> hostsAndStuds)
     {
-        Document doc = uiDoc.Document;
+        return DeleteFromFrames(hostsAndStuds, (frame, uid) => frame.BracingManager?.GetBraceByBeamUid(uid), (frame, brace) =>
+        {
+            brace.RemoveAllBeams(uiDoc.Document);
+            frame.BracingManager.Braces.Remove(brace);
+        });
+    }
+
+    /// <summary>
+    /// Deletes the brace groups one of whose members is picked, as the braces are deleted: all the
+    /// group's members leave the model and the group leaves the frame's brace groups.
+    /// </summary>
+    public static Result PromptToDeleteBraceGroup(UIDocument uiDoc, List<WallStudSelectionManager.FrameHostAndStudsWithFrame> hostsAndStuds)
+    {
+        return DeleteFromFrames(hostsAndStuds, (frame, uid) => frame.FindBracingGroupSegmentByBeamUid(uid), (frame, group) =>
+        {
+            group.RemoveAllBeams(uiDoc.Document);
+            frame.BracingGroupManager.Groups.Remove(group);
+        });
+    }
+
+    /// <summary>
+    /// Deletes what each frame holds of the members picked (each thing once) and frames again each
+    /// frame that lost something; Cancelled when the user stopped an update.
+    /// </summary>
+    private static Result DeleteFromFrames<T>(List<WallStudSelectionManager.FrameHostAndStudsWithFrame> hostsAndStuds, Func<TotalFrame, string, T> find,
+        Action<TotalFrame, T> delete) where T : class
+    {
         foreach (WallStudSelectionManager.FrameHostAndStudsWithFrame hostAndStuds in hostsAndStuds ?? new List<WallStudSelectionManager.FrameHostAndStudsWithFrame>())
         {
             foreach (var studsInFrame in hostAndStuds.StudsInFrames)
             {
                 TotalFrame frame = studsInFrame.Item2;
-                if (frame?.BracingManager?.Braces == null)
+                List<T> found = frame == null
+                    ? new List<T>()
+                    : studsInFrame.Item1.Select(x => find(frame, x.UniqueId)).Where(x => x != null).Distinct().ToList();
+                if (!found.Any())
                 {
                     continue;
                 }
 
-                List<DiagonalFrameSegment> braces = studsInFrame.Item1
-                    .Select(x => frame.BracingManager.GetBraceByBeamUid(x.UniqueId))
-                    .Where(x => x != null)
-                    .Distinct()
-                    .ToList();
-                if (!braces.Any())
-                {
-                    continue;
-                }
-
-                foreach (DiagonalFrameSegment brace in braces)
-                {
-                    brace.RemoveAllBeams(doc);
-                    frame.BracingManager.Braces.Remove(brace);
-                }
-
+                found.ForEach(x => delete(frame, x));
                 if (FramingUpdater.GetUpdaterForFrame(hostAndStuds.FrameHost, frame).UpdateFrame(frame, true))
                 {
                     return Result.Cancelled;
