@@ -1,13 +1,18 @@
 using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing.Brace;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using Program.Tests._019;
 using Xunit;
 
 namespace Program.Tests._016
 {
-    /// <summary>The bracing commands on a framed roof: braces between its rafters and corner braces from its plates.</summary>
+    /// <summary>
+    /// The bracing commands on a framed roof: braces between its rafters, corner braces from its plates and brace
+    /// groups; the modifications past their windows.
+    /// </summary>
     [Collection(AppDomainSettingsCollection.Name)]
     public class BraceCommandsTests : FramedRoofCommands
     {
@@ -24,6 +29,17 @@ namespace Program.Tests._016
             Click(rafters[2], 5);
             Assert.Equal(Result.Succeeded, Run(action));
             return Members().Except(before).Single();
+        }
+
+        /// <summary>The members of the brace group the command lays between the first two rafters.</summary>
+        private FamilyInstance[] BraceGroupBetweenRafters()
+        {
+            var rafters = Rafters();
+            var before = Members();
+            Click(rafters[0], 1);
+            Click(rafters[1], 1);
+            Assert.Equal(Result.Succeeded, Run("cAutoAddBracesBetweenTwo"));
+            return Members().Except(before).ToArray();
         }
 
         private static bool Cuts(Element cutting, Element cut) => SolidSolidCutUtils.GetCuttingSolids(cut).Contains(cutting.Id);
@@ -102,18 +118,50 @@ namespace Program.Tests._016
         public void Deleting_a_brace_group_removes_all_its_members_and_the_group_from_the_stored_frame()
         {
             var roof = FramedRoof();
-            var rafters = Rafters();
-            var members = Members();
-            Click(rafters[0], 1);
-            Click(rafters[1], 1);
-            Assert.Equal(Result.Succeeded, Run("cAutoAddBracesBetweenTwo"));
-            var group = Members().Except(members).ToArray();
-            Assert.NotEmpty(group);
+            int members = Members().Length;
+            var group = BraceGroupBetweenRafters();
 
             Assert.Equal(Result.Succeeded, Run("cDeleteBraceGroup", group[0]));
 
-            Assert.Equal(members.Length, Members().Length);
+            Assert.Equal(members, Members().Length);
             Assert.Empty(StoredFrame(roof).BracingGroupManager.Groups);
+        }
+
+        [Fact]
+        public void Modifying_a_brace_lays_its_member_again_with_the_type_and_on_the_side_its_settings_now_name()
+        {
+            var roof = FramedRoof();
+            var member = BraceBetweenRafters("cAddBracingBetweenStuds", out _);
+            var frame = StoredFrame(roof);
+            var brace = frame.BracingManager.Braces.Single();
+            var type = new FamilySymbol(Doc) { Name = "45x145", Family = member.Symbol.Family, Category = member.Symbol.Category };
+            type.AddParameter(new InternalDefinition("b", SpecTypeId.Length), StorageType.Double).Set(0.15);
+            type.AddParameter(new InternalDefinition("h", SpecTypeId.Length), StorageType.Double).Set(0.45);
+            brace.BracingSettings.TypeUID = type.UniqueId;
+            brace.BracingSettings.AddToSide = BraceAddPossiton.ToExternalSide;
+
+            // What the brace window hands on when it is accepted.
+            BraceModify.ApplyBraceSettings(new FramingHost(roof), frame, brace);
+
+            Assert.Equal(type.Id, member.GetTypeId());
+            Assert.Equal(BraceAddPossiton.ToExternalSide, StoredFrame(roof).BracingManager.Braces.Single().BracingPossition);
+        }
+
+        [Fact]
+        public void Modifying_a_brace_group_lays_its_braces_again_at_the_spacing_its_settings_now_name()
+        {
+            var roof = FramedRoof();
+            int members = Members().Length;
+            int laid = BraceGroupBetweenRafters().Length;
+            var frame = StoredFrame(roof);
+            var group = frame.BracingGroupManager.Groups.Single();
+            group.Settings.Spacing /= 2;
+
+            // What the brace group window hands on when it is accepted.
+            BraceModify.ApplyBraceGroupSettings(new FramingHost(roof), frame, group);
+
+            Assert.True(Members().Length - members > laid);
+            Assert.Equal(Members().Length - members, StoredFrame(roof).BracingGroupManager.Groups.Single().GetAllBeams(Doc).Count);
         }
     }
 }

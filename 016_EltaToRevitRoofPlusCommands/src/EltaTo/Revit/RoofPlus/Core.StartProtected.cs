@@ -31,7 +31,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Sleepers;
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Sleepers.Providers;
 using EltaTo.Revit.FramingExtensions4D.Classes.Selection;
 using EltaTo.Revit.FramingExtensions4D.Classes.Selection.Filters;
-using EltaTo.Revit.FramingExtensions4D.Classes.Services.Search;
 using EltaTo.Revit.FramingExtensions4D.Classes.Settings;
 using EltaTo.Revit.FramingExtensions4D.Classes.Split;
 using EltaTo.Revit.FramingExtensions4D.Classes.Split.StudSplit;
@@ -403,8 +402,12 @@ namespace EltaTo.Revit.RoofPlus
                     return new AddFrameSupportService(_uiDoc, BraceAddPossiton.ToInternalSide).PromtToAdd();
                 case "cDeleteBraceGroup":
                     return MultiHostBracingService.PromptToDeleteBraceGroup(_uiDoc, WallStudSelectionManager.GetSelectedStudsWithFramePairs(_uiDoc,
-                        new CachedFramesFilterWithExistsInFramePredicate((frame, member) => frame.FindBracingGroupSegmentByBeamUid(member.UniqueId) != null),
+                        new CachedFramesFilterWithExistsInFramePredicate(BraceSelectionFilter.ExistInBraceGroup),
                         FramingLocalizationUtils.GetString("messageSelectStud")));
+                case "cModifyBrace":
+                    return BraceModify.PromptToModifyBrace(_uiDoc, TransactionName);
+                case "cModifyBraceGroup":
+                    return BraceModify.PromptToModifyBraceGroup(_uiDoc, TransactionName);
             }
 
             return Result.Failed;

@@ -22,6 +22,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Selection.Filters
             (frame, element) =>
                 frame.FindBracingSegmentByBeamUid(element.UniqueId) != null;
 
+        /// <summary>
+        /// The same test for the members of the frame's brace groups.
+        /// </summary>
+        public static readonly Func<TotalFrame, Element, bool> ExistInBraceGroup =
+            (frame, element) =>
+                frame.FindBracingGroupSegmentByBeamUid(element.UniqueId) != null;
+
         private readonly ISelectionFilter _frameStudFilter;
 
         public BraceSelectionFilter()
