@@ -148,6 +148,18 @@ namespace Program.Tests._016
         }
 
         [Fact]
+        public void Modifying_a_brace_with_a_rafter_picked_in_place_of_a_brace_ends_without_a_change()
+        {
+            FramedRoof();
+            var rafter = Rafters()[0];
+            var type = rafter.GetTypeId();
+
+            Assert.Equal(Result.Cancelled, Run("cModifyBrace", rafter));
+
+            Assert.Equal(type, rafter.GetTypeId());
+        }
+
+        [Fact]
         public void Modifying_a_brace_group_lays_its_braces_again_at_the_spacing_its_settings_now_name()
         {
             var roof = FramedRoof();

@@ -7,6 +7,7 @@ using EltaTo.ElementUtils;
 using EltaTo.Revit.Extentions.Utilities;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.AdditionalVerticalBlock;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.BeamsFromModelLines;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details.AdditionalDetails;
@@ -408,6 +409,8 @@ namespace EltaTo.Revit.RoofPlus
                     return BraceModify.PromptToModifyBrace(_uiDoc, TransactionName);
                 case "cModifyBraceGroup":
                     return BraceModify.PromptToModifyBraceGroup(_uiDoc, TransactionName);
+                case "cAddVerticalBlock":
+                    return AdditionalVerticalBlockServices.PromptToAdd(_uiDoc, TransactionName);
             }
 
             return Result.Failed;
