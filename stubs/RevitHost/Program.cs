@@ -77,7 +77,7 @@ namespace RevitHost
                 var uiApplication = new UIApplication(application);
                 foreach (var addIn in started)
                     uiApplication.LoadedApplications.Add(addIn.Application);
-                exitCode = RunCommand(commandName, addIns, buttonOwners, uiApplication, modelPath);
+                exitCode = RunCommand(commandName, addIns, buttonOwners, started.Select(a => a.AddIn).ToList(), uiApplication, modelPath);
             }
 
             Console.WriteLine("Shutdown:");
@@ -97,21 +97,24 @@ namespace RevitHost
         }
 
         /// <summary>Runs a command found by class or name among the manifests' commands and the ribbon's buttons, under the
-        /// add-in id of the manifest or of the application that made the button.</summary>
+        /// add-in id of the manifest or of the application that made the button. A command that an add-in starts from its own
+        /// menus (floating and dockable windows, which can't open here) is found by its class, full or short name, in the
+        /// assembly of a started application, and runs under that application's id.</summary>
         private static int RunCommand(string commandName, IList<AddInManifest> addIns, IDictionary<PushButton, AddInManifest> buttonOwners,
-                                      UIApplication uiApplication, string modelPath)
+                                      IList<AddInManifest> applications, UIApplication uiApplication, string modelPath)
         {
             AddInManifest declared = addIns.FirstOrDefault(a => a.Type == "Command" && (a.FullClassName == commandName || a.Name == commandName));
             PushButton button = buttonOwners.Keys.FirstOrDefault(b => b.ClassName == commandName || b.Name == commandName);
-            string assemblyPath = declared?.AssemblyPath ?? button?.AssemblyName;
-            string className = declared?.FullClassName ?? button?.ClassName;
+            AddInManifest menuOwner = declared == null && button == null ? applications.FirstOrDefault(a => CommandClass(a, commandName) != null) : null;
+            string assemblyPath = declared?.AssemblyPath ?? button?.AssemblyName ?? menuOwner?.AssemblyPath;
+            string className = declared?.FullClassName ?? button?.ClassName ?? (menuOwner == null ? null : CommandClass(menuOwner, commandName).FullName);
             if (assemblyPath == null)
             {
-                Console.WriteLine($"Command {commandName}: no manifest or ribbon button runs it.");
+                Console.WriteLine($"Command {commandName}: no manifest, ribbon button or started add-in's class runs it.");
                 return 2;
             }
 
-            uiApplication.ActiveAddInId = (declared ?? buttonOwners[button]).GetAddInId();
+            uiApplication.ActiveAddInId = (declared ?? (button != null ? buttonOwners[button] : menuOwner)).GetAddInId();
             Application application = uiApplication.Application;
             Document document;
             IList<ElementId> selectedIds = new List<ElementId>();
@@ -146,6 +149,23 @@ namespace RevitHost
                 Console.WriteLine($"  {Describe(e)}");
                 return 1;
             }
+        }
+
+        /// <summary>The command class of the application's assembly with the full or short name; null for none.</summary>
+        private static Type CommandClass(AddInManifest application, string name)
+        {
+            Type[] types;
+            try
+            {
+                types = AddInManifest.LoadAssembly(application.AssemblyPath).GetTypes();
+            }
+            catch (System.Reflection.ReflectionTypeLoadException e)
+            {
+                // the types that name what Mono lacks (WPF) can't load; the others can
+                types = e.Types.Where(t => t != null).ToArray();
+            }
+
+            return types.FirstOrDefault(t => (t.FullName == name || t.Name == name) && typeof(IExternalCommand).IsAssignableFrom(t) && !t.IsAbstract);
         }
 
         /// <summary>The exception an add-in threw, unwrapped from the one that made its object.</summary>
