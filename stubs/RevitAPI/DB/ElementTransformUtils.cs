@@ -46,6 +46,7 @@ namespace Autodesk.Revit.DB
             {
                 Element copy = element.CopyInto(document);
                 copy.Location?.Move(translation);
+                copy.Geometry = copy.Geometry?.GetTransformed(Transform.CreateTranslation(translation));
                 copies.Add(copy.Id);
             }
 

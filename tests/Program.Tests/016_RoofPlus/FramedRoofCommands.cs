@@ -66,6 +66,12 @@ namespace Program.Tests._016
             return roof;
         }
 
+        /// <summary>A roof of the roof's type and shape, moved by the offset, not framed.</summary>
+        protected RoofBase RoofLike(RoofBase roof, XYZ offset) => new RoofBase(Doc)
+        {
+            RoofType = roof.RoofType, Category = roof.Category, Geometry = roof.Geometry.GetTransformed(Transform.CreateTranslation(offset)),
+        };
+
         /// <summary>The framing members in the model, as family instances along their location lines.</summary>
         protected FamilyInstance[] Members() => new FilteredElementCollector(Doc).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>()
             .Where(x => x.Location is LocationCurve).ToArray();

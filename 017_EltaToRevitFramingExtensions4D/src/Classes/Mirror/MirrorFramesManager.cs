@@ -12,7 +12,7 @@ using Autodesk.Revit.DB;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Mirror
 {
-    public class MirrorFramesManager
+    public partial class MirrorFramesManager
     {
         private Document _doc;
 

@@ -387,6 +387,22 @@ namespace EltaTo.Revit.RoofPlus
                 // Where the configuration files are kept.
                 case "cConfigurePaths":
                     return ConfigurationRepositoryPathUtils.ConfigurePath(TransactionName) ? Result.Succeeded : Result.Cancelled;
+
+                // Frames groups, copies of frames, similar hosts and model groups.
+                case "cCopyFrame":
+                    return CopyFrames.PromptToCopyFrame(_uiDoc);
+                case "cCreateFramesGroup":
+                case "cAddToFramesGroup":
+                case "cAddNewFrameHostToFramesGroup":
+                    return FramesGroupService.PromptToAddHostsToGroup(_uiDoc);
+                case "cRemoveFromFramesGroup":
+                    return FramesGroupService.PromptToRemoveFromGroup(_uiDoc);
+                case "cFindFrameHostMirrors":
+                    return FramesGroupService.PromptToSelectCopies(_uiDoc);
+                case "cFindOriginalFrameGroup":
+                    return FramesGroupService.PromptToSelectOriginals(_uiDoc);
+                case "cUpdateSimilarByHostLink":
+                    return FramesGroupService.PromptToUpdateGroup(_uiDoc);
             }
 
             return Result.Failed;
