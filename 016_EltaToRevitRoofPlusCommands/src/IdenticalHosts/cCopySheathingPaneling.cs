@@ -9,6 +9,7 @@ namespace EltaTo.Revit.RoofPlus.Commands.IdenticalHosts;
 /// <summary>
 /// Identical Hosts/Copy sheathing/paneling
 /// </summary>
+[Transaction(TransactionMode.Manual)]
 public class cCopySheathingPaneling : IExternalCommand
 {
     #region  Implementation

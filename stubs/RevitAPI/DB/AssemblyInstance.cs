@@ -43,6 +43,16 @@ namespace Autodesk.Revit.DB
 
         public Transform GetTransform() => Transform;
 
+        /// <summary>Takes the assembly apart: the members stay, in no assembly, and the assembly is deleted.</summary>
+        public ICollection<ElementId> Disassemble()
+        {
+            ICollection<ElementId> members = GetMemberIds();
+            foreach (ElementId id in members)
+                SetAssembly(id, ElementId.InvalidElementId);
+            Document.Delete(Id);
+            return members;
+        }
+
         private void SetAssembly(ElementId memberId, ElementId assemblyId)
         {
             Element member = Document.GetElement(memberId);

@@ -3,6 +3,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
 using EltaTo.Revit.RoofPlus;
@@ -26,6 +27,7 @@ namespace Program.Tests._016
         {
             Core.SetStaticFieldsAndDirectories(Doc);
             var config = FramedWalls.TimberConfig(Doc, out var timber);
+            config.DefaultCommonFramingSettings.ConfigType = ConfigurationType.Wood;
             timber.Family.FamilyPlacementType = FamilyPlacementType.CurveDrivenStructural;
             timber.Family.StructuralMaterialType = StructuralMaterialType.Wood;
             timber.AddParameter(new InternalDefinition("Usage", SpecTypeId.String.Text), StorageType.String).Set("Rafter");
@@ -67,9 +69,12 @@ namespace Program.Tests._016
         }
 
         /// <summary>A roof of the roof's type and shape, moved by the offset, not framed.</summary>
-        protected RoofBase RoofLike(RoofBase roof, XYZ offset) => new RoofBase(Doc)
+        protected RoofBase RoofLike(RoofBase roof, XYZ offset) => RoofLike(roof, Transform.CreateTranslation(offset));
+
+        /// <summary>A roof of the roof's type, its shape transformed, not framed.</summary>
+        protected RoofBase RoofLike(RoofBase roof, Transform transform) => new RoofBase(Doc)
         {
-            RoofType = roof.RoofType, Category = roof.Category, Geometry = roof.Geometry.GetTransformed(Transform.CreateTranslation(offset)),
+            RoofType = roof.RoofType, Category = roof.Category, Geometry = roof.Geometry.GetTransformed(transform),
         };
 
         /// <summary>The framing members in the model, as family instances along their location lines.</summary>
@@ -89,6 +94,10 @@ namespace Program.Tests._016
             var curve = ((LocationCurve)member.Location).Curve;
             return System.Math.Abs(curve.GetEndPoint(0).Z - curve.GetEndPoint(1).Z) < 1e-9;
         }
+
+        /// <summary>The starts of the members of the host's stored frame, moved back by the offset, in order.</summary>
+        protected string[] Starts(Element host, XYZ offset = null) => StoredFrame(host).GetAllFrameBeams(Doc)
+            .Select(x => Start(x) - (offset ?? XYZ.Zero)).Select(x => $"{x.X:F6} {x.Y:F6} {x.Z:F6}").OrderBy(x => x).ToArray();
 
         /// <summary>The host's one stored frame.</summary>
         protected static TotalFrame StoredFrame(Element host) => new FramingHost(host).GetTotalFramesFromElement().Single();

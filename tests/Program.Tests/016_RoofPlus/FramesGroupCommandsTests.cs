@@ -13,10 +13,6 @@ namespace Program.Tests._016
     {
         private static readonly XYZ Offset = new XYZ(20, 0, 0);
 
-        /// <summary>The starts of the members of the host's stored frame, moved back by the offset, in order.</summary>
-        private string[] Starts(Element host, XYZ offset = null) => StoredFrame(host).GetAllFrameBeams(Doc)
-            .Select(x => Start(x) - (offset ?? XYZ.Zero)).Select(x => $"{x.X:F6} {x.Y:F6} {x.Z:F6}").OrderBy(x => x).ToArray();
-
         private static string OriginalOf(Element host) => new MirroredFrameHostInfoProvider().Provide(host)?.OriginalHost;
 
         /// <summary>The framed roof and a roof like it, by the offset, made a copy of it in its frames group.</summary>

@@ -403,6 +403,24 @@ namespace EltaTo.Revit.RoofPlus
                     return FramesGroupService.PromptToSelectOriginals(_uiDoc);
                 case "cUpdateSimilarByHostLink":
                     return FramesGroupService.PromptToUpdateGroup(_uiDoc);
+                case "cFindSimilarHostInstances":
+                    return new SimilarHostsService(_uiDoc).SelectSimilar();
+                case "cFrameSimilar":
+                    return new SimilarHostsService(_uiDoc).FrameSimilar(FrameLayerType.Frame);
+                case "cFrameSimilarAllLayers":
+                    return new SimilarHostsService(_uiDoc).FrameSimilar(FrameLayerTypeUtils.GetAllLayersToFrame());
+                case "cCopyFramesToSimmilarReplace":
+                    return new SimilarHostsService(_uiDoc).CopyFramesToSimilar(false);
+                case "cCopyFramesToSimmilarReplaceAllLayers":
+                    return new SimilarHostsService(_uiDoc).CopyFramesToSimilar(true);
+                case "cCopySheathingPaneling":
+                    return new SimilarHostsService(_uiDoc).CopyPartsToSimilar();
+                case "cUpdateSimilar":
+                    return new SimilarHostsService(_uiDoc).UpdateSimilar();
+                case "cDeleteIdentical":
+                    return new SimilarHostsService(_uiDoc).DeleteSimilarFrames();
+                case "cDisasembleIdentical":
+                    return new SimilarHostsService(_uiDoc).DisassembleSimilar();
             }
 
             return Result.Failed;

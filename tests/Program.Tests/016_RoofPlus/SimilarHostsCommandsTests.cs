@@ -1,0 +1,106 @@
+using System;
+using System.Linq;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
+using EltaTo.Revit.FramingExtensions4D.Classes.Mirror.Persistance;
+using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
+using Program.Tests._019;
+using Xunit;
+
+namespace Program.Tests._016
+{
+    /// <summary>The commands on a roof and the roofs like it: of its type, of its size, facing its way.</summary>
+    [Collection(AppDomainSettingsCollection.Name)]
+    public class SimilarHostsCommandsTests : FramedRoofCommands
+    {
+        private static readonly XYZ Offset = new XYZ(20, 0, 0);
+
+        private RoofBase FramedLike(RoofBase roof)
+        {
+            var other = RoofLike(roof, Offset);
+            Assert.Equal(Result.Succeeded, Run("cFrameAllLayers", other));
+            return other;
+        }
+
+        private bool IsFramed(Element roof) => new FramingHost(roof).GetTotalFramesFromElement().Any();
+
+        [Fact]
+        public void Finding_similar_roofs_selects_the_roofs_of_the_selected_ones_type_and_size_facing_its_way()
+        {
+            var roof = FramedRoof();
+            var like = RoofLike(roof, Offset);
+            RoofLike(roof, Transform.CreateRotation(XYZ.BasisZ, Math.PI / 2));
+
+            Assert.Equal(Result.Succeeded, Run("cFindSimilarHostInstances", roof));
+
+            Assert.Equal(new[] { roof.Id, like.Id }, UiApp.ActiveUIDocument.Selection.GetElementIds().OrderBy(x => x.Value));
+        }
+
+        [Fact]
+        public void Framing_similar_roofs_frames_the_selected_roof_and_the_roofs_like_it()
+        {
+            var roof = Roof(out _, (0.5, MaterialFunctionAssignment.Structure, FrameLayerType.Frame));
+            var like = RoofLike(roof, Offset);
+
+            Assert.Equal(Result.Succeeded, Run("cFrameSimilar", roof));
+
+            Assert.True(IsFramed(roof));
+            Assert.True(IsFramed(like));
+            Assert.Equal(12, Members().Length);
+        }
+
+        [Fact]
+        public void Copying_frames_to_similar_roofs_replaces_their_frames_with_copies_of_the_selected_roofs_frame()
+        {
+            var roof = FramedRoof();
+            var like = FramedLike(roof);
+            ElementTransformUtils.MoveElement(Doc, Rafters()[0].Id, new XYZ(0.5, 0, 0));
+
+            Assert.Equal(Result.Succeeded, Run("cCopyFramesToSimmilarReplace", roof));
+
+            Assert.Equal(Starts(roof), Starts(like, Offset));
+            Assert.Equal(12, Members().Length);
+            Assert.Equal(roof.UniqueId, new MirroredFrameHostInfoProvider().Provide(like).OriginalHost);
+        }
+
+        [Fact]
+        public void Deleting_identical_frames_deletes_the_frames_of_the_selected_roof_and_of_the_roofs_like_it()
+        {
+            var roof = FramedRoof();
+            var like = FramedLike(roof);
+
+            Assert.Equal(Result.Succeeded, Run("cDeleteIdentical", roof));
+
+            Assert.False(IsFramed(roof) || IsFramed(like));
+            Assert.Empty(Members());
+        }
+
+        [Fact]
+        public void Disassembling_identical_takes_apart_the_assemblies_of_the_members_of_the_roofs_like_the_selected_one()
+        {
+            var roof = FramedRoof();
+            var like = FramedLike(roof);
+            var members = StoredFrame(like).GetAllFrameBeams(Doc).Select(x => x.Id).ToList();
+            var assembly = AssemblyInstance.Create(Doc, members, new ElementId(BuiltInCategory.OST_StructuralFraming));
+
+            Assert.Equal(Result.Succeeded, Run("cDisasembleIdentical", roof));
+
+            Assert.Null(Doc.GetElement(assembly.Id));
+            Assert.All(members, x => Assert.Equal(ElementId.InvalidElementId, Doc.GetElement(x).AssemblyInstanceId));
+        }
+
+        [Fact]
+        public void Updating_similar_updates_the_frames_of_the_roofs_like_the_selected_one()
+        {
+            var roof = FramedRoof();
+            var like = FramedLike(roof);
+            Doc.Delete(StoredFrame(like).GetAllFrameBeams(Doc).First().Id);
+
+            Assert.Equal(Result.Succeeded, Run("cUpdateSimilar", roof));
+
+            Assert.Equal(12, Members().Length);
+        }
+    }
+}
