@@ -421,6 +421,16 @@ namespace EltaTo.Revit.RoofPlus
                     return new SimilarHostsService(_uiDoc).DeleteSimilarFrames();
                 case "cDisasembleIdentical":
                     return new SimilarHostsService(_uiDoc).DisassembleSimilar();
+                case "cSelectHostsInModelGroup":
+                    return new ModelGroupFramesService(_uiDoc).SelectHostsInGroups();
+                case "cCopyFrameFromGroupToGroups":
+                    return new ModelGroupFramesService(_uiDoc).CopyFramesToGroups();
+                case "cCopyGroup":
+                    return new ModelGroupFramesService(_uiDoc).CopyGroups(false);
+                case "cCopyGroupAllLayers":
+                    return new ModelGroupFramesService(_uiDoc).CopyGroups(true);
+                case "cDeleteFramesInGroups":
+                    return new ModelGroupFramesService(_uiDoc).DeleteFramesInGroups();
             }
 
             return Result.Failed;
