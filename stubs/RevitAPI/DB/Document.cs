@@ -107,8 +107,9 @@ namespace Autodesk.Revit.DB
                     continue;
                 element.IsValidObject = false;
                 deleted.Add(id);
-                // Elements hosted by or owned by a deleted element go with it.
-                foreach (Element dependent in AllElements.Where(e => e.OwnerOf == id).ToList())
+                // Elements hosted by or owned by a deleted element go with it, the members of a deleted group and the
+                // instances of a deleted group type too.
+                foreach (Element dependent in AllElements.Where(e => e.OwnerOf == id || e.GroupId == id || (element is GroupType && e.TypeId == id)).ToList())
                     queue.Enqueue(dependent.Id);
             }
 

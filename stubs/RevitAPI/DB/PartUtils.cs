@@ -1,4 +1,4 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.PartUtils, makes, divides and merges parts (one part a layer of a layered host, a wall's with its layer's box; divisions are recorded, no geometry is cut).
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.PartUtils, makes, divides and merges parts (one part a layer of a layered host, with its layer's box; divisions are recorded, no geometry is cut: the parts divided from a part keep its box).
 using System.Collections.Generic;
 using System.Linq;
 
@@ -29,7 +29,7 @@ namespace Autodesk.Revit.DB
                 {
                     Part part = NewPart(document, maker, host);
                     part.get_Parameter(BuiltInParameter.DPART_MATERIAL_ID_PARAM).Set(layer.MaterialId);
-                    part.BoundingBox = LayerBox(host as Wall, depth, layer.Width);
+                    part.BoundingBox = host is Wall ? LayerBox((Wall)host, depth, layer.Width) : SlabLayerBox(host, depth, layer.Width);
                     depth += layer.Width;
                 }
             }
@@ -53,6 +53,17 @@ namespace Autodesk.Revit.DB
             {
                 Min = new XYZ(points.Min(p => p.X), points.Min(p => p.Y), points.Min(p => p.Z)),
                 Max = new XYZ(points.Max(p => p.X), points.Max(p => p.Y), points.Max(p => p.Z)),
+            };
+        }
+
+        /// <summary>The box of a floor's or roof's layer that starts at depth under the top of the host's box; null without a box.</summary>
+        private static BoundingBoxXYZ SlabLayerBox(Element host, double depth, double width)
+        {
+            BoundingBoxXYZ box = host.get_BoundingBox(null);
+            return box == null ? null : new BoundingBoxXYZ
+            {
+                Min = new XYZ(box.Min.X, box.Min.Y, box.Max.Z - depth - width),
+                Max = new XYZ(box.Max.X, box.Max.Y, box.Max.Z - depth),
             };
         }
 
@@ -92,8 +103,9 @@ namespace Autodesk.Revit.DB
             return maker;
         }
 
+        /// <summary>The curves that divided the part from its source: those of the maker that made it.</summary>
         public static IList<Curve> GetSplittingCurves(Document document, ElementId partId) =>
-            document.AllElements.OfType<PartMaker>().Where(m => m.SourceIds.Contains(partId)).SelectMany(m => m.SplittingCurves).ToList();
+            (document.GetElement((document.GetElement(partId) as Part)?.MakerId) as PartMaker)?.SplittingCurves.ToList() ?? new List<Curve>();
 
         public static PartMakerMethodToDivideVolumes GetPartMakerMethodToDivideVolumeFW(PartMaker partMaker) => partMaker?.Method;
 
@@ -128,6 +140,7 @@ namespace Autodesk.Revit.DB
                 SourceId = maker.Merges ? ElementId.InvalidElementId : source.Id,
                 MakerId = maker.Id,
                 LevelId = source.LevelId,
+                BoundingBox = (source as Part)?.BoundingBox,
             };
             return part;
         }

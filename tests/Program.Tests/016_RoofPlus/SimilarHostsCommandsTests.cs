@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
+using EltaTo.ElementUtils.PartUtilities;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mirror.Persistance;
@@ -89,6 +90,23 @@ namespace Program.Tests._016
 
             Assert.Null(Doc.GetElement(assembly.Id));
             Assert.All(members, x => Assert.Equal(ElementId.InvalidElementId, Doc.GetElement(x).AssemblyInstanceId));
+        }
+
+        [Fact]
+        public void Copying_sheathing_paneling_divides_the_part_of_a_roof_like_the_selected_one_as_the_selected_ones_part_is_divided()
+        {
+            var roof = FramedRoof();
+            var like = RoofLike(roof, Offset);
+            Part part = roof.CreateParts().Single();
+            PartUtils.DivideParts(Doc, new[] { part.Id }, new ElementId[0], new Curve[] { Line.CreateBound(new XYZ(5, 0, 3), new XYZ(5, 6, 6)) }, ElementId.InvalidElementId);
+
+            Assert.Equal(Result.Succeeded, Run("cCopySheathingPaneling", roof));
+
+            ElementId likePart = PartUtils.GetAssociatedParts(Doc, like.Id, true, false).Single();
+            var pieces = PartUtils.GetAssociatedParts(Doc, likePart, false, false);
+            Assert.Equal(2, pieces.Count);
+            Assert.True(PartUtils.GetSplittingCurves(Doc, pieces.First()).Single().GetEndPoint(0).IsAlmostEqualTo(new XYZ(25, 0, 3)));
+            Assert.Equal(2, new FilteredElementCollector(Doc).OfClass(typeof(RoofBase)).GetElementCount());
         }
 
         [Fact]
