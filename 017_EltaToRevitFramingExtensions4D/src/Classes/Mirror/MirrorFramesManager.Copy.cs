@@ -4,8 +4,10 @@ using Autodesk.Revit.DB;
 using EltaTo.ElementUtils;
 using EltaTo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Classes.Selection;
+using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Mirror
 {
@@ -45,6 +47,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Mirror
                 copies.Add(host.DirectFrameHost);
                 FixFrames(copies, original);
             }
+        }
+
+        /// <summary>The frames to copy: all of them, or the frame of the framing layer alone.</summary>
+        public static List<TotalFrame> FramesToCopy(List<TotalFrame> frames, bool allLayers)
+        {
+            return frames.Where(x => allLayers || x.GetConfigurationType().MapTo() == FrameLayerType.Frame).ToList();
         }
 
         private List<Element> CopyElements(List<ElementId> ids, XYZ translation)

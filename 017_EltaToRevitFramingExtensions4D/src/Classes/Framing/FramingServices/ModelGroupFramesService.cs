@@ -4,11 +4,9 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using EltaTo.ElementUtils;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mirror;
 using EltaTo.Revit.FramingExtensions4D.Classes.Selection;
 using EltaTo.Revit.FramingExtensions4D.Classes.Selection.FrameHost;
-using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
 {
@@ -61,7 +59,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
             List<Group> groups = SelectedGroups();
             foreach (WallAndFrames host in groups.SelectMany(Hosts).Select(x => WallAndFrames.Get(new FramingHost(x))))
             {
-                List<TotalFrame> frames = host.Frames.Where(x => allLayers || x.GetConfigurationType().MapTo() == FrameLayerType.Frame).ToList();
+                List<TotalFrame> frames = MirrorFramesManager.FramesToCopy(host.Frames, allLayers);
                 if (frames.Count > 0)
                 {
                     CopyToOtherInstances(host, frames);

@@ -4,7 +4,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using EltaTo.ElementUtils;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mirror;
 using EltaTo.Revit.FramingExtensions4D.Classes.Parts.Copy;
 using EltaTo.Revit.FramingExtensions4D.Classes.Selection;
@@ -54,7 +53,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
         public Result CopyFramesToSimilar(bool allLayers)
         {
             WallAndFrames source = SelectedHosts(false).FirstOrDefault();
-            List<TotalFrame> frames = source?.Frames.Where(x => allLayers || x.GetConfigurationType().MapTo() == FrameLayerType.Frame).ToList();
+            List<TotalFrame> frames = source == null ? null : MirrorFramesManager.FramesToCopy(source.Frames, allLayers);
             if (frames == null || frames.Count == 0)
             {
                 return Result.Cancelled;
