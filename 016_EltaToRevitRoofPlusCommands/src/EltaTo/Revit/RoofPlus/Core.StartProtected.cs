@@ -387,6 +387,50 @@ namespace EltaTo.Revit.RoofPlus
                 // Where the configuration files are kept.
                 case "cConfigurePaths":
                     return ConfigurationRepositoryPathUtils.ConfigurePath(TransactionName) ? Result.Succeeded : Result.Cancelled;
+
+                // Frames groups, copies of frames, similar hosts and model groups.
+                case "cCopyFrame":
+                    return CopyFrames.PromptToCopyFrame(_uiDoc);
+                case "cCreateFramesGroup":
+                case "cAddToFramesGroup":
+                case "cAddNewFrameHostToFramesGroup":
+                    return FramesGroupService.PromptToAddHostsToGroup(_uiDoc);
+                case "cRemoveFromFramesGroup":
+                    return FramesGroupService.PromptToRemoveFromGroup(_uiDoc);
+                case "cFindFrameHostMirrors":
+                    return FramesGroupService.PromptToSelectCopies(_uiDoc);
+                case "cFindOriginalFrameGroup":
+                    return FramesGroupService.PromptToSelectOriginals(_uiDoc);
+                case "cUpdateSimilarByHostLink":
+                    return FramesGroupService.PromptToUpdateGroup(_uiDoc);
+                case "cFindSimilarHostInstances":
+                    return new SimilarHostsService(_uiDoc).SelectSimilar();
+                case "cFrameSimilar":
+                    return new SimilarHostsService(_uiDoc).FrameSimilar(FrameLayerType.Frame);
+                case "cFrameSimilarAllLayers":
+                    return new SimilarHostsService(_uiDoc).FrameSimilar(FrameLayerTypeUtils.GetAllLayersToFrame());
+                case "cCopyFramesToSimmilarReplace":
+                    return new SimilarHostsService(_uiDoc).CopyFramesToSimilar(false);
+                case "cCopyFramesToSimmilarReplaceAllLayers":
+                    return new SimilarHostsService(_uiDoc).CopyFramesToSimilar(true);
+                case "cCopySheathingPaneling":
+                    return new SimilarHostsService(_uiDoc).CopyPartsToSimilar();
+                case "cUpdateSimilar":
+                    return new SimilarHostsService(_uiDoc).UpdateSimilar();
+                case "cDeleteIdentical":
+                    return new SimilarHostsService(_uiDoc).DeleteSimilarFrames();
+                case "cDisasembleIdentical":
+                    return new SimilarHostsService(_uiDoc).DisassembleSimilar();
+                case "cSelectHostsInModelGroup":
+                    return new ModelGroupFramesService(_uiDoc).SelectHostsInGroups();
+                case "cCopyFrameFromGroupToGroups":
+                    return new ModelGroupFramesService(_uiDoc).CopyFramesToGroups();
+                case "cCopyGroup":
+                    return new ModelGroupFramesService(_uiDoc).CopyGroups(false);
+                case "cCopyGroupAllLayers":
+                    return new ModelGroupFramesService(_uiDoc).CopyGroups(true);
+                case "cDeleteFramesInGroups":
+                    return new ModelGroupFramesService(_uiDoc).DeleteFramesInGroups();
             }
 
             return Result.Failed;
