@@ -224,7 +224,8 @@ namespace EltaTo.CompoundStructureExtensions.Utilities
         /// <summary>
         /// Distance of the point from the host's exterior face, measured inwards. A wall's
         /// exterior face lies half its width from the location line towards its orientation; a
-        /// floor's or roof's is the top of its box.
+        /// floor's or roof's is its top face (the largest face looking up), measured square to it,
+        /// or the top of its box when it shows no such face.
         /// </summary>
         private static double GetDepth(HostObject host, XYZ point)
         {
@@ -233,6 +234,12 @@ namespace EltaTo.CompoundStructureExtensions.Utilities
                 var normal = wall.Orientation;
                 var exteriorPoint = locationCurve.Curve.GetEndPoint(0) + normal * (wall.Width / 2.0);
                 return (exteriorPoint - point).DotProduct(normal);
+            }
+            var top = host.get_Geometry(new Options())?.OfType<Solid>().SelectMany(s => s.Faces.Cast<Face>()).OfType<PlanarFace>()
+                .Where(f => f.FaceNormal.Z > Tolerance).OrderByDescending(f => f.Area).FirstOrDefault();
+            if (top != null)
+            {
+                return (top.Origin - point).DotProduct(top.FaceNormal);
             }
             var box = host.get_BoundingBox(null);
             return box == null ? double.NaN : box.Max.Z - point.Z;

@@ -106,10 +106,10 @@ namespace EltaTo.ElementUtils.PartUtilities
         }
 
         /// <summary>
-        /// Takes every part of the host away, divisions and merges with them, so that the host
-        /// stands undivided again.
+        /// Takes every part made of the host (or of a part) away, divisions and merges with them,
+        /// so that the host (the part) stands undivided again.
         /// </summary>
-        public static void ResetPartsToOriginal(this HostObject host)
+        public static void ResetPartsToOriginal(this Element host)
         {
             if (host?.Document == null)
             {

@@ -1,4 +1,5 @@
-// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.PartUtils, makes, divides and merges parts (one part a layer of a layered host, a wall's with its layer's box; divisions are recorded, no geometry is cut).
+// Stand-in for the host API (RevitAPI): Autodesk.Revit.DB.PartUtils, makes, divides and merges parts (one part a layer of a layered host, a wall's with its layer's box, a roof's with the box of its layer under its top face; divisions are recorded, and a part with a box divided by curves gives one part for each piece of its box that the curves cut off).
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -29,7 +30,7 @@ namespace Autodesk.Revit.DB
                 {
                     Part part = NewPart(document, maker, host);
                     part.get_Parameter(BuiltInParameter.DPART_MATERIAL_ID_PARAM).Set(layer.MaterialId);
-                    part.BoundingBox = LayerBox(host as Wall, depth, layer.Width);
+                    part.BoundingBox = host is Wall wall ? LayerBox(wall, depth, layer.Width) : LayerBoxUnderTopFace(host, depth, layer.Width);
                     depth += layer.Width;
                 }
             }
@@ -56,6 +57,23 @@ namespace Autodesk.Revit.DB
             };
         }
 
+        /// <summary>The box of a layer that starts at depth under the host's top face (the largest face looking up); null without one.</summary>
+        private static BoundingBoxXYZ LayerBoxUnderTopFace(Element host, double depth, double width)
+        {
+            PlanarFace top = host.Geometry?.OfType<Solid>().SelectMany(s => s.Faces.Cast<Face>()).OfType<PlanarFace>()
+                .Where(f => f.FaceNormal.Z > 1.0e-9).OrderByDescending(f => f.Area).FirstOrDefault();
+            if (top == null)
+                return null;
+            List<XYZ> outline = top.GetEdgesAsCurveLoops()[0].Select(c => c.GetEndPoint(0)).ToList();
+            return BoxOf(outline.Select(p => p - top.FaceNormal * depth).Concat(outline.Select(p => p - top.FaceNormal * (depth + width))).ToList());
+        }
+
+        private static BoundingBoxXYZ BoxOf(List<XYZ> points) => new BoundingBoxXYZ
+        {
+            Min = new XYZ(points.Min(p => p.X), points.Min(p => p.Y), points.Min(p => p.Z)),
+            Max = new XYZ(points.Max(p => p.X), points.Max(p => p.Y), points.Max(p => p.Z)),
+        };
+
         public static PartMaker GetAssociatedPartMaker(Document document, ElementId elementId) =>
             document.AllElements.OfType<PartMaker>().FirstOrDefault(m => m.SourceIds.Contains(elementId));
 
@@ -79,17 +97,64 @@ namespace Autodesk.Revit.DB
             var maker = new PartMaker(document);
             maker.SourceIds.AddRange(elementIdsToDivide);
             maker.SplittingCurves.AddRange(curveArray);
+            XYZ sketchNormal = (document.GetElement(sketchPlaneId) as SketchPlane)?.GetPlane().Normal ?? XYZ.BasisZ;
             foreach (ElementId id in elementIdsToDivide)
             {
                 Element source = document.GetElement(id);
                 if (source == null)
                     continue;
-                // One part on each side of the dividing curves.
-                NewPart(document, maker, source);
-                NewPart(document, maker, source);
+                BoundingBoxXYZ box = source.get_BoundingBox(null);
+                if (box == null || curveArray.Count == 0)
+                {
+                    // One part on each side of the dividing curves.
+                    NewPart(document, maker, source);
+                    NewPart(document, maker, source);
+                    continue;
+                }
+
+                // The curves cut square to the sketch plane; each piece of the box they cut off is a part.
+                var pieces = new List<BoundingBoxXYZ> { box };
+                foreach (Curve curve in curveArray)
+                {
+                    XYZ start = curve.GetEndPoint(0);
+                    XYZ normal = (curve.GetEndPoint(1) - start).CrossProduct(sketchNormal);
+                    if (normal.GetLength() < 1.0e-9)
+                        continue;
+                    pieces = pieces.SelectMany(piece => Cut(piece, start, normal.Normalize())).ToList();
+                }
+
+                pieces.ForEach(piece => NewPart(document, maker, source).BoundingBox = piece);
             }
 
             return maker;
+        }
+
+        /// <summary>The boxes of the two sides of the box that the plane cuts; the box alone when the plane misses it.</summary>
+        private static List<BoundingBoxXYZ> Cut(BoundingBoxXYZ box, XYZ origin, XYZ normal)
+        {
+            var corners = new List<XYZ>();
+            foreach (double x in new[] { box.Min.X, box.Max.X })
+            foreach (double y in new[] { box.Min.Y, box.Max.Y })
+            foreach (double z in new[] { box.Min.Z, box.Max.Z })
+                corners.Add(new XYZ(x, y, z));
+            Func<XYZ, double> side = p => (p - origin).DotProduct(normal);
+            if (corners.All(p => side(p) > -1.0e-9) || corners.All(p => side(p) < 1.0e-9))
+                return new List<BoundingBoxXYZ> { box };
+
+            // Where the box's edges (corners one coordinate apart) cross the plane.
+            var crossings = new List<XYZ>();
+            for (int i = 0; i < 8; i++)
+            for (int j = i + 1; j < 8; j++)
+            {
+                if (new[] { 1, 2, 4 }.Contains(i ^ j) && side(corners[i]) * side(corners[j]) < 0)
+                    crossings.Add(corners[i] + (corners[j] - corners[i]) * (side(corners[i]) / (side(corners[i]) - side(corners[j]))));
+            }
+
+            return new List<BoundingBoxXYZ>
+            {
+                BoxOf(corners.Where(p => side(p) > 0).Concat(crossings).ToList()),
+                BoxOf(corners.Where(p => side(p) < 0).Concat(crossings).ToList()),
+            };
         }
 
         public static IList<Curve> GetSplittingCurves(Document document, ElementId partId) =>
