@@ -92,6 +92,21 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort
                 , BuiltInCategory.OST_Parts, parts);
         }
 
+        /// <summary>
+        /// Numbers the framed hosts by the frame host sorts of the numbering setup, as elements of
+        /// the tool's category.
+        /// </summary>
+        public Result ProcessFrameHosts()
+        {
+            if (_numberingSetupConfiguration == null)
+            {
+                return Result.Succeeded;
+            }
+
+            var hosts = new NumberingSetupFramesCache(_doc).AllFramesByHost.Select(x => (Element)x.FrameHost.ParentHost).ToList();
+            return ApplySortMarkConfigurations(_numberingSetupConfiguration.SortFrameHosts, GLOBAL_STATE.GetBuiltinCategoryOfTool(), hosts);
+        }
+
         public static void CopyHostSortMarkParameterFromHostToPart(Part p)
         {
             // Parts without a host are left unchanged.

@@ -10,7 +10,8 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Config
 {
     /// <summary>
     /// The sort mark configurations saved in a folder, one XML file each, for one category: files
-    /// that hold no configuration, or one of another category, are passed over.
+    /// that hold no configuration, or one of another category, are passed over. Each writes its
+    /// marks to its configuration parameter, when it names one.
     /// </summary>
     public class SMConfigRepository
     {
@@ -28,6 +29,10 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Config
                 .Select(x => new DeserializedObjectFromFile<SMConfig>(DeserializeSingleSmConfigurationFromPath(x), x))
                 .Where(x => x.Item != null && x.Item.CategoryId == category.Id.IntOrLong())
                 .ToList();
+            foreach (var config in Configurations.Select(x => x.Item).Where(x => x.ConfigurationParameter != null))
+            {
+                config.PredefinedParameters.ParameterSortMark.InternalName = config.ConfigurationParameter.InternalName;
+            }
         }
 
         public List<DeserializedObjectFromFile<SMConfig>> Configurations { get; } = new List<DeserializedObjectFromFile<SMConfig>>();
