@@ -19,8 +19,8 @@ namespace Program.Tests._016
         protected readonly XYZ[] Corners = { new XYZ(0, 0, 3), new XYZ(10, 0, 3), new XYZ(10, 6, 6), new XYZ(0, 6, 6) };
 
         /// <summary>
-        /// The roof, its top face and the layers of its type from the top, each linked as its kind to a configuration
-        /// of timber members 2 apart.
+        /// The roof, its top face and the layers of its type from the top, each of a timber material of its own,
+        /// linked as its kind to a configuration of timber members 2 apart.
         /// </summary>
         protected RoofBase Roof(out PlanarFace face, params (double Width, MaterialFunctionAssignment Function, FrameLayerType Kind)[] layers)
         {
@@ -32,7 +32,7 @@ namespace Program.Tests._016
             config.Persist();
             var type = new RoofType(Doc) { Name = "Roof type" };
             type.SetCompoundStructure(CompoundStructure.CreateSimpleCompoundStructure(layers
-                .Select(x => new CompoundStructureLayer(x.Width, x.Function, Walls.Material(Doc, "Timber"))).ToList()));
+                .Select((x, i) => new CompoundStructureLayer(x.Width, x.Function, Walls.Material(Doc, i == 0 ? "Timber" : $"Timber {i + 1}"))).ToList()));
             var links = new HostObjectAttrbutesAndLayerInfo(type);
             for (int i = 0; i < layers.Length; i++)
             {

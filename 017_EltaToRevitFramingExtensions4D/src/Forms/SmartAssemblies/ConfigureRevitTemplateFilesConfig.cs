@@ -146,6 +146,22 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies
         }
 
         /// <summary>
+        /// Shows the template project paths of the generic models for editing; OK saves them.
+        /// </summary>
+        public static Autodesk.Revit.UI.Result ShowConfiguration(string helpUrl)
+        {
+            var settings = GetSettings(false);
+            var window = new ConfigureTemplateFilePaths(helpUrl) { DataContext = settings };
+            if (window.ShowDialog() != true)
+            {
+                return Autodesk.Revit.UI.Result.Cancelled;
+            }
+
+            settings.Persist();
+            return Autodesk.Revit.UI.Result.Succeeded;
+        }
+
+        /// <summary>
         /// gets the path to the first existing template file
         /// </summary>
         /// <returns></returns>

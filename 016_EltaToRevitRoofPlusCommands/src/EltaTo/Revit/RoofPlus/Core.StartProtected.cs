@@ -4,6 +4,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using EltaTo.ElementExtentions;
 using EltaTo.ElementUtils;
+using EltaTo.ElementUtils.PartUtilities;
 using EltaTo.Revit.Extentions.Utilities;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement;
@@ -23,6 +24,8 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Mark.NumberingSetup.View;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort.Number;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mirror;
+using EltaTo.Revit.FramingExtensions4D.Classes.Parts;
+using EltaTo.Revit.FramingExtensions4D.Classes.Parts.Dimensions;
 using EltaTo.Revit.FramingExtensions4D.Classes.Parts.Split;
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders;
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.HipValley;
@@ -42,6 +45,7 @@ using EltaTo.Revit.FramingExtensions4D.Forms.FramingMissingTypes.FixTypes;
 using EltaTo.Revit.FramingExtensions4D.Forms.HostLink;
 using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
 using EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM;
+using EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies;
 using EltaTo.Revit.SmartTags.ConfigWindows;
 using EltaTo.RoofSplit.SplitManager;
 using EltaTo.SplitExtentions.Utilities;
@@ -387,6 +391,34 @@ namespace EltaTo.Revit.RoofPlus
                 // Where the configuration files are kept.
                 case "cConfigurePaths":
                     return ConfigurationRepositoryPathUtils.ConfigurePath(TransactionName) ? Result.Succeeded : Result.Cancelled;
+
+                // Parts, their selection by layer, the template project and the numbering of hosts.
+                case "cRevitTemplateFilePathConfiguration":
+                    return ConfigureRevitTemplateFilesConfig.ShowConfiguration(ConfigAppDomain.GetHelpUrl());
+                case "cFrameHostNumbering":
+                    return new PartsSorter(_doc).ProcessFrameHosts();
+                case "cResetParts":
+                    return PartResetManager.ResetParts(FramedHostObjectSelectionManager.GetSelectedFrameHostToFrameOrPrompt(_uiDoc));
+                case "cResetAllParts":
+                    return PartResetManager.ResetParts(PartResetManager.GetHostsWithParts(_doc));
+                case "cResetPartsNotPredefinedToBeFramed":
+                    return PartResetManager.ResetPartsNotToBeFramed(FramedHostObjectSelectionManager.GetSelectedFrameHostToFrameOrPrompt(_uiDoc));
+                case "cUpdatePartsParameters":
+                    return ForEachFrame(false, (host, frame) => new PartGabaritSetter().SetDimensions(host.ParentHost.GetAllParts(), host.Fv));
+                case "cSplitOnePartOnTheFly":
+                    return SinglePartSplitter.PromptToSplitPart(_uiDoc);
+                case "cSelectPartsByLayer":
+                    return PartsByLayerSelectionService.SelectPartsByLayer(_uiDoc, PartsByLayerSelectionService.Scope.Host, false);
+                case "cSelectPartsByLayerInLevel":
+                    return PartsByLayerSelectionService.SelectPartsByLayer(_uiDoc, PartsByLayerSelectionService.Scope.Level, false);
+                case "cSelectPartsByLayerInProject":
+                    return PartsByLayerSelectionService.SelectPartsByLayer(_uiDoc, PartsByLayerSelectionService.Scope.Project, false);
+                case "cSelectIdenticalPartsByLayer":
+                    return PartsByLayerSelectionService.SelectPartsByLayer(_uiDoc, PartsByLayerSelectionService.Scope.Host, true);
+                case "cSelectIdenticalPartsByLayerInLevel":
+                    return PartsByLayerSelectionService.SelectPartsByLayer(_uiDoc, PartsByLayerSelectionService.Scope.Level, true);
+                case "cSelectIdenticalPartsByLayerInProject":
+                    return PartsByLayerSelectionService.SelectPartsByLayer(_uiDoc, PartsByLayerSelectionService.Scope.Project, true);
             }
 
             return Result.Failed;
