@@ -1,8 +1,10 @@
+using System;
 using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
 using EltaTo.Revit.RoofPlus;
@@ -18,6 +20,9 @@ namespace Program.Tests._016
         // A roof 10 along the eave, rising 3 over 6.
         protected readonly XYZ[] Corners = { new XYZ(0, 0, 3), new XYZ(10, 0, 3), new XYZ(10, 6, 6), new XYZ(0, 6, 6) };
 
+        /// <summary>What a test adds to the timber configuration the roof's layers are linked to, before it is stored.</summary>
+        protected Action<FrameConfigurationInfo> ConfigureTimber;
+
         /// <summary>
         /// The roof, its top face and the layers of its type from the top, each linked as its kind to a configuration
         /// of timber members 2 apart.
@@ -29,6 +34,7 @@ namespace Program.Tests._016
             timber.Family.FamilyPlacementType = FamilyPlacementType.CurveDrivenStructural;
             timber.Family.StructuralMaterialType = StructuralMaterialType.Wood;
             timber.AddParameter(new InternalDefinition("Usage", SpecTypeId.String.Text), StorageType.String).Set("Rafter");
+            ConfigureTimber?.Invoke(config);
             config.Persist();
             var type = new RoofType(Doc) { Name = "Roof type" };
             type.SetCompoundStructure(CompoundStructure.CreateSimpleCompoundStructure(layers

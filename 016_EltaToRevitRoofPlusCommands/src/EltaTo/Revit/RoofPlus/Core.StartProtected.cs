@@ -12,6 +12,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details.AdditionalDetails;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.JoinedOpenings.Modify;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Allign;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Cut;
@@ -387,6 +388,26 @@ namespace EltaTo.Revit.RoofPlus
                 // Where the configuration files are kept.
                 case "cConfigurePaths":
                     return ConfigurationRepositoryPathUtils.ConfigurePath(TransactionName) ? Result.Succeeded : Result.Cancelled;
+
+                // Alignment of studs, noggings and cripples, stud moves, and stud and nogging splits.
+                case "cAllignStudsBySelectedStud":
+                    return StudAllignService.PromptToAllignByStud(_uiDoc, false);
+                case "cAllignStudsByExternalStud":
+                    return StudAllignService.PromptToAllignByStud(_uiDoc, true);
+                case "cAllignStudsByTwoExternal":
+                    return StudAllignService.PromptToAllignBetweenTwoExternal(_uiDoc);
+                case "cAllignStudsByTwoFaces":
+                    return StudAllignService.PromptToAllignBetweenTwoFaces(_uiDoc);
+                case "cAllignStudsByExternalFaceAndStudFace":
+                    return StudAllignService.PromptToAllignStudFaceWithExternalFace(_uiDoc);
+                case "cAllignStutFromBothEnds":
+                    return ForEachFrame(false, StudAllignService.AllignFromBothEnds);
+                case "cAllignFrameByMainFrame":
+                    return ForEachFrame(false, StudAllignService.AllignWithMainFrame);
+                case "cAllignCripplesWithStuds":
+                    return ForEachFrame(false, (host, frame) => StudAllignService.AllignCripplesWithStuds(host, frame, true));
+                case "cDisAllignCripplesWithStuds":
+                    return ForEachFrame(false, (host, frame) => StudAllignService.AllignCripplesWithStuds(host, frame, false));
             }
 
             return Result.Failed;
