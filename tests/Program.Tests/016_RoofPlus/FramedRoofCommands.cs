@@ -6,6 +6,7 @@ using Autodesk.Revit.UI;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
+using EltaTo.Revit.FramingDimensioning.Plugin.Starts;
 using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
 using EltaTo.Revit.RoofPlus;
 using Program.Tests._017;
@@ -88,6 +89,25 @@ namespace Program.Tests._016
         {
             var curve = ((LocationCurve)member.Location).Curve;
             return System.Math.Abs(curve.GetEndPoint(0).Z - curve.GetEndPoint(1).Z) < 1e-9;
+        }
+
+        /// <summary>
+        /// A job run in the command's Core with the elements selected, past the window that asks for its settings (a
+        /// window can't open here): the job is what the window's OK hands its settings to.
+        /// </summary>
+        protected Result RunPastWindow(Func<UIDocument, Result> job, params Element[] selected)
+        {
+            UiApp.ActiveUIDocument.Selection.SetElementIds(selected.Select(e => e.Id).ToList());
+            return Run(new Job(job), "Job");
+        }
+
+        private class Job : ICommandStart
+        {
+            private readonly Func<UIDocument, Result> _job;
+
+            public Job(Func<UIDocument, Result> job) => _job = job;
+
+            public Result Start(UIApplication uiApp) => _job(uiApp.ActiveUIDocument);
         }
 
         /// <summary>The host's one stored frame.</summary>

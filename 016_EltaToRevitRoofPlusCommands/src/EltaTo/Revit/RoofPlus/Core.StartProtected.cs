@@ -408,6 +408,12 @@ namespace EltaTo.Revit.RoofPlus
                     return ForEachFrame(false, (host, frame) => StudAllignService.AllignCripplesWithStuds(host, frame, true));
                 case "cDisAllignCripplesWithStuds":
                     return ForEachFrame(false, (host, frame) => StudAllignService.AllignCripplesWithStuds(host, frame, false));
+                case "cMoveStuds":
+                    return MoveStudService.PromtToMoveStuds(_uiDoc);
+                case "cPromtToSplitStud":
+                    return StudSplitService.PromptToSplitStud(_uiDoc);
+                case "cPromptToDeleteStudSplit":
+                    return StudSplitService.PromptToDeleteStudSplits(_uiDoc);
             }
 
             return Result.Failed;
