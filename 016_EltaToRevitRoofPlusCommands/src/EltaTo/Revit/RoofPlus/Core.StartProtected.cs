@@ -15,6 +15,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Framing;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Allign;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Align;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Cut;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.FrameModules;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.FrameSupport;
@@ -408,6 +409,12 @@ namespace EltaTo.Revit.RoofPlus
                     return ForEachFrame(false, (host, frame) => StudAllignService.AllignCripplesWithStuds(host, frame, true));
                 case "cDisAllignCripplesWithStuds":
                     return ForEachFrame(false, (host, frame) => StudAllignService.AllignCripplesWithStuds(host, frame, false));
+                case "cAllignNogging":
+                    return NoggingAllignService.PromptToAllignWithNogging(_uiDoc);
+                case "cAlignNoggingsWithFace":
+                    return NoggingAllignService.PromptToAllignWithFace(_uiDoc, false);
+                case "cAlignNoggingsFaceWithFace":
+                    return NoggingAllignService.PromptToAllignWithFace(_uiDoc, true);
                 case "cMoveStuds":
                     return MoveStudService.PromtToMoveStuds(_uiDoc);
                 case "cPromtToSplitStud":

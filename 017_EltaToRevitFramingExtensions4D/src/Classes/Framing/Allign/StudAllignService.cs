@@ -1,7 +1,6 @@
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
-using EltaTo.ElementUtils;
 using EltaTo.ElementUtils.SelectionFilter;
 using EltaTo.Geometry;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
@@ -62,8 +61,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Allign
         {
             WallAndFrames hostAndFrame = PickFrameStud(uiDoc, out _);
             ISelectionFilter across = hostAndFrame == null ? null : FacesAcross(uiDoc, hostAndFrame.Frames[0]);
-            XYZ first = across == null ? null : PickFacePoint(uiDoc, across, "messageSelectFirstFace", "Select the first face");
-            XYZ second = first == null ? null : PickFacePoint(uiDoc, across, "messageSelectSecondFace", "Select the second face");
+            XYZ first = across == null ? null : FacePointSelection.Pick(uiDoc, across, "messageSelectFirstFace", "Select the first face");
+            XYZ second = first == null ? null : FacePointSelection.Pick(uiDoc, across, "messageSelectSecondFace", "Select the second face");
             return second == null ? Result.Cancelled : Allign(hostAndFrame, null, PointUtils.GetMiddlePoint(first, second));
         }
 
@@ -80,9 +79,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Allign
             }
 
             ISelectionFilter across = FacesAcross(uiDoc, hostAndFrame.Frames[0]);
-            XYZ studFace = PickFacePoint(uiDoc, new ElementAndReferenceSelectionFilter(new PredicatesSelectionFilter(x => x.Id == stud.Id), across),
+            XYZ studFace = FacePointSelection.Pick(uiDoc, new ElementAndReferenceSelectionFilter(new PredicatesSelectionFilter(x => x.Id == stud.Id), across),
                 "messageSelectStudFace", "Select the face of the stud");
-            XYZ externalFace = studFace == null ? null : PickFacePoint(uiDoc, across, "messageSelectExternalFace", "Select the face to align with");
+            XYZ externalFace = studFace == null ? null : FacePointSelection.Pick(uiDoc, across, "messageSelectExternalFace", "Select the face to align with");
             if (externalFace == null)
             {
                 return Result.Cancelled;
@@ -182,16 +181,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Allign
         private static ISelectionFilter FacesAcross(UIDocument uiDoc, TotalFrame frame)
         {
             return new LocationLineBasedElementFaceByDirection(uiDoc.Document, frame.CommonWallFrameInfo.FrameV.LeftToRight);
-        }
-
-        /// <summary>
-        /// A point of the face the user picks; null when the pick is cancelled or gives no face.
-        /// </summary>
-        private static XYZ PickFacePoint(UIDocument uiDoc, ISelectionFilter filter, string promptKey, string prompt)
-        {
-            Reference reference = SelectionUtils.PromptUserToSelectAndGetReference(uiDoc.Application, ObjectType.Face, filter,
-                FramingLocalizationUtils.GetString(promptKey, prompt));
-            return reference == null ? null : FaceUtils.GetFaceFromReference(reference, uiDoc.Document)?.GetOrigin();
         }
     }
 }
