@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
@@ -108,6 +109,17 @@ namespace Program.Tests._016
             public Job(Func<UIDocument, Result> job) => _job = job;
 
             public Result Start(UIApplication uiApp) => _job(uiApp.ActiveUIDocument);
+        }
+
+        /// <summary>The element (a new one when none is given) with one face, in the plane through the point across the normal.</summary>
+        protected Element WithFace(XYZ normal, XYZ point, Element element = null)
+        {
+            element ??= new FamilyInstance(Doc);
+            element.Geometry = new GeometryElement(new GeometryObject[]
+            {
+                new Solid(new Face[] { new PlanarFace(Plane.CreateByNormalAndOrigin(normal, point), new List<CurveLoop>()) }, null, 1)
+            });
+            return element;
         }
 
         /// <summary>The host's one stored frame.</summary>

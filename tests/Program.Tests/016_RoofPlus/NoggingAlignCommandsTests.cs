@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
@@ -44,15 +43,7 @@ namespace Program.Tests._016
         }
 
         /// <summary>An element whose one face lies across the slope through the point.</summary>
-        private Element FaceAcross(XYZ point, Element element = null)
-        {
-            element ??= new FamilyInstance(Doc);
-            element.Geometry = new GeometryElement(new GeometryObject[]
-            {
-                new Solid(new Face[] { new PlanarFace(Plane.CreateByNormalAndOrigin(Up, point), new List<CurveLoop>()) }, null, 1)
-            });
-            return element;
-        }
+        private Element FaceAcross(XYZ point, Element element = null) => WithFace(Up, point, element);
 
         /// <summary>The offset of the row's first array, as the roof's frame keeps it and gives it to the row.</summary>
         private static double Offset(Element roof)

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
@@ -28,16 +27,8 @@ namespace Program.Tests._016
         /// <summary>A member up the slope at X, not of a frame.</summary>
         private FamilyInstance External(double x) => Frames.Member(Doc, new XYZ(x, 0.3, 2.9), new XYZ(x, 5.9, 5.7));
 
-        /// <summary>An element whose one face lies across the roof at X.</summary>
-        private Element FaceAcross(double x, Element element = null)
-        {
-            element ??= new FamilyInstance(Doc);
-            element.Geometry = new GeometryElement(new GeometryObject[]
-            {
-                new Solid(new Face[] { new PlanarFace(Plane.CreateByNormalAndOrigin(XYZ.BasisX, new XYZ(x, 0, 0)), new List<CurveLoop>()) }, null, 1)
-            });
-            return element;
-        }
+        /// <summary>An element whose one face lies across the eave at X.</summary>
+        private Element FaceAcross(double x, Element element = null) => WithFace(XYZ.BasisX, new XYZ(x, 0, 0), element);
 
         [Fact]
         public void Aligning_by_an_external_member_lays_the_rafters_of_the_selected_rafters_roof_so_that_one_stands_on_it()

@@ -390,7 +390,7 @@ namespace EltaTo.Revit.RoofPlus
                 case "cConfigurePaths":
                     return ConfigurationRepositoryPathUtils.ConfigurePath(TransactionName) ? Result.Succeeded : Result.Cancelled;
 
-                // Alignment of studs, noggings and cripples, stud moves, and stud and nogging splits.
+                // Alignment of studs, noggings and cripples, stud moves and stud splits.
                 case "cAllignStudsBySelectedStud":
                     return StudAllignService.PromptToAllignByStud(_uiDoc, false);
                 case "cAllignStudsByExternalStud":
