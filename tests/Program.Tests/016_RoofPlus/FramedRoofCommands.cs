@@ -1,10 +1,14 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
+using EltaTo.Revit.FramingDimensioning.Plugin.Starts;
 using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
 using EltaTo.Revit.RoofPlus;
 using Program.Tests._017;
@@ -19,6 +23,9 @@ namespace Program.Tests._016
         // A roof 10 along the eave, rising 3 over 6.
         protected readonly XYZ[] Corners = { new XYZ(0, 0, 3), new XYZ(10, 0, 3), new XYZ(10, 6, 6), new XYZ(0, 6, 6) };
 
+        /// <summary>What a test adds to the timber configuration the roof's layers are linked to, before it is stored.</summary>
+        protected Action<FrameConfigurationInfo> ConfigureTimber;
+
         /// <summary>
         /// The roof, its top face and the layers of its type from the top, each of a timber material of its own,
         /// linked as its kind to a configuration of timber members 2 apart.
@@ -31,6 +38,7 @@ namespace Program.Tests._016
             timber.Family.FamilyPlacementType = FamilyPlacementType.CurveDrivenStructural;
             timber.Family.StructuralMaterialType = StructuralMaterialType.Wood;
             timber.AddParameter(new InternalDefinition("Usage", SpecTypeId.String.Text), StorageType.String).Set("Rafter");
+            ConfigureTimber?.Invoke(config);
             config.Persist();
             var type = new RoofType(Doc) { Name = "Roof type" };
             type.SetCompoundStructure(CompoundStructure.CreateSimpleCompoundStructure(layers
@@ -98,6 +106,36 @@ namespace Program.Tests._016
         /// <summary>The starts of the members of the host's stored frame, moved back by the offset, in order.</summary>
         protected string[] Starts(Element host, XYZ offset = null) => StoredFrame(host).GetAllFrameBeams(Doc)
             .Select(x => Start(x) - (offset ?? XYZ.Zero)).Select(x => $"{x.X:F6} {x.Y:F6} {x.Z:F6}").OrderBy(x => x).ToArray();
+
+        /// <summary>
+        /// A job run in the command's Core with the elements selected, past the window that asks for its settings (a
+        /// window can't open here): the job is what the window's OK hands its settings to.
+        /// </summary>
+        protected Result RunPastWindow(Func<UIDocument, Result> job, params Element[] selected)
+        {
+            UiApp.ActiveUIDocument.Selection.SetElementIds(selected.Select(e => e.Id).ToList());
+            return Run(new Job(job), "Job");
+        }
+
+        private class Job : ICommandStart
+        {
+            private readonly Func<UIDocument, Result> _job;
+
+            public Job(Func<UIDocument, Result> job) => _job = job;
+
+            public Result Start(UIApplication uiApp) => _job(uiApp.ActiveUIDocument);
+        }
+
+        /// <summary>The element (a new one when none is given) with one face, in the plane through the point across the normal.</summary>
+        protected Element WithFace(XYZ normal, XYZ point, Element element = null)
+        {
+            element ??= new FamilyInstance(Doc);
+            element.Geometry = new GeometryElement(new GeometryObject[]
+            {
+                new Solid(new Face[] { new PlanarFace(Plane.CreateByNormalAndOrigin(normal, point), new List<CurveLoop>()) }, null, 1)
+            });
+            return element;
+        }
 
         /// <summary>The host's one stored frame.</summary>
         protected static TotalFrame StoredFrame(Element host) => new FramingHost(host).GetTotalFramesFromElement().Single();

@@ -13,8 +13,10 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details.AdditionalDetails;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.JoinedOpenings.Modify;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Allign;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Align;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Cut;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.FrameModules;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.FrameSupport;
@@ -463,6 +465,38 @@ namespace EltaTo.Revit.RoofPlus
                     return PartsByLayerSelectionService.SelectPartsByLayer(_uiDoc, PartsByLayerSelectionService.Scope.Level, true);
                 case "cSelectIdenticalPartsByLayerInProject":
                     return PartsByLayerSelectionService.SelectPartsByLayer(_uiDoc, PartsByLayerSelectionService.Scope.Project, true);
+
+                // Alignment of studs, noggings and cripples, stud moves and stud splits.
+                case "cAllignStudsBySelectedStud":
+                    return StudAllignService.PromptToAllignByStud(_uiDoc, false);
+                case "cAllignStudsByExternalStud":
+                    return StudAllignService.PromptToAllignByStud(_uiDoc, true);
+                case "cAllignStudsByTwoExternal":
+                    return StudAllignService.PromptToAllignBetweenTwoExternal(_uiDoc);
+                case "cAllignStudsByTwoFaces":
+                    return StudAllignService.PromptToAllignBetweenTwoFaces(_uiDoc);
+                case "cAllignStudsByExternalFaceAndStudFace":
+                    return StudAllignService.PromptToAllignStudFaceWithExternalFace(_uiDoc);
+                case "cAllignStutFromBothEnds":
+                    return ForEachFrame(false, StudAllignService.AllignFromBothEnds);
+                case "cAllignFrameByMainFrame":
+                    return ForEachFrame(false, StudAllignService.AllignWithMainFrame);
+                case "cAllignCripplesWithStuds":
+                    return ForEachFrame(false, (host, frame) => StudAllignService.AllignCripplesWithStuds(host, frame, true));
+                case "cDisAllignCripplesWithStuds":
+                    return ForEachFrame(false, (host, frame) => StudAllignService.AllignCripplesWithStuds(host, frame, false));
+                case "cAllignNogging":
+                    return NoggingAllignService.PromptToAllignWithNogging(_uiDoc);
+                case "cAlignNoggingsWithFace":
+                    return NoggingAllignService.PromptToAllignWithFace(_uiDoc, false);
+                case "cAlignNoggingsFaceWithFace":
+                    return NoggingAllignService.PromptToAllignWithFace(_uiDoc, true);
+                case "cMoveStuds":
+                    return MoveStudService.PromtToMoveStuds(_uiDoc);
+                case "cPromtToSplitStud":
+                    return StudSplitService.PromptToSplitStud(_uiDoc);
+                case "cPromptToDeleteStudSplit":
+                    return StudSplitService.PromptToDeleteStudSplits(_uiDoc);
             }
 
             return Result.Failed;
