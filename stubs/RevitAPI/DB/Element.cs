@@ -185,7 +185,7 @@ namespace Autodesk.Revit.DB
             }
         }
 
-        public GeometryElement get_Geometry(Options options) => Geometry;
+        public virtual GeometryElement get_Geometry(Options options) => Geometry;
 
         /// <summary>The face (of the element's solids) the reference points to, that face's own reference first; null when there is none.</summary>
         public GeometryObject GetGeometryObjectFromReference(Reference reference) =>

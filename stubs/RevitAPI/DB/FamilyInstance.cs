@@ -59,6 +59,15 @@ namespace Autodesk.Revit.DB
 
         public StructuralType StructuralType { get; set; } = StructuralType.NonStructural;
 
+        /// <summary>
+        /// The geometry given to the instance; else, for an instance placed along a line, one body along its line as it
+        /// stands now. No family geometry is modelled: the body has no faces and the volume of a unit section.
+        /// </summary>
+        public override GeometryElement get_Geometry(Options options) =>
+            Geometry ?? (Location is LocationCurve { Curve: { IsBound: true } curve }
+                ? new GeometryElement(new GeometryObject[] { new Solid(new Face[0], new[] { new Edge(curve) }, curve.Length) })
+                : null);
+
         public StructuralInstanceUsage StructuralUsage { get; set; } = StructuralInstanceUsage.Undefined;
 
         public StructuralMaterialType StructuralMaterialType { get; set; } = StructuralMaterialType.Undefined;
