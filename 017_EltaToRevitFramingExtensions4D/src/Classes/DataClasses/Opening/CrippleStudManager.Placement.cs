@@ -41,6 +41,27 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
         }
 
         /// <summary>
+        /// Places the studs as the top cripples of an opening's configuration say (the settings
+        /// GetTopCrippleSettings gives back).
+        /// </summary>
+        public void SetTopCrippleSettings(TopCrippleSettings settings)
+        {
+            DiagonalPlacingCripple = settings.DiagonalPlacing;
+            DiagonalOffset = settings.DiagonalOffset;
+            SetSettings(settings);
+        }
+
+        /// <summary>
+        /// Places the studs as the bottom cripples of an opening's configuration say (the settings
+        /// GetBottomCrippleSettings gives back).
+        /// </summary>
+        public void SetBottomCrippleSettings(BottomCrippleSettings settings)
+        {
+            AlignBottomCripplesWithTopCripples = settings.AlignBottomCripplesWithTopCripples;
+            SetSettings(settings);
+        }
+
+        /// <summary>
         /// Where the studs go on a zone of this length, by the strategy of the spacing kind, with
         /// the zone's end points on the frame.
         /// </summary>
@@ -85,6 +106,20 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
                 .SelectMany(x => new[] { x.GetEndPoint(0), x.GetEndPoint(1) })
                 .OrderBy(x => x.DotProduct(leftToRight))
                 .FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The row's spacing is kept as both spacings, as the placement strategies read the top
+        /// one for either row.
+        /// </summary>
+        private void SetSettings(CrippleSettingsBase settings)
+        {
+            StudCount = settings.StudCount;
+            TopCrippleStudSpacing = settings.Spacing;
+            BottomCrippleStudSpacing = settings.Spacing;
+            StartOffset = settings.StartOffset;
+            SpacingType = settings.SpacingType;
+            DistributeBySpacing = settings.DistributeBySpacing;
         }
 
         private void CopySettings(CrippleSettingsBase settings, double spacing)

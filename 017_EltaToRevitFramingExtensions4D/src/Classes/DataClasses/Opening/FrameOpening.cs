@@ -373,8 +373,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
         }
 
         /// <summary>
-        /// Takes the settings and lays their offsets and header, sill and trimmer types on the
-        /// opening's members, the way Export reads them back.
+        /// Takes the settings and lays their offsets, header, sill and trimmer types and cripple
+        /// placement on the opening's members, the way Export reads them back.
         /// </summary>
         public void InitOpening(TotalFrame frame, DefaultOpeningFrameInfoBase settings, Document doc)
         {
@@ -389,28 +389,40 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
                 OpeningInfo.OffsetInfo = settings.OffsetInfo;
             }
 
-            if (OpeningHeader != null)
-            {
-                OpeningHeader.HeaderType = settings.HeaderType;
-                OpeningHeader.IsSkylightLike = settings.HeaderIsSkylightLike;
-                OpeningHeader.RotateBySlope = settings.HeaderRotateBySlope;
-            }
+            // An opening new to the frame gets its header and sill here, so they are framed as the
+            // settings say.
+            OpeningHeader ??= new OpeningHeader();
+            OpeningHeader.HeaderType = settings.HeaderType;
+            OpeningHeader.IsSkylightLike = settings.HeaderIsSkylightLike;
+            OpeningHeader.RotateBySlope = settings.HeaderRotateBySlope;
 
             if (TopSupportHeader != null)
             {
                 TopSupportHeader.HeaderType = settings.TopSupportHeaderType;
             }
 
-            if (OpeningSill != null)
-            {
-                OpeningSill.SillType = settings.SillType;
-                OpeningSill.IsSkylightLike = settings.SillIsSkylightLike;
-                OpeningSill.RotateBySlope = settings.SillRotateBySlope;
-            }
+            OpeningSill ??= new OpeningSill();
+            OpeningSill.SillType = settings.SillType;
+            OpeningSill.IsSkylightLike = settings.SillIsSkylightLike;
+            OpeningSill.RotateBySlope = settings.SillRotateBySlope;
 
             if (TrimmerStudsManager != null)
             {
                 TrimmerStudsManager.CustomTrimmerType = settings.CustomTrimmerType;
+            }
+
+            // Cripples stand above the header and below the sill where the settings give them a
+            // block of members.
+            if (settings.TopCrippleBlock?.Settings != null && settings.TopCrippleBlock.CustomConnection != null)
+            {
+                TopCrippleStudsManager ??= new CrippleStudManager();
+                TopCrippleStudsManager.SetTopCrippleSettings(settings.TopCrippleBlock.Settings);
+            }
+
+            if (settings.BottomCrippleBlock?.Settings != null && settings.BottomCrippleBlock.CustomConnection != null)
+            {
+                BottomCrippleStudsManager ??= new CrippleStudManager();
+                BottomCrippleStudsManager.SetBottomCrippleSettings(settings.BottomCrippleBlock.Settings);
             }
         }
 

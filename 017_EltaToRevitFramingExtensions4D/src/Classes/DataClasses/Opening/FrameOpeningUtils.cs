@@ -115,7 +115,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
         /// The openings of the host to frame: each insert of the host (of the merged hosts too,
         /// for a part), or of those given, that stands within the frame's plane and is at least
         /// as wide as a stud, as an opening of the frame; an opening the frame already holds keeps
-        /// its settings. Its profile in the frame is the outline of its box on the frame's plane.
+        /// its settings, a new one takes the configuration its width range names. Its profile in
+        /// the frame is the outline of its box on the frame's plane.
         /// The analyzer is told once the openings are known, so models built from the host's
         /// profile follow a profile the analysis changed.
         /// </summary>
@@ -151,7 +152,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
                 }
 
                 FrameOpening opening = existing.SelectMany(x => x.GetSingleFrameOpenings(false)).FirstOrDefault(x => x.OpeningInfo?.OpeningUID == insert.UniqueId)
-                    ?? new FrameOpening { OpeningInfo = new FrameOpeningInfo { OpeningUID = insert.UniqueId } };
+                    ?? OpeningConfigurationFromRanges.NewOpening(insert, width, frame, frameHost);
                 opening.JoinedOpening = null;
                 opening.OpeningInfo.ProfileOfOpening = profile;
                 opening.OpeningInfo.FrameVectors = frame.CommonWallFrameInfo?.FrameV;

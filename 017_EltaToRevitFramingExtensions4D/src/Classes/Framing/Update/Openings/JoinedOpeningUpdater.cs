@@ -45,8 +45,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings
 
         /// <summary>
         /// Orders the openings of the join from left to right and gives the join the trimmers
-        /// between each two neighbours and two top trimmer managers for each opening, keeping
-        /// those it has.
+        /// between each two neighbours, two top trimmer managers for each opening and, for each
+        /// two neighbours, the joined opening configuration that the range of their join's width
+        /// names, keeping those it has.
         /// </summary>
         public void Init(JoinedFrameOpening joinedOpening)
         {
@@ -69,6 +70,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings
             }
 
             Resize(joinedOpening.TopTrimmerManagers, 2 * count, i => new TrimmerStudManager());
+            Resize(joinedOpening.InBetweens.InBetweens, System.Math.Max(0, count - 1), i => new InBetweenVerticalOpeningJoin
+            {
+                Uid = joinedOpening.OtherTrimmerManagers[i].Uid,
+                InBetween = joinedOpening.OtherTrimmerManagers[i],
+                Config = OpeningConfigurationFromRanges.GetJoinedOpeningConfig(joinedOpening.OpeningsInJoin[i], joinedOpening.OpeningsInJoin[i + 1],
+                    joinedOpening.OtherTrimmerManagers[i].GapWidth, _frame, _frameHost)
+            });
         }
 
         /// <summary>
