@@ -1,8 +1,10 @@
+using System;
 using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
 using EltaTo.Revit.RoofPlus;
@@ -15,20 +17,26 @@ namespace Program.Tests._016
     /// <summary>The roof commands run on roofs that the test builds, framed as the roof tool frames them.</summary>
     public abstract class FramedRoofCommands : RoofPlusCommands
     {
-        // A roof 10 along the eave, rising 3 over 6.
-        protected readonly XYZ[] Corners = { new XYZ(0, 0, 3), new XYZ(10, 0, 3), new XYZ(10, 6, 6), new XYZ(0, 6, 6) };
+        // A roof 10 along the eave, rising 3 over 6, unless a test gives other corners before it builds the roof.
+        protected XYZ[] Corners = { new XYZ(0, 0, 3), new XYZ(10, 0, 3), new XYZ(10, 6, 6), new XYZ(0, 6, 6) };
 
         /// <summary>
         /// The roof, its top face and the layers of its type from the top, each linked as its kind to a configuration
         /// of timber members 2 apart.
         /// </summary>
-        protected RoofBase Roof(out PlanarFace face, params (double Width, MaterialFunctionAssignment Function, FrameLayerType Kind)[] layers)
+        protected RoofBase Roof(out PlanarFace face, params (double Width, MaterialFunctionAssignment Function, FrameLayerType Kind)[] layers) =>
+            Roof(out face, null, layers);
+
+        /// <summary>The roof as above, its configuration changed by the action (given its timber type) before it is kept.</summary>
+        protected RoofBase Roof(out PlanarFace face, Action<FrameConfigurationInfo, FamilySymbol> configure,
+            params (double Width, MaterialFunctionAssignment Function, FrameLayerType Kind)[] layers)
         {
             Core.SetStaticFieldsAndDirectories(Doc);
             var config = FramedWalls.TimberConfig(Doc, out var timber);
             timber.Family.FamilyPlacementType = FamilyPlacementType.CurveDrivenStructural;
             timber.Family.StructuralMaterialType = StructuralMaterialType.Wood;
             timber.AddParameter(new InternalDefinition("Usage", SpecTypeId.String.Text), StorageType.String).Set("Rafter");
+            configure?.Invoke(config, timber);
             config.Persist();
             var type = new RoofType(Doc) { Name = "Roof type" };
             type.SetCompoundStructure(CompoundStructure.CreateSimpleCompoundStructure(layers

@@ -1,0 +1,127 @@
+using System;
+using System.Linq;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel.Configurations;
+using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.VM;
+using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
+using EltaTo.Wpf.Extensions.ObservableCollections;
+using Program.Tests._019;
+using Xunit;
+using static Program.Tests._017.FramedWalls;
+
+namespace Program.Tests._016
+{
+    /// <summary>
+    /// Roof windows framed with their roof by the framing command, each as the opening configuration that the range of
+    /// window widths of the roof's framing configuration names. Sizes in metres.
+    /// </summary>
+    [Collection(AppDomainSettingsCollection.Name)]
+    public class RoofOpeningCommandsTests : FramedRoofCommands
+    {
+        private const double M = 1 / 0.3048;
+
+        // A mono-pitch roof 5 along the eave, rising 2 over 4.
+        public RoofOpeningCommandsTests() =>
+            Corners = new[] { new XYZ(0, 0, 3 * M), new XYZ(5 * M, 0, 3 * M), new XYZ(5 * M, 4 * M, 5 * M), new XYZ(0, 4 * M, 5 * M) };
+
+        /// <summary>
+        /// The roof, its structure layer 0.195 linked to a configuration of 45x195 rafters 0.9 apart whose window widths
+        /// range up to each To in turn, each range naming a configuration (trimmers, header, sill and cripples the
+        /// spacing given apart) or none; and a window in the roof for each span along the eave, 1.5 to 2.5 up in plan.
+        /// </summary>
+        private RoofBase WindowRoof((double To, double? CrippleSpacing)[] ranges, params (double From, double To)[] windows)
+        {
+            var roof = Roof(out _, (config, timber) =>
+            {
+                timber.LookupParameter("b").Set(0.045 * M);
+                timber.LookupParameter("h").Set(0.195 * M);
+                config.DefaultWallFrame.Spacing = 0.9 * M;
+                config.WindowOpeningsRanges.NonBearingWalls.Ranges = new ObservableCollectionWithItemChangeEvent<CobnfigurationFromToItem>(
+                    ranges.Select((range, i) => Range(config, timber, i == 0 ? 0 : ranges[i - 1].To, range.To, range.CrippleSpacing)));
+            }, (0.195 * M, MaterialFunctionAssignment.Structure, FrameLayerType.Frame));
+            foreach (var (from, to) in windows)
+            {
+                _ = new FamilyInstance(Doc)
+                {
+                    Host = roof, Category = Category.GetCategory(Doc, BuiltInCategory.OST_Windows),
+                    BoundingBox = new BoundingBoxXYZ { Min = new XYZ(from * M, 1.5 * M, 3.55 * M), Max = new XYZ(to * M, 2.5 * M, 4.25 * M) }
+                };
+            }
+
+            return roof;
+        }
+
+        private static CobnfigurationFromToItem Range(FrameConfigurationInfo config, FamilySymbol timber, double from, double to, double? crippleSpacing)
+        {
+            var range = new CobnfigurationFromToItem(from * M, to * M);
+            if (crippleSpacing != null)
+            {
+                var opening = new FrameInfoOpeningConfig
+                {
+                    ConfigurationName = "Window up to " + to, OpeningType = WallOpeningType.Window,
+                    HeaderType = OpeningHeaderType.CustomHeaderType, CustommHeaderType = Block(timber),
+                    SillType = OpeningSillType.CustomSillType, CustomSillType = Block(timber),
+                    CustomTrimmerType =
+                    {
+                        CustomTypeLeft = new CustomTrimmerConnection { Definition = Block(timber).Definition },
+                        CustomTypeRight = new CustomTrimmerConnection { Definition = Block(timber).Definition }
+                    },
+                    TopCrippleBlock = new TopCrippleBlock { CustomConnection = Block(timber), Settings = new TopCrippleSettings { Spacing = crippleSpacing.Value * M } },
+                    BottomCrippleBlock = new BottomCrippleBlock { CustomConnection = Block(timber), Settings = new BottomCrippleSettings { Spacing = crippleSpacing.Value * M } }
+                };
+                opening.Persist(new FrameConfigurationData { ConfigurationName = config.ConfigurationName, BearingTypeOf = BearingType.NonBearing });
+                range.ConfigurationGUID = new GuidAndName(opening.GUID, opening.ConfigurationName);
+            }
+
+            return range;
+        }
+
+        private static double[] Along(FamilyInstance member, Func<XYZ, double> coordinate)
+        {
+            var curve = ((LocationCurve)member.Location).Curve;
+            return new[] { curve.GetEndPoint(0), curve.GetEndPoint(1) }.Select(x => Math.Round(coordinate(x) / M, 4)).OrderBy(x => x).ToArray();
+        }
+
+        private static double X(FamilyInstance member) => Along(member, x => x.X)[0];
+
+        [Fact]
+        public void A_roof_window_framed_with_its_roof_takes_the_configuration_its_width_names_trimmers_beside_it_headers_over_and_under_it_and_cripples_where_rafters_crossed_it()
+        {
+            var roof = WindowRoof(new (double, double?)[] { (1.5, 0.9), (3, null) }, (1.8, 3.0));
+
+            Assert.Equal(Result.Succeeded, Run("cFrameAllLayers", roof));
+
+            // Eave plate, the sill under the window between the trimmers, the header over it and the top plate.
+            var plates = Plates();
+            Assert.Equal(new[] { 1.8, 3.0 }, Along(plates[1], x => x.X));
+            Assert.Equal(new[] { 1.4435, 2.5637 }, new[] { Along(plates[1], x => x.Y)[0], Along(plates[2], x => x.Y)[0] });
+            Assert.True(Along(plates[2], x => x.X)[0] < 1.755 && Along(plates[2], x => x.X)[1] > 3.045);
+            // The rafters at 1.8225 and 2.7225 that crossed the window are gone: trimmers stand beside it up to the
+            // header, and one cripple (0.9 apart, centred) under the sill and one over the header.
+            var rafters = Rafters();
+            Assert.Equal(new[] { 0.9225, 1.7775, 2.4225, 2.4225, 3.0225, 3.6225, 4.5225 }, rafters.Select(X));
+            double Top(FamilyInstance member) => Along(member, y => y.Y)[1];
+            Assert.Equal(new[] { 2.5436, 2.5436 }, new[] { Top(rafters[1]), Top(rafters[4]) });
+            Assert.Equal(new[] { 1.4234, 4.0436 }, new[] { Top(rafters[2]), Top(rafters[3]) }.OrderBy(x => x));
+            Assert.Equal("Window up to 1.5", StoredFrame(roof).FrameOpenings.Single().InitialConfigurationName);
+        }
+
+        [Fact]
+        public void Each_roof_window_takes_the_configuration_of_the_range_its_width_falls_in_and_one_whose_range_names_none_is_left_unframed()
+        {
+            var roof = WindowRoof(new (double, double?)[] { (1.5, null), (3, 0.45) }, (0.2, 1.4), (2.3, 4.3));
+
+            Assert.Equal(Result.Succeeded, Run("cFrameAllLayers", roof));
+
+            // The narrow window is left as before: the rafter at 0.9225 that crossed it is gone and nothing frames it.
+            // The wide one has trimmers beside it and cripples 0.45 apart, centred, under and over it.
+            Assert.Equal(new[] { 1.8225, 2.2775, 2.4225, 2.4225, 2.8725, 2.8725, 3.3225, 3.3225, 3.7725, 3.7725, 4.2225, 4.2225, 4.3225, 4.5225 },
+                Rafters().Select(X));
+            Assert.Equal(new[] { null, "Window up to 3" }, StoredFrame(roof).FrameOpenings.Select(x => x.InitialConfigurationName).OrderBy(x => x));
+        }
+    }
+}
