@@ -20,11 +20,14 @@ namespace Program.Tests._016
     /// <summary>The roof commands run on roofs that the test builds, framed as the roof tool frames them.</summary>
     public abstract class FramedRoofCommands : RoofPlusCommands
     {
-        // A roof 10 along the eave, rising 3 over 6.
-        protected readonly XYZ[] Corners = { new XYZ(0, 0, 3), new XYZ(10, 0, 3), new XYZ(10, 6, 6), new XYZ(0, 6, 6) };
+        // A roof 10 along the eave, rising 3 over 6, unless a test gives other corners before it builds the roof.
+        protected XYZ[] Corners = { new XYZ(0, 0, 3), new XYZ(10, 0, 3), new XYZ(10, 6, 6), new XYZ(0, 6, 6) };
 
-        /// <summary>What a test adds to the timber configuration the roof's layers are linked to, before it is stored.</summary>
-        protected Action<FrameConfigurationInfo> ConfigureTimber;
+        /// <summary>
+        /// What a test changes in the timber configuration the roof's layers are linked to (given its timber type), before
+        /// it is stored.
+        /// </summary>
+        protected Action<FrameConfigurationInfo, FamilySymbol> ConfigureTimber;
 
         /// <summary>
         /// The roof, its top face and the layers of its type from the top, each of a timber material of its own,
@@ -38,7 +41,7 @@ namespace Program.Tests._016
             timber.Family.FamilyPlacementType = FamilyPlacementType.CurveDrivenStructural;
             timber.Family.StructuralMaterialType = StructuralMaterialType.Wood;
             timber.AddParameter(new InternalDefinition("Usage", SpecTypeId.String.Text), StorageType.String).Set("Rafter");
-            ConfigureTimber?.Invoke(config);
+            ConfigureTimber?.Invoke(config, timber);
             config.Persist();
             var type = new RoofType(Doc) { Name = "Roof type" };
             type.SetCompoundStructure(CompoundStructure.CreateSimpleCompoundStructure(layers

@@ -21,7 +21,7 @@ namespace Program.Tests._016
 
         public NoggingAlignCommandsTests()
         {
-            ConfigureTimber = config =>
+            ConfigureTimber = (config, _) =>
             {
                 var row = NoggingInfo.GetConfig();
                 row.Array1 = new ArrayNoggings { ArrayDirection = ArrayFromTopBottom.FromBottom, Number = 1, Offset = 1, Spacing = 2 };

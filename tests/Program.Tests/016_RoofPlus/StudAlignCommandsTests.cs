@@ -97,7 +97,7 @@ namespace Program.Tests._016
         [Fact]
         public void Aligning_studs_from_both_ends_lays_the_rafters_of_the_selected_roof_from_each_end_to_the_middle()
         {
-            ConfigureTimber = config => config.DefaultWallFrame.Spacing = 3;
+            ConfigureTimber = (config, _) => config.DefaultWallFrame.Spacing = 3;
             var roof = FramedRoof();
             Assert.Equal(new[] { 3.0, 6, 9 }, RafterPlaces(roof));
 
@@ -122,7 +122,7 @@ namespace Program.Tests._016
         [Fact]
         public void Aligning_a_frame_by_the_main_frame_gives_the_secondary_frame_of_the_selected_roof_the_main_frames_stud_layout_again()
         {
-            ConfigureTimber = config => config.DefaultCommonFramingSettings.ConfigType = ConfigurationType.SecondaryFrame;
+            ConfigureTimber = (config, _) => config.DefaultCommonFramingSettings.ConfigType = ConfigurationType.SecondaryFrame;
             var roof = Roof(out _, (0.5, MaterialFunctionAssignment.Structure, FrameLayerType.Frame),
                 (0.2, MaterialFunctionAssignment.Substrate, FrameLayerType.SecondaryFrame));
             Assert.Equal(Result.Succeeded, Run("cFrameAllLayers", roof));

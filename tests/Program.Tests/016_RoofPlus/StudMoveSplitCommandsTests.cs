@@ -47,7 +47,7 @@ namespace Program.Tests._016
         [Fact]
         public void Deleting_a_stud_split_removes_the_split_of_the_selected_rafter_and_keeps_the_others()
         {
-            ConfigureTimber = config => config.DefaultWallFrame.ToolsSettings.MaximumLegthOfTimber = 3;
+            ConfigureTimber = (config, _) => config.DefaultWallFrame.ToolsSettings.MaximumLegthOfTimber = 3;
             var roof = FramedRoof();
             Assert.Equal(Result.Succeeded, Run("cAutoSplitStud", roof));
             var rafter = Rafters()[1];
