@@ -30,7 +30,8 @@ namespace Autodesk.Revit.DB
             return assembly;
         }
 
-        public ICollection<ElementId> GetMemberIds() => _members.ToList();
+        /// <summary>The members still in the document: a member deleted from the model leaves its assembly.</summary>
+        public ICollection<ElementId> GetMemberIds() => _members.Where(id => Document.GetElement(id) != null).ToList();
 
         public void AddMemberIds(ICollection<ElementId> memberIds)
         {
@@ -39,6 +40,28 @@ namespace Autodesk.Revit.DB
                 _members.Add(id);
                 SetAssembly(id, Id);
             }
+        }
+
+        public void RemoveMemberIds(ICollection<ElementId> memberIds)
+        {
+            foreach (ElementId id in memberIds.Where(i => _members.Contains(i)).ToList())
+            {
+                _members.Remove(id);
+                SetAssembly(id, ElementId.InvalidElementId);
+            }
+        }
+
+        /// <summary>
+        /// Takes the assembly apart: its members stay in the model on their own, the assembly and the views made of it
+        /// are deleted; the members are returned.
+        /// </summary>
+        public ICollection<ElementId> Disassemble()
+        {
+            ICollection<ElementId> members = GetMemberIds();
+            RemoveMemberIds(_members);
+            var views = Document.AllElements.OfType<View>().Where(v => v.AssociatedAssemblyInstanceId == Id).Select(v => v.Id);
+            Document.Delete(views.Concat(new[] { Id }).ToList());
+            return members;
         }
 
         public Transform GetTransform() => Transform;

@@ -22,7 +22,10 @@ namespace Program.Tests._016
         /// The roof, its top face and the layers of its type from the top, each linked as its kind to a configuration
         /// of timber members 2 apart.
         /// </summary>
-        protected RoofBase Roof(out PlanarFace face, params (double Width, MaterialFunctionAssignment Function, FrameLayerType Kind)[] layers)
+        protected RoofBase Roof(out PlanarFace face, params (double Width, MaterialFunctionAssignment Function, FrameLayerType Kind)[] layers) =>
+            Roof(Corners, out face, layers);
+
+        private RoofBase Roof(XYZ[] corners, out PlanarFace face, params (double Width, MaterialFunctionAssignment Function, FrameLayerType Kind)[] layers)
         {
             Core.SetStaticFieldsAndDirectories(Doc);
             var config = FramedWalls.TimberConfig(Doc, out var timber);
@@ -46,9 +49,9 @@ namespace Program.Tests._016
             var top = new CurveLoop();
             for (int i = 0; i < 4; i++)
             {
-                top.Append(Line.CreateBound(Corners[i], Corners[(i + 1) % 4]));
+                top.Append(Line.CreateBound(corners[i], corners[(i + 1) % 4]));
             }
-            face = new PlanarFace(Plane.CreateByThreePoints(Corners[0], Corners[1], Corners[2]), new[] { top });
+            face = new PlanarFace(Plane.CreateByThreePoints(corners[0], corners[1], corners[2]), new[] { top });
             var roof = new RoofBase(Doc) { RoofType = type, Category = Category.GetCategory(Doc, BuiltInCategory.OST_Roofs) };
             roof.Geometry = new GeometryElement(new GeometryObject[] { new Solid(new Face[] { face }, null, 1) });
             return roof;
@@ -58,9 +61,13 @@ namespace Program.Tests._016
         /// A roof of one layer 0.5 thick framed by the framing command: plates at eave and ridge, rafters 2 apart up the
         /// slope; the selection is left empty.
         /// </summary>
-        protected RoofBase FramedRoof()
+        protected RoofBase FramedRoof() => FramedRoof(XYZ.Zero, 10);
+
+        /// <summary>A roof as FramedRoof's, moved by the shift and as long along the eave as given.</summary>
+        protected RoofBase FramedRoof(XYZ shift, double eave)
         {
-            var roof = Roof(out _, (0.5, MaterialFunctionAssignment.Structure, FrameLayerType.Frame));
+            var corners = Corners.Select(x => new XYZ(x.X == 0 ? 0 : eave, x.Y, x.Z) + shift).ToArray();
+            var roof = Roof(corners, out _, (0.5, MaterialFunctionAssignment.Structure, FrameLayerType.Frame));
             Assert.Equal(Result.Succeeded, Run("cFrameAllLayers", roof));
             UiApp.ActiveUIDocument.Selection.SetElementIds(new ElementId[0]);
             return roof;

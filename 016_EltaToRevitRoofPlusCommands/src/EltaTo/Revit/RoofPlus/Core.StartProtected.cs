@@ -5,6 +5,8 @@ using Autodesk.Revit.UI;
 using EltaTo.ElementExtentions;
 using EltaTo.ElementUtils;
 using EltaTo.Revit.Extentions.Utilities;
+using EltaTo.Revit.FramingExtensions4D.Classes.Assembly;
+using EltaTo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.BeamsFromModelLines;
@@ -387,6 +389,34 @@ namespace EltaTo.Revit.RoofPlus
                 // Where the configuration files are kept.
                 case "cConfigurePaths":
                     return ConfigurationRepositoryPathUtils.ConfigurePath(TransactionName) ? Result.Succeeded : Result.Cancelled;
+
+                // Assemblies of framed hosts: made, updated, taken apart, measured and selected.
+                case "cCreateAssembly":
+                    return FrameAssemblyService.CreateByLayer(_uiDoc, _transaction);
+                case "cCreateMultiHostAssembly":
+                    return FrameAssemblyService.CreateMultiHost(_uiDoc, _transaction);
+                case "cCreatePartAssembly":
+                    return FrameAssemblyService.CreatePartAssemblies(_uiDoc, _transaction);
+                case "cCreateAssemblyFromSimilarHosts":
+                    return FrameAssemblyService.CreateFromSimilarHosts(_uiDoc, _transaction);
+                case "cUpdateAssemblies":
+                    return FrameAssemblyService.UpdateAll(_doc, _transaction, FrameAssemblyType.None);
+                case "cUpdatePartOrFrameAssemblies":
+                    return FrameAssemblyService.UpdateAll(_doc, _transaction, FrameAssemblyType.None, FrameAssemblyType.FramedPart);
+                case "cUpdateAssembliesPartially":
+                    return FrameAssemblyService.UpdatePicked(_uiDoc, _transaction, FrameAssemblyType.None, FrameAssemblyType.FramedPart);
+                case "cUpdatePartAssembly":
+                    return FrameAssemblyService.UpdatePicked(_uiDoc, _transaction, FrameAssemblyType.FramedPart);
+                case "cDisassembleAssembly":
+                    return FrameAssemblyService.PromptToDisassemble(_uiDoc);
+                case "cCalculateAssemblyDimensions":
+                    return FrameAssemblyService.PromptToCalculateDimensions(_uiDoc);
+                case "cSelectAssembliesByLayer":
+                    return FrameAssemblyService.PromptToSelectByLayer(_uiDoc, false);
+                case "cSelectAssembliesByLayerForSplittedRoof":
+                    return FrameAssemblyService.PromptToSelectByLayer(_uiDoc, true);
+                case "cPurgeFreeDetailViews":
+                    return FrameAssemblyService.PurgeFreeDetailViews(_doc);
             }
 
             return Result.Failed;

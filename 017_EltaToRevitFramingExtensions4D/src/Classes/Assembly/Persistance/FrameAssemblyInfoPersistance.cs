@@ -20,6 +20,15 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Assembly.Persistance
         }
 
         /// <summary>
+        /// Stores the framing assembly information on the element, beside the other assembly
+        /// information it keeps.
+        /// </summary>
+        public static void Persist(this Element element, FrameAssemblyInfo info)
+        {
+            AssemblyInfo.Persist(element, info, FieldName);
+        }
+
+        /// <summary>
         /// True when the element stores assembly information.
         /// </summary>
         public static bool HasExtendedData(this Element element)

@@ -25,15 +25,21 @@ public class PartGabaritSetter
         {
             // Extents are measured from every geometry point projected onto the frame axes, so
             // they cover the part's full bounding span rather than a single face.
-            var points = part.GetAllPointsInGeometry();
-
-            var depth = points.GetDimensionInVector(fv.BottomToTop);
-            var length = points.GetDimensionInVector(fv.LeftToRight);
-
-            // The value along bottom-to-top is written as the height; the value along
-            // left-to-right is written as the length.
-            part.SetParameterValue("Calculated Height", depth);
-            part.SetParameterValue("Calculated Length", length);
+            SetDimensions(part, part.GetAllPointsInGeometry(), fv);
         }
+    }
+
+    /// <summary>
+    /// Writes on the element how far the points spread along the frame's axes.
+    /// </summary>
+    public void SetDimensions(Autodesk.Revit.DB.Element element, List<Autodesk.Revit.DB.XYZ> points, FrameVectorBase fv)
+    {
+        var depth = points.GetDimensionInVector(fv.BottomToTop);
+        var length = points.GetDimensionInVector(fv.LeftToRight);
+
+        // The value along bottom-to-top is written as the height; the value along
+        // left-to-right is written as the length.
+        element.SetParameterValue("Calculated Height", depth);
+        element.SetParameterValue("Calculated Length", length);
     }
 }

@@ -105,6 +105,18 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly
         }
 
         /// <summary>
+        /// The free detail views of the document whose host is no longer in it (the assembly they
+        /// were made for was taken apart or deleted).
+        /// </summary>
+        public static List<View> GetFreeViewsOfMissingHosts(Document doc)
+        {
+            return new FilteredElementCollector(doc).OfClass(typeof(View)).Cast<View>()
+                .Where(x => AssemblyViewInfo.GetPersisted(x)?.IsMakeshiftAssemblyView == true)
+                .Where(x => doc.GetElement(AssemblyInfo.Get<string>(x, HostFieldName) ?? string.Empty) == null)
+                .ToList();
+        }
+
+        /// <summary>
         /// The section around the members' boxes, seen from the side the view type names in the
         /// assembly's own axes (X along it, Z up); null for a view type that is no section, or no
         /// section view type in the document.
