@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Ac.Mui;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using EltaTo.Revit.FramingExtensions4D.Classes.Assembly.Manager;
@@ -51,14 +50,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate
         public static Result CreateMultiHost(UIDocument uiDoc, Transaction tr)
         {
             var hosts = SelectedHosts(uiDoc);
-            var made = new List<AssemblyInstance>();
-            if (hosts.Any())
+            return MakeViews(new List<AssemblyInstance>
             {
-                made.Add(Create(uiDoc.Document, Info(FrameAssemblyType.None, null, hosts.ToArray()),
-                    string.Join(" + ", hosts.Select(HostLabel))));
-            }
-
-            return MakeViews(made, tr);
+                Create(uiDoc.Document, Info(FrameAssemblyType.None, null, hosts.ToArray()), string.Join(" + ", hosts.Select(HostLabel)))
+            }, tr);
         }
 
         /// <summary>
