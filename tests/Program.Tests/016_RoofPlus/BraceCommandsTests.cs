@@ -16,6 +16,16 @@ namespace Program.Tests._016
     [Collection(AppDomainSettingsCollection.Name)]
     public class BraceCommandsTests : FramedRoofCommands
     {
+        /// <summary>The roof's configuration braces with its timber, corner braces starting 1 from the corner.</summary>
+        public BraceCommandsTests()
+        {
+            ConfigureTimber = (config, timber) =>
+            {
+                config.BracingSettings.TypeUID = config.CornerBracingSettings.TypeUID = config.BraceGroupSettings.TypeUID = timber.UniqueId;
+                config.CornerBracingSettings.HorizontalOffset = 1;
+            };
+        }
+
         /// <summary>The member clicked at the distance along it from its start.</summary>
         private void Click(FamilyInstance member, double distance) => UiApp.ActiveUIDocument.Selection.ClickNext(member.Id,
             Start(member) + ((Line)((LocationCurve)member.Location).Curve).Direction * distance);

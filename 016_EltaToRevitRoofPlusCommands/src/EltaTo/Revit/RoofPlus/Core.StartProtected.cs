@@ -4,7 +4,10 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using EltaTo.ElementExtentions;
 using EltaTo.ElementUtils;
+using EltaTo.ElementUtils.PartUtilities;
 using EltaTo.Revit.Extentions.Utilities;
+using EltaTo.Revit.FramingExtensions4D.Classes.Assembly;
+using EltaTo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.AdditionalVerticalBlock;
@@ -13,9 +16,11 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details.AdditionalDetails;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.JoinedOpenings.Modify;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Allign;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing.Brace;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Align;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Cut;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.FrameModules;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.FrameSupport;
@@ -25,6 +30,8 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Mark.NumberingSetup.View;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort.Number;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mirror;
+using EltaTo.Revit.FramingExtensions4D.Classes.Parts;
+using EltaTo.Revit.FramingExtensions4D.Classes.Parts.Dimensions;
 using EltaTo.Revit.FramingExtensions4D.Classes.Parts.Split;
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders;
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.HipValley;
@@ -44,6 +51,7 @@ using EltaTo.Revit.FramingExtensions4D.Forms.FramingMissingTypes.FixTypes;
 using EltaTo.Revit.FramingExtensions4D.Forms.HostLink;
 using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
 using EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM;
+using EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies;
 using EltaTo.Revit.SmartTags.ConfigWindows;
 using EltaTo.RoofSplit.SplitManager;
 using EltaTo.SplitExtentions.Utilities;
@@ -389,6 +397,138 @@ namespace EltaTo.Revit.RoofPlus
                 // Where the configuration files are kept.
                 case "cConfigurePaths":
                     return ConfigurationRepositoryPathUtils.ConfigurePath(TransactionName) ? Result.Succeeded : Result.Cancelled;
+
+                // Frames groups, copies of frames, similar hosts and model groups.
+                case "cCopyFrame":
+                    return CopyFrames.PromptToCopyFrame(_uiDoc);
+                case "cCreateFramesGroup":
+                case "cAddToFramesGroup":
+                case "cAddNewFrameHostToFramesGroup":
+                    return FramesGroupService.PromptToAddHostsToGroup(_uiDoc);
+                case "cRemoveFromFramesGroup":
+                    return FramesGroupService.PromptToRemoveFromGroup(_uiDoc);
+                case "cFindFrameHostMirrors":
+                    return FramesGroupService.PromptToSelectCopies(_uiDoc);
+                case "cFindOriginalFrameGroup":
+                    return FramesGroupService.PromptToSelectOriginals(_uiDoc);
+                case "cUpdateSimilarByHostLink":
+                    return FramesGroupService.PromptToUpdateGroup(_uiDoc);
+                case "cFindSimilarHostInstances":
+                    return new SimilarHostsService(_uiDoc).SelectSimilar();
+                case "cFrameSimilar":
+                    return new SimilarHostsService(_uiDoc).FrameSimilar(FrameLayerType.Frame);
+                case "cFrameSimilarAllLayers":
+                    return new SimilarHostsService(_uiDoc).FrameSimilar(FrameLayerTypeUtils.GetAllLayersToFrame());
+                case "cCopyFramesToSimmilarReplace":
+                    return new SimilarHostsService(_uiDoc).CopyFramesToSimilar(false);
+                case "cCopyFramesToSimmilarReplaceAllLayers":
+                    return new SimilarHostsService(_uiDoc).CopyFramesToSimilar(true);
+                case "cCopySheathingPaneling":
+                    return new SimilarHostsService(_uiDoc).CopyPartsToSimilar();
+                case "cUpdateSimilar":
+                    return new SimilarHostsService(_uiDoc).UpdateSimilar();
+                case "cDeleteIdentical":
+                    return new SimilarHostsService(_uiDoc).DeleteSimilarFrames();
+                case "cDisasembleIdentical":
+                    return new SimilarHostsService(_uiDoc).DisassembleSimilar();
+                case "cSelectHostsInModelGroup":
+                    return new ModelGroupFramesService(_uiDoc).SelectHostsInGroups();
+                case "cCopyFrameFromGroupToGroups":
+                    return new ModelGroupFramesService(_uiDoc).CopyFramesToGroups();
+                case "cCopyGroup":
+                    return new ModelGroupFramesService(_uiDoc).CopyGroups(false);
+                case "cCopyGroupAllLayers":
+                    return new ModelGroupFramesService(_uiDoc).CopyGroups(true);
+                case "cDeleteFramesInGroups":
+                    return new ModelGroupFramesService(_uiDoc).DeleteFramesInGroups();
+
+                // Parts, their selection by layer, the template project and the numbering of hosts.
+                case "cRevitTemplateFilePathConfiguration":
+                    return ConfigureRevitTemplateFilesConfig.ShowConfiguration(ConfigAppDomain.GetHelpUrl());
+                case "cFrameHostNumbering":
+                    return new PartsSorter(_doc).ProcessFrameHosts();
+                case "cResetParts":
+                    return PartResetManager.ResetParts(FramedHostObjectSelectionManager.GetSelectedFrameHostToFrameOrPrompt(_uiDoc));
+                case "cResetAllParts":
+                    return PartResetManager.ResetParts(PartResetManager.GetHostsWithParts(_doc));
+                case "cResetPartsNotPredefinedToBeFramed":
+                    return PartResetManager.ResetPartsNotToBeFramed(FramedHostObjectSelectionManager.GetSelectedFrameHostToFrameOrPrompt(_uiDoc));
+                case "cUpdatePartsParameters":
+                    return ForEachFrame(false, (host, frame) => new PartGabaritSetter().SetDimensions(host.ParentHost.GetAllParts(), host.Fv));
+                case "cSplitOnePartOnTheFly":
+                    return SinglePartSplitter.PromptToSplitPart(_uiDoc);
+                case "cSelectPartsByLayer":
+                    return PartsByLayerSelectionService.SelectPartsByLayer(_uiDoc, PartsByLayerSelectionService.Scope.Host, false);
+                case "cSelectPartsByLayerInLevel":
+                    return PartsByLayerSelectionService.SelectPartsByLayer(_uiDoc, PartsByLayerSelectionService.Scope.Level, false);
+                case "cSelectPartsByLayerInProject":
+                    return PartsByLayerSelectionService.SelectPartsByLayer(_uiDoc, PartsByLayerSelectionService.Scope.Project, false);
+                case "cSelectIdenticalPartsByLayer":
+                    return PartsByLayerSelectionService.SelectPartsByLayer(_uiDoc, PartsByLayerSelectionService.Scope.Host, true);
+                case "cSelectIdenticalPartsByLayerInLevel":
+                    return PartsByLayerSelectionService.SelectPartsByLayer(_uiDoc, PartsByLayerSelectionService.Scope.Level, true);
+                case "cSelectIdenticalPartsByLayerInProject":
+                    return PartsByLayerSelectionService.SelectPartsByLayer(_uiDoc, PartsByLayerSelectionService.Scope.Project, true);
+
+                // Alignment of studs, noggings and cripples, stud moves and stud splits.
+                case "cAllignStudsBySelectedStud":
+                    return StudAllignService.PromptToAllignByStud(_uiDoc, false);
+                case "cAllignStudsByExternalStud":
+                    return StudAllignService.PromptToAllignByStud(_uiDoc, true);
+                case "cAllignStudsByTwoExternal":
+                    return StudAllignService.PromptToAllignBetweenTwoExternal(_uiDoc);
+                case "cAllignStudsByTwoFaces":
+                    return StudAllignService.PromptToAllignBetweenTwoFaces(_uiDoc);
+                case "cAllignStudsByExternalFaceAndStudFace":
+                    return StudAllignService.PromptToAllignStudFaceWithExternalFace(_uiDoc);
+                case "cAllignStutFromBothEnds":
+                    return ForEachFrame(false, StudAllignService.AllignFromBothEnds);
+                case "cAllignFrameByMainFrame":
+                    return ForEachFrame(false, StudAllignService.AllignWithMainFrame);
+                case "cAllignCripplesWithStuds":
+                    return ForEachFrame(false, (host, frame) => StudAllignService.AllignCripplesWithStuds(host, frame, true));
+                case "cDisAllignCripplesWithStuds":
+                    return ForEachFrame(false, (host, frame) => StudAllignService.AllignCripplesWithStuds(host, frame, false));
+                case "cAllignNogging":
+                    return NoggingAllignService.PromptToAllignWithNogging(_uiDoc);
+                case "cAlignNoggingsWithFace":
+                    return NoggingAllignService.PromptToAllignWithFace(_uiDoc, false);
+                case "cAlignNoggingsFaceWithFace":
+                    return NoggingAllignService.PromptToAllignWithFace(_uiDoc, true);
+                case "cMoveStuds":
+                    return MoveStudService.PromtToMoveStuds(_uiDoc);
+                case "cPromtToSplitStud":
+                    return StudSplitService.PromptToSplitStud(_uiDoc);
+                case "cPromptToDeleteStudSplit":
+                    return StudSplitService.PromptToDeleteStudSplits(_uiDoc);
+
+                // Assemblies of framed hosts: made, updated, taken apart, measured and selected.
+                case "cCreateAssembly":
+                    return FrameAssemblyService.CreateByLayer(_uiDoc, _transaction);
+                case "cCreateMultiHostAssembly":
+                    return FrameAssemblyService.CreateMultiHost(_uiDoc, _transaction);
+                case "cCreatePartAssembly":
+                    return FrameAssemblyService.CreatePartAssemblies(_uiDoc, _transaction);
+                case "cCreateAssemblyFromSimilarHosts":
+                    return FrameAssemblyService.CreateFromSimilarHosts(_uiDoc, _transaction);
+                case "cUpdateAssemblies":
+                    return FrameAssemblyService.UpdateAll(_doc, _transaction, FrameAssemblyType.None);
+                case "cUpdatePartOrFrameAssemblies":
+                    return FrameAssemblyService.UpdateAll(_doc, _transaction, FrameAssemblyType.None, FrameAssemblyType.FramedPart);
+                case "cUpdateAssembliesPartially":
+                    return FrameAssemblyService.UpdatePicked(_uiDoc, _transaction, FrameAssemblyType.None, FrameAssemblyType.FramedPart);
+                case "cUpdatePartAssembly":
+                    return FrameAssemblyService.UpdatePicked(_uiDoc, _transaction, FrameAssemblyType.FramedPart);
+                case "cDisassembleAssembly":
+                    return FrameAssemblyService.PromptToDisassemble(_uiDoc);
+                case "cCalculateAssemblyDimensions":
+                    return FrameAssemblyService.PromptToCalculateDimensions(_uiDoc);
+                case "cSelectAssembliesByLayer":
+                    return FrameAssemblyService.PromptToSelectByLayer(_uiDoc, false);
+                case "cSelectAssembliesByLayerForSplittedRoof":
+                    return FrameAssemblyService.PromptToSelectByLayer(_uiDoc, true);
+                case "cPurgeFreeDetailViews":
+                    return FrameAssemblyService.PurgeFreeDetailViews(_doc);
 
                 // Bracing, corner braces, brace groups and vertical blocks.
                 case "cAddBracingBetweenStuds":
