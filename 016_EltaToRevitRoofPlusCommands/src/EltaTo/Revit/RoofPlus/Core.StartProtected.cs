@@ -10,6 +10,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Assembly;
 using EltaTo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.AdditionalVerticalBlock;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.BeamsFromModelLines;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details.AdditionalDetails;
@@ -17,6 +18,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.JoinedOpening
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Allign;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing.Brace;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Align;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Cut;
@@ -527,6 +529,28 @@ namespace EltaTo.Revit.RoofPlus
                     return FrameAssemblyService.PromptToSelectByLayer(_uiDoc, true);
                 case "cPurgeFreeDetailViews":
                     return FrameAssemblyService.PurgeFreeDetailViews(_doc);
+
+                // Bracing, corner braces, brace groups and vertical blocks.
+                case "cAddBracingBetweenStuds":
+                    return MultiHostBracingService.PromptToAddBrace(_uiDoc);
+                case "cAddBracingBetweenStudsInternal":
+                    return MultiHostBracingService.PromptToAddBrace(_uiDoc, BraceAddPossiton.ToInternalSide);
+                case "cAddBracingBetweenStudsCenterNonContinious":
+                    return MultiHostBracingService.PromptToAddBrace(_uiDoc, BraceAddPossiton.ToCenter, false);
+                case "cAddCornerBraceExternalSide":
+                    return new AddFrameSupportService(_uiDoc, BraceAddPossiton.ToExternalSide).PromtToAdd();
+                case "cAddCornerBraceInternalSide":
+                    return new AddFrameSupportService(_uiDoc, BraceAddPossiton.ToInternalSide).PromtToAdd();
+                case "cDeleteBraceGroup":
+                    return MultiHostBracingService.PromptToDeleteBraceGroup(_uiDoc, WallStudSelectionManager.GetSelectedStudsWithFramePairs(_uiDoc,
+                        new CachedFramesFilterWithExistsInFramePredicate(BraceSelectionFilter.ExistInBraceGroup),
+                        FramingLocalizationUtils.GetString("messageSelectStud")));
+                case "cModifyBrace":
+                    return BraceModify.PromptToModifyBrace(_uiDoc, TransactionName);
+                case "cModifyBraceGroup":
+                    return BraceModify.PromptToModifyBraceGroup(_uiDoc, TransactionName);
+                case "cAddVerticalBlock":
+                    return AdditionalVerticalBlockServices.PromptToAdd(_uiDoc, TransactionName);
             }
 
             return Result.Failed;
