@@ -19,12 +19,15 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Framing;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Allign;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing.Brace;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Align;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Cut;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.FrameModules;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.FrameSupport;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Selection.ByFilter;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs.Services;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update;
 using EltaTo.Revit.FramingExtensions4D.Classes.Library;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark.NumberingSetup.View;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort;
@@ -551,6 +554,42 @@ namespace EltaTo.Revit.RoofPlus
                     return BraceModify.PromptToModifyBraceGroup(_uiDoc, TransactionName);
                 case "cAddVerticalBlock":
                     return AdditionalVerticalBlockServices.PromptToAdd(_uiDoc, TransactionName);
+
+                // Cuts, trims, frame-level commands, openings, external elements, details and calculations.
+                case "cFrameWallEnds":
+                    return new MultiHostFramingService(_uiDoc).FrameLayers(FrameLayerType.Frame);
+                case "cInverseCuts":
+                    return MultiHostCutBeamsService.Inverse(PickedBeamsAndCutters(false));
+                case "cCutBeamsWithVoid":
+                    return MultiHostCutBeamsService.CutWithVoids(PickedBeamsAndCutters(false));
+                case "cDeleteFrameDetails":
+                    return ForEachFrame(false, (host, frame) => FramingUpdater.DeleteDetails(host, frame));
+                case "cTrimToFace":
+                    return new TrimToFaceService(_uiDoc).PromtToTrimToFace();
+                case "cTrimmExtendRunsOfElements":
+                    return new TrimExtendRunsService(_uiDoc).PromtToTrimExtendRuns();
+                case "cSelectElementsByFilter":
+                    return new FrameElementSelectionService(_uiDoc).PromptToSelectElementsByFilter();
+                case "cChangeToDefaultWallFraming":
+                    return new DefaultFramingService(_uiDoc).ChangeToDefaultFraming();
+                case "cUpdateFrameByMaxSpacing":
+                    return ForEachFrame(false, (host, frame) => FramingUpdater.UpdateByMaxSpacing(host, frame));
+                case "cReverseOpeningFrameEndIntersectionResolveType":
+                    return ForEachFrame(false, (host, frame) => FrameEndUtils.ReverseIntersectionResolveTypes(host, frame));
+                case "cAddExternalElementsAssHorAdditional":
+                    return new ExternalHorizontalAdditionalElementService(_uiDoc).PromtToAddExternalElements(false);
+                case "cAddExternalElementsAssHorAdditionalOnSlopedSplitingVertically":
+                    return new ExternalHorizontalAdditionalElementService(_uiDoc).PromtToAddExternalElements(true);
+                case "cRemoveExternalElementsAssHorAdditional":
+                    return new ExternalHorizontalAdditionalElementService(_uiDoc).PromtToRemoveExternalElements(false);
+                case "cDeleteExternalElementsAssHorAdditional":
+                    return new ExternalHorizontalAdditionalElementService(_uiDoc).PromtToRemoveExternalElements(true);
+                case "cSetLowestFramingPoint":
+                    return DeltaZFromProjectPersistedPoint.PromptToSetLowestFramingPoint(_uiDoc);
+                case "cModifyMultiOpening":
+                    return new OpeningModifyer(_uiDoc).PromptToChangeOpeningsParameters();
+                case "cOpenDimensioningPlane":
+                    return DimensioningPlaneService.OpenDimensioningPlane(_uiDoc);
             }
 
             return Result.Failed;
