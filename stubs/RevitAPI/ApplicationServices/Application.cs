@@ -76,7 +76,25 @@ namespace Autodesk.Revit.ApplicationServices
 
         public Document NewProjectDocument(string templateFileName) => new Document(this);
 
-        public Document OpenDocumentFile(string fileName) =>
-            new Document(this) { PathName = fileName, Title = System.IO.Path.GetFileNameWithoutExtension(fileName) };
+        /// <summary>The documents saved in the session, by the full path of their file.</summary>
+        private static readonly Dictionary<string, Document> SavedDocuments = new Dictionary<string, Document>();
+
+        /// <summary>Keeps the document saved to its path, to be opened again from there.</summary>
+        internal static void KeepSaved(Document document) => SavedDocuments[System.IO.Path.GetFullPath(document.PathName)] = document;
+
+        /// <summary>
+        /// The document saved to the file in the session (opened again if it was closed), else an empty one: the stand-in
+        /// reads no model file.
+        /// </summary>
+        public Document OpenDocumentFile(string fileName)
+        {
+            if (SavedDocuments.TryGetValue(System.IO.Path.GetFullPath(fileName), out Document saved))
+            {
+                saved.Reopen();
+                return saved;
+            }
+
+            return new Document(this) { PathName = fileName, Title = System.IO.Path.GetFileNameWithoutExtension(fileName) };
+        }
     }
 }

@@ -201,11 +201,21 @@ namespace Autodesk.Revit.DB
 
         public void Save() => IsModified = false;
 
+        /// <summary>Writes the file (empty: the stand-in has no file format) and keeps the document in the session for its path.</summary>
         public void SaveAs(string filepath)
         {
+            System.IO.File.WriteAllBytes(filepath, new byte[0]);
             PathName = filepath;
             Title = System.IO.Path.GetFileNameWithoutExtension(filepath);
             IsModified = false;
+            Application.KeepSaved(this);
+        }
+
+        /// <summary>Open again in its application after a close.</summary>
+        internal void Reopen()
+        {
+            IsValidObject = true;
+            Application.Documents.Insert(this);
         }
 
         public void SaveAs(string filepath, SaveAsOptions options) => SaveAs(filepath);

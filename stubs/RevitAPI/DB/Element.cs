@@ -24,7 +24,7 @@ namespace Autodesk.Revit.DB
 
         public string UniqueId { get; set; }
 
-        public Document Document { get; }
+        public Document Document { get; private set; }
 
         public virtual string Name
         {
@@ -203,10 +203,11 @@ namespace Autodesk.Revit.DB
         /// <summary>The element that owns this one (a host, a group, an assembly), for dependent-element lookups.</summary>
         internal ElementId OwnerOf { get; set; } = ElementId.InvalidElementId;
 
-        /// <summary>A copy of the element with a new id in the document: parameters, entities and location copied.</summary>
+        /// <summary>A copy of the element with a new id in the document (its document): parameters, entities and location copied.</summary>
         internal Element CopyInto(Document document)
         {
             var copy = (Element)MemberwiseClone();
+            copy.Document = document;
             copy.Id = document.AddElement(copy);
             copy.UniqueId = Guid.NewGuid().ToString() + "-" + copy.Id.Value.ToString("x8");
             copy._parameters = _parameters.Select(p => p.CopyFor(copy)).ToList();

@@ -81,17 +81,38 @@ namespace Autodesk.Revit.DB
             return copy;
         }
 
+        /// <summary>
+        /// Copies of the elements in the other document. Types whose kind, family and name the destination already holds
+        /// are not copied: the options' handler is asked, and the destination's types are used or (Abort) nothing is
+        /// copied and the copy throws. A copied family type goes to the family copied with it, else to the destination's
+        /// family of that name, else to a copy of its family.
+        /// </summary>
         public static ICollection<ElementId> CopyElements(Document sourceDocument, ICollection<ElementId> elementsToCopy, Document destinationDocument, Transform transform, CopyPasteOptions options)
         {
+            var elements = elementsToCopy.Select(sourceDocument.GetElement).Where(e => e != null).ToList();
+            var duplicates = elements.OfType<ElementType>().Where(t => destinationDocument.AllElements.OfType<ElementType>()
+                .Any(d => d.GetType() == t.GetType() && d.FamilyName == t.FamilyName && d.Name == t.Name)).ToList();
+            if (duplicates.Count > 0 && options?.GetDuplicateTypeNamesHandler()?.OnDuplicateTypeNamesFound(new DuplicateTypeNamesHandlerArgs()) == DuplicateTypeAction.Abort)
+                throw new Exceptions.OperationCanceledException("The copy was abandoned on types of names the destination holds.");
+
+            var copied = new Dictionary<Element, Element>();
             var copies = new List<ElementId>();
-            foreach (Element element in elementsToCopy.Select(sourceDocument.GetElement).Where(e => e != null))
+            foreach (Element element in elements.Except(duplicates))
             {
                 Element copy = element.CopyInto(destinationDocument);
+                copied[element] = copy;
                 if (transform != null && copy.Location is LocationCurve curve)
                     curve.Curve = curve.Curve.CreateTransformed(transform);
                 else if (transform != null && copy.Location is LocationPoint point)
                     point.Point = transform.OfPoint(point.Point);
                 copies.Add(copy.Id);
+            }
+
+            foreach (FamilySymbol symbol in copied.Values.OfType<FamilySymbol>().Where(s => s.Family != null && s.Family.Document != destinationDocument).ToList())
+            {
+                symbol.Family = copied.TryGetValue(symbol.Family, out Element family) ? (Family)family
+                    : destinationDocument.AllElements.OfType<Family>().FirstOrDefault(f => f.Name == symbol.Family.Name)
+                    ?? (Family)(copied[symbol.Family] = symbol.Family.CopyInto(destinationDocument));
             }
 
             return copies;
