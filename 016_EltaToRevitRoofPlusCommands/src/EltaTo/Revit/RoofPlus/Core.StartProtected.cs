@@ -551,6 +551,10 @@ namespace EltaTo.Revit.RoofPlus
                     return BraceModify.PromptToModifyBraceGroup(_uiDoc, TransactionName);
                 case "cAddVerticalBlock":
                     return AdditionalVerticalBlockServices.PromptToAdd(_uiDoc, TransactionName);
+
+                // The standards of the template project: its types copied into the model.
+                case "cTransferProjectStandarts":
+                    return new ProjectStandardsTransferService(_doc).TransferTypesFromTemplateProject();
             }
 
             return Result.Failed;
