@@ -448,6 +448,8 @@ namespace EltaTo.Revit.RoofPlus
                 // Parts, their selection by layer, the template project and the numbering of hosts.
                 case "cRevitTemplateFilePathConfiguration":
                     return ConfigureRevitTemplateFilesConfig.ShowConfiguration(ConfigAppDomain.GetHelpUrl());
+                case "cTransferProjectStandarts":
+                    return new ProjectStandardsTransferService(_doc).TransferTypesFromTemplateProject();
                 case "cFrameHostNumbering":
                     return new PartsSorter(_doc).ProcessFrameHosts();
                 case "cResetParts":
