@@ -39,9 +39,43 @@ namespace Autodesk.Revit.DB
 
         public Reference HostFace { get; set; }
 
-        public XYZ HandOrientation { get; set; } = XYZ.BasisX;
+        private XYZ _handOrientation = XYZ.BasisX;
 
-        public XYZ FacingOrientation { get; set; } = XYZ.BasisY;
+        private XYZ _facingOrientation = XYZ.BasisY;
+
+        /// <summary>The hand given; for a framing member placed along a line, the line's direction.</summary>
+        public XYZ HandOrientation
+        {
+            get => MemberLine?.Direction ?? _handOrientation;
+            set => _handOrientation = value;
+        }
+
+        /// <summary>
+        /// The facing given; for a framing member placed along a line, across the line: level (the vertical crossed with
+        /// the line, reversed while the facing is flipped) or, on an upright line, the facing given, turned about the line
+        /// against its cross-section rotation.
+        /// </summary>
+        public XYZ FacingOrientation
+        {
+            get
+            {
+                Line line = MemberLine;
+                if (line == null)
+                    return _facingOrientation;
+                XYZ level = XYZ.BasisZ.CrossProduct(line.Direction);
+                XYZ across = level.GetLength() < 1e-9 ? _facingOrientation : FacingFlipped ? level.Normalize().Negate() : level.Normalize();
+                double rotation = GetOrderedParameters().FirstOrDefault(p => p.Definition is InternalDefinition d
+                    && d.BuiltInParameter == BuiltInParameter.STRUCTURAL_BEND_DIR_ANGLE)?.AsDouble() ?? 0;
+                return Transform.CreateRotation(line.Direction, -rotation).OfVector(across);
+            }
+            set => _facingOrientation = value;
+        }
+
+        /// <summary>The line of a beam or brace placed along one.</summary>
+        private Line MemberLine =>
+            (StructuralType == StructuralType.Beam || StructuralType == StructuralType.Brace) && Location is LocationCurve { Curve: Line { IsBound: true } line }
+                ? line
+                : null;
 
         public bool HandFlipped { get; private set; }
 
@@ -97,7 +131,7 @@ namespace Autodesk.Revit.DB
             if (!CanFlipHand)
                 return false;
             HandFlipped = !HandFlipped;
-            HandOrientation = HandOrientation.Negate();
+            _handOrientation = _handOrientation.Negate();
             return true;
         }
 
@@ -106,7 +140,7 @@ namespace Autodesk.Revit.DB
             if (!CanFlipFacing)
                 return false;
             FacingFlipped = !FacingFlipped;
-            FacingOrientation = FacingOrientation.Negate();
+            _facingOrientation = _facingOrientation.Negate();
             return true;
         }
     }
