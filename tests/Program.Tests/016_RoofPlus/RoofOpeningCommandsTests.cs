@@ -100,7 +100,8 @@ namespace Program.Tests._016
             var plates = Plates();
             Assert.Equal(new[] { 1.8, 3.0 }, Along(plates[1], x => x.X));
             Assert.Equal(new[] { 1.4435, 2.5637 }, new[] { Along(plates[1], x => x.Y)[0], Along(plates[2], x => x.Y)[0] });
-            Assert.True(Along(plates[2], x => x.X)[0] < 1.755 && Along(plates[2], x => x.X)[1] > 3.045);
+            // The header lies on the trimmers: the window's width and a trimmer's width (0.045) at each side.
+            Assert.Equal(new[] { 1.755, 3.045 }, Along(plates[2], x => x.X));
             // The rafters at 1.8225 and 2.7225 that crossed the window are gone: trimmers stand beside it up to the
             // header, and one cripple (0.9 apart, centred) under the sill and one over the header.
             var rafters = Rafters();
@@ -120,7 +121,7 @@ namespace Program.Tests._016
 
             // The narrow window is left as before: the rafter at 0.9225 that crossed it is gone and nothing frames it.
             // The wide one has trimmers beside it and cripples 0.45 apart, centred, under and over it.
-            Assert.Equal(new[] { 1.8225, 2.2775, 2.4225, 2.4225, 2.8725, 2.8725, 3.3225, 3.3225, 3.7725, 3.7725, 4.2225, 4.2225, 4.3225, 4.5225 },
+            Assert.Equal(new[] { 1.8225, 2.2775, 2.6475, 2.6475, 3.0975, 3.0975, 3.5475, 3.5475, 3.9975, 3.9975, 4.3225, 4.5225 },
                 Rafters().Select(X));
             Assert.Equal(new[] { null, "Window up to 3" }, StoredFrame(roof).FrameOpenings.Select(x => x.InitialConfigurationName).OrderBy(x => x));
         }

@@ -252,11 +252,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update
             PlaceSideMembers(fOpening.KingStudsManager.RightStuds, kings?.CustomKingTypeRight, Move(right, fv.LeftToRight * trimmersRight), fv.LeftToRight,
                 null, doc, frame, frameManager, intersectionProvider, layerWidth, openingUid, StudType.KingStud);
 
-            // The header spans the opening and the trimmers under its ends; the sill spans the
-            // opening between the trimmers.
+            // The header spans the opening and the trimmers under its ends (a custom header spans
+            // the opening, and its framer lays it over the trimmers); the sill spans the opening
+            // between the trimmers.
             fOpening.OpeningHeader ??= new OpeningHeader();
-            fOpening.OpeningHeader.TopSegment.ProfileCurve.SetCurve(Line.CreateBound(top.GetEndPoint(0) - top.Direction * trimmersLeft, top.GetEndPoint(1) + top.Direction * trimmersRight));
             var header = new SharedSegmentAndHeader(fOpening, doc, frame);
+            fOpening.OpeningHeader.TopSegment.ProfileCurve.SetCurve(header.IsCustom()
+                ? top : Line.CreateBound(top.GetEndPoint(0) - top.Direction * trimmersLeft, top.GetEndPoint(1) + top.Direction * trimmersRight));
             if (header.IsCustom())
             {
                 new CustomHeaderFramer(frameManager, StudType.HeaderStud).CreateUpdateOpeningHeader(fOpening, header, info.OffsetInfo);
