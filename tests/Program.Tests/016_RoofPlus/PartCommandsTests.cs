@@ -7,6 +7,8 @@ using EltaTo.ElementUtils.PartUtilities;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Classes.Parts;
 using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
+using EltaTo.SplitExtentions.Models;
+using EltaTo.SplitExtentions.Persistance.Schemas;
 using Program.Tests._019;
 using Tallenex.Revit.Framing4D.UI.ViewModels.FrameHostTypes;
 using Xunit;
@@ -150,6 +152,19 @@ namespace Program.Tests._016
 
             Assert.Equal(Result.Succeeded, Run("cSelectPartsByLayerInProject", Doc.GetElement(pieces[0])));
             Assert.Equal(pieces.Append(sameLevel.Id).Append(otherLevel.Id).OrderBy(x => x.Value), Selected().OrderBy(x => x.Value));
+        }
+
+        [Fact]
+        public void Selecting_parts_by_layer_for_a_split_roof_takes_those_in_the_picked_parts_layer_of_the_roofs_cut_from_its_roof()
+        {
+            var roof = TwoLayerRoof(out var top, out _);
+            var panel = TopPartOfAnother(roof, roof.LevelId);
+            CreatedPanelPersistanceSchema.SaveInfo(panel.GetPartsHost(), new SidePanel { HostGUID = roof.UniqueId });
+            TopPartOfAnother(roof, roof.LevelId);
+
+            Assert.Equal(Result.Succeeded, Run("cSelectPartsByLayerForSplittedRoof", panel));
+
+            Assert.Equal(new[] { top.Id, panel.Id }.OrderBy(x => x.Value), Selected().OrderBy(x => x.Value));
         }
 
         [Fact]

@@ -12,14 +12,16 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Host;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort;
 using EltaTo.Revit.FramingExtensions4D.Classes.Selection.Filters;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
+using EltaTo.SplitExtentions.Persistance.Schemas;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Selection
 {
     /// <summary>
     /// The part selection commands: a part of a framed host is selected or picked, and the parts
     /// lying in its layer are selected, in its host, in the framed hosts of its host's type on its
-    /// host's level, or in those of the whole model. The identical parts are those of the same
-    /// height and length along their host's frame.
+    /// host's level, in those cut from the same split roof (the hosts whose created panel record
+    /// names the roof, and the roof itself), or in those of the whole model. The identical parts
+    /// are those of the same height and length along their host's frame.
     /// </summary>
     public static class PartsByLayerSelectionService
     {
@@ -29,6 +31,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Selection
         {
             Host,
             Level,
+            SplitRoof,
             Project,
         }
 
@@ -59,7 +62,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Selection
         }
 
         /// <summary>
-        /// The picked part's host, or the framed hosts of its type on its level or in the model.
+        /// The picked part's host, or the framed hosts of its type on its level, cut from its split
+        /// roof or in the model.
         /// </summary>
         private static IEnumerable<FramingHost> GetHosts(Document doc, FramingHost pickedHost, Scope scope)
         {
@@ -71,9 +75,19 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Selection
             return new NumberingSetupFramesCache(doc).AllFramesByHost
                 .Select(x => x.FrameHost)
                 .Where(x => x.ParentHost.GetTypeId() == pickedHost.ParentHost.GetTypeId())
-                .Where(x => scope == Scope.Project || x.ParentHost.LevelId == pickedHost.ParentHost.LevelId)
+                .Where(x => scope == Scope.Project
+                            || (scope == Scope.Level && x.ParentHost.LevelId == pickedHost.ParentHost.LevelId)
+                            || (scope == Scope.SplitRoof && GetSplitRoof(x.ParentHost) == GetSplitRoof(pickedHost.ParentHost)))
                 .GroupBy(x => x.ParentHost.Id)
                 .Select(x => x.First());
+        }
+
+        /// <summary>
+        /// The unique id of the roof the host was cut from, or its own when it was cut from none.
+        /// </summary>
+        private static string GetSplitRoof(Element host)
+        {
+            return CreatedPanelPersistanceSchema.GetInfoFromElement(host)?.HostGUID ?? host.UniqueId;
         }
 
         /// <summary>

@@ -469,6 +469,8 @@ namespace EltaTo.Revit.RoofPlus
                     return PartsByLayerSelectionService.SelectPartsByLayer(_uiDoc, PartsByLayerSelectionService.Scope.Level, true);
                 case "cSelectIdenticalPartsByLayerInProject":
                     return PartsByLayerSelectionService.SelectPartsByLayer(_uiDoc, PartsByLayerSelectionService.Scope.Project, true);
+                case "cSelectPartsByLayerForSplittedRoof":
+                    return PartsByLayerSelectionService.SelectPartsByLayer(_uiDoc, PartsByLayerSelectionService.Scope.SplitRoof, false);
 
                 // Alignment of studs, noggings and cripples, stud moves and stud splits.
                 case "cAllignStudsBySelectedStud":
