@@ -26,7 +26,8 @@ public static class FramingHostPartsExtensions
             .Select(x => new LayerWithLayerLinkInfoAndParts
             {
                 LayerWithLinkInfo = new LayerWithLayerLinkInfo { LayerWithLinkInfo = linkInfo.FindInConfig(frameHost.Document, x.Item1) },
-                Parts = x.Item2
+                Parts = x.Item2,
+                Layer = x.Item1,
             })
             .Where(x => x.LayerWithLinkInfo.LayerWithLinkInfo != null)
             .ToList();

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
+using EltaTo.CompoundStructureExtensions.Classes;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Parts;
 
@@ -9,6 +10,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Parts;
 public class LayerWithLayerLinkInfoAndParts
 {
     public LayerWithLayerLinkInfo LayerWithLinkInfo { get; set; }
+
+    /// <summary>
+    /// The layer of the host's structure.
+    /// </summary>
+    public CompoundStructureLayerInfo Layer { get; set; }
 
     public List<Part> Parts { get; set; } = new List<Part>();
 }

@@ -32,7 +32,9 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort.Number;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mirror;
 using EltaTo.Revit.FramingExtensions4D.Classes.Parts;
 using EltaTo.Revit.FramingExtensions4D.Classes.Parts.Dimensions;
+using EltaTo.Revit.FramingExtensions4D.Classes.Parts.Sheathing;
 using EltaTo.Revit.FramingExtensions4D.Classes.Parts.Split;
+using EltaTo.Revit.FramingExtensions4D.Classes.Parts.Split.Modify;
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders;
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.HipValley;
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Sleepers;
@@ -471,6 +473,12 @@ namespace EltaTo.Revit.RoofPlus
                     return PartsByLayerSelectionService.SelectPartsByLayer(_uiDoc, PartsByLayerSelectionService.Scope.Project, true);
                 case "cSelectPartsByLayerForSplittedRoof":
                     return PartsByLayerSelectionService.SelectPartsByLayer(_uiDoc, PartsByLayerSelectionService.Scope.SplitRoof, false);
+                case "cApplySheathing":
+                    return SheathingApplier.ApplySheathing(FramedHostObjectSelectionManager.GetHostsAndFramesFromStudOrHost(_doc, _uiDoc));
+                case "cModifyPartSplit":
+                    return PartSplitModifyService.PromptToModifyPartSplit(_uiDoc);
+                case "cModifySheathingPanelingOpenings":
+                    return PartSplitModifyService.PromptToModifyOpenings(_uiDoc);
 
                 // Alignment of studs, noggings and cripples, stud moves and stud splits.
                 case "cAllignStudsBySelectedStud":
