@@ -87,7 +87,7 @@ public static class AutoPlateSplitter
             int beamCount = segment.ProfileCurve.FramingBeamsMngr?.FramingBeams?.Count ?? 0;
 
             var newSplits = new List<SegmentSplitInfo>();
-            for (double position = settings.SplitFromEndPoint; position < length && length - position >= settings.MinimalLastPieceLength; position += settings.MaximumPlateLength)
+            foreach (double position in settings.GetSplitPositions(length))
             {
                 XYZ point = start + direction * position;
                 for (int plateNumber = 0; plateNumber < beamCount; plateNumber++)

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Split
@@ -41,5 +42,18 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Split
         /// counted from the other end takes it mirrored.
         /// </summary>
         public AutoSplitPlateData LengthenData { get; set; } = new AutoSplitPlateData();
+
+        /// <summary>
+        /// Where a member of the length is split, from its start: at the first split, then one
+        /// longest timber apart, as long as the piece left after a split is no shorter than the
+        /// shortest last piece. The longest timber must be more than zero.
+        /// </summary>
+        public IEnumerable<double> GetSplitPositions(double length)
+        {
+            for (double position = SplitFromEndPoint; position < length && length - position >= MinimalLastPieceLength; position += MaximumPlateLength)
+            {
+                yield return position;
+            }
+        }
     }
 }
