@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
@@ -40,8 +41,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging
             manager.InitData(frameHostProfile, openingBoxes, openingBoxesRealHeight, updater._frameManager, updater);
             NoggingInfo settings = nm.Settings.Settings;
             FamilySymbol symbol = nm.Settings.Block?.Block?.Definition?.GetFirstSymbol(doc, frame.GetCurrentLayerWidth()) ?? verticalSymbol;
-            nm.Noggings = Sync(nm.Noggings, manager.CalculateNeededNoggings(settings.Array1, 1), symbol, doc, frame, updater._frameManager);
-            nm.Noggings2 = Sync(nm.Noggings2, manager.CalculateNeededNoggings(settings.Array2, 2), symbol, doc, frame, updater._frameManager);
+            // A nogging is numbered in its row over the first array, then the second.
+            Func<int, FramingBeam, Line, FramingBeam> place = (number, previous, line) => autoNoggingSplitter == null
+                ? OpeningUpdater.PlaceOrMove(previous, line, symbol, doc, frame, updater._frameManager, string.Empty)
+                : autoNoggingSplitter.PlaceOrMove(nm, number, previous, line, symbol);
+            nm.Noggings = Sync(nm.Noggings, manager.CalculateNeededNoggings(settings.Array1, 1), 0, place, doc);
+            nm.Noggings2 = Sync(nm.Noggings2, manager.CalculateNeededNoggings(settings.Array2, 2), nm.Noggings.Count, place, doc);
         }
 
         private static bool IsSplittingOthers(NoggingInfo settings)
@@ -50,10 +55,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging
         }
 
         /// <summary>
-        /// The noggings needed, each taking the members of the nogging laid in its place before.
+        /// The noggings needed, each taking the members of the nogging laid in its place before and
+        /// placed with its number in the row, counted from firstNumber.
         /// </summary>
-        private static List<HorizontalFrameSegment> Sync(List<HorizontalFrameSegment> existing, List<HorizontalFrameSegment> needed, FamilySymbol symbol,
-            Document doc, TotalFrame frame, WallFramingManager frameManager)
+        private static List<HorizontalFrameSegment> Sync(List<HorizontalFrameSegment> existing, List<HorizontalFrameSegment> needed, int firstNumber,
+            Func<int, FramingBeam, Line, FramingBeam> place, Document doc)
         {
             existing ??= new List<HorizontalFrameSegment>();
             var result = new List<HorizontalFrameSegment>();
@@ -66,7 +72,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging
 
                 List<FramingBeam> framingBeams = needed[i].ProfileCurve.FramingBeamsMngr.FramingBeams;
                 FramingBeam previous = existing.ElementAtOrDefault(i)?.ProfileCurve?.FramingBeamsMngr?.FramingBeams?.FirstOrDefault();
-                FramingBeam placed = OpeningUpdater.PlaceOrMove(previous, line, symbol, doc, frame, frameManager, string.Empty);
+                FramingBeam placed = place(firstNumber + result.Count, previous, line);
                 framingBeams.Clear();
                 framingBeams.Add(placed);
                 result.Add(needed[i]);

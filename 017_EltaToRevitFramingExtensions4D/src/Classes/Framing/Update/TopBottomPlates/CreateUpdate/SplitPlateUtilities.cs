@@ -102,12 +102,33 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlate
         }
 
         /// <summary>
-        /// Where on the line (its distance from the start) the split plane crosses it, inside its
-        /// ends; NaN when it does not.
+        /// The member laid along the line as pieces between the places where the splits' planes
+        /// cross it, splitGap left free between two pieces; with none crossing it, its pieces are
+        /// deleted. True when it is laid in pieces.
         /// </summary>
+        internal static bool SetPieces(Document doc, FramingBeam member, Line line, IEnumerable<SegmentSplitInfo> splits, double splitGap)
+        {
+            var cuts = splits.Where(x => x?.SplitPlane != null).Select(x => Intersect(line, x.SplitPlane.FramePlane))
+                .Where(x => !double.IsNaN(x))
+                .GroupBy(x => Math.Round(x / Tolerance))
+                .Select(x => (Parameter: x.First(), IsTJoin: false))
+                .OrderBy(x => x.Parameter)
+                .ToList();
+            SetPieces(doc, member, line, cuts, splitGap);
+            return cuts.Count > 0;
+        }
+
         private static double Intersect(Line line, SegmentSplitInfo split)
         {
-            Plane plane = split.SplitPlane.FramePlane;
+            return Intersect(line, split.SplitPlane.FramePlane);
+        }
+
+        /// <summary>
+        /// Where on the line (its distance from the start) the plane crosses it, inside its ends;
+        /// NaN when it does not.
+        /// </summary>
+        internal static double Intersect(Line line, Plane plane)
+        {
             XYZ direction = line.Direction.Normalize();
             double denominator = plane.Normal.DotProduct(direction);
             if (Math.Abs(denominator) < Tolerance)
