@@ -24,6 +24,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Align;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Cut;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.FrameModules;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.FrameSupport;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs.Services;
 using EltaTo.Revit.FramingExtensions4D.Classes.Library;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark.NumberingSetup.View;
@@ -41,6 +42,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Selection;
 using EltaTo.Revit.FramingExtensions4D.Classes.Selection.Filters;
 using EltaTo.Revit.FramingExtensions4D.Classes.Settings;
 using EltaTo.Revit.FramingExtensions4D.Classes.Split;
+using EltaTo.Revit.FramingExtensions4D.Classes.Split.NoggingSplit;
 using EltaTo.Revit.FramingExtensions4D.Classes.Split.StudSplit;
 using EltaTo.Revit.FramingExtensions4D.Classes.TrimExtend;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
@@ -551,6 +553,14 @@ namespace EltaTo.Revit.RoofPlus
                     return BraceModify.PromptToModifyBraceGroup(_uiDoc, TransactionName);
                 case "cAddVerticalBlock":
                     return AdditionalVerticalBlockServices.PromptToAdd(_uiDoc, TransactionName);
+
+                // Nogging splits: at a picked stud, and into pieces no longer than the longest timber.
+                case "cSplitNogging":
+                    return NoggingSplitManager.PromptToSplitNogging(_uiDoc);
+                case "cAutoSplitNoggings":
+                    return ForEachFrame(false, (host, frame) => new AutoNoggingSplitter(WallFramingManager.GetFrameManager(host, frame)).AutoSplitAndUpdate(true));
+                case "cAutoSplitAllFramesNoggings":
+                    return ForEachFrame(true, (host, frame) => new AutoNoggingSplitter(WallFramingManager.GetFrameManager(host, frame)).AutoSplitAndUpdate(true));
             }
 
             return Result.Failed;
