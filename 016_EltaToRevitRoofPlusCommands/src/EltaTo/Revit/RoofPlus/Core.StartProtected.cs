@@ -19,13 +19,16 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Framing;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Allign;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing.Brace;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Align;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Cut;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.FrameModules;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.FrameSupport;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Selection.ByFilter;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs.Services;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update;
 using EltaTo.Revit.FramingExtensions4D.Classes.Library;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark.NumberingSetup.View;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort;
@@ -33,7 +36,9 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort.Number;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mirror;
 using EltaTo.Revit.FramingExtensions4D.Classes.Parts;
 using EltaTo.Revit.FramingExtensions4D.Classes.Parts.Dimensions;
+using EltaTo.Revit.FramingExtensions4D.Classes.Parts.Sheathing;
 using EltaTo.Revit.FramingExtensions4D.Classes.Parts.Split;
+using EltaTo.Revit.FramingExtensions4D.Classes.Parts.Split.Modify;
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders;
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.HipValley;
 using EltaTo.Revit.FramingExtensions4D.Classes.Roof.Sleepers;
@@ -447,6 +452,8 @@ namespace EltaTo.Revit.RoofPlus
                 // Parts, their selection by layer, the template project and the numbering of hosts.
                 case "cRevitTemplateFilePathConfiguration":
                     return ConfigureRevitTemplateFilesConfig.ShowConfiguration(ConfigAppDomain.GetHelpUrl());
+                case "cTransferProjectStandarts":
+                    return new ProjectStandardsTransferService(_doc).TransferTypesFromTemplateProject();
                 case "cFrameHostNumbering":
                     return new PartsSorter(_doc).ProcessFrameHosts();
                 case "cResetParts":
@@ -471,6 +478,14 @@ namespace EltaTo.Revit.RoofPlus
                     return PartsByLayerSelectionService.SelectPartsByLayer(_uiDoc, PartsByLayerSelectionService.Scope.Level, true);
                 case "cSelectIdenticalPartsByLayerInProject":
                     return PartsByLayerSelectionService.SelectPartsByLayer(_uiDoc, PartsByLayerSelectionService.Scope.Project, true);
+                case "cSelectPartsByLayerForSplittedRoof":
+                    return PartsByLayerSelectionService.SelectPartsByLayer(_uiDoc, PartsByLayerSelectionService.Scope.SplitRoof, false);
+                case "cApplySheathing":
+                    return SheathingApplier.ApplySheathing(FramedHostObjectSelectionManager.GetHostsAndFramesFromStudOrHost(_doc, _uiDoc));
+                case "cModifyPartSplit":
+                    return PartSplitModifyService.PromptToModifyPartSplit(_uiDoc);
+                case "cModifySheathingPanelingOpenings":
+                    return PartSplitModifyService.PromptToModifyOpenings(_uiDoc);
 
                 // Alignment of studs, noggings and cripples, stud moves and stud splits.
                 case "cAllignStudsBySelectedStud":
@@ -553,6 +568,42 @@ namespace EltaTo.Revit.RoofPlus
                     return BraceModify.PromptToModifyBraceGroup(_uiDoc, TransactionName);
                 case "cAddVerticalBlock":
                     return AdditionalVerticalBlockServices.PromptToAdd(_uiDoc, TransactionName);
+
+                // Cuts, trims, frame-level commands, openings, external elements, details and calculations.
+                case "cFrameWallEnds":
+                    return new MultiHostFramingService(_uiDoc).FrameLayers(FrameLayerType.Frame);
+                case "cInverseCuts":
+                    return MultiHostCutBeamsService.Inverse(PickedBeamsAndCutters(false));
+                case "cCutBeamsWithVoid":
+                    return MultiHostCutBeamsService.CutWithVoids(PickedBeamsAndCutters(false));
+                case "cDeleteFrameDetails":
+                    return ForEachFrame(false, (host, frame) => FramingUpdater.DeleteDetails(host, frame));
+                case "cTrimToFace":
+                    return new TrimToFaceService(_uiDoc).PromtToTrimToFace();
+                case "cTrimmExtendRunsOfElements":
+                    return new TrimExtendRunsService(_uiDoc).PromtToTrimExtendRuns();
+                case "cSelectElementsByFilter":
+                    return new FrameElementSelectionService(_uiDoc).PromptToSelectElementsByFilter();
+                case "cChangeToDefaultWallFraming":
+                    return new DefaultFramingService(_uiDoc).ChangeToDefaultFraming();
+                case "cUpdateFrameByMaxSpacing":
+                    return ForEachFrame(false, (host, frame) => FramingUpdater.UpdateByMaxSpacing(host, frame));
+                case "cReverseOpeningFrameEndIntersectionResolveType":
+                    return ForEachFrame(false, (host, frame) => FrameEndUtils.ReverseIntersectionResolveTypes(host, frame));
+                case "cAddExternalElementsAssHorAdditional":
+                    return new ExternalHorizontalAdditionalElementService(_uiDoc).PromtToAddExternalElements(false);
+                case "cAddExternalElementsAssHorAdditionalOnSlopedSplitingVertically":
+                    return new ExternalHorizontalAdditionalElementService(_uiDoc).PromtToAddExternalElements(true);
+                case "cRemoveExternalElementsAssHorAdditional":
+                    return new ExternalHorizontalAdditionalElementService(_uiDoc).PromtToRemoveExternalElements(false);
+                case "cDeleteExternalElementsAssHorAdditional":
+                    return new ExternalHorizontalAdditionalElementService(_uiDoc).PromtToRemoveExternalElements(true);
+                case "cSetLowestFramingPoint":
+                    return DeltaZFromProjectPersistedPoint.PromptToSetLowestFramingPoint(_uiDoc);
+                case "cModifyMultiOpening":
+                    return new OpeningModifyer(_uiDoc).PromptToChangeOpeningsParameters();
+                case "cOpenDimensioningPlane":
+                    return DimensioningPlaneService.OpenDimensioningPlane(_uiDoc);
 
                 // Nogging splits: at a picked stud, and into pieces no longer than the longest timber.
                 case "cSplitNogging":

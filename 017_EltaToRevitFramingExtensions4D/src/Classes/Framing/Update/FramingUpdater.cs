@@ -12,6 +12,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Bounding;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.AdditionalVerticalBlock;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Vertical;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details.AdditionalDetails;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
@@ -158,6 +159,41 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update
             details.AddRange(frame.DetailsOnStudsJoistsManager?.GetAllBeams(doc) ?? new List<FamilyInstance>());
             details.AddRange(frame.AdditionalDetailsManager?.GetAllBeams(doc) ?? new List<FamilyInstance>());
             DocumentUtils.DeleteElements(doc, details.Where(x => x != null && x.IsValidObject).Select(x => x.UniqueId).Distinct().ToList());
+        }
+
+        /// <summary>
+        /// Deletes the details placed in the frame and drops the settings they were placed by, so
+        /// that updating the frame or its details does not place them again; the frame is written
+        /// back on its host.
+        /// </summary>
+        public static void DeleteDetails(FramingHost frameHost, TotalFrame frame)
+        {
+            DeleteAllDetails(frame, frameHost.Document);
+            frame.DetailsOnHorizontalManager = null;
+            frame.DetailsOnStudsJoistsManager = null;
+            frame.AdditionalDetailsManager = null;
+            frame.FrameDetailsId = new FrameDetailsIdentity();
+            frame.PersistOn(frameHost, frame.LayerInfo.MainLayer);
+        }
+
+        /// <summary>
+        /// Lays the frame's studs anew at the largest even spacing no larger than the spacing set:
+        /// the distance between its ends parted into as few equal bays as keep within it. The
+        /// spacing found is kept on the frame, which is written back on its host.
+        /// </summary>
+        public static void UpdateByMaxSpacing(FramingHost frameHost, TotalFrame frame)
+        {
+            var updater = GetUpdaterForFrame(frameHost, frame);
+            var left = TotalFrameUtils.GetLeftRightOrigin(updater._frameManager, FrameSide.Left);
+            var right = TotalFrameUtils.GetLeftRightOrigin(updater._frameManager, FrameSide.Right);
+            var info = frame.CommonWallFrameInfo;
+            if (left != null && right != null && info.Spacing > 0)
+            {
+                var length = PointUtils.GetDistance(left, right, frameHost.Fv.LeftToRight);
+                info.Spacing = length / Math.Ceiling(length / info.Spacing);
+            }
+
+            updater.UpdateFrame(frame);
         }
 
         public FrameMarker GetFrameMarker()
