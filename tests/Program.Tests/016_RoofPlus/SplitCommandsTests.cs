@@ -53,6 +53,10 @@ namespace Program.Tests._016
             Assert.Equal(Result.Succeeded, Run("cAutoSplitAllFramesTopBottomPlates"));
             Assert.Equal(split, Plates(0));
             Assert.Equal(split, Plates(20));
+
+            // The splits are kept: an update lays the plates in the same pieces.
+            Assert.Equal(Result.Succeeded, Run("cUpdateFrame", StudOf(wall)));
+            Assert.Equal(split, Plates(0));
         }
 
         [Fact]

@@ -469,6 +469,21 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update
             _neededTJoinSplits = RecalculateNeedSplits(connectionInfo ?? _frameManager.WallConnectionInfo);
             _neededTopBottomPlateSplits = (_frame.SplitsOfFrame?.Splits ?? new List<SegmentSplitInfo>())
                 .FindAll(x => x.SplitReason == SplitReasons.TopBottomPlateSplit);
+            _neededTopBottomPlateSplits.FindAll(x => x.SplitPlane == null).ForEach(x => x.SplitPlane = PlateSplitPlane(x));
+        }
+
+        /// <summary>
+        /// The plane of a plate split read back without it (it is not stored): across the frame, through the point
+        /// of an automatic split or the start of the stud it was split at; null for neither.
+        /// </summary>
+        private FrameDatumPlane PlateSplitPlane(SegmentSplitInfo split)
+        {
+            double[] point = split.GetSerializedSetting<double[]>(SettingsConstants.AutoPlateSplitWithFreeDistanceSplitPoint);
+            XYZ origin = point?.Length == 3
+                ? new XYZ(point[0], point[1], point[2])
+                : (_doc.GetElement(split.GetSetting(SettingsConstants.SplitingStudUID) ?? string.Empty) as FamilyInstance)?.GetLocationCurveLineAsCopy()?.GetEndPoint(0);
+            return origin == null ? null : new FrameDatumPlane(_frameManager.FrameHost,
+                Plane.CreateByNormalAndOrigin(_frame.CommonWallFrameInfo.StartToEndDirection.GetXYZ(), origin));
         }
 
         /// <summary>
