@@ -10,19 +10,26 @@ using Xunit;
 
 namespace Program.Tests._016
 {
-    /// <summary>The template project commands: the standards of the configured template project brought into the model.</summary>
+    /// <summary>
+    /// The template project commands: the standards, roof types and annotation symbols of the configured template project
+    /// brought into the model.
+    /// </summary>
     [Collection(AppDomainSettingsCollection.Name)]
     public class TemplateProjectCommandsTests : RoofPlusCommands
     {
         /// <summary>
         /// A template project, saved and selected in the template file configuration with the copy option, holding a
-        /// roof type the model holds too and a timber type the model lacks.
+        /// roof type the model holds too and a roof, timber, door tag and wall type the model lacks.
         /// </summary>
         private void TemplateProject(CopyElementsBetweenProjectOptions copyOption)
         {
             var template = new Document(Doc.Application);
             new RoofType(template) { Name = "Roof type" };
+            new RoofType(template) { Name = "Steep roof" };
             new FamilySymbol(template) { Name = "45x145", Family = new Family(template) { Name = "Timber" } };
+            var tag = new Family(template) { Name = "Door tag", FamilyCategory = Category.GetCategory(template, BuiltInCategory.OST_DoorTags) };
+            new FamilySymbol(template) { Name = "Mark", Family = tag };
+            new WallType(template) { Name = "Wall type" };
             Directory.CreateDirectory(AppData);
             template.SaveAs(Path.Combine(AppData, "Template.rvt"));
             Core.SetStaticFieldsAndDirectories(Doc);
@@ -31,6 +38,14 @@ namespace Program.Tests._016
             settings.Path1.FullPath = template.PathName;
             settings.Persist();
             new RoofType(Doc) { Name = "Roof type" };
+        }
+
+        /// <summary>The names of the elements that the command, succeeding, adds to the model.</summary>
+        private string[] Added(string action)
+        {
+            var before = Doc.AllElements.ToList();
+            Assert.Equal(Result.Succeeded, Run(action));
+            return Doc.AllElements.Except(before).Select(e => e.Name).ToArray();
         }
 
         private bool HasTimberType() => Doc.AllElements.OfType<FamilySymbol>().Any(s => s.FamilyName == "Timber" && s.Name == "45x145" && s.Family.Document == Doc);
@@ -53,6 +68,22 @@ namespace Program.Tests._016
 
             Assert.Equal(Result.Cancelled, Run("cTransferProjectStandarts"));
             Assert.False(HasTimberType());
+        }
+
+        [Fact]
+        public void Transferring_roof_types_copies_only_the_roof_types_of_the_template_project_that_the_model_lacks()
+        {
+            TemplateProject(CopyElementsBetweenProjectOptions.UseDestinationTypes);
+
+            Assert.Equal(new[] { "Steep roof" }, Added("cTransferRoofTypes"));
+        }
+
+        [Fact]
+        public void Loading_annotation_symbols_copies_only_the_tag_types_of_the_template_project_with_their_families()
+        {
+            TemplateProject(CopyElementsBetweenProjectOptions.UseDestinationTypes);
+
+            Assert.Equal(new[] { "Mark", "Door tag" }, Added("cLoadAnnotationSymbols"));
         }
     }
 }

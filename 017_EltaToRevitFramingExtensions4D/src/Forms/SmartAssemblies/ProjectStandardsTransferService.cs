@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using EltaTo.ElementUtils;
@@ -23,8 +25,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies
         /// <summary>
         /// Runs in the open transaction of the model. Cancelled when no template project opens, the model is the
         /// template itself or the copy is abandoned on names the model holds; the template is closed without saving.
+        /// Given a filter, only the template's types that pass it are copied.
         /// </summary>
-        public Result TransferTypesFromTemplateProject()
+        public Result TransferTypesFromTemplateProject(Func<ElementType, bool> filter = null)
         {
             var template = SheetTemplateDecorator.GetTemplateDocument(_doc);
             if (template == null || _doc.IsDocumentsEqual(template))
@@ -36,8 +39,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies
             {
                 var options = new CopyPasteOptions();
                 options.SetDuplicateTypeNamesHandler(new DuplicateTypeNamesHandler(ConfigureRevitTemplateFilesConfig.GetSettings(false).CopyOption));
-                ElementTransformUtils.CopyElements(template, new FilteredElementCollector(template).WhereElementIsElementType().ToElementIds(),
-                    _doc, null, options);
+                ElementTransformUtils.CopyElements(template, new FilteredElementCollector(template).WhereElementIsElementType()
+                    .Cast<ElementType>().Where(filter ?? (t => true)).Select(t => t.Id).ToList(), _doc, null, options);
                 return Result.Succeeded;
             }
             catch (Autodesk.Revit.Exceptions.OperationCanceledException)

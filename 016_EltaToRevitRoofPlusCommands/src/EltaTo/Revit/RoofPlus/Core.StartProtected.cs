@@ -454,6 +454,11 @@ namespace EltaTo.Revit.RoofPlus
                     return ConfigureRevitTemplateFilesConfig.ShowConfiguration(ConfigAppDomain.GetHelpUrl());
                 case "cTransferProjectStandarts":
                     return new ProjectStandardsTransferService(_doc).TransferTypesFromTemplateProject();
+                case "cTransferRoofTypes":
+                    return new ProjectStandardsTransferService(_doc).TransferTypesFromTemplateProject(t => t is RoofType);
+                case "cLoadAnnotationSymbols":
+                    return new ProjectStandardsTransferService(_doc).TransferTypesFromTemplateProject(
+                        t => t is FamilySymbol && t.Category?.CategoryType == CategoryType.Annotation);
                 case "cFrameHostNumbering":
                     return new PartsSorter(_doc).ProcessFrameHosts();
                 case "cResetParts":
