@@ -16,6 +16,7 @@ namespace Program.Tests._016
     public class NoggingSplitCommandsTests : FramedRoofCommands
     {
         private double _longestTimber = 20;
+        private double _shortestSplit;
 
         public NoggingSplitCommandsTests()
         {
@@ -26,6 +27,7 @@ namespace Program.Tests._016
                 row.Array1 = new ArrayNoggings { ArrayDirection = ArrayFromTopBottom.FromBottom, Number = 1, Offset = 1, Spacing = 2 };
                 config.NoggingsConfiguration.Noggings.Add(new NoggingSettings(row, (TotalFrame)null));
                 config.DefaultWallFrame.ToolsSettings.MaximumLegthOfTimber = _longestTimber;
+                config.DefaultWallFrame.ToolsSettings.MinimumLegthOfTimberSplit = _shortestSplit;
             };
         }
 
@@ -63,12 +65,14 @@ namespace Program.Tests._016
         }
 
         [Fact]
-        public void Auto_splitting_noggings_lays_the_selected_roofs_noggings_in_pieces_a_longest_timber_long_and_for_all_frames_every_roofs()
+        public void Auto_splitting_noggings_lays_the_selected_roofs_noggings_in_pieces_no_longer_than_the_longest_timber_nor_shorter_than_the_shortest_split_and_for_all_frames_every_roofs()
         {
             _longestTimber = 4;
+            _shortestSplit = 2.5;
             var roof = FramedRoof();
             var other = FramedRoof(new XYZ(0, 20, 0), 10);
-            double[][] split = { new[] { 0.0, 4 }, new[] { 4.0, 8 }, new[] { 8.0, 10 } };
+            // 10 long: a piece of 4, then 6 left; a second piece of 4 would leave 2, so it is 3.5 and the last 2.5.
+            double[][] split = { new[] { 0.0, 4 }, new[] { 4.0, 7.5 }, new[] { 7.5, 10 } };
 
             Assert.Equal(Result.Succeeded, Run("cAutoSplitNoggings", roof));
             Assert.Equal(split, Noggings(roof));

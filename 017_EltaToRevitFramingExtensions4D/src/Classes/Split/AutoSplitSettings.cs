@@ -45,13 +45,26 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Split
 
         /// <summary>
         /// Where a member of the length is split, from its start: at the first split, then one
-        /// longest timber apart, as long as the piece left after a split is no shorter than the
-        /// shortest last piece. The longest timber must be more than zero.
+        /// longest timber apart until the piece left is no longer than the longest timber. A split
+        /// that would leave a piece shorter than the shortest last piece is moved back to leave
+        /// just that piece, shortening the piece before it (5.3 with a longest timber of 2.2 and
+        /// a shortest last piece of 1.0: 2.2, 2.1 and 1.0); it is dropped when it would not lie
+        /// past the split before. The longest timber must be more than zero.
         /// </summary>
         public IEnumerable<double> GetSplitPositions(double length)
         {
-            for (double position = SplitFromEndPoint; position < length && length - position >= MinimalLastPieceLength; position += MaximumPlateLength)
+            for (double position = SplitFromEndPoint; position < length; position += MaximumPlateLength)
             {
+                if (length - position < MinimalLastPieceLength)
+                {
+                    if (length - MinimalLastPieceLength > position - MaximumPlateLength)
+                    {
+                        yield return length - MinimalLastPieceLength;
+                    }
+
+                    yield break;
+                }
+
                 yield return position;
             }
         }
