@@ -95,16 +95,19 @@ namespace Program.Tests._016
         }
 
         [Fact]
-        public void Aligning_studs_from_both_ends_lays_the_rafters_of_the_selected_roof_from_each_end_to_the_middle()
+        public void Aligning_studs_from_both_ends_lays_the_rafters_of_the_selected_roof_from_each_end_to_the_middle_mirrored_keeping_their_ids()
         {
-            ConfigureTimber = (config, _) => config.DefaultWallFrame.Spacing = 3;
             var roof = FramedRoof();
-            Assert.Equal(new[] { 3.0, 6, 9 }, RafterPlaces(roof));
+            var ids = Rafters().Select(x => x.Id).ToArray();
+            Assert.Equal(new[] { 2.0, 4, 6, 8 }, RafterPlaces(roof));
 
             Assert.Equal(Result.Succeeded, Run("cAllignStutFromBothEnds", roof));
 
             Assert.Equal(SpacingType.Both, StoredFrame(roof).CommonWallFrameInfo.StudSpacingType);
-            Assert.Equal(new[] { 3.0, 7 }, RafterPlaces(roof));
+            // Left of the middle (5) at 2 and 4; from the right end the mirror images of these, their right sides 2 and 4
+            // from it, with their places 0.15 left of their right sides.
+            Assert.Equal(new[] { 2.0, 4, 5.85, 7.85 }, RafterPlaces(roof));
+            Assert.Equal(ids, Rafters().Select(x => x.Id));
         }
 
         [Fact]

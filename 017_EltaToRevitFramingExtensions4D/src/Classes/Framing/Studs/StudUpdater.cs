@@ -5,9 +5,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs
 {
     /// <summary>
     /// Lays the studs of a framed frame out again: each new stud takes the id and the beams of the
-    /// old stud at its place in its group, so beams are moved rather than made again and what is
-    /// stored for the stud (its splits) stays with it, and the beams of old studs left over are
-    /// deleted.
+    /// old stud at its place in its group (or, a stud new to its side, of an old stud left over on
+    /// the other side), so beams are moved rather than made again and what is stored for the stud
+    /// (its splits) stays with it, and the beams of old studs left over are deleted.
     /// </summary>
     public class StudUpdater : StudCreatorUpdaterBase
     {
@@ -21,23 +21,43 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs
             var doc = _frameManager.FrameHost.Document;
             var oldGroups = frame.VerticalSegmentGroups ?? new System.Collections.Generic.List<VerticalFrameSegmentGroup>();
             var newGroups = GetStudGroups();
+            var leftOver = new System.Collections.Generic.List<VerticalFrameSegment>();
+            var unmatched = new System.Collections.Generic.List<VerticalFrameSegment>();
             foreach (var group in newGroups)
             {
                 var oldSegments = oldGroups.Where(x => x.Side == group.Side).SelectMany(x => x.Segments).ToList();
                 for (var i = 0; i < oldSegments.Count; i++)
                 {
                     if (i < group.Segments.Count)
-                    {
-                        group.Segments[i].UID = oldSegments[i].UID;
-                        group.Segments[i].ProfileCurve.FramingBeamsMngr = oldSegments[i].ProfileCurve.FramingBeamsMngr;
-                    }
+                        TakeOver(group.Segments[i], oldSegments[i]);
                     else
-                        oldSegments[i].RemoveAllBeams(doc);
+                        leftOver.Add(oldSegments[i]);
                 }
+
+                unmatched.AddRange(group.Segments.Skip(oldSegments.Count));
+            }
+
+            // Studs new to their side (a frame now laid from its other end) take the old studs left over on the
+            // other side, both in their order along the frame.
+            var leftToRight = _frameManager.FrameHost.Fv.LeftToRight;
+            leftOver = leftOver.OrderBy(x => x.ProfileCurve.GetStartPoint().DotProduct(leftToRight)).ToList();
+            unmatched = unmatched.OrderBy(x => x.ProfileCurve.GetStartPoint().DotProduct(leftToRight)).ToList();
+            for (var i = 0; i < leftOver.Count; i++)
+            {
+                if (i < unmatched.Count)
+                    TakeOver(unmatched[i], leftOver[i]);
+                else
+                    leftOver[i].RemoveAllBeams(doc);
             }
 
             frame.VerticalSegmentGroups = newGroups;
             PlaceStudMembers();
+        }
+
+        private static void TakeOver(VerticalFrameSegment segment, VerticalFrameSegment old)
+        {
+            segment.UID = old.UID;
+            segment.ProfileCurve.FramingBeamsMngr = old.ProfileCurve.FramingBeamsMngr;
         }
     }
 }

@@ -44,19 +44,23 @@ public class BySpacingStudCalculator : IStudsCalculator
         var length = PointUtils.GetDistance(leftOrigin, rightOrigin, frameDir);
         var first = info.DGL1.IsMoreAndNotEqual(0) ? info.DGL1 : spacing;
         var firstFromRight = info.DGR1.IsMoreAndNotEqual(0) ? info.DGR1 : spacing;
+        // A stud's members are laid to the right of its place, so the places of the studs laid
+        // from the right end stand a stud's width further left, to stand as the left ones mirrored.
+        var width = new BlockAnalyzer(dus.Frame.DefaultFrameInfo.DefaultVerticalStudsInfo.Block, dus.Frame, dus.FrameHost.Document).GetBlockWidth(true);
+        var rightPlacesOrigin = rightOrigin - frameDir * width;
         switch (info.StudSpacingType)
         {
             case SpacingType.End:
-                AddStuds(rightVerticalSegmentGroup, rightOrigin, frameDir.Negate(), firstFromRight, spacing, length, FrameSide.Right);
+                AddStuds(rightVerticalSegmentGroup, rightPlacesOrigin, frameDir.Negate(), firstFromRight, spacing, length, FrameSide.Right);
                 break;
             case SpacingType.Both:
             case SpacingType.FreeBoth:
                 // Each side is laid up to the middle; a stud of the right side that would fall
-                // within a spacing of the last left stud is left out.
+                // within half a spacing of the last left stud is left out.
                 AddStuds(leftVerticalSegmentGroup, leftOrigin, frameDir, first, spacing, length / 2, FrameSide.Left);
                 var lastLeft = first + spacing * (leftVerticalSegmentGroup.Segments.Count - 1);
-                var rightLimit = leftVerticalSegmentGroup.Segments.Any() ? length - lastLeft - spacing / 2 : length;
-                AddStuds(rightVerticalSegmentGroup, rightOrigin, frameDir.Negate(), firstFromRight, spacing, rightLimit, FrameSide.Right);
+                var rightLimit = leftVerticalSegmentGroup.Segments.Any() ? length - width - lastLeft - spacing / 2 : length;
+                AddStuds(rightVerticalSegmentGroup, rightPlacesOrigin, frameDir.Negate(), firstFromRight, spacing, rightLimit, FrameSide.Right);
                 break;
             default:
                 AddStuds(leftVerticalSegmentGroup, leftOrigin, frameDir, first, spacing, length, FrameSide.Left);
