@@ -2,6 +2,7 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing.Brace;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using Program.Tests._019;
@@ -54,6 +55,20 @@ namespace Program.Tests._016
 
         private static bool Cuts(Element cutting, Element cut) => SolidSolidCutUtils.GetCuttingSolids(cut).Contains(cutting.Id);
 
+        /// <summary>
+        /// The corner brace starts on the eave plate 1 (the horizontal offset) beside the rafter, toward the plate's pick,
+        /// and ends on the rafter as far up it from the plate as given.
+        /// </summary>
+        private void AssertCornerBrace(FamilyInstance brace, FamilyInstance rafter, double up)
+        {
+            var plate = Plates()[0];
+            var corner = new XYZ(Start(rafter).X, Start(plate).Y, Start(plate).Z);
+            var line = (Line)((LocationCurve)brace.Location).Curve;
+            Assert.True(line.GetEndPoint(0).IsAlmostEqualTo(corner - XYZ.BasisX));
+            Assert.True(line.GetEndPoint(1).IsAlmostEqualTo(corner + ((Line)((LocationCurve)rafter.Location).Curve).Direction * up));
+            Assert.Equal(System.Math.Atan(up), line.Direction.AngleTo(XYZ.BasisX), 9);
+        }
+
         [Fact]
         public void Adding_a_brace_lays_it_from_the_eave_plate_on_the_first_rafter_to_the_ridge_plate_on_the_second_cutting_the_rafters_it_crosses()
         {
@@ -105,12 +120,12 @@ namespace Program.Tests._016
         }
 
         [Fact]
-        public void Adding_corner_braces_to_the_external_and_the_internal_side_lays_a_member_for_each_and_stores_its_side()
+        public void Adding_corner_braces_to_the_external_and_the_internal_side_lays_each_up_the_rafter_at_the_fixed_slope_and_stores_its_side()
         {
             var roof = FramedRoof();
             var plates = Plates();
             var rafters = Rafters();
-            int members = Members().Length;
+            var before = Members();
 
             Click(plates[0], 3);
             Click(rafters[1], 1.5);
@@ -119,9 +134,31 @@ namespace Program.Tests._016
             Click(rafters[3], 1.5);
             Assert.Equal(Result.Succeeded, Run("cAddCornerBraceInternalSide"));
 
-            Assert.Equal(members + 2, Members().Length);
+            // At the default slope of 45°, as far up the rafter as the start is beside it.
+            var braces = Members().Except(before).ToArray();
+            AssertCornerBrace(braces[0], rafters[1], 1);
+            AssertCornerBrace(braces[1], rafters[3], 1);
             Assert.Equal(new[] { BraceAddPossiton.ToExternalSide, BraceAddPossiton.ToInternalSide },
                 StoredFrame(roof).BracingManager.Braces.Select(x => x.BracingPossition).ToArray());
+        }
+
+        [Fact]
+        public void Adding_a_corner_brace_with_both_ends_by_offsets_ends_it_the_vertical_offset_up_the_rafter()
+        {
+            ConfigureTimber += (config, _) =>
+            {
+                config.CornerBracingSettings.CornerBracePlacementType = CornerBracePlacementType.BothEndsByOffsets;
+                config.CornerBracingSettings.VerticalOffset = 0.5;
+            };
+            FramedRoof();
+            var rafters = Rafters();
+            var before = Members();
+
+            Click(Plates()[0], 3);
+            Click(rafters[1], 1.5);
+            Assert.Equal(Result.Succeeded, Run("cAddCornerBrace"));
+
+            AssertCornerBrace(Members().Except(before).Single(), rafters[1], 0.5);
         }
 
         [Fact]

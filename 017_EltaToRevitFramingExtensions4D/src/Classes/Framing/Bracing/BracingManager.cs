@@ -242,7 +242,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing
                     // The end offset uses VerticalOffset even for horizontal picks.
                     endWithOffset += vector * bracingSettings.VerticalOffset;
                 }
-                else if (endInfo.PickedSegmentType == BracePickedType.VerticalPlate)
+                else
                 {
                     var vector = endInfo.HorizontalPlatePickedToSideVector.GetXYZ().Negate();
                     endWithOffset += vector * bracingSettings.VerticalOffset;
@@ -328,14 +328,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing
         }
 
         /// <summary>
-        /// A vertical-plate pick is the vertical beam and the closest crossing member is the
-        /// horizontal one; any other pick type is the reverse. The elements are null when they are
-        /// missing or are not FamilyInstances.
+        /// A vertical pick (a stud or a vertical plate) is the vertical beam and the closest
+        /// crossing member is the horizontal one; a horizontal pick is the reverse. The elements
+        /// are null when they are missing or are not FamilyInstances.
         /// </summary>
         public void GetCornerBeams(Document doc, out FamilyInstance beamV,
             out FamilyInstance beamH)
         {
-            if (PickedSegmentType == BracePickedType.VerticalPlate)
+            if (PickedSegmentType != BracePickedType.Horizontal)
             {
                 beamV = CollectorUtils.GetElement(doc,
                     PickedSegment.SegmentBeamUID) as FamilyInstance;
