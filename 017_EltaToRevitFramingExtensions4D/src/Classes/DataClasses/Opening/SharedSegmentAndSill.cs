@@ -70,13 +70,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
         }
 
         /// <summary>
-        /// How far under the opening the members below the sill stop: the opening's bottom
-        /// offset and, when the sill has members, their height, given out as well.
+        /// How far under the sill's underside, where the bottom cripples end, the members below
+        /// the sill stop: the opening's bottom offset; the height of the sill's members, when it
+        /// has any, is given out.
         /// </summary>
         public double GetTopOffsetForBottomTrimmer(double openingBottomOffset, out double sillHeight)
         {
             sillHeight = Sill != null && Sill.HasSillBeams(Document ?? GLOBAL_SETTINGS.DocumentStatic) ? GetSillHeight() : 0;
-            return openingBottomOffset + sillHeight;
+            return openingBottomOffset;
         }
     }
 }
