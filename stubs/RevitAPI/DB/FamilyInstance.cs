@@ -71,6 +71,26 @@ namespace Autodesk.Revit.DB
             set => _facingOrientation = value;
         }
 
+        /// <summary>
+        /// The box given or of the geometry given; else, for a beam or brace placed along a line, the box of its section
+        /// swept along the line: its "b" across the line along its facing and its "h" across both, centred on the line
+        /// (read on the instance, else on its type).
+        /// </summary>
+        public override BoundingBoxXYZ get_BoundingBox(View view)
+        {
+            Line line = MemberLine;
+            if (BoundingBox != null || Geometry != null || line == null)
+                return base.get_BoundingBox(view);
+            XYZ width = FacingOrientation * SectionSize("b") / 2;
+            XYZ depth = line.Direction.CrossProduct(FacingOrientation) * SectionSize("h") / 2;
+            return GeometryTransforms.BoxOf(from end in new[] { line.GetEndPoint(0), line.GetEndPoint(1) }
+                from w in new[] { width, width.Negate() }
+                from d in new[] { depth, depth.Negate() }
+                select (GeometryObject)Point.Create(end + w + d));
+        }
+
+        private double SectionSize(string name) => (LookupParameter(name) ?? Symbol?.LookupParameter(name))?.AsDouble() ?? 0;
+
         /// <summary>The line of a beam or brace placed along one.</summary>
         private Line MemberLine =>
             (StructuralType == StructuralType.Beam || StructuralType == StructuralType.Brace) && Location is LocationCurve { Curve: Line { IsBound: true } line }

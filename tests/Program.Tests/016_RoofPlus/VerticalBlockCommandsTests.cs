@@ -13,11 +13,11 @@ namespace Program.Tests._016
     public class VerticalBlockCommandsTests : FramedRoofCommands
     {
         [Fact]
-        public void Adding_a_vertical_block_at_a_rafter_lays_its_member_up_the_slope_there_and_keeps_it_through_an_update_of_the_frame()
+        public void Adding_a_vertical_block_at_a_rafter_puts_its_member_in_the_rafters_place_and_keeps_it_there_through_an_update_of_the_frame()
         {
             var roof = FramedRoof();
             var rafter = Rafters()[1];
-            var before = Members();
+            string place = Place(rafter);
             var frame = StoredFrame(roof);
             frame.InitAdditionalManagerIfEmpty();
 
@@ -25,12 +25,10 @@ namespace Program.Tests._016
             AdditionalVerticalBlockServices.Add(new FramingHost(roof), frame, rafter,
                 new AdditionalVerticalBlockSettings(frame.AdditionalElementsManager.AdditionalVerElementSettings.Settings));
 
-            var member = Members().Except(before).Single();
-            Assert.InRange(Start(member).X - Start(rafter).X, 0, 0.15);
-            Assert.Equal(Start(rafter).Z, Start(member).Z, 6);
+            AssertTheBlocksMemberAloneIn(place, roof);
+            Assert.Null(Doc.GetElement(rafter.Id));
             Assert.Equal(Result.Succeeded, Run("cUpdateFrame", roof));
-            var block = StoredFrame(roof).AdditionalElementsManager.AdditionalVerticalBlocksManager.Blocks.Single();
-            Assert.True(Start(block.CreatedSegment.GetAllBeams(Doc).Single()).IsAlmostEqualTo(Start(member)));
+            AssertTheBlocksMemberAloneIn(place, roof);
         }
 
         [Fact]
@@ -43,6 +41,21 @@ namespace Program.Tests._016
 
             Assert.Equal(members, Members().Length);
             Assert.Empty(StoredFrame(roof).AdditionalElementsManager.AdditionalVerticalBlocksManager.Blocks);
+        }
+
+        /// <summary>The roof's one block has one member, in the place, and no other member stands there.</summary>
+        private void AssertTheBlocksMemberAloneIn(string place, Element roof)
+        {
+            var member = StoredFrame(roof).AdditionalElementsManager.AdditionalVerticalBlocksManager.Blocks.Single().CreatedSegment.GetAllBeams(Doc).Single();
+            Assert.Equal(place, Place(member));
+            Assert.Equal(member.Id, Rafters().Single(x => Place(x) == place).Id);
+        }
+
+        /// <summary>The member's location line (start, end) and facing.</summary>
+        private static string Place(FamilyInstance member)
+        {
+            var line = ((LocationCurve)member.Location).Curve;
+            return $"{line.GetEndPoint(0)} {line.GetEndPoint(1)} {member.FacingOrientation}";
         }
     }
 }
