@@ -3,7 +3,6 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using EltaTo.Revit.FramingExtensions4D.Classes.Bounding;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
-using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.AdditionalVerticalBlock;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs.Calculator;
@@ -69,9 +68,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs
         }
 
         /// <summary>
-        /// Places the members of the studs' block on every stud of the frame, then takes out the
-        /// members of the studs that a vertical block's member runs into; false when the frame's
-        /// studs have no block with members.
+        /// Places the members of the studs' block on every stud of the frame; false when the
+        /// frame's studs have no block with members.
         /// </summary>
         protected bool PlaceStudMembers()
         {
@@ -87,7 +85,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs
                     break;
             }
 
-            new VerticalBlockIntersectsFrameElementResolver(_frameManager.Frame, _frameManager.FrameHost.Document).Resolve();
             return true;
         }
 

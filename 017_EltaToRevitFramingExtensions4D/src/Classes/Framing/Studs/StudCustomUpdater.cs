@@ -32,6 +32,15 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs
             return _updater.GetInsertLine(verticalSegment, line, out joinsToTopSegment, out joinsToBottomSegment);
         }
 
+        /// <summary>
+        /// A member is left out where it would run into an opening's members or a vertical block.
+        /// </summary>
+        protected override bool IsAllowedToPlace(ref IInsertLineData insertLine, FamilySymbol fs)
+        {
+            return !_updater.FrameManager.ProtectionBounds.IntersectsOpeningElements((Line)insertLine.InsertLine, fs,
+                _updater.FrameManager.Frame.CommonWallFrameInfo.FrameV.LeftToRight, out _);
+        }
+
         protected override FamilyInstance CreateBeam(CustomJoinItemAnalyzed item, IInsertLineData insertLine)
         {
             return _updater.CreateBeam(item, insertLine);

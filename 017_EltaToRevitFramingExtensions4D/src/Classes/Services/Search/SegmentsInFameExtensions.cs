@@ -113,6 +113,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Services.Search
                 Add(additional.GetAllHorizontal().Select(x => x?.CreatedSegment as VerticalFrameSegment), StudType.HorAdditionalElementStud);
                 Add(additional.Vertical?.Select(x => x?.CreatedSegment as VerticalFrameSegment), StudType.VerAdditionalElementStud);
                 Add(additional.VerticalSupportStuds?.Select(x => x?.CreatedSegment as VerticalFrameSegment), StudType.VerAdditionalElementSupportStud);
+                Add(additional.AdditionalVerticalBlocksManager?.Blocks?.Select(x => x?.CreatedSegment), StudType.AdditionalVerticalBlock);
             }
 
             return result;
