@@ -109,6 +109,10 @@ namespace Program.Tests._016
             double Top(FamilyInstance member) => Along(member, y => y.Y)[1];
             Assert.Equal(new[] { 2.5436, 2.5436 }, new[] { Top(rafters[1]), Top(rafters[4]) });
             Assert.Equal(new[] { 1.4234, 4.0436 }, new[] { Top(rafters[2]), Top(rafters[3]) }.OrderBy(x => x));
+            // The cripple over the header starts on the header's top face: its centre (2.5637 up, 4.1729 high) and half
+            // its 0.045 up the slope (0.0225 × 2/√5 = 0.0201 in plan, 0.0225 × 1/√5 = 0.0101 higher).
+            var over = new[] { rafters[2], rafters[3] }.OrderBy(Top).Last();
+            Assert.Equal(new[] { 2.5839, 4.1829 }, new[] { Along(over, x => x.Y)[0], Along(over, x => x.Z)[0] });
             Assert.Equal("Window up to 1.5", StoredFrame(roof).FrameOpenings.Single().InitialConfigurationName);
         }
 

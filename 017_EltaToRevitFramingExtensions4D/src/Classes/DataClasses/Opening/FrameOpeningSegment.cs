@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
 using Autodesk.Revit.DB;
+using EltaTo.Geometry;
+using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Frame;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
@@ -59,7 +61,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
 
         /// <summary>
         /// How far the segment's members reach together along the vector (the way they are
-        /// stacked): from the nearest to the farthest face of their boxes; 0 without members.
+        /// stacked, across the segment in the frame's plane): each member's line widened by its
+        /// face offsets, its facing side toward the vector when it faces that way; 0 without
+        /// members.
         /// </summary>
         public double GetBeamsExtent(Document doc, XYZ vector)
         {
@@ -69,16 +73,15 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
             }
 
             var projections = GetAllBeams(doc)
-                .Select(x => x.get_BoundingBox(null))
-                .Where(x => x != null)
-                .SelectMany(x => new[]
+                .Where(x => x.GetLocationCurveLine() != null)
+                .SelectMany(x =>
                 {
-                    new XYZ(x.Min.X, x.Min.Y, x.Min.Z), new XYZ(x.Max.X, x.Min.Y, x.Min.Z),
-                    new XYZ(x.Min.X, x.Max.Y, x.Min.Z), new XYZ(x.Min.X, x.Min.Y, x.Max.Z),
-                    new XYZ(x.Max.X, x.Max.Y, x.Min.Z), new XYZ(x.Max.X, x.Min.Y, x.Max.Z),
-                    new XYZ(x.Min.X, x.Max.Y, x.Max.Z), new XYZ(x.Max.X, x.Max.Y, x.Max.Z),
+                    BeamOpenClosedFaceUtils.GetFaseSideOffset(x, out double faceOffset, out double cutOffset);
+                    double side = x.FacingOrientation.DotProduct(vector) < 0 ? -1 : 1;
+                    Line line = x.GetLocationCurveLine();
+                    return new[] { line.GetEndPoint(0), line.GetEndPoint(1) }
+                        .SelectMany(p => new[] { p.DotProduct(vector) + side * faceOffset, p.DotProduct(vector) - side * cutOffset });
                 })
-                .Select(x => x.DotProduct(vector))
                 .ToList();
             return projections.Count == 0 ? 0 : projections.Max() - projections.Min();
         }

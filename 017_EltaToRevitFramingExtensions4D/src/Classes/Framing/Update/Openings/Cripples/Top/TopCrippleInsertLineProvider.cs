@@ -41,8 +41,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripp
         }
 
         /// <summary>
-        /// start is a point on the opening's top edge, passed by ref; on return it holds the
-        /// bottom point of the line, over the opening's top offset and the header.
+        /// start is a point of the cripple's zone (on the header's line), passed by ref; on
+        /// return it holds the bottom point of the line: the point on the opening's top edge
+        /// under or over it, raised by the opening's top offset and the header.
         /// </summary>
         public CrippleInsertLineData GetTopCrippleInsertLineData(ref XYZ start)
         {
@@ -89,6 +90,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripp
                 ? _frame.GetTopOffset(true)
                 : WallFramingManager.GetTopPlateAppliedOffset(topSegment, _frame.GetTopOffset(true), _frame.IsTopRotateBySlope(topSegment));
             var end = start;
+            if (_openingHeader.Header.TopSegment.ProfileCurve?.GetLine() is Line edge)
+            {
+                var leftToRight = _frame.CommonWallFrameInfo.FrameV.LeftToRight;
+                var onEdge = edge.GetEndPoint(0) + edge.Direction * ((start - edge.GetEndPoint(0)).DotProduct(leftToRight) / edge.Direction.DotProduct(leftToRight));
+                start = start + bottomToTop * (onEdge - start).DotProduct(bottomToTop);
+            }
+
             start = start + bottomToTop * (_openingTopOffset + headerHeight);
             if (topIntersect != null)
             {
