@@ -31,9 +31,13 @@ namespace Program.Tests._016
         /// <summary>
         /// The roof, its structure layer 0.195 linked to a configuration of 45x195 rafters 0.9 apart whose window widths
         /// range up to each To in turn, each range naming a configuration (trimmers, header, sill and cripples the
-        /// spacing given apart) or none; and a window in the roof for each span along the eave, 1.5 to 2.5 up in plan.
+        /// spacing given apart, the top ones leaning by the diagonal offset when one is given) or none; and a window in
+        /// the roof for each span along the eave, 1.5 to 2.5 up in plan.
         /// </summary>
-        private RoofBase WindowRoof((double To, double? CrippleSpacing)[] ranges, params (double From, double To)[] windows)
+        private RoofBase WindowRoof((double To, double? CrippleSpacing)[] ranges, params (double From, double To)[] windows) =>
+            WindowRoof(ranges, null, windows);
+
+        private RoofBase WindowRoof((double To, double? CrippleSpacing)[] ranges, double? diagonalOffset, params (double From, double To)[] windows)
         {
             ConfigureTimber = (config, timber) =>
             {
@@ -41,7 +45,7 @@ namespace Program.Tests._016
                 timber.LookupParameter("h").Set(0.195 * M);
                 config.DefaultWallFrame.Spacing = 0.9 * M;
                 config.WindowOpeningsRanges.NonBearingWalls.Ranges = new ObservableCollectionWithItemChangeEvent<CobnfigurationFromToItem>(
-                    ranges.Select((range, i) => Range(config, timber, i == 0 ? 0 : ranges[i - 1].To, range.To, range.CrippleSpacing)));
+                    ranges.Select((range, i) => Range(config, timber, i == 0 ? 0 : ranges[i - 1].To, range.To, range.CrippleSpacing, diagonalOffset)));
             };
             var roof = Roof(out _, (0.195 * M, MaterialFunctionAssignment.Structure, FrameLayerType.Frame));
             foreach (var (from, to) in windows)
@@ -56,7 +60,8 @@ namespace Program.Tests._016
             return roof;
         }
 
-        private static CobnfigurationFromToItem Range(FrameConfigurationInfo config, FamilySymbol timber, double from, double to, double? crippleSpacing)
+        private static CobnfigurationFromToItem Range(FrameConfigurationInfo config, FamilySymbol timber, double from, double to, double? crippleSpacing,
+            double? diagonalOffset)
         {
             var range = new CobnfigurationFromToItem(from * M, to * M);
             if (crippleSpacing != null)
@@ -71,7 +76,10 @@ namespace Program.Tests._016
                         CustomTypeLeft = new CustomTrimmerConnection { Definition = Block(timber).Definition },
                         CustomTypeRight = new CustomTrimmerConnection { Definition = Block(timber).Definition }
                     },
-                    TopCrippleBlock = new TopCrippleBlock { CustomConnection = Block(timber), Settings = new TopCrippleSettings { Spacing = crippleSpacing.Value * M } },
+                    TopCrippleBlock = new TopCrippleBlock { CustomConnection = Block(timber), Settings = new TopCrippleSettings
+                    {
+                        Spacing = crippleSpacing.Value * M, DiagonalPlacing = diagonalOffset != null, DiagonalOffset = (diagonalOffset ?? 0) * M
+                    } },
                     BottomCrippleBlock = new BottomCrippleBlock { CustomConnection = Block(timber), Settings = new BottomCrippleSettings { Spacing = crippleSpacing.Value * M } }
                 };
                 opening.Persist(new FrameConfigurationData { ConfigurationName = config.ConfigurationName, BearingTypeOf = BearingType.NonBearing });
@@ -114,6 +122,20 @@ namespace Program.Tests._016
             var over = new[] { rafters[2], rafters[3] }.OrderBy(Top).Last();
             Assert.Equal(new[] { 2.5839, 4.1829 }, new[] { Along(over, x => x.Y)[0], Along(over, x => x.Z)[0] });
             Assert.Equal("Window up to 1.5", StoredFrame(roof).FrameOpenings.Single().InitialConfigurationName);
+        }
+
+        [Fact]
+        public void Diagonal_top_cripples_over_a_roof_window_start_on_the_headers_top_face_as_straight_ones_do_and_lean_by_their_offset()
+        {
+            var roof = WindowRoof(new (double, double?)[] { (0.8, null), (2, 0.6) }, 0.1, (1.8, 3.0));
+
+            Assert.Equal(Result.Succeeded, Run("cFrameAllLayers", roof));
+
+            // Two cripples, 0.6 apart and centred over the header, each leaning 0.1 along the eave. The one at 2.1 starts
+            // on the header's top face as a straight one does (2.5839 up, 4.1829 high) and reaches the rafters' top.
+            var cripple = Rafters().Single(x => X(x) == 2.1);
+            double[] End(int end) => new[] { Along(cripple, x => x.X)[end], Along(cripple, x => x.Y)[end], Along(cripple, x => x.Z)[end] };
+            Assert.Equal(new[] { new[] { 2.1, 2.5839, 4.1829 }, new[] { 2.2, 4.0436, 4.9128 } }, new[] { End(0), End(1) });
         }
 
         [Fact]

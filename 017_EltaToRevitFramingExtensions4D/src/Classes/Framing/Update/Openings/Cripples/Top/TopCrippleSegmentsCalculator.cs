@@ -6,8 +6,8 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Cripple;
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripples.Top
 {
     /// <summary>
-    /// The top cripples of an opening: each stands on the opening's top edge, in the zone over the
-    /// header, and reaches up to what the insert line provider finds above it.
+    /// The top cripples of an opening: each stands on the header's top face, at its place in the
+    /// zone over the header, and reaches up to what the insert line provider finds above it.
     /// </summary>
     public class TopCrippleSegmentsCalculator : CrippleSegmentsCalculatorBase
     {
@@ -26,27 +26,28 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripp
         }
 
         /// <summary>
-        /// From the place up to the top of the provider's line; a unit length up when the
-        /// provider finds nothing.
+        /// From where the provider starts the line over the place (the opening's top edge raised by
+        /// its top offset and the header) up to the top of the provider's line; a unit length up
+        /// when the provider finds nothing.
         /// </summary>
         protected override Line GetSegmentLine(XYZ placeOnOpening)
         {
             XYZ top = null;
+            XYZ start = placeOnOpening;
             try
             {
-                XYZ start = placeOnOpening;
                 top = _lineProvider?.GetTopCrippleInsertLineData(ref start)?.InsertLine?.GetEndPoint(1);
             }
             catch
             {
             }
 
-            if (top == null || (top - placeOnOpening).DotProduct(BottomToTop) < 1e-6)
+            if (top == null || (top - start).DotProduct(BottomToTop) < 1e-6)
             {
-                top = placeOnOpening + BottomToTop;
+                top = start + BottomToTop;
             }
 
-            return Line.CreateBound(placeOnOpening, placeOnOpening + BottomToTop * (top - placeOnOpening).DotProduct(BottomToTop));
+            return Line.CreateBound(start, start + BottomToTop * (top - start).DotProduct(BottomToTop));
         }
     }
 }
