@@ -129,5 +129,20 @@ namespace Program.Tests._016
                 Rafters().Select(X));
             Assert.Equal(new[] { null, "Window up to 3" }, StoredFrame(roof).FrameOpenings.Select(x => x.InitialConfigurationName).OrderBy(x => x));
         }
+
+        [Fact]
+        public void Framing_a_roof_lays_its_plates_sill_and_header_up_the_roofs_plane_and_an_update_turns_none_of_them_again()
+        {
+            var roof = WindowRoof(new (double, double?)[] { (1.5, 0.9), (3, null) }, (1.8, 3.0));
+            // Eave plate, sill, header and top plate each face up the slope, (0, 2, 1)/√5, square to the roof's normal.
+            var upTheSlope = Enumerable.Repeat(new[] { 0, 0.8944, 0.4472 }, 4);
+            double[][] Facings() => Plates().Select(x => x.FacingOrientation).Select(x => new[] { x.X, x.Y, x.Z }.Select(c => Math.Round(c, 4)).ToArray()).ToArray();
+
+            Assert.Equal(Result.Succeeded, Run("cFrameAllLayers", roof));
+            Assert.Equal(upTheSlope, Facings());
+            // The update lays new plates and the header again, and keeps the sill turned as it stands.
+            Assert.Equal(Result.Succeeded, Run("cUpdateFrame", roof));
+            Assert.Equal(upTheSlope, Facings());
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
@@ -582,7 +583,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
         /// <summary>
         /// On a sloped floor or roof the horizontals of the frame (plates, noggings, headers and
         /// sills; those of the opening with the given id only, when asked) turn their
-        /// cross-section by the slope of the host, so they stand square to it.
+        /// cross-section by the slope of the host from where they stand, so they lie along its
+        /// plane (a member laid a half turn keeps it). A member the update kept (sills, noggings)
+        /// stands turned already, off the quarter turns members are laid at, and is left.
         /// </summary>
         public static void FixSlopedFloorHorizontalsSectionRotationParameter(TotalFrame frame, Document doc, bool onlyOpening, string openingUid)
         {
@@ -618,9 +621,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
             }
 
             TotalFrame.CreateBeamSettings settings = frame.GetCreateBeamData();
-            foreach (FamilyInstance beam in horizontals)
+            foreach (FamilyInstance beam in horizontals.Where(x => System.Math.Abs(System.Math.IEEERemainder(GetSectionRotation(x), System.Math.PI / 2)) < 1e-9))
             {
-                SetSectionRotationParameter(beam, slope, settings);
+                DataClasses.DefaultConfig.CommonTypeInfoBase.RotateBeamByCustomSectionRotationAngleHorizontalElementFloor(beam, slope, frameHost.Fv, settings);
             }
         }
     }

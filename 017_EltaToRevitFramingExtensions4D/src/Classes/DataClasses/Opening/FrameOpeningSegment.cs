@@ -63,7 +63,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
         /// How far the segment's members reach together along the vector (the way they are
         /// stacked, across the segment in the frame's plane): each member's line widened by its
         /// face offsets, its facing side toward the vector when it faces that way; 0 without
-        /// members.
+        /// members. The offsets go along the vector and not the facing, as on a sloped floor or
+        /// roof a member laid in this pass still stands as laid: the slope turns it into the
+        /// frame's plane only at the end of the framing.
         /// </summary>
         public double GetBeamsExtent(Document doc, XYZ vector)
         {
