@@ -31,13 +31,18 @@ namespace Program.Tests._016
         /// <summary>
         /// The roof, its structure layer 0.195 linked to a configuration of 45x195 rafters 0.9 apart whose window widths
         /// range up to each To in turn, each range naming a configuration (trimmers, header, sill and cripples the
-        /// spacing given apart, the top ones leaning by the diagonal offset when one is given) or none; and a window in
-        /// the roof for each span along the eave, 1.5 to 2.5 up in plan.
+        /// spacing given apart, the top ones leaning by the diagonal offset when one is given; the items of the last
+        /// one's header, sill and trimmer blocks turned a quarter when asked) or none; and a window in the roof for each span along
+        /// the eave, 1.5 to 2.5 up in plan.
         /// </summary>
         private RoofBase WindowRoof((double To, double? CrippleSpacing)[] ranges, params (double From, double To)[] windows) =>
             WindowRoof(ranges, null, windows);
 
-        private RoofBase WindowRoof((double To, double? CrippleSpacing)[] ranges, double? diagonalOffset, params (double From, double To)[] windows)
+        private RoofBase WindowRoof((double To, double? CrippleSpacing)[] ranges, double? diagonalOffset, params (double From, double To)[] windows) =>
+            WindowRoof(ranges, diagonalOffset, false, windows);
+
+        private RoofBase WindowRoof((double To, double? CrippleSpacing)[] ranges, double? diagonalOffset, bool turned,
+            params (double From, double To)[] windows)
         {
             ConfigureTimber = (config, timber) =>
             {
@@ -45,7 +50,7 @@ namespace Program.Tests._016
                 timber.LookupParameter("h").Set(0.195 * M);
                 config.DefaultWallFrame.Spacing = 0.9 * M;
                 config.WindowOpeningsRanges.NonBearingWalls.Ranges = new ObservableCollectionWithItemChangeEvent<CobnfigurationFromToItem>(
-                    ranges.Select((range, i) => Range(config, timber, i == 0 ? 0 : ranges[i - 1].To, range.To, range.CrippleSpacing, diagonalOffset)));
+                    ranges.Select((range, i) => Range(config, timber, i == 0 ? 0 : ranges[i - 1].To, range.To, range.CrippleSpacing, diagonalOffset, turned && i == ranges.Length - 1)));
             };
             var roof = Roof(out _, (0.195 * M, MaterialFunctionAssignment.Structure, FrameLayerType.Frame));
             foreach (var (from, to) in windows)
@@ -61,7 +66,7 @@ namespace Program.Tests._016
         }
 
         private static CobnfigurationFromToItem Range(FrameConfigurationInfo config, FamilySymbol timber, double from, double to, double? crippleSpacing,
-            double? diagonalOffset)
+            double? diagonalOffset, bool turned)
         {
             var range = new CobnfigurationFromToItem(from * M, to * M);
             if (crippleSpacing != null)
@@ -82,6 +87,11 @@ namespace Program.Tests._016
                     } },
                     BottomCrippleBlock = new BottomCrippleBlock { CustomConnection = Block(timber), Settings = new BottomCrippleSettings { Spacing = crippleSpacing.Value * M } }
                 };
+                foreach (var block in new[] { opening.CustommHeaderType, opening.CustomSillType, opening.CustomTrimmerType.CustomTypeLeft, opening.CustomTrimmerType.CustomTypeRight })
+                {
+                    block.Definition.Items.Single().JoinItemDefinition.Rotate90 = turned;
+                }
+
                 opening.Persist(new FrameConfigurationData { ConfigurationName = config.ConfigurationName, BearingTypeOf = BearingType.NonBearing });
                 range.ConfigurationGUID = new GuidAndName(opening.GUID, opening.ConfigurationName);
             }
@@ -165,6 +175,40 @@ namespace Program.Tests._016
             // The update lays new plates and the header again, and keeps the sill turned as it stands.
             Assert.Equal(Result.Succeeded, Run("cUpdateFrame", roof));
             Assert.Equal(upTheSlope, Facings());
+        }
+
+        [Fact]
+        public void Roof_window_trimmers_and_sill_turn_as_their_block_items_say_and_its_cripples_meet_the_turned_header_and_sill_after_an_update_too()
+        {
+            // The window at 1.8 takes the configuration up to 2, the items of its header, sill and trimmer blocks turned a
+            // quarter; the one at 3.7 takes the one up to 0.8, not turned.
+            var roof = WindowRoof(new (double, double?)[] { (0.8, 0.6), (2, 0.6) }, null, true, (1.8, 3.0), (3.7, 4.3));
+            double[] Facing(FamilyInstance member) => new[] { member.FacingOrientation.X, member.FacingOrientation.Y, member.FacingOrientation.Z }
+                .Select(c => Math.Round(c, 4)).ToArray();
+            FamilyInstance Rafter(double x) => Rafters().Single(r => X(r) == x);
+            void AssertTurned()
+            {
+                // The trimmers (their 0.195 along the eave, centred 0.0975 beside the window) face into the roof along its
+                // normal, (0, 1, -2)/√5, as quarter-turned cripples do, and so does the sill, as the turned header does. The
+                // other window's trimmers face away from it, the right one turned the other way.
+                var intoTheRoof = new[] { 0, 0.4472, -0.8944 };
+                Assert.Equal(new[] { intoTheRoof, intoTheRoof, intoTheRoof, new[] { -1.0, 0, 0 }, new[] { 1.0, 0, 0 } },
+                    new[] { Rafter(1.7025), Rafter(3.0975), Plates().Single(x => X(x) == 1.8), Rafter(3.6775), Rafter(4.3225) }.Select(Facing));
+                // The turned header takes 0.195 up the slope from the window's top edge (2.5436 up, 4.1628 high, where the
+                // trimmers end), the turned sill 0.195 down it from the bottom edge (1.4636 up, 3.6228 high, 0.0225 up the
+                // slope from a straight sill's centre): 0.195 × 2/√5 = 0.1744 in plan and 0.195 × 1/√5 = 0.0872 in height.
+                // The cripple over the header starts on its top face, the one under the sill ends on its underside.
+                var cripples = Rafters().Where(x => X(x) == 2.1225).OrderBy(x => Along(x, y => y.Y)[0]).ToArray();
+                Assert.Equal(new[] { 2.718, 4.25, 1.2892, 3.5356 }, new[]
+                {
+                    Along(cripples[1], x => x.Y)[0], Along(cripples[1], x => x.Z)[0], Along(cripples[0], x => x.Y)[1], Along(cripples[0], x => x.Z)[1]
+                });
+            }
+
+            Assert.Equal(Result.Succeeded, Run("cFrameAllLayers", roof));
+            AssertTurned();
+            Assert.Equal(Result.Succeeded, Run("cUpdateFrame", roof));
+            AssertTurned();
         }
     }
 }

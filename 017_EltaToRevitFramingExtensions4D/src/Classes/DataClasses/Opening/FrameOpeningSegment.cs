@@ -62,10 +62,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
         /// <summary>
         /// How far the segment's members reach together along the vector (the way they are
         /// stacked, across the segment in the frame's plane): each member's line widened by its
-        /// face offsets, its facing side toward the vector when it faces that way; 0 without
-        /// members. The offsets go along the vector and not the facing, as on a sloped floor or
-        /// roof a member laid in this pass still stands as laid: the slope turns it into the
-        /// frame's plane only at the end of the framing.
+        /// face offsets, its facing side toward the vector when it faces that way, or by half its
+        /// height each way when it is turned a quarter, its height more along the vector than its
+        /// width; 0 without members. The offsets go along the vector and not the facing, as on a
+        /// sloped floor or roof a member laid in this pass still stands as laid: the slope turns it
+        /// into the frame's plane only at the end of the framing.
         /// </summary>
         public double GetBeamsExtent(Document doc, XYZ vector)
         {
@@ -81,6 +82,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
                     BeamOpenClosedFaceUtils.GetFaseSideOffset(x, out double faceOffset, out double cutOffset);
                     double side = x.FacingOrientation.DotProduct(vector) < 0 ? -1 : 1;
                     Line line = x.GetLocationCurveLine();
+                    if (Math.Abs(line.Direction.CrossProduct(x.FacingOrientation).DotProduct(vector)) > Math.Abs(x.FacingOrientation.DotProduct(vector)))
+                    {
+                        faceOffset = cutOffset = x.GetH() / 2;
+                    }
+
                     return new[] { line.GetEndPoint(0), line.GetEndPoint(1) }
                         .SelectMany(p => new[] { p.DotProduct(vector) + side * faceOffset, p.DotProduct(vector) - side * cutOffset });
                 })

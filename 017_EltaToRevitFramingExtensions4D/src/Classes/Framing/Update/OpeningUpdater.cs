@@ -305,7 +305,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update
         /// <summary>
         /// Lays the members of the connection on one side of the opening, from the side line
         /// outward, each from the bottom of the profile up to the header line when one is given
-        /// or to the top of the profile. The members already laid are moved and kept. Returns the
+        /// or to the top of the profile, turned as the opening's verticals of that side by their
+        /// items. The members already laid are moved and kept, set to the same turn. Returns the
         /// width the members take across the frame.
         /// </summary>
         private static double PlaceSideMembers(VerticalFrameSegmentGroup group, CustomConnectionBase connection, Line side, XYZ outward, Line header,
@@ -338,7 +339,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update
                 Line insertLine = Line.CreateBound(bottomPoint, topPoint);
                 VerticalFrameSegment segment = group.Segments.ElementAtOrDefault(i) ?? new VerticalFrameSegment(insertLine, i, group.Side);
                 segment.ProfileCurve.SetCurve(insertLine);
-                SetMember(segment, insertLine, item.Symbol.Symbol, doc, frame, frameManager, openingUid, studType);
+                FramingBeam placed = SetMember(segment, insertLine, item.Symbol.Symbol, doc, frame, frameManager, openingUid, studType);
+                BeamRotator.RotateOpeningVertical(frameManager, placed.GetBeam(doc) as FamilyInstance, placed, item.Item.JoinItemDefinition, group.Side);
                 segments.Add(segment);
             }
 
@@ -352,7 +354,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update
         }
 
         /// <summary>
-        /// Lays the members of the connection along the line, stacked away from the opening.
+        /// Lays the members of the connection along the line, stacked away from the opening, each
+        /// turned as a custom sill by its item.
         /// </summary>
         private static void PlaceHorizontalMembers(FrameOpeningSegment segment, CustomConnectionBase connection, Line line, XYZ away,
             Document doc, TotalFrame frame, WallFramingManager frameManager, double layerWidth, string openingUid)
@@ -364,6 +367,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update
                     .AnalyzeT(XYZ.Zero, away, fv.Normal, fv.Normal, 0);
             PlaceStacked(segment, items.Select(x => new KeyValuePair<FamilySymbol, XYZ>(x.Symbol.Symbol, x.TranslationFromZeroXAxis)).ToList(), line,
                 doc, frame, frameManager, openingUid, StudType.SillStud);
+            for (int i = 0; i < items.Count; i++)
+            {
+                BeamRotator.RotateSillSillHeader(frameManager, items[i], away, segment.ProfileCurve.FramingBeamsMngr.FramingBeams[i].GetBeam(doc) as FamilyInstance, true);
+            }
         }
 
         /// <summary>
@@ -425,7 +432,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update
             }
         }
 
-        private static void SetMember(VerticalFrameSegment segment, Line insertLine, FamilySymbol symbol, Document doc, TotalFrame frame,
+        private static FramingBeam SetMember(VerticalFrameSegment segment, Line insertLine, FamilySymbol symbol, Document doc, TotalFrame frame,
             WallFramingManager frameManager, string openingUid, StudType studType)
         {
             List<FramingBeam> framingBeams = segment.ProfileCurve.FramingBeamsMngr.FramingBeams;
@@ -440,6 +447,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update
             }
 
             OverlayManagerSingelton?.Add(placed.GetBeam(doc) as FamilyInstance, studType, openingUid, segment.TMP_TAG);
+            return placed;
         }
 
         /// <summary>
