@@ -119,9 +119,9 @@ namespace EltaTo.Revit.FramingDimensioning.Plugin.Starts
                     LastUsedConfigurationName = config.Name
                 });
             });
-            // This reads configuration.Value directly, not through Do, so it assumes the selection
-            // always resolves to a configuration.
-            configuration.Value.MigrateCreateTextNotesTagsFromOldToNew();
+            // This reads configuration.Value directly, not through Do, and is skipped when the
+            // selection does not resolve to a configuration.
+            configuration?.Value?.MigrateCreateTextNotesTagsFromOldToNew();
             
             IElementMeasureBuilderFactory<MeasureConfiguration> elementMeasureBuilder =
                 itemsProvider.ElementMeasureBuilderByConfigFactory;
