@@ -47,9 +47,10 @@ namespace EltaTo.Revit.FramingDimensioning.Plugin.Starts
 
         public Autodesk.Revit.UI.Result Start(UIApplication uiApp, IMovableMenuViewMainVM vm = null, bool collapsableView = true, double minWidth = 0)
         {
-            // The constructor's vm is overwritten here even when this argument is null, and Start
-            // then calls into it, so a non-null vm must be passed.
-            this._vm = vm;
+            // A null argument keeps the vm given to the constructor, and Start then calls into
+            // it, so a non-null vm must be passed to one of the two.
+            if (vm != null) this._vm = vm;
+            vm = this._vm;
 
             var taskActionsProvider = new TaskActionsProvider(this._vm.CreateTaskActions());
             _viewModel = new AsyncMainViewModel(_executor, taskActionsProvider);
