@@ -59,12 +59,13 @@ namespace EltaTo.Revit.FramingDimensioning.Plugin.Starts
 
         private void ViewClosed(object sender, EventArgs e)
         {
-            // Clearing _view on close lets a later Start on this instance open a new window.
+            // Clearing _view and releasing _vm on close makes a later Start on this instance return Cancelled.
             _view.Closed -= ViewClosed;
             _view = null;
             if (_vm != null)
             {
                 _vm.Dispose();
+                _vm = null;
             }
         }
     }
