@@ -109,6 +109,7 @@ public static class TagsUpdater
         {
             if (!TagElementsSelection(uiApp, out List<Element> preselectedTagElements))
             {
+                tagGroups.Clear();
                 return;
             }
 

@@ -57,5 +57,20 @@ namespace Program.Tests._005
             Assert.Equal(model.AlongTag.Id, tag.GetTypeId());
             Assert.Equal(tag.Id.Value, Assert.Single(Assert.Single(new ViewTagGroupsPersister(model.View).Get()).Dimensions));
         }
+
+        [Fact]
+        public void Updating_the_selected_tags_with_nothing_selected_and_the_pick_cancelled_changes_nothing()
+        {
+            TaggingConfiguration beams = model.Beams();
+            TaggingRepository.GetRepository().Save(beams);
+            model.Beam(new XYZ(0, 0, 0), new XYZ(4, 0, 0));
+            Assert.Equal(Result.Succeeded, new ApplyTagElements(beams).Start(model.UiApp));
+            model.UiApp.ActiveUIDocument.Selection.SetElementIds(new ElementId[0]);
+
+            TagsUpdater.UpdateTags(model.UiApp, true);
+
+            IndependentTag tag = Assert.Single(model.Tags());
+            Assert.Equal(tag.Id.Value, Assert.Single(Assert.Single(new ViewTagGroupsPersister(model.View).Get()).Dimensions));
+        }
     }
 }
