@@ -139,6 +139,11 @@ namespace EltaTo.Revit.SmartTags.TreeView
             // The copy takes the same TaggingRules list instance, not a copy of the rules.
             TaggingConfiguration taggingConfig = Duplicate(SelectedTaggingConfiguration.Model, valueViewModel.Value);
             SaveConfigAsNew(taggingConfig, valueViewModel.Value);
+            TaggingConfigurationWrapper replacedConfig = TaggingConfigurations.FirstOrDefault(x => string.Equals(x.Name, valueViewModel.Value, StringComparison.OrdinalIgnoreCase));
+            if (replacedConfig != null)
+            {
+                TaggingConfigurations.Remove(replacedConfig);
+            }
             // The configuration is read back from the repository, so the list holds the stored
             // version.
             LoadNewTaggingConfiguration(valueViewModel.Value);
