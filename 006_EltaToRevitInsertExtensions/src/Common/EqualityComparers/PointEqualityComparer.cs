@@ -6,8 +6,8 @@ using System.Collections.Generic;
 namespace EltaTo.Revit.InsertExtensions.Common.EqualityComparers
 {
     /// <summary>
-    /// Compares points coordinate by coordinate through a helper with a fixed 0.0001 tolerance,
-    /// whatever the decimals argument.
+    /// Compares points coordinate by coordinate through the double comparer,
+    /// using the decimals argument.
     /// </summary>
     public class PointEqualityComparer : IEqualityComparer<XYZ>
     {
@@ -25,7 +25,11 @@ namespace EltaTo.Revit.InsertExtensions.Common.EqualityComparers
         public int Decimals { get; private set; }
         public bool Equals(XYZ x, XYZ y)
         {
-            return PointUtils.IsTwoPointsEqualByDoubleComparison(x, y, 0.0001);
+            if (ReferenceEquals(x, y)) return true;
+            if (x is null || y is null) return false;
+            return _doubleEqualityComparer.Equals(x.X, y.X)
+                && _doubleEqualityComparer.Equals(x.Y, y.Y)
+                && _doubleEqualityComparer.Equals(x.Z, y.Z);
         }
         public int GetHashCode(XYZ obj)
         {
