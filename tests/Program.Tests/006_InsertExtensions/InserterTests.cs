@@ -7,6 +7,7 @@ using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
 using EltaTo.Revit.InsertExtensions.Insertion;
+using EltaTo.Revit.InsertExtensions.Insertion.Fabrication;
 using EltaTo.Revit.InsertExtensions.Insertion.Inserters;
 using EltaTo.Revit.InsertExtensions.Intersections.Factories;
 using EltaTo.Revit.InsertExtensions.Intersections.Validators;
@@ -240,6 +241,22 @@ namespace Program.Tests._006
             Assert.Equal(2, hanger.ServiceId);
             Assert.Equal(part.Id, hanger.GetHostedInfo().HostId);
             Assert.True(((LocationPoint)hanger.Location).Point.IsAlmostEqualTo(new XYZ(4, 0, 0)));
+        }
+
+        [Fact]
+        public void AHangerWhoseStrutIsAlreadyAMultipleOfTheIncrementKeepsItsRodsWhereTheyAre()
+        {
+            // A strut of 2 ft on an increment of 2 in.
+            var hanger = new FabricationPart(_doc);
+            hanger.AncillaryUsages.Add(new FabricationAncillaryUsage { Type = FabricationAncillaryType.StrutLength, UsageType = FabricationAncillaryUsageType.Strut, Length = 2 });
+            hanger.AddParameter(new InternalDefinition("Unistrut Increment", SpecTypeId.Length), StorageType.Double).Set(1.0 / 6);
+            hanger.HostedInfo.BearerCenterline = Line.CreateBound(XYZ.Zero, new XYZ(2, 0, 0));
+            hanger.RodInfo.AddRod(XYZ.Zero, 1);
+            hanger.RodInfo.AddRod(new XYZ(2, 0, 0), 1);
+
+            new FabricationParameterSetter().SetParameters(hanger);
+
+            Assert.Equal(new[] { 0.0, 2.0 }, new[] { hanger.RodInfo.GetRodEndPosition(0).X, hanger.RodInfo.GetRodEndPosition(1).X });
         }
 
         [Fact]

@@ -40,9 +40,9 @@ namespace EltaTo.Revit.InsertExtensions.Insertion.Fabrication
             double unistrutLenght = GetUnistrutLength(fabHanger);
             double unistrutIncrement = ParameterUtilsAc.GetParameterValueInstaceOrTypeDoubleNotNulable(fabHanger, "Unistrut Increment");
 
-            // Skipped when either value is zero (not found) or when the strut already equals one
-            // increment.
-            if (unistrutLenght > 0 && unistrutIncrement > 0 && unistrutLenght != unistrutIncrement)
+            // Skipped when either value is zero (not found) or when the strut already equals a
+            // multiple of the increment.
+            if (unistrutLenght > 0 && unistrutIncrement > 0 && unistrutLenght != unistrutIncrement && Math.Abs(Math.IEEERemainder(unistrutLenght, unistrutIncrement)) > 1e-9)
             {
                 FabricationHostedInfo hostInfo = fabHanger.GetHostedInfo();
                 FabricationRodInfo rodInfo = fabHanger.GetRodInfo();
@@ -51,8 +51,8 @@ namespace EltaTo.Revit.InsertExtensions.Insertion.Fabrication
                 Line towardsDuctCenterLine = hostInfo.GetBearerCenterline();
 
                 // Half of the amount needed to reach the next increment multiple, applied to each
-                // side. Example: length 25, increment 10 gives (10 - 5) / 2 = 2.5. When the length
-                // is already a multiple, this adds a full increment.
+                // side. Example: length 25, increment 10 gives (10 - 5) / 2 = 2.5. Lengths that are
+                // already a multiple never reach this point.
                 double locationChange1 = (unistrutIncrement - unistrutLenght % unistrutIncrement) / 2;
                 // Rod 0 moves along the bearer centerline direction and rod 1 against it, so the
                 // two rods move apart symmetrically by 2 × locationChange1.
