@@ -29,9 +29,11 @@ namespace EltaTo.Revit.InsertExtensions.Insertion.Validators
             // are ranked by their distance to it.
             var plane = PlaneUtils.NewPlane(faceSearchingDirection, GetSidePoint(host, faceSearchingDirection));
 
-            var defVals = insertInfos.Select(ii => new Tuple<InsertInfo, double>(ii, plane.DistanceTo(ii.InsertLocation)));
-            // Min throws on an empty candidate list. Ties within the comparer's tolerance are all
+            var defVals = insertInfos.Select(ii => new Tuple<InsertInfo, double>(ii, plane.DistanceTo(ii.InsertLocation))).ToList();
+            // An empty candidate list yields an empty result. Ties within the comparer's tolerance are all
             // kept.
+            if (defVals.Count == 0)
+                return Enumerable.Empty<InsertInfo>();
             double minDistance = defVals.Min(ii => ii.Item2);
             return defVals.Where(ii => numEqualityComparer.Equals(ii.Item2, minDistance)).Select(ii => ii.Item1);
         }
