@@ -76,6 +76,10 @@ namespace EltaTo.CommonControls.Filtering.Implementations.RecursiveFilter.ViewMo
             set
             {
                 SetProperty(ref _currentBooleanOperation, value);
+                if (_model != null)
+                {
+                    _model.BooleanOperation = value;
+                }
                 // The brush follows the operation, so every change of operation also refreshes the
                 // colour shown in the view.
                 SetLogicalColor();
