@@ -126,6 +126,10 @@ namespace EltaTo.CommonControls.LoadFamilies
                         }
                         catch
                         {
+                            if (_transaction != null && _transaction.GetStatus() == TransactionStatus.Started)
+                            {
+                                _transaction.RollBack();
+                            }
                             continue;
                         }
                     }
@@ -144,6 +148,10 @@ namespace EltaTo.CommonControls.LoadFamilies
                         }
                         catch
                         {
+                            if (_transaction != null && _transaction.GetStatus() == TransactionStatus.Started)
+                            {
+                                _transaction.RollBack();
+                            }
                             continue;
                         }
                     }
