@@ -5,9 +5,8 @@ using Ac.Mui;
 
 namespace EltaTo.CommonControls.UI.Commands {
   /// <summary>
-  /// Equality compares hash codes, but GetHashCode is not overridden, so Equals relies on
-  /// object.GetHashCode. The one-argument GetHashCode overload uses Uid but is never called by
-  /// Equals.
+  /// Equality compares Uid values, and GetHashCode is overridden to match. The one-argument
+  /// GetHashCode overload uses Uid but is never called by Equals.
   /// </summary>
   public class MenuItemIdentification : IEquatable<MenuItemIdentification> {
     /// <summary>
@@ -35,7 +34,11 @@ namespace EltaTo.CommonControls.UI.Commands {
     }
 
     public bool Equals(MenuItemIdentification? other) {
-      return this.GetHashCode() == other?.GetHashCode();
+      return other != null && string.Equals(this.Uid, other.Uid);
+    }
+
+    public override int GetHashCode() {
+      return this.Uid?.GetHashCode() ?? 0;
     }
 
     public int GetHashCode(MenuItemIdentification obj) {
