@@ -63,11 +63,11 @@ namespace EltaTo.CommonControls.UI.Commands {
     public void AddCommand(IUiCommand command) {
       RemoveCommand(command);
       command.Group = this.Id;
-      this._commands.Add(command);
+      (this._commands ??= new List<IUiCommand>()).Add(command);
     }
 
     public void RemoveCommand(IUiCommand command) {
-      _commands.RemoveAll((x) => x.Id == command.Id);
+      _commands?.RemoveAll((x) => x.Id == command.Id);
     }
   }
 }
