@@ -22,9 +22,9 @@ namespace EltaTo.CommonControls.UI.DialogService.View
             Title = title;
             this.textBlock.Text = text;
 
+            _result = defaultResult;
             InitializeButtons(buttons);
             ContentRendered += OnContentRendered;
-            _result = defaultResult;
         }
 
         private void InitializeButtons(MessageDialogResult[] buttons) {
@@ -33,10 +33,9 @@ namespace EltaTo.CommonControls.UI.DialogService.View
             }
 
             foreach (var button in buttons) {
-                // Each button's Tag holds its result, which ButtonClick reads back. Every button
-                // is marked IsDefault, so Enter activates whichever one WPF resolves as the
-                // default, not necessarily the one matching defaultResult.
-                var b = new Button {Content = button.GetDescription(), Tag = button, IsDefault = true};
+                // Each button's Tag holds its result, which ButtonClick reads back. Only the button
+                // matching defaultResult is marked IsDefault, so Enter activates that one.
+                var b = new Button {Content = button.GetDescription(), Tag = button, IsDefault = button == _result};
                     ButtonsPanel.Children.Add(b);
                 b.Click += ButtonClick;
             }
