@@ -76,14 +76,14 @@ namespace EltaTo.CommonControls.UI.ItemsMapping
       SourceItems = sourceItems;
 
       // Requires source items to not be null
-      if (SourceItems != null)
+      if (SourceItems != null && SourceItems.Count > 0)
       {
         // SourceItem must be set first, because its setter fills AvailableItems. The requested
         // source is matched by Equals, and the first item is used when it isn't found.
         SourceItem = sourceItem == null ? SourceItems.FirstOrDefault() : SourceItems.Find(x => x.Equals(sourceItem)) ?? SourceItems.FirstOrDefault();
       }
 
-      // AvailableItems stays null when SourceItems is null. Otherwise the requested target
+      // AvailableItems stays null when SourceItems is null or empty. Otherwise the requested target
       // overrides the default picked by the SourceItem setter.
       if (AvailableItems != null)
       {
