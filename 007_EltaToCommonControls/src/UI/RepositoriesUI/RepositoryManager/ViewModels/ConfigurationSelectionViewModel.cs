@@ -48,10 +48,15 @@ namespace EltaTo.CommonControls.UI.RepositoriesUI.RepositoryManager.ViewModels
                     // SelectOkCancel saving waits for ExecuteOkCommand.
                     if (Mode == WorkMode.SelectAndPersist)
                     {
-                        SetCurrentRep();
+                        try
+                        {
+                            SetCurrentRep();
+                        }
+                        catch (Exception)
+                        { return; }
                     }
-                    // Publishes on every non-null assignment, including the initial selection made
-                    // by LoadConfigurations.
+                    // Publishes on every non-null assignment whose save, if any, succeeded,
+                    // including the initial selection made by LoadConfigurations.
                     _eventAggregator?.GetEvent<RepositoryChangedEvent<T>>()?.Publish(_currentConfig.Item);
                 }
 
@@ -103,7 +108,7 @@ namespace EltaTo.CommonControls.UI.RepositoriesUI.RepositoryManager.ViewModels
                 _currentConfigProvider.Set(_currentConfig.Item.GUID, _currentConfig.Item.ConfigurationName);
             }
             catch (Exception ex)
-            { }
+            { throw; }
         }
 
         #endregion
@@ -195,14 +200,14 @@ namespace EltaTo.CommonControls.UI.RepositoriesUI.RepositoryManager.ViewModels
         }
         private void ExecuteOkCommand(object obj)
         {
-            // The result is set to Ok before saving, so it stays Ok even when saving throws.
-            VmResult = ViewModelResult.Ok;
+            // The result is set to Ok only after saving succeeds; on failure the view stays open.
             try
             {
                 SetCurrentRep();
+                VmResult = ViewModelResult.Ok;
             }
             catch (Exception ex)
-            { }
+            { return; }
             CloseView(true);
 
         }
