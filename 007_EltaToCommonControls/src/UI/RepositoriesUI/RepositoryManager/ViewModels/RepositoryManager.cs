@@ -187,7 +187,8 @@ namespace EltaTo.CommonControls.UI.RepositoriesUI.RepositoryManager.ViewModels
 
             // A null checker, or a null result from it, falls back to the full list.
             var availableConfigs = _availableConfigsChecker?.Provide(availableCfgsNotFilteredOriginal) ??
-                                   availableCfgsNotFilteredOriginal;
+                                   availableCfgsNotFilteredOriginal ??
+                                   new List<DeserializedObjectFromFile<T>>();
 
             AvailableConfigurations
                 = new ObservableCollection<DeserializedObjectFromFile<T>>(availableConfigs);
@@ -267,7 +268,7 @@ namespace EltaTo.CommonControls.UI.RepositoriesUI.RepositoryManager.ViewModels
             // The built-in profile cannot be overwritten, and neither can a profile while the form
             // shows validation errors.
             return !_uiErrors.Any()
-                   && _currentConfig?.Item?.GUID != NonSavableConfigurationGuid;
+                   && _currentConfig?.Item?.GUID?.ToLower() != NonSavableConfigurationGuid;
         }
 
 
@@ -454,7 +455,7 @@ namespace EltaTo.CommonControls.UI.RepositoriesUI.RepositoryManager.ViewModels
         {
             // Deletion is allowed even while validation errors are shown. Only the built-in
             // profile is protected.
-            return _currentConfig?.Item?.GUID != NonSavableConfigurationGuid;
+            return _currentConfig?.Item?.GUID?.ToLower() != NonSavableConfigurationGuid;
         }
 
         public void ExecuteDeleteCommand(object obj)
