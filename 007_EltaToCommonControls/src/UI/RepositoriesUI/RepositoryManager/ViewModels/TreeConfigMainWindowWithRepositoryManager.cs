@@ -48,8 +48,8 @@ public class TreeConfigMainWindowWithRepositoryManager<TConfiguration, TConfigur
             _repository = repository;
             _repository.Init();
 
-            // Requires Init to have set CurrentConfig; if it is null this throws and the catch
-            // below leaves the rest of the window unwired.
+            // Requires Init to have set CurrentConfig; if it is null this throws, and the catch
+            // below hands the exception on to the caller.
             DefaultConfigName = _repository.CurrentConfig.Item.ConfigurationName;
 
             CbConfigs = Window.cbConfigsA;
@@ -105,7 +105,7 @@ public class TreeConfigMainWindowWithRepositoryManager<TConfiguration, TConfigur
         }
         catch (Exception e)
         {
-            
+            throw;
         }
     }
 
@@ -168,6 +168,7 @@ public class TreeConfigMainWindowWithRepositoryManager<TConfiguration, TConfigur
         }
         catch (Exception e)
         {
+            MessageBox.Show(e.Message);
         }
     }
     
