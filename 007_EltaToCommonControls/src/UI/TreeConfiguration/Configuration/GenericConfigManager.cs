@@ -168,7 +168,10 @@ namespace EltaTo.CommonControls.UI.TreeConfiguration.Configuration
 
         public virtual void btSave_Click(object sender, RoutedEventArgs e)
         {
-            PersistCurrentConfig();
+            if (!PersistCurrentConfig())
+            {
+                System.Windows.MessageBox.Show("The configuration could not be saved.", "Save", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
         
         /// <summary>
