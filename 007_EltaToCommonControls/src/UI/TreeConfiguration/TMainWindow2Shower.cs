@@ -76,9 +76,9 @@ namespace EltaTo.CommonControls.UI.TreeConfiguration
                 _configManager.SaveAndSetDefaultConfig();
 
             SetDialogResult();
-            // Dereferences _configManager without the null check used above, so ConfigManager must
-            // be set before OK is clicked.
-            this.Form.BindCurrentConfig(this._configManager.GetCurentConfigVM());
+            // The current config is bound only when a manager is set.
+            if (this._configManager != null)
+                this.Form.BindCurrentConfig(this._configManager.GetCurentConfigVM());
             this.Form.Close();
         }
 
