@@ -726,6 +726,7 @@ public class MultiConfigurationController
                         if (EltaTo.Revit.Extentions.Utilities.DataSetUtilities.GetValueBool(row.Row, "IsDefault"))
                         {
                             OpenConfigurationDefault(row["FullPath"].ToString());
+                            UpdateBIDDataBySelectedConfiguration();
                         }
                 }
 
@@ -923,6 +924,14 @@ public class MultiConfigurationController
             
             if (EltaTo.Revit.Extentions.Utilities.FileNameUtils.IsFileNameValid(newConfigurationName))
             {
+                GetFiles(newConfigurationName, out var newDspFFN, out var newDsgFFN);
+                if (!string.Equals(newConfigurationName, oldConfigurationName, StringComparison.OrdinalIgnoreCase) &&
+                    System.IO.File.Exists(newDspFFN))
+                {
+                    EltaTo.Revit.Extentions.Utilities.MessageBoxUtilities.ShowText(Ac.Mui.Localization.GetString("messageConfiguration001",new []{newConfigurationName}), MessageBoxIcon.Warning);
+                    return;
+                }
+
                 string dspFFN;
                 string dsgFFN;
                 GetFiles(oldConfigurationName, out dspFFN, out dsgFFN);
