@@ -133,7 +133,7 @@ namespace EltaTo.Revit.Extentions.BIDGUI.BidDataTableBuilder
 
          res.Add(new ParameterInfo("NestLevel", StorageType.Integer, "globalCaptionNestLevel"));
 
-         res.Add(new ParameterInfo("Assembly Family", StorageType.String,
+         res.Add(new ParameterInfo("Assembly Category", StorageType.String,
            "globalCaptionAssemblyCategory"));
          res.Add(new ParameterInfo("Assembly Family", StorageType.String, "globalCaptionAssemblyFamily"));
          res.Add(new ParameterInfo("Assembly Type", StorageType.String, "globalCaptionAssemblyType"));
