@@ -35,6 +35,22 @@ namespace Program.Tests._009_RevitExtentions
         }
 
         [Fact]
+        public void AMenuWhoseSubmenuHoldsASeparatorIsDisabledAndHiddenWithItsItems()
+        {
+            var menu = new ToolStripMenuItem { Name = "menuItemView" };
+            var first = new ToolStripMenuItem { Name = "menuItemFirst" };
+            var last = new ToolStripMenuItem { Name = "menuItemLast" };
+            menu.DropDownItems.AddRange(new ToolStripItem[] { first, new ToolStripSeparator(), last });
+            var executor = new ToolStripMenuItemCommandExecutor();
+
+            executor.Enable(menu, false);
+            executor.SetVisible(menu, false);
+
+            Assert.Equal(new[] { false, false, false }, new[] { menu.Enabled, first.Enabled, last.Enabled });
+            Assert.Equal(new[] { false, false }, new[] { first.Available, last.Available });
+        }
+
+        [Fact]
         public void ACopiedMenuItemIsRenamedAndLeavesItsSubmenuWithoutTheArrow()
         {
             var source = new ToolStripMenuItem { Name = "menuItemSave", Text = "Save", Tag = "save" };

@@ -238,9 +238,8 @@ namespace EltaTo.Revit.Extentions.BIDGUI.CommandManager
 				 menuItem.Enabled = bEnable;
 				if ( menuItem.DropDownItems != null && menuItem.DropDownItems.Count > 0 )
 				{
-					// The cast throws if a dropdown contains a separator or any other non-menu
-					// item.
-					foreach ( ToolStripMenuItem subMenuItem in menuItem.DropDownItems )
+					// Separators and other non-menu items in a dropdown are ignored.
+					foreach ( ToolStripItem subMenuItem in menuItem.DropDownItems )
 					{
 						Enable( subMenuItem, bEnable );
 					}
@@ -256,7 +255,7 @@ namespace EltaTo.Revit.Extentions.BIDGUI.CommandManager
 				menuItem.Visible = visible;
 				if ( menuItem.DropDownItems != null && menuItem.DropDownItems.Count > 0 )
 				{
-					foreach ( ToolStripMenuItem subMenuItem in menuItem.DropDownItems )
+					foreach ( ToolStripItem subMenuItem in menuItem.DropDownItems )
 					{
 						SetVisible( subMenuItem, visible );
 					}
