@@ -651,9 +651,9 @@ namespace EltaTo.Revit.Extentions.BIDGUI.CommandsController
                     }
 
 
-                    // This group includes the id that is also counted as framing-related, so the
-                    // orientation commands also accept those elements.
-                    if (elementHid.Element.Category.Id.IntOrLong() == -2000014 || elementHid.Element.Category.Id.IntOrLong() == -2000023 || elementHid.Element.Category.Id.IntOrLong() == -2000011)
+                    // This group matches the ids that make the orientation commands visible in
+                    // HideCommands.
+                    if (elementHid.Element.Category.Id.IntOrLong() == -2000014 || elementHid.Element.Category.Id.IntOrLong() == -2000023 || elementHid.Element.Category.Id.IntOrLong() == -2000151)
                     {
                         categoryDoorOrWindowRelatedCount++;
                     }
