@@ -500,7 +500,7 @@ namespace EltaTo.Revit.Extentions.BIDGUI.ElementViewController
 							}
 							// For heights of 4 or more, the outline's own Z values are used with
 							// the top lowered by 0.5.
-							if (Math.Abs(minimumPoint.Z - maximumPoint.Z) >= 4.0)
+							else if (Math.Abs(minimumPoint.Z - maximumPoint.Z) >= 4.0)
 							{
 								minimumPoint = new XYZ(outline.MinimumPoint.X, outline.MinimumPoint.Y, outline.MinimumPoint.Z);
 								maximumPoint = new XYZ(outline.MaximumPoint.X, outline.MaximumPoint.Y, outline.MaximumPoint.Z - 0.5);
