@@ -38,5 +38,22 @@ namespace Program.Tests._009_RevitExtentions
             creator.ResetSectionBox();
             Assert.Equal((-50.0, 50.0), (view.GetSectionBox().Min.Z, view.GetSectionBox().Max.Z));
         }
+
+        [Fact]
+        public void TheBoxAroundAPointIsSixWideAndRunsFromItsLevelToTheNextBothLoweredByOne()
+        {
+            var doc = new Document();
+            var view = new View3D(doc);
+            doc.ActiveView = view;
+            new Level(doc) { Elevation = 0 };
+            new Level(doc) { Elevation = 10 };
+            var creator = new DynamicSectionBoxCreatorExec(new DocumentContainer { Doc = doc });
+
+            creator.BoxLevelsAndPointWithSelectedElement(null, null, new XYZ(4, 2, 1), doc);
+            BoundingBoxXYZ box = view.GetSectionBox();
+
+            Assert.Equal((1.0, -1.0, -1.0), (box.Min.X, box.Min.Y, box.Min.Z));
+            Assert.Equal((7.0, 5.0, 9.0), (box.Max.X, box.Max.Y, box.Max.Z));
+        }
     }
 }

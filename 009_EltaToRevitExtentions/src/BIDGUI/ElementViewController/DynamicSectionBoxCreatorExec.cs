@@ -728,7 +728,7 @@ namespace EltaTo.Revit.Extentions.BIDGUI.ElementViewController
 
                     BoundingBoxXYZ currentBox = new BoundingBoxXYZ();
 
-                    currentBox.Min = PointUtils.GetXYZMax(pointG,pointS);
+                    currentBox.Min = PointUtils.GetXYZMin(pointG, pointS);
                     currentBox.Max = PointUtils.GetXYZMax(pointG, pointS);
                     currentBox.Enabled = true;
 
