@@ -59,6 +59,7 @@ namespace EltaTo.Revit.Extentions.Common.Controls
            )
         {
             Init(serializationName, selectedParametersFileName);
+            FormDefaultParameters = defaultParameters;
         }
 
         /// <summary>
