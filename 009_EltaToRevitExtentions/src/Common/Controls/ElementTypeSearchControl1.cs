@@ -327,8 +327,8 @@ namespace EltaTo.Revit.Extentions.Common.Controls
                         Parameter paramWidth1 = ParameterUtilsAc.GetParameter(fs, BuiltInParameter.FAMILY_WIDTH_PARAM);
                         Parameter paramHeight1 = ParameterUtilsAc.GetParameter(fs, BuiltInParameter.FAMILY_HEIGHT_PARAM);
 
-                        double width1 = paramWidth1.AsDouble();
-                        double height1 = paramHeight1.AsDouble();
+                        double width1 = paramWidth1 != null ? paramWidth1.AsDouble() : 0;
+                        double height1 = paramHeight1 != null ? paramHeight1.AsDouble() : 0;
 
                         // A type is dropped only when both width and height are below 0.0001
                         // internal units; one non-zero dimension is enough to keep it. For
@@ -511,7 +511,7 @@ namespace EltaTo.Revit.Extentions.Common.Controls
 
                             ElementType type = elem as ElementType;
 
-                            if (CompareType(SearchSettings.SearchText, type.Name, false, 
+                            if (CompareType(SearchSettings.SearchText, type.FamilyName, false, 
                                 SearchSettings.SearchCondition))
                             {
                                 FoundFamilies.Add(FamID);
