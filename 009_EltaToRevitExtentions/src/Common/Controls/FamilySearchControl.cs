@@ -90,7 +90,7 @@ namespace EltaTo.Revit.Extentions.Common.Controls
             // otherwise the request carries no second condition.
             if (textBoxSearchAnd.Text.Length > 0)
             {
-                searchRequestManager.SearchTextAnd = comboBoxSearchTypeAnd.SelectedItem.ToString();
+                searchRequestManager.SearchTypeAnd = comboBoxSearchTypeAnd.SelectedItem.ToString();
                 searchRequestManager.SearchConditionAnd = comboBoxFilterTermAnd.SelectedItem.ToString();
                 searchRequestManager.SearchTextAnd = textBoxSearchAnd.Text;
             }
