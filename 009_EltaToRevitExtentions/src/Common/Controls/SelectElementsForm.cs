@@ -725,7 +725,7 @@ namespace EltaTo.Revit.Extentions.Common.Controls
                         continue;
                     }
 
-                    if (row.Cells["Name"].Value.ToString().ToLower().Contains(_filterString))
+                    if (row.Cells["Description"].Value.ToString().ToLower().Contains(_filterString))
                     {
                         row.Visible = true;
                         _filtered = true;
