@@ -232,6 +232,7 @@ namespace EltaTo.Revit.Extentions.Common.Controls
                         // The flag is kept in the parameter's key-value list in its string form,
                         // "True" or "False", and is read back as a boolean when the form opens.
                         ElementExtentions.StorageClasses.KeyValue.AddItem(ref tempKeyValueList, "Total", row.Cells[e.ColumnIndex].Value.ToString());
+                        parameterInfo.KeyValueList = tempKeyValueList;
                     }
                 }
             }
