@@ -179,7 +179,8 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortGrids
                     bool marking = true;
                     string markStampCodeAdd = "'";
                     // Appends one more quote mark after each failed attempt until the temporary
-                    // name is free, for example "A'" and then "A''". The loop has no upper limit.
+                    // name is free, for example "A'" and then "A''". The loop has no upper limit,
+                    // but it stops when a failure is not caused by another grid using that name.
                     while (marking)
                     {
                         try
@@ -189,7 +190,14 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortGrids
                         }
                         catch (Exception ex)
                         {
-                            markStampCodeAdd = markStampCodeAdd + "'";
+                            string triedName = row["NewName"].ToString() + markStampCodeAdd;
+                            bool nameTaken = false;
+                            foreach (Autodesk.Revit.DB.Element other in CollectorUtils.GetElementsOfCategoryClass(doc, typeof(Autodesk.Revit.DB.Grid)))
+                            {
+                                if (!other.Id.Equals(grid.Id) && string.Equals(other.Name, triedName, StringComparison.OrdinalIgnoreCase)) nameTaken = true;
+                            }
+                            if (nameTaken) markStampCodeAdd = markStampCodeAdd + "'";
+                            else marking = false;
                         }
                     }
                 }
