@@ -47,6 +47,14 @@ namespace Program.Tests._009_RevitExtentions
         }
 
         [Fact]
+        public void TheElementFiltersSetAreKeptAndMadeUpToThreeWithBlanks()
+        {
+            _config.ElementsFilter = new List<SMFilter> { new SMFilter { FilterByGuid = "a" }, new SMFilter(), new SMFilter { FilterByGuid = "b" } };
+
+            Assert.Equal(new[] { "a", "b", null }, _config.ElementsFilter.Select(f => f.FilterByGuid));
+        }
+
+        [Fact]
         public void ElementsAreOrderedAlongTheAxisTheirConfigurationSortsBy()
         {
             var a = At(1);

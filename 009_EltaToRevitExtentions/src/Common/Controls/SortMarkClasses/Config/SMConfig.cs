@@ -177,11 +177,16 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Config
           _elementsFilter.Clear();
         }
 
-        // Always returns exactly three filters. If one or two remain after cleanup, all are
-        // replaced by blanks: for example, two valid filters become three empty ones.
-        if (_elementsFilter.IsNullOrEmptyIList() || _elementsFilter.Count < 3)
+        // Always returns exactly three filters. If one or two remain after cleanup, blanks are
+        // appended to make up three: for example, two valid filters gain one empty one.
+        if (_elementsFilter.IsNullOrEmptyIList())
         {
           _elementsFilter = new List<SMFilter>() { new SMFilter(), new SMFilter(), new SMFilter() };
+        }
+
+        while (_elementsFilter.Count < 3)
+        {
+          _elementsFilter.Add(new SMFilter());
         }
 
         return _elementsFilter;
