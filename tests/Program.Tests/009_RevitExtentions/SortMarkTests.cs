@@ -47,6 +47,25 @@ namespace Program.Tests._009_RevitExtentions
         }
 
         [Fact]
+        public void ALetterMarkPartStaysLettersWhenItHasAPaddingWidth()
+        {
+            var definition = new ExternalDefinition("Sort Mark", SpecTypeId.String.Text, System.Guid.NewGuid());
+            var elements = new[] { At(1), At(5), At(3) };
+            foreach (var element in elements)
+            {
+                element.AddParameter(definition, StorageType.String);
+            }
+            _config.PredefinedParameters.ParameterSortMark.InternalName = "Sort Mark";
+            _config.ParamsSortBy.Add(_config.PredefinedParameters.ParameterPositionMinusX);
+            _config.ParamsNumberBy.Add(_config.PredefinedParameters.ParameterElementUniqueId);
+            _config.Mark.Add(new SMMarkPart { Parameter = _config.PredefinedParameters.ParameterSortMarkNumber, Prefix = "C-", StartNr = 1, Letters = true, Spaces = 2 });
+
+            SMNumbering.SortMarkElements(new DocumentContainer { Doc = _doc }, elements.Cast<Element>().ToList(), _config, out List<Element> sorted);
+
+            Assert.Equal(new[] { "C-C", "C-A", "C-B" }, elements.Select(e => e.LookupParameter("Sort Mark").AsString()));
+        }
+
+        [Fact]
         public void TheElementFiltersSetAreKeptAndMadeUpToThreeWithBlanks()
         {
             _config.ElementsFilter = new List<SMFilter> { new SMFilter { FilterByGuid = "a" }, new SMFilter(), new SMFilter { FilterByGuid = "b" } };

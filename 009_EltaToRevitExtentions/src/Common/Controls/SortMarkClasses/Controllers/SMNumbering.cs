@@ -442,13 +442,13 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers
                         int iCopy = i;
 
                         // The choice between the position comparer and the text key depends on the
-                        // first sort parameter, not on the current one.
-                        if (paramsSortBy[0] == config.PredefinedParameters.ParameterPositionMinusZ ||
-                            paramsSortBy[0] == config.PredefinedParameters.ParameterPositionX ||
-                            paramsSortBy[0] == config.PredefinedParameters.ParameterPositionMinusX ||
-                            paramsSortBy[0] == config.PredefinedParameters.ParameterPositionY ||
-                            paramsSortBy[0] == config.PredefinedParameters.ParameterPositionMinusY ||
-                            paramsSortBy[0] == config.PredefinedParameters.ParameterPositionZ)
+                        // current sort parameter.
+                        if (paramsSortBy[iCopy] == config.PredefinedParameters.ParameterPositionMinusZ ||
+                            paramsSortBy[iCopy] == config.PredefinedParameters.ParameterPositionX ||
+                            paramsSortBy[iCopy] == config.PredefinedParameters.ParameterPositionMinusX ||
+                            paramsSortBy[iCopy] == config.PredefinedParameters.ParameterPositionY ||
+                            paramsSortBy[iCopy] == config.PredefinedParameters.ParameterPositionMinusY ||
+                            paramsSortBy[iCopy] == config.PredefinedParameters.ParameterPositionZ)
                         {
                             sorted = sorted.ThenByDescending(x => x, new SortMarkElementXYZ_ByDirectionComparer(paramsSortBy[iCopy], config));
                         }
@@ -478,12 +478,12 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers
                     {
                         int iCopy = i;
 
-                        if (paramsSortBy[0] == config.PredefinedParameters.ParameterPositionMinusZ ||
-                            paramsSortBy[0] == config.PredefinedParameters.ParameterPositionX ||
-                            paramsSortBy[0] == config.PredefinedParameters.ParameterPositionMinusX ||
-                            paramsSortBy[0] == config.PredefinedParameters.ParameterPositionY ||
-                            paramsSortBy[0] == config.PredefinedParameters.ParameterPositionMinusY ||
-                            paramsSortBy[0] == config.PredefinedParameters.ParameterPositionZ)
+                        if (paramsSortBy[iCopy] == config.PredefinedParameters.ParameterPositionMinusZ ||
+                            paramsSortBy[iCopy] == config.PredefinedParameters.ParameterPositionX ||
+                            paramsSortBy[iCopy] == config.PredefinedParameters.ParameterPositionMinusX ||
+                            paramsSortBy[iCopy] == config.PredefinedParameters.ParameterPositionY ||
+                            paramsSortBy[iCopy] == config.PredefinedParameters.ParameterPositionMinusY ||
+                            paramsSortBy[iCopy] == config.PredefinedParameters.ParameterPositionZ)
                         {
                             sorted = sorted.ThenBy(x => x, new SortMarkElementXYZ_ByDirectionComparer(paramsSortBy[iCopy], config));
                         }
@@ -539,7 +539,7 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers
                         displayValue = NumberToLetter(Convert.ToInt32(displayValue), part.StartNr);
                     }
 
-                    if (part.Spaces > 0)
+                    if (part.Spaces > 0 && !part.Letters)
                     {
                         if (!part.ConversionToIntNeeded())
                         {
