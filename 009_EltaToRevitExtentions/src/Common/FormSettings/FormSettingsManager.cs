@@ -65,8 +65,7 @@ namespace EltaTo.Revit.Extentions.Common.FormSettings
                 // Keyed by the form's type full name, so all instances of one form class share one
                 // entry; the last one saved wins.
                 Instance.Items[form.GetType().FullName] = new FormData(form);
-                // Written to disk on every save, unlike the two managers below, which only update
-                // memory here.
+                // Written to disk on every save, as the two managers below also do.
                 ApplicationData.SerializeXml(Instance.Items, "FormSettingsManager.xml");
             }
             catch (Exception) { }
@@ -146,14 +145,14 @@ namespace EltaTo.Revit.Extentions.Common.FormSettings
         }
 
         /// <summary>
-        /// Only updates the in-memory dictionary; nothing here writes the file, that happens only
-        /// through Dispose.
+        /// Updates the in-memory dictionary and writes the file on every save.
         /// </summary>
         public static void SaveFormData(Form form)
         {
             try
             {
                 Instance.Items[form.GetType().FullName] = new FormData(form);
+                ApplicationData.SerializeXml(Instance.Items, "FormSettingsManagerSortMark.xml");
             }
             catch (Exception) { }
 
@@ -233,13 +232,14 @@ namespace EltaTo.Revit.Extentions.Common.FormSettings
         }
 
         /// <summary>
-        /// Like the sort mark manager, saving here does not write to disk.
+        /// Like the sort mark manager, saving here writes to disk.
         /// </summary>
         public static void SaveFormData(Form form)
         {
             try
             {
                 Instance.Items[form.GetType().FullName] = new FormData(form);
+                ApplicationData.SerializeXml(Instance.Items, "FormSettingsManagerSetSwingDirection.xml");
             }
             catch (Exception) { }
 
