@@ -184,7 +184,7 @@ namespace EltaTo.Revit.Extentions.Forms
 
             if (FilterAssemblys == false)
             {
-                MSearchManager manager = new MSearchManager(_familyIdHash, searchRequest, _uiApp, _document);
+                MElementTypeSearchManager manager = new MElementTypeSearchManager(_familyIdHash, searchRequest, _uiApp, _document);
                 FoundFamilies = manager.Search();
                 if (FoundFamilies != null)
                 {
