@@ -116,7 +116,9 @@ namespace EltaTo.Revit.Extentions.Forms.Moddles.ViewModels
 
         public FamilyTypeVM CloneFamily()
         {
-            return SerializationUtils.Serializer.CloneObjectByXmlSerialization<FamilyTypeVM>(this);
+            FamilyTypeVM clone = SerializationUtils.Serializer.CloneObjectByXmlSerialization<FamilyTypeVM>(this);
+            clone._familyType = _familyType;
+            return clone;
         }
 
         public FamilyTypeVM CloneByObject()
