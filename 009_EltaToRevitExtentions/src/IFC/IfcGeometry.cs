@@ -249,13 +249,9 @@ namespace EltaTo.Revit.Extentions.IFC
                 // first edge differs in length from the longest.
                 if(distances[0] -  distances[1] < distances[1])
                 {
-                    var secnd = lines.Select(item => new { item, collinear = IsCollinearVectors(item.GetVector(), vector) })
-                        .GroupBy(a => a.collinear, item => item.item)
-                        .Select(g => new { g, first = g.FirstOrDefault() })
-                        .Select(a => new { a, firstDist = a.first.GetDistance(3) })
-                        .Select(a => new { a, count = a.a.g.Count() })
+                    var secnd = lines.Select(item => new { item, count = lines.Count(other => IsCollinearVectors(other.GetVector(), item.GetVector())) })
                         .OrderByDescending(a => a.count)
-                        .Select(a => new { firstDist = a.a.firstDist, collinear = a.a.a.g.Key, count = a.count, first = a.a.a.first })
+                        .Select(a => new { firstDist = a.item.GetDistance(3), count = a.count, first = a.item })
                         .FirstOrDefault();
                     if ((secnd is not null) && (secnd.firstDist != distances[0]) )
                     {
