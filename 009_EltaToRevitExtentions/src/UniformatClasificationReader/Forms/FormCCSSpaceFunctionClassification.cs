@@ -144,6 +144,7 @@ namespace EltaTo.Revit.Extentions.UniformatClasificationReader.Forms
                     // If the library file cannot be written, for instance while it is open in
                     // Excel, the read below uses the temporary file instead.
                     filePath = filePathTMP; // if file is opened from Excel
+                    xDoc.Save(filePath);
                 }
 
                 classification = new CunecoCCSSpaceFunctionClassification.CCSSpaceFunctionClassification();
