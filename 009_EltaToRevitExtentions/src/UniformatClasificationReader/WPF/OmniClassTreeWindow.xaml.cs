@@ -208,8 +208,8 @@ namespace EltaTo.Revit.Extentions.UniformatClasificationReader.WPF
         {
             try
             {
-                // Search does nothing until a file has been read. A blank or whitespace string
-                // restores the full list.
+                // Search does nothing until a file has been read. It searches the selected
+                // category's entries; a blank or whitespace string restores that list.
                 if (CollectionUtils.IsNullOrEmptyIList(_omniClassListAll) == false)
                 {
                     // The command parameter is expected to be an object array whose first element
@@ -218,16 +218,23 @@ namespace EltaTo.Revit.Extentions.UniformatClasificationReader.WPF
                     if (tb != null)
                     {
                         var searchString = tb.Text;
+                        var source = _omniClassListAll;
+                        var selCategory = comboBoxCategories.SelectedItem as NameAndCategory;
+                        if (selCategory != null && selCategory.Cat != null)
+                        {
+                            source = UniformatEntry.FilterNodesByCategory(_omniClassListAll, selCategory.Cat.Id.IntOrLong());
+                        }
+
                         if (string.IsNullOrWhiteSpace(searchString))
                         {
-                            OmniClassList = _omniClassListAll;
+                            OmniClassList = source;
                         }
                         else
                         {
                             // The search text is lowered before it is passed to
                             // FilterNodesByString.
                             searchString = searchString.ToLower();
-                            OmniClassList = UniformatEntry.FilterNodesByString(_omniClassListAll, searchString);
+                            OmniClassList = UniformatEntry.FilterNodesByString(source, searchString);
                         }
                     }
                 }
