@@ -90,14 +90,37 @@ namespace EltaTo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes
             }
             set
             {
-                // With laps present, each lap is assigned its own position and the value passed in
-                // is not stored anywhere.
+                // With laps present, each lap is moved so that it keeps its relation to the new
+                // position; the value itself is not stored in the backing field.
                 if (!CollectionUtils.IsNullOrEmptyIList(ShapingLapCuts))
+                {
+                    var oldPosition = Position;
+                    var relations = new Func<CutPosition, CutPosition>[]
+                    {
+                        p => p,
+                        p => CutInfo.GetOpositePosition(p),
+                        p => CutInfo.GetLeftCutPosition(p),
+                        p => CutInfo.GetOpositePosition(CutInfo.GetLeftCutPosition(p))
+                    };
                     foreach (var cut in ShapingLapCuts)
                     {
-                        cut.Position = cut.Position;
+                        foreach (var relation in relations)
+                        {
+                            if (relation(cut.Position) != oldPosition)
+                                continue;
+                            foreach (CutPosition candidate in Enum.GetValues(typeof(CutPosition)))
+                            {
+                                if (relation(candidate) == value)
+                                {
+                                    cut.Position = candidate;
+                                    break;
+                                }
+                            }
+                            break;
+                        }
 
                     }
+                }
                 else
                     _position = value;
 
