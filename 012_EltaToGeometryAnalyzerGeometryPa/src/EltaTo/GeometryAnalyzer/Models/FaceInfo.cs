@@ -589,7 +589,8 @@ namespace EltaTo.GeometryAnalyzer.Models
                     // When the other face has no live reference, its stored stable string stands
                     // in for the comparison.
                     var xRepString = (x.F.Reference != null) ? x.F.Reference.ConvertToStableRepresentation(doc) : x.StableRepresentationGuid;
-                    if (F.Reference.ConvertToStableRepresentation(doc) == xRepString)
+                    var repString = (F.Reference != null) ? F.Reference.ConvertToStableRepresentation(doc) : StableRepresentationGuid;
+                    if (repString != null && repString == xRepString)
                         return true;
                     else
                     {
