@@ -67,6 +67,16 @@ namespace Program.Tests._013
         }
 
         [Fact]
+        public void ATabThatDoesNotJoinKeepsItsDimensionLinesUnmarked()
+        {
+            var notJoining = Info(ElementViewType.Vertical, Horizontal(1, 0, 2));
+
+            new RuleInterTabJoinDimensionLines(Rule(true, false, true)).JoinBetweenRuleTabs(new List<MeasurementInfo> { Info(ElementViewType.Horizontal), notJoining, Info(ElementViewType.Section) });
+
+            Assert.Null(notJoining.JoinBetweenSameRuleTabsInfo);
+        }
+
+        [Fact]
         public void TabsAreMarkedOnlyWhenTwoOfThemJoin()
         {
             var infos = new List<MeasurementInfo> { Info(ElementViewType.Horizontal), Info(ElementViewType.Vertical) };

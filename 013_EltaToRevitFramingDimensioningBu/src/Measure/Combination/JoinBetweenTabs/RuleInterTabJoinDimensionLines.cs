@@ -40,9 +40,10 @@ namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Measure.Combination.Joi
                     ElementViewType priorityTabToDefinePositionsOfDim = _rule.MeasureDetails.FirstOrDefault(tab => tab.JoinDimensionsBetweenMeasureDetailsTabs).ViewType;
                     //assign different condition name for next filters
                     List<MeasurementInfo> priorityTabDimensions = singleRuleAllTabsMeasurements.FindAll(x => x.ElementPositionInView == priorityTabToDefinePositionsOfDim);
-                    // Every tab whose view type differs from the priority tab gets the lower
-                    // priority, including tabs that did not opt into joining.
-                    List<MeasurementInfo> allOtherTabDimensions = singleRuleAllTabsMeasurements.FindAll(x => x.ElementPositionInView != priorityTabToDefinePositionsOfDim);
+                    // Every opting tab whose view type differs from the priority tab gets the lower
+                    // priority; tabs that did not opt into joining are left untouched.
+                    List<MeasurementInfo> allOtherTabDimensions = singleRuleAllTabsMeasurements.FindAll(x => x.ElementPositionInView != priorityTabToDefinePositionsOfDim
+                        && _rule.MeasureDetails.Any(tab => tab.JoinDimensionsBetweenMeasureDetailsTabs && tab.ViewType == x.ElementPositionInView));
                     //assign all side tab dims to rule 
                     priorityTabDimensions.ForEach(m =>
                     {
