@@ -294,8 +294,8 @@ namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Measure
         public void RemoveSegmentsOnlyMeasureTwoReferencesClosestToStartEnd()
         {
             // Expects at least one point; with no points FirstMeasure is null and the dictionary
-            // lookup throws. When First and Last coincide, the second Add to _measureSegments
-            // throws on the duplicate key.
+            // lookup throws. When First and Last coincide, the single point is kept once in
+            // _measureSegments.
             this.References.Clear();
 
             var firstPt = this._measureSegments[this.FirstMeasure];
@@ -307,7 +307,7 @@ namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Measure
 
             this._measureSegments.Clear();
             this._measureSegments.Add(this.FirstMeasure, firstPt);
-            this._measureSegments.Add(this.LastMeasure, lastPt);
+            this._measureSegments[this.LastMeasure] = lastPt;
 
         }
     }
