@@ -40,9 +40,13 @@ namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Measure
         }
         public MeasurementCollection(IList<Measurement> list)
         {
-            // The list argument is not read; the collection always starts empty.
+            // The measurements of the list are added in order.
             _pointEqualityComparer = new PointEqualityComparer();
             _measurements = new List<Measurement>();
+            if (list != null)
+            {
+                AddRange(list);
+            }
         }
         public void AddRange(IEnumerable<Measurement> measurements)
         {
