@@ -244,11 +244,11 @@ public class ParamInfo : IParamInfo, IParamInfoFilter, IEquatable<IParamInfo>
     }
 
     /// <summary>
-    /// Hashes only the primary Uid.
+    /// Hashes only the primary Uid; none gives 0.
     /// </summary>
     public override int GetHashCode()
     {
-        return Uid.GetHashCode();
+        return Uid?.GetHashCode() ?? 0;
     }
 
     /// <summary>
@@ -262,6 +262,8 @@ public class ParamInfo : IParamInfo, IParamInfoFilter, IEquatable<IParamInfo>
 
     public bool SameOrAlternativeUid(IParamInfo? other)
     {
+        if (other == null)
+            return false;
         return GetAllUniqueIdentifiers().Any(uid => other.GetAllUniqueIdentifiers().Any(otherUid => otherUid == uid));
     }
 
