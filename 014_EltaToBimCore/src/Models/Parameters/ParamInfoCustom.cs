@@ -108,11 +108,12 @@ namespace EltaTo.BimCore.Models.Parameters
         public Action<IBimElement?, object?>? PropertyValueSetter { get; set; }
         /// <summary>
         /// The hash uses Uid only, so it changes once an actual parameter with another Uid is
-        /// attached. Alternative uids and names, which Equals also uses, play no part in it.
+        /// attached. Alternative uids and names, which Equals also uses, play no part in it; no
+        /// Uid gives 0.
         /// </summary>
         public override int GetHashCode()
         {
-            return Uid.GetHashCode();
+            return Uid?.GetHashCode() ?? 0;
         }
 
         public Parameter? P
@@ -720,7 +721,7 @@ namespace EltaTo.BimCore.Models.Parameters
         public bool SameOrAlternativeUid(IParamInfo other)
         {
             // Any overlap of the two uid lists counts as equal, for example {A, B} against {C, B}.
-            return GetAllUniqueIdentifiers().Any(uid => other.GetAllUniqueIdentifiers().Any(otherUid => otherUid == uid));
+            return GetAllUniqueIdentifiers().Any(uid => uid != null && other.GetAllUniqueIdentifiers().Any(otherUid => otherUid == uid));
         }
 
         public bool SameOrAlternativeUid(string otherUid)
