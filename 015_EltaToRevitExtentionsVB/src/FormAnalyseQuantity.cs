@@ -288,6 +288,7 @@ namespace EltaTo.Revit.Extentions.VB
                     foreach (DataRowView rowView in dataView)
                     {
                         DataRow dataRow = InsertComponents.NewRow();
+                        dataRow["RoomFilter"] = oRoomFilter;
                         dataRow["FamilyAndType"] = dgData.Columns[dgData.SelectedCells[i].ColumnIndex].Name;
                         dataRow["FamilySymbolId"] = rowView.Row["Id"];
                         dataRow["ElementObject"] = rowView["ElementObject"];
@@ -626,9 +627,8 @@ namespace EltaTo.Revit.Extentions.VB
 
         private void RemoveFilterToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            // This clears the filter on the copied data set, which is a different table from the
-            // count view the grid is bound to.
-            _data.Tables["Elements"].DefaultView.RowFilter = "";
+            // This clears the filter on the count view the grid is bound to.
+            _dataTable.DefaultView.RowFilter = "";
             EltaTo.Utilities.DgvUtils.SetDataGridViewRowCount(dgData, labeNumberOfRowsValue);
         }
 

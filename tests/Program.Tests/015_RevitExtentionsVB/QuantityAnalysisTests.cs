@@ -104,6 +104,21 @@ namespace Program.Tests._015_RevitExtentionsVB
         }
 
         [Fact]
+        public void RemovingTheFilterShowsEveryCountRowAgain()
+        {
+            using (var form = OpenForm())
+            {
+                form.dgData.CurrentCell = Cell(form.dgData, "L2", "Level");
+                form.miFilterBySelectedData.PerformClick();
+                Assert.Equal(new[] { "L2" }, ShownLevels(form));
+
+                form.miRemoveFilter.PerformClick();
+
+                Assert.Equal(new[] { "L1", "L2" }, ShownLevels(form));
+            }
+        }
+
+        [Fact]
         public void ASelectedCountCellStandsForItsRowInTheModelAndIsolatesOnlyItsOwnElementsUntilTheFormCloses()
         {
             UIDocument uiDoc = _uiApp.ActiveUIDocument;
