@@ -193,7 +193,7 @@ namespace EltaTo.Revit.Extentions.VB
 			dgElements.Dock = DockStyle.Fill;
 			dgElements.Location = new System.Drawing.Point(3, 3);
 			dgElements.Name = "dgElements";
-			dgElements.ReadOnly = true;
+			dgElements.ReadOnly = false;
 			dgElements.Size = new Size(918, 372);
 			dgElements.TabIndex = 0;
 			// 

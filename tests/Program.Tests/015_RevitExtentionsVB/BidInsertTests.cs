@@ -92,6 +92,18 @@ namespace Program.Tests._015_RevitExtentionsVB
             }
         }
 
+        [Fact]
+        public void OnlyTheParameterColumnsCanBeEdited()
+        {
+            using (var form = NewForm())
+            {
+                Show(form);
+
+                Assert.False(form.dgElements.Rows[0].Cells["Width"].ReadOnly);
+                Assert.True(form.dgElements.Rows[0].Cells["Level"].ReadOnly);
+            }
+        }
+
         private FormElementsBidInsert ShowWithL2Isolated()
         {
             var form = NewForm();
