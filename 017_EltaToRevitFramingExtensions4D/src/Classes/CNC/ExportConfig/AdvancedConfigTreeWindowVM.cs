@@ -84,7 +84,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
                 {
                     var panelUserAttributesTab = builder
                         .SetTagName("UserAttributesTextBoxBasedConfigTab")
-                        .SetDisplayName(FramingLocalizationUtils.GetString("globalCaptionRotatedPlatesConfigTab", "Panel Attributes"))
+                        .SetDisplayName(FramingLocalizationUtils.GetString("globalCaptionPanelAttributesConfigTab", "Panel Attributes"))
                         .SetBaseImageName("CNC_Mark_Tab")
                         .SetDataContext(_sas.UserAttributesByText.PanelAttributesVm)
                         .Build();
@@ -94,7 +94,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
                 {
                     var panelUserAttributesTab = builder
                         .SetTagName("UserAttributesTextBoxBasedConfigTab")
-                        .SetDisplayName(FramingLocalizationUtils.GetString("globalCaptionRotatedPlatesConfigTab", "Element Attributes"))
+                        .SetDisplayName(FramingLocalizationUtils.GetString("globalCaptionElementAttributesConfigTab", "Element Attributes"))
                         .SetBaseImageName("CNC_Mark_Tab")
                         .SetDataContext(_sas.UserAttributesByText.StructuralFramingAttributesVm)
                         .Build();
@@ -104,7 +104,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
                 {
                     var panelUserAttributesTab = builder
                         .SetTagName("UserAttributesTextBoxBasedConfigTab")
-                        .SetDisplayName(FramingLocalizationUtils.GetString("globalCaptionRotatedPlatesConfigTab", "Sheathing Attributes"))
+                        .SetDisplayName(FramingLocalizationUtils.GetString("globalCaptionSheathingAttributesConfigTab", "Sheathing Attributes"))
                         .SetBaseImageName("CNC_Mark_Tab")
                         .SetDataContext(_sas.UserAttributesByText.SheathingAttributesVm)
                         .Build();
