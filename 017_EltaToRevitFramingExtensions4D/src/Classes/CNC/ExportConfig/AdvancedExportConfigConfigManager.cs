@@ -162,7 +162,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
 
                             // The new name becomes the reselection target for the Reload below.
                             DefaultConfigName = val;
-                            Reload(false);
+                            Reload();
                         }
                     }
                 }
@@ -345,7 +345,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
         /// <summary>
         /// Rebuilds the preset list from disk and selects DefaultConfigName again. With refreshForm
         /// false, the ItemsSource swap and the reselection do not rebind the window, so edits that
-        /// are still bound stay in place after Save As or Rename.
+        /// are still bound stay in place after Rename.
         /// </summary>
         public void Reload(bool refreshForm = true)
         {
@@ -417,7 +417,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
 
             try
             {
-                this.Window.BindCurrentConfig(GetCurentConfigVM());
+                _currentConfigVm?.RemoveHandlers();
+                _currentConfigVm = GetCurentConfigVM();
+                this.Window.BindCurrentConfig(_currentConfigVm);
 
 
                 var cfg = this.CbConfigs.SelectedItem as AdvancedConfigVM;
@@ -429,6 +431,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
                 {
                     Window.TreeConfigDeleteMenuItem.IsEnabled = true;
                 }
+
+                _currentConfigVm?.InitHandlers();
 
             }
             catch
@@ -471,13 +475,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
                 // The handler is skipped while Reload has lowered the guard.
                 if (_refresh)
                 {
-                    _currentConfigVm?.RemoveHandlers();
-                    _currentConfigVm = GetCurentConfigVM();
-                    this.Window.BindCurrentConfig(_currentConfigVm);
-
                     RefreshControls();
-
-                    _currentConfigVm?.InitHandlers();
                 }
             }
             catch (Exception)
