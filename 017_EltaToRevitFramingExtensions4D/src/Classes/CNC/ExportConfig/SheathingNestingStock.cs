@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 using EltaTo.BimCore.Models.Parameters;
 using EltaTo.CollectionExtensions;
 using EltaTo.Common.DTO;
@@ -45,9 +46,9 @@ public class SheathingNestingStockEntry
             entry.MaterialType = line["MATERIAL TYPE"].ToString();
             entry.MaterialID = line["MATERIAL ID"].ToString();
             entry.Annotation = line["ANNOTATION"].ToString();
-            entry.Length = MyUnit.ConvertToInternalUnitsMillimeters(double.Parse(line["LENGTH"].ToString()));
-            entry.Height = MyUnit.ConvertToInternalUnitsMillimeters(double.Parse(line["HEIGHT"].ToString()));
-            entry.Width = MyUnit.ConvertToInternalUnitsMillimeters(double.Parse(line["WIDTH"].ToString()));
+            entry.Length = MyUnit.ConvertToInternalUnitsMillimeters(double.Parse(line["LENGTH"].ToString(), CultureInfo.InvariantCulture));
+            entry.Height = MyUnit.ConvertToInternalUnitsMillimeters(double.Parse(line["HEIGHT"].ToString(), CultureInfo.InvariantCulture));
+            entry.Width = MyUnit.ConvertToInternalUnitsMillimeters(double.Parse(line["WIDTH"].ToString(), CultureInfo.InvariantCulture));
             // An empty index cell comes through as null and stays null; any other value must parse
             // as an int.
             entry.StockTrimmingIdex = line["STOCK TRIMMING INDEX"] == null ? null : int.Parse(line["STOCK TRIMMING INDEX"].ToString());
