@@ -157,6 +157,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
                             StorageEnum.Double, true),
                         new SheatingNailingConfigItem(NailingLineOffsetType.FromSelfEnd_Nr4, nailSpacing20mm, nailSpacing20mm,
                             nailSpacing20mm, StorageEnum.Double, true),
+                        CreateDefaultFromSelfEndStudsConfigItem(),
                         new SheatingNailingConfigItem(NailingLineOffsetType.FromSplitingEdge_Nr5, nailSpacing15mm, nailSpacing15mm,
                             nailSpacing15mm, StorageEnum.Double, true),
                         new SheatingNailingConfigItem(NailingLineOffsetType.FromSplitingEdgeVertical_Nr5, nailSpacing15mm, nailSpacing15mm,
@@ -175,6 +176,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
                         CreateDefaultNailingSpacingConfigItem(NailingLineOffsetType.NailingSpacingInterior),
                         CreateDefaultNailingSpacingConfigItem(NailingLineOffsetType.NailingSpacingExterior),
                         SheatingNailingConfigItem.CreateDefaultNailingDeviceConfigItem(),
+                        SheatingNailingConfigItem.CreateDefaultNailToStudsConfigItem(),
+                        SheatingNailingConfigItem.CreateDefaultRotatedTopPlateNailedWithStudsConfigItem(),
+                        SheatingNailingConfigItem.CreateDefaultTopHeaderNailedWithStudsConfigItem(),
                         SheatingNailingConfigItem.CreateDefaultNailersFilteringConfigItem()
                     }
                 }
@@ -342,8 +346,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
             var sameExists = ConfigItems.Any(x => x.NailingOffsetType == splitType1);
             if (!sameExists)
             {
-                var sameBase = ConfigItems.FirstOrDefault(x => x.NailingOffsetType == origType).Copy();
-                var left = sameBase.Copy();
+                var sameBase = ConfigItems.FirstOrDefault(x => x.NailingOffsetType == origType)?.Copy();
+                var left = sameBase?.Copy();
 
                 if (sameBase == null)
                 {
