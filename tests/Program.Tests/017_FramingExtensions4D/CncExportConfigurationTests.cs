@@ -166,5 +166,25 @@ namespace Program.Tests._017
             Assert.True(read.MarkFramingMember(CNCElementType.Stud));
             Assert.False(read.MarkFramingMember((CNCElementType)9));
         }
+
+        [Fact]
+        public void AMarkingConfigurationWithItsPartNameFirstKeepsEveryNamingItemWhenUpgraded()
+        {
+            var config = new MarkingConfigVM();
+            var plateNaming = config.PlatesMarkingRules.CommonNamingRule.RuleItems;
+            plateNaming.Clear();
+            plateNaming.Add(new CNCPartNameNI());
+            plateNaming.Add(new FmSortMarkNI());
+            plateNaming.Add(new ProjectNumberNI());
+            config.StudsMarkingRules.CommonNamingRule.RuleItems.Clear();
+            config.StudsMarkingRules.CommonNamingRule.RuleItems.Add(new CNCPartNameNI());
+            config.StudsMarkingRules.ModuleMarkNamingRule = null;
+
+            config.AddMissingConfigItems();
+
+            Assert.Equal(new[] { typeof(FmSortMarkNI), typeof(CNCPartNameNI), typeof(ProjectNumberNI) }, config.PlatesMarkingRules.CommonNamingRule.RuleItems.Select(x => x.GetType()));
+            Assert.IsType<CNCPartNameNI>(Assert.Single(config.StudsMarkingRules.CommonNamingRule.RuleItems));
+            Assert.NotNull(config.StudsMarkingRules.ModuleMarkNamingRule);
+        }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
 using EltaTo.Common.Filtering.Model;
 using EltaTo.ElementUtils.StorageClasses;
 using EltaTo.Repository.Configuration;
@@ -231,7 +232,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig
         {
             try
             {
-                var path = Path.Combine(parentDirectory, name + ".xml");
+                var path = Path.Combine(parentDirectory ?? "", name + ".xml");
                 if (string.IsNullOrWhiteSpace(parentDirectory))
                 {
                     path = Path.Combine(GetPath(""), name + ".xml");
@@ -262,14 +263,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig
                     if (PlatesMarkingRules.CommonNamingRule != null && !PlatesMarkingRules.CommonNamingRule.RuleItems.IsNullOrEmptyIList())
                     {
                         // If the part name item comes first, the first two items are swapped, so
-                        // [PartName, X] becomes [X, PartName]. Any item after index 1 is dropped,
-                        // and a list with one item throws at index 1.
-                        if (PlatesMarkingRules.CommonNamingRule.RuleItems[0] is CNCPartNameNI)
+                        // [PartName, X] becomes [X, PartName]. Any item after index 1 is kept,
+                        // and a list with one item is left as it is.
+                        if (PlatesMarkingRules.CommonNamingRule.RuleItems[0] is CNCPartNameNI && PlatesMarkingRules.CommonNamingRule.RuleItems.Count > 1)
                         {
                             PlatesMarkingRules.CommonNamingRule.RuleItems = new TrulyObservableCollection<INamingItem>(new List<INamingItem>()
                         {
                             PlatesMarkingRules.CommonNamingRule.RuleItems[1],PlatesMarkingRules.CommonNamingRule.RuleItems[0],
-                        });
+                        }.Concat(PlatesMarkingRules.CommonNamingRule.RuleItems.Skip(2)).ToList());
                         }
                     }
 
@@ -300,12 +301,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig
                 {
                     if (StudsMarkingRules.CommonNamingRule != null && !StudsMarkingRules.CommonNamingRule.RuleItems.IsNullOrEmptyIList())
                     {
-                        if (StudsMarkingRules.CommonNamingRule.RuleItems[0] is CNCPartNameNI)
+                        if (StudsMarkingRules.CommonNamingRule.RuleItems[0] is CNCPartNameNI && StudsMarkingRules.CommonNamingRule.RuleItems.Count > 1)
                         {
                             StudsMarkingRules.CommonNamingRule.RuleItems = new TrulyObservableCollection<INamingItem>(new List<INamingItem>()
                         {
                             StudsMarkingRules.CommonNamingRule.RuleItems[1],StudsMarkingRules.CommonNamingRule.RuleItems[0],
-                        });
+                        }.Concat(StudsMarkingRules.CommonNamingRule.RuleItems.Skip(2)).ToList());
                         }
                     }
 
@@ -334,12 +335,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig
                 {
                     if (WoodenDetailsMarkingRules.CommonNamingRule != null && !WoodenDetailsMarkingRules.CommonNamingRule.RuleItems.IsNullOrEmptyIList())
                     {
-                        if (WoodenDetailsMarkingRules.CommonNamingRule.RuleItems[0] is CNCPartNameNI)
+                        if (WoodenDetailsMarkingRules.CommonNamingRule.RuleItems[0] is CNCPartNameNI && WoodenDetailsMarkingRules.CommonNamingRule.RuleItems.Count > 1)
                         {
                             WoodenDetailsMarkingRules.CommonNamingRule.RuleItems = new TrulyObservableCollection<INamingItem>(new List<INamingItem>()
                         {
                             WoodenDetailsMarkingRules.CommonNamingRule.RuleItems[1],WoodenDetailsMarkingRules.CommonNamingRule.RuleItems[0],
-                        });
+                        }.Concat(WoodenDetailsMarkingRules.CommonNamingRule.RuleItems.Skip(2)).ToList());
                         }
                     }
 
@@ -354,12 +355,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig
                     {
                         if (SidingMarkingRules.CommonNamingRule != null && !SidingMarkingRules.CommonNamingRule.RuleItems.IsNullOrEmptyIList())
                         {
-                            if (SidingMarkingRules.CommonNamingRule.RuleItems[0] is CNCPartNameNI)
+                            if (SidingMarkingRules.CommonNamingRule.RuleItems[0] is CNCPartNameNI && SidingMarkingRules.CommonNamingRule.RuleItems.Count > 1)
                             {
                                 SidingMarkingRules.CommonNamingRule.RuleItems = new TrulyObservableCollection<INamingItem>(new List<INamingItem>()
                             {
                                 SidingMarkingRules.CommonNamingRule.RuleItems[1],SidingMarkingRules.CommonNamingRule.RuleItems[0],
-                            });
+                            }.Concat(SidingMarkingRules.CommonNamingRule.RuleItems.Skip(2)).ToList());
                             }
                         }
 
