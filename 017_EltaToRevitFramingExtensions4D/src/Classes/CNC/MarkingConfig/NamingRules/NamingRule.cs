@@ -95,6 +95,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig.NamingRules
                 // Assigning a collection drops its items from AvailableItems. Assigning null skips
                 // synchronization because _ruleItems is null.
                 SynchronizeSelectedWithAvailabale();
+                OnPropertyChanged("RuleItems");
             }
         }
         #endregion
