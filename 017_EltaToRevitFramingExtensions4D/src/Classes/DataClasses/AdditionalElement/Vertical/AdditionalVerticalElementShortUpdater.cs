@@ -23,6 +23,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement
 
         public bool Update(TotalFrame frame)
         {
+            var updated = true;
             try
             {
                 var doc = _frameManager.FrameHost.Document;
@@ -58,7 +59,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement
             }
             catch
             {
-                // ignored
+                updated = false;
             }
 
             // Persisting runs in its own try block, so the frame is still saved when any step
@@ -70,11 +71,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement
             }
             catch 
             {
-                // ignored
+                return false;
             }
 
-            // Always reports success, even when a step above failed.
-            return true;
+            // Reports success only when every step above succeeded.
+            return updated;
         }
     }
 }
