@@ -47,6 +47,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.BeamsFromModelLin
         private AdditionalElementCreateData GetBlockLockedToStartOfHost(StartEndSegmentAndLine line)
         {
             var customBlock = GetCustomBlock();
+            if (customBlock == null)
+            {
+                return null;
+            }
+
             var array = new AdditionalElementCreateData(customBlock)
             {
                 AddType = AdditionalElementType.Horizontal,
@@ -84,7 +89,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.BeamsFromModelLin
         /// </summary>
         private NoggingSettings GetCustomBlock()
         {
-            var settings = ObjectCopier.CloneXML(_frame.NoggingManagers.Managers.FirstOrDefault().Settings);
+            var manager = _frame.NoggingManagers.Managers.FirstOrDefault();
+            if (manager == null)
+            {
+                return null;
+            }
+
+            var settings = ObjectCopier.CloneXML(manager.Settings);
             settings.Settings.BayType = NoggingBayType.Long;
             return settings;
         }
