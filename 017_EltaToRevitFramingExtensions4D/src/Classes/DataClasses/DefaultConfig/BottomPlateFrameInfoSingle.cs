@@ -237,6 +237,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
         /// </summary>
         public void UpdateFromRuleParameters(Document doc)
         {
+            _doc = doc;
             base.UpdateFromRuleParametersBASE(_ruleParameters, doc, writeRulesToGU: false);
 
             try
