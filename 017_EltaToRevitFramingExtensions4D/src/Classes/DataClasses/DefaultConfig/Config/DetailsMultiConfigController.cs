@@ -160,21 +160,32 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Con
         #region button handlers
         public override void btSave_Click(object sender, RoutedEventArgs e)
         {
+            bool saveFailed = false;
             try
             {
-                base.btSave_Click(sender, e);
+                try
+                {
+                    base.btSave_Click(sender, e);
+                }
+                catch { saveFailed = true; }
                 // Saves the base configuration first, then rewrites every configuration file with
                 // the shared value.
                 if (_updateDetailsWithFrameUpdate_SettingForAllConfigurationsChanged)
                 {
                     foreach (DeserializedObjectFromFile<FrameDetailsConfiguration> item in _repository.Configurations)
                     {
-                        item.Item.UpdateDetailsWithFrameUpdate = _updateDetailsWithFrameUpdate_SettingForAllConfigurationsChangedValue;
-                        item.Item.Persist("");
+                        try
+                        {
+                            item.Item.UpdateDetailsWithFrameUpdate = _updateDetailsWithFrameUpdate_SettingForAllConfigurationsChangedValue;
+                            item.Item.Persist("");
+                        }
+                        catch { saveFailed = true; }
                     }
                 }
             }
-            catch { }
+            catch { saveFailed = true; }
+            if (saveFailed)
+                MessageBox.Show("Some configurations could not be saved.");
         }
         #endregion
     }
