@@ -89,7 +89,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Con
 
         private void ItemIsSelectedChanged(SelectedWallTypeItemVm changedWallType)
         {
-            if (changedWallType == null)
+            if (changedWallType == null || !ConfigsByWallType.Any(x => x.SelectedTypes.Items.Contains(changedWallType)))
             {
                 return;
             }
@@ -227,6 +227,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Con
                 if (!Model.ConfigsByWallType[selectedTabIndex].IsDefault)
                 {
                     ViewModels[selectedTabIndex].UpdateFromRuleParameters();
+                    foreach (var selectedItem in ConfigsByWallType[selectedTabIndex].SelectedTypes.Items.Where(x => x.IsSelected))
+                        SetIsSelectableForSameTypeInOtherTabs(selectedItem, true);
                     // Removes at the same index from the model and both view-model lists to keep
                     // them aligned.
                     Model.ConfigsByWallType.RemoveAt(selectedTabIndex);
