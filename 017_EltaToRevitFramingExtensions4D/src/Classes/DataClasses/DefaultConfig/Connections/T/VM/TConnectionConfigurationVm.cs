@@ -38,6 +38,12 @@ public class TConnectionConfigurationVm : SimpleModelWrapper<TConnectionConfigur
         ConfigsByWallType = new ObservableCollection<TConnectionConfigAndSelectedWallTypesVm>(
             model.ConfigsByWallType.Select( x => new TConnectionConfigAndSelectedWallTypesVm(x, availableItemsRepository, eventAggregator)));
 
+        ConfigsByWallType
+            .SelectMany(x => x.SelectedTypes.Items)
+            .Where(x => x.IsSelected)
+            .ToList()
+            .ForEach(x => SetIsSelectableForSameTypeInOtherTabs(x, false));
+
         // Every tab publishes through the same aggregator, so a selection change in any tab
         // reaches this handler.
         eventAggregator.GetEvent<SelectedWallTypeItemIsSelectedChangedEvent>().Subscribe(ItemIsSelectedChanged);
@@ -68,8 +74,9 @@ public class TConnectionConfigurationVm : SimpleModelWrapper<TConnectionConfigur
                     .ForEachExt(y =>
                     {
                         // This also clears the selection in the other tabs whenever the type is
-                        // blocked, and sets it whenever the type is released.
-                        y.IsSelected = !(allowOther);
+                        // blocked.
+                        if (!allowOther && y.IsSelected)
+                            y.IsSelected = false;
                         y.IsAllowedForSelection = allowOther;
                     });
             });
