@@ -212,14 +212,17 @@ public class TJoinsVmManager : SimpleModelWrapper<TConnectionConfiguration>
             {
                 ViewModels[selectedTabIndex].UpdateFromRuleParameters();
 
+                foreach (SelectedWallTypeItemVm item in ConfigsByWallType[selectedTabIndex].SelectedTypes.Items.Where(x => x.IsSelected))
+                    SetIsSelectableForSameTypeInOtherTabs(item, true);
+
                 // The same index is removed from all three parallel lists so they stay aligned.
                 Model.ConfigsByWallType.RemoveAt(selectedTabIndex);
                 ViewModels.RemoveAt(selectedTabIndex);
                 ConfigsByWallType.RemoveAt(selectedTabIndex);
 
                 UpdateNames();
-                // This only re-applies blocking; types selected in the removed tab stay blocked in
-                // the other tabs.
+                // This re-applies blocking; types selected in the removed tab were released in
+                // the other tabs above.
                 SetIsIsAllowedForSelection();
             }
 
