@@ -41,8 +41,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Lay
         }
         #region Constructors and Destructors
         /// <summary>
-        /// Any failure while creating, reading or loading is swallowed, leaving Configurations
-        /// null; every reader of it then throws or returns empty results.
+        /// Any failure while creating, reading or loading is passed on to the caller.
         /// </summary>
         public XmlConfigurationRepositoryBase(string path, bool createDirecotryIfNotExists = true)
         {
@@ -60,7 +59,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Lay
             }
             catch
             {
-                return;
+                throw;
             }
 
         }
