@@ -111,7 +111,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Typ
 			}
 			catch
 			{
-				// ignored
+				// Passed on so the public overload returns the original configuration.
+				throw;
 			}
 		}
 
