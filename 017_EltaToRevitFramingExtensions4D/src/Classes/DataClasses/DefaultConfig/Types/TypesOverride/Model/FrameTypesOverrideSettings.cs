@@ -296,7 +296,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Typ
 
             catch
             {
-
+                result = false;
             }
             return result;
         }
