@@ -71,8 +71,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Typ
                     // A Reset event carries no NewItems in the standard collection contract, so
                     // after the clear only an empty or null list follows.
                     _models.Clear();
-                    foreach (var v in e.NewItems.OfType<SimpleModelWrapper<TModel>>().Select(v => v.Model).OfType<TModel>())
-                        _models.Add(v);
+                    if (e.NewItems != null)
+                        foreach (var v in e.NewItems.OfType<SimpleModelWrapper<TModel>>().Select(v => v.Model).OfType<TModel>())
+                            _models.Add(v);
                     break;
             }
                 // Cleared after every action, including ones the switch does not handle, such as
