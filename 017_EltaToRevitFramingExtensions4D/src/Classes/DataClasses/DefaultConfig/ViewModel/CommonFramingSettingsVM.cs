@@ -525,14 +525,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                                     depth.SetValueDouble(_doc, thisUnit, rpSourceDepth.ValueDouble, true);
                                 }
 
-                                // The lock is only ever set here when readOnly is true; this step
-                                // never clears it.
-                                if(readOnly)
-                                    depth.ReadOnly = readOnly;
                             }
+
+                            depth.ReadOnly = readOnly;
                         }
                         
-                        var width = ruleParameters.FindParameter(GROUP_CONST.RULE_DEPTH);
+                        var width = ruleParameters.FindParameter(group + GROUP_CONST.RULE_DEPTH);
                         if (width != null)
                         {
                             if (setValue)
