@@ -252,10 +252,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 
                     if (ruleParameter.ValueObject is FilterTypesViewModel viewModel)
                     {
-                        // A null CurrentCriteria or CurrentFilter throws here, and the outer catch
-                        // then drops this row and every row after it.
-                        _typesFilter.Filters[i].FilterCriteriaGuid = viewModel.CurrentCriteria.Guid;
-                        _typesFilter.Filters[i].FilterByGuid = viewModel.CurrentFilter.Guid;
+                        // A null CurrentCriteria or CurrentFilter keeps the saved Guid for that field.
+                        if (viewModel.CurrentCriteria != null)
+                            _typesFilter.Filters[i].FilterCriteriaGuid = viewModel.CurrentCriteria.Guid;
+                        if (viewModel.CurrentFilter != null)
+                            _typesFilter.Filters[i].FilterByGuid = viewModel.CurrentFilter.Guid;
                         var searchTerm = viewModel.CurrentSearchTerm;
 
                         // If converting to API form fails, the old CriteriaApi value is kept while
