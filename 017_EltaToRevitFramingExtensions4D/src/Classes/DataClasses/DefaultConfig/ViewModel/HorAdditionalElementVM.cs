@@ -348,7 +348,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                 {
 
                     VerticalFrameSegment startOriginal = VerticalFreeNoggingsFromHorSplitter.GetVerticalOriginalSegmentFromSplitedStudInstaceUid(frame, _doc, additionalElementCreateData.StartSegment.SegmentBeamUID);
-                    VerticalFrameSegment endOriginal = VerticalFreeNoggingsFromHorSplitter.GetVerticalOriginalSegmentFromSplitedStudInstaceUid(frame, _doc, additionalElementCreateData.StartSegment.SegmentBeamUID);
+                    VerticalFrameSegment endOriginal = VerticalFreeNoggingsFromHorSplitter.GetVerticalOriginalSegmentFromSplitedStudInstaceUid(frame, _doc, additionalElementCreateData.EndSegment.SegmentBeamUID);
                     bool includeDeleted = true;
 
                     if (startOriginal != null && SearchInFrameUtils.FindVerticalSegmentBySegmentUid(frame, _doc, startOriginal.UID, includeDeleted) == null)
