@@ -1052,10 +1052,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                     // with the link-to-wall name also triggers clearing build in place.
                     if (rp.Name.StartsWith(linkToWalllGroupname + "ruleLinkToWall") && rp.GetValueBoolean())
                     {
-                        // First throws when build in place is not in RuleParameters. That
+                        // First throws when build in place is not in _sideStudOffsetParameters. That
                         // exception is caught by the outer try, which also skips the join-type and
                         // group-visibility steps below for this event.
-                        var rule = RuleParameters.First(x => x.Name == linkToWalllGroupname + "ruleBuildInPlace");
+                        var rule = _sideStudOffsetParameters.First(x => x.Name == linkToWalllGroupname + "ruleBuildInPlace");
 
                         if (rule.GetValueBoolean())
                         {
@@ -1065,7 +1065,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 
                     if (rp.Name.StartsWith(linkToWalllGroupname + "ruleBuildInPlace") && rp.GetValueBoolean())
                     {
-                        var rule = RuleParameters.First(x => x.Name == linkToWalllGroupname + "ruleLinkToWall");
+                        var rule = _sideStudOffsetParameters.First(x => x.Name == linkToWalllGroupname + "ruleLinkToWall");
 
                         if (rule.GetValueBoolean())
                         {
