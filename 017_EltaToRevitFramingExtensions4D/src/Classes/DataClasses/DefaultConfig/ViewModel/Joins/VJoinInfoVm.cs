@@ -31,6 +31,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
         /// is removed.
         /// </summary>
         private readonly WallJoinType _vJoinType = WallJoinType.V;
+        /// <summary>
+        /// End type of the end segment being edited, if any; takes precedence over the connection's stored type.
+        /// </summary>
+        private FrameEndType? _segmentEndType;
 
         public VJoinInfoVm(RotatableConnectionBase connectionConfig, WallJoinType vJoinType,
             TypesFilter typesFilter, bool extendEndsEnabled, IEventAggregator eventAggregator) 
@@ -69,9 +73,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
         public void CreateRuleParameters(DefaultFrameInfo dfi, Document doc2, BeamTypesCahce beamCache2,
             Config.ConfigurationType ct2, bool isInstanceConfiguration = false)
         {
-            // The initial selection always comes from the wall frame's VEndType, whichever V join
-            // type this instance represents.
-            var p = dfi.DefaultWallFrame.VEndType;
+            // The initial selection comes from the edited end segment, or else from the stored
+            // end type of this connection.
+            FrameEndType p = _segmentEndType ?? (FrameEndType)_connectionConfig.ConnectionJoinType;
 
             var material = GLOBAL_STATE.GetCurrentStructuralMaterialType();
 
@@ -130,7 +134,15 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
             SetElementBelongsPredicate(endSegment.ProfileCurve?.GetBeamExistInFramePredicate());
 
             // update the rule params
-            CreateRuleParameters(dfi, doc2, beamCache2, ct2, true);
+            _segmentEndType = endSegment.EndType;
+            try
+            {
+                CreateRuleParameters(dfi, doc2, beamCache2, ct2, true);
+            }
+            finally
+            {
+                _segmentEndType = null;
+            }
         }
 
         /// <summary>
