@@ -261,6 +261,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                 {
                     ViewModels[selectedTabIndex].UpdateFromRuleParameters();
 
+                    ConfigsByWallType[selectedTabIndex].SelectedTypes.Items.Where(x => x.IsSelected).ForEachExt(x => SetIsSelectableForSameTypeInOtherTabs(x, true));
                     // Removes from all three lists at the same index to keep them aligned.
                     Model.ConfigsByWallType.RemoveAt(selectedTabIndex);
                     ViewModels.RemoveAt(selectedTabIndex);
