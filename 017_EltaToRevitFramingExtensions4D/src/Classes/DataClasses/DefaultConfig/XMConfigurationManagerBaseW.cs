@@ -382,9 +382,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
         }
 
         /// <summary>
-        /// Rename deletes the old file and then persists the profile under the new name. If Persist
-        /// fails after the delete, the profile exists only in memory, and this handler has no
-        /// catch.
+        /// Rename persists the profile under the new name and then deletes the old file. If Persist
+        /// fails, the old file is kept and the profile keeps its old name.
         /// </summary>
         private void btRename_Click(object sender, RoutedEventArgs e)
         {
@@ -408,9 +407,17 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
                     returned = getGridStepValue.tbValue.Text;
                     if (FileNameUtils.IsFileNameValid(returned, true))
                     {
-                        DeleteFile(config.ConfigurationName);
+                        var oldName = config.ConfigurationName;
                         config.ConfigurationName = returned;
-                        config.Persist(confData,"", false);
+                        if (config.Persist(confData,"", false) == null)
+                        {
+                            config.ConfigurationName = oldName;
+                            return;
+                        }
+                        if (!string.Equals(oldName, returned, StringComparison.OrdinalIgnoreCase))
+                        {
+                            DeleteFile(oldName);
+                        }
                         DefaultConfigName = returned;
                         Reload();
                     }
