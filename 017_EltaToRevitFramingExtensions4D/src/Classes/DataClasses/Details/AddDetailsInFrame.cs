@@ -83,9 +83,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details
                 }
                 return Result.Succeeded;
             }
-            catch
+            catch (Exception ex)
             {
-                // ignored
+                TaskDialog.Show("Error", ex.Message);
             }
             finally
             {
