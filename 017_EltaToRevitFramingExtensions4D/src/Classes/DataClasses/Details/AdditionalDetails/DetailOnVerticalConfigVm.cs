@@ -45,14 +45,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details.Additiona
 
         private void InitSides()
         {
-            // Settings saved with FromLeft or FromRight are moved to the frame-based values before
-            // the stud-side choice list is built.
-            if (_model.DefaultStudSide == OffsetFromType.FromLeft)
+            // Outside the steel tool, settings saved with FromLeft or FromRight are moved to the
+            // frame-based values before the stud-side choice list is built.
+            if (!GLOBAL_STATE.IsSteelTool() && _model.DefaultStudSide == OffsetFromType.FromLeft)
             {  // if the StudSide comes from older version
                 _model.DefaultStudSide = OffsetFromType.FromFrameLeft;
             }
 
-            if (_model.DefaultStudSide == OffsetFromType.FromRight)
+            if (!GLOBAL_STATE.IsSteelTool() && _model.DefaultStudSide == OffsetFromType.FromRight)
             {
                 // if the StudSide comes from older version
                 _model.DefaultStudSide = OffsetFromType.FromFrameRight;
