@@ -153,8 +153,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details
         /// </summary>
         public bool Persist(string name = "")
         {
-            // Any I/O or serialization error is swallowed, and the method returns true in every
-            // case.
+            // Any I/O or serialization error is caught, and the method then returns false.
             try
             {
                 var configurationPath = GLOBAL_PARAMETERS.GetFrameDetailsConfigPath();
@@ -173,6 +172,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details
             }
             catch
             {
+                return false;
             }
 
             return true;
