@@ -30,12 +30,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details
             try
             {
                 FramingUpdater.StartProgress(true, Localization.GetString("globalMessageUpdatingDetails"), true);
-                // Hosts with null Frames are left out of the total, but the loop below would still
-                // go through them.
+                // Hosts with null Frames are left out of the total and skipped by the loop below.
                 var total = _frames.Where(x => x.Frames != null).Sum(x => x.Frames.Count);
                 var current = 0;
                 foreach (var wallAndFrame in _frames)
                 {
+                    if (wallAndFrame.Frames == null) continue;
                     foreach (var frame in wallAndFrame.Frames)
                     {
                         Progress.SetStatus(string.Format(Localization.GetString("globalMessageUpdatingDetailsMulti"), ++current, total));
