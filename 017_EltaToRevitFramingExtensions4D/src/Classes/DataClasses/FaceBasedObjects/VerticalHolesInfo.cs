@@ -7,6 +7,7 @@ using Autodesk.Revit.DB;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Runtime.CompilerServices;
 using System.Xml.Serialization;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel;
 using static EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util.DefaultSettingsUtilities;
@@ -74,13 +75,15 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.FaceBasedObjects
         public bool ConnectToWebFaces { get; set; }
         public bool IncludeOpenings { get; set; }
         //Header
-        public bool CutHeader { get; set; }
+        private bool _cutHeader;
+        public bool CutHeader { get => _cutHeader; set { _cutHeader = value; OnPropertyChanged(); } }
         public InsertLocation HeaderInsertLocation
         {
             get => _headerInsertLocation;
             set
             {
                 _headerInsertLocation = value;
+                OnPropertyChanged();
             }
         }
         //Sill
@@ -91,17 +94,18 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.FaceBasedObjects
             set
             {
                 _cutSill = value;
+                OnPropertyChanged();
             }
         }
-        public InsertLocation SillInsertLocation { get { return sillInsertLocation; } set { sillInsertLocation = value; } }
+        public InsertLocation SillInsertLocation { get { return sillInsertLocation; } set { sillInsertLocation = value; OnPropertyChanged(); } }
 
-        public bool CutHoles { get { return _cutHoles; } set { _cutHoles = value; } }
+        public bool CutHoles { get { return _cutHoles; } set { _cutHoles = value; OnPropertyChanged(); } }
 
         public bool FlipWorkPlane { get; set; }
         /// <summary>Create Holes on Exactly at sloped top and bottom elements</summary>
 
-        public bool CutSlopedTopBottom { get { return _cutSlopedTopBottom; } set { _cutSlopedTopBottom = value; } }
-        public bool CutOnlySlopedTopBottom { get { return _cutOnlySlopedTopBottom; } set { _cutOnlySlopedTopBottom = value; } }
+        public bool CutSlopedTopBottom { get { return _cutSlopedTopBottom; } set { _cutSlopedTopBottom = value; OnPropertyChanged(); } }
+        public bool CutOnlySlopedTopBottom { get { return _cutOnlySlopedTopBottom; } set { _cutOnlySlopedTopBottom = value; OnPropertyChanged(); } }
 
         public bool CutBottom
         {
@@ -109,15 +113,17 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.FaceBasedObjects
             set
             {
                 _cutBottom = value;
+                OnPropertyChanged();
             }
         }
-        public InsertLocation BottomInsertLocation { get { return bottomInsertLocation; } set { bottomInsertLocation = value; } }
+        public InsertLocation BottomInsertLocation { get { return bottomInsertLocation; } set { bottomInsertLocation = value; OnPropertyChanged(); } }
         public bool CutTop
         {
             get => _cutTop;
             set
             {
                 _cutTop = value;
+                OnPropertyChanged();
             }
         }
         public InsertLocation TopInsertLocation
@@ -126,12 +132,17 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.FaceBasedObjects
             set
             {
                 topInsertLocation = value;
+                OnPropertyChanged();
             }
         }
-        public bool CutTopCover { get; set; }
-        public InsertLocation TopCoverInsertLocation { get; set; }
-        public bool CutBottomPad { get; set; }
-        public InsertLocation BottomPadInsertLocation { get; set; }
+        private bool _cutTopCover;
+        private InsertLocation _topCoverInsertLocation;
+        private bool _cutBottomPad;
+        private InsertLocation _bottomPadInsertLocation;
+        public bool CutTopCover { get => _cutTopCover; set { _cutTopCover = value; OnPropertyChanged(); } }
+        public InsertLocation TopCoverInsertLocation { get => _topCoverInsertLocation; set { _topCoverInsertLocation = value; OnPropertyChanged(); } }
+        public bool CutBottomPad { get => _cutBottomPad; set { _cutBottomPad = value; OnPropertyChanged(); } }
+        public InsertLocation BottomPadInsertLocation { get => _bottomPadInsertLocation; set { _bottomPadInsertLocation = value; OnPropertyChanged(); } }
 
         public bool CutAdditionalHor
         {
@@ -139,15 +150,17 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.FaceBasedObjects
             set
             {
                 _cutAdditionalHor = value;
+                OnPropertyChanged();
             }
         }
-        public InsertLocation AdditionalHorInsertLocation { get { return additionalHorInsertLocation; } set { additionalHorInsertLocation = value; } }
+        public InsertLocation AdditionalHorInsertLocation { get { return additionalHorInsertLocation; } set { additionalHorInsertLocation = value; OnPropertyChanged(); } }
         public bool CutNogging
         {
             get => _cutNogging;
             set
             {
                 _cutNogging = value;
+                OnPropertyChanged();
             }
         }
         public InsertLocation NoggingInsertLocation
@@ -156,6 +169,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.FaceBasedObjects
             set
             {
                 noggingInsertLocation = value;
+                OnPropertyChanged();
             }
         }
         public OffsetFromType OffsetFrom
@@ -232,6 +246,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.FaceBasedObjects
 
         #region NotifiedPropertiesForViewmodel
         public event PropertyChangedEventHandler PropertyChanged;
+        private void OnPropertyChanged([CallerMemberName] string propertyName = null)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
         public string DisplayName { get; set; }
         
         public bool UseAddDetailsCommand { get; set; }
@@ -330,6 +348,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.FaceBasedObjects
         /// <summary>
         /// Defaults to None, so the top-support header is not cut until a location is chosen.
         /// </summary>
-        public InsertLocation TopSupportHeaderInsertLocation { get; set; } = InsertLocation.None;
+        private InsertLocation _topSupportHeaderInsertLocation = InsertLocation.None;
+        public InsertLocation TopSupportHeaderInsertLocation { get => _topSupportHeaderInsertLocation; set { _topSupportHeaderInsertLocation = value; OnPropertyChanged(); } }
     }
 }
