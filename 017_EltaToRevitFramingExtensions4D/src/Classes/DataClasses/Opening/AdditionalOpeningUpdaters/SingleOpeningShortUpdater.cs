@@ -32,8 +32,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Additiona
         }
 
         /// <summary>
-        /// Returns Failed when UpdateOpenings reports true or when the user cancels. Exceptions are
-        /// swallowed, so any other failure still returns Succeeded.
+        /// Returns Failed when UpdateOpenings reports true, when the user cancels, or when an exception
+        /// reaches the outer handler. Exceptions in the inner guarded steps are swallowed.
         /// </summary>
         public Autodesk.Revit.UI.Result UpdateSingleOpening(FrameOpening fOpening)
         {
@@ -120,7 +120,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Additiona
 
                 _updater.GetFrameMarker().SetFramingMark(openingsToUpdate, _updater._frame);
             }
-            catch { }
+            catch { result = Autodesk.Revit.UI.Result.Failed; }
             return result;
         }
 
