@@ -60,7 +60,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Header
                 {
                     curves = profileCurveModel.BottomCurves;
                 }
-                for (int i = 0; i < curves.Count; i++)
+                for (int i = 0; curves != null && i < curves.Count; i++)
                 {
                     Curve curve;
                     try
