@@ -77,9 +77,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.JoinedOpe
             }
             catch
             {
+                return Result.Failed;
             }
-            // Every exception is swallowed and reported as Succeeded, so Revit never sees a
-            // failure from this command.
+            // An exception is reported to Revit as Failed.
             return result;
         }
 
@@ -150,7 +150,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.JoinedOpe
             }
             catch
             {
-
+                return Result.Failed;
             }
             finally
             {
@@ -208,7 +208,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.JoinedOpe
             }
             catch
             {
-                // ignored
+                return Result.Failed;
             }
 
             
