@@ -1,4 +1,9 @@
+using System.Linq;
 using System.Windows;
+using XYZ = Autodesk.Revit.DB.XYZ;
+using Document = Autodesk.Revit.DB.Document;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.View;
@@ -31,6 +36,22 @@ namespace Program.Tests._017
             Assert.Equal(new Point(100, 50), free.CanvasTopLeft);
             Assert.Equal(new Point(0, 0), free.VerticalWallSide1End);
             Assert.Equal(new Point(-100, -100), free.TextPoint);
+        }
+
+        [Fact]
+        public void Two_groups_in_a_row_that_attach_to_the_next_are_laid_with_the_group_they_meet()
+        {
+            var doc = new Document();
+            FramedWalls.TimberConfig(doc, out var timber);
+            var join = new CustomConnectionBase();
+            foreach (var allign in new[] { JoinItemAllignType.AttachToNext, JoinItemAllignType.AttachToNext, JoinItemAllignType.None })
+            {
+                join.Definition.Items.Add(new CustomJoinItemWithType { JoinItemDefinition = { Count = 1, AllignType = allign }, TypeDefinition = new SerializedTypeByDepth(timber) });
+            }
+
+            var items = new CustomJoinAnalyzer(join, 0.3, doc).AnalyzeEnd(XYZ.Zero, XYZ.BasisX, XYZ.BasisY, -1);
+
+            Assert.Equal(new[] { 0, 1, 2 }, items.Select(x => x.GroupIndex).ToArray());
         }
     }
 }

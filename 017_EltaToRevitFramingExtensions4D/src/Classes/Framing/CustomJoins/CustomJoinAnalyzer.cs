@@ -484,7 +484,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins
                         var fsNextGroup = new FamilySymbolAndDimensionData(nextGroup.TypeDefinition.GetSymbol(_doc,_currentLayerWidthForSymbolDepth));
                         nextGroupItems.Add(new Tuple<XYZ, FamilySymbolAndDimensionData>(
                             GetLocalZero(previousEnd, nextGroup, previousGroupZero, zero, fsNextGroup,
-                                joinDefinition, groupIndex, indexInGroup, previouslyAnalysedInfo), fsNextGroup));
+                                joinDefinition, nextGroupIndex, i, previouslyAnalysedInfo), fsNextGroup));
                     }
 
                     // Sorted by their position along xAxis. When the next group has no items, this
