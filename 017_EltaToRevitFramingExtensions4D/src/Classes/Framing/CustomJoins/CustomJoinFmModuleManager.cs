@@ -49,9 +49,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins
             FmModuleWriter.SetFmModuleParameters(beams, joinType, fmModuleMark);
             FmModuleWriter.SetFmModuleParameters(attachedElements, joinType, fmModuleMark);
 
-            // The count is of bound members, not of members flagged true, so one bound member with
-            // a false flag still counts.
-            int propagatedTo = this.SetFmModulePreassembledParameter(beams);
+            // The count is of bound members flagged true, so a bound member with a false flag
+            // does not count.
+            this.SetFmModulePreassembledParameter(beams);
+            int propagatedTo = GetPreassembledElements(beams).Count;
 
             bool allEndBeamsArePreassembled = propagatedTo == _customConnection.Definition.GetTotalBeamCount();
             // A null list of attached elements is tolerated here, but the module writer above
