@@ -157,8 +157,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins.Migrate.O
 
         /// <summary>
         /// Builds items in a fixed order: first X run, first Y run, second X run, second Y run. The
-        /// layered types need at least three entries; with fewer, the catch returns a definition
-        /// holding only the configuration name.
+        /// layered types need at least three entries; with fewer, the error is passed on to the
+        /// caller.
         /// </summary>
         public CustomConnectionBase GetCustomFromObsoleteManual(OpeningHeaderType obsoleteHeaderType)
         {
@@ -219,6 +219,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins.Migrate.O
             }
             catch
             {
+                throw;
             }
 
             return custom;
