@@ -313,7 +313,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FormulaManager
                 return 0;
             }
 
-            return Iif(and(FM_End, Slope_Angle_End_T() > 0, not(IsEqual(Slope_Angle_End_T(), Slope)), Right), FM_Start_Number * End_Flange / cos(Slope_Angle_End_T()), 0);
+            return Iif(and(FM_End, Slope_Angle_End_T() > 0, not(IsEqual(Slope_Angle_End_T(), Slope)), Right), FM_End_Number * End_Flange / cos(Slope_Angle_End_T()), 0);
         }
 
         /// <summary>
