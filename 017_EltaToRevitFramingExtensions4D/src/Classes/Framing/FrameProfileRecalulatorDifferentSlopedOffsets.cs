@@ -36,8 +36,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
         /// <param name="rotateBySlope"> if is false, the angle between the TOP|BOTTOM direcion and the mentioned direcioan is considered, if is true the angle between the LEFT|Right direction and the top|bottom direction is considered.</param>
         public void FixHackProfileCurveModelInner(TotalFrame totalWallFrame, ProfileCurveModel frameHostProfileCurveModel, List<Curve> topCurves, double deltaForSloped, bool top, bool rotateBySlope = true, bool useSlope = true)
         {
-            // Any exception leaves topCurves and the profile model partly updated, because the
-            // curves are replaced in place as the loop goes.
+            // The curves are replaced in place as the loop goes, so copies are kept to put
+            // topCurves and the profile model back as they were if any exception occurs.
+            var topCurvesBefore = topCurves?.ToList();
+            var leftCurvesBefore = frameHostProfileCurveModel?.LeftSideCurves?.ToList();
+            var rightCurvesBefore = frameHostProfileCurveModel?.RightSideCurves?.ToList();
+            var profileTopCurvesBefore = frameHostProfileCurveModel?.TopCurves?.ToList();
+            var profileBottomCurvesBefore = frameHostProfileCurveModel?.BottomCurves?.ToList();
             try
             {
                 // The join matrix has to be built from the curves before any of them are moved,
@@ -73,9 +78,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
                     if ( currentIsHorizontal )
                         delta = 0; // No need to move horizontal lines again, that was done before.
 
-                    // The cast assumes every curve that is not protected is a Line; an arc here
-                    // gives a null, and the catch ends the whole pass.
-                    topCurves[i] = (Curve) (current as Line).MoveLine(perpendicularySide * delta);
+                    // Lines are moved with MoveLine; any other curve, such as an arc, is translated
+                    // by the same vector.
+                    topCurves[i] = current is Line currentLine
+                        ? (Curve) currentLine.MoveLine(perpendicularySide * delta)
+                        : current.CreateTransformed(Transform.CreateTranslation(perpendicularySide * delta));
                 }
 
                 // Shifting only the sloped segments opens gaps at their ends, so neighbours that
@@ -89,7 +96,21 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
             }
             catch
             {
+                RestoreCurves(topCurves, topCurvesBefore);
+                RestoreCurves(frameHostProfileCurveModel?.LeftSideCurves, leftCurvesBefore);
+                RestoreCurves(frameHostProfileCurveModel?.RightSideCurves, rightCurvesBefore);
+                RestoreCurves(frameHostProfileCurveModel?.TopCurves, profileTopCurvesBefore);
+                RestoreCurves(frameHostProfileCurveModel?.BottomCurves, profileBottomCurvesBefore);
             }
+        }
+
+        private static void RestoreCurves<T>(IList<T> target, List<T> snapshot)
+        {
+            if ( target == null || snapshot == null )
+                return;
+            target.Clear();
+            foreach ( var item in snapshot )
+                target.Add(item);
         }
 
         /// <summary>
