@@ -70,12 +70,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Apply
         }
 
         /// <summary>
-        /// Each call adds another Click handler, so repeated Show calls make Apply fire OnApply
-        /// more than once.
+        /// Each call replaces the Click handler, so repeated Show calls make Apply fire OnApply
+        /// once.
         /// </summary>
         private void InjectApplyButton(MainWindow window)
         {
             window.buttonApply.Visibility = Visibility.Visible;
+            window.buttonApply.Click -= ButtonApplyOnClick;
             window.buttonApply.Click += ButtonApplyOnClick;
         }
 
