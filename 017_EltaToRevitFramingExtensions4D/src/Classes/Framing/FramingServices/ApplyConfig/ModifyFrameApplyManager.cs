@@ -61,11 +61,17 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Apply
                     executor?.Invoke(
                         () =>
                         {
-                            _framingUpdater.Update(_frame);
-                            // Refreshes the form from the updated frame so the next Apply starts
-                            // from current values.
-                            _window.WPF.SetDefaultFrameInfo(_frame);
-                            _window.Show();
+                            try
+                            {
+                                _framingUpdater.Update(_frame);
+                                // Refreshes the form from the updated frame so the next Apply starts
+                                // from current values.
+                                _window.WPF.SetDefaultFrameInfo(_frame);
+                            }
+                            finally
+                            {
+                                _window.Show();
+                            }
                         });
                 }
                 catch
