@@ -112,6 +112,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Apply
                             // The transaction is committed at the end whether or not an opening
                             // was picked.
                             GlobalTransaction.StartTransaction();
+                            try
+                            {
 
                             var filter = OpeningSelectionFilterFactory.GetSelectionFilter(_openingType, false);
                             // The user picks one opening; no wall or an empty id skips all framing
@@ -167,9 +169,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Apply
 
                             }
 
-                            GlobalTransaction.CommitTransactionWallPlus();
+                            }
+                            finally
+                            {
+                                GlobalTransaction.CommitTransactionWallPlus();
 
-                            _window.Show();
+                                _window.Show();
+                            }
                         });
                     }
                     catch
