@@ -88,7 +88,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Cut
                     result = MultiHostCutBeamsService.Cut(tuples); //cut list of selected beams
 
                     // On cancel the pass is neither committed nor followed by a new pick, and the
-                    // loop runs again with the same beams.
+                    // loop ends.
+                    if (result == Result.Cancelled)
+                        break;
+
                     if (result != Result.Cancelled)
                     {
                         if (Progress.IsShown)
@@ -106,8 +109,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Cut
             }
             catch (Exception e1)
             {
-                // Any failure returns whatever result the last completed step produced.
-                return result;
+                // Any failure returns a failed result.
+                return Result.Failed;
             }
             finally
             {
