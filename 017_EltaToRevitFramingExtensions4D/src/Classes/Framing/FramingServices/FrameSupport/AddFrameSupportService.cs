@@ -96,10 +96,16 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Frame
                                 out studClickedPoint, false,
                                 FramingLocalizationUtils.GetString("messageSelectStudOrPlate"));
                             SelectionUtils.ClearSelection(_uiDoc);
-                            // Unlike the first pass, later panels are not checked for arcs or a
-                            // missing main layer.
-                            if (null == panel)
+                            // As on the first pass, later panels are checked for arcs and a
+                            // missing main layer; either ends the loop, keeping the braces added.
+                            if (null == panel || panel.IsArc())
                             {
+                                break;
+                            }
+
+                            if (null == panel.Frames[0].LayerInfo.MainLayer)
+                            {
+                                Actions.FrameActionUtils.FrameHostStructureChanged(panel.FrameHost);
                                 break;
                             }
 
