@@ -56,8 +56,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Mark
                     }
                     else
                     {
-                        // On the left side the clear also covers attached nogging bays, while the
-                        // right branch below clears only the segment beams.
+                        // On the left side the clear also covers attached nogging bays, as does
+                        // the right branch below.
                         FmModuleWriter.SetFmModuleParameters<FamilyInstance>(
                             GetEndModuleBeams(leftFrameEndSegment), "", "");
                     }
@@ -78,7 +78,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Mark
                     else
                     {
                         FmModuleWriter.SetFmModuleParameters<FamilyInstance>(
-                            rightFrameEndSegment.GetAllBeams(_doc), "", "");
+                            GetEndModuleBeams(rightFrameEndSegment), "", "");
                     }
                 }
             }
