@@ -9,6 +9,8 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort;
 using EltaTo.Utilities.AppDomainUtils;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark.Numbering;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort.Number;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Mark;
+using EltaTo.ElementUtils;
 using Xunit;
 
 namespace Program.Tests._017
@@ -81,6 +83,26 @@ namespace Program.Tests._017
             File.Delete(stored);
 
             Assert.Equal(new[] { "F-2", "F-1", "F-2", "F-2" }, elements.Select(e => e.LookupParameter("Sort Mark").AsString()));
+        }
+
+        [Fact]
+        public void EachNestedMemberOfAFamilyGetsItsOwnVolumeAndTheFamilyTheirSum()
+        {
+            var doc = new Document();
+            var host = new FamilyInstance(doc);
+            var volume = new InternalDefinition("Framing Member Volume", SpecTypeId.Volume);
+            var members = new[] { 1.0, 2.0, 3.0 }.Select(length =>
+            {
+                var member = Member(doc, XYZ.Zero, new XYZ(length, 0, 0));
+                member.SuperComponent = host;
+                member.AddParameter(volume, StorageType.Double);
+                return member;
+            }).ToList();
+
+            var total = FrameMarker.CalculateStudVolumeSubComponents(host.GetSubComponentsAsElementSet());
+
+            Assert.Equal(6, total, 6);
+            Assert.Equal(new[] { 1.0, 2.0, 3.0 }, members.Select(m => System.Math.Round(m.LookupParameter("Framing Member Volume").AsDouble(), 6)));
         }
     }
 }

@@ -994,14 +994,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Mark
                         SetFramingMark(fOpening.TopCrippleStudsManager, StudType.TopCrippleStud);
                     }
 
-                    // HeaderFrame and SillFrame are dereferenced without a check here. If either
-                    // is null, the exception skips the joined-opening marks below.
-                    if (fOpening.HeaderFrame.TopCripleRidges != null)
+                    // HeaderFrame and SillFrame may be null; their cripple ridges are then skipped.
+                    if (fOpening.HeaderFrame?.TopCripleRidges != null)
                     {
                         SetFramingMark(fOpening.HeaderFrame.TopCripleRidges, StudType.TopCrippleStud);
                     }
 
-                    if (fOpening.SillFrame.TopCripleRidges != null)
+                    if (fOpening.SillFrame?.TopCripleRidges != null)
                     {
                         SetFramingMark(fOpening.SillFrame.TopCripleRidges, StudType.BottomCripleStud);
                     }
@@ -1364,8 +1363,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Mark
 
         /// <summary>
         /// Sums the volume of each sub-component and, recursively, of its own sub-components. Each
-        /// sub-component receives the running total of the whole set so far, not just its own
-        /// volume. With three siblings of 1, 2 and 3 and no nesting, they are written 1, 3 and 6,
+        /// sub-component receives its own volume, including its nested sub-components. With three
+        /// siblings of 1, 2 and 3 and no nesting, they are written 1, 2 and 3,
         /// and the method returns 6.
         /// </summary>
         public static double CalculateStudVolumeSubComponents(ElementSet subComponents)
@@ -1376,18 +1375,18 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Mark
                 foreach (FamilyInstance subComp in subComponents)
                 {
                     double dSubVol = subComp.GetVolume();
-                    volume += dSubVol;
 
 
                     ElementSet studSubComponents = subComp.GetSubComponentsAsElementSet();
                     if (studSubComponents != null && studSubComponents.Size > 0)
                     {
-                        volume += CalculateStudVolumeSubComponents(studSubComponents);
+                        dSubVol += CalculateStudVolumeSubComponents(studSubComponents);
                     }
 
-                    // The value written here is the accumulated total up to this sub-component,
-                    // including earlier siblings.
-                    subComp.SetParameterValue("Framing Member Volume", volume);
+                    // The value written here is this sub-component's own volume, including its
+                    // nested sub-components.
+                    subComp.SetParameterValue("Framing Member Volume", dSubVol);
+                    volume += dSubVol;
 
                 }
             }
