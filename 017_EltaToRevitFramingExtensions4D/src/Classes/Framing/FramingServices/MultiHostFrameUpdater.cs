@@ -138,6 +138,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
                                 // assimilated.
                                 GlobalTransaction.CommitTransactionWallPlus();
 
+                                Exception updateError = null;
                                 try
                                 {
                                     if (selectedAction == FrameAction.Update)
@@ -150,8 +151,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
                                             headerFromWrongSideOnVirtualLayers: false);
                                     }
                                 }
-                                catch
+                                catch (Exception ex)
                                 {
+                                    updateError = ex;
                                 }
 
                                 GlobalTransaction.CommitTransactionWallPlus();
@@ -161,7 +163,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
                                     // Cancel is checked after the work. Rolling back removes only
                                     // this frame's changes, and assimilating makes the frame a
                                     // single undo entry.
-                                    if (Progress.IsShown && Progress.WasTerminatedByUser)
+                                    if (updateError != null || (Progress.IsShown && Progress.WasTerminatedByUser))
                                     {
                                         transGroup.RollBack();
                                     }
@@ -172,6 +174,16 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
                                 }
                                 catch
                                 {
+                                }
+
+                                if (updateError != null)
+                                {
+                                    if (Progress.IsShown)
+                                    {
+                                        Progress.Hide(true);
+                                    }
+                                    TaskDialog.Show(ConfigAppDomain.GetComponentDisplayName(), updateError.Message);
+                                    return Result.Failed;
                                 }
 
                                 if (Progress.IsShown && Progress.WasTerminatedByUser)
