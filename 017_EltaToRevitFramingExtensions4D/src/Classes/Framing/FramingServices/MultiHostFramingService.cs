@@ -90,7 +90,7 @@ public class MultiHostFramingService
     }
 
     /// <summary>
-    /// Returns Failed only when no beam types are present, and Cancelled when the user cancels. An
+    /// Returns Failed when no beam types are present or an exception occurs, and Cancelled when the user cancels. An
     /// empty list frames nothing, but the check form is still refreshed. The progress window is
     /// always hidden in finally.
     /// </summary>
@@ -137,6 +137,7 @@ public class MultiHostFramingService
         }
         catch
         {
+            result = Result.Failed;
         }
         finally
         {
@@ -376,6 +377,7 @@ public class MultiHostFramingService
         GlobalTransaction.CommitTransactionWallPlus();
 
         TotalFrame? frameToReturn = null;
+        bool framingFailed = false;
         try
         {
 
@@ -420,14 +422,17 @@ public class MultiHostFramingService
             }
         }
         catch
-        { }
+        {
+            framingFailed = true;
+            frameToReturn = null;
+        }
 
         GlobalTransaction.CommitTransactionWallPlus();
 
         try
         {
             if (Progress.IsShown && Progress.WasTerminatedByUser ||
-                FramingSymbolUtils.ErrorMessageShownDisabledTypeCreation)
+                FramingSymbolUtils.ErrorMessageShownDisabledTypeCreation || framingFailed)
             {
                 transGroup.RollBack();
             }
