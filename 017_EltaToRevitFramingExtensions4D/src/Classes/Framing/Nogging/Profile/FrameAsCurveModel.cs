@@ -150,10 +150,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile {
         if (StudTypeUtilities.IsVerticalNogging(_noggingInfo.StudsType)) {
           Predicate<Element> filterElement = null;
 
-          // When other elements split this blocking, the mode becomes Short and only elements
+          // When other elements split this blocking, the mode becomes None and only elements
           // flagged as split parts count as splitters.
           if (_noggingInfo.OtherElementsSplitsThisNogging) {
-            applyBridging = NoggingBridgingMode.Short;
+            applyBridging = NoggingBridgingMode.None;
             filterElement = e => {
               return e.GetParameterValueInstaceOrTypeBooleanNotNulable(GLOBAL_PARAMETERS.SplitPart);
             };
@@ -442,13 +442,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile {
 
         var hasKings = fOpening.HasKingBeams();
         var hasTrimmers = fOpening.HasTrimmers();
-        // This writes to the field, not to a local. Once one triangular opening sets it, it stays
-        // true for every later opening on this model. From then on, every later opening takes the
+        // A triangular opening sets this for the current opening only. It then takes the
         // inner-king path and gets no virtual bounds added to verticalBounds.
-        if (!_dontAddVirtualSegmentWhenOpeningHasNoKingOrTrimmers)
-          _dontAddVirtualSegmentWhenOpeningHasNoKingOrTrimmers =
-            fOpening?.OpeningInfo?.ProfileOfOpening?.IsTriangle() == true;
-        var tryToPlaceVirtualSegmentsOnMostInnerKing = _dontAddVirtualSegmentWhenOpeningHasNoKingOrTrimmers;
+        var dontAddVirtualSegment = _dontAddVirtualSegmentWhenOpeningHasNoKingOrTrimmers ||
+                                    fOpening?.OpeningInfo?.ProfileOfOpening?.IsTriangle() == true;
+        var tryToPlaceVirtualSegmentsOnMostInnerKing = dontAddVirtualSegment;
 
         // With Long bridging, the real kings and trimmers are treated as absent, so the block
         // below always runs. It builds virtual bounds that long blocking can pass through, instead
@@ -709,7 +707,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile {
             
             // When this flag is set, nothing is added to verticalBounds. The bounds only ever
             // existed to build the protection box above.
-            if (!_dontAddVirtualSegmentWhenOpeningHasNoKingOrTrimmers) {
+            if (!dontAddVirtualSegment) {
               try {
                 // The beam manager is borrowed from a real member so later steps can treat the
                 // virtual bound as that member. The order is: kings when limits force separate
@@ -1493,11 +1491,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile {
       Outer.BottomProfile = _frame.GetBottomPlateSegments(false);
       Outer.TopProfile = _frame.GetTopPlateSegments( );
 
-      Outer.TopBottomProfile = new List<ProfileSegment>();
-
-      Outer.TopBottomProfile.AddRange(Outer.BottomProfile.Cast<ProfileSegment>().ToList());
-      Outer.TopBottomProfile.AddRange(Outer.TopProfile.Cast<ProfileSegment>().ToList());
-
       if (_noggingInfo.StudsType != StudType.VerticalNoggingStud) {
         Outer.SideProfile = _frame.SideSegments;
         try {
@@ -1560,6 +1553,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile {
         catch {
         }
 
+
+      Outer.TopBottomProfile = new List<ProfileSegment>();
+
+      Outer.TopBottomProfile.AddRange(Outer.BottomProfile.Cast<ProfileSegment>().ToList());
+      Outer.TopBottomProfile.AddRange(Outer.TopProfile.Cast<ProfileSegment>().ToList());
 
       try {
         Outer.TopProfile.ForEach(x => { x.TMP_TAG = "TOP"; });
