@@ -204,8 +204,8 @@ public class UpdateNoggingsProcessManager
         try
         {
             Progress.SetComment(Localization.GetString("messageUpdatingCutOpenings"));
-            // The cut-opening flag is passed as false here, whereas the creation pass passes true.
-            UpdateNoggings(nm, _frame, _frameManager, realOpeningBoxes, openingBoxesRealHeight, false, 
+            // The cut-opening flag is passed as true here, as in the creation pass.
+            UpdateNoggings(nm, _frame, _frameManager, realOpeningBoxes, openingBoxesRealHeight, true, 
                 _frameManager.FramingSymbols.VerticalStudSymbol.Symbol,openingBoxesFromElements, null);
             if (Progress.IsShown && Progress.WasTerminatedByUser)
                 return;
