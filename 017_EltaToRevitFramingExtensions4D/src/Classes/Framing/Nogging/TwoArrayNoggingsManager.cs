@@ -681,7 +681,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging
                 double arrayCurrentOffseOld = this._currentArrayOffset;
                 double currentArrayOld = currentArray.Offset;
                 double spacingOld = currentArray.Spacing;
-                int lastNumber = 1;
+                int lastNumber = -1;
                 foreach (ContainerOfNoggings container in containers)
                 {
                     // Each container starts again from the saved user offset, shifted by half the
@@ -700,7 +700,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging
                     // Numbering runs on across containers. The first container's count seeds the
                     // counter, and later containers are renumbered from it, so numbers stay
                     // increasing across the wall.
-                    if (lastNumber != 1)
+                    if (lastNumber != -1)
                     {
                         allSegmentsPart.ForEach(x => x.Number = ++lastNumber);
                     }
@@ -784,7 +784,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging
                     // so 0.6 at 30° becomes about 0.693.
                     if (currentArray.OffsetCalculationType.IsVertical())
                     {
-                        spacing = currentArray.RecalculateOffsetByCalculationType(arrayCurrentOffset, _frameHostSlope);
+                        spacing = currentArray.RecalculateOffsetByCalculationType(spacing, _frameHostSlope);
                     }
                     else
                     {
