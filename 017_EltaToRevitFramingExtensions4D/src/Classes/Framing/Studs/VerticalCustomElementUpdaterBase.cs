@@ -54,10 +54,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs
                 {
                     FramingBeam fb = segment.ProfileCurve.FramingBeamsMngr.FramingBeams[i];
                     FamilyInstance beam = fb.GetBeam(_doc) as FamilyInstance;
-                    // A deleted or locked stud is skipped without advancing i, so every later item
-                    // reads the previous slot.
+                    // A deleted or locked stud is skipped; its slot is still consumed so every
+                    // later item keeps its own slot.
                     if (DeleteStudService.DeleteStudIfHasDeleteSetting(fb, _doc, segment.ProfileCurve) || BeamCreator.IsBeamLocked(beam))
+                    {
+                        i++;
                         continue;
+                    }
 
                     // Moves the segment centre line along the frame's X axis to this item's
                     // position before any user move is applied.
@@ -67,7 +70,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs
                     // The out segments found here are what the slope recalculation and
                     // UpdateParameters use for the top and bottom ends.
                     lineTranslatedXYZ = GetInsertLine(segment, lineTranslatedXYZ, out ProfileSegment joinsToTopSegment, out ProfileSegment joinsToBottomSegment);
-                    lineTranslatedXYZ = ReCalculateYTranslatedLine(lineTranslatedXYZ, item.TranslationFromXAxisToYAxis, joinsToTopSegment, joinsToBottomSegment);
+                    lineTranslatedXYZ = lineTranslatedXYZ is null ? null : ReCalculateYTranslatedLine(lineTranslatedXYZ, item.TranslationFromXAxisToYAxis, joinsToTopSegment, joinsToBottomSegment);
                     // A null line means no insert line exists for this item; its existing elements
                     // are removed and its slot is consumed.
                     if (lineTranslatedXYZ is null)
