@@ -204,7 +204,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Symbols
         GlobalTransaction.CommitTransaction();
         return newType;
       }
-      return fs;
+      return null;
     }
 
     /// <summary>
