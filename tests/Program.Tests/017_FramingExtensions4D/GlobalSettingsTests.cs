@@ -1,10 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
+using Autodesk.Revit.DB;
 using EltaTo.Revit.FramingExtensions4D;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Symbols.NameGeneration;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
 using EltaTo.Utilities.AppDomainUtils;
@@ -22,6 +24,7 @@ namespace Program.Tests._017
             GLOBAL_STATE.FRAME_HOST_TYPE = FrameHostType.WallFrame;
             GLOBAL_STATE.WPT = WallPlusType.WoodAndSteel;
             GLOBAL_STATE.IsRalvolixTool = false;
+            GLOBAL_PARAMETERS.DUT = DisplayUnit.IMPERIAL;
             new ToolSettings { DissallowJoins = false, AutoAllignCripplesWithStuds = true, AllowFirstLastSpacingBiggerThenStudSpacing = true }.SetSettingsToStaticFields(null);
             base.Dispose();
         }
@@ -72,6 +75,17 @@ namespace Program.Tests._017
             Assert.Contains(ConfigurationType.Wood, disabled);
             Assert.DoesNotContain(ConfigurationType.Siding, disabled);
             Assert.Contains(FrameLayerType.Frame, GLOBAL_SETTINGS.GetDisabledLayerTypes());
+        }
+
+        [Fact]
+        public void The_steel_tool_names_new_types_in_the_units_the_project_shows()
+        {
+            GLOBAL_STATE.WPT = WallPlusType.Steel;
+            GLOBAL_PARAMETERS.DUT = DisplayUnit.METRIC;
+            Assert.IsType<MetalMetricTypeNameGenerator>(TypeNameGeneratorFactory.Create());
+
+            GLOBAL_PARAMETERS.DUT = DisplayUnit.IMPERIAL;
+            Assert.IsType<MetalImperialTypeNameGenerator>(TypeNameGeneratorFactory.Create());
         }
     }
 }

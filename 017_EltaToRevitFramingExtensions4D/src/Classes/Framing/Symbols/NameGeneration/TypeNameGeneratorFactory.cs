@@ -7,9 +7,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Symbols.NameGeneratio
   {
     public static ITypeNameGenerator Create()
     {
-      // The wood tool and any unit system other than IMPERIAL get the imperial generator; only
-      // IMPERIAL display units get the metric one.
-      if (GLOBAL_STATE.IsWoodTool() || GLOBAL_PARAMETERS.DUT != DisplayUnit.IMPERIAL)
+      // The wood tool and IMPERIAL display units get the imperial generator; any other
+      // unit system gets the metric one.
+      if (GLOBAL_STATE.IsWoodTool() || GLOBAL_PARAMETERS.DUT == DisplayUnit.IMPERIAL)
       {
         return new MetalImperialTypeNameGenerator();
       }
