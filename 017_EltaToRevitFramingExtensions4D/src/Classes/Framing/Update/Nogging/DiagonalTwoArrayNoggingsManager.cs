@@ -183,6 +183,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Nogging
             }
             catch
             {
+                throw;
             }
             return hfss;
         }
@@ -322,6 +323,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Nogging
         {
             try
             {
+                // A plate curve that is not a straight line is skipped, and the other segments
+                // are still laid.
+                if (segmentZeroCurveWithOffset is not Line)
+                {
+                    return false;
+                }
+
                 // With diagonal placement None, a segment is allowed only in the
                 // most-distant-plate horizontal case, which FilterOutSegments has already
                 // narrowed.
