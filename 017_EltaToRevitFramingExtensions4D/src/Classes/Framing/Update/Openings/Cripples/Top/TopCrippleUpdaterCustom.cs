@@ -167,6 +167,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripp
                             if (DeleteStudService.DeleteStudIfHasDeleteSetting(fb, _doc, verticalSegment.ProfileCurve, true)
                                 || BeamCreator.IsBeamLocked(beam))
                             {
+                                i++;
                                 continue;
                             }
 
@@ -235,6 +236,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripp
                             else
                             {
                                 fb?.RemoveAll(_doc);
+                                beam = null;
                             }
 
                             i++;
