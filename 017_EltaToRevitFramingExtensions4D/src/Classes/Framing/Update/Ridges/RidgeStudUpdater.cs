@@ -1282,9 +1282,13 @@ public class RidgeStudUpdater : RidgeUpdaterBase
                     }
                 }
 
-                // Runs even when no intersection gave a ridge; with fewer than two points a new
-                // node keeps a null Ridge and First() on an empty list throws, which the outer
-                // catch swallows and so stops ridge creation for all remaining nodes.
+                // A node that got no ridge, or whose vertical line met no outline, is skipped so
+                // the remaining nodes are still processed.
+                if (node.Ridge == null || intersectionPoints.Count == 0)
+                {
+                    continue;
+                }
+
                 node.Ridge.BottomUID = ConnectsToTopBottomProfileHelper.GetFromFrame(_frame, 0)
                     .GetConnectedBottomSegmentUid(intersectionPoints.First());
 
@@ -1553,13 +1557,11 @@ public class RidgeStudUpdater : RidgeUpdaterBase
                 }
                 else
                 {
-                    // On update the curve is built from the other end than on creation: the start
-                    // is Last() (the highest hit) and the end is First(), so an updated bottom
-                    // ridge runs top-to-bottom while a new one runs bottom-to-top. Code reading
-                    // end 0 or end 1 must allow for both.
+                    // On update the curve is built the same way as on creation: from the lowest
+                    // hit (or the plate insert point) up to the highest hit.
                     if (intersectionPoints.Count >= 2)
                     {
-                        var endPnt1 = intersectionPoints.Last();
+                        var endPnt1 = intersectionPoints.First();
                         if (insertCurveTaken)
                         {
                             endPnt1 = CurveUtils.GetEndPoint(curve, neededEndPoint);
@@ -1567,14 +1569,17 @@ public class RidgeStudUpdater : RidgeUpdaterBase
 
                         node.Ridge.ProfileCurve.SetCurve(
                             LineUtils.NewLineBound(endPnt1,
-                                intersectionPoints.First()));
+                                intersectionPoints.Last()));
                     }
                 }
 
+                // As in the top pass, a node without a ridge or without outline hits is skipped.
+                if (node.Ridge == null || intersectionPoints.Count == 0)
+                {
+                    continue;
+                }
+
                 node.Ridge.BottomUID = mainCurve.UID;
-                // Same ordering hazard as the top pass: an empty intersection list or a still-null
-                // Ridge throws here, and the outer catch ends the whole bottom pass, not just this
-                // node.
                 node.Ridge.TopUID =
                     ConnectsToTopBottomProfileHelper
                         .GetFromFrame(_frame, 0)
