@@ -372,9 +372,9 @@ public partial class RidgeUpdaterBase
                 var index = tps.FindIndex(x => x.UID == nonVerticalSegmentInCornerRidge.UID);
                 try
                 {
-                    // Index plus two skips the segment between; a missing UID gives -1 and so
-                    // index 1, and an out-of-range index is swallowed, leaving nextSegment null.
-                    nextSegment = tps[index + 2];
+                    // Index plus two skips the segment between; a missing UID or an out-of-range
+                    // index leaves nextSegment null.
+                    nextSegment = index >= 0 ? tps[index + 2] : null;
                 }
                 catch
                 {
