@@ -114,11 +114,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update
         private void ExtendBottom(WallJoinInfo connectionInpo, XYZ coreEndPoint, CompoundStructureLayerInfo intersectingLayer, Document doc, System.Collections.Generic.List<TotalFrame> frames)
         {
             TotalFrame tButtFrame = frames?.Find(x => LayerComparer.IsEqual(doc, x.LayerInfo, intersectingLayer));
-            // Only the bottom path checks the connecting frame's FramePanels flag and its plate
-            // count here. The top path does the same checks inside ValidateForExtendingTop(Frame,
-            // tButtFrame), which also compares plate heights; the bottom path never compares
-            // heights.
-            if (tButtFrame != null && ValidateForExtendingBottom(tButtFrame, 2) && !tButtFrame.DefaultFrameInfo.DefaultCommonFramingSettings.FramePanels)
+            // This one check covers null, FramePanels on both frames, the plate count on both
+            // frames and equal bottom plate height, in the same way as the top path.
+            if (ValidateForExtendingBottom(Frame, tButtFrame))
             {
                 var list3 = GetBeamsForExtendingBottom(tButtFrame, doc, out string lenthenEndButt, coreEndPoint);
                 var list = GetBeamsForExtendingBottom(this.Frame, doc, out string lenthenEnd, coreEndPoint);
