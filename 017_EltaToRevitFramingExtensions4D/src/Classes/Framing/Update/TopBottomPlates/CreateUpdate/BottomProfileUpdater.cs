@@ -141,7 +141,10 @@ public class BottomProfileUpdater
 				// The static left flag is true only while left segments update. An exception there
 				// leaves it set.
 				FramingUpdater.UpdatingLeft = (true);
-				UpdateSegments(current.LeftSegmentGroup.Segments);
+				if (current.LeftSegmentGroup != null)
+				{
+					UpdateSegments(current.LeftSegmentGroup.Segments);
+				}
 				FramingUpdater.UpdatingLeft = (false);
 
 				UpdateSegments(current.RightSegmentGroup.Segments);
