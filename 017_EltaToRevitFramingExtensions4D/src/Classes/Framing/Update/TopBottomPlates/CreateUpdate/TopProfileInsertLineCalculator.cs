@@ -127,9 +127,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlate
 
         public static double GetLastConnectableElementFlange(TotalFrame frame, Document doc, ProfileSegment blockSegment, bool takeRealSizeNotRecalculated = true)
         {
-            // There is no null check on the plate setting here, unlike GetBlockHeight. A segment
-            // without a setting makes this method throw.
-            return ProfileInsertLineCalculator.GetLastConnectableElementFlange(frame, doc, PlateSegmentSeparateBlock.GetSegmentPlateSetting(blockSegment, frame, StudType.TopStud).Block);
+            // A segment without a plate setting passes a null block on, as in GetTopInsertCurve.
+            return ProfileInsertLineCalculator.GetLastConnectableElementFlange(frame, doc, PlateSegmentSeparateBlock.GetSegmentPlateSetting(blockSegment, frame, StudType.TopStud)?.Block);
         }
     }
 }
