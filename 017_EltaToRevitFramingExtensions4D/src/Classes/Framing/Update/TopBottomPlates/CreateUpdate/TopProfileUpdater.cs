@@ -84,14 +84,20 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlate
                 {
                     var recreateNeeded = TopProfileModelUtils.Recreate(current, neededBottomProfileModel);
                     // Ridge nodes are rebuilt only for top plates. The static UPDATE_RIDGE_BEAMS
-                    // flag is switched off during the node update and back on afterwards. It is
-                    // not restored if UpdateProfileNodes throws.
+                    // flag is switched off during the node update and back on afterwards, even
+                    // if UpdateProfileNodes throws.
                     if ((canChangeProfileNodes || recreateNeeded) && !IsTopCover())
                     {
                         FramingUpdater.UPDATE_RIDGE_BEAMS = false;
-                        var topRidgeUpdater = new TopRidgeUpdater(_frameManager, _openingBoxes);
-                        topRidgeUpdater.UpdateProfileNodes(_frame.TopProfileNodes, neededBottomProfileModel.ProfileNodes);
-                        FramingUpdater.UPDATE_RIDGE_BEAMS = true;
+                        try
+                        {
+                            var topRidgeUpdater = new TopRidgeUpdater(_frameManager, _openingBoxes);
+                            topRidgeUpdater.UpdateProfileNodes(_frame.TopProfileNodes, neededBottomProfileModel.ProfileNodes);
+                        }
+                        finally
+                        {
+                            FramingUpdater.UPDATE_RIDGE_BEAMS = true;
+                        }
                     }
 
                     var rotateBySlope = _frame.IsTopRotateBySlope();
@@ -125,9 +131,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlate
                     // The static UpdatingLeft flag is true only while left segments update. The
                     // left group is always handled before the right group.
                     FramingUpdater.UpdatingLeft = true;
-                    UpdateSegments(current.LeftSegmentGroup.Segments);
+                    if (current.LeftSegmentGroup != null) UpdateSegments(current.LeftSegmentGroup.Segments);
                     FramingUpdater.UpdatingLeft = false;
-                    UpdateSegments(current.RightSegmentGroup.Segments);
+                    if (current.RightSegmentGroup != null) UpdateSegments(current.RightSegmentGroup.Segments);
                 }
             }
             catch
