@@ -44,17 +44,17 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlate
                     List<ProfileSegment> currentToUpdate = new List<ProfileSegment>();
                     try
                     {
-                        // Only segments whose line overlaps the uncut line are kept. Segments that
-                        // only touch or are disjoint take no part in copying the nodes, pitch or
-                        // ends.
-                        currentToUpdate.AddRange(current.LeftSegmentGroup.Segments.FindAll(x => x.ProfileCurve.GetLine().Intersect(uncutLine) == SetComparisonResult.Overlap).ToList());
+                        // Only segments whose line meets the uncut line (Overlap, which a touch at
+                        // one point also gives), lies inside or equals it are kept. Disjoint
+                        // segments take no part in copying the nodes, pitch or ends.
+                        currentToUpdate.AddRange(current.LeftSegmentGroup.Segments.FindAll(x => new[] { SetComparisonResult.Overlap, SetComparisonResult.Subset, SetComparisonResult.Equal }.Contains(x.ProfileCurve.GetLine().Intersect(uncutLine))).ToList());
                     }
                     catch
                     {
                     }
                     try
                     {
-                        var right = current.RightSegmentGroup.Segments.FindAll(x => x.ProfileCurve.GetLine().Intersect(uncutLine) == SetComparisonResult.Overlap).ToList();
+                        var right = current.RightSegmentGroup.Segments.FindAll(x => new[] { SetComparisonResult.Overlap, SetComparisonResult.Subset, SetComparisonResult.Equal }.Contains(x.ProfileCurve.GetLine().Intersect(uncutLine))).ToList();
                         // Right group segments are reversed before they are appended, so the list
                         // runs from the left end toward the right end.
                         right.Reverse();
