@@ -159,8 +159,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlate
 
             result.Settings.SetSerializedSetting(SteppedRidgeOffsetFromProfileEndPoint, settingValue);
 
-            connectedRidgeElementFlange = 0;
-
             return result;
         }
 
