@@ -57,7 +57,7 @@ public class PlatesEndPointMiterBase
                 // two plates share one plane.
                 segments[ i + 1 ].LeftLengthen = Set( segments[ i + 1 ].LeftLengthen, new EndLengthen( lengthenDirection, segments[ i ].ProfileCurve.GetEndPoint(), EndLengthenType.AutoCalculatedFromProfile ) );
                 segments[ i ].RightHalfPlane = new EndLengthen( lengthenDirection, segments[ i ].ProfileCurve.GetEndPoint(), EndLengthenType.AutoCalculatedFromProfile );
-                segments[ i ].LeftHalfPlane = new EndLengthen( lengthenDirection, segments[ i ].ProfileCurve.GetEndPoint(), EndLengthenType.AutoCalculatedFromProfile );
+                segments[ i + 1 ].LeftHalfPlane = new EndLengthen( lengthenDirection, segments[ i ].ProfileCurve.GetEndPoint(), EndLengthenType.AutoCalculatedFromProfile );
             }
 
             // Outer ends of the run get a plane along the frame's left-to-right direction. With an
