@@ -842,10 +842,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
 						 FrameHostProfile, null, FrameHostProfileCurveModel, FrameHostWithOpeningsProfileCurveModel, analyzer);
 
 					// Size-limit filtering runs after the openings are found. If any link in the
-					// settings chain is null, the result is null, and later code sees null instead
-					// of a list.
+					// settings chain is null, the openings are kept unfiltered.
 					_frameHostOpenings = Frame?.CommonWallFrameInfo?.ToolsSettings?
-						.OpeningSizeLimits?.Filter(_frameHostOpenings);
+						.OpeningSizeLimits?.Filter(_frameHostOpenings) ?? _frameHostOpenings;
 
 					SetOpeningExtendedDataForCopyFrameReasons(_frameHostOpenings);
 					SideCutOutOpeningManager.NullifySidesIfHasSideCutOutOpening(_frameHostOpenings, Frame);
