@@ -165,10 +165,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Cont
                 {
                     if (itemInJoin.JoinItemDefinition.TypeDefinition != null)
                     {
-                        // Reads the item's own TypeDefinition even though the test was on
-                        // JoinItemDefinition.TypeDefinition, and the pair is then built from the
+                        // Sets the flag on JoinItemDefinition.TypeDefinition, the type tested
+                        // above, and the pair is then built from the
                         // definition's type.
-                        itemInJoin.TypeDefinition.IsDepthDefinedByExternalSources = itemInJoin.JoinItemDefinition.DepthByLayer;
+                        itemInJoin.JoinItemDefinition.TypeDefinition.IsDepthDefinedByExternalSources = itemInJoin.JoinItemDefinition.DepthByLayer;
 
                         result.Items.Add(new CustomJoinItemWithType()
                         {
