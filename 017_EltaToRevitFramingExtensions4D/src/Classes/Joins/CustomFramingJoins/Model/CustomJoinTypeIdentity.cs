@@ -93,10 +93,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Mode
         /// </summary>
         public CustomJoinTypeIdentity(CustomJoinTypeIdentity customJoinTypeIdentity)
         {
-            // The opening type and the window-window flag are not copied, so a copy gets the
-            // defaults for both. IsJoinItemTrimmerPositionValid and
-            // IsJoinedBottomTrimmerWindowWindow can then answer differently for the copy.
+            // The opening type and the window-window flag are copied as well, so
+            // IsJoinItemTrimmerPositionValid and IsJoinedBottomTrimmerWindowWindow answer the
+            // same for the copy.
             _connectionType = customJoinTypeIdentity.ConnectionType;
+            _openingType = customJoinTypeIdentity._openingType;
+            _isJoinedBottomTrimmerWindowWindow = customJoinTypeIdentity._isJoinedBottomTrimmerWindowWindow;
             _studType = customJoinTypeIdentity.StudType;
             FrameType = customJoinTypeIdentity.FrameType;
             DrawDirection = customJoinTypeIdentity.DrawDirection;
@@ -303,8 +305,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Mode
         private bool _isJoinedBottomTrimmerWindowWindow = false;
         internal bool IsJoinedBottomTrimmerWindowWindow()
         {
-            // Needs the flag passed to the opening constructor. The copy constructor does not
-            // carry it over.
+            // Needs the flag passed to the opening constructor. The copy constructor carries it
+            // over.
             return StudType == StudType.BottomTrimmerStud && _isJoinedBottomTrimmerWindowWindow;
         }
 
