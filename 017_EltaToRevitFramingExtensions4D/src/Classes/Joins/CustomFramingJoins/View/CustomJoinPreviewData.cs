@@ -534,7 +534,7 @@ public class CustomJoinPreviewData
                 {
                     //its is right and its even
                     var indexConverted = (item.IndexInGroup + 1 - 1) / 2;
-                    newPoint = new Point(topLeftPoint.X + width / 2 + width / 2 - (indexConverted - 1) * (width / 2), topLeftPoint.Y);
+                    newPoint = new Point(topLeftPoint.X + width / 2 + width / 2 + (indexConverted - 1) * (width / 2), topLeftPoint.Y);
                 }
             }
 
