@@ -112,7 +112,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.View
                 }
                 else
                 {
-                    var defLeftTop = spacedLeftTop;
+                    var defLeftTop = item.IndexInGroup == 0 ? spacedLeftTop : groupLeftTop;
                     cdc.OnNewGroupStart(item);
                     if (item.AllignType == JoinItemAllignType.JoinWithPrevious)
                     {
