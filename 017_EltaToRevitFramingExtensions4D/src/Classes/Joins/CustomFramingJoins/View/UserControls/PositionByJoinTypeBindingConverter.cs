@@ -176,9 +176,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.View
             {
                 if (Enum.TryParse(allAllignTypes[i].Value.ToString(), out JoinItemPossition value))
                 {
-                    // This mutates the shared EnumerationMember objects, so the new description
-                    // stays on them for any other binding using the same instances.
-                    allAllignTypes[i].Description = value.GetRidgeTranslation();
+                    // A new EnumerationMember replaces the shared one, so other bindings using the
+                    // same instances keep their original description.
+                    allAllignTypes[i] = new EnumerationMember { Value = allAllignTypes[i].Value, Description = value.GetRidgeTranslation() };
                 }
             }
         }
@@ -189,7 +189,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.View
             {
                 if (Enum.TryParse(allAllignTypes[i].Value.ToString(), out JoinItemPossition value))
                 {
-                    allAllignTypes[i].Description = value.GetJoinedBottomTrimmerTranslation();
+                    allAllignTypes[i] = new EnumerationMember { Value = allAllignTypes[i].Value, Description = value.GetJoinedBottomTrimmerTranslation() };
                 }
             }
         }
@@ -200,7 +200,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.View
             {
                 if (Enum.TryParse(allAllignTypes[i].Value.ToString(), out JoinItemPossition value))
                 {
-                    allAllignTypes[i].Description = value.GetJoinedBottomTrimmerWindowWindowTranslation();
+                    allAllignTypes[i] = new EnumerationMember { Value = allAllignTypes[i].Value, Description = value.GetJoinedBottomTrimmerWindowWindowTranslation() };
                 }
             }
         }
@@ -211,7 +211,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.View
             {
                 if (Enum.TryParse(allAllignTypes[i].Value.ToString(), out JoinItemPossition value))
                 {
-                    allAllignTypes[i].Description = value.GetStudTranslation();
+                    allAllignTypes[i] = new EnumerationMember { Value = allAllignTypes[i].Value, Description = value.GetStudTranslation() };
                 }
             }
         }
@@ -222,7 +222,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.View
             {
                 if (Enum.TryParse(allAllignTypes[i].Value.ToString(), out JoinItemPossition value))
                 {
-                    allAllignTypes[i].Description = value.GetNoggingTranslation();
+                    allAllignTypes[i] = new EnumerationMember { Value = allAllignTypes[i].Value, Description = value.GetNoggingTranslation() };
                 }
             }
         }
