@@ -59,6 +59,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.View
             }
             catch
             {
+                return false;
                 
             }
             
