@@ -372,8 +372,8 @@ public class CustomJoinVmRepository : GenericRepository<CustomJoinVm>
 	}
 
 	/// <summary>
-	/// Copy errors are ignored per file, so an existing target file is left as is. Deletion happens
-	/// only after both copies have been attempted.
+	/// Copy errors are ignored per file, so an existing target file is left as is. An old file is deleted
+	/// only when both of its copies exist.
 	/// </summary>
 	private static void MigrateFromCommonOldFolderToNewSeparateMetricImperial(string oldPath, bool deleteOldFiles = true)
 	{
@@ -412,7 +412,10 @@ public class CustomJoinVmRepository : GenericRepository<CustomJoinVm>
 			{
 				try
 				{
-					File.Delete(path3);
+					if (File.Exists(Path.Combine(text, Path.GetFileName(path3))) && File.Exists(Path.Combine(text2, Path.GetFileName(path3))))
+					{
+						File.Delete(path3);
+					}
 				}
 				catch
 				{
