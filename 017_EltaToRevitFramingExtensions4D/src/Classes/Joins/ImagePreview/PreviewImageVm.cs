@@ -722,7 +722,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.ImagePreview
             string key = frameType + "_" + studType + "_" + viewTag + "_" + type + "_"+tt;
 
             // -- get file name
-            if (_filePaths.ContainsKey(key))
+            if (_filePaths?.ContainsKey(key) == true)
             {
                 // The same rule applies here: a missing key leaves no file name, and no fallback
                 // picture is chosen.
