@@ -142,8 +142,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Library
 
                      MessageBoxEx.ShowMessage1(string.Format(Localization.GetString("globalCaptionBuiltTypesCount"), counter), MessageBoxIcon.Information, true);
                  }
-                 catch
+                 catch (System.Exception ex)
                  {
+                     MessageBoxEx.ShowMessage1(ex.Message, MessageBoxIcon.Error, true);
                  }
                  finally
                  {
