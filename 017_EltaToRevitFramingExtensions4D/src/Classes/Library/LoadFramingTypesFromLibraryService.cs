@@ -168,8 +168,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Library
                             // because the catch skips this line.
                             _uiApp.ActiveUIDocument.DuplicateSchedulesFromLibrary(selItem.Item, SearchOption.TopDirectoryOnly);
                         }
-                        catch
+                        catch (Exception ex)
                         {
+                            if (_transaction.GetStatus() == TransactionStatus.Started)
+                            {
+                                _transaction.RollBack();
+                            }
+                            UI.TaskDialog.Show(ConfigAppDomain.GetComponentDisplayName(), ex.Message);
                         }
                     }
 
@@ -188,8 +193,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Library
                                     .Item);
                             _transaction.Commit();
                         }
-                        catch
+                        catch (Exception ex)
                         {
+                            if (_transaction.GetStatus() == TransactionStatus.Started)
+                            {
+                                _transaction.RollBack();
+                            }
+                            UI.TaskDialog.Show(ConfigAppDomain.GetComponentDisplayName(), ex.Message);
                         }
                         // Unlike product catalogues, schedules are copied even when loading this
                         // catalogue failed.
