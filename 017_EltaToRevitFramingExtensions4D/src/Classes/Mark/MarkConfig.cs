@@ -286,7 +286,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Mark
             Refresh(defMarkConfig, frameHost, layer);
 
             // Next clean up, remove if directory is empty
-            if (Directory.GetFiles(path).Length == 0)
+            if (Directory.Exists(path) && Directory.GetFiles(path).Length == 0)
             {
                 // This drops the folder that GetMarkPath just created when nothing was saved in
                 // it, so an empty folder is not left behind.
