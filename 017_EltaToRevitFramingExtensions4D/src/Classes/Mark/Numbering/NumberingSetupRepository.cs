@@ -108,7 +108,7 @@ public class NumberingSetupRepository : GenericRepository<NumberingSetupConfigur
 			{
 				for (int i = current.Item.SortStrConnections.Items.Count; i < defaultConfig.SortStrConnections.Items.Count; i++)
 				{
-					current.Item.SortStrConnections.Items.Add(defaultConfig.SortStrConnections.Items[i]);
+					current.Item.SortStrConnections.Items.Add(ObjectCopier.CloneXML(defaultConfig.SortStrConnections.Items[i]));
 				}
 			}
 			num = current.Item?.SortStrFamings?.Items.Count;
@@ -117,7 +117,7 @@ public class NumberingSetupRepository : GenericRepository<NumberingSetupConfigur
 			{
 				for (int j = current.Item.SortStrFamings.Items.Count; j < defaultConfig.SortStrFamings.Items.Count; j++)
 				{
-					current.Item.SortStrFamings.Items.Add(defaultConfig.SortStrFamings.Items[j]);
+					current.Item.SortStrFamings.Items.Add(ObjectCopier.CloneXML(defaultConfig.SortStrFamings.Items[j]));
 				}
 			}
 			try
@@ -131,7 +131,7 @@ public class NumberingSetupRepository : GenericRepository<NumberingSetupConfigur
 					{
 						x.IsSelected = false;
 					});
-					current.Item.SortAndNumbering.Items.AddRange(list);
+					current.Item.SortAndNumbering.Items.AddRange(list.Select((MultiSelectSortNumberItemModel x) => ObjectCopier.CloneXML(x)));
 				}
 			}
 			catch
