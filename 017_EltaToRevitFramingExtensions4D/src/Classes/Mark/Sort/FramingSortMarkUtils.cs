@@ -46,6 +46,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort
 
         public static Result SortMarkFramingAndPart(Document doc, string libraryPath, FrameSortType sortType, bool strConnections, string caption, List<Type> validFrameHostTypes)
         {
+            var failed = false;
             try
             {
                 var xmlPaths = new List<string>();
@@ -78,7 +79,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort
                                         .ToList();
 
                     // Cancelling here returns straight away, so the assembly-part pass below never
-                    // runs. Any other failure in this block is swallowed, and the part pass still
+                    // runs. Any other failure in this block is recorded, and the part pass still
                     // runs on whatever allFramesPartsByHost already holds, which may be the empty
                     // list it started as.
                     var str = SortMarkFramingElements(doc, strConnections, allFrameElementsInProject, allFramesElementsByHost, xmlPaths);
@@ -87,7 +88,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort
                 }
                 catch
                 {
-                    // ignored
+                    failed = true;
                 }
 
                 try
@@ -136,7 +137,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort
                 }
                 catch
                 {
-                    // ignored
+                    failed = true;
                 }
             }
             finally
@@ -147,9 +148,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort
                     Progress.Hide();
             }
 
-            // This returns Succeeded even when either pass failed, because both catch blocks
-            // swallow their exceptions.
-            return Result.Succeeded;
+            // This returns Failed when either pass threw, because both catch blocks record
+            // their exceptions.
+            return failed ? Result.Failed : Result.Succeeded;
         }
 
         private static Result SortMarkFramingElements(Document doc, bool strConnections,
