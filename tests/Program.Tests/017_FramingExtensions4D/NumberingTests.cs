@@ -5,6 +5,8 @@ using System.Xml.Serialization;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Config;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort;
 using EltaTo.Utilities.AppDomainUtils;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark.Numbering;
@@ -37,6 +39,27 @@ namespace Program.Tests._017
             Assert.Equal(new[] { leftStud.Id, topPlate.Id, rightStud.Id }, numbered.Select(x => x.Element.Id));
             Assert.Equal(new[] { "4", "5", "6" }, numbered.Select(x => x.Number));
             Assert.Equal(new[] { 4, 5, 6 }, numbered.Select(x => x.NumberInt));
+        }
+
+        [Fact]
+        public void AnOpeningsKingsTakeNumbersOneAfterTheOtherAndNoNumberIsSkipped()
+        {
+            var doc = new Document();
+            var members = new[] { 0.0, 2, 3, 6, 7, 9 }.Select(x => Member(doc, new XYZ(x, 0, 0), new XYZ(x, 0, 8))).ToList();
+            VerticalFrameSegment King(FamilyInstance beam)
+            {
+                var segment = new VerticalFrameSegment();
+                segment.ProfileCurve.FramingBeamsMngr.AddFramingBeam(new FramingBeam(beam));
+                return segment;
+            }
+            var opening = new FrameOpening { KingStudsManager = new KingStudManager() };
+            opening.KingStudsManager.LeftStuds.Segments.Add(King(members[1]));
+            opening.KingStudsManager.RightStuds.Segments.Add(King(members[4]));
+            var frame = new TotalFrame { FrameOpenings = { opening } };
+
+            var numbered = new NumberByLeftThenByTopSpecialCaseKings(frame, doc, XYZ.BasisX, XYZ.BasisZ).NumberElements(members, 1).ToList();
+
+            Assert.Equal(new[] { 1, 2, 4, 5, 3, 6 }, members.Select(m => numbered.Single(n => n.Element.Id == m.Id).NumberInt));
         }
 
         [Fact]

@@ -51,14 +51,19 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort.Number
                         for (int i = 1; i < sorted.Count; i++)
                         {
                             // Example: kings numbered 4 and 7. Every number above 4 is raised by
-                            // one, so the second king becomes 8, and then it is set to 5. Other
-                            // elements above 4 end up one higher, and numbers may repeat or be
-                            // skipped.
+                            // one, so the second king becomes 8, and then it is set to 5. Every
+                            // number above 8 is then lowered by one, so no number is skipped.
                             if (sorted[i-1].NumberInt+1 != sorted[i].NumberInt)
                             {
+                                int oldNumber = sorted[i].NumberInt;
                                 IncrementNumberByOneFromNumber(som, sorted[i-1].NumberInt);
                                 sorted[i].NumberInt = sorted[i-1].NumberInt + 1;
                                 sorted[i].Number = sorted[i].NumberInt.ToString();
+                                foreach (var numbered in som.Where(x => x.NumberInt > oldNumber + 1).ToList())
+                                {
+                                    numbered.NumberInt--;
+                                    numbered.Number = numbered.NumberInt.ToString();
+                                }
                             }
                         }
                     }
