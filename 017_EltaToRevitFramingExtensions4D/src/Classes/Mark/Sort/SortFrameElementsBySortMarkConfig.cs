@@ -124,6 +124,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort
             }
             catch
             {
+                return Result.Failed;
             }
             finally
             {
