@@ -63,6 +63,12 @@ namespace Program.Tests._017
         }
 
         [Fact]
+        public void SortMarkingWithNoElementsGivenReportsAFailure()
+        {
+            Assert.Equal(Result.Failed, SortMarkHellper.SortMarkByXml(new Document(), new List<string> { "Sort Mark.xml" }));
+        }
+
+        [Fact]
         public void ANumberingSetupsStepsApplyEitherToTheFramingOrToTheConnections()
         {
             Assert.True(SortAndNumberingType.SortStrFramingById.IsStrFramingRelated());

@@ -28,7 +28,7 @@ public static class SortMarkHellper
 {
     /// <summary>
     /// A null sortElements makes the Count check throw. The exception is caught and the method
-    /// returns Succeeded.
+    /// returns Failed.
     /// </summary>
     public static Result SortMarkByXml(Document doc,List<string> xmlPaths, List<Element> sortElements = null)
     {
@@ -57,8 +57,8 @@ public static class SortMarkHellper
 
                     }
 
-                    // An empty element list returns Failed. Every other path, including caught
-                    // exceptions, returns Succeeded.
+                    // An empty element list returns Failed, as do caught exceptions. Every other
+                    // path returns Succeeded.
                     if (sortElements.Count == 0)
                     {
                         return Result.Failed;
@@ -80,7 +80,7 @@ public static class SortMarkHellper
         }
         catch
         {
-            //
+            return Result.Failed;
         }
 
         return Result.Succeeded;
