@@ -108,10 +108,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Parts.Copy
                         _targetFramingHost.Fv.BottomToTop);
                     foreach (var (targetLayer, parts) in bindedTargetLayersWithPart)
                     {
-                        // Find returns a default tuple when no layer matches. This check assumes
-                        // that case gives an empty list.
+                        // Find returns a default tuple when no layer matches, so the list may be
+                        // null.
                         var (fittedId, elementIds) = bindedLayersWithParts.Find(x => LayerComparer.IsEqual(_doc, x.Item1, targetLayer));
-                        if (elementIds.Count == 0)
+                        if (elementIds == null || elementIds.Count == 0)
                         {
                             continue;
                         }
