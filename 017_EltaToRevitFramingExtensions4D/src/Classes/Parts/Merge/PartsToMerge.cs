@@ -62,7 +62,7 @@ public class PartsToMerge
                 // Groups Revit rejects for merging are left as they are.
                 if (PartUtils.ArePartsValidForMerge(doc, list))
                 {
-                    isMerged = isMerged || PartUtils.CreateMergedPart(doc, list) is not null;
+                    isMerged = PartUtils.CreateMergedPart(doc, list) is not null || isMerged;
                 }
             }
         }
