@@ -640,8 +640,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.CncNailing
 
     /// <summary>
     /// Writes to the name given, or to ConfigurationName when the name is blank. An existing file
-    /// of that name is overwritten. Any I/O or serialization failure is swallowed, so the caller
-    /// gets no sign that the save failed.
+    /// of that name is overwritten. Any I/O or serialization failure is shown in a message.
     /// </summary>
     internal void Persist(string name = "")
     {
@@ -662,8 +661,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.CncNailing
           ApplicationData.SerializeXmlWithPath(this, System.IO.Path.Combine(path, name + ".xml"));
         }
       }
-      catch
+      catch (Exception ex)
       {
+        EltaTo.Revit.Extentions.Utilities.MessageBoxUtilities.ShowMessage1(ex.Message, System.Windows.Forms.MessageBoxIcon.Error);
       }
     }
 
