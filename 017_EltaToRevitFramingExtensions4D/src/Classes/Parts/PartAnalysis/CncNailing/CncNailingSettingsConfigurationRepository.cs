@@ -84,9 +84,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.CncNailing
         {
             try
             {
-                // A configuration whose Item is null throws inside this lambda, and the catch then
-                // falls through to the first-entry fallback below.
-                var config = Configurations.FirstOrDefault(x => x.Item.ConfigurationName == _defaultConfigInfo.ConfigurationName);
+                // A configuration whose Item is null (its file could not be read) is passed over.
+                var config = Configurations.FirstOrDefault(x => x.Item?.ConfigurationName == _defaultConfigInfo.ConfigurationName);
                 if (config != null && config.Item != null)
                 {
                     config.Item.AddMissingConfigItems();
@@ -96,7 +95,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.CncNailing
             catch { }
             // Falls back to the first entry not named "-1", or null when the folder holds no
             // configurations.
-            return Configurations.FirstOrDefault(x => x.Item.ConfigurationName != "-1");
+            return Configurations.FirstOrDefault(x => x.Item != null && x.Item.ConfigurationName != "-1");
         }
 
         public CncNailingConfigurationVM GetDefaultConfiggg()
