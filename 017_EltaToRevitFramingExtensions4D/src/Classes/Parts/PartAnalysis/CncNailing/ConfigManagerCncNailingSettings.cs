@@ -109,7 +109,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.CncNailing
                         if (FileNameUtils.IsFileNameValid(fileName, true))
                         {
                             // The placeholder name is never used as a saved configuration name.
-                            if (fileName != "-- Select Configuration --")
+                            if (fileName != "-- Select Configuration --" && !IsNameUsedByOther(fileName, config))
                             {
                                 config.Persist(fileName);
                                 var newConfig = CncNailingConfigurationVM.Get(fileName);
@@ -167,7 +167,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.CncNailing
                 if (result != null && result.HasValue && result.Value == true)
                 {
                     fileName = window.tbValue.Text;
-                    if (FileNameUtils.IsFileNameValid(fileName, true))
+                    if (FileNameUtils.IsFileNameValid(fileName, true) && !IsNameUsedByOther(fileName, config))
                     {
                         DeleteFile(config.ConfigurationName);
                         config.ConfigurationName = fileName;
@@ -289,6 +289,17 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.CncNailing
             }
             catch { }
             return new CncNailingConfigurationVM();
+        }
+
+        /// <summary>
+        /// True when another configuration already has the name and the user declines to overwrite it.
+        /// </summary>
+        private bool IsNameUsedByOther(string name, CncNailingConfigurationVM current)
+        {
+            return _repository.GetConfigBaseInfo().Any(x =>
+                string.Equals(x.ConfigurationName, name, StringComparison.OrdinalIgnoreCase)
+                && !string.Equals(x.ConfigurationName, current.ConfigurationName, StringComparison.OrdinalIgnoreCase))
+                && !EltaTo.CommonControls.UI.MessageBoxEx.MessageBoxZaltezaUtils.PickIfToAllowToOverwriteFile(name);
         }
 
         #endregion METHODS
