@@ -77,10 +77,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders.Providers.SideBe
                 XYZ p1 = IntersectionUtils.CurvePlaneIntersection(lcFrom, pll, true); // Gets point of Curve and Plane intersection.
                 XYZ p2 = IntersectionUtils.CurvePlaneIntersection(lcTo, pll, true); // Gets point of Curve and Plane intersection.
 
-                // The line runs from the datum vertex to its foot on the line p1–p2. Both angles
-                // are measured from this single direction, so the two values compare on one common
-                // scale. This also holds when the beams meet at 90 degrees.
-                Line girderRoofSidePlane = LineUtils.NewLineBound(ProjectionUtils.GetPointProjected(LineUtils.NewLineBound(p1, p2), vl), vl); // Project passive datum vertex point onto ground level line , register bound line from passive datum point to projected point on ground level. Line is used to get common angle direction (right).
+                // The line runs from the datum vertex's foot on the line p1–p2 up to the vertex,
+                // the datum's bottom-to-top direction. Both angles are measured from this single
+                // direction, so the two values compare on one common scale. This also holds when
+                // the beams meet at 90 degrees.
+                Line girderRoofSidePlane = LineUtils.NewLineBound(ProjectionUtils.GetPointProjected(LineUtils.NewLineBound(p1, p2), vl), vl); // Project passive datum vertex point onto ground level line , register bound line from projected point on ground level to passive datum point. Line is used to get common angle direction (right).
 
                 XYZ fromPoint = ProjectionUtils.GetPointProjected(lcFrom, vl); // Gets the projected point on FromBeam.
                 XYZ toPoint = ProjectionUtils.GetPointProjected(lcTo, vl); // Gets the projected point on ToBeam.
