@@ -66,6 +66,7 @@ namespace EltaTo.Revit.Extentions.BIDGUI.BidDataFormInfoPersistance
         public ElementInfoBidDataController(string serializationName, string selectedParametersFileName, List<ParameterInfo> defaultParameters = null)
         {
             Init(serializationName, selectedParametersFileName);
+            FormDefaultParameters = defaultParameters;
         }
 
         /// <summary>
