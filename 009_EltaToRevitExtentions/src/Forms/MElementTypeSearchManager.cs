@@ -9,8 +9,8 @@ using Ac.Mui;
 namespace EltaTo.Revit.Extentions.Forms
 {
     /// <summary>
-    /// Filters a given set of ids by comparing each ElementType's Name with the request text, using
-    /// the request's condition.
+    /// Filters a given set of ids by comparing each ElementType's family name or name, as the
+    /// request's search type says, with the request text, using the request's condition.
     /// </summary>
     public class MElementTypeSearchManager
     {
@@ -59,7 +59,7 @@ namespace EltaTo.Revit.Extentions.Forms
                             if (e is ElementType)
                             {
                                 var f = e as ElementType;
-                                if (CompareType(SearchSettings.SearchText, f.Name, false, SearchSettings.SearchCondition) == true)
+                                if (CompareType(SearchSettings.SearchText, f.FamilyName, false, SearchSettings.SearchCondition) == true)
                                 {
                                     FoundFamilies.Add(id);
                                 }

@@ -59,6 +59,16 @@ namespace Program.Tests._009_RevitExtentions
         }
 
         [Fact]
+        public void TypesAreFoundByTheNameOfTheirFamily()
+        {
+            var types = new HashSet<ElementId>(_doc.AllElements.OfType<FamilySymbol>().Select(s => s.Id));
+            var request = new MSearchRequestManager { SearchType = ByFamilyName, SearchCondition = "comboBoxItemSearchBeginsWith", SearchText = "door s" };
+            var found = new MElementTypeSearchManager(types, request, null, _doc).Search();
+
+            Assert.Equal(new[] { "813 x 2134", "915 x 2134" }, found.Select(id => _doc.GetElement(id).Name).OrderBy(n => n));
+        }
+
+        [Fact]
         public void NothingFoundOrAnUnknownFieldGivesNull()
         {
             Assert.Null(Search(ByTypeName, "comboBoxItemSearchBeginsWith", "2"));
