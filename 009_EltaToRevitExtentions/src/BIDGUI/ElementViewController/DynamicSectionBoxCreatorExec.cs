@@ -592,7 +592,7 @@ namespace EltaTo.Revit.Extentions.BIDGUI.ElementViewController
 
                             // Tall selections keep their bottom and lose 0.5 at the top. For
                             // example, Z 0 to 10 becomes 0 to 9.5.
-                            if (Math.Abs(min.Z - max.Z) >= 4)
+                            else if (Math.Abs(min.Z - max.Z) >= 4)
                             {
                                 min = new XYZ(outline.MinimumPoint.X, outline.MinimumPoint.Y, outline.MinimumPoint.Z);
                                 max = new XYZ(outline.MaximumPoint.X, outline.MaximumPoint.Y, outline.MaximumPoint.Z - 0.5);
