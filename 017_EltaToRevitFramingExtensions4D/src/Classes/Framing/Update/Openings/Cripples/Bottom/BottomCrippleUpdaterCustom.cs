@@ -189,11 +189,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripp
 
                         FamilyInstance beam = fb.GetBeam(_doc) as FamilyInstance;
 
-                        // Deleted or locked slots skip without advancing counter, so following
-                        // items use the slot index of the skipped one.
+                        // Deleted or locked slots are skipped; counter still moves on so
+                        // following items keep their own slots.
                         if (DeleteStudService.DeleteStudIfHasDeleteSetting(fb, _doc, segment.ProfileCurve) ||
                             BeamCreator.IsBeamLocked(beam))
                         {
+                            counter++;
                             continue;
                         }
 
