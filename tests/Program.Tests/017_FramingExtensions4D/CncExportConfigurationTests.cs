@@ -116,6 +116,7 @@ namespace Program.Tests._017
 
                 var panel = Assert.Single(stock.StockEntries);
                 Assert.Equal(new[] { 8.0, 4.0 }, new[] { panel.Length, panel.Height }.Select(x => System.Math.Round(x, 6)));
+                Assert.Equal(0.02, System.Math.Round(Assert.Single(stock.TongueGrooveEntries).LsExtension, 6));
             }
             finally
             {

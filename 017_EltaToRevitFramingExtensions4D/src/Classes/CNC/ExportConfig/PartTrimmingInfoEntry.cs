@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml.Serialization;
 using EltaTo.Revit.UnitUtilities;
 namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig;
@@ -36,10 +37,10 @@ public class PartTrimmingInfoEntry
             entry.Index = int.Parse(line["INDEX"].ToString());
             entry.LsDesignation = line["LS DESIGNATION"].ToString();
             entry.LsToolId = uint.Parse(line["LS TOOL ID"].ToString());
-            entry.LsExtension = MyUnit.ConvertToInternalUnitsMillimeters(double.Parse(line["LS EXTENSION"].ToString()));
+            entry.LsExtension = MyUnit.ConvertToInternalUnitsMillimeters(double.Parse(line["LS EXTENSION"].ToString(), CultureInfo.InvariantCulture));
             entry.RsDesignation = line["RS DESIGNATION"].ToString();
             entry.RsToolId = uint.Parse(line["RS TOOL ID"].ToString());
-            entry.RsExtension = MyUnit.ConvertToInternalUnitsMillimeters(double.Parse(line["RS EXTENSION"].ToString()));
+            entry.RsExtension = MyUnit.ConvertToInternalUnitsMillimeters(double.Parse(line["RS EXTENSION"].ToString(), CultureInfo.InvariantCulture));
             return entry;
         }
         catch (Exception e)
