@@ -62,6 +62,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.BeamsFromModelLin
             foreach (var addit in additional)
             {
                 var data = horizontalAdditionalCreator.Add(addit);
+                if (data == null)
+                    continue;
 
                 horizObLocalBoxesUpdater.UpdateSingleAdditionalHorizontalAdditionalElement(data.GroupUid, opBoxes);
             }
