@@ -114,7 +114,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
         /// </summary>
         private void ItemIsSelectedChanged(SelectedWallTypeItemVm changedWallType)
         {
-            if (changedWallType == null)
+            if (changedWallType == null || !ConfigsByWallType.Any(x => x.SelectedTypes.Items.Contains(changedWallType)))
             {
                 return;
             }
