@@ -46,14 +46,15 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details
                 EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.FramingUpdater.StartProgress(true, phase1String, true);
 
                 FrameDetailsConfigurationUtils.IsAllTypesValid(_detailsConfiguration, DefaultSettingsUtilities.InitMaterialClassTypes(_doc, false));
-                // Hosts with a null Frames list are left out of the total, but the loop below
-                // still enumerates them. For example, two walls with 3 and 2 frames give a status
-                // running from "1/5" to "5/5".
+                // Hosts with a null Frames list are left out of the total and skipped by the loop
+                // below. For example, two walls with 3 and 2 frames give a status running from
+                // "1/5" to "5/5".
                 var countAll = _frames.Where(x => x.Frames != null).Sum(x => x.Frames.Count);
 
                 var i = 0;
                 foreach (WallAndFrames w in _frames)
                 {
+                    if (w.Frames == null) continue;
                     foreach (TotalFrame f in w.Frames)
                     {
                         Progress.SetStatus(string.Format(phase2String, ++i, countAll));
