@@ -250,12 +250,20 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Con
                     string configName = dlg.tbValue.Text;
                     if (FileNameUtils.IsFileNameValid(configName))
                     {
-                        // The old file is deleted before the new one is written. If Persist then
-                        // fails, the configuration exists under neither name. If the name is
-                        // unchanged, the file is simply rewritten.
-                        DeleteFile(t.ConfigurationName);
+                        // The new file is written before the old one is deleted. If Persist
+                        // fails, the old file is kept and the configuration keeps its name. If the
+                        // name is unchanged, the file is simply rewritten.
+                        var oldName = t.ConfigurationName;
                         t.ConfigurationName = configName;
-                        t.Persist();
+                        if (!t.Persist())
+                        {
+                            t.ConfigurationName = oldName;
+                            return;
+                        }
+                        if (!string.Equals(oldName, configName, StringComparison.OrdinalIgnoreCase))
+                        {
+                            DeleteFile(oldName);
+                        }
 
                         DefaultConfig = configName;
                         Reload();
