@@ -264,7 +264,7 @@ public class ParamInfo : IParamInfo, IParamInfoFilter, IEquatable<IParamInfo>
     {
         if (other == null)
             return false;
-        return GetAllUniqueIdentifiers().Any(uid => other.GetAllUniqueIdentifiers().Any(otherUid => otherUid == uid));
+        return GetAllUniqueIdentifiers().Any(uid => uid != null && other.GetAllUniqueIdentifiers().Any(otherUid => otherUid == uid));
     }
 
     public bool SameOrAlternativeUid(string otherUid)
