@@ -361,7 +361,7 @@ namespace EltaTo.CommonControls.UI.RepositoriesUI.RepositoryManager.ViewModels
         private bool CanExecuteRenameCommand(object obj)
         {
             return !_uiErrors.Any()
-                   && _currentConfig?.Item?.GUID != NonSavableConfigurationGuid;
+                   && _currentConfig?.Item?.GUID?.ToLower() != NonSavableConfigurationGuid;
         }
 
         public void ExecuteRenameCommand(object obj)
