@@ -67,7 +67,7 @@ namespace EltaTo.CommonControls.UI.Commands {
     }
 
     public void RemoveCommand(IUiCommand command) {
-      _commands?.RemoveAll((x) => x.Id == command.Id);
+      _commands?.RemoveAll((x) => Equals(x.Id, command.Id));
     }
   }
 }
