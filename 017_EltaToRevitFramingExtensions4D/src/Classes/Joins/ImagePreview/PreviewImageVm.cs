@@ -638,7 +638,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.ImagePreview
         {
             // -- get file name
 
-            if (_filePaths.ContainsKey(keyPath))
+            if (_filePaths?.ContainsKey(keyPath) == true)
             {
                 // The file name is captured once, using whichever table was current at
                 // construction. If the key is absent, _fileName stays null and PathToImage returns
