@@ -405,14 +405,21 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort.Number
                     {
                         // Makes the king studs of one opening consecutive. Example: kings at 7 and
                         // 10. Every number above 7 moves up by one, so the second king becomes 11.
-                        // It is then set back to 8, and the element that had 8 is now 9.
+                        // It is then set back to 8, and the element that had 8 is now 9. Every
+                        // number above 11 then moves down by one, so no number is skipped.
                         for (int i = 1; i < foundElements.Count; i++)
                         {
                             if (foundElements[i - 1].NumberInt + 1 != foundElements[i].NumberInt)
                             {
+                                int oldNumber = foundElements[i].NumberInt;
                                 IncrementNumberByOneFromNumber(result, foundElements[i - 1].NumberInt);
                                 foundElements[i].NumberInt = foundElements[i - 1].NumberInt + 1;
                                 foundElements[i].Number = foundElements[i].NumberInt.ToString();
+                                foreach (var numbered in result.Where(x => x.NumberInt > oldNumber + 1).ToList())
+                                {
+                                    numbered.NumberInt--;
+                                    numbered.Number = numbered.NumberInt.ToString();
+                                }
                             }
                         }
                     }
