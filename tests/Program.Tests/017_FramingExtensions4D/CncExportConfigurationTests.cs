@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Xml.Serialization;
 using Autodesk.Revit.DB;
 using EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig;
@@ -95,6 +97,34 @@ namespace Program.Tests._017
         }
 
         [Fact]
+        public void AStockFileReadsItsSizesInMillimetresWhereTheLocaleWritesADecimalComma()
+        {
+            var path = Path.GetTempFileName();
+            File.WriteAllLines(path, new[]
+            {
+                "Sequence, Material Type, Material ID, Annotation, Length, Height, Width, Stock Trimming Index, Part Trimming Index",
+                "1, OSB, M-12, Wall, 2438.4, 1219.2, 12, , 1",
+                "",
+                "INDEX, LS DESIGNATION, LS TOOL ID, LS EXTENSION, RS DESIGNATION, RS TOOL ID, RS EXTENSION",
+                "1, Tongue, 7, 6.096, Groove, 8, -3.048"
+            });
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var stock = SheathingNestingStock.CreateFromFile(path);
+
+                var panel = Assert.Single(stock.StockEntries);
+                Assert.Equal(new[] { 8.0, 4.0 }, new[] { panel.Length, panel.Height }.Select(x => System.Math.Round(x, 6)));
+                Assert.Equal(0.02, System.Math.Round(Assert.Single(stock.TongueGrooveEntries).LsExtension, 6));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
         public void AMemberThatCannotBeExportedIsReportedUnderItsFrameByNameAndId()
         {
             var doc = new Document();
@@ -136,6 +166,26 @@ namespace Program.Tests._017
             Assert.False(read.MarkPositionMembers(CNCElementType.Stud));
             Assert.True(read.MarkFramingMember(CNCElementType.Stud));
             Assert.False(read.MarkFramingMember((CNCElementType)9));
+        }
+
+        [Fact]
+        public void AMarkingConfigurationWithItsPartNameFirstKeepsEveryNamingItemWhenUpgraded()
+        {
+            var config = new MarkingConfigVM();
+            var plateNaming = config.PlatesMarkingRules.CommonNamingRule.RuleItems;
+            plateNaming.Clear();
+            plateNaming.Add(new CNCPartNameNI());
+            plateNaming.Add(new FmSortMarkNI());
+            plateNaming.Add(new ProjectNumberNI());
+            config.StudsMarkingRules.CommonNamingRule.RuleItems.Clear();
+            config.StudsMarkingRules.CommonNamingRule.RuleItems.Add(new CNCPartNameNI());
+            config.StudsMarkingRules.ModuleMarkNamingRule = null;
+
+            config.AddMissingConfigItems();
+
+            Assert.Equal(new[] { typeof(FmSortMarkNI), typeof(CNCPartNameNI), typeof(ProjectNumberNI) }, config.PlatesMarkingRules.CommonNamingRule.RuleItems.Select(x => x.GetType()));
+            Assert.IsType<CNCPartNameNI>(Assert.Single(config.StudsMarkingRules.CommonNamingRule.RuleItems));
+            Assert.NotNull(config.StudsMarkingRules.ModuleMarkNamingRule);
         }
     }
 }

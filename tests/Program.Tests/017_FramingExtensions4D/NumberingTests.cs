@@ -5,10 +5,14 @@ using System.Xml.Serialization;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Config;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort;
 using EltaTo.Utilities.AppDomainUtils;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark.Numbering;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort.Number;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Mark;
+using EltaTo.ElementUtils;
 using Xunit;
 
 namespace Program.Tests._017
@@ -35,6 +39,33 @@ namespace Program.Tests._017
             Assert.Equal(new[] { leftStud.Id, topPlate.Id, rightStud.Id }, numbered.Select(x => x.Element.Id));
             Assert.Equal(new[] { "4", "5", "6" }, numbered.Select(x => x.Number));
             Assert.Equal(new[] { 4, 5, 6 }, numbered.Select(x => x.NumberInt));
+        }
+
+        [Fact]
+        public void AnOpeningsKingsTakeNumbersOneAfterTheOtherAndNoNumberIsSkipped()
+        {
+            var doc = new Document();
+            var members = new[] { 0.0, 2, 3, 6, 7, 9 }.Select(x => Member(doc, new XYZ(x, 0, 0), new XYZ(x, 0, 8))).ToList();
+            VerticalFrameSegment King(FamilyInstance beam)
+            {
+                var segment = new VerticalFrameSegment();
+                segment.ProfileCurve.FramingBeamsMngr.AddFramingBeam(new FramingBeam(beam));
+                return segment;
+            }
+            var opening = new FrameOpening { KingStudsManager = new KingStudManager() };
+            opening.KingStudsManager.LeftStuds.Segments.Add(King(members[1]));
+            opening.KingStudsManager.RightStuds.Segments.Add(King(members[4]));
+            var frame = new TotalFrame { FrameOpenings = { opening } };
+
+            var numbered = new NumberByLeftThenByTopSpecialCaseKings(frame, doc, XYZ.BasisX, XYZ.BasisZ).NumberElements(members, 1).ToList();
+
+            Assert.Equal(new[] { 1, 2, 4, 5, 3, 6 }, members.Select(m => numbered.Single(n => n.Element.Id == m.Id).NumberInt));
+        }
+
+        [Fact]
+        public void SortMarkingWithNoElementsGivenReportsAFailure()
+        {
+            Assert.Equal(Result.Failed, SortMarkHellper.SortMarkByXml(new Document(), new List<string> { "Sort Mark.xml" }));
         }
 
         [Fact]
@@ -81,6 +112,26 @@ namespace Program.Tests._017
             File.Delete(stored);
 
             Assert.Equal(new[] { "F-2", "F-1", "F-2", "F-2" }, elements.Select(e => e.LookupParameter("Sort Mark").AsString()));
+        }
+
+        [Fact]
+        public void EachNestedMemberOfAFamilyGetsItsOwnVolumeAndTheFamilyTheirSum()
+        {
+            var doc = new Document();
+            var host = new FamilyInstance(doc);
+            var volume = new InternalDefinition("Framing Member Volume", SpecTypeId.Volume);
+            var members = new[] { 1.0, 2.0, 3.0 }.Select(length =>
+            {
+                var member = Member(doc, XYZ.Zero, new XYZ(length, 0, 0));
+                member.SuperComponent = host;
+                member.AddParameter(volume, StorageType.Double);
+                return member;
+            }).ToList();
+
+            var total = FrameMarker.CalculateStudVolumeSubComponents(host.GetSubComponentsAsElementSet());
+
+            Assert.Equal(6, total, 6);
+            Assert.Equal(new[] { 1.0, 2.0, 3.0 }, members.Select(m => System.Math.Round(m.LookupParameter("Framing Member Volume").AsDouble(), 6)));
         }
     }
 }

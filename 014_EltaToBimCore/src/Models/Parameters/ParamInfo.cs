@@ -244,11 +244,11 @@ public class ParamInfo : IParamInfo, IParamInfoFilter, IEquatable<IParamInfo>
     }
 
     /// <summary>
-    /// Hashes only the primary Uid.
+    /// Hashes only the primary Uid; none gives 0.
     /// </summary>
     public override int GetHashCode()
     {
-        return Uid.GetHashCode();
+        return Uid?.GetHashCode() ?? 0;
     }
 
     /// <summary>
@@ -262,7 +262,9 @@ public class ParamInfo : IParamInfo, IParamInfoFilter, IEquatable<IParamInfo>
 
     public bool SameOrAlternativeUid(IParamInfo? other)
     {
-        return GetAllUniqueIdentifiers().Any(uid => other.GetAllUniqueIdentifiers().Any(otherUid => otherUid == uid));
+        if (other == null)
+            return false;
+        return GetAllUniqueIdentifiers().Any(uid => uid != null && other.GetAllUniqueIdentifiers().Any(otherUid => otherUid == uid));
     }
 
     public bool SameOrAlternativeUid(string otherUid)

@@ -638,7 +638,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.ImagePreview
         {
             // -- get file name
 
-            if (_filePaths.ContainsKey(keyPath))
+            if (_filePaths?.ContainsKey(keyPath) == true)
             {
                 // The file name is captured once, using whichever table was current at
                 // construction. If the key is absent, _fileName stays null and PathToImage returns
@@ -722,7 +722,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.ImagePreview
             string key = frameType + "_" + studType + "_" + viewTag + "_" + type + "_"+tt;
 
             // -- get file name
-            if (_filePaths.ContainsKey(key))
+            if (_filePaths?.ContainsKey(key) == true)
             {
                 // The same rule applies here: a missing key leaves no file name, and no fallback
                 // picture is chosen.
