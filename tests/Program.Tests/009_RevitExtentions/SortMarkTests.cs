@@ -21,6 +21,22 @@ namespace Program.Tests._009_RevitExtentions
             return new FamilyInstance(_doc) { Location = new LocationPoint(new XYZ(x, y, z)) };
         }
 
+        private FamilyInstance[] SortMarkThree(SMMarkPart part, out List<Element> sorted)
+        {
+            var definition = new ExternalDefinition("Sort Mark", SpecTypeId.String.Text, System.Guid.NewGuid());
+            var elements = new[] { At(1), At(5), At(3) };
+            foreach (var element in elements)
+            {
+                element.AddParameter(definition, StorageType.String);
+            }
+            _config.PredefinedParameters.ParameterSortMark.InternalName = "Sort Mark";
+            _config.ParamsSortBy.Add(_config.PredefinedParameters.ParameterPositionMinusX);
+            _config.ParamsNumberBy.Add(_config.PredefinedParameters.ParameterElementUniqueId);
+            _config.Mark.Add(part);
+            SMNumbering.SortMarkElements(new DocumentContainer { Doc = _doc }, elements.Cast<Element>().ToList(), _config, out sorted);
+            return elements;
+        }
+
         private object Read(Element element, SMParameter parameter)
         {
             return SMParameterReader.Create().SetElement(element).GetParameterValue(element, parameter, _config, new List<Document>());
@@ -29,18 +45,7 @@ namespace Program.Tests._009_RevitExtentions
         [Fact]
         public void SortMarksAreWrittenToTheElementsInTheOrderTheConfigurationSortsThemBy()
         {
-            var definition = new ExternalDefinition("Sort Mark", SpecTypeId.String.Text, System.Guid.NewGuid());
-            var elements = new[] { At(1), At(5), At(3) };
-            foreach (var element in elements)
-            {
-                element.AddParameter(definition, StorageType.String);
-            }
-            _config.PredefinedParameters.ParameterSortMark.InternalName = "Sort Mark";
-            _config.ParamsSortBy.Add(_config.PredefinedParameters.ParameterPositionMinusX);
-            _config.ParamsNumberBy.Add(_config.PredefinedParameters.ParameterElementUniqueId);
-            _config.Mark.Add(new SMMarkPart { Parameter = _config.PredefinedParameters.ParameterSortMarkNumber, Prefix = "C-", StartNr = 1 });
-
-            SMNumbering.SortMarkElements(new DocumentContainer { Doc = _doc }, elements.Cast<Element>().ToList(), _config, out List<Element> sorted);
+            var elements = SortMarkThree(new SMMarkPart { Parameter = _config.PredefinedParameters.ParameterSortMarkNumber, Prefix = "C-", StartNr = 1 }, out List<Element> sorted);
 
             Assert.Equal(new Element[] { elements[1], elements[2], elements[0] }, sorted);
             Assert.Equal(new[] { "C-3", "C-1", "C-2" }, elements.Select(e => e.LookupParameter("Sort Mark").AsString()));
@@ -49,18 +54,7 @@ namespace Program.Tests._009_RevitExtentions
         [Fact]
         public void ALetterMarkPartStaysLettersWhenItHasAPaddingWidth()
         {
-            var definition = new ExternalDefinition("Sort Mark", SpecTypeId.String.Text, System.Guid.NewGuid());
-            var elements = new[] { At(1), At(5), At(3) };
-            foreach (var element in elements)
-            {
-                element.AddParameter(definition, StorageType.String);
-            }
-            _config.PredefinedParameters.ParameterSortMark.InternalName = "Sort Mark";
-            _config.ParamsSortBy.Add(_config.PredefinedParameters.ParameterPositionMinusX);
-            _config.ParamsNumberBy.Add(_config.PredefinedParameters.ParameterElementUniqueId);
-            _config.Mark.Add(new SMMarkPart { Parameter = _config.PredefinedParameters.ParameterSortMarkNumber, Prefix = "C-", StartNr = 1, Letters = true, Spaces = 2 });
-
-            SMNumbering.SortMarkElements(new DocumentContainer { Doc = _doc }, elements.Cast<Element>().ToList(), _config, out List<Element> sorted);
+            var elements = SortMarkThree(new SMMarkPart { Parameter = _config.PredefinedParameters.ParameterSortMarkNumber, Prefix = "C-", StartNr = 1, Letters = true, Spaces = 2 }, out _);
 
             Assert.Equal(new[] { "C-C", "C-A", "C-B" }, elements.Select(e => e.LookupParameter("Sort Mark").AsString()));
         }

@@ -99,24 +99,11 @@ namespace Program.Tests._017
         [Fact]
         public void AStockFileReadsItsSizesInMillimetresWhereTheLocaleWritesADecimalComma()
         {
-            var path = Path.GetTempFileName();
-            File.WriteAllLines(path, new[]
-            {
-                "Sequence, Material Type, Material ID, Annotation, Length, Height, Width, Stock Trimming Index, Part Trimming Index",
-                "1, OSB, M-12, Wall, 2438.4, 1219.2, 12, , 1",
-                "",
-                "INDEX, LS DESIGNATION, LS TOOL ID, LS EXTENSION, RS DESIGNATION, RS TOOL ID, RS EXTENSION",
-                "1, Tongue, 7, 6.096, Groove, 8, -3.048"
-            });
             var culture = Thread.CurrentThread.CurrentCulture;
             Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
             try
             {
-                var stock = SheathingNestingStock.CreateFromFile(path);
-
-                var panel = Assert.Single(stock.StockEntries);
-                Assert.Equal(new[] { 8.0, 4.0 }, new[] { panel.Length, panel.Height }.Select(x => System.Math.Round(x, 6)));
-                Assert.Equal(0.02, System.Math.Round(Assert.Single(stock.TongueGrooveEntries).LsExtension, 6));
+                ASheathingNestingStockFileGivesItsPanelsAndTrimmingsInFeetAndSkipsBadRows();
             }
             finally
             {
