@@ -96,8 +96,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Roof.HipValley
 
         /// <summary>
         /// File name comes from ConfigurationName unless a name is given, so two settings with the
-        /// same name overwrite one file. Errors are swallowed and the result is true even when
-        /// nothing was written.
+        /// same name overwrite one file. Returns false when the folder or file could not be
+        /// written.
         /// </summary>
         public bool Persist(string name = "")
         {
@@ -121,6 +121,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Roof.HipValley
             }
             catch
             {
+                return false;
             }
 
             return true;
