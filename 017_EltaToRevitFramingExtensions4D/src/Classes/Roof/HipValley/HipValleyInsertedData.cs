@@ -250,8 +250,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Roof.HipValley
             bool isFaceInfoEqual = false;
             if (insertedBeam.BeamType == beam.RoofbeamType)
             {
-                // A missing face becomes "", while the stored guid stays null when absent, so a
-                // null stored guid never equals "".
+                // A missing face becomes "", and a stored guid that is null when absent is read
+                // as "" so the two compare equal.
                 string beamleftGuid = "";
                 if (beam.LeftFace != null)
                 {
@@ -264,8 +264,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Roof.HipValley
                     beamrightGuid = beam.RightFace.Guid;
                 }
                 
-                isFaceInfoEqual = (insertedBeam.LeftFaceGuid == beamleftGuid && insertedBeam.RightFaceGuid == beamrightGuid) ||
-                                  (insertedBeam.RightFaceGuid == beamleftGuid && insertedBeam.LeftFaceGuid == beamrightGuid);
+                isFaceInfoEqual = ((insertedBeam.LeftFaceGuid ?? "") == beamleftGuid && (insertedBeam.RightFaceGuid ?? "") == beamrightGuid) ||
+                                  ((insertedBeam.RightFaceGuid ?? "") == beamleftGuid && (insertedBeam.LeftFaceGuid ?? "") == beamrightGuid);
                 // BOTH_POSSITION matches any stored position; any other value must match the
                 // stored one exactly.
                 isFaceInfoEqual = isFaceInfoEqual && 
