@@ -60,6 +60,20 @@ namespace Program.Tests._016
         }
 
         [Fact]
+        public void Deleting_plate_splits_with_studs_of_two_walls_selected_lays_the_plates_of_both_whole_again()
+        {
+            var wall = FramedWall(0, 6);
+            var other = FramedWall(20, 6);
+            Assert.Equal(Result.Succeeded, Run("cAutoSplitAllFramesTopBottomPlates"));
+
+            Assert.Equal(Result.Succeeded, Run("cDeleteTopBottomPlateSplits", StudOf(wall), StudOf(other)));
+
+            double[][] whole = { new[] { 0.0, 10, 0.075 }, new[] { 0.0, 10, 7.925 } };
+            Assert.Equal(whole, Plates(0));
+            Assert.Equal(whole, Plates(20));
+        }
+
+        [Fact]
         public void Auto_splitting_studs_stores_splits_a_longest_timber_apart_for_each_upright_of_the_selected_frame_and_for_all_frames_of_every_frame()
         {
             var wall = FramedWall(0, 5);

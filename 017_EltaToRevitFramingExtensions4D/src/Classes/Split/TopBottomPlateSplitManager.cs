@@ -169,13 +169,14 @@ public class TopBottomPlateSplitManager
 
     /// <summary>
     /// Removes every top/bottom plate split from each frame of the selected non-arc hosts and
-    /// resets the plate lengthening values. It returns Succeeded as soon as one frame updates, so
-    /// frames after that one are not processed.
+    /// resets the plate lengthening values. It returns Succeeded when at least one frame updates,
+    /// after every frame has been processed; an update that is stopped ends it as Cancelled.
     /// </summary>
     public static Result PromtToDeleteSplits(UIDocument uiDoc, bool deleteNoggingSplits = true)
     {
 
         var hosts = Selection.FramedHostObjectSelectionManager.GetHostsAndFramesFromStudOrHost(uiDoc.Document, uiDoc, "", false, false, false, false, false, true, null);
+        bool anyUpdated = false;
         if (hosts.Any())
         {
             foreach (var host in hosts)
@@ -221,15 +222,16 @@ public class TopBottomPlateSplitManager
                             FramingUpdater.StartProgress(true);
                             if (updater.UpdateFrame(frame, true, null, false, null, false))
                             {
-                                return Result.Succeeded;
+                                return Result.Cancelled;
                             }
+                            anyUpdated = true;
                         }
                     }
                 }
             }
         }
 
-        return Result.Cancelled;
+        return anyUpdated ? Result.Succeeded : Result.Cancelled;
     }
 
     /// <summary>
