@@ -78,9 +78,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.TrimExtend
                     var added = AddChild(node, childNode);
                     if (!added)
                     {
-                        // If one neighbour end has already been visited, the scan of the remaining
-                        // neighbours at this end stops.
-                        return;
+                        // If one neighbour end has already been visited, it is skipped and the scan
+                        // moves on to the remaining neighbours at this end.
+                        continue;
                     }
                 }
             }
