@@ -257,10 +257,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
             {
                 bool realRotatePerformed;
                 // realRotatePerformed tells Flip that an earlier flip already happened, so Flip
-                // will not undo it. Note that the return value of Flip is discarded here and the
-                // pre-Flip value is returned.
+                // will not undo it. The value returned by Flip is the one returned here.
                 var flip = CommonTypeInfoBase.RotateByRightSideRotateType( frameManager.Frame, beam, side, item.Rotate180, out realRotatePerformed);
-                Flip(beam, item, flip , realRotatePerformed);
+                flip = Flip(beam, item, flip , realRotatePerformed);
                 return flip;
             }
         }
