@@ -125,8 +125,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
 
 
         /// <summary>
-        /// foundInCurrentProject is not passed on, so the connection items are always recorded as
-        /// found in the current project.
+        /// foundInCurrentProject is passed on, so the connection items are recorded with the
+        /// given flag.
         /// </summary>
         public static void SetTypeConnection(RotatableConnectionBase commonTypeInfo, FamilySymbol foundFs,
                                                                         bool foundInCurrentProject = true)
@@ -134,7 +134,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
             if (foundFs != null)
             {
 
-                SetType(commonTypeInfo.CustomConnection, foundFs);
+                SetType(commonTypeInfo.CustomConnection, foundFs, foundInCurrentProject);
             }
         }
 
@@ -154,7 +154,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
                     {
                         // The cast assumes each TypeDefinition is a SerializedType; if it is not,
                         // the cast throws and that item is skipped.
-                        CheckTypeUtils.SetType((SerializedType)item.TypeDefinition, foundFs);
+                        CheckTypeUtils.SetType((SerializedType)item.TypeDefinition, foundFs, foundInCurrentProject);
                     }
                     catch { }
                 }
