@@ -17,10 +17,11 @@ namespace Program.Tests._017
 
         private FamilySymbol Type(string name) => new FamilySymbol(doc) { Name = name, Family = new Family(doc) { Name = "Timber" } };
 
-        private static CustomConnectionBase Block(string typeName)
+        private static CustomConnectionBase Block(params string[] typeNames)
         {
             var block = new CustomConnectionBase();
-            block.Definition.Items.Add(new CustomJoinItemWithType { TypeDefinition = new SerializedTypeByDepth { TypeFamilyName = "Timber", TypeName = typeName, TypeUID = "uid of " + typeName } });
+            foreach (var typeName in typeNames)
+                block.Definition.Items.Add(new CustomJoinItemWithType { TypeDefinition = new SerializedTypeByDepth { TypeFamilyName = "Timber", TypeName = typeName, TypeUID = "uid of " + typeName } });
             return block;
         }
 
@@ -48,6 +49,19 @@ namespace Program.Tests._017
             framing.DefaultVerticalStudsInfo.Block = Block("45x145");
             Assert.True(framing.IsAllTypesValid(doc, cache, null));
             Assert.True(framing.IsValid);
+        }
+
+        [Fact]
+        public void Every_member_of_a_block_whose_types_the_project_lacks_takes_a_type_of_the_family()
+        {
+            var stud = Type("45x145");
+            var cache = new BeamTypesCahce(new List<MaterialClassAndTypes> { new MaterialClassAndTypes(StructuralMaterialType.Wood, new List<FamilySymbol> { stud }) });
+            var framing = new FrameConfigurationInfo("Exterior");
+            framing.DefaultCommonFramingSettings.MaterialClass = (int)StructuralMaterialType.Wood;
+            framing.DefaultVerticalStudsInfo.Block = Block("45x170", "45x195");
+
+            Assert.False(framing.IsAllTypesValid(doc, cache, null));
+            Assert.All(framing.DefaultVerticalStudsInfo.Block.Definition.Items, x => Assert.Equal(stud.UniqueId, x.TypeDefinition.TypeUID));
         }
     }
 }

@@ -168,9 +168,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
             {
                 foreach (CustomJoinItemWithType layeredType in layeredTypes)
                 {
-                    // The && short-circuits: once one item fails, the remaining items are not
-                    // looked up or updated at all.
-                    valid = valid && FindAndUpdateType(layeredType?.TypeDefinition, beamCache, materialType);
+                    // Every item is looked up and updated, even after an earlier item has failed.
+                    valid = FindAndUpdateType(layeredType?.TypeDefinition, beamCache, materialType) && valid;
                 }
             }
             catch
@@ -253,7 +252,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
             {
                 foreach (T layeredType in layeredTypes)
                 {
-                    valid = valid && FindAndUpdateType(layeredType, beamCache, materialType);
+                    valid = FindAndUpdateType(layeredType, beamCache, materialType) && valid;
                 }
             }
             catch
