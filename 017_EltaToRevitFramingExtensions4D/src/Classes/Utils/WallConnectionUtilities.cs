@@ -51,9 +51,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
                                 ConnectingByEndsCallOnlyPrechecked(wall, connectingWall, out wallEndNr, out mainWallEnd, out wtc, out conn, out connTo);
                                 // The far end of the connecting wall is the opposite index. For
                                 // example, (0 + 1) % 2 = 1 and (1 + 1) % 2 = 0.
-                                var secondaryWallEndNr = (mainWallEnd + 1) % 2;
-                                var connectingCilName = connectingWall.GetLocationCurveCurve();
-                                vector = VectorUtils.GetVector(connectingCilName.GetEndPoint(mainWallEnd), connectingCilName.GetEndPoint(secondaryWallEndNr));
+                                if (mainWallEnd >= 0)
+                                {
+                                    var secondaryWallEndNr = (mainWallEnd + 1) % 2;
+                                    var connectingCilName = connectingWall.GetLocationCurveCurve();
+                                    vector = VectorUtils.GetVector(connectingCilName.GetEndPoint(mainWallEnd), connectingCilName.GetEndPoint(secondaryWallEndNr));
+                                }
                             }
                         }
                     }
@@ -570,7 +573,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
                     wall1End = connectedWithPerpendic.Wall1End;
                     wtc = WallConnectionType.TJoin;
                     connector = wall0;
-                    connectsTo = connectedWithPerpendic.ConnectsTo;
+                    connectsTo = connectedWithPerpendic.NeighbourWall;
                     neighbourWall = connectedWithPerpendic.NeighbourWall;
                     return true;
                 }
