@@ -35,8 +35,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Validation.FrameHost.View
                     ListView.ItemsSource = null;
                     ListView.ItemsSource = binding;
                     var dataView = (CollectionView)CollectionViewSource.GetDefaultView(ListView.ItemsSource);
-                    // Descriptions are added, never cleared, so earlier clicks stay as primary
-                    // sort keys and repeating a column adds it again.
+                    // Earlier descriptions are cleared, so the clicked column is the only sort key.
+                    dataView.SortDescriptions.Clear();
                     dataView.SortDescriptions.Add(new SortDescription(GroupingHeader, ListSortDirection.Ascending));
                 }
             }
