@@ -103,9 +103,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Validation.FrameHost.View
                     }
                 }
             }
-            catch
+            catch (System.Exception ex)
             {
-                // ignored
+                System.Windows.MessageBox.Show(ex.Message);
             }
         }
     }
