@@ -69,8 +69,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly.Smart
         }
 
         /// <summary>
-        /// Returns Cancelled when the user stops the run, and otherwise Succeeded, even if some
-        /// groups failed and were skipped.
+        /// Returns Cancelled when the user stops the run, Failed when grouping or a sheet template
+        /// throws, and otherwise Succeeded, even if some groups failed and were skipped.
         /// </summary>
         public Result CreateUpdateDetailViews(List<AssemblyInstance> selectedAssemblies, Transaction tr,
             bool allAssembliesInProjectIsSelected)
@@ -190,6 +190,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly.Smart
             }
             catch
             {
+                result = Result.Failed;
             }
             finally
             {
