@@ -67,7 +67,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers
 
         /// <summary>
         /// Writes to name.xml when a name is given, otherwise to ConfigurationName.xml, in the
-        /// SmartViews folder for SmartViewsWorkShopmanager. Always returns true, even when the
+        /// SmartViews folder for SmartViewsWorkShopmanager. Returns false when the
         /// write fails.
         /// </summary>
         public bool Persist(string name = "")
@@ -100,6 +100,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers
             }
             catch (Exception ex)
             {
+                return false;
             }
 
             return true;
