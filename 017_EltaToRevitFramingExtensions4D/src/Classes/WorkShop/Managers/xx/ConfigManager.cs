@@ -362,8 +362,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx
 
                     if (isOkForSmartAssemblyConfigSave)
                     {
+                        if (!wItem.Persist())
+                        {
+                            System.Windows.MessageBox.Show(Ac.Mui.Localization.GetString("messageConfigurationNotSaved", "The configuration could not be saved."));
+                            return;
+                        }
                         IsAnySavedChangesInSession = true;
-                        wItem.Persist();
                     }
 
                 }
