@@ -466,7 +466,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx
 
         /// <summary>
         /// Deletes all selected entries, except when every selected entry is a sheet and only one
-        /// sheet exists. That single sheet is kept.
+        /// sheet exists. That single sheet is kept. Nothing is deleted when every entry is selected,
+        /// so the list never becomes empty.
         /// </summary>
         public void RemoveItem()
         {
@@ -483,6 +484,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx
                         {
                             allowToDelete = false;
                         }
+                    }
+
+                    if ((GetCurentConfig() as DefaultWorkShopmanager).AssemblyViewsConfig.AssemblyViewConfigItems.All(x => x.IsSelected))
+                    {
+                        allowToDelete = false;
                     }
                 }
                 catch
