@@ -292,11 +292,20 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx
 
                     if (FileNameUtils.IsFileNameValid(configNameNew, true))
                     {
-                        // Deletes the old file before saving under the new name; if the save
-                        // fails, the old file is already gone.
-                        DeleteFile(currentConfig.ConfigurationName);
+                        // Saves under the new name first and deletes the old file only when
+                        // the new one reads back; a failed save restores the old name.
+                        string configNameOld = currentConfig.ConfigurationName;
                         currentConfig.ConfigurationName = configNameNew;
                         currentConfig.Persist("");
+                        if (SmartAssembliesSettingsVM.Get(configNameNew) == null)
+                        {
+                            currentConfig.ConfigurationName = configNameOld;
+                            return;
+                        }
+                        if (!string.Equals(configNameOld, configNameNew, StringComparison.OrdinalIgnoreCase))
+                        {
+                            DeleteFile(configNameOld);
+                        }
                         DefaultConfigName = configNameNew;
                         Reload();
                     }
