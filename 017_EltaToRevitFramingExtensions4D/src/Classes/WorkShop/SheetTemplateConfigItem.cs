@@ -52,6 +52,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop
         {
             try
             {
+                if (SheetTemplateId == ElementId.InvalidElementId)
+                {
+                    SheetTemplateUID = "";
+                    SheetNumber = "";
+                    return;
+                }
                 var type = CollectorUtils.GetElement(doc, SheetTemplateId) as ViewSheet;
                 if (type != null)
                 {
