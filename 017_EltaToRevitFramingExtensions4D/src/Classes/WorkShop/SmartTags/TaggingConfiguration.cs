@@ -71,9 +71,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags
             for (int i = 0; i < lists.Count; i++)
             {
                 TaggingConfiguration taggingConfiguration = lists[i];
-                // Looked up once before the loop, so only a tagged category 1 rule that existed
+                // Looked up once before the loop, so only a tagged group 1 rule that existed
                 // before the conversion counts; rules converted below do not affect it.
-                TaggingRule pbrRuleWithAnnotation = taggingConfiguration.TaggingRules.FirstOrDefault(x => x.Category == 1L && x.HasAnyTagFamilySet()); // find rule for PBRs with tags
+                TaggingRule pbrRuleWithAnnotation = taggingConfiguration.TaggingRules.FirstOrDefault(x => x.GroupId == 1 && x.HasAnyTagFamilySet()); // find rule for PBRs with tags
 
                 List<TaggingRule> taggingRules = new List<TaggingRule>();
                 // Walks backwards so RemoveAt(j) does not shift the indexes still to be visited.
@@ -84,7 +84,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags
                     if (taggingRule.GroupId == 3) // to make it backwards compatible with older versions, reuse config for PBR tags if other rules exsits
                     {
                         TaggingRule newRule = null;
-                        // A copy is kept only when it has a tag family set and no category 1 rule
+                        // A copy is kept only when it has a tag family set and no group 1 rule
                         // already carries one; an existing rule is never overwritten.
                         if (taggingRule.HasAnyTagFamilySet() && pbrRuleWithAnnotation == null) // preserve only non null ones
                         {
