@@ -401,7 +401,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews
                         pth = ApplicationData.GetApplicationDataAndToolFolder() + $@"\Imperial\{_configFileName}";
                     }
 
-                    sv2 = ApplicationData.DeserializeXml(typeof(AssemblyViewConfig), pth) as SmartViewConfig;
+                    sv2 = ApplicationData.DeserializeXml(typeof(SmartViewConfig), pth) as SmartViewConfig;
 
                     // If there is no user file, the library copy is loaded instead.
                     if (sv2 == null)
@@ -410,7 +410,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews
                         {
                             pth = ConfigAppDomain.GetValue("PelreLiaRevitBidExtentionsG51.4MG.LibraryPathFull",
                                                        "") + $@"\{_configFileName}";
-                            sv2 = ApplicationData.DeserializeXml(typeof(AssemblyViewConfig), pth) as SmartViewConfig;
+                            sv2 = ApplicationData.DeserializeXml(typeof(SmartViewConfig), pth) as SmartViewConfig;
                         }
                         catch 
                         { 
@@ -419,7 +419,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews
                 }
                 else
                 {
-                    sv2 = ApplicationData.DeserializeXml(typeof(AssemblyViewConfig), _configFileName) as SmartViewConfig;
+                    sv2 = ApplicationData.DeserializeXml(typeof(SmartViewConfig), _configFileName) as SmartViewConfig;
                                      
 
                     // In shared mode the fallback always reads the Metric library copy.
@@ -429,7 +429,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews
                         {
                             var pth = ConfigAppDomain.GetValue("PelreLiaRevitBidExtentionsG51.4MG.LibraryPath",
                                                        "") + @"Metric\AssemblyViewsConfig.xml";
-                            sv2 = ApplicationData.DeserializeXml(typeof(AssemblyViewConfig), pth) as SmartViewConfig;
+                            sv2 = ApplicationData.DeserializeXml(typeof(SmartViewConfig), pth) as SmartViewConfig;
                         }
                         catch 
                         { 
