@@ -46,6 +46,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews
             {
                 ViewTemplateId = viewTemplate.Id;
                 ViewTemplateUID = viewTemplate.UniqueId;
+                ViewTemplateName = viewTemplate.Name;
             }
             else ViewTemplateId = ElementId.InvalidElementId;
         }
