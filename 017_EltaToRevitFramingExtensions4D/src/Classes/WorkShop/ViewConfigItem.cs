@@ -34,6 +34,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop
                 // also returns true.
                 if (!string.IsNullOrWhiteSpace(viewNamePrefix + name))
                 {
+                    string setName = name;
                     if (tryToSetOtherNameIfFailedToSetPassedOne)
                     {
                         // Candidates are tried as prefix + name first, then base + " " + counter,
@@ -57,6 +58,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop
                                 // absence of an exception.
                                 if (view.GetViewName() == (viewNamePrefix + newviewName))
                                 {
+                                    setName = newviewName;
                                     break;
                                 }
                                 else
@@ -82,11 +84,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop
                         view.SetViewName(viewNamePrefix + name);
                     }
                     //06.02.2015 BS : Wenn view name (ev mit einem anderem name) nicht gesetzt werden konnte.
-                    if (view.GetViewName() != (viewNamePrefix + name))
+                    if (view.GetViewName() != (viewNamePrefix + setName))
                     {
-                        // After a retry has succeeded, this still compares against the requested
-                        // name, so a view renamed to an alternative such as "Section 1" is logged
-                        // and reported as false.
+                        // After a retry has succeeded, this compares against the name that was
+                        // actually set, so a view renamed to an alternative such as "Section 1"
+                        // is reported as success.
                         if(addErrorsToLog)
                         {
                             AssemblyErrorLoger
