@@ -189,7 +189,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.AssemblyErrorReport
                     var pdfFile = dialog.FileName;
 
                     // The temporary XPS file uses the chosen PDF file name in the tools folder. If
-                    // any step fails, the empty catch ignores it and the temporary file may stay.
+                    // any step fails, the user is told and the temporary file may stay.
                     var tempXPS = ApplicationData.GetFileNameInToolsFolder(dialog.SafeFileName, true);
                     FixedDocument doc = ReturnFixedDoc();
                     XpsDocument xpsDocument = new XpsDocument(tempXPS, FileAccess.Write);
@@ -209,8 +209,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.AssemblyErrorReport
                     File.Delete(tempXPS);
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
         }
 
