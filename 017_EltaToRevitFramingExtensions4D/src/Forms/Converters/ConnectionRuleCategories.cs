@@ -39,7 +39,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.Converters
                 if (values[0] != null && values[2]!=null)
                 {
 
-                    string name = values.Length >= 5 ? values[5].ToString() : null;
+                    string name = values.Length > 5 ? values[5].ToString() : null;
 
                     var list = (values[0] as EnumerationMember[]).ToList();
                     var returnList = new List<EnumerationMember>();
