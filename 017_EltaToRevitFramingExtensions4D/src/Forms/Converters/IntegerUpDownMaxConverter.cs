@@ -24,9 +24,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.Converters
                     var f = value.ToString().Split(';').FirstOrDefault(x => x.ToLower().StartsWith("maximum"));
                     if (!string.IsNullOrWhiteSpace(f))
                     {
-                        // The prefix test ignores case but the replace does not, and a failed
+                        // The prefix is removed by length so any casing parses, and a failed
                         // parse yields 0, not 999.
-                        int.TryParse(f.Replace("maximum", ""), out result);
+                        int.TryParse(f.Substring("maximum".Length), out result);
 
                     }
                 }
