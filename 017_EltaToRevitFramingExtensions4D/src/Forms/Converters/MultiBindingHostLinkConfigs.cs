@@ -100,8 +100,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.Converters
             {
             }
 
-            // Fallback is the first name alone, not a list. It throws if allowed is null or empty.
-            return allowed[0].DisplayName;
+            // Fallback is a list holding at most the first name. It is empty if allowed is null.
+            if (allowed == null)
+                return new List<string>();
+            return allowed.Take(1).Select(x => x.DisplayName).ToList();
 
         }
 
