@@ -36,14 +36,14 @@ public class MultiSheetTemplatesByConfigurationAndAssembly : MarkupExtension, IM
                     if (viewType == RevitAssemblyViewType.Sheet)
                     {
                         views.RemoveAll(x => x.Elem != null && !(x.Elem is ViewSheet));
-                        if (values[2] is string)
+                        if (values.Length > 2 && values[2] is string)
                         {
                             string sheetConfigName = values[2].ToString();
                             views.RemoveAll(x => x.ElementID != ElementId.InvalidElementId && x.AditionalData != null && x.AditionalData != sheetConfigName);
                         }
                         // values[3] is optional. If it is not the expected config collection, the
                         // configuration filter is silently skipped.
-                        if (values[3] is not null)
+                        if (values.Length > 3 && values[3] is not null)
                         {
                             try
                             {
