@@ -78,7 +78,7 @@ public class MultiViewTemplates : MarkupExtension, IMultiValueConverter
                     else if (assemblyViewType == RevitAssemblyViewType.Sheet)
                     {
                         views.RemoveAll(x => x.Elem != null && !(x.Elem is ViewSheet));
-                        if (values[2] is string)
+                        if (values.Length > 2 && values[2] is string)
                         {
                             string sheetConfigName = values[2].ToString();
                             // Only rows with a valid id and a set AditionalData are tested against
