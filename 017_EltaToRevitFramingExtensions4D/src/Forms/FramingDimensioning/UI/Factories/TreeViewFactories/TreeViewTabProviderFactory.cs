@@ -123,6 +123,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Factorie
         public IEnumerable<TreeViewTabViewModel> CreateTabProviders(IEnumerable<MeasureRule> rules)
         {
             var result = new List<TreeViewTabViewModel>();
+            var ruleList = rules.ToList();
+            var poolSize = Math.Max(15, ruleList.Count);
             // The pool list is created lazily on the first call and then kept, so later calls
             // reuse the same inner view models.
             if (_measureRuleViewModel.InnerMeasureRules == null)
@@ -130,11 +132,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Factorie
                 _measureRuleViewModel.InnerMeasureRules = new List<MeasureRuleViewModel>();
             }
 
-            // Tops the pool up to exactly 15 inner rule view models. Rule i is bound to slot i, so
-            // a sequence of more than 15 rules will fail with an index error on the sixteenth.
-            if (_measureRuleViewModel.InnerMeasureRules.Count < 15)
+            // Tops the pool up to at least 15 inner rule view models, or one per rule when there
+            // are more. Rule i is bound to slot i.
+            if (_measureRuleViewModel.InnerMeasureRules.Count < poolSize)
             {
-                for (int count = _measureRuleViewModel.InnerMeasureRules.Count; count < 15; count++)
+                for (int count = _measureRuleViewModel.InnerMeasureRules.Count; count < poolSize; count++)
                 {
                     // Each pooled view model gets its own grouping and details instances; only
                     // repositories and the event aggregator are shared between slots.
@@ -149,7 +151,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Factorie
             // Index into the pool follows the enumeration order of rules, so reordering rules
             // changes which pooled view model each one edits.
             var count1 = 0;
-            foreach (var rule in rules)
+            foreach (var rule in ruleList)
             {
                 var nestedTabs = CreateNonNestedRuleTabProviders(rule, _measureRuleViewModel.InnerMeasureRules[count1], true);
                 // The TAG string is what the view side can use to pick a template for this tab, so
