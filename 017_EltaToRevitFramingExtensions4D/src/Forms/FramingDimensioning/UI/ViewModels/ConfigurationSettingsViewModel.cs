@@ -107,10 +107,16 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewMode
             // category falls back to the category the factory chooses.
             TextNoteParameters = _textNoteParametersRepository.GetForCatagory(DefaultMeasureConfigurationFactory.GetCategoryForParametersWhenCategoryInvalid(configuration.Model.Rules.FirstOrDefault()));
             var filter = new EmptyFilterBy<Autodesk.Revit.DB.Element, Autodesk.Revit.DB.Parameter>();
-            // Both text-note parameters are reset to the empty filter every time settings are
-            // loaded, replacing any stored choice.
-            TotalMeasureDetails.HorizontalTextNote.Parameter = new DisplayModel(filter.Guid, filter.Name);
-            TotalMeasureDetails.VerticalTextNote.Parameter = new DisplayModel(filter.Guid, filter.Name);
+            // A text-note parameter without a stored choice is set to the empty filter when
+            // settings are loaded.
+            if (TotalMeasureDetails.HorizontalTextNote.Parameter == null)
+            {
+                TotalMeasureDetails.HorizontalTextNote.Parameter = new DisplayModel(filter.Guid, filter.Name);
+            }
+            if (TotalMeasureDetails.VerticalTextNote.Parameter == null)
+            {
+                TotalMeasureDetails.VerticalTextNote.Parameter = new DisplayModel(filter.Guid, filter.Name);
+            }
             // Accepting here makes the edits above the baseline, so a later RejectChanges does not
             // undo them.
             TotalMeasureDetails.AcceptChanges();
