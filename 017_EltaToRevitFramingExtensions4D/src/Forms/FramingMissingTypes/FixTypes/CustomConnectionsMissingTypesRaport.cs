@@ -57,7 +57,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.FramingMissingTypes.FixTypes
         {
             // When the window is already open, it is refilled in place instead of opening a second
             // one.
-            if (_view?.IsActive ?? false)
+            if (_view?.IsVisible ?? false)
             {
                 _view.InitData("Checking all..", vm);
                 _view.InitGrouping();
@@ -84,7 +84,16 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.FramingMissingTypes.FixTypes
                 // Uses the collector captured by the last scan, so the replacements reach the same
                 // configuration objects that are saved afterwards.
                 new CustomConnectionReplaceMissingTypesHelper(_uiDoc.Document).PromptToRepair(_vm, _collector);
-                RefreshMissingTypes();
+                // The repair dialog saves only when confirmed, so the rescan here runs without saving.
+                _vm = GetVm();
+                if (_vm.Count == 0)
+                {
+                    _view?.Close();
+                }
+                else
+                {
+                    _ = GetView(_vm);
+                }
             };
 
             _view.buttonLoadFamilies.Visibility = Visibility.Collapsed;
@@ -166,7 +175,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.FramingMissingTypes.FixTypes
         {
             OnSomeTypesFixed();
 
-            List<AssemblyErrorLogItemFraming> vm = GetVm();
+            List<AssemblyErrorLogItemFraming> vm = _vm = GetVm();
             if (vm.Count == 0)
             {
                 // The window closes once no missing types remain.
