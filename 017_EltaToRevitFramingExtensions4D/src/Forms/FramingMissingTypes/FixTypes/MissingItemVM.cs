@@ -23,8 +23,11 @@ public class MissingItemVM : ComboBoxVm<string>
         get => base.CurrentItem;
         set
         {
-            // Any failure while updating is swallowed, leaving the item on its previous selection
-            // if it fails before base.CurrentItem is set.
+            // Any failure while updating restores the previous selection and type UIDs and is
+            // then rethrown.
+            var previousItem = base.CurrentItem;
+            var previousUID = MissingType.NewTypeUID;
+            var updatedOthers = new List<(ITypeUIDAndUpdate Other, string PreviousUID)>();
             try
             {
                 
@@ -43,6 +46,7 @@ public class MissingItemVM : ComboBoxVm<string>
                     // repairs all of them.
                     _otherOfSameType.ForEachExt((other)=>
                     {
+                        updatedOthers.Add((other, other.NewTypeUID));
                         other.TypeUID = value;
                         other.Update(GLOBAL_SETTINGS.DocumentStatic);
                     });
@@ -52,7 +56,11 @@ public class MissingItemVM : ComboBoxVm<string>
             }
             catch
             {
-                                
+                MissingType.TypeUID = previousUID;
+                foreach (var (other, uid) in updatedOthers)
+                    other.TypeUID = uid;
+                base.CurrentItem = previousItem;
+                throw;
             }
 
         }
