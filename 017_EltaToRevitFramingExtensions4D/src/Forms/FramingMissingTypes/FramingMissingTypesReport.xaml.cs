@@ -179,7 +179,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.FramingMissingTypes
         /// <summary>
         /// Writes an XPS file into the tools folder under the chosen file name, converts it with
         /// Spire.PDF to the path the user picked, then deletes the intermediate file. Any failure
-        /// is ignored and leaves the window open.
+        /// is reported, and the window closes if the list view was already detached.
         /// </summary>
         public void ExportToPDF()
         {
@@ -215,8 +215,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.FramingMissingTypes
                     this.Close();
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                System.Windows.MessageBox.Show(ex.Message, this.Title, MessageBoxButton.OK, MessageBoxImage.Error);
+                if (!(this.ListView.Parent is Grid))
+                {
+                    this.Close();
+                }
             }
         }
 
