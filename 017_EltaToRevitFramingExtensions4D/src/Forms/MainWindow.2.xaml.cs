@@ -394,14 +394,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
         public TabItem CreateAssemblyViewsTab()
         {
             string tabHeaderCaption = Localization.GetString("globalCaptionAssembly", "Assembly");
-            if (AssemblyViewVisibilityConf.ToolName == "SmartAssemblies")
+            if (AssemblyViewVisibilityConf?.ToolName == "SmartAssemblies")
             {
                 tabHeaderCaption = Localization.GetString("globalCaptionAssemblyViews", "Assembly Views");
             }
 
             TabItem i = new TabItem();
             i.Content = "ASSEMBLY_VIEWS";
-            if (AssemblyViewVisibilityConf.ToolName == "truss")
+            if (AssemblyViewVisibilityConf?.ToolName == "truss")
             {
                 i.Content = "ASSEMBLY_VIEW_TRUSS";
             }
@@ -412,7 +412,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
         public TabItem CreateCommmonOptionsTab()
         {
             string tabHeaderCaption = Localization.GetString("globalCaptionCommonOptions", "Common Options");
-            if (AssemblyViewVisibilityConf.ToolName == "SmartAssemblies")
+            if (AssemblyViewVisibilityConf?.ToolName == "SmartAssemblies")
             {
                 tabHeaderCaption = Localization.GetString("globalCaptionCommonOptions", "Common Options");
             }
