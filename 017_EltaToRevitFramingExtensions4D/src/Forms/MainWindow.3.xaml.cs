@@ -340,8 +340,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
                 }
 
             }
-            catch
+            catch (System.Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
         }
 
