@@ -297,11 +297,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms {
                         }
                     }
                 }
-                // Runs even when no configuration is current; any exception above skips it because
-                // the catch is silent.
+                // Runs even when no configuration is current; any exception above skips it.
                 PersistMark();
             }
-            catch {
+            catch (Exception ex) {
+                System.Windows.MessageBox.Show(ex.Message, this.Title, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
             }
         }
         
@@ -360,7 +360,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms {
                     }
                 }
             }
-            catch {
+            catch (Exception ex) {
+                System.Windows.MessageBox.Show(ex.Message, this.btSaveAs.Content.ToString(), System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
             }
         }
         
