@@ -117,7 +117,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.MarkupExtensions
         /// <returns></returns>
         public override object ProvideValue(IServiceProvider serviceProvider)
         {
-            var enums = Enum.GetValues(EnumType);
+            var enums = Enum.GetValues(Nullable.GetUnderlyingType(EnumType) ?? EnumType);
 
             var filter = new List<EnumerationMember>();
             foreach (var enumValue in enums)
