@@ -85,7 +85,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.MarkupExtensions
         /// <returns></returns>
         public override object ProvideValue(IServiceProvider serviceProvider)
         {
-            var enums = Enum.GetValues(EnumType);
+            var enums = Enum.GetValues(Nullable.GetUnderlyingType(EnumType) ?? EnumType);
             return enums.Cast<object>()
               .Select(enumValue => new EltaTo.Wpf.Extensions.Enums.EnumerationMember
               {
