@@ -96,6 +96,9 @@ public class SheathingLayout:UiGroupCaption
                 AllignWithStuds = false;
             }
             OnPropertyChanged();
+            OnPropertyChanged(nameof(AlignWithStudsOrSecondaryStuds));
+            OnPropertyChanged(nameof(SplitByParameterIsEnabled));
+            OnPropertyChanged(nameof(VerticalDivisonOffsetIsEnabaled));
         }
     }
     public bool IncludeSecondaryStudSystemToPartSplitAsBlockCenterAsRequired { get; set; }
