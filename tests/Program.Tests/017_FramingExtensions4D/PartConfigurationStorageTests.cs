@@ -33,5 +33,17 @@ namespace Program.Tests._017
             var old = repository.GetConfiguration("Old boards");
             Assert.Equal(0.25, old.OpeningsSettings.Window.OpeningLayerSettings[0].TopOffset);
         }
+
+        [Fact]
+        public void A_part_configuration_file_without_opening_settings_is_read_with_one_default_opening_range()
+        {
+            File.WriteAllText(Path.Combine(GLOBAL_PARAMETERS.GetSplitPartsConfigPath(), "Plain boards.xml"),
+                "<PartConfigurationVM><ConfigurationName>Plain boards</ConfigurationName></PartConfigurationVM>");
+
+            var read = PartOrSheathingConfigurationVmRepository<PartConfigurationVM>.GetRepository().GetConfiguration("Plain boards");
+
+            var range = Assert.Single(read.OpeningsSettings.Door.OpeningLayerSettings);
+            Assert.Equal(0, range.TopOffset);
+        }
     }
 }

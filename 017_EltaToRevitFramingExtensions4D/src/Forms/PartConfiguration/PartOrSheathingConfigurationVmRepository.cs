@@ -37,13 +37,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration
 
         /// <summary>
         /// Part configurations read from files of the older format take their opening settings
-        /// from the older offsets.
+        /// from the older offsets; files with neither get the default ones.
         /// </summary>
         protected override IEnumerable<DeserializedObjectFromFile<T>> OnAllConfigurationsWasReadFromRepository(IEnumerable<DeserializedObjectFromFile<T>> configs)
         {
             foreach (var config in configs)
             {
-                if (config.Item is PartConfigurationVM part && part.AdditionalOpeningOffsets != null)
+                if (config.Item is PartConfigurationVM part)
                 {
                     part.MigrateObsoleteOpeningOffsetsSettings();
                 }

@@ -66,9 +66,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
             }
         }
         /// <summary>
-        /// Null after loading a file that has no openings element, until
-        /// MigrateObsoleteOpeningOffsetsSettings builds it. InitDisplayAttributes and
-        /// UpdateForOpeningModification use it without a null check.
+        /// Null in a new configuration or a file that has no openings element, until
+        /// MigrateObsoleteOpeningOffsetsSettings builds it; reading from the repository and
+        /// InitDisplayAttributes both run it.
         /// </summary>
         public PanelingAdditionalOpeningOffset OpeningsSettings { get; set; }
 
@@ -368,6 +368,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
             SheatingMarkSettings.DisplayName = Localization.GetString("globalCaptionSheathingMark");
             SheatingMarkSettings.DisplayImage = "I1";
 
+            MigrateObsoleteOpeningOffsetsSettings();
             OpeningsSettings.DisplayName = Localization.GetString("globalCaptionOpening");
             OpeningsSettings.DisplayImage = "I1";
             OpeningsSettings.Window.IsVisible = GLOBAL_STATE.IsWallOrRoof();
@@ -384,9 +385,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
         {
             if (OpeningsSettings == null)
             {
-                // AdditionalOpeningOffsets must be non-null here, which holds when the file came
-                // from the old format that carried it.
-                OpeningsSettings = new PanelingAdditionalOpeningOffset(AdditionalOpeningOffsets.Offset);
+                // AdditionalOpeningOffsets is set only when the file came from the old format that
+                // carried it; otherwise the default offsets are used.
+                OpeningsSettings = new PanelingAdditionalOpeningOffset((AdditionalOpeningOffsets ?? new SheathingOpeningLayerSettings()).Offset);
                 OpeningsSettings.Window.AddObsoleteOpeningOffsets(SheatingLayoutSettings.MinimalWidthOfOpeningForSplit.GetValueOrDefault(), SheatingLayoutSettings.HorizontalSplitOnOpeningSide.GetValueOrDefault(), SheatingLayoutSettings.SplitVerticallyNearOpeningType.GetValueOrDefault());
                 OpeningsSettings.Door.AddObsoleteOpeningOffsets(SheatingLayoutSettings.MinimalWidthOfOpeningForSplit.GetValueOrDefault(), SheatingLayoutSettings.HorizontalSplitOnOpeningSide.GetValueOrDefault(), SheatingLayoutSettings.SplitVerticallyNearOpeningType.GetValueOrDefault());
                 OpeningsSettings.Opening.AddObsoleteOpeningOffsets(SheatingLayoutSettings.MinimalWidthOfOpeningForSplit.GetValueOrDefault(), SheatingLayoutSettings.HorizontalSplitOnOpeningSide.GetValueOrDefault(), SheatingLayoutSettings.SplitVerticallyNearOpeningType.GetValueOrDefault());
