@@ -760,7 +760,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
 
                             if (m != null)
                             {
-                                if (m.GetType() == typeof(PartConfigurationVM)|| m.GetType() == typeof(SheathingConfigurationVM))
+                                if (EffectiveConfigurationVm is PartConfigurationVM || EffectiveConfigurationVm is SheathingConfigurationVM)
                                 {
                                     // The whole configuration is passed as the single argument.
                                     m.Invoke(tab, new object[] { EffectiveConfigurationVm });
