@@ -588,11 +588,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
             }
             catch
             {
-
+                return false;
             }
 
-            // The result is true whether or not the write succeeded, because exceptions above are
-            // caught. Callers cannot use it to detect a failed save.
+            // The result is true only when the write succeeded. A failed save returns false.
             return true;
 
 
