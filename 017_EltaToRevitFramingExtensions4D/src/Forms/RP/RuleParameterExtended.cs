@@ -335,9 +335,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.RP
             double valueResult = MyUnit.ConvertAngleToApiFromVisibleStringValue(ValueString, document, ref bResultSuccess);
             if (!bResultSuccess)
             {
-                // On parse failure the default goes through the length conversion, not the angle
-                // conversion used by GetAngleValueDoubleFromDoubleOfFractional.
-                return UnitsToApiConversionExtensionMethods.Document_Length_DUT_ToApi(defauldValue, document);
+                // On parse failure the default goes through the same angle conversion used by
+                // GetAngleValueDoubleFromDoubleOfFractional.
+                return UnitsToApiConversionExtensionMethods.Document_Angle_DUT_ToApi(defauldValue, document);
             }
             return valueResult;
         }
