@@ -567,8 +567,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningCon
     /// <summary>
     /// Starts from a shallow copy, then replaces the nested objects that an edit could change, so
     /// the copy can be edited without touching this instance. Members not replaced here stay shared
-    /// between the original and the copy, for example OpeningSettings, CutSettings, the smart
-    /// dimension settings and TagSettings.
+    /// between the original and the copy, for example the smart dimension settings and TagSettings.
     /// </summary>
     public SmartAssembliesSettingsVM GetCopy()
     {
@@ -581,6 +580,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningCon
       copy.MainElementSplitOnEquality = MainElementSplitOnEquality.GetCopy();
       copy.DimesnionPrioritys = DimesnionPrioritys.GetCopy();
       copy.CropRegionSettings = ObjectCopier.CloneXML(CropRegionSettings);
+      copy.OpeningSettings = ObjectCopier.CloneXML(OpeningSettings);
+      copy.CutSettings = ObjectCopier.CloneXML(CutSettings);
       return copy;
     }
   }
