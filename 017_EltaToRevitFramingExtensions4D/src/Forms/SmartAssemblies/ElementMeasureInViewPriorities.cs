@@ -153,6 +153,8 @@ public class ElementMeasureInViewPriorities
                 itemSubtractValue|= pr.Item;
             }
 
+            sideBothFrontSideAndJoined = new PriorityItemOnOff<WorkshopDrawings.TextNote.PositionType>(1, itemSubtractValue, true);
+
             if (frontItem.JoinDimensionsBetweenPositions &&
                 frontItem.CreateDimensions &&
                 backItem.JoinDimensionsBetweenPositions &&
@@ -200,8 +202,8 @@ public class ElementMeasureInViewPriorities
             {
                 case DimensionElementsInViewPosition.Sides:
 
-                    // Once the sides are merged with front or back, the single combined item
-                    // replaces the four separate side items.
+                    // Once the side cuts are joined, the single combined item replaces the four
+                    // separate side items.
                     if (sideBothFrontSideAndJoined != null)
                     {
                         result.Add(sideBothFrontSideAndJoined);
