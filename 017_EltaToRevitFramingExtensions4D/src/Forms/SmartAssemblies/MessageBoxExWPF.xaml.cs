@@ -164,8 +164,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies
             return Create(i_owner, i_text, i_title, i_buttons, i_icon).display();
         }
         /// <summary>
-        /// The i_owner and form_icon values passed here are not placed on the info object, so this
-        /// dialog gets no owner and is centred on screen.
+        /// The i_owner handle and form_icon values passed here are applied to the dialog after it
+        /// is created; it is still centred on screen.
         /// </summary>
         public static string Show(
             System.Windows.Forms.IWin32Window i_owner, 
@@ -318,13 +318,22 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies
 
         private static MessageBoxExWPF Create(System.Windows.Forms.IWin32Window i_owner,string i_text, string i_title, IEnumerable<MessageBoxExButton> i_buttons, ImageSource i_icon,ImageSource form_icon)
         {
-            return Create(new MessageBoxExInfo
+            MessageBoxExWPF l_window = Create(new MessageBoxExInfo
             {
                 Title = i_title,
                 Text = i_text,
                 Icon = i_icon,
                 Buttons = i_buttons
             });
+            if (i_owner != null)
+            {
+                new WindowInteropHelper(l_window).Owner = i_owner.Handle;
+            }
+            if (form_icon != null)
+            {
+                l_window.Icon = form_icon;
+            }
+            return l_window;
         }
         private static MessageBoxExWPF Create(System.Windows.Forms.Form i_owner, string i_text, string i_title, IEnumerable<MessageBoxExButton> i_buttons, ImageSource i_icon)
         {
