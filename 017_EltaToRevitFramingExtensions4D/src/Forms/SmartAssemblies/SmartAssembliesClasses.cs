@@ -284,6 +284,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies
             // would still be shared with the original; the lines below replace each one with its
             // own copy so that editing the copy never changes the source.
             var newOne = (AllowRebars)this.MemberwiseClone();
+            newOne.DimensionsComboboxVm = new DisplayModelComboboxSmartDimensionsConfigurationsVm(newOne);
+            if (DimensionsComboboxVm?.AvailableItems != null)
+                newOne.SetAllTemplates(DimensionsComboboxVm.AvailableItems);
+            newOne.EditCommand = new RelayCommand(newOne.ExecuteEditCommand);
 
             newOne.DimensionReinforcementCategoriesAndTypes = DimensionReinforcementCategoriesAndTypes.GetCopy();
             newOne.CommonDimensioningInView = CommonDimensioningInView.GetCopy();
@@ -724,10 +728,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies
 
         public new RebarsStraightBarDimensioningSettings GetCopy()
         {
-            // The copied PropertyChanged delegate still points at the original's handler, so
-            // changes to Horizontal or Vertical on the copy update the original's straight-bar
-            // flags and not the copy's.
-            return (RebarsStraightBarDimensioningSettings)this.MemberwiseClone();
+            // The copied PropertyChanged delegate is moved from the original's handler to the
+            // copy's own, so changes to Horizontal or Vertical on the copy update the copy's
+            // straight-bar flags.
+            var copy = (RebarsStraightBarDimensioningSettings)this.MemberwiseClone();
+            copy.PropertyChanged -= this.PropertyChangedEventHandler;
+            copy.PropertyChanged += copy.PropertyChangedEventHandler;
+            return copy;
         }
     }
 
