@@ -839,15 +839,15 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
             ConfigPaths item = ConfigurationPathConfigSmartDetailsControllersFr4d.GetSettings(true);
             string result = item.GetPath();
 
-            // A set but empty folder is seeded with the default unit folders and then falls
-            // through to the default path, which is stored back in the settings. A non-empty
-            // folder is migrated and used as it is.
+            // A set but empty folder is seeded with the default unit folders and used as it is.
+            // A non-empty folder is migrated and used as it is.
             if (!string.IsNullOrWhiteSpace(result))
             {
 
                 if (InputOutputUtilities.IsDirectoryEmpty(result))
                 {
                     CopyDefaultConfigurationFolders(result);
+                    return result;
                 }
                 else
                 {
@@ -1132,8 +1132,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
                     var name = form.tbValue.Text.Trim();
 
                     // Unlike Save As, rename does not reject the "select configuration"
-                    // placeholder name or a name that is already taken.
-                    if (FileNameUtils.IsFileNameValid(name, true))
+                    // placeholder name. A name whose file already exists in the folder is rejected.
+                    if (FileNameUtils.IsFileNameValid(name, true) &&
+                        (string.Equals(name, item.ConfigurationName, StringComparison.OrdinalIgnoreCase) ||
+                         !File.Exists(Path.Combine(this.PathToConfigs + "\\" + folderName, name) + ".xml")))
                     {
                         // The old file is removed before the config is persisted under its new
                         // name. If persisting then fails, no file remains for this config.
