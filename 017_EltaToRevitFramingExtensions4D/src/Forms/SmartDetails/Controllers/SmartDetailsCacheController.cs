@@ -33,8 +33,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
             {
                 try
                 {
+                    ClearCache();
                     _templateProject = new TemplateProjectInstance();
-                    _familyNameToTypeName = new Dictionary<string, Dictionary<string, Element>>();
 
                     // GetAllDocuments supplies the documents that every collector below runs over.
                     List<Document> docs = doc.GetAllDocuments();
@@ -109,9 +109,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
         {
             var hangers =  TestFabrication.GetFabricationHangerTypes(docs);
 
-            // Dictionary.Add throws if this key already exists. The surrounding try in
-            // ConstructCache then swallows the exception and skips the steps after this call.
-            _symbolsByCategory.Add(Convert.ToInt32(BuiltInCategory.OST_FabricationHangers), new List<ElementAndIdAndName>());
+            // The hanger list is reset on every build, so a repeated build starts from an empty
+            // list for this key.
+            _symbolsByCategory[Convert.ToInt32(BuiltInCategory.OST_FabricationHangers)] = new List<ElementAndIdAndName>();
 
             var existingHangers = _symbolsByCategory[Convert.ToInt32(BuiltInCategory.OST_FabricationHangers)];
 
@@ -291,7 +291,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
                 // When the element is not found in the current document, the family is looked for
                 // in the template project and loaded from there. Only the current document is
                 // searched first, because checkInCurrentDocumentOnly is true.
-                el = _templateProject.FindElementInTemplateDocumentAndLoadFamily(DetailSettings.doc, detailSettings.FamilySymboUID, detailSettings.FamilyName, detailSettings.FamilyTypeName, detailSettings.SelectCategory.ToBuiltinCategories());
+                el = (_templateProject ?? (_templateProject = new TemplateProjectInstance())).FindElementInTemplateDocumentAndLoadFamily(DetailSettings.doc, detailSettings.FamilySymboUID, detailSettings.FamilyName, detailSettings.FamilyTypeName, detailSettings.SelectCategory.ToBuiltinCategories());
             }
             return el;
         }
