@@ -53,8 +53,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
             // calls rebuild only if the family map is still empty.
             try
             {
-                // The family-to-type map is rebuilt here, but the lists below are only appended
-                // to, so calling this twice without ClearCache duplicates their entries.
+                // The family-to-type map and the lists below are cleared and rebuilt here.
+                ClearCache();
                 _familyNameToTypeName = new Dictionary<string, Dictionary<string, Autodesk.Revit.DB.Element>>();
                 var docs = new List<Document>() { _doc };
                 var symbols = GetSymbols(docs);
