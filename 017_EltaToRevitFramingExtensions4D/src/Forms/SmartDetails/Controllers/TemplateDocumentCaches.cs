@@ -18,18 +18,26 @@ public class TemplateDocumentCaches
             }
 
             // The key is the lower-cased model path, so paths that differ only by case share one
-            // cache. Unsaved models with the same path also share one.
-            if (_documentToTypesCacheMap.ContainsKey(doc.PathName.ToLower()))
+            // cache. Unsaved models are keyed by their title instead.
+            var key = GetKey(doc);
+            if (_documentToTypesCacheMap.ContainsKey(key))
             {
-                return _documentToTypesCacheMap[doc.PathName.ToLower()];
+                return _documentToTypesCacheMap[key];
             }
 
             var newCache = new SmartDetailsCacheControllerInstance(doc);
-            _documentToTypesCacheMap.Add(doc.PathName.ToLower(), newCache);
+            _documentToTypesCacheMap.Add(key, newCache);
             return newCache;
         }
 
         return null;
+    }
+
+    private static string GetKey(Document doc)
+    {
+        return string.IsNullOrEmpty(doc.PathName)
+            ? "unsaved:" + doc.Title.ToLower()
+            : doc.PathName.ToLower();
     }
 
     public static void ClearCache()
