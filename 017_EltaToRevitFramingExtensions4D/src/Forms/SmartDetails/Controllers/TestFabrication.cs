@@ -58,8 +58,16 @@ public static class TestFabrication
         var markersToReturn = new List<FabricationServiceButton>();
         try
         {
-            markersToReturn =
-                docs.SelectMany(GetHangerButtons).ToList();
+            foreach (var doc in docs)
+            {
+                try
+                {
+                    markersToReturn.AddRange(GetHangerButtons(doc));
+                }
+                catch
+                {
+                }
+            }
         }
         catch
         {
@@ -72,7 +80,7 @@ public static class TestFabrication
         Document doc)
     {
         // The per-model overload has no try/catch, so a model without a usable fabrication
-        // configuration throws here and the list overload returns empty.
+        // configuration throws here and the list overload skips that model.
         return FabricationConfiguration.GetFabricationConfiguration(doc)
                                        .GetAllLoadedServices()
                                        .SelectMany(x =>
