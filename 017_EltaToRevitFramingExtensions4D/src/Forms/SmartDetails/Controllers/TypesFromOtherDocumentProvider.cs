@@ -49,10 +49,16 @@ public class TypesFromOtherDocumentProvider
                     // it, reusing the returned failure handling options. The load call runs
                     // outside that transaction.
                     var failureHandlingOptions = TransactionUtilities.Commit(_currentDocumentTransaction);
-                    var familyInCurrentDoc = otherFamily.LoadFamilyToOtherDocument(currentDocument);
-                    // If the load throws, this restart is skipped, so the transaction stays
-                    // committed when the method returns null.
-                    _currentDocumentTransaction.Start(failureHandlingOptions); 
+                    Family? familyInCurrentDoc;
+                    try
+                    {
+                        familyInCurrentDoc = otherFamily.LoadFamilyToOtherDocument(currentDocument);
+                    }
+                    finally
+                    {
+                        // The transaction is restarted even if the load throws.
+                        _currentDocumentTransaction.Start(failureHandlingOptions); 
+                    }
                     
                     if (familyInCurrentDoc != null)
                     {
