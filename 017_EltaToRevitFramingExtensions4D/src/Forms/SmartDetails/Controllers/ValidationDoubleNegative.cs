@@ -72,9 +72,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
                     bool valueInFeet = false;
                     var doubleValue = MyUnit.ConvertLengthToApiFromVisibleStringValue(stringValue, projDoc, ref valueInFeet);
 
-                    // Convert.ToInt32 rounds the length, so the stored value loses its fraction,
-                    // e.g. 0.4 becomes 0.
-                    this.doubleValue = Convert.ToInt32(doubleValue);
+                    // The length is stored with its fraction, e.g. 0.4 stays 0.4.
+                    this.doubleValue = Convert.ToDouble(doubleValue);
 
                     // A length string also fails unless the parse set valueInFeet to true.
                     if (this.doubleValue < 0 || valueInFeet == false)
