@@ -104,7 +104,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Converters
 			{
 				if ( _isLineBased && _isXAxis)
 				{
-					value = !IsFixedSpacing(direction);
+					value = !IsFixedSpacing(direction) && !IsRelativeDistance(direction) && !IsFixedMaxSpacing(direction);
 				}
 				else if (!_isLineBased && _isXAxis)
 				{
