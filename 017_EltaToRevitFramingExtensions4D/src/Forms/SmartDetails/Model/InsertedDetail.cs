@@ -84,7 +84,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Model
         /// </summary>
         public bool IsHostInfoIdEqualToHostElementId()
         {
-            return HostInfo?.HostInfo.UId == Host?.Instance?.UniqueId;
+            return HostInfo?.HostInfo?.UId == Host?.Instance?.UniqueId;
         }
 
         public void Persist()
@@ -166,8 +166,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Model
     public class IHInfo : InsertedSmartDetailsByConfig
     {
         /// <summary>
-        /// Static, so the XML of the first configuration serialized is reused for every host
-        /// persisted later in the session.
+        /// Holds the XML of the configuration of the host most recently persisted.
         /// </summary>
         [XmlIgnore]
         public static XDocument SmartDetailsConfigurationXmlCache;        
@@ -228,8 +227,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Model
                             data = ent.Get<IDictionary<string, string>>(field);
                         }
 
-                        if (SmartDetailsConfigurationXmlCache == null && SmartDetailsConfiguration != null)
-                            SmartDetailsConfigurationXmlCache = XDocument.Parse(EltaTo.Revit.Extentions.Utilities.Serializer.SerializeXml(SmartDetailsConfiguration));
+                        SmartDetailsConfigurationXmlCache = SmartDetailsConfiguration != null
+                            ? XDocument.Parse(EltaTo.Revit.Extentions.Utilities.Serializer.SerializeXml(SmartDetailsConfiguration)) : null;
                         var smartDetailsConfigurationTmp = SmartDetailsConfiguration;
                         // The configuration is left out of this serialization and its cached XML
                         // is appended to the root instead, then restored on the object.
