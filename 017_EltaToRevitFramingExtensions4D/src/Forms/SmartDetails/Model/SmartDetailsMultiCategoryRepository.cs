@@ -134,7 +134,7 @@ public class SmartDetailsMultiCategoryRepository : IConfigurationFilesRepository
         catch
         {
         }
-        return Configurations.FirstOrDefault(x => x.Item.ConfigurationName != "-1");
+        return Configurations?.FirstOrDefault(x => x.Item.ConfigurationName != "-1");
     }
 
     /// <summary>
