@@ -38,10 +38,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.SelectionFilters
                         // curve-driven structural families.
                         if (builtInCategory == BuiltInCategory.OST_GenericModel)
                         {
-                            // This cast assumes that every Generic Model element is a
-                            // FamilyInstance; any other kind would raise an exception here.
+                            // Generic Model elements that are not a FamilyInstance are
+                            // rejected here.
                             var famInst = element as FamilyInstance;
-                            if (famInst.Symbol.Family.FamilyPlacementType != FamilyPlacementType.CurveDrivenStructural  
+                            if (famInst == null
+                                || famInst.Symbol.Family.FamilyPlacementType != FamilyPlacementType.CurveDrivenStructural  
                                 && famInst.Symbol.Family.FamilyPlacementType != FamilyPlacementType.CurveBased)
                             {
                                 return false;
