@@ -88,8 +88,8 @@ public class DetailsConfigurationsForGroupingViewManager
     private void SelectedConfigurationChanged()
     {
         var current = GetCurrentConfiguration();
-        // When the selection is cleared, the remembered name also becomes null. The next refill
-        // then selects the first item.
+        // When the selection is cleared, the remembered name also becomes null. A refill looks up
+        // the name it copied before replacing the items.
         _defaultConfigName = current?.ConfigurationName;
 
         RefreshControls();
@@ -120,16 +120,17 @@ public class DetailsConfigurationsForGroupingViewManager
             // configurations are listed.
             var avilabe = _filterConfigsByGroupManager.Filter(_repository.GetConfigBaseInfo(false), "");
             // Replacing ItemsSource can raise SelectionChanged, which can overwrite the remembered
-            // name before it is looked up below.
+            // name, so it is copied before the lookup below.
+            var defaultName = _defaultConfigName;
             cbConfigs.ItemsSource = avilabe;
             bool done = false;
             try
             {
-                if (!string.IsNullOrWhiteSpace(_defaultConfigName))
+                if (!string.IsNullOrWhiteSpace(defaultName))
                 {
                     // Names are compared exactly and case-sensitively. If the remembered name is
                     // missing from the filtered list, the first item is selected instead.
-                    var current = avilabe.Find(x => x.ConfigurationName == _defaultConfigName);
+                    var current = avilabe.Find(x => x.ConfigurationName == defaultName);
                     if (current != null)
                     {
                         cbConfigs.SelectedItem = current;
