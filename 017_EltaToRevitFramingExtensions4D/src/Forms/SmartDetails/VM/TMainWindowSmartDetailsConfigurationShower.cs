@@ -187,7 +187,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM
                     }
                     catch
                     {
-                        return null;
+                        throw;
                     }
                 }
                 else
