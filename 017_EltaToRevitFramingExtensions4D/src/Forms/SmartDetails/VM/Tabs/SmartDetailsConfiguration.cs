@@ -702,59 +702,59 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs
         public List<SDRule> GetPointHeightRules()
         {
 
-            return Rules.Where(x => x.Identity.RuleType == SmartDetailsTreeNodeType.PointHeightRules).ToList();
+            return (Rules ?? new List<SDRule>()).Where(x => x.Identity.RuleType == SmartDetailsTreeNodeType.PointHeightRules).ToList();
 
         }
         public List<SDRule> GetSplitRules()
         {
 
-            return Rules.Where(x => x.Identity.RuleType == SmartDetailsTreeNodeType.SplitRules).ToList();
+            return (Rules ?? new List<SDRule>()).Where(x => x.Identity.RuleType == SmartDetailsTreeNodeType.SplitRules).ToList();
 
         }
 
         public List<SDRule> GetPointSideRules()
         {
 
-            return Rules.Where(x => x.Identity.RuleType == SmartDetailsTreeNodeType.PointSideRules).ToList();
+            return (Rules ?? new List<SDRule>()).Where(x => x.Identity.RuleType == SmartDetailsTreeNodeType.PointSideRules).ToList();
         }
 
         public List<SDRule> GetPointEndRules()
         {
 
-            return Rules.Where(x => x.Identity.RuleType == SmartDetailsTreeNodeType.PointEndRules).ToList();
+            return (Rules ?? new List<SDRule>()).Where(x => x.Identity.RuleType == SmartDetailsTreeNodeType.PointEndRules).ToList();
 
         }
 
         public List<SDRule> GetHorizontalLineSideRules()
         {
 
-            return Rules.Where(x => x.Identity.RuleType == SmartDetailsTreeNodeType.HorizontalLineSideRules).ToList();
+            return (Rules ?? new List<SDRule>()).Where(x => x.Identity.RuleType == SmartDetailsTreeNodeType.HorizontalLineSideRules).ToList();
         }
 
         public List<SDRule> GetVerticalLineSideRules()
         {
 
-            return Rules.Where(x => x.Identity.RuleType == SmartDetailsTreeNodeType.VerticalLineSideRules).ToList();
+            return (Rules ?? new List<SDRule>()).Where(x => x.Identity.RuleType == SmartDetailsTreeNodeType.VerticalLineSideRules).ToList();
 
         }
 
         public List<SDRule> GetLineHeightRules()
         {
 
-            return Rules.Where(x => x.Identity.RuleType == SmartDetailsTreeNodeType.LineHeightRules).ToList();
+            return (Rules ?? new List<SDRule>()).Where(x => x.Identity.RuleType == SmartDetailsTreeNodeType.LineHeightRules).ToList();
 
         }
 
         public List<SDRule> GetLineHeightRulesCopy()
         {
 
-            return Rules.Where(x => x.Identity.RuleType == SmartDetailsTreeNodeType.LineHeightRulesCopy).ToList();
+            return (Rules ?? new List<SDRule>()).Where(x => x.Identity.RuleType == SmartDetailsTreeNodeType.LineHeightRulesCopy).ToList();
 
         }
 
         public List<SDRule> GetLineEndRules()
         {
-            return Rules.Where(x => x.Identity.RuleType == SmartDetailsTreeNodeType.LineEndRules).ToList();
+            return (Rules ?? new List<SDRule>()).Where(x => x.Identity.RuleType == SmartDetailsTreeNodeType.LineEndRules).ToList();
 
         }
 
