@@ -36,10 +36,14 @@ public class SmartDetailsTabDragDrop : DefaultDropHandler
                 var oldIndex = sas.Rules.FindIndex(r => r == rule);
                 if (oldIndex >= 0)
                 {
-                    // The rule swaps places with the one at the drop index instead of being
-                    // inserted there, so for moves of more than one position the rule order can
-                    // drift from the tab order.
-                    sas.Rules.SwapIndexes(oldIndex, dropInfo.InsertIndex);
+                    // The rule is moved to the drop index so the rule order follows the tab order.
+                    var newIndex = dropInfo.InsertIndex;
+                    if (oldIndex < newIndex) newIndex--;
+                    if (newIndex > sas.Rules.Count - 1) newIndex = sas.Rules.Count - 1;
+                    if (newIndex < 0) newIndex = 0;
+                    var moved = sas.Rules[oldIndex];
+                    sas.Rules.RemoveAt(oldIndex);
+                    sas.Rules.Insert(newIndex, moved);
                 }
             }
         }
