@@ -396,6 +396,7 @@ namespace EltaTo.Revit.FramingExtensions4D.FramingJoins.Configuration
                         transVec1 = XYZ.Zero;
                     }
 
+                    XYZ sideShift = XYZ.Zero;
                     if (configurationItem.Axis == AxisType.X)
                     {
                         // The first Y token with ELC or ERC decides the side, and the shift is
@@ -408,11 +409,13 @@ namespace EltaTo.Revit.FramingExtensions4D.FramingJoins.Configuration
                             {
                                 // Example: SidedWidth 0.5, RotatedH 0.2 and B 0.1 give (0.5 - 0.2)
                                 // / 2 - 0.05 = 0.1.
-                                transVec1 += YDirection.Negate() * ((SidedWidth - RotatedH) / 2 - B / 2);
+                                sideShift = YDirection.Negate() * ((SidedWidth - RotatedH) / 2 - B / 2);
+                                transVec1 += sideShift;
                             }
                             else
                             {
-                                transVec1 += YDirection * ((SidedWidth - RotatedH) / 2 - B / 2);
+                                sideShift = YDirection * ((SidedWidth - RotatedH) / 2 - B / 2);
+                                transVec1 += sideShift;
                             }
                         }
                     }
@@ -432,7 +435,7 @@ namespace EltaTo.Revit.FramingExtensions4D.FramingJoins.Configuration
                     subItems_.Add(new JoinConfigurationSubItemsSubItem(transVec1));
                     if (configurationItem.Count == 2)
                     {
-                        subItems_.Add(new JoinConfigurationSubItemsSubItem(transVec1.Negate()));
+                        subItems_.Add(new JoinConfigurationSubItemsSubItem(sideShift * 2 - transVec1));
                     }
 
                     var configData = new JoinConfigurationData(configurationItem, subItems_);
