@@ -259,7 +259,7 @@ namespace EltaTo.Utilities.AppDomainUtils
 						do
 						{
 							string path = Path.GetFileNameWithoutExtension(FileName) + num + Path.GetExtension(FileName);
-							text3 = Path.Combine(text, path);
+							text3 = Path.Combine(text, Path.GetDirectoryName(FileName) ?? string.Empty, path);
 							num++;
 						}
 						while (File.Exists(text3));
@@ -270,7 +270,7 @@ namespace EltaTo.Utilities.AppDomainUtils
 					do
 					{
 						string path = Path.GetFileNameWithoutExtension(FileName) + num + Path.GetExtension(FileName);
-						text3 = Path.Combine(text, path);
+						text3 = Path.Combine(text, Path.GetDirectoryName(FileName) ?? string.Empty, path);
 						num++;
 					}
 					while (File.Exists(text3));
