@@ -75,7 +75,7 @@ namespace EltaTo.Utilities.ColorUtilities
 				double num5 = L + L - num4;
 				double num6 = (num4 - num5) / num4;
 				// Scales hue to six sextants; the integer part picks the case, the fraction
-				// interpolates. H=1.0 gives sextant 6, which matches no case and leaves grey.
+				// interpolates. H=1.0 gives sextant 6, which is treated as sextant 0 (red).
 				H *= 6.0;
 				int num7 = (int)H;
 				double num8 = H - (double)num7;
@@ -85,6 +85,7 @@ namespace EltaTo.Utilities.ColorUtilities
 				switch (num7)
 				{
 				case 0:
+				case 6:
 					num = num4;
 					num2 = num10;
 					num3 = num5;

@@ -18,6 +18,14 @@ namespace Program.Tests._019
         }
 
         [Fact]
+        public void HueOneIsRedLikeHueZero()
+        {
+            ColorRGB red = ColorRGB.FromHSL(1.0, 1.0, 0.5);
+
+            Assert.Equal(new byte[] { 255, 0, 0, 255 }, new[] { red.R, red.G, red.B, red.A });
+        }
+
+        [Fact]
         public void GreyForNoSaturationAlphaClampedFromAboveOutOfRangeThrows()
         {
             ColorRGB grey = ColorRGB.FromHSLA(0.3, 0.0, 0.5, 2.0);
