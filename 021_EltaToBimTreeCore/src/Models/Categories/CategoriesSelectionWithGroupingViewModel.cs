@@ -249,7 +249,7 @@ namespace EltaTo.BimTreeCore.Models.Categories
         /// <summary>
         /// Letter-key jump. It finds the next category whose name starts with the pressed key's
         /// letter, beginning after the current item and wrapping to the top. F1 and Enter are
-        /// marked handled, but the search still runs for them using their first letters.
+        /// marked handled, and keys other than the letters A to Z do not search.
         /// </summary>
         public void CategoriesListDataGrid_OnKeyDown(object sender, KeyEventArgs e)
         {
@@ -266,9 +266,14 @@ namespace EltaTo.BimTreeCore.Models.Categories
                         e.Handled = true;
                     }
 
+                    if (e.Key < Key.A || e.Key > Key.Z)
+                    {
+                        return;
+                    }
+
                     var categories = dGrd.ItemsSource as ObservableCollection<CategoryVM>;
-                    // Uses the first character of the key name, so for example Key.D5 searches for
-                    // 'D'.
+                    // Uses the first character of the key name, which for the letter keys is the
+                    // letter itself.
                     char c = e.Key.ToString().ToUpper()[0];
                     int startIndex = 0;
 
