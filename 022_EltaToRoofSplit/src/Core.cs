@@ -238,6 +238,7 @@ namespace EltaTo.RoofSplit
                             // back. The commit or rollback below must act on the current objects.
                             _transaction = documentContainer.Transaction;
                             _transactionGroup = documentContainer.TransactionGroup;
+                            EltaTo.Revit.Extentions.InsertElements.GlobalTransaction.Transaction = _transaction;
 
                             break;
                         }
@@ -267,6 +268,10 @@ namespace EltaTo.RoofSplit
                 if (_transaction.GetStatus() == Autodesk.Revit.DB.TransactionStatus.Started)
                 {
                     _transaction.RollBack();
+                }
+                if (_transactionGroup.GetStatus() == Autodesk.Revit.DB.TransactionStatus.Started)
+                {
+                    _transactionGroup.RollBack();
                 }
                 System.Windows.Forms.MessageBox.Show(e.ToString(), ConfigAppDomain.GetComponentName(), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
             }
