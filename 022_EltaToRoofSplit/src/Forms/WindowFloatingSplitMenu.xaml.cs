@@ -416,6 +416,23 @@ namespace EltaTo.RoofSplit.Forms
             _splitManager.OpenSplitPanelSettings();
         }
         /// <summary>
+        /// Runs a queued command task. When it throws, its open transaction is rolled back and the
+        /// list is enabled again before the exception goes on.
+        /// </summary>
+        private void RunTask(Action task)
+        {
+            try
+            {
+                task();
+            }
+            catch
+            {
+                _splitManager.DocH.CommitTransaction(true);
+                listViewCommands.IsEnabled = true;
+                throw;
+            }
+        }
+        /// <summary>
         /// Each command follows the same two-step pattern. The Click handler disables the whole
         /// list and queues the work on TaskExecutor, and the matching _Task method runs the model
         /// change inside one transaction. Disabling the list first stops a second command from
@@ -424,7 +441,7 @@ namespace EltaTo.RoofSplit.Forms
         public void cSplitRoof_Click(object sender, EventArgs e)
         {
             listViewCommands.IsEnabled = false;
-            _splitManager.TaskExecutor.Execute(() => cSplitRoof_Task(sender, e));           
+            _splitManager.TaskExecutor.Execute(() => RunTask(() => cSplitRoof_Task(sender, e)));           
         }
         /// <summary>
         /// The transaction is opened first, so that creating the line styles and the split itself
@@ -449,8 +466,7 @@ namespace EltaTo.RoofSplit.Forms
             // undo.
             _splitManager.DocH.CommitTransaction(!changed);
 
-            // The list is only re-enabled after CommitTransaction has returned. If anything above
-            // throws, the list stays disabled.
+            // The list is only re-enabled after CommitTransaction has returned.
             listViewCommands.IsEnabled = true;
         }
         public void cSplitRoofBySegments_Click(object sender, EventArgs e)
