@@ -200,7 +200,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
                         }
                         // An exception on a single item is swallowed and leaves valid unchanged,
                         // so that item counts as valid.
-                        valid = valid && FindAndUpdateType(layeredType.TypeDefinition, beamCache, materialType);
+                        valid = FindAndUpdateType(layeredType.TypeDefinition, beamCache, materialType) && valid;
                     }
                     catch
                     {
