@@ -238,9 +238,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx
                                         return;
                                 }
 
+                                if (!wItem.Persist(name))
+                                {
+                                    System.Windows.MessageBox.Show(Ac.Mui.Localization.GetString("messageConfigurationNotSaved", "The configuration could not be saved."));
+                                    return;
+                                }
                                 IsAnySavedChangesInSession = true;
-
-                                wItem.Persist(name);
 
                                 // Get reads from the main folder, so the GUID reset applies only
                                 // to configurations saved there.
@@ -286,8 +289,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx
 
 
         /// <summary>
-        /// Rename deletes the old file before writing the new one; if the write fails the
-        /// configuration exists only in memory.
+        /// Rename writes the new file before deleting the old one; if the write fails the
+        /// configuration keeps its old name and file.
         /// </summary>
         private void btRename_Click(object sender, RoutedEventArgs e)
         {
@@ -313,9 +316,17 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx
                     if (FileNameUtils.IsFileNameValid(name, true))
                     {
                         IsAnySavedChangesInSession = true;
-                        DeleteFile(configToRename.ConfigurationName);
+                        string oldName = configToRename.ConfigurationName;
                         configToRename.ConfigurationName = name;
-                        configToRename.Persist();
+                        if (!configToRename.Persist())
+                        {
+                            configToRename.ConfigurationName = oldName;
+                            return;
+                        }
+                        if (!string.Equals(oldName, name, StringComparison.OrdinalIgnoreCase))
+                        {
+                            DeleteFile(oldName);
+                        }
 
                         _defaultConfigName = name;
 
