@@ -381,8 +381,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews
             }
             catch
             {
+                return false;
             }
-            // Returns true even when saving threw.
             return true;
         }
 
