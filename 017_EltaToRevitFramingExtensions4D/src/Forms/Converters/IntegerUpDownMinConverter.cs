@@ -24,9 +24,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.Converters
                     var f = value.ToString().Split(';').FirstOrDefault(x => x.ToLower().StartsWith("minimum"));
                     if (!string.IsNullOrWhiteSpace(f))
                     {
-                        // The prefix test ignores case but the replace does not, so "Minimum5"
-                        // fails to parse and yields 0.
-                        int.TryParse(f.Replace("minimum", ""), out result);
+                        // The prefix is removed by length so any casing parses.
+                        int.TryParse(f.Substring("minimum".Length), out result);
 
                     }
                 }
