@@ -34,7 +34,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WallLink.MarkupExt
                 }
 
                 // A nullable enum such as MyEnum? passes this check because its underlying type is
-                // checked. Note that Enum.GetValues later receives the original type.
+                // checked; its members are listed from that underlying type.
                 Type enumType = Nullable.GetUnderlyingType(value) ?? value;
 
                 if (!enumType.IsEnum)
@@ -50,7 +50,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WallLink.MarkupExt
         {
             // Sorting is by description, not by numeric value, so the order shown in the UI
             // follows the text.
-            return Enum.GetValues(EnumType).Cast<object>().Select(enumValue => new EnumerationMember
+            return Enum.GetValues(Nullable.GetUnderlyingType(EnumType) ?? EnumType).Cast<object>().Select(enumValue => new EnumerationMember
             {
                 Value = enumValue,
                 Description = GetDescription(enumValue),
@@ -61,7 +61,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WallLink.MarkupExt
         {
             // Uses the member's DescriptionAttribute when it is present; otherwise it falls back
             // to the member name.
-            var descriptionAttribute = EnumType
+            var descriptionAttribute = enumValue.GetType()
                 .GetField(enumValue.ToString())
                 .GetCustomAttributes(typeof(System.ComponentModel.DescriptionAttribute), false)
                 .FirstOrDefault() as System.ComponentModel.DescriptionAttribute;
