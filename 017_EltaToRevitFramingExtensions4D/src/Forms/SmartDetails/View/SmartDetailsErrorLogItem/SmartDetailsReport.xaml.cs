@@ -223,9 +223,9 @@ public partial class SmartDetailsReport : Window
                 File.Delete(fileNameXps);
             }
         }
-        catch
+        catch (Exception ex)
         {
-
+            MessageBox.Show(ex.Message);
         }
     }
 
