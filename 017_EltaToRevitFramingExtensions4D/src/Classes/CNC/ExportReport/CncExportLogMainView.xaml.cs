@@ -238,13 +238,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportReport
                         pdfdoc.LoadFromXPS(xpsPath);
                         pdfdoc.SaveToFile(filePath, FileFormat.PDF);
                     }
-                    // Runs only when conversion succeeds; if an exception is thrown, the catch
-                    // swallows it and the temporary file stays behind.
+                    // Runs only when conversion succeeds; if an exception is thrown, the user is
+                    // told and the temporary file stays behind.
                     File.Delete(xpsPath);
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
         }
 
