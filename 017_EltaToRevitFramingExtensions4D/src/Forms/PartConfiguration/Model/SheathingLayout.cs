@@ -361,6 +361,7 @@ public class SheathingLayout:UiGroupCaption
             OnPropertyChanged();
             OnPropertyChanged(nameof(AlignWithStudsOrSecondaryStuds));
             OnPropertyChanged(nameof(SplitByParameterIsEnabled));
+            OnPropertyChanged(nameof(VerticalDivisonOffsetIsEnabaled));
         }
     }
 
