@@ -398,8 +398,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
 
         /// <summary>
         /// Saves under the given name, or under ConfigurationName when the name is blank; ".xml" is
-        /// added either way. Any failure is swallowed and true is still returned, so the result
-        /// does not confirm that a file was written.
+        /// added either way. A failed save returns false.
         /// </summary>
         public bool Persist(string name = "")
         {
@@ -427,6 +426,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
             }
             catch
             {
+                return false;
             }
             return true;
         }
