@@ -303,7 +303,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
             Element el = CheckElementInDocument(DetailSettings.doc, connTypeSettings.FamilySymboUID, connTypeSettings.FamilyName, connTypeSettings.FamilyTypeName, connTypeSettings.Categories, false);
             if (el == null)
             {
-                el = _templateProject.FindElementInTemplateDocumentAndLoadFamily(DetailSettings.doc, connTypeSettings.FamilySymboUID, connTypeSettings.FamilyName, connTypeSettings.FamilyTypeName, connTypeSettings.Categories);
+                el = (_templateProject ?? (_templateProject = new TemplateProjectInstance())).FindElementInTemplateDocumentAndLoadFamily(DetailSettings.doc, connTypeSettings.FamilySymboUID, connTypeSettings.FamilyName, connTypeSettings.FamilyTypeName, connTypeSettings.Categories);
             }
 
             return el;
