@@ -189,6 +189,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
                 g.tbValue.Text = CurCfg.ConfigurationName;
                 g.Owner = Window;
                 g.WindowStartupLocation = WindowStartupLocation.CenterOwner;
+                g.ReservedNames = _repository.Configurations?.Select(x => x.Item.ConfigurationName).Where(x => x != CurCfg.ConfigurationName).ToList();
                 var gRes = g.ShowDialog();
                 if (gRes.HasValue && gRes.Value)
                 {
