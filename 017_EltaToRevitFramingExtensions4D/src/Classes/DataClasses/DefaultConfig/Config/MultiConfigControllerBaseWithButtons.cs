@@ -245,6 +245,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Con
                 dlg.tbValue.Text = t.ConfigurationName;
                 dlg.Owner = dtr;
                 dlg.WindowStartupLocation = System.Windows.WindowStartupLocation.CenterOwner;
+                dlg.ReservedNames = _repository.Configurations?.Select(x => x.Item.ConfigurationName).Where(x => x != t.ConfigurationName).ToList();
                 if (dlg.ShowDialog() == true)
                 {
                     string configName = dlg.tbValue.Text;
