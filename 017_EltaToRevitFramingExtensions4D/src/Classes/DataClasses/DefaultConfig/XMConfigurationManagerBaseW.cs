@@ -400,6 +400,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
                 getGridStepValue.tbValue.Text = config.ConfigurationName + " 2";
                 getGridStepValue.Owner = this.Window;
                 getGridStepValue.WindowStartupLocation = WindowStartupLocation.CenterOwner;
+                getGridStepValue.ReservedNames = this.Repository.Configurations?.Select(x => x.Item.ConfigurationName).Where(x => x != config.ConfigurationName).ToList();
                 if (getGridStepValue.ShowDialog() == true)
                 {
 
