@@ -346,7 +346,7 @@ namespace EltaTo.Utilities.AppDomainUtils
 						do
 						{
 							string path = Path.GetFileNameWithoutExtension(FileName) + num + Path.GetExtension(FileName);
-							text3 = Path.Combine(text, path);
+							text3 = Path.Combine(text, Path.GetDirectoryName(FileName) ?? string.Empty, path);
 							num++;
 						}
 						while (File.Exists(text3));
@@ -357,7 +357,7 @@ namespace EltaTo.Utilities.AppDomainUtils
 					do
 					{
 						string path = Path.GetFileNameWithoutExtension(FileName) + num + Path.GetExtension(FileName);
-						text3 = Path.Combine(text, path);
+						text3 = Path.Combine(text, Path.GetDirectoryName(FileName) ?? string.Empty, path);
 						num++;
 					}
 					while (File.Exists(text3));
@@ -454,7 +454,7 @@ namespace EltaTo.Utilities.AppDomainUtils
 						do
 						{
 							string path = Path.GetFileNameWithoutExtension(FileName) + num + Path.GetExtension(FileName);
-							text = Path.Combine(folder, path);
+							text = Path.Combine(folder, Path.GetDirectoryName(FileName) ?? string.Empty, path);
 							num++;
 						}
 						while (File.Exists(text));
@@ -465,7 +465,7 @@ namespace EltaTo.Utilities.AppDomainUtils
 					do
 					{
 						string path = Path.GetFileNameWithoutExtension(FileName) + num + Path.GetExtension(FileName);
-						text = Path.Combine(folder, path);
+						text = Path.Combine(folder, Path.GetDirectoryName(FileName) ?? string.Empty, path);
 						num++;
 					}
 					while (File.Exists(text));
