@@ -472,7 +472,7 @@ namespace EltaTo.RoofSplit.Forms
         public void cSplitRoofBySegments_Click(object sender, EventArgs e)
         {
             listViewCommands.IsEnabled = false;
-            _splitManager.TaskExecutor.Execute(() => cSplitRoofBySegments_Task(sender, e));
+            _splitManager.TaskExecutor.Execute(() => RunTask(() => cSplitRoofBySegments_Task(sender, e)));
         }
         private void cSplitRoofBySegments_Task(object sender, EventArgs e)
         {
@@ -488,7 +488,7 @@ namespace EltaTo.RoofSplit.Forms
         public void cSplitRoofSide_Click(object sender, EventArgs e)
         {
             listViewCommands.IsEnabled = false;
-            _splitManager.TaskExecutor.Execute(() => cSplitRoofSide_Task(sender, e));
+            _splitManager.TaskExecutor.Execute(() => RunTask(() => cSplitRoofSide_Task(sender, e)));
         }
         private void cSplitRoofSide_Task(object sender, EventArgs e)
         {
@@ -505,7 +505,7 @@ namespace EltaTo.RoofSplit.Forms
         public void cSplitRoofFaceBySegments_Click(object sender, EventArgs e)
         {
             listViewCommands.IsEnabled = false;
-            _splitManager.TaskExecutor.Execute(() => cSplitRoofFaceBySegments_Task(sender, e));
+            _splitManager.TaskExecutor.Execute(() => RunTask(() => cSplitRoofFaceBySegments_Task(sender, e)));
         }
         private void cSplitRoofFaceBySegments_Task(object sender, EventArgs e)
         {
@@ -522,7 +522,7 @@ namespace EltaTo.RoofSplit.Forms
         public void cUpdateSplitRoofBySegments_Click(object sender, EventArgs e)
         {
             listViewCommands.IsEnabled = false;
-            _splitManager.TaskExecutor.Execute(() => cUpdateSplitRoofBySegments_Task(sender, e));
+            _splitManager.TaskExecutor.Execute(() => RunTask(() => cUpdateSplitRoofBySegments_Task(sender, e)));
         }
         private void cUpdateSplitRoofBySegments_Task(object sender, EventArgs e)
         {
@@ -539,7 +539,7 @@ namespace EltaTo.RoofSplit.Forms
         public void cUpdateSplitRoofFaceBySegments_Click(object sender, EventArgs e)
         {
             listViewCommands.IsEnabled = false;
-            _splitManager.TaskExecutor.Execute(() => cUpdateSplitRoofFaceBySegments_Task(sender, e));
+            _splitManager.TaskExecutor.Execute(() => RunTask(() => cUpdateSplitRoofFaceBySegments_Task(sender, e)));
         }
         private void cUpdateSplitRoofFaceBySegments_Task(object sender, EventArgs e)
         {
@@ -562,7 +562,7 @@ namespace EltaTo.RoofSplit.Forms
         public void cSplitPanelToPanels_Click(object sender, EventArgs e)
         {
             listViewCommands.IsEnabled = false;
-            _splitManager.TaskExecutor.Execute(() => cSplitPanelToPanels_Task(sender, e, EltaTo.SplitExtentions.Enums.SplitBy.ByCountAndOffsets));
+            _splitManager.TaskExecutor.Execute(() => RunTask(() => cSplitPanelToPanels_Task(sender, e, EltaTo.SplitExtentions.Enums.SplitBy.ByCountAndOffsets)));
         }
         /// <summary>
         /// Each panel-split button differs only in the SplitBy mode it passes to the shared task.
@@ -572,27 +572,27 @@ namespace EltaTo.RoofSplit.Forms
         public void cSplitPanelByMiddle_Click(object sender, EventArgs e)
         {
             listViewCommands.IsEnabled = false;
-            _splitManager.TaskExecutor.Execute(() => cSplitPanelToPanels_Task(sender, e, EltaTo.SplitExtentions.Enums.SplitBy.ByMiddleAndArray));
+            _splitManager.TaskExecutor.Execute(() => RunTask(() => cSplitPanelToPanels_Task(sender, e, EltaTo.SplitExtentions.Enums.SplitBy.ByMiddleAndArray)));
         }
         public void cSplitPanelFromBothEnds_Click(object sender, EventArgs e)
         {
             listViewCommands.IsEnabled = false;
-            _splitManager.TaskExecutor.Execute(() => cSplitPanelToPanels_Task(sender, e, EltaTo.SplitExtentions.Enums.SplitBy.FromBothEnds));
+            _splitManager.TaskExecutor.Execute(() => RunTask(() => cSplitPanelToPanels_Task(sender, e, EltaTo.SplitExtentions.Enums.SplitBy.FromBothEnds)));
         }
         public void cSplitPanelByMaximalSpacing_Click(object sender, EventArgs e)
         {
             listViewCommands.IsEnabled = false;
-            _splitManager.TaskExecutor.Execute(() => cSplitPanelToPanels_Task(sender, e, EltaTo.SplitExtentions.Enums.SplitBy.ByMaximalSpacingWhenNecessary));
+            _splitManager.TaskExecutor.Execute(() => RunTask(() => cSplitPanelToPanels_Task(sender, e, EltaTo.SplitExtentions.Enums.SplitBy.ByMaximalSpacingWhenNecessary)));
         }
         public void cSplitPanelByArrayFromMiddle_Click(object sender, EventArgs e)
         {
             listViewCommands.IsEnabled = false;
-            _splitManager.TaskExecutor.Execute(() => cSplitPanelToPanels_Task(sender, e, EltaTo.SplitExtentions.Enums.SplitBy.ByArrayFromMiddle));
+            _splitManager.TaskExecutor.Execute(() => RunTask(() => cSplitPanelToPanels_Task(sender, e, EltaTo.SplitExtentions.Enums.SplitBy.ByArrayFromMiddle)));
         }
         public void cSplitPanelByMiddleAndArray_Click(object sender, EventArgs e)
         {
             listViewCommands.IsEnabled = false;
-            _splitManager.TaskExecutor.Execute(() => cSplitPanelToPanels_Task(sender, e, EltaTo.SplitExtentions.Enums.SplitBy.ByMiddleAndArrayFromMiddle));
+            _splitManager.TaskExecutor.Execute(() => RunTask(() => cSplitPanelToPanels_Task(sender, e, EltaTo.SplitExtentions.Enums.SplitBy.ByMiddleAndArrayFromMiddle)));
         }
 
         /// <summary>
@@ -620,7 +620,7 @@ namespace EltaTo.RoofSplit.Forms
         public void cSplitPanelByFirstToSecondWithOffset_Click(object sender, EventArgs e)
         {
             listViewCommands.IsEnabled = false;
-            _splitManager.TaskExecutor.Execute(() => cSplitPanelByFirstToSecondWithOffset_Task(sender, e));
+            _splitManager.TaskExecutor.Execute(() => RunTask(() => cSplitPanelByFirstToSecondWithOffset_Task(sender, e)));
         }
         private void cSplitPanelByFirstToSecondWithOffset_Task(object sender, EventArgs e)
         {
@@ -653,7 +653,7 @@ namespace EltaTo.RoofSplit.Forms
         public void cSplitPanelByFirstToSecond_Click(object sender, EventArgs e)
         {
             listViewCommands.IsEnabled = false;
-            _splitManager.TaskExecutor.Execute(() => cSplitPanelByFirstToSecond_Task(sender, e));
+            _splitManager.TaskExecutor.Execute(() => RunTask(() => cSplitPanelByFirstToSecond_Task(sender, e)));
         }
         private void cSplitPanelByFirstToSecond_Task(object sender, EventArgs e)
         {
@@ -668,7 +668,7 @@ namespace EltaTo.RoofSplit.Forms
         public void cModifyRoofSidePanelsLayout_Click(object sender, EventArgs e)
         {
             listViewCommands.IsEnabled = false;
-            _splitManager.TaskExecutor.Execute(() => cModifyRoofSidePanelsLayout_Task(sender, e));
+            _splitManager.TaskExecutor.Execute(() => RunTask(() => cModifyRoofSidePanelsLayout_Task(sender, e)));
         }
         private void cModifyRoofSidePanelsLayout_Task(object sender, EventArgs e)
         {
@@ -685,7 +685,7 @@ namespace EltaTo.RoofSplit.Forms
         public void cJoinPanels_Click(object sender, EventArgs e)
         {
             listViewCommands.IsEnabled = false;
-            _splitManager.TaskExecutor.Execute(() => cJoinPanels_Task(sender, e));
+            _splitManager.TaskExecutor.Execute(() => RunTask(() => cJoinPanels_Task(sender, e)));
         }
         /// <summary>
         /// This repeats like the offset split: after each successful join it queues itself again
@@ -709,7 +709,7 @@ namespace EltaTo.RoofSplit.Forms
         public void cAllignSplitOneByOne_Click(object sender, EventArgs e)
         {
             listViewCommands.IsEnabled = false;
-            _splitManager.TaskExecutor.Execute(() => cAllignSplitOneByOne_Task(sender, e));
+            _splitManager.TaskExecutor.Execute(() => RunTask(() => cAllignSplitOneByOne_Task(sender, e)));
         }
         /// <summary>
         /// The three alignment commands differ only in the AllignType they pass to AllignSplits.
@@ -728,7 +728,7 @@ namespace EltaTo.RoofSplit.Forms
         public void cAllignSplitByOne_Click(object sender, EventArgs e)
         {
             listViewCommands.IsEnabled = false;
-            _splitManager.TaskExecutor.Execute(() => cAllignSplitByOne_Task(sender, e));
+            _splitManager.TaskExecutor.Execute(() => RunTask(() => cAllignSplitByOne_Task(sender, e)));
         }
         private void cAllignSplitByOne_Task(object sender, EventArgs e)
         {
@@ -742,7 +742,7 @@ namespace EltaTo.RoofSplit.Forms
         public void cAllignSplitsByTwo_Click(object sender, EventArgs e)
         {
             listViewCommands.IsEnabled = false;
-            _splitManager.TaskExecutor.Execute(() => cAllignSplitsByTwo_Task(sender, e));
+            _splitManager.TaskExecutor.Execute(() => RunTask(() => cAllignSplitsByTwo_Task(sender, e)));
         }
         private void cAllignSplitsByTwo_Task(object sender, EventArgs e)
         {
@@ -757,7 +757,7 @@ namespace EltaTo.RoofSplit.Forms
         public void cDeleteLayoutFromMainPanel_Click(object sender, EventArgs e)
         {
             listViewCommands.IsEnabled = false;
-            _splitManager.TaskExecutor.Execute(() => cDeleteLayoutFromMainPanel_Task(sender, e));
+            _splitManager.TaskExecutor.Execute(() => RunTask(() => cDeleteLayoutFromMainPanel_Task(sender, e)));
         }
         private void cDeleteLayoutFromMainPanel_Task(object sender, EventArgs e)
         {
@@ -772,7 +772,7 @@ namespace EltaTo.RoofSplit.Forms
         public void cDeleteLayoutFromSide_Click(object sender, EventArgs e)
         {
             listViewCommands.IsEnabled = false;
-            _splitManager.TaskExecutor.Execute(() => cDeleteLayoutFromSide_Task(sender, e));
+            _splitManager.TaskExecutor.Execute(() => RunTask(() => cDeleteLayoutFromSide_Task(sender, e)));
         }
         private void cDeleteLayoutFromSide_Task(object sender, EventArgs e)
         {
@@ -787,7 +787,7 @@ namespace EltaTo.RoofSplit.Forms
         public void cDeleteLayoutFromRoof_Click(object sender, EventArgs e)
         {
             listViewCommands.IsEnabled = false;
-            _splitManager.TaskExecutor.Execute(() => cDeleteLayoutFromRoof_Task(sender, e));
+            _splitManager.TaskExecutor.Execute(() => RunTask(() => cDeleteLayoutFromRoof_Task(sender, e)));
         }
         private void cDeleteLayoutFromRoof_Task(object sender, EventArgs e)
         {
@@ -804,7 +804,7 @@ namespace EltaTo.RoofSplit.Forms
         public void cCreateRoofFromPanel_Click(object sender, EventArgs e)
         {
             listViewCommands.IsEnabled = false;
-            _splitManager.TaskExecutor.Execute(() => cCreateRoofFromPanel_Task(sender, e));
+            _splitManager.TaskExecutor.Execute(() => RunTask(() => cCreateRoofFromPanel_Task(sender, e)));
         }
         private void cCreateRoofFromPanel_Task(object sender, EventArgs e)
         {
@@ -817,7 +817,7 @@ namespace EltaTo.RoofSplit.Forms
         public void cCreateAllSidePanels_Click(object sender, EventArgs e)
         {
             listViewCommands.IsEnabled = false;
-            _splitManager.TaskExecutor.Execute(() => cCreateAllSidePanels_Task(sender, e));
+            _splitManager.TaskExecutor.Execute(() => RunTask(() => cCreateAllSidePanels_Task(sender, e)));
         }
         private void cCreateAllSidePanels_Task(object sender, EventArgs e)
         {
@@ -832,7 +832,7 @@ namespace EltaTo.RoofSplit.Forms
         public void cCreateAllRoofPanels_Click(object sender, EventArgs e)
         {
             listViewCommands.IsEnabled = false;
-            _splitManager.TaskExecutor.Execute(() => cCreateAllRoofPanels_Task(sender, e));
+            _splitManager.TaskExecutor.Execute(() => RunTask(() => cCreateAllRoofPanels_Task(sender, e)));
         }
         private void cCreateAllRoofPanels_Task(object sender, EventArgs e)
         {
@@ -845,7 +845,7 @@ namespace EltaTo.RoofSplit.Forms
         public void cDeleteAllSidePanels_Click(object sender, EventArgs e)
         {
             listViewCommands.IsEnabled = false;
-            _splitManager.TaskExecutor.Execute(() => cDeleteAllSidePanels_Task(sender, e));
+            _splitManager.TaskExecutor.Execute(() => RunTask(() => cDeleteAllSidePanels_Task(sender, e)));
         }
         /// <summary>
         /// DeleteRoof returns no change flag, so CommitTransaction(false) always commits, even when
@@ -864,7 +864,7 @@ namespace EltaTo.RoofSplit.Forms
         public void cDeleteAllRoofPanels_Click(object sender, EventArgs e)
         {
             listViewCommands.IsEnabled = false;
-            _splitManager.TaskExecutor.Execute(() => cDeleteAllRoofPanels_Task(sender, e));
+            _splitManager.TaskExecutor.Execute(() => RunTask(() => cDeleteAllRoofPanels_Task(sender, e)));
         }
         private void cDeleteAllRoofPanels_Task(object sender, EventArgs e)
         {
