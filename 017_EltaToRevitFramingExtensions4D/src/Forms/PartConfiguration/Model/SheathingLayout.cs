@@ -96,6 +96,9 @@ public class SheathingLayout:UiGroupCaption
                 AllignWithStuds = false;
             }
             OnPropertyChanged();
+            OnPropertyChanged(nameof(AlignWithStudsOrSecondaryStuds));
+            OnPropertyChanged(nameof(SplitByParameterIsEnabled));
+            OnPropertyChanged(nameof(VerticalDivisonOffsetIsEnabaled));
         }
     }
     public bool IncludeSecondaryStudSystemToPartSplitAsBlockCenterAsRequired { get; set; }
@@ -358,6 +361,7 @@ public class SheathingLayout:UiGroupCaption
             OnPropertyChanged();
             OnPropertyChanged(nameof(AlignWithStudsOrSecondaryStuds));
             OnPropertyChanged(nameof(SplitByParameterIsEnabled));
+            OnPropertyChanged(nameof(VerticalDivisonOffsetIsEnabaled));
         }
     }
 
