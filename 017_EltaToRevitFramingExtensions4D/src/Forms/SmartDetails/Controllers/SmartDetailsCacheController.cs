@@ -109,9 +109,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
         {
             var hangers =  TestFabrication.GetFabricationHangerTypes(docs);
 
-            // The hanger list is reset on every build, so a repeated build starts from an empty
-            // list for this key.
-            _symbolsByCategory[Convert.ToInt32(BuiltInCategory.OST_FabricationHangers)] = new List<ElementAndIdAndName>();
+            // ConstructCache clears the map first, so this key is added once per build.
+            _symbolsByCategory.Add(Convert.ToInt32(BuiltInCategory.OST_FabricationHangers), new List<ElementAndIdAndName>());
 
             var existingHangers = _symbolsByCategory[Convert.ToInt32(BuiltInCategory.OST_FabricationHangers)];
 
@@ -291,7 +290,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
                 // When the element is not found in the current document, the family is looked for
                 // in the template project and loaded from there. Only the current document is
                 // searched first, because checkInCurrentDocumentOnly is true.
-                el = (_templateProject ?? (_templateProject = new TemplateProjectInstance())).FindElementInTemplateDocumentAndLoadFamily(DetailSettings.doc, detailSettings.FamilySymboUID, detailSettings.FamilyName, detailSettings.FamilyTypeName, detailSettings.SelectCategory.ToBuiltinCategories());
+                ConstructCacheIfEmpty();
+                el = _templateProject.FindElementInTemplateDocumentAndLoadFamily(DetailSettings.doc, detailSettings.FamilySymboUID, detailSettings.FamilyName, detailSettings.FamilyTypeName, detailSettings.SelectCategory.ToBuiltinCategories());
             }
             return el;
         }
@@ -303,7 +303,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
             Element el = CheckElementInDocument(DetailSettings.doc, connTypeSettings.FamilySymboUID, connTypeSettings.FamilyName, connTypeSettings.FamilyTypeName, connTypeSettings.Categories, false);
             if (el == null)
             {
-                el = (_templateProject ?? (_templateProject = new TemplateProjectInstance())).FindElementInTemplateDocumentAndLoadFamily(DetailSettings.doc, connTypeSettings.FamilySymboUID, connTypeSettings.FamilyName, connTypeSettings.FamilyTypeName, connTypeSettings.Categories);
+                ConstructCacheIfEmpty();
+                el = _templateProject.FindElementInTemplateDocumentAndLoadFamily(DetailSettings.doc, connTypeSettings.FamilySymboUID, connTypeSettings.FamilyName, connTypeSettings.FamilyTypeName, connTypeSettings.Categories);
             }
 
             return el;
