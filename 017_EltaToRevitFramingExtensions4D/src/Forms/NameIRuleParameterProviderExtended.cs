@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Windows;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using EltaTo.Wpf.Extensions.ObservableCollections;
-using Window = System.Windows.Window;
 
 namespace EltaTo.Revit.FramingExtensions4D.Forms
 {
@@ -102,14 +101,5 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
             handler?.Invoke(this, new PropertyChangedEventArgs(name));
         }
 
-    }
-
-    public partial class MainWindow : Window, INotifyPropertyChanged, IBindCondigurationToFramingWindow
-    {
-        /// <summary>
-        /// Static, so every MainWindow instance publishes and subscribes through this one
-        /// aggregator.
-        /// </summary>
-        public static readonly Prism.Events.EventAggregator EventAggregator = new Prism.Events.EventAggregator();
     }
 }
