@@ -93,15 +93,15 @@ namespace EltaTo.Revit.Extentions.BIDGUI.ElementViewController
 			{
 				// A missing key counts as unchecked. Only a saved true is applied, so a saved
 				// false never clears a box that was already checked.
-				bool flag = false;
+				bool isChecked = false;
 				string componentName = ConfigAppDomain.GetComponentName();
 				if (DynCheckboxpersistance.ContainsKey(componentName))
 				{
-					flag = DynCheckboxpersistance[componentName];
+					isChecked = DynCheckboxpersistance[componentName];
 				}
-				if (flag)
+				if (isChecked)
 				{
-					CheckBoxDynamicSectionBox.Checked = flag;
+					CheckBoxDynamicSectionBox.Checked = isChecked;
 				}
 			}
 			catch
