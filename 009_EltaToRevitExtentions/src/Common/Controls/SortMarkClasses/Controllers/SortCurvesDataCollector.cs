@@ -77,9 +77,9 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers
 						}
 					}
 
-					// num runs across all curves, so OrderingMark is a global sequence while
+					// orderingIndex runs across all curves, so OrderingMark is a global sequence while
 					// SMmark restarts j on each curve.
-					int num = 0;
+					int orderingIndex = 0;
 					for (int i = 0; i < collectedCurves.Count; i++)
 					{
 						if (!(collectedCurves[i].Elements.IsNullOrEmptyIList()))
@@ -97,8 +97,8 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers
 								// Unpadded, so this value can be ambiguous: curve 1, element 12
 								// and curve 11, element 2 both give "112".
 								elementData.OrderByCurves = $"{i}{j}";
-								elementData.OrderingMark = $"{num}";
-								num++;
+								elementData.OrderingMark = $"{orderingIndex}";
+								orderingIndex++;
 							}
 						}
 						// Curves are added even with no elements, so indexes in the result match
