@@ -44,8 +44,8 @@ namespace EltaTo.Revit.Extentions.UniformatClasificationReader.KeyNote
             {
                 if (File.Exists(filepath))
                 {
-                    List<string> fileLines1 = GetFileLines(filepath);
-                    if (CollectionUtils.IsNullOrEmptyIList(fileLines1) == false)
+                    List<string> fileLines = GetFileLines(filepath);
+                    if (CollectionUtils.IsNullOrEmptyIList(fileLines) == false)
                     {
                         ret = new Takeoff();
                         ret.Catalog = new List<TakeoffItemGroup>();
@@ -53,12 +53,12 @@ namespace EltaTo.Revit.Extentions.UniformatClasificationReader.KeyNote
                         ProgressUtilities.Show($@"Reading File {filepath}");
                         // The counter covers Count - 1 steps, while the loop increments once per
                         // line, so the last increment goes one past this count.
-                        ProgressUtilities.InitCounter(fileLines1.Count - 1, false);
+                        ProgressUtilities.InitCounter(fileLines.Count - 1, false);
 
-                        int num = 1;
-                        foreach (var line in fileLines1)
+                        int lineNumber = 1;
+                        foreach (var line in fileLines)
                         {
-                            ProgressUtilities.SetComment($"Line : {num}/{fileLines1.Count - 1}.\n{line}", false);
+                            ProgressUtilities.SetComment($"Line : {lineNumber}/{fileLines.Count - 1}.\n{line}", false);
 
                             // Two columns give a top-level group, with WBS and name. Three columns
                             // give a child whose third column is the parent's WBS. A child is
@@ -86,7 +86,7 @@ namespace EltaTo.Revit.Extentions.UniformatClasificationReader.KeyNote
                                 }
                             }
 
-                            num++;
+                            lineNumber++;
                             ProgressUtilities.IncrementProgressCounter(false);
                         }
                         ProgressUtilities.Hide(true);
