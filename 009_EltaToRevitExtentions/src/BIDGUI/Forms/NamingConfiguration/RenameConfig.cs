@@ -51,7 +51,7 @@ namespace EltaTo.Revit.Extentions.BIDGUI.Forms.NamingConfiguration
 				{
 					RenameConfigs = RenameConfigs.OrderBy((RenameConfig x) => x.Name).ToList();
 				}
-				ApplicationData.SerializeXml((object)this, ConfigFilePath);
+				ApplicationData.SerializeXml(this, ConfigFilePath);
 			}
 			catch
             {
