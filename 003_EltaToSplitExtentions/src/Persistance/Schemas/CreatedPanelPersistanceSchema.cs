@@ -58,8 +58,7 @@ namespace EltaTo.SplitExtentions.Persistance.Schemas
         {
             try
             {
-                Schema schema = Schema.Lookup(_schemaGuid);
-                return schema;
+                return Schema.Lookup(_schemaGuid);
             }
             catch (Exception)
             {
