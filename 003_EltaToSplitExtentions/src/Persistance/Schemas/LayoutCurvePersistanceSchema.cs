@@ -49,8 +49,7 @@ namespace EltaTo.SplitExtentions.Persistance.Schemas
         {
             try
             {
-                Schema schema = Schema.Lookup(SchemaGuid);
-                return schema;
+                return Schema.Lookup(SchemaGuid);
             }
             catch (Exception)
             {
