@@ -809,8 +809,7 @@ namespace EltaTo.SplitExtentions
 		public SplitSettings Dupblicate()
 		{
 			string serializedObject = Serializer.SerializeXml(this);
-			SplitSettings duplicatedSettings = Serializer.DeserializeXml(serializedObject, typeof(SplitSettings), true) as SplitSettings;
-			return duplicatedSettings;
+			return Serializer.DeserializeXml(serializedObject, typeof(SplitSettings), true) as SplitSettings;
 		}
 
 		/// <summary>
