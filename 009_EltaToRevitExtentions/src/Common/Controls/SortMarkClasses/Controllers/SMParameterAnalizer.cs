@@ -428,9 +428,7 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers
     {
       var builtInParam = parameter.GetBuiltInParameter();
 
-      var isSM = builtInParam == BuiltInParameter.ALL_MODEL_TYPE_MARK;
-
-      return isSM;
+      return builtInParam == BuiltInParameter.ALL_MODEL_TYPE_MARK;
     }
 
     #region Collect element parameters
