@@ -109,140 +109,140 @@ namespace EltaTo.Revit.Extentions.BIDGUI.CommandsController
             // _contextMenuItems.
             base.CreateContextMenuItems();
 
-            ToolStripMenuItem item1 = CreateToolStripMenuItem(BimTreeCore.menuItemCopy, BimTreeCore.menuItemCopy, "", "");
-            item1.ShortcutKeys = Keys.Control | Keys.C;
-            _contextMenuItems.Add(item1.Name, item1);
+            ToolStripMenuItem copyItem = CreateToolStripMenuItem(BimTreeCore.menuItemCopy, BimTreeCore.menuItemCopy, "", "");
+            copyItem.ShortcutKeys = Keys.Control | Keys.C;
+            _contextMenuItems.Add(copyItem.Name, copyItem);
 
-            ToolStripMenuItem item2 = CreateToolStripMenuItem(BimTreeCore.menuItemPaste, BimTreeCore.menuItemPaste, "", "");
-            item2.ShortcutKeys = Keys.Control | Keys.V;
-            _contextMenuItems.Add(item2.Name, item2);
+            ToolStripMenuItem pasteItem = CreateToolStripMenuItem(BimTreeCore.menuItemPaste, BimTreeCore.menuItemPaste, "", "");
+            pasteItem.ShortcutKeys = Keys.Control | Keys.V;
+            _contextMenuItems.Add(pasteItem.Name, pasteItem);
 
-            ToolStripMenuItem item3 = CreateToolStripMenuItem(BimTreeCore.menuItemCopyValue, BimTreeCore.menuItemCopyValue, "", "");
-            _contextMenuItems.Add(item3.Name, item3);
-            ToolStripMenuItem item4 = CreateToolStripMenuItem(BimTreeCore.menuItemCopyValueFromHost, BimTreeCore.menuItemCopyValueFromHost, "", "");
-            _contextMenuItems.Add(item4.Name, item4);
-            ToolStripMenuItem item5 = CreateToolStripMenuItem(BimTreeCore.menuItemCopyValueFromRoom, BimTreeCore.menuItemCopyValueFromRoom, "", "");
-            _contextMenuItems.Add(item5.Name, item5);
-            ToolStripMenuItem item6 = CreateToolStripMenuItem(BimTreeCore.menuItemCopyValueFromSpace, BimTreeCore.menuItemCopyValueFromSpace, "", "");
-            _contextMenuItems.Add(item6.Name, item6);
-            ToolStripMenuItem item7 = CreateToolStripMenuItem(BimTreeCore.menuItemCalculateValue, BimTreeCore.menuItemCalculateValue, "", "");
-            _contextMenuItems.Add(item7.Name, item7);
-            ToolStripMenuItem item8 = CreateToolStripMenuItem(BimTreeCore.menuItemCreateSharedParameters, BimTreeCore.menuItemCreateSharedParameters, "globalCaptionCreateNewSharedParameter", "");
-            _contextMenuItems.Add(item8.Name, item8);
-            ToolStripMenuItem item9 = CreateToolStripMenuItem(BimTreeCore.menuItemCreateSchedule, BimTreeCore.menuItemCreateSchedule, "menuItemCreateUpdateSchedule", "");
-            _contextMenuItems.Add(item9.Name, item9);
-            ToolStripMenuItem item10 = CreateToolStripMenuItem(BimTreeCore.menuItemDrawAreaBoundaries, BimTreeCore.menuItemDrawAreaBoundaries, "", "");
-            _contextMenuItems.Add(item10.Name, item10);
-            ToolStripMenuItem item11 = CreateToolStripMenuItem(BimTreeCore.menuItemCalculateOrientationConf, BimTreeCore.menuItemCalculateOrientationConf, "", "");
-            _contextMenuItems.Add(item11.Name, item11);
-            ToolStripMenuItem item12 = CreateToolStripMenuItem(BimTreeCore.menuItemReplaceNestedType, BimTreeCore.menuItemReplaceNestedType, "", "");
-            _contextMenuItems.Add(item12.Name, item12);
-            ToolStripMenuItem item13 = CreateToolStripMenuItem(BimTreeCore.menuItemFilterSelectedElemnts, BimTreeCore.menuItemFilterSelectedElemnts, "menuItemShowSelectedElements", "");
-            _contextMenuItems.Add(item13.Name, item13);
-            ToolStripMenuItem item14 = CreateToolStripMenuItem(BimTreeCore.menuItemRenameTypeNameByConfiguration, BimTreeCore.menuItemRenameTypeNameByConfiguration, "", "");
-            _contextMenuItems.Add(item14.Name, item14);
-            ToolStripMenuItem item15 = CreateToolStripMenuItem(BimTreeCore.menuItemChangeType, BimTreeCore.menuItemChangeType, "", "");
-            _contextMenuItems.Add(item15.Name, item15);
-            ToolStripMenuItem item16 = CreateToolStripMenuItem(BimTreeCore.menuItemReplaceType, BimTreeCore.menuItemReplaceType, "menuItemReplaceElement", "");
-            _contextMenuItems.Add(item16.Name, item16);
-            ToolStripMenuItem item17 = CreateToolStripMenuItem(BimTreeCore.menuItemReplaceElementWithMapping, BimTreeCore.menuItemReplaceElementWithMapping, "menuItemReplaceElementWithMapping", "");
-            _contextMenuItems.Add(item17.Name, item17);
-            ToolStripMenuItem item18 = CreateToolStripMenuItem(BimTreeCore.menuItemReplaceWindow, BimTreeCore.menuItemReplaceWindow, "", "");
-            _contextMenuItems.Add(item18.Name, item18);
-            ToolStripMenuItem item19 = CreateToolStripMenuItem(BimTreeCore.menuItemReplaceDoor, BimTreeCore.menuItemReplaceDoor, "", "");
-            _contextMenuItems.Add(item19.Name, item19);
-            ToolStripMenuItem item20 = CreateToolStripMenuItem(BimTreeCore.menuItemWriteHandFlipOrientation, BimTreeCore.menuItemWriteHandFlipOrientation, "", "");
-            _contextMenuItems.Add(item20.Name, item20);
-            ToolStripMenuItem item21 = CreateToolStripMenuItem(BimTreeCore.menuItemCalculateOrientation, BimTreeCore.menuItemCalculateOrientation, "", "");
-            _contextMenuItems.Add(item21.Name, item21);
-            ToolStripMenuItem item22 = CreateToolStripMenuItem(BimTreeCore.menuItemSetSwingDirection, BimTreeCore.menuItemSetSwingDirection, "", "");
-            _contextMenuItems.Add(item22.Name, item22);
-            ToolStripMenuItem item23 = CreateToolStripMenuItem(BimTreeCore.menuItemCopyHostElementMark, BimTreeCore.menuItemCopyHostElementMark, "", "");
-            _contextMenuItems.Add(item23.Name, item23);
-            ToolStripMenuItem item24 = CreateToolStripMenuItem(BimTreeCore.menuItemCalculateAreas, BimTreeCore.menuItemCalculateAreas, "", "");
-            _contextMenuItems.Add(item24.Name, item24);
+            ToolStripMenuItem copyValueItem = CreateToolStripMenuItem(BimTreeCore.menuItemCopyValue, BimTreeCore.menuItemCopyValue, "", "");
+            _contextMenuItems.Add(copyValueItem.Name, copyValueItem);
+            ToolStripMenuItem copyValueFromHostItem = CreateToolStripMenuItem(BimTreeCore.menuItemCopyValueFromHost, BimTreeCore.menuItemCopyValueFromHost, "", "");
+            _contextMenuItems.Add(copyValueFromHostItem.Name, copyValueFromHostItem);
+            ToolStripMenuItem copyValueFromRoomItem = CreateToolStripMenuItem(BimTreeCore.menuItemCopyValueFromRoom, BimTreeCore.menuItemCopyValueFromRoom, "", "");
+            _contextMenuItems.Add(copyValueFromRoomItem.Name, copyValueFromRoomItem);
+            ToolStripMenuItem copyValueFromSpaceItem = CreateToolStripMenuItem(BimTreeCore.menuItemCopyValueFromSpace, BimTreeCore.menuItemCopyValueFromSpace, "", "");
+            _contextMenuItems.Add(copyValueFromSpaceItem.Name, copyValueFromSpaceItem);
+            ToolStripMenuItem calculateValueItem = CreateToolStripMenuItem(BimTreeCore.menuItemCalculateValue, BimTreeCore.menuItemCalculateValue, "", "");
+            _contextMenuItems.Add(calculateValueItem.Name, calculateValueItem);
+            ToolStripMenuItem createSharedParametersItem = CreateToolStripMenuItem(BimTreeCore.menuItemCreateSharedParameters, BimTreeCore.menuItemCreateSharedParameters, "globalCaptionCreateNewSharedParameter", "");
+            _contextMenuItems.Add(createSharedParametersItem.Name, createSharedParametersItem);
+            ToolStripMenuItem createScheduleItem = CreateToolStripMenuItem(BimTreeCore.menuItemCreateSchedule, BimTreeCore.menuItemCreateSchedule, "menuItemCreateUpdateSchedule", "");
+            _contextMenuItems.Add(createScheduleItem.Name, createScheduleItem);
+            ToolStripMenuItem drawAreaBoundariesItem = CreateToolStripMenuItem(BimTreeCore.menuItemDrawAreaBoundaries, BimTreeCore.menuItemDrawAreaBoundaries, "", "");
+            _contextMenuItems.Add(drawAreaBoundariesItem.Name, drawAreaBoundariesItem);
+            ToolStripMenuItem calculateOrientationConfItem = CreateToolStripMenuItem(BimTreeCore.menuItemCalculateOrientationConf, BimTreeCore.menuItemCalculateOrientationConf, "", "");
+            _contextMenuItems.Add(calculateOrientationConfItem.Name, calculateOrientationConfItem);
+            ToolStripMenuItem replaceNestedTypeItem = CreateToolStripMenuItem(BimTreeCore.menuItemReplaceNestedType, BimTreeCore.menuItemReplaceNestedType, "", "");
+            _contextMenuItems.Add(replaceNestedTypeItem.Name, replaceNestedTypeItem);
+            ToolStripMenuItem filterSelectedElementsItem = CreateToolStripMenuItem(BimTreeCore.menuItemFilterSelectedElemnts, BimTreeCore.menuItemFilterSelectedElemnts, "menuItemShowSelectedElements", "");
+            _contextMenuItems.Add(filterSelectedElementsItem.Name, filterSelectedElementsItem);
+            ToolStripMenuItem renameTypeNameByConfigurationItem = CreateToolStripMenuItem(BimTreeCore.menuItemRenameTypeNameByConfiguration, BimTreeCore.menuItemRenameTypeNameByConfiguration, "", "");
+            _contextMenuItems.Add(renameTypeNameByConfigurationItem.Name, renameTypeNameByConfigurationItem);
+            ToolStripMenuItem changeTypeItem = CreateToolStripMenuItem(BimTreeCore.menuItemChangeType, BimTreeCore.menuItemChangeType, "", "");
+            _contextMenuItems.Add(changeTypeItem.Name, changeTypeItem);
+            ToolStripMenuItem replaceTypeItem = CreateToolStripMenuItem(BimTreeCore.menuItemReplaceType, BimTreeCore.menuItemReplaceType, "menuItemReplaceElement", "");
+            _contextMenuItems.Add(replaceTypeItem.Name, replaceTypeItem);
+            ToolStripMenuItem replaceElementWithMappingItem = CreateToolStripMenuItem(BimTreeCore.menuItemReplaceElementWithMapping, BimTreeCore.menuItemReplaceElementWithMapping, "menuItemReplaceElementWithMapping", "");
+            _contextMenuItems.Add(replaceElementWithMappingItem.Name, replaceElementWithMappingItem);
+            ToolStripMenuItem replaceWindowItem = CreateToolStripMenuItem(BimTreeCore.menuItemReplaceWindow, BimTreeCore.menuItemReplaceWindow, "", "");
+            _contextMenuItems.Add(replaceWindowItem.Name, replaceWindowItem);
+            ToolStripMenuItem replaceDoorItem = CreateToolStripMenuItem(BimTreeCore.menuItemReplaceDoor, BimTreeCore.menuItemReplaceDoor, "", "");
+            _contextMenuItems.Add(replaceDoorItem.Name, replaceDoorItem);
+            ToolStripMenuItem writeHandFlipOrientationItem = CreateToolStripMenuItem(BimTreeCore.menuItemWriteHandFlipOrientation, BimTreeCore.menuItemWriteHandFlipOrientation, "", "");
+            _contextMenuItems.Add(writeHandFlipOrientationItem.Name, writeHandFlipOrientationItem);
+            ToolStripMenuItem calculateOrientationItem = CreateToolStripMenuItem(BimTreeCore.menuItemCalculateOrientation, BimTreeCore.menuItemCalculateOrientation, "", "");
+            _contextMenuItems.Add(calculateOrientationItem.Name, calculateOrientationItem);
+            ToolStripMenuItem setSwingDirectionItem = CreateToolStripMenuItem(BimTreeCore.menuItemSetSwingDirection, BimTreeCore.menuItemSetSwingDirection, "", "");
+            _contextMenuItems.Add(setSwingDirectionItem.Name, setSwingDirectionItem);
+            ToolStripMenuItem copyHostElementMarkItem = CreateToolStripMenuItem(BimTreeCore.menuItemCopyHostElementMark, BimTreeCore.menuItemCopyHostElementMark, "", "");
+            _contextMenuItems.Add(copyHostElementMarkItem.Name, copyHostElementMarkItem);
+            ToolStripMenuItem calculateAreasItem = CreateToolStripMenuItem(BimTreeCore.menuItemCalculateAreas, BimTreeCore.menuItemCalculateAreas, "", "");
+            _contextMenuItems.Add(calculateAreasItem.Name, calculateAreasItem);
 
             // Items are added to the dictionary in this order.
             // CreateMenuStripItemsFromContextMenuItems then walks the same collection to build the
             // menu bar.
             CreateShowRoomDataMenuItems();
 
-            ToolStripMenuItem item25 = CreateToolStripMenuItem(BimTreeCore.menuItemSetZone, BimTreeCore.menuItemSetZone, "", "");
-            _contextMenuItems.Add(item25.Name, item25);
+            ToolStripMenuItem setZoneItem = CreateToolStripMenuItem(BimTreeCore.menuItemSetZone, BimTreeCore.menuItemSetZone, "", "");
+            _contextMenuItems.Add(setZoneItem.Name, setZoneItem);
 
             CreateSetFramingLocationMartMenuItems();
 
-            ToolStripMenuItem item26 = CreateToolStripMenuItem(BimTreeCore.menuItemReplaceCurtainWallWithWindow, BimTreeCore.menuItemReplaceCurtainWallWithWindow, "", "");
-            _contextMenuItems.Add(item26.Name, item26);
+            ToolStripMenuItem replaceCurtainWallWithWindowItem = CreateToolStripMenuItem(BimTreeCore.menuItemReplaceCurtainWallWithWindow, BimTreeCore.menuItemReplaceCurtainWallWithWindow, "", "");
+            _contextMenuItems.Add(replaceCurtainWallWithWindowItem.Name, replaceCurtainWallWithWindowItem);
 
-            ToolStripMenuItem item27 = CreateToolStripMenuItem(BimTreeCore.menuItemSortMark, BimTreeCore.menuItemSortMark, "FormSortMark_TabPageSortMark", "");
-            _contextMenuItems.Add(item27.Name, item27);
+            ToolStripMenuItem sortMarkItem = CreateToolStripMenuItem(BimTreeCore.menuItemSortMark, BimTreeCore.menuItemSortMark, "FormSortMark_TabPageSortMark", "");
+            _contextMenuItems.Add(sortMarkItem.Name, sortMarkItem);
 
             CreateCalculateElevationsMenuItems();
 
             CreateCalculateCoordinatesMenuItems();
 
-            ToolStripMenuItem item28 = CreateToolStripMenuItem(BimTreeCore.menuItemWriteCurrentDate, BimTreeCore.menuItemWriteCurrentDate, BimTreeCore.menuItemWriteCurrentDate, "");
-            _contextMenuItems.Add(item28.Name, item28);
+            ToolStripMenuItem writeCurrentDateItem = CreateToolStripMenuItem(BimTreeCore.menuItemWriteCurrentDate, BimTreeCore.menuItemWriteCurrentDate, BimTreeCore.menuItemWriteCurrentDate, "");
+            _contextMenuItems.Add(writeCurrentDateItem.Name, writeCurrentDateItem);
 
         }
 
         private void CreateCalculateCoordinatesMenuItems()
         {
 
-            ToolStripMenuItem item1 = CreateToolStripMenuItem(BimTreeCore.menuItemCalculateCoordinatesSharedByStartPoint, BimTreeCore.menuItemCalculateCoordinatesSharedByStartPoint, "menuItemSharedByStartPoint", "");
-            ToolStripMenuItem item2 = CreateToolStripMenuItem(BimTreeCore.menuItemCalculateCoordinatesSharedByMiddlePoint, BimTreeCore.menuItemCalculateCoordinatesSharedByMiddlePoint, "menuItemSharedByMiddlePoint", "");
-            ToolStripMenuItem item3 = CreateToolStripMenuItem(BimTreeCore.menuItemCalculateCoordinatesSharedByEndPoint, BimTreeCore.menuItemCalculateCoordinatesSharedByEndPoint, "menuItemSharedByEndPoint", "");
-            ToolStripMenuItem item4 = CreateToolStripMenuItem(BimTreeCore.menuItemCalculateCoordinatesProjectByStartPoint, BimTreeCore.menuItemCalculateCoordinatesProjectByStartPoint, "menuItemProjectByStartPoint", "");
-            ToolStripMenuItem item5 = CreateToolStripMenuItem(BimTreeCore.menuItemCalculateCoordinatesProjectByMiddlePoint, BimTreeCore.menuItemCalculateCoordinatesProjectByMiddlePoint, "menuItemProjectByMiddlePoint", "");
-            ToolStripMenuItem item6 = CreateToolStripMenuItem(BimTreeCore.menuItemCalculateCoordinatesProjectByEndPoint, BimTreeCore.menuItemCalculateCoordinatesProjectByEndPoint, "menuItemProjectByEndPoint", "");
+            ToolStripMenuItem sharedByStartPointItem = CreateToolStripMenuItem(BimTreeCore.menuItemCalculateCoordinatesSharedByStartPoint, BimTreeCore.menuItemCalculateCoordinatesSharedByStartPoint, "menuItemSharedByStartPoint", "");
+            ToolStripMenuItem sharedByMiddlePointItem = CreateToolStripMenuItem(BimTreeCore.menuItemCalculateCoordinatesSharedByMiddlePoint, BimTreeCore.menuItemCalculateCoordinatesSharedByMiddlePoint, "menuItemSharedByMiddlePoint", "");
+            ToolStripMenuItem sharedByEndPointItem = CreateToolStripMenuItem(BimTreeCore.menuItemCalculateCoordinatesSharedByEndPoint, BimTreeCore.menuItemCalculateCoordinatesSharedByEndPoint, "menuItemSharedByEndPoint", "");
+            ToolStripMenuItem projectByStartPointItem = CreateToolStripMenuItem(BimTreeCore.menuItemCalculateCoordinatesProjectByStartPoint, BimTreeCore.menuItemCalculateCoordinatesProjectByStartPoint, "menuItemProjectByStartPoint", "");
+            ToolStripMenuItem projectByMiddlePointItem = CreateToolStripMenuItem(BimTreeCore.menuItemCalculateCoordinatesProjectByMiddlePoint, BimTreeCore.menuItemCalculateCoordinatesProjectByMiddlePoint, "menuItemProjectByMiddlePoint", "");
+            ToolStripMenuItem projectByEndPointItem = CreateToolStripMenuItem(BimTreeCore.menuItemCalculateCoordinatesProjectByEndPoint, BimTreeCore.menuItemCalculateCoordinatesProjectByEndPoint, "menuItemProjectByEndPoint", "");
 
-            ToolStripMenuItem item7 = CreateToolStripMenuItem(BimTreeCore.menuItemCalculateCoordinates, BimTreeCore.menuItemCalculateCoordinates, "menuItemCalculateCoordinates", "");
+            ToolStripMenuItem calculateCoordinatesItem = CreateToolStripMenuItem(BimTreeCore.menuItemCalculateCoordinates, BimTreeCore.menuItemCalculateCoordinates, "menuItemCalculateCoordinates", "");
             // Each child is added to only one parent. Adding a ToolStripItem to a second
             // collection moves it out of the first.
-            item7.DropDownItems.AddRange(new ToolStripItem[] { item1, item2, item3, item4, item5, item6 });
+            calculateCoordinatesItem.DropDownItems.AddRange(new ToolStripItem[] { sharedByStartPointItem, sharedByMiddlePointItem, sharedByEndPointItem, projectByStartPointItem, projectByMiddlePointItem, projectByEndPointItem });
 
-            _contextMenuItems.Add(item7.Name, item7);
+            _contextMenuItems.Add(calculateCoordinatesItem.Name, calculateCoordinatesItem);
         }
 
         private void CreateCalculateElevationsMenuItems()
         {
 
-            ToolStripMenuItem item1 = CreateToolStripMenuItem(BimTreeCore.menuItemCalculateElevationsProjectTop, BimTreeCore.menuItemCalculateElevationsProjectTop, "", "");
-            ToolStripMenuItem item2 = CreateToolStripMenuItem(BimTreeCore.menuItemCalculateElevationsProjectBottom, BimTreeCore.menuItemCalculateElevationsProjectBottom, "", "");
-            ToolStripMenuItem item3 = CreateToolStripMenuItem(BimTreeCore.menuItemCalculateElevationsSharedTop, BimTreeCore.menuItemCalculateElevationsSharedTop, "", "");
-            ToolStripMenuItem item4 = CreateToolStripMenuItem(BimTreeCore.menuItemCalculateElevationsSharedBottom, BimTreeCore.menuItemCalculateElevationsSharedBottom, "", "");
-            ToolStripMenuItem item5 = CreateToolStripMenuItem(BimTreeCore.menuItemCalculateElevationsLevelTop, BimTreeCore.menuItemCalculateElevationsLevelTop, "", "");
-            ToolStripMenuItem item6 = CreateToolStripMenuItem(BimTreeCore.menuItemCalculateElevationsLevelBottom, BimTreeCore.menuItemCalculateElevationsLevelBottom, "", "");
+            ToolStripMenuItem projectTopItem = CreateToolStripMenuItem(BimTreeCore.menuItemCalculateElevationsProjectTop, BimTreeCore.menuItemCalculateElevationsProjectTop, "", "");
+            ToolStripMenuItem projectBottomItem = CreateToolStripMenuItem(BimTreeCore.menuItemCalculateElevationsProjectBottom, BimTreeCore.menuItemCalculateElevationsProjectBottom, "", "");
+            ToolStripMenuItem sharedTopItem = CreateToolStripMenuItem(BimTreeCore.menuItemCalculateElevationsSharedTop, BimTreeCore.menuItemCalculateElevationsSharedTop, "", "");
+            ToolStripMenuItem sharedBottomItem = CreateToolStripMenuItem(BimTreeCore.menuItemCalculateElevationsSharedBottom, BimTreeCore.menuItemCalculateElevationsSharedBottom, "", "");
+            ToolStripMenuItem levelTopItem = CreateToolStripMenuItem(BimTreeCore.menuItemCalculateElevationsLevelTop, BimTreeCore.menuItemCalculateElevationsLevelTop, "", "");
+            ToolStripMenuItem levelBottomItem = CreateToolStripMenuItem(BimTreeCore.menuItemCalculateElevationsLevelBottom, BimTreeCore.menuItemCalculateElevationsLevelBottom, "", "");
 
-            ToolStripMenuItem item7 = CreateToolStripMenuItem(BimTreeCore.menuItemCalculateElevations, BimTreeCore.menuItemCalculateElevations, "", "");
+            ToolStripMenuItem calculateElevationsItem = CreateToolStripMenuItem(BimTreeCore.menuItemCalculateElevations, BimTreeCore.menuItemCalculateElevations, "", "");
             // The shared-coordinate entries are listed first in the submenu, ahead of the project
             // entries.
-            item7.DropDownItems.AddRange(new ToolStripItem[] { item3, item4, item1, item2, item5, item6});
+            calculateElevationsItem.DropDownItems.AddRange(new ToolStripItem[] { sharedTopItem, sharedBottomItem, projectTopItem, projectBottomItem, levelTopItem, levelBottomItem});
 
-            _contextMenuItems.Add(item7.Name, item7);
+            _contextMenuItems.Add(calculateElevationsItem.Name, calculateElevationsItem);
         }
 
         private void CreateSetFramingLocationMartMenuItems()
         {
 
-            ToolStripMenuItem item1 = CreateToolStripMenuItem(BimTreeCore.menuItemSetFramingLocationMarkStart, BimTreeCore.menuItemSetFramingLocationMarkStart, "", "");
-            ToolStripMenuItem item2 = CreateToolStripMenuItem(BimTreeCore.menuItemSetFramingLocationMarkLocation, BimTreeCore.menuItemSetFramingLocationMarkLocation, "", "");
-            ToolStripMenuItem item3 = CreateToolStripMenuItem(BimTreeCore.menuItemSetFramingLocationMarkEnd, BimTreeCore.menuItemSetFramingLocationMarkEnd, "", "");
-            ToolStripMenuItem item4 = CreateToolStripMenuItem(BimTreeCore.menuItemSetFramingLocationMark, BimTreeCore.menuItemSetFramingLocationMark, "", "");
+            ToolStripMenuItem markStartItem = CreateToolStripMenuItem(BimTreeCore.menuItemSetFramingLocationMarkStart, BimTreeCore.menuItemSetFramingLocationMarkStart, "", "");
+            ToolStripMenuItem markLocationItem = CreateToolStripMenuItem(BimTreeCore.menuItemSetFramingLocationMarkLocation, BimTreeCore.menuItemSetFramingLocationMarkLocation, "", "");
+            ToolStripMenuItem markEndItem = CreateToolStripMenuItem(BimTreeCore.menuItemSetFramingLocationMarkEnd, BimTreeCore.menuItemSetFramingLocationMarkEnd, "", "");
+            ToolStripMenuItem setFramingLocationMarkItem = CreateToolStripMenuItem(BimTreeCore.menuItemSetFramingLocationMark, BimTreeCore.menuItemSetFramingLocationMark, "", "");
 
-            item4.DropDownItems.AddRange(new ToolStripItem[] { item1, item2, item3});
+            setFramingLocationMarkItem.DropDownItems.AddRange(new ToolStripItem[] { markStartItem, markLocationItem, markEndItem});
 
-            _contextMenuItems.Add(item4.Name, item4);
+            _contextMenuItems.Add(setFramingLocationMarkItem.Name, setFramingLocationMarkItem);
         }
 
         private void CreateShowRoomDataMenuItems()
         {
-            ToolStripMenuItem mi1 = CreateToolStripMenuItem(BimTreeCore.menuItemShowRoomDataLessWall, BimTreeCore.menuItemShowRoomDataLessWall, "", "");
-            ToolStripMenuItem mi2 = CreateToolStripMenuItem(BimTreeCore.menuItemShowRoomsDataByCeilingHeight, BimTreeCore.menuItemShowRoomsDataByCeilingHeight, "", "");
-            ToolStripMenuItem itemShowRoomData1 = CreateToolStripMenuItem(BimTreeCore.menuItemShowRoomData, BimTreeCore.menuItemShowRoomData, "menuItemShowRoomsData", "");
-            itemShowRoomData1.DropDownItems.AddRange(new ToolStripItem[] { mi1, mi2 });
-            _contextMenuItems.Add(itemShowRoomData1.Name, itemShowRoomData1);
+            ToolStripMenuItem lessWallItem = CreateToolStripMenuItem(BimTreeCore.menuItemShowRoomDataLessWall, BimTreeCore.menuItemShowRoomDataLessWall, "", "");
+            ToolStripMenuItem byCeilingHeightItem = CreateToolStripMenuItem(BimTreeCore.menuItemShowRoomsDataByCeilingHeight, BimTreeCore.menuItemShowRoomsDataByCeilingHeight, "", "");
+            ToolStripMenuItem showRoomDataItem = CreateToolStripMenuItem(BimTreeCore.menuItemShowRoomData, BimTreeCore.menuItemShowRoomData, "menuItemShowRoomsData", "");
+            showRoomDataItem.DropDownItems.AddRange(new ToolStripItem[] { lessWallItem, byCeilingHeightItem });
+            _contextMenuItems.Add(showRoomDataItem.Name, showRoomDataItem);
         }
 
         public override void CreateMenuStripItemsFromContexMenuItems()
