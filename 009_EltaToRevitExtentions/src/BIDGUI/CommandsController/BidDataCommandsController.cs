@@ -188,30 +188,30 @@ namespace EltaTo.Revit.Extentions.BIDGUI.CommandsController
         public virtual void CreateContextMenuItems()
         {
             _contextMenuItems = new Dictionary<string, ToolStripItem>();
-            ToolStripMenuItem menuItem1 = CreateToolStripMenuItem(GlobalConstants.menuItemChangeValue, GlobalConstants.menuItemChangeValue);
-            _contextMenuItems.Add(menuItem1.Name, menuItem1);
+            ToolStripMenuItem changeValueItem = CreateToolStripMenuItem(GlobalConstants.menuItemChangeValue, GlobalConstants.menuItemChangeValue);
+            _contextMenuItems.Add(changeValueItem.Name, changeValueItem);
 
-            ToolStripMenuItem menuItem3 = CreateToolStripMenuItem(GlobalConstants.menuItemDeleteRows, GlobalConstants.menuItemDeleteRows);
-            _contextMenuItems.Add(menuItem3.Name, menuItem3);
+            ToolStripMenuItem deleteRowsItem = CreateToolStripMenuItem(GlobalConstants.menuItemDeleteRows, GlobalConstants.menuItemDeleteRows);
+            _contextMenuItems.Add(deleteRowsItem.Name, deleteRowsItem);
 
-            ToolStripMenuItem menuItem4 = CreateToolStripMenuItem(GlobalConstants.menuItemSelectColumn, GlobalConstants.menuItemSelectColumn);
-            _contextMenuItems.Add(menuItem4.Name, menuItem4);
+            ToolStripMenuItem selectColumnItem = CreateToolStripMenuItem(GlobalConstants.menuItemSelectColumn, GlobalConstants.menuItemSelectColumn);
+            _contextMenuItems.Add(selectColumnItem.Name, selectColumnItem);
 
-            ToolStripMenuItem menuItem4_1 = CreateToolStripMenuItem(GlobalConstants.menuItemFilterBySelectedData, GlobalConstants.menuItemFilterBySelectedData);
-            _contextMenuItems.Add(menuItem4_1.Name, menuItem4_1);
+            ToolStripMenuItem filterBySelectedDataItem = CreateToolStripMenuItem(GlobalConstants.menuItemFilterBySelectedData, GlobalConstants.menuItemFilterBySelectedData);
+            _contextMenuItems.Add(filterBySelectedDataItem.Name, filterBySelectedDataItem);
 
-            ToolStripMenuItem menuItem5 = CreateToolStripMenuItem(GlobalConstants.menuItemDistinctValues, GlobalConstants.menuItemDistinctValues);
-            _contextMenuItems.Add(menuItem5.Name, menuItem5);
+            ToolStripMenuItem distinctValuesItem = CreateToolStripMenuItem(GlobalConstants.menuItemDistinctValues, GlobalConstants.menuItemDistinctValues);
+            _contextMenuItems.Add(distinctValuesItem.Name, distinctValuesItem);
 
-            ToolStripMenuItem menuItem6 = CreateToolStripMenuItem(GlobalConstants.menuItemRemoveFilter, GlobalConstants.menuItemRemoveFilter);
-            _contextMenuItems.Add(menuItem6.Name, menuItem6);
+            ToolStripMenuItem removeFilterItem = CreateToolStripMenuItem(GlobalConstants.menuItemRemoveFilter, GlobalConstants.menuItemRemoveFilter);
+            _contextMenuItems.Add(removeFilterItem.Name, removeFilterItem);
 
 
-            ToolStripMenuItem menuItem8 = CreateToolStripMenuItem(GlobalConstants.menuItemSort, GlobalConstants.menuItemSort);
-            _contextMenuItems.Add(menuItem8.Name, menuItem8);
+            ToolStripMenuItem sortItem = CreateToolStripMenuItem(GlobalConstants.menuItemSort, GlobalConstants.menuItemSort);
+            _contextMenuItems.Add(sortItem.Name, sortItem);
 
-            ToolStripMenuItem menuItem9 = CreateToolStripMenuItem(GlobalConstants.menuItemCopyToClipboard, GlobalConstants.menuItemCopyToClipboard);
-            _contextMenuItems.Add(menuItem9.Name, menuItem9);
+            ToolStripMenuItem copyToClipboardItem = CreateToolStripMenuItem(GlobalConstants.menuItemCopyToClipboard, GlobalConstants.menuItemCopyToClipboard);
+            _contextMenuItems.Add(copyToClipboardItem.Name, copyToClipboardItem);
         }
 
         public virtual void CreateButtons()
