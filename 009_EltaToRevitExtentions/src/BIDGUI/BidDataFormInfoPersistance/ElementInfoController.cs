@@ -78,194 +78,194 @@ namespace EltaTo.Revit.Extentions.BIDGUI.BidDataFormInfoPersistance
 
         // build fields
 
-        var field1 = new Field();
-        field1.Name = "Document";
-        field1.mlCode = "globalCaptionDocument";
-        field1.GroupCollection = new List<string>();
+        var fieldDocument = new Field();
+        fieldDocument.Name = "Document";
+        fieldDocument.mlCode = "globalCaptionDocument";
+        fieldDocument.GroupCollection = new List<string>();
         // A field joins a group by the group's Name string, so renaming a group without its fields
         // breaks the link.
-        field1.GroupCollection.Add(groupArchitectural.Name);
-        field1.GroupCollection.Add(groupStructural.Name);
-        elementInfoFilter.Fields.Add(field1);
+        fieldDocument.GroupCollection.Add(groupArchitectural.Name);
+        fieldDocument.GroupCollection.Add(groupStructural.Name);
+        elementInfoFilter.Fields.Add(fieldDocument);
 
-        var field2 = new Field();
-        field2.Name = "Level";
-        field2.mlCode = "globalCaptionLevel";
-        field2.GroupCollection = new List<string>();
-        field2.GroupCollection.Add(groupArchitectural.Name);
-        field2.GroupCollection.Add(groupStructural.Name);
-        elementInfoFilter.Fields.Add(field2);
+        var fieldLevel = new Field();
+        fieldLevel.Name = "Level";
+        fieldLevel.mlCode = "globalCaptionLevel";
+        fieldLevel.GroupCollection = new List<string>();
+        fieldLevel.GroupCollection.Add(groupArchitectural.Name);
+        fieldLevel.GroupCollection.Add(groupStructural.Name);
+        elementInfoFilter.Fields.Add(fieldLevel);
 
-        var field3 = new Field();
-        field3.Name = "Department";
-        field3.mlCode = "globalCaptionDepartment";
-        field3.GroupCollection = new List<string>();
-        field3.GroupCollection.Add(groupArchitectural.Name);
-        field3.GroupCollection.Add(groupRoomNumber.Name);
-        elementInfoFilter.Fields.Add(field3);
+        var fieldDepartment = new Field();
+        fieldDepartment.Name = "Department";
+        fieldDepartment.mlCode = "globalCaptionDepartment";
+        fieldDepartment.GroupCollection = new List<string>();
+        fieldDepartment.GroupCollection.Add(groupArchitectural.Name);
+        fieldDepartment.GroupCollection.Add(groupRoomNumber.Name);
+        elementInfoFilter.Fields.Add(fieldDepartment);
 
-        var field4 = new Field();
-        field4.Name = "Room Name";
-        field4.mlCode = "globalCaptionRoomName";
-        field4.GroupCollection = new List<string>();
-        field4.GroupCollection.Add(groupArchitectural.Name);
-        field4.GroupCollection.Add(groupRoomNumber.Name);
-        elementInfoFilter.Fields.Add(field4);
+        var fieldRoomName = new Field();
+        fieldRoomName.Name = "Room Name";
+        fieldRoomName.mlCode = "globalCaptionRoomName";
+        fieldRoomName.GroupCollection = new List<string>();
+        fieldRoomName.GroupCollection.Add(groupArchitectural.Name);
+        fieldRoomName.GroupCollection.Add(groupRoomNumber.Name);
+        elementInfoFilter.Fields.Add(fieldRoomName);
 
-        var field5 = new Field();
-        field5.Name = "Room Number";
-        field5.mlCode = "globalCaptionRoomNumber";
-        field5.GroupCollection = new List<string>();
-        field5.GroupCollection.Add(groupArchitectural.Name);
-        field5.GroupCollection.Add(groupRoomNumber.Name);
-        elementInfoFilter.Fields.Add(field5);
+        var fieldRoomNumber = new Field();
+        fieldRoomNumber.Name = "Room Number";
+        fieldRoomNumber.mlCode = "globalCaptionRoomNumber";
+        fieldRoomNumber.GroupCollection = new List<string>();
+        fieldRoomNumber.GroupCollection.Add(groupArchitectural.Name);
+        fieldRoomNumber.GroupCollection.Add(groupRoomNumber.Name);
+        elementInfoFilter.Fields.Add(fieldRoomNumber);
 
-        var field6 = new Field();
-        field6.Name = "Category";
-        field6.mlCode = "globalCaptionCategory";
-        field6.GroupCollection = new List<string>();
-        field6.GroupCollection.Add(groupArchitectural.Name);
-        field6.GroupCollection.Add(groupStructural.Name);
-        elementInfoFilter.Fields.Add(field6);
+        var fieldCategory = new Field();
+        fieldCategory.Name = "Category";
+        fieldCategory.mlCode = "globalCaptionCategory";
+        fieldCategory.GroupCollection = new List<string>();
+        fieldCategory.GroupCollection.Add(groupArchitectural.Name);
+        fieldCategory.GroupCollection.Add(groupStructural.Name);
+        elementInfoFilter.Fields.Add(fieldCategory);
 
-        var field7 = new Field();
-        field7.Name = "Family";
-        field7.mlCode = "globalCaptionFamily";
-        field7.GroupCollection = new List<string>();
-        field7.GroupCollection.Add(groupArchitectural.Name);
-        field7.GroupCollection.Add(groupStructural.Name);
-        elementInfoFilter.Fields.Add(field7);
+        var fieldFamily = new Field();
+        fieldFamily.Name = "Family";
+        fieldFamily.mlCode = "globalCaptionFamily";
+        fieldFamily.GroupCollection = new List<string>();
+        fieldFamily.GroupCollection.Add(groupArchitectural.Name);
+        fieldFamily.GroupCollection.Add(groupStructural.Name);
+        elementInfoFilter.Fields.Add(fieldFamily);
 
-        var field8 = new Field();
-        field8.Name = "Type";
-        field8.mlCode = "globalCaptionType";
-        field8.GroupCollection = new List<string>();
-        field8.GroupCollection.Add(groupArchitectural.Name);
-        field8.GroupCollection.Add(groupStructural.Name);
-        elementInfoFilter.Fields.Add(field8);
+        var fieldType = new Field();
+        fieldType.Name = "Type";
+        fieldType.mlCode = "globalCaptionType";
+        fieldType.GroupCollection = new List<string>();
+        fieldType.GroupCollection.Add(groupArchitectural.Name);
+        fieldType.GroupCollection.Add(groupStructural.Name);
+        elementInfoFilter.Fields.Add(fieldType);
 
-        var field9 = new Field();
-        field9.Name = "Phase";
-        field9.mlCode = "globalCaptionPhase";
-        field9.GroupCollection = new List<string>();
-        field9.GroupCollection.Add(groupArchitectural.Name);
-        field9.GroupCollection.Add(groupStructural.Name);
-        elementInfoFilter.Fields.Add(field9);
+        var fieldPhase = new Field();
+        fieldPhase.Name = "Phase";
+        fieldPhase.mlCode = "globalCaptionPhase";
+        fieldPhase.GroupCollection = new List<string>();
+        fieldPhase.GroupCollection.Add(groupArchitectural.Name);
+        fieldPhase.GroupCollection.Add(groupStructural.Name);
+        elementInfoFilter.Fields.Add(fieldPhase);
 
-        var field10 = new Field();
-        field10.Name = "Mark";
-        field10.mlCode = "globalCaptionMark";
-        field10.GroupCollection = new List<string>();
-        field10.GroupCollection.Add(groupArchitectural.Name);
-        field10.GroupCollection.Add(groupStructural.Name);
-        elementInfoFilter.Fields.Add(field10);
+        var fieldMark = new Field();
+        fieldMark.Name = "Mark";
+        fieldMark.mlCode = "globalCaptionMark";
+        fieldMark.GroupCollection = new List<string>();
+        fieldMark.GroupCollection.Add(groupArchitectural.Name);
+        fieldMark.GroupCollection.Add(groupStructural.Name);
+        elementInfoFilter.Fields.Add(fieldMark);
 
-        var field11 = new Field();
-        field11.Name = "Id";
-        field11.mlCode = "globalCaptionId";
-        field11.GroupCollection = new List<string>();
-        field11.GroupCollection.Add(groupArchitectural.Name);
-        field11.GroupCollection.Add(groupStructural.Name);
-        elementInfoFilter.Fields.Add(field11);
+        var fieldId = new Field();
+        fieldId.Name = "Id";
+        fieldId.mlCode = "globalCaptionId";
+        fieldId.GroupCollection = new List<string>();
+        fieldId.GroupCollection.Add(groupArchitectural.Name);
+        fieldId.GroupCollection.Add(groupStructural.Name);
+        elementInfoFilter.Fields.Add(fieldId);
 
-        var field12 = new Field();
-        field12.Name = "Functionality";
-        field12.mlCode = "globalCaptionFunctionality";
+        var fieldFunctionality = new Field();
+        fieldFunctionality.Name = "Functionality";
+        fieldFunctionality.mlCode = "globalCaptionFunctionality";
         // Belongs to Architectural alone, unlike most of the fields above, which also belong to
         // Structural.
-        field12.GroupCollection = new List<string>();
-        field12.GroupCollection.Add(groupArchitectural.Name);
-        elementInfoFilter.Fields.Add(field12);
+        fieldFunctionality.GroupCollection = new List<string>();
+        fieldFunctionality.GroupCollection.Add(groupArchitectural.Name);
+        elementInfoFilter.Fields.Add(fieldFunctionality);
 
-        var field13 = new Field();
-        field13.Name = "Host Family";
-        field13.mlCode = "globalCaptionHostFamily";
-        field13.GroupCollection = new List<string>();
-        field13.GroupCollection.Add(groupArchitectural.Name);
-        field13.GroupCollection.Add(groupStructural.Name);
-        elementInfoFilter.Fields.Add(field13);
+        var fieldHostFamily = new Field();
+        fieldHostFamily.Name = "Host Family";
+        fieldHostFamily.mlCode = "globalCaptionHostFamily";
+        fieldHostFamily.GroupCollection = new List<string>();
+        fieldHostFamily.GroupCollection.Add(groupArchitectural.Name);
+        fieldHostFamily.GroupCollection.Add(groupStructural.Name);
+        elementInfoFilter.Fields.Add(fieldHostFamily);
 
-        var field14 = new Field();
-        field14.Name = "Host Type";
-        field14.mlCode = "globalCaptionHostType";
-        field14.GroupCollection = new List<string>();
-        field14.GroupCollection.Add(groupArchitectural.Name);
-        field14.GroupCollection.Add(groupStructural.Name);
-        elementInfoFilter.Fields.Add(field14);
+        var fieldHostType = new Field();
+        fieldHostType.Name = "Host Type";
+        fieldHostType.mlCode = "globalCaptionHostType";
+        fieldHostType.GroupCollection = new List<string>();
+        fieldHostType.GroupCollection.Add(groupArchitectural.Name);
+        fieldHostType.GroupCollection.Add(groupStructural.Name);
+        elementInfoFilter.Fields.Add(fieldHostType);
 
-        var field15 = new Field();
-        field15.Name = "Host Mark";
-        field15.mlCode = "globalCaptionHostMark";
-        field15.GroupCollection = new List<string>();
-        field15.GroupCollection.Add(groupArchitectural.Name);
-        field15.GroupCollection.Add(groupStructural.Name);
-        elementInfoFilter.Fields.Add(field15);
+        var fieldHostMark = new Field();
+        fieldHostMark.Name = "Host Mark";
+        fieldHostMark.mlCode = "globalCaptionHostMark";
+        fieldHostMark.GroupCollection = new List<string>();
+        fieldHostMark.GroupCollection.Add(groupArchitectural.Name);
+        fieldHostMark.GroupCollection.Add(groupStructural.Name);
+        elementInfoFilter.Fields.Add(fieldHostMark);
 
-        var field16 = new Field();
-        field16.Name = "Host ID";
-        field16.mlCode = "globalCaptionHostID";
-        field16.GroupCollection = new List<string>();
-        field16.GroupCollection.Add(groupArchitectural.Name);
-        field16.GroupCollection.Add(groupStructural.Name);
-        elementInfoFilter.Fields.Add(field16);
+        var fieldHostId = new Field();
+        fieldHostId.Name = "Host ID";
+        fieldHostId.mlCode = "globalCaptionHostID";
+        fieldHostId.GroupCollection = new List<string>();
+        fieldHostId.GroupCollection.Add(groupArchitectural.Name);
+        fieldHostId.GroupCollection.Add(groupStructural.Name);
+        elementInfoFilter.Fields.Add(fieldHostId);
 
-        var field17 = new Field();
-        field17.Name = "Space Name";
-        field17.mlCode = "globalCaptionSpaceName";
-        field17.GroupCollection = new List<string>();
-        field17.GroupCollection.Add(groupMechanical.Name);
-        elementInfoFilter.Fields.Add(field17);
+        var fieldSpaceName = new Field();
+        fieldSpaceName.Name = "Space Name";
+        fieldSpaceName.mlCode = "globalCaptionSpaceName";
+        fieldSpaceName.GroupCollection = new List<string>();
+        fieldSpaceName.GroupCollection.Add(groupMechanical.Name);
+        elementInfoFilter.Fields.Add(fieldSpaceName);
 
-        var field18 = new Field();
-        field18.Name = "Space Number";
-        field18.mlCode = "globalCaptionSpaceNumber";
-        field18.GroupCollection = new List<string>();
-        field18.GroupCollection.Add(groupMechanical.Name);
-        elementInfoFilter.Fields.Add(field18);
+        var fieldSpaceNumber = new Field();
+        fieldSpaceNumber.Name = "Space Number";
+        fieldSpaceNumber.mlCode = "globalCaptionSpaceNumber";
+        fieldSpaceNumber.GroupCollection = new List<string>();
+        fieldSpaceNumber.GroupCollection.Add(groupMechanical.Name);
+        elementInfoFilter.Fields.Add(fieldSpaceNumber);
 
-        var field19 = new Field();
-        field19.Name = "Zone Name";
-        field19.mlCode = "globalCaptionZoneName";
-        field19.GroupCollection = new List<string>();
-        field19.GroupCollection.Add(groupMechanical.Name);
-        elementInfoFilter.Fields.Add(field19);
+        var fieldZoneName = new Field();
+        fieldZoneName.Name = "Zone Name";
+        fieldZoneName.mlCode = "globalCaptionZoneName";
+        fieldZoneName.GroupCollection = new List<string>();
+        fieldZoneName.GroupCollection.Add(groupMechanical.Name);
+        elementInfoFilter.Fields.Add(fieldZoneName);
 
-        var field20 = new Field();
-        field20.Name = "System Type";
-        field20.mlCode = "globalCaptionSystemType";
-        field20.GroupCollection = new List<string>();
-        field20.GroupCollection.Add(groupMechanical.Name);
-        elementInfoFilter.Fields.Add(field20);
+        var fieldSystemType = new Field();
+        fieldSystemType.Name = "System Type";
+        fieldSystemType.mlCode = "globalCaptionSystemType";
+        fieldSystemType.GroupCollection = new List<string>();
+        fieldSystemType.GroupCollection.Add(groupMechanical.Name);
+        elementInfoFilter.Fields.Add(fieldSystemType);
 
-        var field21 = new Field();
-        field21.Name = "System Name";
-        field21.mlCode = "globalCaptionSystemName";
-        field21.GroupCollection = new List<string>();
-        field21.GroupCollection.Add(groupMechanical.Name);
-        elementInfoFilter.Fields.Add(field21);
+        var fieldSystemName = new Field();
+        fieldSystemName.Name = "System Name";
+        fieldSystemName.mlCode = "globalCaptionSystemName";
+        fieldSystemName.GroupCollection = new List<string>();
+        fieldSystemName.GroupCollection.Add(groupMechanical.Name);
+        elementInfoFilter.Fields.Add(fieldSystemName);
 
-        var field22 = new Field();
-        field22.Name = "Section";
-        field22.mlCode = "globalCaptionSection";
-        field22.GroupCollection = new List<string>();
-        field22.GroupCollection.Add(groupMechanical.Name);
-        elementInfoFilter.Fields.Add(field22);
+        var fieldSection = new Field();
+        fieldSection.Name = "Section";
+        fieldSection.mlCode = "globalCaptionSection";
+        fieldSection.GroupCollection = new List<string>();
+        fieldSection.GroupCollection.Add(groupMechanical.Name);
+        elementInfoFilter.Fields.Add(fieldSection);
 
-        var field23 = new Field();
+        var fieldBidPhase = new Field();
         // Field names here are compared with parameter names elsewhere, so this exact spelling,
         // underscore included, matters.
-        field23.Name = "BID_Phase";
-        field23.mlCode = "globalCaptionBID_Phase";
-        field23.GroupCollection = new List<string>();
-        field23.GroupCollection.Add(groupCosts.Name);
-        elementInfoFilter.Fields.Add(field23);
+        fieldBidPhase.Name = "BID_Phase";
+        fieldBidPhase.mlCode = "globalCaptionBID_Phase";
+        fieldBidPhase.GroupCollection = new List<string>();
+        fieldBidPhase.GroupCollection.Add(groupCosts.Name);
+        elementInfoFilter.Fields.Add(fieldBidPhase);
 
-        var field24 = new Field();
-        field24.Name = "BID_Keynote";
-        field24.mlCode = "globalCaptionBID_Keynote";
-        field24.GroupCollection = new List<string>();
-        field24.GroupCollection.Add(groupCosts.Name);
-        elementInfoFilter.Fields.Add(field24);
+        var fieldBidKeynote = new Field();
+        fieldBidKeynote.Name = "BID_Keynote";
+        fieldBidKeynote.mlCode = "globalCaptionBID_Keynote";
+        fieldBidKeynote.GroupCollection = new List<string>();
+        fieldBidKeynote.GroupCollection.Add(groupCosts.Name);
+        elementInfoFilter.Fields.Add(fieldBidKeynote);
 
         filter = elementInfoFilter;
         try
