@@ -43,22 +43,22 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortGrids
                     if (characters[0] >= 1040 && characters[0] <= 1071)
                     {
                         // Кириллица в верхнем регистре
-                        returnValue.LettersStartingIndexUpper = (int)1040;
-                        returnValue.LettersEndingIndexUpper = (int)1071;
-                        returnValue.LettersStartingIndexLower = (int)1072;
-                        returnValue.LettersEndingIndexLower = (int)1103;
-                        returnValue.NumberOfLetters = (int)32;
+                        returnValue.LettersStartingIndexUpper = 1040;
+                        returnValue.LettersEndingIndexUpper = 1071;
+                        returnValue.LettersStartingIndexLower = 1072;
+                        returnValue.LettersEndingIndexLower = 1103;
+                        returnValue.NumberOfLetters = 32;
                         returnValue._name = "ru-Kirilica";
                     }
 
                     if (characters[0] >= 1072 && characters[0] <= 1103)
                     {
                         // Кириллица в нижнем регистре
-                        returnValue.LettersStartingIndexLower = (int)1072;
-                        returnValue.LettersEndingIndexLower = (int)1103;
-                        returnValue.LettersStartingIndexUpper = (int)1040;
-                        returnValue.LettersEndingIndexUpper = (int)1071;
-                        returnValue.NumberOfLetters = (int)32;
+                        returnValue.LettersStartingIndexLower = 1072;
+                        returnValue.LettersEndingIndexLower = 1103;
+                        returnValue.LettersStartingIndexUpper = 1040;
+                        returnValue.LettersEndingIndexUpper = 1071;
+                        returnValue.NumberOfLetters = 32;
                         returnValue._name = "ru-Kirilica";
                     }
                 }
