@@ -290,8 +290,8 @@ namespace EltaTo.SplitExtentions.Persistance
     /// </summary>
     public PanelLayoutSplitSettings Dupblicate()
     {
-      var x = Serializer.SerializeXml(this);
-      var layoutRuleSettings = Serializer.DeserializeXml(x, typeof(PanelLayoutSplitSettings), true);
+      var serializedObject = Serializer.SerializeXml(this);
+      var layoutRuleSettings = Serializer.DeserializeXml(serializedObject, typeof(PanelLayoutSplitSettings), true);
       return layoutRuleSettings as PanelLayoutSplitSettings;
     }
 
