@@ -599,8 +599,8 @@ namespace EltaTo.SplitExtentions.Persistance
     /// </summary>
     public PanelSettings Dupblicate()
     {
-      var x = Serializer.SerializeXml(this);
-      var layoutRuleSettings = Serializer.DeserializeXml(x, typeof(PanelSettings), true);
+      var serializedObject = Serializer.SerializeXml(this);
+      var layoutRuleSettings = Serializer.DeserializeXml(serializedObject, typeof(PanelSettings), true);
       return layoutRuleSettings as PanelSettings;
     }
     #endregion
