@@ -261,12 +261,12 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers
 				{
 					try
 					{
-						var cmcs0 = mc.GetConnectedModelCurvesOnEnd(0);
-						var cmcs1 = mc.GetConnectedModelCurvesOnEnd(1);
+						var connectedCurvesOnEnd0 = mc.GetConnectedModelCurvesOnEnd(0);
+						var connectedCurvesOnEnd1 = mc.GetConnectedModelCurvesOnEnd(1);
 						// Starts the chain search from end 1 only when end 0 has connections and
 						// end 1 has none; otherwise uses end 0.
-						var v = cmcs0.IsNullOrEmptyIList() || !cmcs1.IsNullOrEmptyIList() ? 0 : 1;
-						var curvesLoop = mc.FindMostDistantCurveAndAllConnectedInNotClosedContinuosLoop(v);
+						var searchEnd = connectedCurvesOnEnd0.IsNullOrEmptyIList() || !connectedCurvesOnEnd1.IsNullOrEmptyIList() ? 0 : 1;
+						var curvesLoop = mc.FindMostDistantCurveAndAllConnectedInNotClosedContinuosLoop(searchEnd);
 						var curves = curvesLoop.Convert();
 						curves = curves[0].FindContourLoop(curves);
 						// A mismatch means the connected curves do not form one continuous ordered
