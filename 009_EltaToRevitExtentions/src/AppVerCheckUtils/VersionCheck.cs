@@ -26,23 +26,23 @@ namespace EltaTo.Revit.Extentions.AppVerCheckUtils
             bool ret = false;
             try
             {
-                string str = "";
+                string responseXml = "";
                 if (!String.IsNullOrWhiteSpace(appShortName))
                 {
-                    str = VersionCheck.PostRequestAndGerResponseString($@"http://api.updates.example/v1/products/dock/{HttpUtility.UrlPathEncode(appShortName)}/{("20" + currentPackagePackageDefinitionVersionMajor.ToString())}");
+                    responseXml = VersionCheck.PostRequestAndGerResponseString($@"http://api.updates.example/v1/products/dock/{HttpUtility.UrlPathEncode(appShortName)}/{("20" + currentPackagePackageDefinitionVersionMajor.ToString())}");
 
-                    if (!String.IsNullOrWhiteSpace(str))
+                    if (!String.IsNullOrWhiteSpace(responseXml))
                     {
-                        AppDescription aDescription = Serializer.DeserializeXml(str, typeof(AppDescription), true) as AppDescription;
+                        AppDescription aDescription = Serializer.DeserializeXml(responseXml, typeof(AppDescription), true) as AppDescription;
                         if (aDescription != null)
                         {
                             var runningVersion = currentPackagePackageDefinitionVersionMajor.ToString() + "." + currentPackageVersionMinor.ToString() + "." + currentPackagePackageVersionBuild.ToString() + ".0";
-                            Version v1 = null;
-                            Version v2 = null;
+                            Version installedVersion = null;
+                            Version latestVersion = null;
 
-                            if (Version.TryParse(runningVersion, out v1) && Version.TryParse(aDescription.Version, out v2))
+                            if (Version.TryParse(runningVersion, out installedVersion) && Version.TryParse(aDescription.Version, out latestVersion))
                             {
-                                var r = v1.CompareTo(v2);
+                                var r = installedVersion.CompareTo(latestVersion);
                                 if (r < 0)
                                 {
                                     updateUrl = aDescription.InstallerUrl;
