@@ -514,7 +514,7 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers
         /// </summary>
         public static string BuildMark(SMMark mark, DataRow row)
         {
-            string str = "";
+            string markText = "";
 
             foreach (var part in mark)
             {
@@ -611,10 +611,10 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers
                     displayValue = _displayValue;
                 }
 
-                str += part.Prefix + displayValue + part.Suffix;
+                markText += part.Prefix + displayValue + part.Suffix;
             }
 
-            return str;
+            return markText;
         }
 
         /// <summary>
