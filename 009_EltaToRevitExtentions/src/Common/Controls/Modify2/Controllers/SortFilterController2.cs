@@ -351,8 +351,8 @@ namespace EltaTo.Revit.Extentions.Common.Controls.Modify2.Controllers {
 		public bool CheckElement(ElementInfoCS elementInfoA) {
 			try {
 				foreach (KeyValue kv in this.RowFilter) {
-					string s = ElementInfoCS.GetValueString(elementInfoA, kv.Key);
-					if (s != kv.Value) {
+					string valueString = ElementInfoCS.GetValueString(elementInfoA, kv.Key);
+					if (valueString != kv.Value) {
 						return false;
 					}
 				}
