@@ -190,10 +190,10 @@ namespace EltaTo.Revit.Extentions.Common.Controls
         {
             try
             {
-                string s = Localization.GetString(mlCode);
+                string headerText = Localization.GetString(mlCode);
 
-                this.dgAvailable.Columns[columnName].HeaderText = s;
-                this.dgSelected.Columns[columnName].HeaderText = s;
+                this.dgAvailable.Columns[columnName].HeaderText = headerText;
+                this.dgSelected.Columns[columnName].HeaderText = headerText;
             }
             catch (Exception)
             {
