@@ -321,12 +321,12 @@ namespace EltaTo.Revit.Extentions.UniformatClasificationReader.Forms
             this.DialogResult = DialogResult.Cancel;
         }
 
-        private void ReadFile(string s)
+        private void ReadFile(string filePath)
         {
             EltaTo.Revit.Extentions.UniformatClasificationReader.CCSSpaceFunctionClassification.CCSSpaceFunctionClassification cssClassification = new CCSSpaceFunctionClassification.CCSSpaceFunctionClassification();
             try
             {
-                cssClassification = (CCSSpaceFunctionClassification.CCSSpaceFunctionClassification)ApplicationData.DeserializeXmlFromPath(cssClassification.GetType(), s, false);
+                cssClassification = (CCSSpaceFunctionClassification.CCSSpaceFunctionClassification)ApplicationData.DeserializeXmlFromPath(cssClassification.GetType(), filePath, false);
             }
             catch
             {
