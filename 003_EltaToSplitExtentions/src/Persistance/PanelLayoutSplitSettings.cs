@@ -291,8 +291,7 @@ namespace EltaTo.SplitExtentions.Persistance
     public PanelLayoutSplitSettings Dupblicate()
     {
       var serializedObject = Serializer.SerializeXml(this);
-      var layoutRuleSettings = Serializer.DeserializeXml(serializedObject, typeof(PanelLayoutSplitSettings), true);
-      return layoutRuleSettings as PanelLayoutSplitSettings;
+      return Serializer.DeserializeXml(serializedObject, typeof(PanelLayoutSplitSettings), true) as PanelLayoutSplitSettings;
     }
 
     /// <summary>
