@@ -600,8 +600,7 @@ namespace EltaTo.SplitExtentions.Persistance
     public PanelSettings Dupblicate()
     {
       var serializedObject = Serializer.SerializeXml(this);
-      var layoutRuleSettings = Serializer.DeserializeXml(serializedObject, typeof(PanelSettings), true);
-      return layoutRuleSettings as PanelSettings;
+      return Serializer.DeserializeXml(serializedObject, typeof(PanelSettings), true) as PanelSettings;
     }
     #endregion
 
