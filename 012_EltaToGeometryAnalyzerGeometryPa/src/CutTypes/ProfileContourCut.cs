@@ -60,16 +60,16 @@ namespace EltaTo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes
             {
                 if (other is ProfileContourCut)
                 {
-                    var rhol = other as ProfileContourCut;
+                    var otherCut = other as ProfileContourCut;
                     // The count check runs before the curve-by-curve comparison, so lists of
                     // different length are rejected without walking the curves.
-                    return this.Position == rhol.Position &&
-                        this.Type == rhol.Type &&
-                        ProfileCurves.Count == rhol.ProfileCurves.Count &&
-                        this.ProfileCurves.AreEqual(rhol.ProfileCurves) &&
-                        this.DistanceFromStart1.IsDoubleEqual(rhol.DistanceFromStart1) &&
-                        this.DistanceFromEnd1.IsDoubleEqual(rhol.DistanceFromEnd1) &&
-                        this.DistanceFromReferenceSide.IsDoubleEqual(rhol.DistanceFromReferenceSide);
+                    return this.Position == otherCut.Position &&
+                        this.Type == otherCut.Type &&
+                        ProfileCurves.Count == otherCut.ProfileCurves.Count &&
+                        this.ProfileCurves.AreEqual(otherCut.ProfileCurves) &&
+                        this.DistanceFromStart1.IsDoubleEqual(otherCut.DistanceFromStart1) &&
+                        this.DistanceFromEnd1.IsDoubleEqual(otherCut.DistanceFromEnd1) &&
+                        this.DistanceFromReferenceSide.IsDoubleEqual(otherCut.DistanceFromReferenceSide);
                 }
             }
             catch (Exception)
