@@ -58,23 +58,23 @@ namespace EltaTo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes
 
             if (other is RectHoleCut)
             {
-                var rhol = other as RectHoleCut;
+                var otherCut = other as RectHoleCut;
                 // InsertionPoint and DepthPoint are compared through an extension method, so null
                 // points reach that helper instead of failing here; its result for null is decided
                 // there.
-                return this.Position == rhol.Position
-                    && this.Type == rhol.Type
-                    && this.InsertionPoint.IsTwoPointsEqualByDoubleComparison(rhol.InsertionPoint)
-                    && this.DepthPoint.IsTwoPointsEqualByDoubleComparison(rhol.DepthPoint)
-                    && this.DistanceFromStart1.IsDoublesEqual(rhol.DistanceFromStart1)
-                    && this.DistanceFromEnd1.IsDoublesEqual(rhol.DistanceFromEnd1)
-                    && this.DistanceFromReferenceSide.IsDoublesEqual(rhol.DistanceFromReferenceSide)
-                    && this.CutDepth.IsDoublesEqual(rhol.CutDepth)
-                    && this.CutWidth.IsDoublesEqual(rhol.CutWidth)
-                    && this.CutLenght.IsDoublesEqual(rhol.CutLenght)
-                    && this.Angle.IsDoublesEqual(rhol.Angle)
-                    && this.Bevel.IsDoublesEqual(rhol.Bevel)
-                    && this.Rotation.IsDoublesEqual(rhol.Rotation);
+                return this.Position == otherCut.Position
+                    && this.Type == otherCut.Type
+                    && this.InsertionPoint.IsTwoPointsEqualByDoubleComparison(otherCut.InsertionPoint)
+                    && this.DepthPoint.IsTwoPointsEqualByDoubleComparison(otherCut.DepthPoint)
+                    && this.DistanceFromStart1.IsDoublesEqual(otherCut.DistanceFromStart1)
+                    && this.DistanceFromEnd1.IsDoublesEqual(otherCut.DistanceFromEnd1)
+                    && this.DistanceFromReferenceSide.IsDoublesEqual(otherCut.DistanceFromReferenceSide)
+                    && this.CutDepth.IsDoublesEqual(otherCut.CutDepth)
+                    && this.CutWidth.IsDoublesEqual(otherCut.CutWidth)
+                    && this.CutLenght.IsDoublesEqual(otherCut.CutLenght)
+                    && this.Angle.IsDoublesEqual(otherCut.Angle)
+                    && this.Bevel.IsDoublesEqual(otherCut.Bevel)
+                    && this.Rotation.IsDoublesEqual(otherCut.Rotation);
             }
             return false;
         }
