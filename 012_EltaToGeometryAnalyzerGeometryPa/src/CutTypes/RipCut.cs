@@ -49,14 +49,14 @@ namespace EltaTo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes
         {
             if (other is RipCut)
             {
-                var rhol = other as RipCut;
-                return this.Position == rhol.Position
-                    && this.Type == rhol.Type
-                    && this.DistanceFromStart1.IsDoublesEqual(rhol.DistanceFromStart1)
-                    && this.DistanceFromEnd1.IsDoublesEqual(rhol.DistanceFromEnd1)
-                    && this.DistanceFromReferenceSide.IsDoublesEqual(rhol.DistanceFromReferenceSide)
-                    && this.Depth.IsDoublesEqual(rhol.Depth)
-                    && this.Angle.IsDoublesEqual(rhol.Angle);
+                var otherCut = other as RipCut;
+                return this.Position == otherCut.Position
+                    && this.Type == otherCut.Type
+                    && this.DistanceFromStart1.IsDoublesEqual(otherCut.DistanceFromStart1)
+                    && this.DistanceFromEnd1.IsDoublesEqual(otherCut.DistanceFromEnd1)
+                    && this.DistanceFromReferenceSide.IsDoublesEqual(otherCut.DistanceFromReferenceSide)
+                    && this.Depth.IsDoublesEqual(otherCut.Depth)
+                    && this.Angle.IsDoublesEqual(otherCut.Angle);
             }
             return false;
         }
