@@ -135,23 +135,23 @@ namespace EltaTo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes
         {
             if (other is SeatCut )
             {
-                var rhol = other as SeatCut;
-                return this.Position == rhol.Position
-                    && this.Type == rhol.Type
-                    && this.InsertionPoint.IsTwoPointsEqualByDoubleComparison(rhol.InsertionPoint)
-                    && this.DepthPoint.IsTwoPointsEqualByDoubleComparison(rhol.DepthPoint)
-                    && this.DistanceFromStart1.IsDoublesEqual(rhol.DistanceFromStart1)
-                    && this.DistanceFromEnd1.IsDoublesEqual(rhol.DistanceFromEnd1)
-                    && this.DistanceFromReferenceSide.IsDoublesEqual(rhol.DistanceFromReferenceSide)
-                    && this.CutDepth.IsDoublesEqual(rhol.CutDepth)
-                    && this.CutWidth.IsDoublesEqual(rhol.CutWidth)
-                    && this.CutLenght.IsDoublesEqual(rhol.CutLenght)
-                    && this.Angle.IsDoublesEqual(rhol.Angle)
-                    && this.Bevel.IsDoublesEqual(rhol.Bevel)
-                    && this.RotationAngle.IsDoublesEqual(rhol.RotationAngle)
-                    && this.ChamferAngle.IsDoublesEqual(rhol.ChamferAngle)
-                    && object.Equals(this.CncProcessingCommand, rhol.CncProcessingCommand)
-                    && this.Parametrized == rhol.Parametrized;
+                var otherCut = other as SeatCut;
+                return this.Position == otherCut.Position
+                    && this.Type == otherCut.Type
+                    && this.InsertionPoint.IsTwoPointsEqualByDoubleComparison(otherCut.InsertionPoint)
+                    && this.DepthPoint.IsTwoPointsEqualByDoubleComparison(otherCut.DepthPoint)
+                    && this.DistanceFromStart1.IsDoublesEqual(otherCut.DistanceFromStart1)
+                    && this.DistanceFromEnd1.IsDoublesEqual(otherCut.DistanceFromEnd1)
+                    && this.DistanceFromReferenceSide.IsDoublesEqual(otherCut.DistanceFromReferenceSide)
+                    && this.CutDepth.IsDoublesEqual(otherCut.CutDepth)
+                    && this.CutWidth.IsDoublesEqual(otherCut.CutWidth)
+                    && this.CutLenght.IsDoublesEqual(otherCut.CutLenght)
+                    && this.Angle.IsDoublesEqual(otherCut.Angle)
+                    && this.Bevel.IsDoublesEqual(otherCut.Bevel)
+                    && this.RotationAngle.IsDoublesEqual(otherCut.RotationAngle)
+                    && this.ChamferAngle.IsDoublesEqual(otherCut.ChamferAngle)
+                    && object.Equals(this.CncProcessingCommand, otherCut.CncProcessingCommand)
+                    && this.Parametrized == otherCut.Parametrized;
             }
             return false;
         }
