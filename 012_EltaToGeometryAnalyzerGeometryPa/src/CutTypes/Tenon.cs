@@ -63,23 +63,23 @@ namespace EltaTo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes
         {
             if (other is Tenon)
             {
-                var rhol = other as Tenon;
-                return this.Position == rhol.Position
-                    && this.Type == rhol.Type
-                    && this.Orientation == rhol.Orientation
-                    && this.Shape == rhol.Shape
-                    && this.InsertionPoint.IsTwoPointsEqualByDoubleComparison(rhol.InsertionPoint)
-                    && this.DistanceFromStart1.IsDoublesEqual(rhol.DistanceFromStart1)
-                    && this.DistanceFromEnd1.IsDoublesEqual(rhol.DistanceFromEnd1)
-                    && this.CrossMeas.IsDoublesEqual(rhol.CrossMeas)
-                    && this.Angle.IsDoublesEqual(rhol.Angle)
-                    && this.Bevel.IsDoublesEqual(rhol.Bevel)
-                    && this.Rotation.IsDoublesEqual(rhol.Rotation)
-                    && this.Offset.IsDoublesEqual(rhol.Offset)
-                    && this.Length.IsDoublesEqual(rhol.Length)
-                    && this.Width.IsDoublesEqual(rhol.Width)
-                    && this.Radius.IsDoublesEqual(rhol.Radius)
-                    && this.Depth.IsDoublesEqual(rhol.Depth);
+                var otherCut = other as Tenon;
+                return this.Position == otherCut.Position
+                    && this.Type == otherCut.Type
+                    && this.Orientation == otherCut.Orientation
+                    && this.Shape == otherCut.Shape
+                    && this.InsertionPoint.IsTwoPointsEqualByDoubleComparison(otherCut.InsertionPoint)
+                    && this.DistanceFromStart1.IsDoublesEqual(otherCut.DistanceFromStart1)
+                    && this.DistanceFromEnd1.IsDoublesEqual(otherCut.DistanceFromEnd1)
+                    && this.CrossMeas.IsDoublesEqual(otherCut.CrossMeas)
+                    && this.Angle.IsDoublesEqual(otherCut.Angle)
+                    && this.Bevel.IsDoublesEqual(otherCut.Bevel)
+                    && this.Rotation.IsDoublesEqual(otherCut.Rotation)
+                    && this.Offset.IsDoublesEqual(otherCut.Offset)
+                    && this.Length.IsDoublesEqual(otherCut.Length)
+                    && this.Width.IsDoublesEqual(otherCut.Width)
+                    && this.Radius.IsDoublesEqual(otherCut.Radius)
+                    && this.Depth.IsDoublesEqual(otherCut.Depth);
             }
             return false;
         }
