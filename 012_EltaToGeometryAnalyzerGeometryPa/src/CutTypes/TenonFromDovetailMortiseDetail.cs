@@ -53,23 +53,23 @@ namespace EltaTo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes
         {
             if (other is TenonFromDovetailMortiseDetail)
             {
-                var rhol = other as TenonFromDovetailMortiseDetail;
-                return this.Position == rhol.Position
-                    && this.Type == rhol.Type
-                    && this.Orientation == rhol.Orientation
-                    && this.InsertionPoint.IsTwoPointsEqualByDoubleComparison(rhol.InsertionPoint)
-                    && this.DistanceFromStart1.IsDoublesEqual(rhol.DistanceFromStart1)
-                    && this.DistanceFromEnd1.IsDoublesEqual(rhol.DistanceFromEnd1)
-                    && this.CrossMeas.IsDoublesEqual(rhol.CrossMeas)
-                    && this.Angle.IsDoublesEqual(rhol.Angle)
-                    && this.Bevel.IsDoublesEqual(rhol.Bevel)
-                    && this.Rotation.IsDoublesEqual(rhol.Rotation)
-                    && this.Offset.IsDoublesEqual(rhol.Offset)
-                    && this.CutLength.IsDoublesEqual(rhol.CutLength)
-                    && this.Width.IsDoublesEqual(rhol.Width)
-                    && this.Cone.IsDoublesEqual(rhol.Cone)
-                    && this.Depth.IsDoublesEqual(rhol.Depth)
-                    && this.MiddlePlane.IsDoublesEqual(rhol.MiddlePlane);
+                var otherCut = other as TenonFromDovetailMortiseDetail;
+                return this.Position == otherCut.Position
+                    && this.Type == otherCut.Type
+                    && this.Orientation == otherCut.Orientation
+                    && this.InsertionPoint.IsTwoPointsEqualByDoubleComparison(otherCut.InsertionPoint)
+                    && this.DistanceFromStart1.IsDoublesEqual(otherCut.DistanceFromStart1)
+                    && this.DistanceFromEnd1.IsDoublesEqual(otherCut.DistanceFromEnd1)
+                    && this.CrossMeas.IsDoublesEqual(otherCut.CrossMeas)
+                    && this.Angle.IsDoublesEqual(otherCut.Angle)
+                    && this.Bevel.IsDoublesEqual(otherCut.Bevel)
+                    && this.Rotation.IsDoublesEqual(otherCut.Rotation)
+                    && this.Offset.IsDoublesEqual(otherCut.Offset)
+                    && this.CutLength.IsDoublesEqual(otherCut.CutLength)
+                    && this.Width.IsDoublesEqual(otherCut.Width)
+                    && this.Cone.IsDoublesEqual(otherCut.Cone)
+                    && this.Depth.IsDoublesEqual(otherCut.Depth)
+                    && this.MiddlePlane.IsDoublesEqual(otherCut.MiddlePlane);
             }
             return false;
         }
