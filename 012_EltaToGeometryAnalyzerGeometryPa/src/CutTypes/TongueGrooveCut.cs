@@ -81,8 +81,8 @@ namespace EltaTo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes
         {
             if (other is TongueGrooveCut)
             {
-                var rhol = other as TongueGrooveCut;
-                return this.Position == rhol.Position;
+                var otherCut = other as TongueGrooveCut;
+                return this.Position == otherCut.Position;
             }
             return false;
         }
