@@ -88,11 +88,11 @@ namespace EltaTo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes
         /// </summary>
         public bool AreEqual(ICut other)
         {
-            LayoutPositionMarkCut fSlotCut = other as LayoutPositionMarkCut;
-            return fSlotCut != null && Position == fSlotCut.Position &&
-                   fSlotCut.DistanceFromStart1.IsDoublesEqual(DistanceFromStart1) &&
-                   fSlotCut.DistanceFromEnd1.IsDoublesEqual(DistanceFromEnd1) &&
-                   fSlotCut.LayoutLength.IsDoublesEqual(LayoutLength);
+            LayoutPositionMarkCut otherCut = other as LayoutPositionMarkCut;
+            return otherCut != null && Position == otherCut.Position &&
+                   otherCut.DistanceFromStart1.IsDoublesEqual(DistanceFromStart1) &&
+                   otherCut.DistanceFromEnd1.IsDoublesEqual(DistanceFromEnd1) &&
+                   otherCut.LayoutLength.IsDoublesEqual(LayoutLength);
         }
 
         public bool Equals(ICut other)
