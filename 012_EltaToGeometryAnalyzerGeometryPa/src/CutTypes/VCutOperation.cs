@@ -79,23 +79,23 @@ namespace EltaTo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes
         /// </summary>
         public bool AreEqual(ICut other)
         {
-            if (other is VCutOperation other2)
+            if (other is VCutOperation otherCut)
             {
                 // Only the listed members take part; ReferenceSide2, DistanceFromStart2,
                 // DistanceFromEnd2, CrossMeas2, CutCenterDistanceFromLeftSide and InsertionPoint
                 // are ignored.
-                return this.Position == other2.Position &&
-                    this.Type == other2.Type &&
-                    this.ReferenceSide1 == other2.ReferenceSide1 &&
-                    this.Orientation == other2.Orientation &&
-                    this.DistanceFromStart1.IsDoublesEqual(other2.DistanceFromStart1) &&
-                    this.DistanceFromEnd1.IsDoublesEqual(other2.DistanceFromEnd1) &&
-                    this.Bevel1.IsDoublesEqual(other2.Bevel1) &&
-                    this.Bevel2.IsDoublesEqual(other2.Bevel2) &&
-                    this.Angle1.IsDoublesEqual(other2.Angle1) &&
-                    this.Angle2.IsDoublesEqual(other2.Angle2) &&
-                    this.CrossMeas1.IsDoublesEqual(other2.CrossMeas1) &&
-                    this.CutCenterDistanceFromRightSide.IsDoublesEqual(other2.CutCenterDistanceFromRightSide);
+                return this.Position == otherCut.Position &&
+                    this.Type == otherCut.Type &&
+                    this.ReferenceSide1 == otherCut.ReferenceSide1 &&
+                    this.Orientation == otherCut.Orientation &&
+                    this.DistanceFromStart1.IsDoublesEqual(otherCut.DistanceFromStart1) &&
+                    this.DistanceFromEnd1.IsDoublesEqual(otherCut.DistanceFromEnd1) &&
+                    this.Bevel1.IsDoublesEqual(otherCut.Bevel1) &&
+                    this.Bevel2.IsDoublesEqual(otherCut.Bevel2) &&
+                    this.Angle1.IsDoublesEqual(otherCut.Angle1) &&
+                    this.Angle2.IsDoublesEqual(otherCut.Angle2) &&
+                    this.CrossMeas1.IsDoublesEqual(otherCut.CrossMeas1) &&
+                    this.CutCenterDistanceFromRightSide.IsDoublesEqual(otherCut.CutCenterDistanceFromRightSide);
             }
             // Any other ICut type never matches, even with the same measurements.
             return false;
