@@ -89,9 +89,9 @@ namespace EltaTo.ElementUtils
             {
                 return false;
             }
-            if (value is bool flag)
+            if (value is bool yesNo)
             {
-                value = flag ? 1 : 0;
+                value = yesNo ? 1 : 0;
             }
             switch (parameter.StorageType)
             {
