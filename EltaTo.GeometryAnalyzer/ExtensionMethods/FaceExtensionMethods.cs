@@ -38,8 +38,7 @@ namespace EltaTo.GeometryAnalyzer.ExtensionMethods
             for (int i = 0; i < corners.Length; i++)
                 loop.Add(Line.CreateBound(corners[i], corners[(i + 1) % corners.Length]));
 
-            var face = new PlanarFace(Plane.CreateByOriginAndBasis(pf.Origin, pf.XVector, pf.YVector), new List<CurveLoop>() { CurveLoop.Create(loop) });
-            return face;
+            return new PlanarFace(Plane.CreateByOriginAndBasis(pf.Origin, pf.XVector, pf.YVector), new List<CurveLoop>() { CurveLoop.Create(loop) });
         }
     }
 }
