@@ -21,8 +21,7 @@ namespace EltaTo.Wpf.Extensions.EventsHandlers
                 return handler;
             }
 
-            var weakHandler = new WeakHandler<TDelegate>(handler, unregister);
-            return weakHandler.Handler;
+            return new WeakHandler<TDelegate>(handler, unregister).Handler;
         }
 
         private class WeakHandler<TDelegate> where TDelegate : Delegate
