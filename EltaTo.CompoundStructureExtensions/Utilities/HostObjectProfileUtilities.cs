@@ -83,12 +83,12 @@ namespace EltaTo.CompoundStructureExtensions.Utilities
             {
                 core = core.Where(l => l.Layer.Function == MaterialFunctionAssignment.Structure);
             }
-            var list = core.ToList();
+            var coreLayers = core.ToList();
             if (widest)
             {
-                return list.OrderByDescending(l => l.Layer.Width).FirstOrDefault();
+                return coreLayers.OrderByDescending(l => l.Layer.Width).FirstOrDefault();
             }
-            return list.FirstOrDefault();
+            return coreLayers.FirstOrDefault();
         }
 
         /// <summary>
