@@ -1,334 +1,263 @@
 using System;
 using System.Collections;
-using System.Windows.Forms;
-
 using System.Collections.Generic;
-using System.Resources;
-using System.ComponentModel.Design;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using EltaTo.BimTreeCore;
+using EltaTo.Revit.Extentions.Properties;
+
+using EltaTo.Utilities;
+using Ac.Mui;
 
 namespace EltaTo.Revit.Extentions.BIDGUI.CommandManager
 {
-	/// <summary>
-	/// Named action with a unique tag. Enabled and Visible are pushed to every bound UI item
-	/// through the executor that matches that item's type.
-	/// </summary>
-	public class Command
-	{
-		//***************************************
-		// Event: Delegates
-		//***************************************
-		public delegate void ExecuteHandler( object sender, EventArgs e );
-		public delegate void UpdateHandler( Command cmd );
+    /// <summary>
+    /// Links named commands to the menu controls that invoke them; one executor per control type,
+    /// keyed by the control type's full name.
+    /// </summary>
+    public class CommandManager
+    {
+        private         Hashtable _commandExecutors;
 
+        private         CommandList _commands;
 
-		//***************************************
-		// Event: Events
-		//***************************************
-		public event UpdateHandler OnUpdate;
-		public event ExecuteHandler OnExecute;
+        public          Hashtable CommandExecutors
+        {
+            get => this._commandExecutors;
+            set => this._commandExecutors = value;
+        }
 
+        public          CommandList Commands
+        {
+            get => this._commands;
+            set => this._commands = value;
+        }
 
+        public              CommandManager()
+        {
+            this._commands = new CommandList(this);
+            this._commandExecutors = new Hashtable();
+        }
 
+        /// <summary>
+        /// The key is the runtime type name of the control, so every control of the same type
+        /// shares one executor.
+        /// </summary>
+        public      void        AddExecutor(object uiControl,  CommandExecutor uiControlTypeCommandExecutor)
+        {
+            this.AddExecutor(uiControl.GetType().ToString(), uiControlTypeCommandExecutor);
+        }
 
-		//***************************************
-		// Fields: Class
-		//***************************************
-		private CommandManager			_commandManager;
-		private CommandUIInstances		_commandUIInstances;
+        public      void        AddExecutor(string uiControlTypeName, CommandExecutor uiControlTypeCommandExecutor)
+        {
+            try
+            {
+                // The first executor registered for a type name wins; later calls for the same
+                // name are ignored, not replaced.
+                if (!this._commandExecutors.ContainsKey(uiControlTypeName))
+                {
+                    this._commandExecutors.Add(uiControlTypeName, uiControlTypeCommandExecutor);
+                }
+            }
+            catch
+            {
 
+            }
+        }
 
+        /// <summary>
+        /// Returns null when no executor is registered for the control's type.
+        /// </summary>
+        public      CommandExecutor     GetExecutor( object         uiControl)
+        {
+            return  this.GetExecutor( uiControl.GetType().ToString());
+        }
 
-		private string	_tag;			//unique tag
-		public bool		enabled;        //whether this command is enabled
-		public  bool visible = true;
+        public      CommandExecutor     GetExecutor( string         uiControlTypeName)
+        {
+            CommandExecutor             r = null;
+            
+            if (this._commandExecutors.ContainsKey(key: uiControlTypeName))
+            {
+                r = this._commandExecutors[key: uiControlTypeName] as CommandExecutor;
+            }
 
+            return r;
+        }
 
-		//***************************************
-		// Properties: Class
-		//***************************************
-		public string Tag {get { return _tag; } }
-		public CommandManager Manager
-		{
-			get {return _commandManager;}		
-			set {_commandManager = value;}
-		}
-		public CommandUIInstances UIInstances {get { return _commandUIInstances; }}
+        /// <summary>
+        /// A null or empty list adds nothing.
+        /// </summary>
+        public      void            AddCommands(List<Command> splitCommands)
+        {
+            if(!CollectionUtils.IsNullOrEmptyIList(splitCommands))
+                splitCommands.ForEach(x => this.Commands.Add(x));
+        }
+        /// <summary>
+        /// Every item's Tag must be non-null, since it is read with ToString; the lookup uses that
+        /// text as the command name.
+        /// </summary>
+        public      void            AssignMenuStripItemInstancesToCommandUiInstances(Dictionary<string, ToolStripMenuItem> menuItems)
+        {
+            if (menuItems!=null && menuItems.Count > 0)
+            {
+                foreach (KeyValuePair<string, ToolStripMenuItem> item in menuItems)
+                {
+                  
+                    if (item.Value != null && item.Value is ToolStripMenuItem)
+                    {
+                        // Items whose Tag names no known command are skipped, but their drop-down
+                        // items are still walked.
+                        if (Commands.ContainsKey(item.Value.Tag.ToString()))
+                        {
+                            Commands[item.Value.Tag.ToString()].UIInstances.Add(item.Value);
+                        }
 
-		//***************************************
-		// Constructors: Class
-		//***************************************
-		public Command(
-			string tag,
-			ExecuteHandler handlerExecute
-			, UpdateHandler handlerUpdate = null
-			)
-		{
-			// Created before the tag is assigned. The instance list only holds a back reference to
-			// this command.
-			_commandUIInstances = new CommandUIInstances(this);			
-			_tag = tag;
-			OnUpdate += handlerUpdate;
-			OnExecute += handlerExecute;
-		}
+                        if (item.Value is ToolStripMenuItem)
+                        {
+                            ToolStripMenuItem menuStripItemNow = item.Value as ToolStripMenuItem;
+                            if (menuStripItemNow != null && menuStripItemNow.DropDownItems != null && menuStripItemNow.DropDownItems.Count > 0)
+                            {
+                                AssignMenuStripItemInstancesToCommandUiInstances(menuStripItemNow.DropDownItems);
+                            }
+                        }
+                    }
+                }
+            }
+        }
 
-		//***************************************
-		// Methods: Class
-		//***************************************
-		public void Execute(object sender, EventArgs e)
-		{
-			if ( OnExecute != null)
-				OnExecute(sender, e);
-		}
+        /// <summary>
+        /// Walks nested drop-down items depth first, so every level of a submenu is linked to its
+        /// command.
+        /// </summary>
+        private     void            AssignMenuStripItemInstancesToCommandUiInstances(ToolStripItemCollection toolStripItemCollection )
+        {
+            if (toolStripItemCollection != null && toolStripItemCollection.Count > 0)
+            {
+                foreach (ToolStripItem item in toolStripItemCollection )
+                {
+                    // This applies to separators and other ToolStripItem kinds too, so each one in
+                    // the collection needs a non-null Tag.
+                    if (Commands.ContainsKey(item.Tag.ToString()))
+                    {
+                        Commands[item.Tag.ToString()].UIInstances.Add(item);
+                    }
 
-		internal void ProcessUpdates()
-		{
-			if(OnUpdate != null)
-				OnUpdate(this);
-		}
+                    if (item is ToolStripMenuItem)
+                    {
+                        ToolStripMenuItem menuStripItemNow = item as ToolStripMenuItem;
+                        if (menuStripItemNow != null && menuStripItemNow.DropDownItems != null && menuStripItemNow.DropDownItems.Count > 0)
+                        {
+                            AssignMenuStripItemInstancesToCommandUiInstances(menuStripItemNow.DropDownItems);
+                        }
+                    }
+                
+                }
+            }
+        }
+        /// <summary>
+        /// Items are added in the order of commandsOrder; blank names and names missing from
+        /// menuStripItems are skipped.
+        /// </summary>
+        public      void                   InsertMenuStripItemsToMenuStripControl(List<string> commandsOrder, System.Windows.Forms.MenuStrip menuStrip, Dictionary<string, ToolStripMenuItem> menuStripItems)
+        {
+            // Shared across every separator in this call, so separator names come out numbered 1,
+            // 2, 3 in order of appearance.
+            int toolStripSeparatorsCount = 0;
+            
+            if (menuStrip != null && menuStripItems != null && menuStripItems.Count > 0)
+            {
+                foreach (var commandName in commandsOrder)
+                {
+                    if (!string.IsNullOrWhiteSpace(commandName))
+                    {
+                        //Separator !!!
+                        if (commandName == BimTreeCore.GlobalConstants.menuItem_Separator)
+                        {
+                            menuStrip.Items.Add(this.CreateToolStripSeparator(ref toolStripSeparatorsCount));
+                        }
+                        else if (menuStripItems.ContainsKey(commandName))
+                        {
+                            menuStrip.Items.Add(menuStripItems[commandName]);
+                        }
 
+                    }
+                }
+            }
+        }
+        /// <summary>
+        /// Explicit text wins; otherwise the localized string for mlCode is used, or for name when
+        /// mlCode is blank.
+        /// </summary>
+        public  static          ToolStripMenuItem            CreateToolStripMenuItem(string name, string commandName, string mlCode = "", string text="")
+        {
+            ToolStripMenuItem       r = new ToolStripMenuItem();
+            r.AutoSize = true;
+            r.Name = name;
+            r.Tag = commandName;
+            r.Size = new System.Drawing.Size(210, 22);
 
-		//***************************************
-		// Properties: Public
-		//***************************************
-		public bool Enabled
-		{
-			get {return enabled;}
-			// Requires Manager to be set, which happens when the command is added to a
-			// CommandList. Setting this before that throws once UI items are bound.
-			set
-			{
-				enabled = value;
-				foreach(object item in _commandUIInstances)
-				{
-					Manager.GetExecutor(item).Enable(item, enabled);
-				}
-			}
-		}
+            if (!string.IsNullOrWhiteSpace(text))
+            {
+                r.Text = text;
+            }
+            else
+            {
+                r.Text = Ac.Mui.Localization.GetString(!string.IsNullOrWhiteSpace(value: mlCode) ? mlCode : name);
+            }
 
+            r.TextAlign = ContentAlignment.MiddleLeft;
+            return r;
+        }
 
+        /// <summary>
+        /// Copies name, text and tag into a new item; menuItem and its Tag must be non-null.
+        /// </summary>
+        public  static          ToolStripMenuItem           CreatMenuStripItemFromToolStripItem(ToolStripMenuItem menuItem, bool addArrow= false)
+        {
+            ToolStripMenuItem               r = new ToolStripMenuItem();
+            r.AutoSize = true;
+            // A source named "menuItemSave" gives a copy named "stripMenuItemSave".
+            r.Name = menuItem.Name.Replace("menuItem", "stripMenuItem");
+            r.Size = new System.Drawing.Size(210, 22);
+            r.Text = menuItem.Text;
+            r.Tag = menuItem.Tag.ToString();
 
-		public bool Visible
-		{
-			get { return visible; }
-			set
-			{
-				visible = value;
-				foreach ( object item in _commandUIInstances )
-				{
-					Manager.GetExecutor( item ).SetVisible( item, visible );
-				}
-			}
-		}
-		public override string ToString()
-		{
-			return Tag;
-		}
+            if (addArrow)
+            {
+                r.Image = EltaTo.Revit.Extentions.Properties.Resources.menuArrow;
+                r.ImageAlign = ContentAlignment.MiddleRight;
+                r.ImageScaling = ToolStripItemImageScaling.None;
+            }
 
-	}
-}
+            r.TextAlign = ContentAlignment.MiddleLeft;
+            r.TextImageRelation = TextImageRelation.TextBeforeImage;
 
-namespace EltaTo.Revit.Extentions.BIDGUI.CommandManager
-{
-	/// <summary>
-	/// Binds Button controls to commands. Any item that is not a Button is ignored, both when
-	/// registering and when updating.
-	/// </summary>
-	public class ButtonCommandExecutor : CommandExecutor
-	{
-		public string executorName = "System.Windows.Forms.Button";
+            // Child items are copied only when addArrow is set, and each child gets an arrow only
+            // if it has children of its own. Every drop-down item must be a ToolStripMenuItem, or
+            // the loop cast throws.
+            if(addArrow)
+                foreach(ToolStripMenuItem menuItemNow in menuItem.DropDownItems)
+                {
+                    ToolStripMenuItem   addedItem = CreatMenuStripItemFromToolStripItem(menuItemNow, menuItemNow.DropDownItems != null && menuItemNow.DropDownItems.Count>0);
+                    r.DropDownItems.Add(addedItem);
+                }
 
-		public ButtonCommandExecutor() : base()
-		{
-			// The field is redeclared here, so the name must be copied into the base field that
-			// callers reading through CommandExecutor see.
-			base.executorName = this.executorName;
-		}
-
-		/// <summary>
-		/// Hashtable.Add throws if the same button is registered twice, and the Click handler has
-		/// already been attached by then.
-		/// </summary>
-		public override void InstanceAdded(object item, Command cmd)
-		{
-			Button button = item as Button;
-			if( button != null)
-			{
-				button.Click += new EventHandler(button_Click);
-				base.InstanceAdded(item, cmd);
-			}
-			
-		}
-
-		public override void Enable(object item, bool bEnable)
-		{
-			Button button = item as Button;
-			if( button != null)
-			{
-				button.Enabled = bEnable;
-			}
-		}
-
-		public override void SetVisible(object item, bool visible)
-		{
-			Button button = item as Button;
-			if( button != null)
-			{
-				button.Visible = visible;
-			}
-		}
-		private void button_Click(object sender, EventArgs e)
-		{
-			//Get command using hastable and execute
-			Command cmd = GetCommandForInstance(sender );
-			// Throws a NullReferenceException if the sender was never registered through
-			// InstanceAdded.
-			cmd.Execute(sender, e);
-		}
-	}//~ButtonCommandExecutor
-/// <summary>
-/// Base class for per-control-type binding. It keeps a map from each UI item to its command so that
-/// click handlers can find the command.
-/// </summary>
-abstract public class CommandExecutor
-	{
-		public string executorName = String.Empty;
-		protected Hashtable hashInstances = new Hashtable();
-		public abstract void Enable(object item, bool bEnable);
-		public abstract void SetVisible( object item, bool visible );
-		public virtual void InstanceAdded(object item, Command cmd)
-		{
-			hashInstances.Add(item, cmd);
-		}
-		protected Command GetCommandForInstance(object item)
-		{
-			return hashInstances[item] as Command;
-		}
-	}
-}
-
-namespace EltaTo.Revit.Extentions.BIDGUI.CommandManager
-{
-	/// <summary>
-	/// Binds menu items to commands. Enabled and Visible state cascade to submenus.
-	/// </summary>
-	public class ToolStripMenuItemCommandExecutor : CommandExecutor
-	{
-		public string executorName = "System.Windows.Forms.ToolStripMenuItem";
-		public ToolStripMenuItemCommandExecutor() : base()
-		{
-			base.executorName = executorName;
-		}
-
-		public override void InstanceAdded(object item, Command cmd)
-		{
-			ToolStripMenuItem menuItem = item as ToolStripMenuItem;
-			if( menuItem != null)
-			{
-				menuItem.Click += new EventHandler(menuItem_Click);
-				base.InstanceAdded(item, cmd);
-			}
-			
-		}
-
-		public override void Enable(object item, bool bEnable)
-		{
-			ToolStripMenuItem menuItem = item as ToolStripMenuItem;
-			if( menuItem != null)
-			{
-				 menuItem.Enabled = bEnable;
-				if ( menuItem.DropDownItems != null && menuItem.DropDownItems.Count > 0 )
-				{
-					// Separators and other non-menu items in a dropdown are ignored.
-					foreach ( ToolStripItem subMenuItem in menuItem.DropDownItems )
-					{
-						Enable( subMenuItem, bEnable );
-					}
-				}
-			}
-		}
-
-		public override void SetVisible(object item, bool visible)
-		{
-			ToolStripMenuItem menuItem = item as ToolStripMenuItem;
-			if( menuItem != null)
-			{
-				menuItem.Visible = visible;
-				if ( menuItem.DropDownItems != null && menuItem.DropDownItems.Count > 0 )
-				{
-					foreach ( ToolStripItem subMenuItem in menuItem.DropDownItems )
-					{
-						SetVisible( subMenuItem, visible );
-					}
-				}
-			}
-			
-		}
-
-		private void menuItem_Click(object sender, EventArgs e)
-		{
-			//Get command using hastable and execute
-			Command cmd = GetCommandForInstance( sender );
-			cmd.Execute( sender,e );
-		}
-	}//~ToolStripMenuItemCommandExecutor
-}
-
-namespace EltaTo.Revit.Extentions.BIDGUI.CommandManager
-{
-	/// <summary>
-	/// Command registry keyed by tag. Each added command is given this list's manager.
-	/// </summary>
-	public class CommandList
-	{
-		private CommandManager _commandManager;
-
-		private Dictionary<string, Command> _commands = new Dictionary<string,Command>();
-
-		//***************************************
-		// Properties: Public
-		//***************************************
-		public Dictionary<string, Command>  Commands
-		{
-			get {return _commands;}		
-			set {_commands = value;}
-		}
-
-		public CommandManager Manager
-		{
-			get {return _commandManager;}		
-			set {_commandManager = value;}
-		}
-
-		//***************************************
-		// Constructors: Public
-		//***************************************
-		public CommandList(CommandManager commandManager)
-		{
-			Manager = commandManager;
-		}
-
-		//***************************************
-		// Methods: Public
-		//***************************************
-		public void Add(Command command)
-		{
-			command.Manager = Manager;
-			_commands.Add(command.Tag, command);
-		}
-		
-		//***************************************
-		// Indexers: Public
-		//***************************************
-		public Command this[string commandName]
-		{
-			// Throws a KeyNotFoundException for an unknown name, so check ContainsKey first.
-			get	{	return  _commands[commandName] ;	}		
-		}
-
-		public bool ContainsKey(string commandName)
-		{
-			return  _commands.ContainsKey(commandName);
-		}
-
-	}
+            return      r;
+        }
+        /// <summary>
+        /// Increments the caller's counter before naming, so the first separator is
+        /// "toolStripSeparator1".
+        /// </summary>
+        public          ToolStripSeparator      CreateToolStripSeparator( ref int toolStripSeparatorsCount)
+        {
+            toolStripSeparatorsCount += 1;
+            ToolStripSeparator r = new ToolStripSeparator();
+            r.Name = string.Concat( new object[] { "toolStripSeparator", toolStripSeparatorsCount});
+            r.Size = new Size(207, 6);
+            return r;
+        }
+   
+    }
 }
