@@ -83,14 +83,14 @@ public class CustomJoinVmRepository : GenericRepository<CustomJoinVm>
 	public static CustomJoinVmRepository GetCustomJoinRepository(CustomJoinTypeIdentity customJoinIdentity)
 	{
 		// Identity is assigned before Init because GetPath depends on it.
-		CustomJoinVmRepository obj = new CustomJoinVmRepository
+		CustomJoinVmRepository repository = new CustomJoinVmRepository
 		{
 			Identity = customJoinIdentity
 		};
-		obj.Init();
+		repository.Init();
 		// Runs after Init so the emptiness check sees the configurations already loaded from disk.
-		obj.CheckIfAnyAvailable();
-		return obj;
+		repository.CheckIfAnyAvailable();
+		return repository;
 	}
 
 	private void CheckIfAnyAvailable()
@@ -216,20 +216,20 @@ public class CustomJoinVmRepository : GenericRepository<CustomJoinVm>
 	public static string GetPathToConfigs(CustomJoinTypeIdentity identity)
 	{
 		string configurationFolderName = GetConfigurationFolderName(identity);
-		string text = Path.Combine(GetPathBase(), configurationFolderName);
-		string text2 = Path.Combine(GetPathBase(), configurationFolderName, GLOBAL_PARAMETERS.CONF_PREFIX);
+		string joinFolder = Path.Combine(GetPathBase(), configurationFolderName);
+		string configFolder = Path.Combine(GetPathBase(), configurationFolderName, GLOBAL_PARAMETERS.CONF_PREFIX);
 		try
 		{
-			if (!Directory.Exists(text2))
+			if (!Directory.Exists(configFolder))
 			{
-				Directory.CreateDirectory(text2);
-				MigrateFromCommonOldFolderToNewSeparateMetricImperial(text);
+				Directory.CreateDirectory(configFolder);
+				MigrateFromCommonOldFolderToNewSeparateMetricImperial(joinFolder);
 			}
 		}
 		catch
 		{
 		}
-		return text2;
+		return configFolder;
 	}
 
 	public static string GetPathBase()
@@ -244,76 +244,76 @@ public class CustomJoinVmRepository : GenericRepository<CustomJoinVm>
 	/// </summary>
 	public static string GetConfigurationFolderName(CustomJoinTypeIdentity identity)
 	{
-		string text = "Invalid";
+		string folderName = "Invalid";
 		if (identity.IsCustomHeadersSills())
 		{
 			switch (identity.StudType)
 			{
 			case StudType.HeaderStud:
-				text = "Header";
+				folderName = "Header";
 				break;
 			case StudType.SillStud:
-				text = "Sill";
+				folderName = "Sill";
 				break;
 			case StudType.TopSupportHeaderStud:
-				text = "TopSupportHeader";
+				folderName = "TopSupportHeader";
 				break;
 			}
 		}
 		else if (identity.IsKing())
 		{
-			text = "King";
+			folderName = "King";
 		}
 		else if (identity.IsTrimmer())
 		{
-			text = "Trimmer";
+			folderName = "Trimmer";
 		}
 		else if (identity.IsSimpleTopBottomTrimmer())
 		{
-			text = "Top Bottom Trimmer";
+			folderName = "Top Bottom Trimmer";
 		}
 		else if (identity.IsSimpleTopBottomCripple())
 		{
-			text = "Top Bottom Cripple";
+			folderName = "Top Bottom Cripple";
 		}
 		else if (identity.IsJoinedBottomTrimmer())
 		{
-			text = "Joined Bottom Trimmer";
+			folderName = "Joined Bottom Trimmer";
 		}
 		else if (identity.IsVerticalAdditional())
 		{
-			text = "VerticalBlock";
+			folderName = "VerticalBlock";
 		}
 		else if (identity.IsCrippleRidgePlacesAsStud())
 		{
-			text = "Stepped Ridge";
+			folderName = "Stepped Ridge";
 		}
 		else if (identity.IsRidge())
 		{
-			text = "Ridge";
+			folderName = "Ridge";
 		}
 		else if (identity.IsStud())
 		{
-			text = "Stud";
+			folderName = "Stud";
 		}
 		else if (identity.IsPlate())
 		{
-			text = "Plate";
+			folderName = "Plate";
 		}
 		else if (identity.IsNogging())
 		{
-			text = "BNB";
+			folderName = "BNB";
 		}
 		else
 		{
-			text = "F";
+			folderName = "F";
 			if (WallJoinTypeUtils.IsLJoin(identity.ConnectionType))
 			{
-				text = "L";
+				folderName = "L";
 			}
 			else if (WallJoinTypeUtils.IsTJoin(identity.ConnectionType))
 			{
-				text = "T";
+				folderName = "T";
 			}
 		}
 		// With separation on, the path becomes <frame folder>/<join folder>, for example "Steel
@@ -321,22 +321,22 @@ public class CustomJoinVmRepository : GenericRepository<CustomJoinVm>
 		// unseparated folder; the originals are kept.
 		if (GLOBAL_SETTINGS.SeparateCustomJoinConfigsByFrameType && identity.FrameType != ConfigurationType.NONE)
 		{
-			string text2 = Path.Combine(GetFrameTypeFolderName(identity.FrameType), text);
+			string frameTypeJoinFolder = Path.Combine(GetFrameTypeFolderName(identity.FrameType), folderName);
 			try
 			{
-				string text3 = Path.Combine(GetPathBase(), text2);
-				if (!Directory.Exists(text3))
+				string frameTypeJoinPath = Path.Combine(GetPathBase(), frameTypeJoinFolder);
+				if (!Directory.Exists(frameTypeJoinPath))
 				{
-					Directory.CreateDirectory(text3);
-					MigrateToSeparateFoldersByFrameType(Path.Combine(GetPathBase(), text), Path.Combine(GetPathBase(), text2));
+					Directory.CreateDirectory(frameTypeJoinPath);
+					MigrateToSeparateFoldersByFrameType(Path.Combine(GetPathBase(), folderName), Path.Combine(GetPathBase(), frameTypeJoinFolder));
 				}
 			}
 			catch
 			{
 			}
-			text = text2;
+			folderName = frameTypeJoinFolder;
 		}
-		return text;
+		return folderName;
 	}
 
 	/// <summary>
@@ -356,11 +356,11 @@ public class CustomJoinVmRepository : GenericRepository<CustomJoinVm>
 	/// </summary>
 	public static ConfigurationType GetFrameTypeFromFolderName(string folderName)
 	{
-		foreach (KeyValuePair<ConfigurationType, string> folderName2 in FolderNames)
+		foreach (KeyValuePair<ConfigurationType, string> entry in FolderNames)
 		{
-			if (folderName2.Value == folderName)
+			if (entry.Value == folderName)
 			{
-				return folderName2.Key;
+				return entry.Key;
 			}
 		}
 		return ConfigurationType.NONE;
@@ -379,26 +379,26 @@ public class CustomJoinVmRepository : GenericRepository<CustomJoinVm>
 	{
 		try
 		{
-			string text = Path.Combine(oldPath, "Metric");
-			string text2 = Path.Combine(oldPath, "Imperial");
-			InputOutputUtilities.CreateDirectory(text);
-			InputOutputUtilities.CreateDirectory(text2);
+			string metricFolder = Path.Combine(oldPath, "Metric");
+			string imperialFolder = Path.Combine(oldPath, "Imperial");
+			InputOutputUtilities.CreateDirectory(metricFolder);
+			InputOutputUtilities.CreateDirectory(imperialFolder);
 			string[] files = Directory.GetFiles(oldPath, "*.xml", SearchOption.TopDirectoryOnly);
 			foreach (string path in files)
 			{
 				try
 				{
-					File.Copy(path, Path.Combine(text, Path.GetFileName(path)));
+					File.Copy(path, Path.Combine(metricFolder, Path.GetFileName(path)));
 				}
 				catch
 				{
 				}
 			}
-			foreach (string path2 in files)
+			foreach (string path in files)
 			{
 				try
 				{
-					File.Copy(path2, Path.Combine(text2, Path.GetFileName(path2)));
+					File.Copy(path, Path.Combine(imperialFolder, Path.GetFileName(path)));
 				}
 				catch
 				{
@@ -408,13 +408,13 @@ public class CustomJoinVmRepository : GenericRepository<CustomJoinVm>
 			{
 				return;
 			}
-			foreach (string path3 in files)
+			foreach (string path in files)
 			{
 				try
 				{
-					if (File.Exists(Path.Combine(text, Path.GetFileName(path3))) && File.Exists(Path.Combine(text2, Path.GetFileName(path3))))
+					if (File.Exists(Path.Combine(metricFolder, Path.GetFileName(path))) && File.Exists(Path.Combine(imperialFolder, Path.GetFileName(path))))
 					{
-						File.Delete(path3);
+						File.Delete(path);
 					}
 				}
 				catch
@@ -435,29 +435,29 @@ public class CustomJoinVmRepository : GenericRepository<CustomJoinVm>
 	{
 		try
 		{
-			string text = Path.Combine(oldPath, "Metric");
-			string text2 = Path.Combine(oldPath, "Imperial");
-			string text3 = Path.Combine(newPath, "Metric");
-			string text4 = Path.Combine(newPath, "Imperial");
-			InputOutputUtilities.CreateDirectory(text3);
-			InputOutputUtilities.CreateDirectory(text4);
-			string[] files = Directory.GetFiles(text, "*.xml", SearchOption.TopDirectoryOnly);
+			string oldMetricFolder = Path.Combine(oldPath, "Metric");
+			string oldImperialFolder = Path.Combine(oldPath, "Imperial");
+			string newMetricFolder = Path.Combine(newPath, "Metric");
+			string newImperialFolder = Path.Combine(newPath, "Imperial");
+			InputOutputUtilities.CreateDirectory(newMetricFolder);
+			InputOutputUtilities.CreateDirectory(newImperialFolder);
+			string[] files = Directory.GetFiles(oldMetricFolder, "*.xml", SearchOption.TopDirectoryOnly);
 			foreach (string path in files)
 			{
 				try
 				{
-					File.Copy(path, Path.Combine(text3, Path.GetFileName(path)));
+					File.Copy(path, Path.Combine(newMetricFolder, Path.GetFileName(path)));
 				}
 				catch
 				{
 				}
 			}
-			files = Directory.GetFiles(text2, "*.xml", SearchOption.TopDirectoryOnly);
-			foreach (string path2 in files)
+			files = Directory.GetFiles(oldImperialFolder, "*.xml", SearchOption.TopDirectoryOnly);
+			foreach (string path in files)
 			{
 				try
 				{
-					File.Copy(path2, Path.Combine(text4, Path.GetFileName(path2)));
+					File.Copy(path, Path.Combine(newImperialFolder, Path.GetFileName(path)));
 				}
 				catch
 				{
