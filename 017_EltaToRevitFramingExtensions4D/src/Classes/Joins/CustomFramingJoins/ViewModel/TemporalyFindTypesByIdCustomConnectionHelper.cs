@@ -23,9 +23,9 @@ public class TemporalyFindTypesByIdCustomConnectionHelper
 		try
 		{
 			TypesChecker typeChecker = new TypesChecker(GLOBAL_SETTINGS.GlobalBeamsCache.LastSeenTypesFilter);
-			foreach (CustomJoinVm allCustomConnectionConfig in GetAllCustomConnectionConfigs())
+			foreach (CustomJoinVm config in GetAllCustomConnectionConfigs())
 			{
-				FindTypesById(allCustomConnectionConfig, typeChecker);
+				FindTypesById(config, typeChecker);
 			}
 		}
 		catch
@@ -46,47 +46,47 @@ public class TemporalyFindTypesByIdCustomConnectionHelper
 		{
 			frameTypeDirectories.Add(Path.Combine(CustomJoinVmRepository.GetPathBase(), MultilangEnumerationConv.GetMultilanguageString(value)));
 		}
-		List<CustomJoinVm> list = new List<CustomJoinVm>();
+		List<CustomJoinVm> configs = new List<CustomJoinVm>();
 		if (GLOBAL_SETTINGS.SeparateCustomJoinConfigsByFrameType)
 		{
-			foreach (string item in from d in (IEnumerable<string>)Directory.GetDirectories(CustomJoinVmRepository.GetPathBase())
+			foreach (string frameTypeDirectory in from d in (IEnumerable<string>)Directory.GetDirectories(CustomJoinVmRepository.GetPathBase())
 				where frameTypeDirectories.Contains(d)
 				select d)
 			{
-				string[] files = Directory.GetFiles(item, "*.xml", SearchOption.AllDirectories);
-				foreach (string text in files)
+				string[] files = Directory.GetFiles(frameTypeDirectory, "*.xml", SearchOption.AllDirectories);
+				foreach (string file in files)
 				{
-					if (EltaTo.Utilities.AppDomainUtils.ApplicationData.DeserializeXmlFromPath(typeof(CustomJoinVm), text, true) is CustomJoinVm customJoinVm)
+					if (EltaTo.Utilities.AppDomainUtils.ApplicationData.DeserializeXmlFromPath(typeof(CustomJoinVm), file, true) is CustomJoinVm customJoinVm)
 					{
 						try
 						{
-							customJoinVm.Identity.FrameType = CustomJoinVmRepository.GetFrameTypeFromFolderName(Path.GetFileName(item));
+							customJoinVm.Identity.FrameType = CustomJoinVmRepository.GetFrameTypeFromFolderName(Path.GetFileName(frameTypeDirectory));
 						}
 						catch
 						{
 						}
-						list.Add(customJoinVm);
+						configs.Add(customJoinVm);
 					}
 				}
 			}
 		}
 		else
 		{
-			foreach (string item2 in from d in (IEnumerable<string>)Directory.GetDirectories(CustomJoinVmRepository.GetPathBase())
+			foreach (string directory in from d in (IEnumerable<string>)Directory.GetDirectories(CustomJoinVmRepository.GetPathBase())
 				where !frameTypeDirectories.Contains(d)
 				select d)
 			{
-				string[] files = Directory.GetFiles(item2, "*.xml", SearchOption.AllDirectories);
-				foreach (string text2 in files)
+				string[] files = Directory.GetFiles(directory, "*.xml", SearchOption.AllDirectories);
+				foreach (string file in files)
 				{
-					if (EltaTo.Utilities.AppDomainUtils.ApplicationData.DeserializeXmlFromPath(typeof(CustomJoinVm), text2, true) is CustomJoinVm config)
+					if (EltaTo.Utilities.AppDomainUtils.ApplicationData.DeserializeXmlFromPath(typeof(CustomJoinVm), file, true) is CustomJoinVm config)
 					{
-						list.Add(config);
+						configs.Add(config);
 					}
 				}
 			}
 		}
-		return list;
+		return configs;
 	}
 
 	private void FindTypesById(CustomJoinVmRepository repo)
@@ -110,9 +110,9 @@ public class TemporalyFindTypesByIdCustomConnectionHelper
 		{
 			// Captured before CheckTypes; the configuration is re-saved only if every item already
 			// had a TypeDefinition.
-			bool flag = conf.Items.Any((ItemInJoinVm x) => x.TypeDefinition == null);
+			bool anyTypeMissing = conf.Items.Any((ItemInJoinVm x) => x.TypeDefinition == null);
 			CheckTypes(conf, typeChecker);
-			if (!flag)
+			if (!anyTypeMissing)
 			{
 				conf.Persist();
 			}
