@@ -49,7 +49,7 @@ public class TemporalyFindTypesByIdCustomConnectionHelper
 		List<CustomJoinVm> configs = new List<CustomJoinVm>();
 		if (GLOBAL_SETTINGS.SeparateCustomJoinConfigsByFrameType)
 		{
-			foreach (string frameTypeDirectory in from d in (IEnumerable<string>)Directory.GetDirectories(CustomJoinVmRepository.GetPathBase())
+			foreach (string frameTypeDirectory in from d in Directory.GetDirectories(CustomJoinVmRepository.GetPathBase())
 				where frameTypeDirectories.Contains(d)
 				select d)
 			{
@@ -72,7 +72,7 @@ public class TemporalyFindTypesByIdCustomConnectionHelper
 		}
 		else
 		{
-			foreach (string directory in from d in (IEnumerable<string>)Directory.GetDirectories(CustomJoinVmRepository.GetPathBase())
+			foreach (string directory in from d in Directory.GetDirectories(CustomJoinVmRepository.GetPathBase())
 				where !frameTypeDirectories.Contains(d)
 				select d)
 			{
