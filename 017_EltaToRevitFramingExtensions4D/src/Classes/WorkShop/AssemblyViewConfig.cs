@@ -1064,7 +1064,7 @@ public class AssemblyViewConfig : IRuleParameterExtendedProvider, INotifyPropert
     /// </summary>
     private static bool CheckSheetTemplates(List<Tuple<AssemblyViewConfigItem, ViewSheet>> allSheetTemplates)
     {
-        var flag = false;
+        var clashFound = false;
         try
         {
             if (allSheetTemplates.Count > 0)
@@ -1090,16 +1090,16 @@ public class AssemblyViewConfig : IRuleParameterExtendedProvider, INotifyPropert
                         // compared directly.
                         if (UniqueComparer.IsFramingTool)
                         {
-                            flag = alTemplateViews[k].Item2.Any(x =>
+                            clashFound = alTemplateViews[k].Item2.Any(x =>
                                 alTemplateViews[i].Item2.Any(y => UniqueComparer.IsEqualExtendedData(x, y)));
                         }
                         else
                         {
-                            flag = alTemplateViews[k].Item2.Any(x =>
+                            clashFound = alTemplateViews[k].Item2.Any(x =>
                                 alTemplateViews[i].Item2.Any(y => UniqueComparer.IsEqual(x, y)));
                         }
 
-                        if (flag)
+                        if (clashFound)
                         {
                             alTemplateViews[i].Item1.IsDuplicateConfigItem = true;
                             alTemplateViews[k].Item1.IsDuplicateConfigItem = true;
@@ -1107,11 +1107,11 @@ public class AssemblyViewConfig : IRuleParameterExtendedProvider, INotifyPropert
                         }
                     }
 
-                    if (flag)
+                    if (clashFound)
                         break;
                 }
 
-                if (flag)
+                if (clashFound)
                 {
                     var str = Localization.GetString("globalMessageSheetContainsDuplicateViews");
                     var progressBarShown = false;
@@ -1133,7 +1133,7 @@ public class AssemblyViewConfig : IRuleParameterExtendedProvider, INotifyPropert
         {
         }
 
-        return !flag;
+        return !clashFound;
     }
 
     /// <summary>
@@ -1142,7 +1142,7 @@ public class AssemblyViewConfig : IRuleParameterExtendedProvider, INotifyPropert
     /// </summary>
     public static bool CheckSheetTemplates(Document doc, List<ViewSheet> sheetTemplates)
     {
-        var flag = false;
+        var clashFound = false;
         try
         {
             var tmp = new AssemblyViewConfigItem();
@@ -1154,7 +1154,7 @@ public class AssemblyViewConfig : IRuleParameterExtendedProvider, INotifyPropert
         {
         }
 
-        return flag;
+        return clashFound;
     }
 
     public List<View> GetLegendViewsTemplates(Document currentDocument)
