@@ -84,11 +84,11 @@ public class NumberingSetupRepository : GenericRepository<NumberingSetupConfigur
 	{
 		// configs may be null here, but the Any call below would then throw. Setups with no
 		// SortParts get a copy of the default's.
-		IEnumerable<DeserializedObjectFromFile<NumberingSetupConfiguration>> enumerable = configs?.Where((DeserializedObjectFromFile<NumberingSetupConfiguration> x) => !x.Item.SortParts.Items.Any());
+		IEnumerable<DeserializedObjectFromFile<NumberingSetupConfiguration>> setupsWithoutPartSorts = configs?.Where((DeserializedObjectFromFile<NumberingSetupConfiguration> x) => !x.Item.SortParts.Items.Any());
 		NumberingSetupConfiguration defaultConfig = NumberingSetupConfiguration.ConstructDefault();
-		if (enumerable.Any())
+		if (setupsWithoutPartSorts.Any())
 		{
-			enumerable.ForEachExt(delegate(DeserializedObjectFromFile<NumberingSetupConfiguration> x)
+			setupsWithoutPartSorts.ForEachExt(delegate(DeserializedObjectFromFile<NumberingSetupConfiguration> x)
 			{
 				// Each setup gets its own clone, so later edits to one setup don't change the
 				// default or the other setups.
@@ -99,21 +99,21 @@ public class NumberingSetupRepository : GenericRepository<NumberingSetupConfigur
 		while (enumerator.MoveNext())
 		{
 			DeserializedObjectFromFile<NumberingSetupConfiguration> current = enumerator.Current;
-			int? num = current.Item?.SortStrConnections?.Items.Count;
+			int? savedCount = current.Item?.SortStrConnections?.Items.Count;
 			int count = defaultConfig.SortStrConnections.Items.Count;
 			// A null count skips padding. Entries are appended by index, so this assumes the saved
 			// entries are a prefix of the default list. For example, 3 saved entries and 5
 			// defaults appends default entries 3 and 4.
-			if (num < count & num.HasValue)
+			if (savedCount < count & savedCount.HasValue)
 			{
 				for (int i = current.Item.SortStrConnections.Items.Count; i < defaultConfig.SortStrConnections.Items.Count; i++)
 				{
 					current.Item.SortStrConnections.Items.Add(ObjectCopier.CloneXML(defaultConfig.SortStrConnections.Items[i]));
 				}
 			}
-			num = current.Item?.SortStrFamings?.Items.Count;
+			savedCount = current.Item?.SortStrFamings?.Items.Count;
 			count = defaultConfig.SortStrFamings.Items.Count;
-			if (num < count & num.HasValue)
+			if (savedCount < count & savedCount.HasValue)
 			{
 				for (int j = current.Item.SortStrFamings.Items.Count; j < defaultConfig.SortStrFamings.Items.Count; j++)
 				{
@@ -124,14 +124,14 @@ public class NumberingSetupRepository : GenericRepository<NumberingSetupConfigur
 			{
 				// Options added to the default after a setup was saved are appended unselected, so
 				// existing numbering behaviour does not change.
-				List<MultiSelectSortNumberItemModel> list = defaultConfig.SortAndNumbering.Items.FindAll((MultiSelectSortNumberItemModel x) => current.Item.SortAndNumbering.Items.All((MultiSelectSortNumberItemModel y) => y.Item != x.Item));
-				if (list.Any())
+				List<MultiSelectSortNumberItemModel> missingOptions = defaultConfig.SortAndNumbering.Items.FindAll((MultiSelectSortNumberItemModel x) => current.Item.SortAndNumbering.Items.All((MultiSelectSortNumberItemModel y) => y.Item != x.Item));
+				if (missingOptions.Any())
 				{
-					list.ForEachExt(delegate(MultiSelectSortNumberItemModel x)
+					missingOptions.ForEachExt(delegate(MultiSelectSortNumberItemModel x)
 					{
 						x.IsSelected = false;
 					});
-					current.Item.SortAndNumbering.Items.AddRange(list.Select((MultiSelectSortNumberItemModel x) => ObjectCopier.CloneXML(x)));
+					current.Item.SortAndNumbering.Items.AddRange(missingOptions.Select((MultiSelectSortNumberItemModel x) => ObjectCopier.CloneXML(x)));
 				}
 			}
 			catch
