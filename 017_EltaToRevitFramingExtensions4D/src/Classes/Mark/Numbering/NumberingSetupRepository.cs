@@ -224,21 +224,21 @@ public class NumberingSetupRepository : GenericRepository<NumberingSetupConfigur
 	/// </summary>
 	public static string GetPathToConfigs(bool addMetricImperial = true)
 	{
-		string text = Path.Combine(ConfigurationRepositoryPathUtils.GetFramingToolsMainToolFolder(), "Numbering Setup Configurations");
+		string path = Path.Combine(ConfigurationRepositoryPathUtils.GetFramingToolsMainToolFolder(), "Numbering Setup Configurations");
 		if (addMetricImperial)
 		{
-			text = Path.Combine(text, GLOBAL_PARAMETERS.CONF_PREFIX);
+			path = Path.Combine(path, GLOBAL_PARAMETERS.CONF_PREFIX);
 		}
 		try
 		{
-			if (!Directory.Exists(text))
+			if (!Directory.Exists(path))
 			{
-				Directory.CreateDirectory(text);
+				Directory.CreateDirectory(path);
 			}
 		}
 		catch
 		{
 		}
-		return text;
+		return path;
 	}
 }
