@@ -45,9 +45,9 @@ public class SortMarkLink
 	/// </summary>
 	public string GetUserSortMarkPath()
 	{
-		string text = Path.Combine(NumberingSetupRepository.GetPathToConfigs(addMetricImperial: false), "SortMark");
-		CopyUserSortMarkFilesFromLibrary(text);
-		return text;
+		string sortMarkFolder = Path.Combine(NumberingSetupRepository.GetPathToConfigs(addMetricImperial: false), "SortMark");
+		CopyUserSortMarkFilesFromLibrary(sortMarkFolder);
+		return sortMarkFolder;
 	}
 
 	private void CopyUserSortMarkFilesFromLibrary(string path)
@@ -62,10 +62,10 @@ public class SortMarkLink
 			// never overwritten. Errors are swallowed, and the path is still returned.
 			if (!Directory.GetFiles(path, "*", SearchOption.AllDirectories).Any())
 			{
-				string text = Path.Combine(ConfigAppDomain.GetComponentLibaryPathToMetricOrImperial(), "Numbering Setup Configurations", "SortMark");
-				if (InputOutputUtilities.DirectoryExists(text))
+				string libraryFolder = Path.Combine(ConfigAppDomain.GetComponentLibaryPathToMetricOrImperial(), "Numbering Setup Configurations", "SortMark");
+				if (InputOutputUtilities.DirectoryExists(libraryFolder))
 				{
-					InputOutputUtilities.CopyDirectoryAndSubDirectories(text, path, forceCopy: true);
+					InputOutputUtilities.CopyDirectoryAndSubDirectories(libraryFolder, path, forceCopy: true);
 				}
 			}
 		}
