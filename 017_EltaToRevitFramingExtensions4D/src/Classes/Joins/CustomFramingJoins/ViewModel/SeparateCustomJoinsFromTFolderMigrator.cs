@@ -69,10 +69,10 @@ public class SeparateCustomJoinsFromTFolderMigrator
 		try
 		{
 			Array values = Enum.GetValues(typeof(JoinItemPossition));
-			List<EnumerationMember> list = new List<EnumerationMember>();
+			List<EnumerationMember> allPositions = new List<EnumerationMember>();
 			foreach (object value in values)
 			{
-				list.Add(new EnumerationMember
+				allPositions.Add(new EnumerationMember
 				{
 					Value = value
 				});
@@ -84,7 +84,7 @@ public class SeparateCustomJoinsFromTFolderMigrator
 					ItemInJoinVm item = enumerator.Current;
 					// An item whose position is not in the valid set for the target identity
 					// rejects the whole configuration.
-					if (PositionByJoinTypeBindingConverter.GetValidXPositionTypes(repository.Identity, list).All((EnumerationMember x) => (JoinItemPossition)x.Value != item.Position))
+					if (PositionByJoinTypeBindingConverter.GetValidXPositionTypes(repository.Identity, allPositions).All((EnumerationMember x) => (JoinItemPossition)x.Value != item.Position))
 					{
 						return false;
 					}
@@ -103,10 +103,10 @@ public class SeparateCustomJoinsFromTFolderMigrator
 		try
 		{
 			Array values = Enum.GetValues(typeof(JoinItemRotatedPositionType));
-			List<EnumerationMember> list = new List<EnumerationMember>();
+			List<EnumerationMember> allPositions = new List<EnumerationMember>();
 			foreach (object value in values)
 			{
-				list.Add(new EnumerationMember
+				allPositions.Add(new EnumerationMember
 				{
 					Value = value
 				});
@@ -117,7 +117,7 @@ public class SeparateCustomJoinsFromTFolderMigrator
 				{
 					ItemInJoinVm item = enumerator.Current;
 					// The valid rotated positions depend on the item's Rotate90 flag.
-					if (RotatedPositionByJoinTypeBindingConverter.GetValidRotatedPositionTypes(repository.Identity, list, item.Rotate90).All((EnumerationMember x) => (JoinItemRotatedPositionType)x.Value != item.RotatedPosition))
+					if (RotatedPositionByJoinTypeBindingConverter.GetValidRotatedPositionTypes(repository.Identity, allPositions, item.Rotate90).All((EnumerationMember x) => (JoinItemRotatedPositionType)x.Value != item.RotatedPosition))
 					{
 						return false;
 					}
