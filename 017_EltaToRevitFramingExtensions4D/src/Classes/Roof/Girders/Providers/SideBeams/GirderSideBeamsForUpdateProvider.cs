@@ -75,20 +75,20 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders.Providers.SideBe
                     BoundingBoxIntersectsFilter filter = new BoundingBoxIntersectsFilter(outline);
 
                     // Structural framing.
-                    List<Element> list = new FilteredElementCollector(this._docH.Doc).OfCategory(BuiltInCategoryUtils.FromK(CommonBuiltInCategories.STRUCTURAL_FRAMING)).Excluding(new List<ElementId>
+                    List<Element> candidateBeams = new FilteredElementCollector(this._docH.Doc).OfCategory(BuiltInCategoryUtils.FromK(CommonBuiltInCategories.STRUCTURAL_FRAMING)).Excluding(new List<ElementId>
                     {
                         item.GirderInstance.Id
                     }).WhereElementIsNotElementType().WherePasses(filter)
                         .ToList();
                     // At least two candidates are needed, one for each side. The check is repeated
                     // after filtering because filtering may leave fewer than two.
-                    if (list.Count > 1)
+                    if (candidateBeams.Count > 1)
                     {
                         // This reuses the same hip, valley and common rafter rules as interactive
                         // selection, so update mode accepts the same beams as insert mode.
                         IFilter<Element> allowedBeamsFilter = GirderSideBeamsProvider.ConstructSelectionFilter(_docH);
-                        list.RemoveAll((Element x) => !allowedBeamsFilter.Belongs(x));
-                        if (list.Count > 1)
+                        candidateBeams.RemoveAll((Element x) => !allowedBeamsFilter.Belongs(x));
+                        if (candidateBeams.Count > 1)
                         {
                             // Girder vertex point computations.
                             Curve lc = LocationUtils.GetLocationCurveCurveAsCopy(item.GirderInstance);
@@ -99,11 +99,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders.Providers.SideBe
                             // the girder's line.
                             Plane plane = PlaneUtils.NewPlane(VectorUtils.GetCrossProduct(lc.GetVectorOfCurve(), XYZ.BasisZ).Normalize(), lc.GetMiddlePointOfCurve());
 
-                            Dictionary<double, List<Element>> dictionary = new Dictionary<double, List<Element>>();
-                            foreach (Element item2 in list)
+                            Dictionary<double, List<Element>> beamsByDistance = new Dictionary<double, List<Element>>();
+                            foreach (Element beam in candidateBeams)
                             {
                                 // A beam that does not cross the plane yields null and is skipped.
-                                XYZ xyz = IntersectionUtils.CurvePlaneIntersection(LocationUtils.GetLocationCurveCurve(item2), plane, true);
+                                XYZ xyz = IntersectionUtils.CurvePlaneIntersection(LocationUtils.GetLocationCurveCurve(beam), plane, true);
                                 if (xyz != null)
                                 {
                                     // The crossing is projected back onto the girder, and its
@@ -116,19 +116,19 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders.Providers.SideBe
                                         // Distances within IsDoublesEqual tolerance go into the
                                         // same group. This is why a plain key lookup is not used
                                         // here.
-                                        if (dictionary.Any((KeyValuePair<double, List<Element>> x) => x.Key.IsDoublesEqual(dist)))
+                                        if (beamsByDistance.Any((KeyValuePair<double, List<Element>> x) => x.Key.IsDoublesEqual(dist)))
                                         {
-                                            foreach (KeyValuePair<double, List<Element>> item3 in dictionary)
+                                            foreach (KeyValuePair<double, List<Element>> distanceGroup in beamsByDistance)
                                             {
-                                                if (item3.Key.IsDoublesEqual(dist))
+                                                if (distanceGroup.Key.IsDoublesEqual(dist))
                                                 {
-                                                    item3.Value.Add(item2);
+                                                    distanceGroup.Value.Add(beam);
                                                 }
                                             }
                                         }
                                         else
                                         {
-                                            dictionary.Add(dist, new List<Element> { item2 });
+                                            beamsByDistance.Add(dist, new List<Element> { beam });
                                         }
                                     }
                                 }
@@ -136,20 +136,20 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders.Providers.SideBe
 
                             // At least two distinct positions are needed, one per side. When every
                             // beam falls at one position, the method returns null.
-                            if (dictionary.Count > 1)
+                            if (beamsByDistance.Count > 1)
                             {
                                 // Sorting by distance makes the first group the one nearest the
                                 // girder's start point and the last group the farthest. These
                                 // become From and To.
-                                dictionary =
-                                    dictionary.OrderBy(x =>
+                                beamsByDistance =
+                                    beamsByDistance.OrderBy(x =>
                                         x.Key).ToDictionary(
                                         x => x.Key,
                                         y =>
                                             y.Value);
 
-                                List<Element> elems1 = dictionary.FirstOrDefault().Value;
-                                List<Element> elems2 = dictionary.LastOrDefault().Value;
+                                List<Element> elems1 = beamsByDistance.FirstOrDefault().Value;
+                                List<Element> elems2 = beamsByDistance.LastOrDefault().Value;
 
                                 // Within each end group, the longest beam is taken as the seed for
                                 // the inline search.
