@@ -50,19 +50,19 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders.Providers.SideBe
                 // includes the item itself, so the item normally stays in the result.
                 BoundingBoxIntersectsFilter filter = new BoundingBoxIntersectsFilter(_searchBoundigBoxOutlineProvider.Provide(item));
 
-                List<Element> list = new FilteredElementCollector(this._docH.Doc)
+                List<Element> inlineBeams = new FilteredElementCollector(this._docH.Doc)
                     .OfCategory(BuiltInCategoryUtils.FromK(CommonBuiltInCategories.STRUCTURAL_FRAMING))
                     .WhereElementIsNotElementType()
                     .WherePasses(filter)
                     .ToList();
 
 
-                if (list.Count > 1)
+                if (inlineBeams.Count > 1)
                 {
                     IFilter<Element> allowedBeamsFilter = GirderSideBeamsProvider.ConstructSelectionFilter(_docH);
-                    list.RemoveAll((Element x) => !allowedBeamsFilter.Belongs(x));
+                    inlineBeams.RemoveAll((Element x) => !allowedBeamsFilter.Belongs(x));
 
-                    if (list.Count > 1)
+                    if (inlineBeams.Count > 1)
                     {
                         // Choose only lines which lines are on item location curve. Not use Intersection because it won't find hip and valley ends.
                         Curve lc = LocationUtils.GetLocationCurveCurve(item);
@@ -74,13 +74,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders.Providers.SideBe
                         ElementId et = item.GetTypeId();
                         // A beam is kept only if it lies on the item's line within 0.001 and has
                         // exactly the same type as the item.
-                        list.RemoveAll
+                        inlineBeams.RemoveAll
                                 (x => !LocationUtils.GetLocationCurveCurve(x).IsOnCurve(lc, 0.001)
                                 || x.GetTypeId().IntOrLong() != et.IntOrLong() //Remove items of different type
                                 );
 
                         // The returned list may be empty if even the item fails the on-curve test.
-                        return list;
+                        return inlineBeams;
                     }
                 }
             }
