@@ -315,19 +315,19 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Roof.HipValley
                 foreach (var item in selectedFraming)
                     {
                         bool found = false;
-                        foreach (var item2 in dataStorageAndEntityAndValues)
+                        foreach (var record in dataStorageAndEntityAndValues)
                         {
                             // The list is walked backwards so RemoveAt does not shift entries
                             // still to be visited.
-                            for (int i = item2.Value.InsertedHipValleyBeams.Count - 1; i >= 0; i--)
+                            for (int i = record.Value.InsertedHipValleyBeams.Count - 1; i >= 0; i--)
                             {
-                                if (item2.Value.InsertedHipValleyBeams[i].BeamUid == item.UniqueId)
+                                if (record.Value.InsertedHipValleyBeams[i].BeamUid == item.UniqueId)
                                 {
-                                    DocumentUtils.DeleteElement(_doc, item2.Value.InsertedHipValleyBeams[i].BeamUid);
-                                    item2.Value.InsertedHipValleyBeams.RemoveAt(i);
+                                    DocumentUtils.DeleteElement(_doc, record.Value.InsertedHipValleyBeams[i].BeamUid);
+                                    record.Value.InsertedHipValleyBeams.RemoveAt(i);
                                     // The record is written back after each removal so the stored
                                     // list matches the elements left in the model.
-                                    item2.Value.Persist(_doc, item2.StorageAndEntity.DataStorage);
+                                    record.Value.Persist(_doc, record.StorageAndEntity.DataStorage);
                                     found = true;
                                     break;
                                 }
@@ -369,14 +369,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Roof.HipValley
                     foreach (var item in selectedFraming)
                     {
                         bool found = false;
-                        foreach (var item2 in dataStorageAndEntityAndValues)
+                        foreach (var record in dataStorageAndEntityAndValues)
                         {
-                            for (int i = item2.Value.InsertedHipValleyBeams.Count - 1; i >= 0; i--)
+                            for (int i = record.Value.InsertedHipValleyBeams.Count - 1; i >= 0; i--)
                             {
-                                if (item2.Value.InsertedHipValleyBeams[i].BeamUid == item.UniqueId)
+                                if (record.Value.InsertedHipValleyBeams[i].BeamUid == item.UniqueId)
                                 {
-                                    item2.Value.DeleteAllBeams(_doc, roofBeamTypeFilter);
-                                    item2.Value.Persist(_doc, item2.StorageAndEntity.DataStorage);
+                                    record.Value.DeleteAllBeams(_doc, roofBeamTypeFilter);
+                                    record.Value.Persist(_doc, record.StorageAndEntity.DataStorage);
                                     found = true;
                                     break;
                                 }
