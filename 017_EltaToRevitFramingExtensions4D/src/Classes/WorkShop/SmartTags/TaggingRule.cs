@@ -414,7 +414,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags
         /// <param name="elToTagCategory">The element to tag category.</param>
         public List<GuidAndName> TaggingRuleTagTypesList(long elToTagCategory)
         {
-            List<GuidAndName> list = null;
+            List<GuidAndName> tagTypes = null;
 
             if (elToTagCategory != -1)
             {
@@ -422,11 +422,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags
                 // types instead of ordinary rebar tag types.
                 if (CommonSettings.TagMultiRebarAnnotation && elToTagCategory == (long)BuiltInCategory.OST_Rebar)
                 {
-                    list = TaggingRepository.GetMultiRebarAnnotationTypes();
+                    tagTypes = TaggingRepository.GetMultiRebarAnnotationTypes();
                 }
                 else
                 {
-                    list = TaggingRepository.GetTagTypes(elToTagCategory);
+                    tagTypes = TaggingRepository.GetTagTypes(elToTagCategory);
                 }
             }
             else
@@ -435,26 +435,26 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags
                 // other groups query with -1 as it stands.
                 if (GroupId == (int)ViewRuleGroupId.Columns || elToTagCategory == (long)BuiltInCategory.OST_StructuralColumns)
                 {
-                    list = TaggingRepository.GetTagTypes((long)BuiltInCategory.OST_StructuralColumns);
+                    tagTypes = TaggingRepository.GetTagTypes((long)BuiltInCategory.OST_StructuralColumns);
                 }
                 else if (GroupId == (int)ViewRuleGroupId.PointBasedFaceBasedElements)
                 {
-                    list = TaggingRepository.GetTagTypes(elToTagCategory);
+                    tagTypes = TaggingRepository.GetTagTypes(elToTagCategory);
                 }
                 else if (GroupId == (int)ViewRuleGroupId.LineBasedElements)
                 {
-                    list = TaggingRepository.GetTagTypes(elToTagCategory);
+                    tagTypes = TaggingRepository.GetTagTypes(elToTagCategory);
                 }
                 else
                 {
-                    list = TaggingRepository.GetTagTypes(elToTagCategory);
+                    tagTypes = TaggingRepository.GetTagTypes(elToTagCategory);
                 }
             }
 
             // The list is assumed non-null from the repository. A "None" entry with GUID "-1" is
             // always put first, and that GUID is the sentinel the other methods test against.
-            list.Insert(0, new GuidAndName("-1", Localization.GetString("cNone")));
-            return list;
+            tagTypes.Insert(0, new GuidAndName("-1", Localization.GetString("cNone")));
+            return tagTypes;
         }
 
         #endregion
