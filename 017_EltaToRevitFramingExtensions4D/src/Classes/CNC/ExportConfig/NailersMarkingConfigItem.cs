@@ -57,22 +57,22 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
         {
             get
             {
-                List<NailerMarkingSide> list = new List<NailerMarkingSide>
+                List<NailerMarkingSide> sides = new List<NailerMarkingSide>
                 {
                     NailerMarkingSide.Both
                 };
                 if (LayerType == MarkingLayerType.VerticalNailers_Nr1)
                 {
-                    list.Add(NailerMarkingSide.Left);
-                    list.Add(NailerMarkingSide.Right);
+                    sides.Add(NailerMarkingSide.Left);
+                    sides.Add(NailerMarkingSide.Right);
                 }
                 else
                 {
-                    list.Add(NailerMarkingSide.Bottom);
-                    list.Add(NailerMarkingSide.Top);
+                    sides.Add(NailerMarkingSide.Bottom);
+                    sides.Add(NailerMarkingSide.Top);
                 }
 
-                return list;
+                return sides;
             }
         }
 
