@@ -138,14 +138,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Intersect
           // it, meaning every such edge meets or touches it.
           if (allNotParalelProfileLines.Where(x => exlusionCurve.Intersect(x) == SetComparisonResult.Disjoint
                                                    && !exlusionCurve.AreConnected(x)).ToList().Count <= 0) {
-            int countOfFirstPointConnected = (int)allNotParalelProfileLines.Count(x => x.AreConnectedInEndPoint(exlusionCurve, exlusionCurve.GetEndPoint(0)));
-            int countOfSecondPointConnected = (int)allNotParalelProfileLines.Count(x => x.AreConnectedInEndPoint(exlusionCurve, exlusionCurve.GetEndPoint(1)));
+            int countOfFirstPointConnected = allNotParalelProfileLines.Count(x => x.AreConnectedInEndPoint(exlusionCurve, exlusionCurve.GetEndPoint(0)));
+            int countOfSecondPointConnected = allNotParalelProfileLines.Count(x => x.AreConnectedInEndPoint(exlusionCurve, exlusionCurve.GetEndPoint(1)));
 
             int countOfFirstPointInLine =
-              (int)allNotParalelProfileLines.Count(x => x.IsOnCurveAndNotEndPoint(exlusionCurve.GetEndPoint(0)));
+              allNotParalelProfileLines.Count(x => x.IsOnCurveAndNotEndPoint(exlusionCurve.GetEndPoint(0)));
 
             int countOfSecondPointInLine =
-              (int)allNotParalelProfileLines.Count(x => x.IsOnCurveAndNotEndPoint(exlusionCurve.GetEndPoint(1)));
+              allNotParalelProfileLines.Count(x => x.IsOnCurveAndNotEndPoint(exlusionCurve.GetEndPoint(1)));
 
             // Both ends meet at least two non-parallel edges at their end points, and neither end
             // lies inside an edge, so the stretch is treated as a closed corner or bridge and
@@ -159,8 +159,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Intersect
             List<Curve> interectingLines = allNotParalelProfileLines.Where(x => exlusionCurve.Intersect(x) == SetComparisonResult.Disjoint
                                                                                 && exlusionCurve.AreConnected(x)).ToList();
 
-            int countOfFirstPointConnected2 = (int)interectingLines.Count(x => x.AreConnectedInEndPoint(exlusionCurve, exlusionCurve.GetEndPoint(0)));
-            int countOfSecondPointConnected2 = (int)interectingLines.Count(x => x.AreConnectedInEndPoint(exlusionCurve, exlusionCurve.GetEndPoint(1)));
+            int countOfFirstPointConnected2 = interectingLines.Count(x => x.AreConnectedInEndPoint(exlusionCurve, exlusionCurve.GetEndPoint(0)));
+            int countOfSecondPointConnected2 = interectingLines.Count(x => x.AreConnectedInEndPoint(exlusionCurve, exlusionCurve.GetEndPoint(1)));
 
             // Otherwise, two or more touching edges at either end are enough to mark it as well.
             if (countOfFirstPointConnected2 >= 2 || countOfSecondPointConnected2 >= 2) {
