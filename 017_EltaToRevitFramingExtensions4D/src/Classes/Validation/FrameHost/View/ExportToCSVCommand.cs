@@ -61,28 +61,28 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Validation.FrameHost.View
         {
             try
             {
-                var saveFileDialog1 = new SaveFileDialog();
+                var saveFileDialog = new SaveFileDialog();
                 if (ExportArea)
                 {
                     // Suggested file name is the project name plus a suffix naming the exported
                     // list.
-                    saveFileDialog1.FileName = ProjectName + " - Areas";
+                    saveFileDialog.FileName = ProjectName + " - Areas";
                 }
                 else if (ExportCompoundStructure)
                 {
-                    saveFileDialog1.FileName = ProjectName + " - Layers";
+                    saveFileDialog.FileName = ProjectName + " - Layers";
                 }
                 else
                 {
-                    saveFileDialog1.FileName = ProjectName + " - Validation";
+                    saveFileDialog.FileName = ProjectName + " - Validation";
                 }
 
-                saveFileDialog1.DefaultExt = ".csv";
-                saveFileDialog1.Filter = "CSV Documents (.csv)|*.csv";
-                if (saveFileDialog1.ShowDialog() == true)
+                saveFileDialog.DefaultExt = ".csv";
+                saveFileDialog.Filter = "CSV Documents (.csv)|*.csv";
+                if (saveFileDialog.ShowDialog() == true)
                 {
                     // false overwrites an existing file rather than appending to it.
-                    using var streamWriter = new StreamWriter(saveFileDialog1.FileName, false);
+                    using var streamWriter = new StreamWriter(saveFileDialog.FileName, false);
                     using var textWriter = new CsvWriter(streamWriter);
                     if (ExportArea)
                     {
