@@ -81,17 +81,17 @@ public static class SmartAssembliesCache
 
     private static List<SmartAssembliesSettingsVM> GetDefaultConfigurationFromLibrary()
     {
-        var np = Path.Combine(Path.Combine(ConfigAppDomain.GetComponentLibaryPath(), "Metric"),
+        var examplePath = Path.Combine(Path.Combine(ConfigAppDomain.GetComponentLibaryPath(), "Metric"),
             "Example Dimensioning.xml");
 
-        var cfg = ApplicationData.DeserializeXml(typeof(SmartAssembliesSettingsVM), np) as
+        var cfg = ApplicationData.DeserializeXml(typeof(SmartAssembliesSettingsVM), examplePath) as
             SmartAssembliesSettingsVM;
 
 
-        var np2 = Path.Combine(Path.Combine(ConfigAppDomain.GetComponentLibaryPath(), "Metric"),
+        var sdimExamplePath = Path.Combine(Path.Combine(ConfigAppDomain.GetComponentLibaryPath(), "Metric"),
             "Example with Sdim.xml");
 
-        var cfgSdim = ApplicationData.DeserializeXml(typeof(SmartAssembliesSettingsVM), np2) as
+        var cfgSdim = ApplicationData.DeserializeXml(typeof(SmartAssembliesSettingsVM), sdimExamplePath) as
             SmartAssembliesSettingsVM;
 
         List<SmartAssembliesSettingsVM> res = new();
@@ -109,16 +109,16 @@ public static class SmartAssembliesCache
             do
             {
                 c = null;
-                var np3 = Path.Combine(Path.Combine(ConfigAppDomain.GetComponentLibaryPath(), "Metric"),
+                var numberedExamplePath = Path.Combine(Path.Combine(ConfigAppDomain.GetComponentLibaryPath(), "Metric"),
                     i + "Example Dimensioning.xml");
                 i++;
 
                 // Stops at the first number with no file or an unreadable one, so "1Example
                 // Dimensioning.xml", "2Example Dimensioning.xml" load but a gap at 3 hides 4 and
                 // later.
-                if (File.Exists(np3))
+                if (File.Exists(numberedExamplePath))
                 {
-                    c = ApplicationData.DeserializeXml(typeof(SmartAssembliesSettingsVM), np3) as
+                    c = ApplicationData.DeserializeXml(typeof(SmartAssembliesSettingsVM), numberedExamplePath) as
                         SmartAssembliesSettingsVM;
                     if (c != null) res.Add(c);
                 }
