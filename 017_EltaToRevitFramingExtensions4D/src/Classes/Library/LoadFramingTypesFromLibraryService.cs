@@ -139,10 +139,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Library
                 if (view.ShowDialog().Value)
                 {
                     //save search pathes
-                    var model1 = new LoadFramingTypesFromLibraryModel(model.CustomItems.Items, model.OverwriteParameters);
+                    var savedSettings = new LoadFramingTypesFromLibraryModel(model.CustomItems.Items, model.OverwriteParameters);
                     // Custom paths and the overwrite option are saved before loading, so they
                     // persist even if every load fails.
-                    model1.Persist();
+                    savedSettings.Persist();
 
                     // This path registers the main families library folder as the host default,
                     // opens the host dialog and loads nothing itself.
