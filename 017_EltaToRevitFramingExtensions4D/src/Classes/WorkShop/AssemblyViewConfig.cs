@@ -850,10 +850,10 @@ public class AssemblyViewConfig : IRuleParameterExtendedProvider, INotifyPropert
                     if (viewConfigs.Count == 1)
                         return viewConfigs.First();
 
-                    var viewConfigs2 = viewConfigs.FindAll(x =>
+                    var templateMatches = viewConfigs.FindAll(x =>
                         x.ViewTemplate != null && x.ViewTemplate.ViewTemplateID == viewInfo.ViewTemplateId);
-                    if (viewConfigs2.Any())
-                        return viewConfigs2.First();
+                    if (templateMatches.Any())
+                        return templateMatches.First();
                 }
             }
         }
@@ -942,8 +942,8 @@ public class AssemblyViewConfig : IRuleParameterExtendedProvider, INotifyPropert
                 {
                     foreach (var item in grpp)
                     {
-                        var tmp2 = assemblyViewConfigItemsClone.FindAll(x => equalityComparer(item, x, doc));
-                        if (tmp2.Count > 1)
+                        var equalItems = assemblyViewConfigItemsClone.FindAll(x => equalityComparer(item, x, doc));
+                        if (equalItems.Count > 1)
                         {
                             // A sheet group is skipped when every item has no template, no sheet
                             // template carries currentConfigName, and no item has an empty sheet
@@ -952,22 +952,22 @@ public class AssemblyViewConfig : IRuleParameterExtendedProvider, INotifyPropert
                             if (item.AssemblieViewType == RevitAssemblyViewType.Sheet)
                                 try
                                 {
-                                    if (tmp2.All(x => x.ViewTemplate.ViewTemplateId ==
+                                    if (equalItems.All(x => x.ViewTemplate.ViewTemplateId ==
                                                       ElementId.InvalidElementId))
-                                        if (tmp2[0].ViewTemplate.AllViewTemplates
+                                        if (equalItems[0].ViewTemplate.AllViewTemplates
                                                 .FindAll(x => x.Elem is ViewSheet)
                                                 .Where(x => x.AditionalData == currentConfigName)
                                                 .ToList().Count == 0)
-                                            if (!tmp2.Any(
+                                            if (!equalItems.Any(
                                                     UniqueComparer.IsSheetNumberPrefixAndPostfixEmpty))
                                                 continue;
 
-                                    tmp2.Where(UniqueComparer.IsNoTemplateAndSheetNumberPrefixAndPostfixEmpty)
+                                    equalItems.Where(UniqueComparer.IsNoTemplateAndSheetNumberPrefixAndPostfixEmpty)
                                         .ForEachExt(x => x.IsDuplicateSheetNameConfigItem = true);
 
-                                    tmp2.RemoveAll(x => !x.IsDuplicateSheetNameConfigItem);
+                                    equalItems.RemoveAll(x => !x.IsDuplicateSheetNameConfigItem);
 
-                                    if (tmp2.Count == 0)
+                                    if (equalItems.Count == 0)
                                         continue;
                                 }
                                 catch
@@ -975,9 +975,9 @@ public class AssemblyViewConfig : IRuleParameterExtendedProvider, INotifyPropert
                                 }
                             // Renumbering may resolve the clash, so equality is recomputed. The
                             // items are flagged only if they still compare equal afterwards.
-                            FixEqualViewConfigItems(tmp2, grpp.ToList());
-                            tmp2 = assemblyViewConfigItemsClone.FindAll(x => equalityComparer(item, x, doc));
-                            if (tmp2.Count > 1)
+                            FixEqualViewConfigItems(equalItems, grpp.ToList());
+                            equalItems = assemblyViewConfigItemsClone.FindAll(x => equalityComparer(item, x, doc));
+                            if (equalItems.Count > 1)
                             {
                                 AssemblyViewConfigItems.FindAll(x => equalityComparer(item, x, doc))
                                     .ForEach(x => x.IsDuplicateConfigItem = true);
@@ -985,8 +985,8 @@ public class AssemblyViewConfig : IRuleParameterExtendedProvider, INotifyPropert
                                 // they can be marked separately.
                                 AssemblyViewConfigItems.Where(x => x.IsDuplicateSheetNameConfigItem)
                                     .ForEachExt(x => x.IsDuplicateConfigItem = false);
-                                alDuplicatedConfigs.Add(tmp2);                                
-                                tmp2.ForEach(x => assemblyViewConfigItemsClone.Remove(x));
+                                alDuplicatedConfigs.Add(equalItems);                                
+                                equalItems.ForEach(x => assemblyViewConfigItemsClone.Remove(x));
                             }
                         }
                     }
@@ -1031,15 +1031,15 @@ public class AssemblyViewConfig : IRuleParameterExtendedProvider, INotifyPropert
 
             // The sheet template comparison only matters when more than one active sheet item
             // exists. With one or none, the result is true.
-            var tmp2 = AssemblyViewConfigItems
+            var activeSheetItems = AssemblyViewConfigItems
                 .Where(item => item.IsCreateViewOrCreateFreeView())
                 .Where(item => item.AssemblieViewType == RevitAssemblyViewType.Sheet);
 
 
-            if (tmp2.Count() > 1)
+            if (activeSheetItems.Count() > 1)
             {
                 var allSheetTemplates = new List<Tuple<AssemblyViewConfigItem, ViewSheet>>();
-                foreach (var viewConfigItem in tmp2)
+                foreach (var viewConfigItem in activeSheetItems)
                     if (viewConfigItem != null && viewConfigItem.ViewTemplate != null)
                     {
                         var sht = viewConfigItem.ViewTemplate.GetViewTemplate(doc) as ViewSheet;
@@ -1145,9 +1145,9 @@ public class AssemblyViewConfig : IRuleParameterExtendedProvider, INotifyPropert
         var clashFound = false;
         try
         {
-            var tmp = new AssemblyViewConfigItem();
+            var placeholderItem = new AssemblyViewConfigItem();
             var allSheetTemplates = new List<Tuple<AssemblyViewConfigItem, ViewSheet>>();
-            sheetTemplates.ForEach(x => allSheetTemplates.Add(new Tuple<AssemblyViewConfigItem, ViewSheet>(tmp, x)));
+            sheetTemplates.ForEach(x => allSheetTemplates.Add(new Tuple<AssemblyViewConfigItem, ViewSheet>(placeholderItem, x)));
             return !CheckSheetTemplates(allSheetTemplates);
         }
         catch
