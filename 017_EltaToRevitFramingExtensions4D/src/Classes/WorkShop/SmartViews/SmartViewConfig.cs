@@ -904,7 +904,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews
                 // cannot mark an item that is now unique.
                 AssemblyViewConfigItems.ForEachExt(x => { x.IsDuplicateConfigItem = false; });
 
-                var allOK = false;
+                var duplicateFound = false;
 
                 for (var i = 0; i < AssemblyViewConfigItems.Count; i++)
                 {
@@ -934,7 +934,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews
                                         // because lookup can tell them apart by template.
                                         if (a.ViewTemplate.ViewTemplateID == b.ViewTemplate.ViewTemplateID)
                                         {
-                                            allOK = true;
+                                            duplicateFound = true;
                                             b.IsDuplicateConfigItem = true;
                                             a.IsDuplicateConfigItem = true;
                                         }
@@ -945,9 +945,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews
                     }
                 }
 
-                // Despite its name, this flag is true when at least one duplicate pair was found.
-                // In that case the warning is shown and the method returns false.
-                if (allOK)
+                // When at least one duplicate pair was found, the warning is shown and the method
+                // returns false.
+                if (duplicateFound)
                 {
                     MessageBoxUtilities.ShowMessage1(Ac.Mui.Localization.GetString("messageConfigurationContainsDuplicateItemsSmartViews", "Configuration contains duplicate items!\n\nSame views must have different View templates."),
                    System.Windows.Forms.MessageBoxIcon.Warning, true, false);
