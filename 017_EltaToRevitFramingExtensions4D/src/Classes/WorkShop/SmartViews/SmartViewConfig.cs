@@ -862,7 +862,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews
             {
                 if (viewInfo != null)
                 {
-                    var items = AssemblyViewConfigItems.ToList().FindAll(x => UniqueComparer.IsEqual(x, v));//IRON-1051
+                    var items = AssemblyViewConfigItems.ToList().FindAll(x => UniqueComparer.IsEqual(x, v));
                     if (items.Any())
                     {
                         if (items.Count == 1)
@@ -896,7 +896,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews
         {
             try
             {
-                var comp = UniqueComparer.GetComparer();//IRON-1051
+                var comp = UniqueComparer.GetComparer();
 
                 var items = new List<SmartViewConfigItem>(AssemblyViewConfigItems);
 
