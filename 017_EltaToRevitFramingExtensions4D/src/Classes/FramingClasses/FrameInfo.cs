@@ -226,7 +226,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.FramingClasses
 
         /// <summary>
         /// Always false when the ridge is off. Otherwise true when either pitch's absolute value is
-        /// a quarter or three-quarter turn; b1 and b2 do not affect the result.
+        /// a quarter or three-quarter turn; the straight-angle checks do not affect it.
         /// </summary>
         private bool CurrentAndNextPithMakesPerpendiculaAngle(double currentPitch, double nextPitch)
         {
@@ -238,19 +238,19 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.FramingClasses
 
                     nextPitch = Math.Abs(nextPitch);
 
-                    var b1 = DoubleUtilities.IsDoublesEqual(currentPitch, Math.PI) ||
+                    var currentIsStraight = DoubleUtilities.IsDoublesEqual(currentPitch, Math.PI) ||
                              DoubleUtilities.IsDoublesEqual(currentPitch, 0);
 
-                    var b2 = DoubleUtilities.IsDoublesEqual(nextPitch, Math.PI) ||
+                    var nextIsStraight = DoubleUtilities.IsDoublesEqual(nextPitch, Math.PI) ||
                              DoubleUtilities.IsDoublesEqual(nextPitch, 0);
 
-                    var c1 = DoubleUtilities.IsDoublesEqual(currentPitch, Math.PI / 2) ||
+                    var currentIsRightAngle = DoubleUtilities.IsDoublesEqual(currentPitch, Math.PI / 2) ||
                               DoubleUtilities.IsDoublesEqual(currentPitch, 3 * Math.PI / 2);
 
-                    var c2 = DoubleUtilities.IsDoublesEqual(nextPitch, Math.PI / 2) ||
+                    var nextIsRightAngle = DoubleUtilities.IsDoublesEqual(nextPitch, Math.PI / 2) ||
                               DoubleUtilities.IsDoublesEqual(nextPitch, 3 * Math.PI / 2);
 
-                    return c1 || c2;
+                    return currentIsRightAngle || nextIsRightAngle;
                 }
             }
             catch
