@@ -119,7 +119,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
         {
             try
             {
-                string val = null;
+                string newName = null;
                 var CurCfg = GetSelectedConfigAndSetFilters();
                 if (CurCfg != null)
                 {
@@ -142,26 +142,26 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
                     var gRes = g.ShowDialog();
                     if (gRes.HasValue && gRes.Value)
                     {
-                        val = g.tbValue.Text;
+                        newName = g.tbValue.Text;
                         // The placeholder name is refused as well as invalid file names. Otherwise
                         // the real preset and the placeholder could not be told apart by name.
-                        if (EltaTo.Revit.Extentions.Utilities.FileNameUtils.IsFileNameValid(val, true) && val != "-- Select Configuration --")
+                        if (EltaTo.Revit.Extentions.Utilities.FileNameUtils.IsFileNameValid(newName, true) && newName != "-- Select Configuration --")
                         {
                             // The first write uses the entered name. The copy loaded back is then
                             // changed and written again with an empty name argument, the same call
                             // Save and Rename use for an already named preset.
-                            CurCfg.Persist(val, PathToConfigs);
-                            var newCfg = AdvancedConfigVM.Get(val, PathToConfigs);
+                            CurCfg.Persist(newName, PathToConfigs);
+                            var newCfg = AdvancedConfigVM.Get(newName, PathToConfigs);
                             if (newCfg != null)
                             {
-                                newCfg.ConfigurationName = val;
+                                newCfg.ConfigurationName = newName;
                                 newCfg.GUID = Guid.NewGuid().ToString();
                                 newCfg.IsPedefinedConfig = false;
                                 newCfg.Persist("", PathToConfigs);
                             }
 
                             // The new name becomes the reselection target for the Reload below.
-                            DefaultConfigName = val;
+                            DefaultConfigName = newName;
                             Reload();
                         }
                     }
@@ -182,7 +182,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
             var CurCfg = GetSelectedConfigAndSetFilters();
             if (CurCfg != null)
             {
-                string val = null;
+                string newName = null;
                 GetValue g = new GetValue(false);
                 g.Title = Window.TreeConfigRenameMenuItem.Content.ToString();
                 g.labelValue.Content = Ac.Mui.Localization.GetString("messageEnterConfigurationName");
@@ -193,16 +193,16 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
                 var gRes = g.ShowDialog();
                 if (gRes.HasValue && gRes.Value)
                 {
-                    val = g.tbValue.Text;
-                    if (EltaTo.Revit.Extentions.Utilities.FileNameUtils.IsFileNameValid(val, true))
+                    newName = g.tbValue.Text;
+                    if (EltaTo.Revit.Extentions.Utilities.FileNameUtils.IsFileNameValid(newName, true))
                     {
                         // The preset is deleted first and only then persisted under the new name.
                         // If Persist throws, nothing is caught here, and the old file is already
                         // gone.
                         this.DeleteFile(CurCfg.ConfigurationName);
-                        CurCfg.ConfigurationName = val;
+                        CurCfg.ConfigurationName = newName;
                         CurCfg.Persist("", PathToConfigs);
-                        DefaultConfigName = val;
+                        DefaultConfigName = newName;
                         // Reload(false) keeps the current bindings and only reselects the renamed
                         // entry through DefaultConfigName.
                         Reload(false);
