@@ -190,13 +190,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders.Providers.SideBe
         /// <summary>
         /// Checks if elements end points z differ.
         /// </summary>
-        /// <param name="obj">The obj.</param>
+        /// <param name="element">The element.</param>
         /// <returns><c>true</c> if element end points z are different, <c>false</c> otherwise.</returns>
-        private static bool CheckIfElementsEndPointsZDiffer(Element obj)
+        private static bool CheckIfElementsEndPointsZDiffer(Element element)
         {
             try
             {
-                Curve c = LocationUtils.GetLocationCurveCurve(obj);
+                Curve c = LocationUtils.GetLocationCurveCurve(element);
                 if (c != null)
                 {
                     XYZ startPoint = c.GetEndPoint(0);
