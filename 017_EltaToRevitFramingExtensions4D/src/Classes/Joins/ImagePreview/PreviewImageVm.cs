@@ -801,8 +801,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.ImagePreview
 
                 // - path to dll
                 var assemblyPath = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
-                var result = assemblyPath + @"/" + "Resources" + @"/" + "FramingJoins" + @"/" + hostType + @"/" + _fileName;
-                return result;
+                return assemblyPath + @"/" + "Resources" + @"/" + "FramingJoins" + @"/" + hostType + @"/" + _fileName;
             }
         }
         #endregion
