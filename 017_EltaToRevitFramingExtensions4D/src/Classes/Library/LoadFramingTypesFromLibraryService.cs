@@ -292,8 +292,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Library
         {
              // The catalogue root is the Library folder under the metric or imperial component
              // path.
-             var path = Path.Combine(ConfigAppDomain.GetComponentLibaryPathToMetricOrImperial(), "Library");
-             return path;
+             return Path.Combine(ConfigAppDomain.GetComponentLibaryPathToMetricOrImperial(), "Library");
         }
     }
 }
