@@ -50,8 +50,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort
             SortFrameElementsBySortMarkConfig sorter = new SortFrameElementsBySortMarkConfig(_config, _doc, _libraryPath,
                 progressCaption,new NumberingSetupFramesCache(_doc) );
 
-            Result result = sorter.ProccessAllFrames();
-            return result;
+            return sorter.ProccessAllFrames();
         }
     }
 
