@@ -29,8 +29,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort
         {
             if (frameManager.Frame.CommonWallFrameInfo.ToolsSettings.SortNumberElementsWithFrameCommand)
             {
-                Result result= new SortMarkSingleFrameByNumberingSetup(frameManager).SortMark(Localization.GetString("cMarkAllFramesByNumberingSetup"));
-            return result;
+                return new SortMarkSingleFrameByNumberingSetup(frameManager).SortMark(Localization.GetString("cMarkAllFramesByNumberingSetup"));
 
             }
 
@@ -59,8 +58,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort
                 AppDomainUtils.ConfigAppDomain.GetComponentLibaryPathToMetricOrImperial(),
                 progressCaption, new NumberingSetupSingleFrame(_frameManager));
 
-            Result result = sorter.ProccessAllFrames();
-            return result;
+            return sorter.ProccessAllFrames();
         }
     }
 
