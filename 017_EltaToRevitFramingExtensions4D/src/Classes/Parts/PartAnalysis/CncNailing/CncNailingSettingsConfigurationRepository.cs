@@ -221,15 +221,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.CncNailing
         public static CncNailingConfigurationVM GetDefaultConfigStatic()
         {
             CncNailingSettingsConfigurationRepository repo = new CncNailingSettingsConfigurationRepository(CncNailingConfigurationVM.GetPath());
-            var config = repo.GetDefaultConfiggg();
-            return config;
+            return repo.GetDefaultConfiggg();
         }
 
         public static CncNailingConfigurationVM GetConfigByName(string configurationName)
         {
             CncNailingSettingsConfigurationRepository repo = new CncNailingSettingsConfigurationRepository(CncNailingConfigurationVM.GetPath());
-            var config = repo.GetConfiguration(configurationName);
-            return config;
+            return repo.GetConfiguration(configurationName);
         }
 
         /// <summary>
@@ -260,8 +258,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.CncNailing
         public static CncNailingConfigurationVM GetSavedConfigCurrent()
         {
             CncNailingSettingsConfigurationRepository repo = new CncNailingSettingsConfigurationRepository(CncNailingConfigurationVM.GetPath());
-            var config = repo.GetCurrentConfig();
-            return config;
+            return repo.GetCurrentConfig();
         }
 
         /// <summary>
