@@ -25,8 +25,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Split.StudSplit
         public StudSplitInstance GetOriginalStudSplit(string originalStudSegmentUid, string beamIndexInSegment)
         {
             // Returns only the first match, or null if there is none.
-            var splitForOriginalStud = Splits.FirstOrDefault(x => IsEqual(x, originalStudSegmentUid, beamIndexInSegment));
-            return splitForOriginalStud;
+            return Splits.FirstOrDefault(x => IsEqual(x, originalStudSegmentUid, beamIndexInSegment));
         }
 
         private bool IsEqual(StudSplitInstance studSplitInstance, string originalStudSegmentUid, string beamIndexInSegment)
