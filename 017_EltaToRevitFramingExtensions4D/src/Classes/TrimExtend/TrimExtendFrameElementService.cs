@@ -374,8 +374,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.TrimExtend
 			{//this is special case for diagonal so here perp vector is 0 or random vector does not mater just to ensure that extendLine is aligned with exendTo
 				perpendicularVectorToCurveUp = exendToLine.Direction.CrossProduct(exendLine.Direction).Normalize();
 			}
-			var plane = Plane.CreateByOriginAndBasis(exendToLine.GetEndPoint(0), perpendicularVectorToCurveUp, exendToLine.Direction);
-			return plane;
+			return Plane.CreateByOriginAndBasis(exendToLine.GetEndPoint(0), perpendicularVectorToCurveUp, exendToLine.Direction);
 		}
 	}
 }
