@@ -148,8 +148,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags
             var billOfQuantitySelectedCategoryId = _rule.Category;
             if (_filterParametersCategoryComboboxVm != null)
                 billOfQuantitySelectedCategoryId = (long)_filterParametersCategoryComboboxVm.CurrentItem;
-            var availableFilters = _paramsProvider(billOfQuantitySelectedCategoryId);
-            return availableFilters;
+            return _paramsProvider(billOfQuantitySelectedCategoryId);
         }
 
         /// <summary>
