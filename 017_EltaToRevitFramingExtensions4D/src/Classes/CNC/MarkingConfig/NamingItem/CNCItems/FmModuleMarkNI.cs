@@ -104,13 +104,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig.NamingItem.
 		}
 
 		/// <summary>
-		/// The local is named sortMark, but it holds the module mark read by parameter name.
+		/// Reads the module mark by parameter name.
 		/// </summary>
 		public string GetValue( Element element )
 		{
-			var sortMark = ParameterUtilsAc.GetParameterValueString( element, "FM Module Mark" );
+			var moduleMark = ParameterUtilsAc.GetParameterValueString( element, "FM Module Mark" );
 
-			return string.Format( "{0}{1}{2}", Prefix, sortMark, Suffix );
+			return string.Format( "{0}{1}{2}", Prefix, moduleMark, Suffix );
 		}
 
 		/// <summary>
