@@ -101,14 +101,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig.NamingItem.
 		}
 
 		/// <summary>
-		/// Looks the parameter up by its name. The local is named frMemberType, but it holds the
-		/// description.
+		/// Looks the description parameter up by its name.
 		/// </summary>
 		public string GetValue( Element element )
 		{
-			var frMemberType = ParameterUtilsAc.GetParameterValueString( element, "Framing Member Description" );
+			var description = ParameterUtilsAc.GetParameterValueString( element, "Framing Member Description" );
 
-			return string.Format( "{0}{1}{2}", Prefix, frMemberType, Suffix );
+			return string.Format( "{0}{1}{2}", Prefix, description, Suffix );
 		}
 
 
