@@ -471,14 +471,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Parts.Copy
             {
                 return null;
             }
-            // The variable is named as a target, but it holds the source part's solids. Only
-            // single-solid parts are compared.
-            var targetPartSolids = sourcePart.GetElementSolids();
-            if (targetPartSolids.Count != 1)
+            // Only single-solid parts are compared.
+            var sourcePartSolids = sourcePart.GetElementSolids();
+            if (sourcePartSolids.Count != 1)
             {
                 return null;
             }
-            var sourceCentroid = targetPartSolids[0].ComputeCentroid();
+            var sourceCentroid = sourcePartSolids[0].ComputeCentroid();
             if (sourceCentroid == null)
             {
                 return null;
