@@ -89,16 +89,16 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders.Providers.Refere
         public Element Provide()
         {
             // Returns null when the user cancels, and the selection is not changed in that case.
-            Element e1 = SelectionUtils.PromptUserToSelectInModel(_docH.UiApp, ObjectType.Element, _selectionFilter,
+            Element selected = SelectionUtils.PromptUserToSelectInModel(_docH.UiApp, ObjectType.Element, _selectionFilter,
                 Localization.GetString("messageSelectWallorBeamForHorizontalDistance"), true);
 
-            if (e1 != null)
+            if (selected != null)
             {
                 try
                 {
                     // The chosen element is highlighted as feedback. Any failure while selecting
                     // or refreshing is ignored, and the element is still returned.
-                    _docH.UiDoc.Selection.SetElementIds(new List<ElementId>() { e1.Id });
+                    _docH.UiDoc.Selection.SetElementIds(new List<ElementId>() { selected.Id });
                     _docH.RefreshActiveView();
                 }
                 catch
@@ -106,7 +106,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders.Providers.Refere
 
                 }
             }
-            return e1;
+            return selected;
         }
     }
 }
