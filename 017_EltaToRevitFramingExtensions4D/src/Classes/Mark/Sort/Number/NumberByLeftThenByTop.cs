@@ -23,7 +23,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort.Number
         /// </summary>
         public IEnumerable<ElementAndNumber> NumberElements(IEnumerable<Element> elements, int startNumber)
         {
-            return elements.Select(x => new bo<XYZ, Element>(x.GetLocationCurvesStartPoint(), x)).Where(x => x.Point != null).
+            return elements.Select(x => new ElementWithSortPoint<XYZ, Element>(x.GetLocationCurvesStartPoint(), x)).Where(x => x.Point != null).
                 OrderBy(x => x.Point, new XYZ_ByDirectionComparer(_leftDirection)).
                 ThenBy(x => x.Point, new XYZ_ByDirectionComparer( _topDirection)).
                 Select(x => new ElementAndNumber(x.Element, startNumber++));

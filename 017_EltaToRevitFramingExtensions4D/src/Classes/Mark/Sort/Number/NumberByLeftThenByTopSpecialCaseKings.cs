@@ -30,7 +30,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort.Number
         {
             // ToList fixes the numbers once, because the renumbering below changes these objects
             // in place.
-            List<ElementAndNumber> som =  elements.Select(x => new bo<XYZ, Element>(x.GetLocationCurvesStartPoint(), x)).Where(x => x.Point != null).
+            List<ElementAndNumber> som =  elements.Select(x => new ElementWithSortPoint<XYZ, Element>(x.GetLocationCurvesStartPoint(), x)).Where(x => x.Point != null).
                 OrderBy(x => x.Point, new XYZ_ByDirectionComparer(_leftDirection)).
                 ThenBy(x => x.Point, new XYZ_ByDirectionComparer(_topDirection)).
                 Select(x => new ElementAndNumber(x.Element, startNumber++)).ToList();

@@ -4,9 +4,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort.Number
     /// An element with the point it is sorted by (the start of its location curve, or null when it
     /// has none).
     /// </summary>
-    public class bo<TPoint, TElement>
+    public class ElementWithSortPoint<TPoint, TElement>
     {
-        public bo(TPoint point, TElement element)
+        public ElementWithSortPoint(TPoint point, TElement element)
         {
             Point = point;
             Element = element;
