@@ -30,7 +30,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort.Number
         {
             // ToList fixes the numbers once, because the renumbering below changes these objects
             // in place.
-            List<ElementAndNumber> som =  elements.Select(x => new ElementWithSortPoint<XYZ, Element>(x.GetLocationCurvesStartPoint(), x)).Where(x => x.Point != null).
+            List<ElementAndNumber> numberedElements =  elements.Select(x => new ElementWithSortPoint<XYZ, Element>(x.GetLocationCurvesStartPoint(), x)).Where(x => x.Point != null).
                 OrderBy(x => x.Point, new XYZ_ByDirectionComparer(_leftDirection)).
                 ThenBy(x => x.Point, new XYZ_ByDirectionComparer(_topDirection)).
                 Select(x => new ElementAndNumber(x.Element, startNumber++)).ToList();
@@ -44,8 +44,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort.Number
                 foreach (var kingByOpening in kingsByOpenings)
                 {
                     // Kings of one opening, ordered by their current numbers; a king with no start
-                    // point is not in som and is ignored.
-                    List<ElementAndNumber> sorted = som.FindAll(x => kingByOpening.Contains(x.Element.Id)).OrderBy(x => x.NumberInt).ToList();
+                    // point is not in numberedElements and is ignored.
+                    List<ElementAndNumber> sorted = numberedElements.FindAll(x => kingByOpening.Contains(x.Element.Id)).OrderBy(x => x.NumberInt).ToList();
                     if (sorted.Any())
                     {
                         for (int i = 1; i < sorted.Count; i++)
@@ -56,10 +56,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort.Number
                             if (sorted[i-1].NumberInt+1 != sorted[i].NumberInt)
                             {
                                 int oldNumber = sorted[i].NumberInt;
-                                IncrementNumberByOneFromNumber(som, sorted[i-1].NumberInt);
+                                IncrementNumberByOneFromNumber(numberedElements, sorted[i-1].NumberInt);
                                 sorted[i].NumberInt = sorted[i-1].NumberInt + 1;
                                 sorted[i].Number = sorted[i].NumberInt.ToString();
-                                foreach (var numbered in som.Where(x => x.NumberInt > oldNumber + 1).ToList())
+                                foreach (var numbered in numberedElements.Where(x => x.NumberInt > oldNumber + 1).ToList())
                                 {
                                     numbered.NumberInt--;
                                     numbered.Number = numbered.NumberInt.ToString();
@@ -74,7 +74,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort.Number
             {
             }
 
-            return som;
+            return numberedElements;
         }
 
 
