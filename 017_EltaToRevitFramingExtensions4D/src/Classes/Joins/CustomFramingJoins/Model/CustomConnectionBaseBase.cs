@@ -111,7 +111,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Mode
         #region NotifyPropertyChanged
         public event PropertyChangedEventHandler PropertyChanged;
         protected virtual void OnPropertyChanged(string propertyName) => 
-            this.PropertyChanged?.Invoke((object) this, new PropertyChangedEventArgs(propertyName));
+            this.PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         #endregion NotifyPropertyChanged
 
         #region public methods
