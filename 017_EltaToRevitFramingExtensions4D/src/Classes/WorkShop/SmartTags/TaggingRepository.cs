@@ -70,7 +70,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags
             {
                 // A category of -1 is skipped, so unmatched categories give an empty list. Any
                 // collector or cast failure also returns empty.
-                if ((int)tagCategory != -1)
+                if (tagCategory != BuiltInCategory.INVALID)
                     tags = new List<T>(new FilteredElementCollector(_doc).OfCategory(tagCategory).WhereElementIsElementType().Cast<T>());
             }
             catch{ }
