@@ -124,7 +124,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags
                 // Only point-based, hosted, face-based or line-based rules keep an explicitly set
                 // filter category. For every other rule this branch runs on each read, and the tag
                 // family lookup below can replace the stored value.
-                if ((long)_filterParameterCategory == -1 || !IsMultiCategoryFiltersAvailable())
+                if (_filterParameterCategory == BuiltInCategory.INVALID || !IsMultiCategoryFiltersAvailable())
                 {
                     // Only group rules try to infer the element category from the chosen tag
                     // family. A rule bound to one category already knows what it tags.
@@ -166,7 +166,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags
 
                     // The factory fallback runs only when no tag family gave an element category,
                     // so a category inferred above is never overwritten by the default.
-                    if ((long)_filterParameterCategory == -1)
+                    if (_filterParameterCategory == BuiltInCategory.INVALID)
                     {
                         _filterParameterCategory = (BuiltInCategory)DefaultMeasureConfigurationFactory.GetCategoryForParametersWhenCategoryInvalid(this);
                     }
@@ -395,7 +395,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags
         {
             // A FilterParameterCategory of -1 falls back to the rule's own Category. Reading
             // FilterParameterCategory may run the tag family lookup and the factory fallback.
-            long elToTagCategory = (long)FilterParameterCategory == -1
+            long elToTagCategory = FilterParameterCategory == BuiltInCategory.INVALID
                     ? this.Category
                     : (long)FilterParameterCategory;
 
