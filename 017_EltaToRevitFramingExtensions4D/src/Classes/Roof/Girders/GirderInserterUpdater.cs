@@ -41,12 +41,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders
 
             try
             {
-                var val = _girderInsertionDataProvider.Provide();
-                if (val != null)
+                var insertionData = _girderInsertionDataProvider.Provide();
+                if (insertionData != null)
                 {
 
                     // Nothing changes unless the provider returns data and the beam is created.
-                    var element = ElementUtils.BeamUtils.Insert(_docH.Doc, val.LC, val.GirderSymbol as FamilySymbol);
+                    var element = ElementUtils.BeamUtils.Insert(_docH.Doc, insertionData.LC, insertionData.GirderSymbol as FamilySymbol);
 
                     if (element!= null)
                     {
@@ -57,10 +57,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders
 
                         // Parameters are set after centring so any values they drive apply to the
                         // final justification.
-                        _inserterGirderParametersSetter?.SetValue(element, val);
+                        _inserterGirderParametersSetter?.SetValue(element, insertionData);
 
                         // Get the marks after the structuue is known
-                        val.Config?.MarkConfig?.Marks?.Apply(element,
+                        insertionData.Config?.MarkConfig?.Marks?.Apply(element,
                             ElementUtils.RoofBeamType.Girder);
 
                         // Cut and join  merma
@@ -72,7 +72,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders
                         MultiHostCutBeamsService.CutBeamWithAroundBeams(element);
                         // The schema and info providers are dereferenced without a null check, so
                         // both properties must be set before calling this.
-                        GirderPersistanceSchemaProvider.Provide().SaveInfo(element, GirderInsertionInfoProvider.Provide(val));
+                        GirderPersistanceSchemaProvider.Provide().SaveInfo(element, GirderInsertionInfoProvider.Provide(insertionData));
 
                         bRet = true;
                     }
@@ -98,29 +98,29 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders
 
             try
             {
-                var val = _girderInsertionDataProvider.Provide();
+                var insertionData = _girderInsertionDataProvider.Provide();
 
-                if (val != null)
+                if (insertionData != null)
                 {
                     // The type is changed only when the chosen symbol differs from the current
                     // one.
-                    if ((val.GirderInstance as FamilyInstance)?.Symbol.UniqueId !=
-                        val.GirderSymbol.UniqueId)
+                    if ((insertionData.GirderInstance as FamilyInstance)?.Symbol.UniqueId !=
+                        insertionData.GirderSymbol.UniqueId)
                     {
-                        val.GirderInstance.ChangeTypeId(val.GirderSymbol.Id);
+                        insertionData.GirderInstance.ChangeTypeId(insertionData.GirderSymbol.Id);
                     }
 
-                    EltaTo.Geometry.LocationUtils.GetLocationCurve(val.GirderInstance).Curve = val.LC;
+                    EltaTo.Geometry.LocationUtils.GetLocationCurve(insertionData.GirderInstance).Curve = insertionData.LC;
 
                     // Regenerate so the new curve and type are in effect before the justification
                     // is set.
                     _docH.RegenerateDocument();
                     FramingRoofHipValleyGirderSleeperJustificationSetter.SetCenterParameters(
-                        val.GirderInstance as FamilyInstance);
+                        insertionData.GirderInstance as FamilyInstance);
 
-                    _inserterGirderParametersSetter?.SetValue(val.GirderInstance, val);
+                    _inserterGirderParametersSetter?.SetValue(insertionData.GirderInstance, insertionData);
 
-                    GirderPersistanceSchemaProvider.Provide().SaveInfo(val.GirderInstance, GirderInsertionInfoProvider.Provide(val));
+                    GirderPersistanceSchemaProvider.Provide().SaveInfo(insertionData.GirderInstance, GirderInsertionInfoProvider.Provide(insertionData));
 
                     bRet = true;
 
