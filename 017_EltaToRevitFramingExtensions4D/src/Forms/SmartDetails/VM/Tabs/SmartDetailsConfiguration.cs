@@ -607,7 +607,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs
         }
         /// <summary>
         /// Set Side Offset equal to SideOffsetByGravityPoint if InsertDetails is set to True and if primary connector direction is ByGravityPoint.
-        /// This is fix for Issue #2954
         /// </summary>
         public void SetSideOffsetByGravityPoint()
         {
@@ -1391,7 +1390,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs
 
             /// <summary>
             /// The purpose of this method is to remove old neste files.
-            /// We need to remove Nested configs in that category folder of old value of host category or this will cause Issue #3061
+            /// We need to remove Nested configs in that category folder of old value of host category.
             /// </summary>
             public void RemoveFilesOfOldOriginalCategory(string folder)
             {
