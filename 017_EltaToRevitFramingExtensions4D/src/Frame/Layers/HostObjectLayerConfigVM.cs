@@ -11,7 +11,7 @@ using EltaTo.ElementUtils;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Frame.PartCsvExport;
-using EltaTo.Revit.FramingExtensions4D.NewFolder;
+using EltaTo.Revit.FramingExtensions4D.LayerPersistence;
 using EltaTo.Revit.UnitUtilities;
 using EltaTo.Utilities.Extensions;
 using Config = EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;

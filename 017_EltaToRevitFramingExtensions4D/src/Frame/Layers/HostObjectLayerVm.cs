@@ -2,7 +2,7 @@ using System.Xml.Serialization;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using EltaTo.CompoundStructureExtensions.Classes;
-using EltaTo.Revit.FramingExtensions4D.NewFolder;
+using EltaTo.Revit.FramingExtensions4D.LayerPersistence;
 using EltaTo.Revit.UnitUtilities;
 using EltaTo.Utilities.Extensions;
 

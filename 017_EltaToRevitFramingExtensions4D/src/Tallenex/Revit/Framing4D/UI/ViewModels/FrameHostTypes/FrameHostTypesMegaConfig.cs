@@ -10,7 +10,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.XmlConfigurations;
 using EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration;
 using EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM;
 using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
-using EltaTo.Revit.FramingExtensions4D.NewFolder;
+using EltaTo.Revit.FramingExtensions4D.LayerPersistence;
 using EltaTo.Revit.FramingExtensions4D.ViewModels.SmartWalls;
 using Autodesk.Revit.DB;
 

@@ -14,7 +14,7 @@ namespace Tallenex.Revit.Framing4D.UI.ViewModels.FrameHostTypes
     using EltaTo.Revit.FramingExtensions4D;
     using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
     using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
-    using EltaTo.Revit.FramingExtensions4D.NewFolder;
+    using EltaTo.Revit.FramingExtensions4D.LayerPersistence;
     using EltaTo.Revit.FramingExtensions4D.ViewModels.SmartWalls;
     using EltaTo.Revit.UnitUtilities;
     using EltaTo.Utilities;

@@ -1,6 +1,6 @@
 using Autodesk.Revit.DB.ExtensibleStorage;
 
-namespace EltaTo.Revit.FramingExtensions4D.NewFolder
+namespace EltaTo.Revit.FramingExtensions4D.LayerPersistence
 {
     /// <summary>
     /// The extensible storage schema under which a host type (wall, floor, roof type) keeps the

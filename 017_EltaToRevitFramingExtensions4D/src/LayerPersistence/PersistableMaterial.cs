@@ -4,7 +4,7 @@ using System.Xml.Serialization;
 using Autodesk.Revit.DB;
 using EltaTo.Utilities.Extensions;
 
-namespace EltaTo.Revit.FramingExtensions4D.NewFolder
+namespace EltaTo.Revit.FramingExtensions4D.LayerPersistence
 {
 	/// <summary>
 	/// A material kept in settings by its id and name, so a layer's material can be found again
