@@ -33,7 +33,7 @@ public static class TJoinTypeUtilities
         try
         {
             // The "T" anchor reads only the leading group, e.g. "T2YE1XSA" gives 2.
-            foreach (Match match in new Regex("T(?<YCount>\\d)Y").Matches(Enum.GetName(typeof (TJoinType), (object) type)))
+            foreach (Match match in new Regex("T(?<YCount>\\d)Y").Matches(Enum.GetName(typeof (TJoinType), type)))
                 return int.Parse(match.Groups["YCount"].Value);
         }
         catch
@@ -46,7 +46,7 @@ public static class TJoinTypeUtilities
     {
         try
         {
-            foreach (Match match in new Regex("T(?<YCount>\\d)YE").Matches(Enum.GetName(typeof (TJoinType), (object) type)))
+            foreach (Match match in new Regex("T(?<YCount>\\d)YE").Matches(Enum.GetName(typeof (TJoinType), type)))
                 return int.Parse(match.Groups["YCount"].Value);
         }
         catch
@@ -59,7 +59,7 @@ public static class TJoinTypeUtilities
     {
         try
         {
-            foreach (Match match in new Regex("T(?<YCount>\\d)YI").Matches(Enum.GetName(typeof (TJoinType), (object) type)))
+            foreach (Match match in new Regex("T(?<YCount>\\d)YI").Matches(Enum.GetName(typeof (TJoinType), type)))
                 return int.Parse(match.Groups["YCount"].Value);
         }
         catch
@@ -72,7 +72,7 @@ public static class TJoinTypeUtilities
     {
         try
         {
-            foreach (Match match in new Regex("(?<XCount>\\d)XSA").Matches(Enum.GetName(typeof (TJoinType), (object) type)))
+            foreach (Match match in new Regex("(?<XCount>\\d)XSA").Matches(Enum.GetName(typeof (TJoinType), type)))
                 return int.Parse(match.Groups["XCount"].Value);
         }
         catch
@@ -87,12 +87,12 @@ public static class TJoinTypeUtilities
         side = FrameSide.Undefined;
         try
         {
-            foreach (Match match1 in new Regex("(?<XCount>\\d)X").Matches(Enum.GetName(typeof (TJoinType), (object) type)))
+            foreach (Match match1 in new Regex("(?<XCount>\\d)X").Matches(Enum.GetName(typeof (TJoinType), type)))
             {
                 num = int.Parse(match1.Groups["XCount"].Value);
                 // The side is one character after "X" here, unlike the FrameEndType version, e.g.
                 // 'S' in "1XSA".
-                foreach (Match match2 in new Regex("\\dX(?<XSide>.)").Matches(Enum.GetName(typeof (TJoinType), (object) type)))
+                foreach (Match match2 in new Regex("\\dX(?<XSide>.)").Matches(Enum.GetName(typeof (TJoinType), type)))
                 {
                     string s = match2.Groups["XSide"].Value;
                     side = FrameSideUtilities.GetSide(s);
