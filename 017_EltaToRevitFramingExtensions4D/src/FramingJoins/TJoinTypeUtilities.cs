@@ -83,13 +83,13 @@ public static class TJoinTypeUtilities
 
     public static int GetCountAndSindeInXDirection(TJoinType type, out FrameSide side)
     {
-        int num = 0;
+        int xCount = 0;
         side = FrameSide.Undefined;
         try
         {
             foreach (Match match1 in new Regex("(?<XCount>\\d)X").Matches(Enum.GetName(typeof (TJoinType), type)))
             {
-                num = int.Parse(match1.Groups["XCount"].Value);
+                xCount = int.Parse(match1.Groups["XCount"].Value);
                 // The side is one character after "X" here, unlike the FrameEndType version, e.g.
                 // 'S' in "1XSA".
                 foreach (Match match2 in new Regex("\\dX(?<XSide>.)").Matches(Enum.GetName(typeof (TJoinType), type)))
@@ -97,13 +97,13 @@ public static class TJoinTypeUtilities
                     string s = match2.Groups["XSide"].Value;
                     side = FrameSideUtilities.GetSide(s);
                 }
-                return num;
+                return xCount;
             }
         }
         catch
         {
         }
-        return num;
+        return xCount;
     }
 
     /// <summary>
@@ -111,17 +111,17 @@ public static class TJoinTypeUtilities
     /// </summary>
     public static int GetTotalBeamCount(TJoinType type)
     {
-        int num = 0;
+        int beamCount = 0;
         try
         {
-            num += TJoinTypeUtilities.GetCountInYDirectionFirst(type);
+            beamCount += TJoinTypeUtilities.GetCountInYDirectionFirst(type);
             FrameSide side = FrameSide.Undefined;
-            num += TJoinTypeUtilities.GetCountAndSindeInXDirection(type, out side);
+            beamCount += TJoinTypeUtilities.GetCountAndSindeInXDirection(type, out side);
         }
         catch
         {
         }
-        return num;
+        return beamCount;
     }
 
     /// <summary>
