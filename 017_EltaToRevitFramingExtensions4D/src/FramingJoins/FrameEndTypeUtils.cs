@@ -25,7 +25,7 @@ public static class FrameEndTypeUtils
     /// </summary>
     public static string GetFrameEndTypeNameForParsing(FrameEndType endType)
     {
-        return System.Enum.GetName(typeof(FrameEndType), (object) endType).Replace("Metal", "");
+        return System.Enum.GetName(typeof(FrameEndType), endType).Replace("Metal", "");
     }
 
     public static bool IsSideToSideStudOffset(FrameEndType enu)
@@ -50,7 +50,7 @@ public static class FrameEndTypeUtils
         List<FrameEndType> list = new List<FrameEndType>();
         foreach (object obj in System.Enum.GetValues(typeof(FrameEndType)))
             list.Add((FrameEndType) obj);
-        list = list.OrderBy<FrameEndType, int>((Func<FrameEndType, int>) (e => TJoinTypeUtils.GetPriority((Enum) e))).ToList<FrameEndType>();
+        list = list.OrderBy<FrameEndType, int>(e => TJoinTypeUtils.GetPriority(e)).ToList<FrameEndType>();
         return list;
     }
 
@@ -88,7 +88,7 @@ public static class FrameEndTypeUtils
     /// </summary>
     private static string GenerateFrameendTag(WallJoinType jt, string metalTag)
     {
-        string openingTypeTag = OpeningHeaderTypeUtils.GetDescription((System.Enum) jt);
+        string openingTypeTag = OpeningHeaderTypeUtils.GetDescription(jt);
         string joinGroupPlacementTag = WallJoinTypeUtils.GetJoinGroupString(jt);
         string str = "Connections";
         if (!string.IsNullOrWhiteSpace(metalTag))
