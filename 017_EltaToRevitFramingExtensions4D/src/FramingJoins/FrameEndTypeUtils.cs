@@ -90,12 +90,12 @@ public static class FrameEndTypeUtils
     {
         string openingTypeTag = OpeningHeaderTypeUtils.GetDescription(jt);
         string joinGroupPlacementTag = WallJoinTypeUtils.GetJoinGroupString(jt);
-        string str = "Connections";
+        string connectionsFolder = "Connections";
         if (!string.IsNullOrWhiteSpace(metalTag))
-            str += "/Metal-Connections";
+            connectionsFolder += "/Metal-Connections";
         string theFolderFullPath = string.Empty;
         if (!string.IsNullOrWhiteSpace(openingTypeTag) && !string.IsNullOrWhiteSpace(joinGroupPlacementTag))
-            theFolderFullPath = str + "/" + joinGroupPlacementTag + "/" + openingTypeTag + "/";
+            theFolderFullPath = connectionsFolder + "/" + joinGroupPlacementTag + "/" + openingTypeTag + "/";
         // The label always ends with the metal tag, so a timber join gives "FRAMING_JOIN;" with a
         // trailing separator.
         string specialLabel = "FRAMING_JOIN;" + metalTag;
@@ -349,25 +349,25 @@ public static class FrameEndTypeUtils
     /// </summary>
     public static int GetCountAndSindeInXDirection(FrameEndType endType, out FrameSide side)
     {
-        int num = 0;
+        int xCount = 0;
         side = FrameSide.Undefined;
         try
         {
             foreach (Match match1 in new Regex("(?<XCount>\\d)X").Matches(FrameEndTypeUtils.GetFrameEndTypeNameForParsing(endType)))
             {
-                num = int.Parse(match1.Groups["XCount"].Value);
+                xCount = int.Parse(match1.Groups["XCount"].Value);
                 foreach (Match match2 in new Regex("\\dX(?<XSide>\\D*)").Matches(FrameEndTypeUtils.GetFrameEndTypeNameForParsing(endType)))
                 {
                     string s = match2.Groups["XSide"].Value;
                     side = FrameSideUtilities.GetSide(s);
                 }
-                return num;
+                return xCount;
             }
         }
         catch
         {
         }
-        return num;
+        return xCount;
     }
 
     /// <summary>
@@ -392,27 +392,27 @@ public static class FrameEndTypeUtils
     /// </summary>
     private static int GetTotalBeamCount(FrameEndType endType)
     {
-        int num = 0;
+        int beamCount = 0;
         try
         {
             if (endType == FrameEndType._1YSD0X)
                 return 2;
             if (endType == FrameEndType._2YSD0XSpecial || endType == FrameEndType._2YSDD0XSpecial)
                 return 3;
-            num += FrameEndTypeUtils.GetCountInYDirectionFirstSided(endType);
+            beamCount += FrameEndTypeUtils.GetCountInYDirectionFirstSided(endType);
             // The plain first-Y count is used only when there is no sided group, so "_2YSD…" is
             // not counted twice.
-            if (num == 0)
-                num += FrameEndTypeUtils.GetCountInYDirectionFirst(endType);
-            num += FrameEndTypeUtils.GetCountInYDirectionFirstExternal(endType);
+            if (beamCount == 0)
+                beamCount += FrameEndTypeUtils.GetCountInYDirectionFirst(endType);
+            beamCount += FrameEndTypeUtils.GetCountInYDirectionFirstExternal(endType);
             FrameSide side = FrameSide.Undefined;
-            num += FrameEndTypeUtils.GetCountAndSindeInXDirection(endType, out side);
-            num += FrameEndTypeUtils.GetCountInYDirectionLast(endType);
+            beamCount += FrameEndTypeUtils.GetCountAndSindeInXDirection(endType, out side);
+            beamCount += FrameEndTypeUtils.GetCountInYDirectionLast(endType);
         }
         catch
         {
         }
-        return num;
+        return beamCount;
     }
 
     internal static bool IsSecondYOtherType(FrameEndType frameEndType) => frameEndType == FrameEndType._2YSD0X || frameEndType == FrameEndType._2YSD0XMetal || frameEndType == FrameEndType._CustomJoin || frameEndType == FrameEndType._2YSDDD0XSpecial;
