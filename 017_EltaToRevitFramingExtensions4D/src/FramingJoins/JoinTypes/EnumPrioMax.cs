@@ -25,13 +25,13 @@ public static class TJoinTypeUtils
     public static int GetPriority(this Enum value)
     {
         Type type = value.GetType();
-        string name = Enum.GetName(type, (object) value);
+        string name = Enum.GetName(type, value);
         if (name != null)
         {
             System.Reflection.FieldInfo field = type.GetField(name);
             if ((object) field != (object) null)
             {
-                if (System.Attribute.GetCustomAttribute((System.Reflection.MemberInfo) field, typeof (EnumPriority)) is EnumPriority customAttribute)
+                if (System.Attribute.GetCustomAttribute(field, typeof (EnumPriority)) is EnumPriority customAttribute)
                     return customAttribute.Priority;
             }
         }
@@ -44,7 +44,7 @@ public static class TJoinTypeUtils
         foreach (object obj in System.Enum.GetValues(typeof (TJoinType)))
             list.Add((TJoinType) obj);
         // OrderBy is stable, so equal priorities keep declaration order.
-        list = list.OrderBy<TJoinType, int>((Func<TJoinType, int>) (e => e.GetPriority())).ToList<TJoinType>();
+        list = list.OrderBy<TJoinType, int>(e => e.GetPriority()).ToList<TJoinType>();
         return list;
     }
 
