@@ -50,8 +50,7 @@ public static class FrameEndTypeUtils
         List<FrameEndType> list = new List<FrameEndType>();
         foreach (object obj in System.Enum.GetValues(typeof(FrameEndType)))
             list.Add((FrameEndType) obj);
-        list = list.OrderBy<FrameEndType, int>(e => TJoinTypeUtils.GetPriority(e)).ToList<FrameEndType>();
-        return list;
+        return list.OrderBy<FrameEndType, int>(e => TJoinTypeUtils.GetPriority(e)).ToList<FrameEndType>();
     }
 
     internal static string GenereateFrameEndTag(
