@@ -44,8 +44,7 @@ public static class TJoinTypeUtils
         foreach (object obj in System.Enum.GetValues(typeof (TJoinType)))
             list.Add((TJoinType) obj);
         // OrderBy is stable, so equal priorities keep declaration order.
-        list = list.OrderBy<TJoinType, int>(e => e.GetPriority()).ToList<TJoinType>();
-        return list;
+        return list.OrderBy<TJoinType, int>(e => e.GetPriority()).ToList<TJoinType>();
     }
 
     public static bool IsCustomJoin(this TJoinType joinType) => joinType == TJoinType._CustomJoin;
