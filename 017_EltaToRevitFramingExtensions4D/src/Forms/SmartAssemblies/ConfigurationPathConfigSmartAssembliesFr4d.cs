@@ -25,8 +25,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies
         {
             // Returns an empty path when GLOBAL_PARAMETERS.IsWallPlus is set, otherwise the
             // per-tool application data folder.
-            var path = GLOBAL_PARAMETERS.IsWallPlus ? "" : AppDomainUtils.ApplicationData.GetApplicationDataAndToolFolder("SmartAssemblies1401", false);
-            return path;
+            return GLOBAL_PARAMETERS.IsWallPlus ? "" : AppDomainUtils.ApplicationData.GetApplicationDataAndToolFolder("SmartAssemblies1401", false);
         }
     }
 }
