@@ -628,8 +628,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
 
             try
             {
-                var returnValue = EltaTo.Utilities.AppDomainUtils.ApplicationData.DeserializeXmlFromPath(typeof(SheathingConfigurationVM), Path.Combine(GLOBAL_PARAMETERS.GetSplitSheathingPartsConfigPath(), name + ".xml"), false) as SheathingConfigurationVM;
-                return returnValue;
+                return EltaTo.Utilities.AppDomainUtils.ApplicationData.DeserializeXmlFromPath(typeof(SheathingConfigurationVM), Path.Combine(GLOBAL_PARAMETERS.GetSplitSheathingPartsConfigPath(), name + ".xml"), false) as SheathingConfigurationVM;
             }
             catch
             {
