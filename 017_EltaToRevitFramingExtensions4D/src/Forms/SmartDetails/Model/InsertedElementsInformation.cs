@@ -52,8 +52,7 @@ public static class InsertedElementsInformation
         {
             // Returns null when no schema with this GUID is registered in the session; any
             // exception is also reported as null.
-            Schema schema = Schema.Lookup(_schemaGuid);
-            return schema;
+            return Schema.Lookup(_schemaGuid);
         }
         catch (Exception)
         {
