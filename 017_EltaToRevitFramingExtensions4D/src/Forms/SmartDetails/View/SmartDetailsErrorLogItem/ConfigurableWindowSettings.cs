@@ -59,8 +59,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.View.SmartDetailsE
         {
             try
             {
-                ConfigurableWindowSettings dt = EltaTo.Utilities.AppDomainUtils.ApplicationData.DeserializeXml(typeof(ConfigurableWindowSettings), fileName) as ConfigurableWindowSettings;
-                return dt;
+                return EltaTo.Utilities.AppDomainUtils.ApplicationData.DeserializeXml(typeof(ConfigurableWindowSettings), fileName) as ConfigurableWindowSettings;
             }
             catch
             {
