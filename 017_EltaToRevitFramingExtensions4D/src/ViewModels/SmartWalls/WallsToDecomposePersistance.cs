@@ -78,8 +78,7 @@ namespace EltaTo.Revit.FramingExtensions4D.ViewModels.SmartWalls
         {
             try
             {
-                Schema schemaRetrieved = Schema.Lookup(_schemaGuid);
-                return schemaRetrieved;
+                return Schema.Lookup(_schemaGuid);
             }
             catch (Exception exc)
             {
