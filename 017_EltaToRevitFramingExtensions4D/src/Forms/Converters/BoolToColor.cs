@@ -20,9 +20,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.Converters
                 // Only applies when SMART_WALLS is set. The value is matched by its ToString name,
                 // so any source whose text parses to LinkValidity works. Null or unparsable input
                 // falls through to the default background.
-                if (GLOBAL_STATE.SMART_WALLS && Enum.TryParse(v.ToString(), out LinkValidity num))
+                if (GLOBAL_STATE.SMART_WALLS && Enum.TryParse(v.ToString(), out LinkValidity validity))
                 {
-                    switch (num)
+                    switch (validity)
                     {
                         case LinkValidity.Valid:
                             return Wpf.Styles.Theme.GetResource(Wpf.Styles.ThemeResourceKey.ListBoxBackgroundValid);
