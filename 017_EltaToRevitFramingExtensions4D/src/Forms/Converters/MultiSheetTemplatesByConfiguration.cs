@@ -36,8 +36,7 @@ public class MultiSheetTemplatesByConfiguration : MarkupExtension, IMultiValueCo
             }
         }
         catch { }
-        object[] array = values;
-        return array?.FirstOrDefault();
+        return values?.FirstOrDefault();
     }
 
     public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)
