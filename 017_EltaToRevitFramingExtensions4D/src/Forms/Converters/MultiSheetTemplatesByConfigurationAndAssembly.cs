@@ -101,8 +101,7 @@ public class MultiSheetTemplatesByConfigurationAndAssembly : MarkupExtension, IM
             }
         }
         catch { }
-        object[] array = values;
-        return array?.FirstOrDefault();
+        return values?.FirstOrDefault();
     }
 
     public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)
