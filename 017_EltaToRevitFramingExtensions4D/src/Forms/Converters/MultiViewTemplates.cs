@@ -106,8 +106,7 @@ public class MultiViewTemplates : MarkupExtension, IMultiValueConverter
         catch { }
         // On a short values array, a non-matching type or any exception, the first binding value
         // is returned unfiltered.
-        object[] array = values;
-        return array?.FirstOrDefault();
+        return values?.FirstOrDefault();
     }
 
     public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)
