@@ -39,20 +39,20 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.Converters
                     // The parameter must be non-null, or ToString throws and the fallback is
                     // returned. Text that does not parse leaves the flag false, because TryParse
                     // overwrites the initial true.
-                    bool a = true; bool.TryParse(parameter.ToString(), out a);
+                    bool isLayout = true; bool.TryParse(parameter.ToString(), out isLayout);
 
-                    var val = values[0] as EnumerationMember[];
+                    var members = values[0] as EnumerationMember[];
 
                     // A non-array value at index 0 skips filtering and reaches the fallback.
-                    if (val != null)
+                    if (members != null)
                     {
 
-                        var list = val.ToList();
+                        var list = members.ToList();
                         var returnList = new List<EnumerationMember>();
 
                         foreach (var value in list)
                         {
-                            if (LayoutDirectionEnumUtils.IsLayoutDirectionAllowed((LayoutDirection)value.Value, values[1] as SDRule, a))
+                            if (LayoutDirectionEnumUtils.IsLayoutDirectionAllowed((LayoutDirection)value.Value, values[1] as SDRule, isLayout))
                             {
                                 returnList.Add(value);
                             }
