@@ -33,7 +33,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.Converters
                 if (values[0] != null)
                 {
                     // The parsed flag is not used in the filter below.
-                    bool a = true; bool.TryParse(parameter.ToString(), out a);
+                    bool isLayout = true; bool.TryParse(parameter.ToString(), out isLayout);
 
 
                     var list = (values[0] as EnumerationMember[]).ToList();
