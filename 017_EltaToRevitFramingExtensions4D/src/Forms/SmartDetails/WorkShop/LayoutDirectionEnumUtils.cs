@@ -15,7 +15,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop
             SDRule rule,
             bool isLayout = true)
         {
-            bool asAb = layoutdirectionEnum == LayoutDirection.Auto ||
+            bool isAllowed = layoutdirectionEnum == LayoutDirection.Auto ||
                         layoutdirectionEnum == LayoutDirection.End ||
                         layoutdirectionEnum == LayoutDirection.Start ||
                         layoutdirectionEnum == LayoutDirection.StartEnd;
@@ -24,14 +24,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop
             // point-based rules with a virtual intersection connection type.
             if (!isLayout && AllowRealIntersectionAsYLayout(rule))
             {
-                asAb = asAb || layoutdirectionEnum== LayoutDirection.RealIntersection;
+                isAllowed = isAllowed || layoutdirectionEnum== LayoutDirection.RealIntersection;
             }
 
             // ByGravityPoint needs both a point-based rule and the tool running as the
             // smart-details type, not the hanger type.
             if (rule.IsPointBased() && SmartDetailsGlobalSettings.SmartDetailsToolType.IsSmartDetails())
             {
-                asAb = asAb || layoutdirectionEnum == LayoutDirection.ByGravityPoint;
+                isAllowed = isAllowed || layoutdirectionEnum == LayoutDirection.ByGravityPoint;
             }
 
             if (rule.IsHeightPointRuleUI()||rule.IsSidePointRuleUI())
@@ -40,11 +40,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop
                 // connection type is FloorPerimeter.
                 if (rule.ConnTypeSettings.ConnectionType == ConnectionType.FloorPerimeter)
                 {
-                    asAb = asAb||layoutdirectionEnum==LayoutDirection.ConnectionCenter;
+                    isAllowed = isAllowed||layoutdirectionEnum==LayoutDirection.ConnectionCenter;
                 }
             }
 
-            return asAb;
+            return isAllowed;
         }
 
         public static bool AllowRealIntersectionAsYLayout(SDRule rule)
