@@ -44,8 +44,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Frame.Layers
 					}
 					if (csl.IsExteriorFromCore == x.IsExteriorFromCore && csl.IsInCoreBoundary == x.IsInCoreBoundary)
 					{
-						string b = csl.GetMaterialName(doc);
-						if (!string.IsNullOrWhiteSpace(x.PersistedMaterial.Name) && !string.IsNullOrWhiteSpace(b) && x.PersistedMaterial.Name == b)
+						string materialName = csl.GetMaterialName(doc);
+						if (!string.IsNullOrWhiteSpace(x.PersistedMaterial.Name) && !string.IsNullOrWhiteSpace(materialName) && x.PersistedMaterial.Name == materialName)
 						{
 							return true;
 						}
@@ -72,8 +72,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Frame.Layers
 						}
 						if (csl.IsExteriorFromCore == x.IsExteriorFromCore && csl.IsInCoreBoundary == x.IsInCoreBoundary)
 						{
-							string b = csl.GetMaterialName(doc);
-							if (!string.IsNullOrWhiteSpace(x.PersistedMaterial.Name) && !string.IsNullOrWhiteSpace(b) && x.PersistedMaterial.Name == b)
+							string materialName = csl.GetMaterialName(doc);
+							if (!string.IsNullOrWhiteSpace(x.PersistedMaterial.Name) && !string.IsNullOrWhiteSpace(materialName) && x.PersistedMaterial.Name == materialName)
 							{
 								return true;
 							}
