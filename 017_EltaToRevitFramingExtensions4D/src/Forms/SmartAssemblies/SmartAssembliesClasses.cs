@@ -976,7 +976,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies
         public static List<Classes.WorkShop.VM.ElementIdAndName> GetAllTagtemplatesInDocument(Document doc)
         {
             #region CategoriesListPreparation
-            List<BuiltInCategory> c = new List<BuiltInCategory>()
+            List<BuiltInCategory> categories = new List<BuiltInCategory>()
             {
                 BuiltInCategory.OST_Rebar,
                 BuiltInCategory.OST_StructConnections,
@@ -991,7 +991,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies
                 // The "none" entry uses InvalidElementId so that choosing it can be told apart
                 // from a real category.
                 allElements.Add(new Classes.WorkShop.VM.ElementIdAndName(ElementId.InvalidElementId, Ac.Mui.Localization.GetString("globalListItemNone", "-- None --")));
-                foreach (var item in c)
+                foreach (var item in categories)
                 {
                     // The category's element id is built from the BuiltInCategory's numeric value,
                     // which is how category ids relate to built-in categories.
