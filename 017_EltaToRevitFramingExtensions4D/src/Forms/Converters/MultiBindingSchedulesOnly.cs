@@ -16,16 +16,16 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.Converters
         {
             try
             {
-                List<EnumerationMember> tmp = (values[0] as EnumerationMember[]).ToList();
+                List<EnumerationMember> members = (values[0] as EnumerationMember[]).ToList();
            
                 // Filtering applies only when values[1] holds a RevitAssemblyViewType. Otherwise
                 // the full list comes back.
                 if (values.Count() > 1 && values[1] is RevitAssemblyViewType)
                 {
-                    tmp.RemoveAll(x => !((RevitAssemblyViewType)x.Value).IsSchedule());
+                    members.RemoveAll(x => !((RevitAssemblyViewType)x.Value).IsSchedule());
 
                 }
-                return tmp.ToArray();
+                return members.ToArray();
             }
             catch
             {
