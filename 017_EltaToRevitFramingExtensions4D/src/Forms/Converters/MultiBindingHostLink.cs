@@ -22,12 +22,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.Converters
         {
             try
             {
-                List<EnumerationMember> tmp = (values[0] as EnumerationMember[]).ToList();
+                List<EnumerationMember> members = (values[0] as EnumerationMember[]).ToList();
                 // This runs before any filtering, and it rewrites Description on the shared
                 // EnumerationMember objects, not on copies.
-                SetNoneStringFornInvalidConfigurations(tmp);
+                SetNoneStringFornInvalidConfigurations(members);
                 var disabled = GLOBAL_SETTINGS.GetDisabledLayerTypes();
-                tmp.RemoveAll(x => disabled.Contains((FrameLayerType)x.Value));
+                members.RemoveAll(x => disabled.Contains((FrameLayerType)x.Value));
 
                 // Without a HostObjectLayerConfigVM in values[1], only the disabled-type filter
                 // applies.
@@ -37,33 +37,33 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.Converters
 
                     if (hVm.IsInCoreBoundary)
                     {
-                        tmp.RemoveAll(x => !IsAllowedInCoreLayer((FrameLayerType)x.Value));
+                        members.RemoveAll(x => !IsAllowedInCoreLayer((FrameLayerType)x.Value));
                     }
                     else
                     {
-                        tmp.RemoveAll(x => IsDisallowedInNonCore((FrameLayerType)x.Value, hVm));
+                        members.RemoveAll(x => IsDisallowedInNonCore((FrameLayerType)x.Value, hVm));
                     }
 
                     // A null cache means no visibility filtering at all.
                     var fc = FrameConfigurationsFilterProvider.GetCached();
                     if (fc != null)
                     {
-                        tmp.RemoveAll(x => !fc.IsVisible((FrameLayerType)x.Value));
+                        members.RemoveAll(x => !fc.IsVisible((FrameLayerType)x.Value));
                     }
 
                     // If filtering removed the layer's current type, it is added back as a "Not
                     // found" entry. The binding keeps a matching item, and the user sees that the
                     // selection is no longer offered.
-                    if (tmp.All(x => (FrameLayerType)x.Value != hVm.FramingLayerType))
+                    if (members.All(x => (FrameLayerType)x.Value != hVm.FramingLayerType))
                     {
-                        tmp.Add(new EnumerationMember()
+                        members.Add(new EnumerationMember()
                         {
                             Description = "-- Not found - " + EnumHellper.GetDescription(hVm.FramingLayerType) + " --",
                             Value = hVm.FramingLayerType
                         });
                     }
                 }
-                return tmp.ToArray();
+                return members.ToArray();
             }
             catch
             {
@@ -102,11 +102,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.Converters
             return rs;
         }
 
-        private static void SetNoneStringFornInvalidConfigurations(List<EnumerationMember> tmp)
+        private static void SetNoneStringFornInvalidConfigurations(List<EnumerationMember> members)
         {
             try
             {
-                foreach (var item in tmp)
+                foreach (var item in members)
                 {
                     if ((FrameLayerType)item.Value == FrameLayerType.INVALID)
                     {
