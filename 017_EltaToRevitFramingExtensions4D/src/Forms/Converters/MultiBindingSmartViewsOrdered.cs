@@ -19,15 +19,15 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.Converters
         {
             try
             {
-                List<EnumerationMember> tmp = (values[0] as EnumerationMember[]).ToList();
-                tmp.RemoveAll(x => (RevitAssemblyViewType)x.Value == RevitAssemblyViewType.Legend);
-                tmp.RemoveAll(x => (RevitAssemblyViewType)x.Value == RevitAssemblyViewType.ScheduleMaterialakeoff);
-                tmp.RemoveAll(x => (RevitAssemblyViewType)x.Value == RevitAssemblyViewType.SchedulePartList);
-                tmp.RemoveAll(x => (RevitAssemblyViewType)x.Value == RevitAssemblyViewType.SingleCategorySchedule);
-                tmp.RemoveAll(x => (RevitAssemblyViewType)x.Value == RevitAssemblyViewType.Sheet);
+                List<EnumerationMember> members = (values[0] as EnumerationMember[]).ToList();
+                members.RemoveAll(x => (RevitAssemblyViewType)x.Value == RevitAssemblyViewType.Legend);
+                members.RemoveAll(x => (RevitAssemblyViewType)x.Value == RevitAssemblyViewType.ScheduleMaterialakeoff);
+                members.RemoveAll(x => (RevitAssemblyViewType)x.Value == RevitAssemblyViewType.SchedulePartList);
+                members.RemoveAll(x => (RevitAssemblyViewType)x.Value == RevitAssemblyViewType.SingleCategorySchedule);
+                members.RemoveAll(x => (RevitAssemblyViewType)x.Value == RevitAssemblyViewType.Sheet);
                 
 
-                return tmp
+                return members
                        .OrderBy(x => x.Description)
                        .ToArray();
 
