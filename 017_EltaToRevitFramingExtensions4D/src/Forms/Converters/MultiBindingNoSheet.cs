@@ -18,7 +18,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.Converters
         {
             try
             {
-                List<EnumerationMember> tmp = (values[0] as EnumerationMember[]).ToList();
+                List<EnumerationMember> members = (values[0] as EnumerationMember[]).ToList();
                 if (values.Count() > 1 && values[1] is RevitAssemblyViewType)
                 {
                     // Sheet stays offered only when the current selection is already Sheet. An
@@ -26,12 +26,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.Converters
                     // it.
                     if ((RevitAssemblyViewType)values[1] != RevitAssemblyViewType.Sheet)
                     {
-                        tmp.RemoveAll(x => (RevitAssemblyViewType)x.Value == RevitAssemblyViewType.Sheet);
+                        members.RemoveAll(x => (RevitAssemblyViewType)x.Value == RevitAssemblyViewType.Sheet);
                     }
                     // Schedules are always removed whenever a current view type is bound.
-                    tmp.RemoveAll(x => ((RevitAssemblyViewType)x.Value).IsSchedule());
+                    members.RemoveAll(x => ((RevitAssemblyViewType)x.Value).IsSchedule());
                 }
-                return tmp
+                return members
                 .ToArray();
 
             }
