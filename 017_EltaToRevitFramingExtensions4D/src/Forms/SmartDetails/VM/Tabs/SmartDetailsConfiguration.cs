@@ -510,8 +510,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs
             // For each rule, a LayoutRule the converter does not allow for the rule's shape and
             // layout direction is replaced with the first allowed value. Rules that are already
             // valid are left alone.
-            var temp = GetAllConfigRules();
-            foreach (var rule in temp)
+            foreach (var rule in GetAllConfigRules())
             {
                 var converter = new LayoutRuleConverter(rule.IsLineBasedRule(), true, rule.XAxis.LayoutDirection);
                 var allow = converter.Allow(rule.XAxis.LayoutRule, rule.XAxis.LayoutDirection == LayoutDirection.ByGravityPoint);
