@@ -15,21 +15,21 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningCon
         /// <returns></returns>
         public bool PositioningRuleChangedToTopLeftBottomRight()
         {
-            var res = false;
+            var changed = false;
 
             if (CreateHorizontalOpeningDimensions == false)
             {
-                res = true;
+                changed = true;
                 CreateHorizontalOpeningDimensions = true;
             }
 
             if (CreateVerticalOpeningDimensions == false)
             {
-                res = true;
+                changed = true;
                 CreateVerticalOpeningDimensions = true;
             }
 
-            return res;
+            return changed;
         }
     }
 }
