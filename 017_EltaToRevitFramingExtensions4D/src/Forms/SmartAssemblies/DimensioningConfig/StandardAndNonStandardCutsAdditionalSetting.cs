@@ -41,21 +41,21 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningCon
         /// <returns></returns>
         public bool PositioningRuleChangedToTopLeftBottomRight()
         {
-            var res = false;
+            var changed = false;
 
             if (CreateHorizontalDimensions == false)
             {
-                res = true;
+                changed = true;
                 CreateHorizontalDimensions = true;
             }
 
             if (CreateVerticalDimensions == false)
             {
-                res = true;
+                changed = true;
                 CreateVerticalDimensions = true;
             }
 
-            return res;
+            return changed;
         }
     }
 }
