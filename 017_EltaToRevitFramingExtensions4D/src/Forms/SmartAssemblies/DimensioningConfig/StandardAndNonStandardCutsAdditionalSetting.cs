@@ -17,12 +17,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningCon
         {
             // Both calls run before the results are combined, so each side always gets its flags
             // reset.
-            var res1 = Standard.PositioningRuleChangedToTopLeftBottomRight();
-            var res2 = NonStandard.PositioningRuleChangedToTopLeftBottomRight();
+            var standardChanged = Standard.PositioningRuleChangedToTopLeftBottomRight();
+            var nonStandardChanged = NonStandard.PositioningRuleChangedToTopLeftBottomRight();
 
             // The non-short-circuit | is safe here because both results are already computed. The
             // result is true if either side changed.
-            return res1 | res2;
+            return standardChanged | nonStandardChanged;
         }
     }
 
