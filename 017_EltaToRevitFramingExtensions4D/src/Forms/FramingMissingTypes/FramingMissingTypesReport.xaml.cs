@@ -192,26 +192,26 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.FramingMissingTypes
                 var result = saveFileDialog1.ShowDialog();
                 if (result == true)
                 {
-                    var path2 = saveFileDialog1.FileName;
-                    var path = AppDomainUtils.ApplicationData.GetFileNameInToolsFolder(
+                    var pdfPath = saveFileDialog1.FileName;
+                    var xpsPath = AppDomainUtils.ApplicationData.GetFileNameInToolsFolder(
                         saveFileDialog1.SafeFileName,
                         true);
 
                     var fixedDoc = ReturnFixedDoc();
                     // The XPS package must be closed before Spire reads it, or the file is
                     // incomplete or locked.
-                    XpsDocument xpsd = new XpsDocument(path, FileAccess.Write);
+                    XpsDocument xpsd = new XpsDocument(xpsPath, FileAccess.Write);
                     var xw = XpsDocument.CreateXpsDocumentWriter(xpsd);
                     xw.Write(fixedDoc);
                     xpsd.Close();
 
                     using (PdfDocument d = new PdfDocument())
                     {
-                        d.LoadFromXPS(path);
-                        d.SaveToFile(path2, Spire.Pdf.FileFormat.PDF);
+                        d.LoadFromXPS(xpsPath);
+                        d.SaveToFile(pdfPath, Spire.Pdf.FileFormat.PDF);
                     }
 
-                    File.Delete(path);
+                    File.Delete(xpsPath);
                     this.Close();
                 }
             }
