@@ -155,9 +155,9 @@ namespace EltaTo.Revit.FramingExtensions4D.ViewModels.SmartWalls
 
             AllSmartWallsSingleLayerWalls = all;
 
-            var all4 = new List<Type>() { hostObjectType };
+            var hostObjectTypes = new List<Type>() { hostObjectType };
 
-            Init(doc, all, new List<FrameConfigurationBase>(), all4, GetLinkInfo, true);
+            Init(doc, all, new List<FrameConfigurationBase>(), hostObjectTypes, GetLinkInfo, true);
             // Each layer row reports edits through its parent, so changing one layer marks the
             // whole wall type as changed.
             FrameHostTypes.ForEach(x => x.LayerInfo.ForEach(y => y.opPropertyCahnged = x.OnPropertyChanged));
