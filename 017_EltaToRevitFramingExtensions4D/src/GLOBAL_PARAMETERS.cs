@@ -73,21 +73,21 @@ namespace EltaTo.Revit.FramingExtensions4D
             // moved under "Views" the first time this runs.
             if (AppDomainUtils.ConfigAppDomain.GetValue("ApplicationData_SubProductG51", "") == Global.GlobalConstants.ToolNameSmartViews)
             {
-                string conf = Path.Combine(AppDomainUtils.ApplicationData.GetApplicationDataAndToolFolder(), "View Configurations");
-                string conf2 = Path.Combine(AppDomainUtils.ApplicationData.GetApplicationDataAndToolFolder(), "Views", "View Configurations");
+                string oldFolder = Path.Combine(AppDomainUtils.ApplicationData.GetApplicationDataAndToolFolder(), "View Configurations");
+                string newFolder = Path.Combine(AppDomainUtils.ApplicationData.GetApplicationDataAndToolFolder(), "Views", "View Configurations");
                 // The move happens only when the new folder is absent, so an existing Views\View
                 // Configurations is never overwritten or merged. Once moved, the old path no
                 // longer exists and later calls skip this block.
-                if (Directory.Exists(conf) && !Directory.Exists(conf2))
+                if (Directory.Exists(oldFolder) && !Directory.Exists(newFolder))
                 {
                     // Directory.Move needs the destination's parent folder to exist, so "Views" is
                     // created first. Exceptions from either call are not caught and reach the
                     // caller.
                     Directory.CreateDirectory(Path.Combine(AppDomainUtils.ApplicationData.GetApplicationDataAndToolFolder(), "Views"));
-                    Directory.Move(conf, conf2);
+                    Directory.Move(oldFolder, newFolder);
                 }
 
-                return conf2;
+                return newFolder;
             }
 
 
