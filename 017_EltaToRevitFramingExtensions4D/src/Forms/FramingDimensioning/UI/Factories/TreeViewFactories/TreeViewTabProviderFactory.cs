@@ -150,14 +150,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Factorie
 
             // Index into the pool follows the enumeration order of rules, so reordering rules
             // changes which pooled view model each one edits.
-            var count1 = 0;
+            var ruleIndex = 0;
             foreach (var rule in ruleList)
             {
-                var nestedTabs = CreateNonNestedRuleTabProviders(rule, _measureRuleViewModel.InnerMeasureRules[count1], true);
+                var nestedTabs = CreateNonNestedRuleTabProviders(rule, _measureRuleViewModel.InnerMeasureRules[ruleIndex], true);
                 // The TAG string is what the view side can use to pick a template for this tab, so
                 // renaming it changes which template applies.
                 result.Add(new TreeViewTabViewModel(nestedTabs) { TAG = "DimensionsTabsInTab", Rule = rule });
-                count1++;
+                ruleIndex++;
             }
 
             return result;
