@@ -80,7 +80,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop
                 {
                     var lTJoinCondition = LTJoinsEnabledHostCatToConnectedCat.ContainsKey(hostCategory) && connTypeSettings.Categories.Count == 1 && LTJoinsEnabledHostCatToConnectedCat[hostCategory] == connTypeSettings.Categories.FirstOrDefault();
                     //Disallow free ends to column-beam   and F to F
-                    if (lTJoinCondition && (long)hostCategory == (long)BuiltInCategory.OST_StructuralColumns) hostCategory = (BuiltInCategory)(long)BuiltInCategory.OST_StructuralFraming; 
+                    if (lTJoinCondition && hostCategory == BuiltInCategory.OST_StructuralColumns) hostCategory = BuiltInCategory.OST_StructuralFraming; 
                     if (lTJoinCondition &&  hostCategory == BuiltInCategory.OST_StructuralFraming) {  
                         // For framing hosts, free ends and 180-degree ends are refused.
                         lTJoinCondition = !connDirectionEnum.IsFreeOrEnd180Connection();
@@ -126,8 +126,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop
             {
                 //.Prevent selecting framing / canPart - Framing for TB and LR.  
                 if (connTypeSettings.Categories.All(c =>
-                        (long)c == (long)BuiltInCategory.OST_StructuralColumns ||
-                        (long)c == (long)BuiltInCategory.OST_StructuralFraming))
+                        c == BuiltInCategory.OST_StructuralColumns ||
+                        c == BuiltInCategory.OST_StructuralFraming))
                 {
                     // When only columns and framing are searched outside MEP hanger mode, the
                     // combined two-sided directions are refused but single sides stay allowed.
@@ -150,7 +150,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop
                     {
                         // A floor host with a floor perimeter rule accepts every direction before
                         // the left/right filter.
-                        if ((long)hostCategory == (long)BuiltInCategory.OST_Floors && connTypeSettings.ConnectionType ==
+                        if (hostCategory == BuiltInCategory.OST_Floors && connTypeSettings.ConnectionType ==
                             ConnectionType.FloorPerimeter)
                         {
                             return true;
