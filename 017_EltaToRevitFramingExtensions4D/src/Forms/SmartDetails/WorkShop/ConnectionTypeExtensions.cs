@@ -96,16 +96,16 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop
         {
             if (ConnectionEnumUtils.IsConfigurationOfCategoryIsAllowedToHaveEndConnections(bic))
             {
-                if ((long)bic == (long)BuiltInCategory.OST_Walls)
+                if (bic == BuiltInCategory.OST_Walls)
                     return ConnectionType.WallJoins;
 
-                if ((long)bic == (long)BuiltInCategory.OST_StructuralFraming)
+                if (bic == BuiltInCategory.OST_StructuralFraming)
                     return ConnectionType.StrFramingJoins;
 
-                if ((long)bic == (long)BuiltInCategory.OST_StructuralColumns)
+                if (bic == BuiltInCategory.OST_StructuralColumns)
                     return ConnectionType.StrColumnToStrFramingJoins;
 
-                if ((long)bic == (long)BuiltInCategory.OST_Parts)
+                if (bic == BuiltInCategory.OST_Parts)
                     return ConnectionType.PartJoins;
             }
 
