@@ -18,7 +18,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop
             {
                 // A single matching category is enough to keep the whole list, extra categories
                 // included.
-                if (connTypeSettings.Categories.All(c => (long)c != (long)BuiltInCategory.OST_Walls))
+                if (connTypeSettings.Categories.All(c => c != BuiltInCategory.OST_Walls))
                 {
                     connTypeSettings.Categories = new List<BuiltInCategory>(){ BuiltInCategory.OST_Walls };
                 }
@@ -26,7 +26,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop
 
             if (connTypeSettings.ConnectionType == ConnectionType.PartJoins)
             {
-                if (connTypeSettings.Categories.All(c => (long)c != (long)BuiltInCategory.OST_Parts))
+                if (connTypeSettings.Categories.All(c => c != BuiltInCategory.OST_Parts))
                 {
                     connTypeSettings.Categories = new List<BuiltInCategory>() { BuiltInCategory.OST_Parts };
                 }
@@ -35,7 +35,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop
 
             if (connTypeSettings.ConnectionType == ConnectionType.StrFramingJoins)
             {
-                if (connTypeSettings.Categories.All(c => (long)c != (long)BuiltInCategory.OST_StructuralFraming))
+                if (connTypeSettings.Categories.All(c => c != BuiltInCategory.OST_StructuralFraming))
                 {
                     connTypeSettings.Categories = new List<BuiltInCategory>()
                         { BuiltInCategory.OST_StructuralFraming };
@@ -46,7 +46,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop
             // table.
             if (connTypeSettings.ConnectionType == ConnectionType.StrColumnToStrFramingJoins)
             {
-                if (connTypeSettings.Categories.All(c => (long)c != (long)BuiltInCategory.OST_StructuralFraming))
+                if (connTypeSettings.Categories.All(c => c != BuiltInCategory.OST_StructuralFraming))
                 {
                     connTypeSettings.Categories = new List<BuiltInCategory>()
                         { BuiltInCategory.OST_StructuralFraming };
@@ -56,7 +56,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop
 
             if (connTypeSettings.ConnectionType == ConnectionType.FloorPerimeter) //Frame to Floor Perimeter
             {
-                if (connTypeSettings.Categories.All(c => (long)c != (long)BuiltInCategory.OST_Floors))
+                if (connTypeSettings.Categories.All(c => c != BuiltInCategory.OST_Floors))
                 {
                     connTypeSettings.Categories = new List<BuiltInCategory>() { BuiltInCategory.OST_Floors };
                 }
