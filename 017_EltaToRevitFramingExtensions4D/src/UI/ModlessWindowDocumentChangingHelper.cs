@@ -85,9 +85,9 @@ public class ModlessWindowDocumentChangingHelper
             var vCurrentActiveView = e.CurrentActiveView;
             if ((vNewActiveView != null) && (vCurrentActiveView != null))
             {
-                var vPreDocHashCode = vNewActiveView.Document.GetHashCode();
+                var vNewDocHashCode = vNewActiveView.Document.GetHashCode();
                 var vCurDocHashCode = vCurrentActiveView.Document.GetHashCode();
-                if (vPreDocHashCode != vCurDocHashCode) CloseWindow();
+                if (vNewDocHashCode != vCurDocHashCode) CloseWindow();
             }
         }
         catch
