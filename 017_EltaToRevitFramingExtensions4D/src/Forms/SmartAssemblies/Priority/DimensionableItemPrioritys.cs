@@ -257,23 +257,23 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.Priority
         /// </summary>
         public static List<PriorityItemOnOff<DimensionableItemType>> InitDefautPriority()
         {
-            var x = true;
+            var onOff = true;
             List<PriorityItemOnOff<DimensionableItemType>> priority = new List<PriorityItemOnOff<DimensionableItemType>>()
             {
-                new PriorityItemOnOff<DimensionableItemType>(3,DimensionableItemType.Rebar,x),
-                new PriorityItemOnOff<DimensionableItemType>(3,DimensionableItemType.CutOpeningByDepth,x),
-                new PriorityItemOnOff<DimensionableItemType>(4,DimensionableItemType.CutOpeningNonStandart,x),
-                new PriorityItemOnOff<DimensionableItemType>(6,DimensionableItemType.ClosedLoopHoles,x),
-                new PriorityItemOnOff<DimensionableItemType>(7,DimensionableItemType.CutHole,x),
-                new PriorityItemOnOff<DimensionableItemType>(9,DimensionableItemType.Openings,x),
-                new PriorityItemOnOff<DimensionableItemType>(10,DimensionableItemType.SmartDimensions,x),
-                new PriorityItemOnOff<DimensionableItemType>(11,DimensionableItemType.HostedSteelElements,x),
-                new PriorityItemOnOff<DimensionableItemType>(12,DimensionableItemType.HostedElements,x),
-                new PriorityItemOnOff<DimensionableItemType>(13,DimensionableItemType.HostedMasses,x),
-                new PriorityItemOnOff<DimensionableItemType>(14,DimensionableItemType.GravityPoint,x),
-                new PriorityItemOnOff<DimensionableItemType>(15,DimensionableItemType.Grid,x),
+                new PriorityItemOnOff<DimensionableItemType>(3,DimensionableItemType.Rebar,onOff),
+                new PriorityItemOnOff<DimensionableItemType>(3,DimensionableItemType.CutOpeningByDepth,onOff),
+                new PriorityItemOnOff<DimensionableItemType>(4,DimensionableItemType.CutOpeningNonStandart,onOff),
+                new PriorityItemOnOff<DimensionableItemType>(6,DimensionableItemType.ClosedLoopHoles,onOff),
+                new PriorityItemOnOff<DimensionableItemType>(7,DimensionableItemType.CutHole,onOff),
+                new PriorityItemOnOff<DimensionableItemType>(9,DimensionableItemType.Openings,onOff),
+                new PriorityItemOnOff<DimensionableItemType>(10,DimensionableItemType.SmartDimensions,onOff),
+                new PriorityItemOnOff<DimensionableItemType>(11,DimensionableItemType.HostedSteelElements,onOff),
+                new PriorityItemOnOff<DimensionableItemType>(12,DimensionableItemType.HostedElements,onOff),
+                new PriorityItemOnOff<DimensionableItemType>(13,DimensionableItemType.HostedMasses,onOff),
+                new PriorityItemOnOff<DimensionableItemType>(14,DimensionableItemType.GravityPoint,onOff),
+                new PriorityItemOnOff<DimensionableItemType>(15,DimensionableItemType.Grid,onOff),
             };
-            priority.Add(new PriorityItemOnOff<DimensionableItemType>(16, DimensionableItemType.TotalDimenison, x) { Quantity = false, DimensionName = "" });
+            priority.Add(new PriorityItemOnOff<DimensionableItemType>(16, DimensionableItemType.TotalDimenison, onOff) { Quantity = false, DimensionName = "" });
             AddRemovePriorities(priority);
 
             return priority;
