@@ -12,7 +12,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.Converters
         /// </summary>
         public object BindingTarget
         {
-            get { return (object)GetValue(BindingTargetProperty); }
+            get { return GetValue(BindingTargetProperty); }
             set { SetValue(BindingTargetProperty, value); }
         }
 
