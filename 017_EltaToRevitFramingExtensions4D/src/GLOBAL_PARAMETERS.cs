@@ -25,15 +25,15 @@ namespace EltaTo.Revit.FramingExtensions4D
             {
                 // The saved setting is read first, and in the wood framing, CLT or documentation
                 // mode it is then replaced by that mode's own path setting.
-                var res = EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.ConfigurationPathConfigSmartAssembliesFr4d.GetSettings()?.GetPath(); 
+                var path = EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.ConfigurationPathConfigSmartAssembliesFr4d.GetSettings()?.GetPath(); 
                 if (AppDomainUtils.ConfigAppDomain.IsWoodFramingCltOrSmartDocumentation())
                 {
-                    res = FramingConfigurationPathConfigUtils.GetPathSettings();
+                    path = FramingConfigurationPathConfigUtils.GetPathSettings();
                 }
 
                 // A null path, or any exception while reading settings, falls through to the
                 // default folder below instead of failing.
-                if (res != null)
+                if (path != null)
                 {
                     if (AppDomainUtils.ConfigAppDomain.IsWoodFramingCltOrSmartDocumentation())
                     {
@@ -42,10 +42,10 @@ namespace EltaTo.Revit.FramingExtensions4D
                         // Root\Assemblies\WorkshopDrawingConfigurations instead of
                         // Root\WorkshopDrawingConfigurations.
                         string assemblyFolder = AppDomainUtils.ConfigAppDomain.GetValue("ApplicationData_SubProductG51CLT", "Assemblies");
-                        res = Path.Combine(res, assemblyFolder);
+                        path = Path.Combine(path, assemblyFolder);
                     }
 
-                    return Path.Combine(res, VIEW_CONFS_FOLDER_NAME);
+                    return Path.Combine(path, VIEW_CONFS_FOLDER_NAME);
                 }
             }
             catch
@@ -380,10 +380,10 @@ namespace EltaTo.Revit.FramingExtensions4D
                     return FramingConfigurationPathConfigUtils.GetPathSettings();
                 }
 
-                var res = settings?.GetPath();
-                if (res != null)
+                var path = settings?.GetPath();
+                if (path != null)
                 {
-                    return res;
+                    return path;
                 }
             }
             catch
