@@ -177,12 +177,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM
                         }
                         else
                         {
-                            var res = shower.Form.ShowDialog();
+                            var dialogResult = shower.Form.ShowDialog();
 
                             // UI state is persisted only after a modal dialog closes; the modeless
                             // path returns right after Show.
                             SDRule.UiState.Persist();
-                            return res;
+                            return dialogResult;
                         }
                     }
                     catch
