@@ -312,30 +312,30 @@ namespace Tallenex.Revit.Framing4D.UI.ViewModels.FrameHostTypes
             {
                 if (!string.IsNullOrWhiteSpace(existingLayer.ConfigurationGUID) && allFramingConfigurations != null)
                 {
-                    var f = allFramingConfigurations.Find(x => x.Guid == existingLayer.ConfigurationGUID);
-                    if (f != null)
+                    var framingConfiguration = allFramingConfigurations.Find(x => x.Guid == existingLayer.ConfigurationGUID);
+                    if (framingConfiguration != null)
                     {
-                        existingLayer.ConfigurationName = f.Name;
+                        existingLayer.ConfigurationName = framingConfiguration.Name;
                     }
                 }
                 if (!string.IsNullOrWhiteSpace(existingLayer.SheathingConfigurationGUID))
                 {
                     if (allSheathingConfigurations != null)
                     {
-                        var sh = allSheathingConfigurations.Find(x => x.Guid == existingLayer.SheathingConfigurationGUID);
-                        if (sh != null)
+                        var sheathingConfiguration = allSheathingConfigurations.Find(x => x.Guid == existingLayer.SheathingConfigurationGUID);
+                        if (sheathingConfiguration != null)
                         {
-                            existingLayer.SheathingConfigurationName = sh.Name;
+                            existingLayer.SheathingConfigurationName = sheathingConfiguration.Name;
                         }
                     }
                     if (allPartConfigurations != null)
                     {
                         // Part configurations share the sheathing GUID field, and a part match
                         // overwrites a sheathing match of the same GUID.
-                        var pr = allPartConfigurations.Find(x => x.Guid == existingLayer.SheathingConfigurationGUID);
-                        if (pr != null)
+                        var partConfiguration = allPartConfigurations.Find(x => x.Guid == existingLayer.SheathingConfigurationGUID);
+                        if (partConfiguration != null)
                         {
-                            existingLayer.SheathingConfigurationName = pr.Name;
+                            existingLayer.SheathingConfigurationName = partConfiguration.Name;
                         }
                     }
                 }
