@@ -112,8 +112,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.HostLink
 
             // ShowDialog returns null if the window closes without a DialogResult, which counts as
             // not accepted.
-            var dg = linkWindow.ShowDialog();
-            if (dg.HasValue && dg.Value)
+            var dialogResult = linkWindow.ShowDialog();
+            if (dialogResult.HasValue && dialogResult.Value)
             {
                 result = Result.Succeeded;
             }
