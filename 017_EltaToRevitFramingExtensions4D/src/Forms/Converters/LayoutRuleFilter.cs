@@ -37,12 +37,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.Converters
                 {
 
                     // Passed as the inner converter's parameter: true only for ByGravityPoint.
-                    var p = (LayoutDirection)values[1] == LayoutDirection.ByGravityPoint;
+                    var isByGravityPoint = (LayoutDirection)values[1] == LayoutDirection.ByGravityPoint;
 
                     // values[2] and values[3] must render as "True" or "False"; anything else
                     // throws and the first bound value is returned.
-                    var f = new SmartDetails.Converters.LayoutRuleConverter(bool.Parse(values[2].ToString()), bool.Parse(values[3].ToString()), (LayoutDirection)values[1]);
-                    return f.Convert(values[0], targetType, p, culture);
+                    var converter = new SmartDetails.Converters.LayoutRuleConverter(bool.Parse(values[2].ToString()), bool.Parse(values[3].ToString()), (LayoutDirection)values[1]);
+                    return converter.Convert(values[0], targetType, isByGravityPoint, culture);
                 }
             }
             catch
