@@ -21,11 +21,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.Converters
             {
                 if (value != null)
                 {
-                    var f = value.ToString().Split(';').FirstOrDefault(x => x.ToLower().StartsWith("minimum"));
-                    if (!string.IsNullOrWhiteSpace(f))
+                    var minimumEntry = value.ToString().Split(';').FirstOrDefault(x => x.ToLower().StartsWith("minimum"));
+                    if (!string.IsNullOrWhiteSpace(minimumEntry))
                     {
                         // The prefix is removed by length so any casing parses.
-                        int.TryParse(f.Substring("minimum".Length), out result);
+                        int.TryParse(minimumEntry.Substring("minimum".Length), out result);
 
                     }
                 }
