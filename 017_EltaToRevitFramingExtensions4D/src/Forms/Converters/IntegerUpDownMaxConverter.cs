@@ -21,12 +21,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.Converters
             {
                 if (value != null)
                 {
-                    var f = value.ToString().Split(';').FirstOrDefault(x => x.ToLower().StartsWith("maximum"));
-                    if (!string.IsNullOrWhiteSpace(f))
+                    var maximumEntry = value.ToString().Split(';').FirstOrDefault(x => x.ToLower().StartsWith("maximum"));
+                    if (!string.IsNullOrWhiteSpace(maximumEntry))
                     {
                         // The prefix is removed by length so any casing parses, and a failed
                         // parse yields 0, not 999.
-                        int.TryParse(f.Substring("maximum".Length), out result);
+                        int.TryParse(maximumEntry.Substring("maximum".Length), out result);
 
                     }
                 }
