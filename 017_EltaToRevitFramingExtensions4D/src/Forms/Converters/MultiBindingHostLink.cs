@@ -91,7 +91,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.Converters
         /// </summary>
         public bool IsDisallowedInNonCore(FrameLayerType flt, HostObjectLayerConfigVM layer)
         {
-            bool rs = flt == FrameLayerType.Frame || flt == FrameLayerType.WoodLog;
+            bool isDisallowed = flt == FrameLayerType.Frame || flt == FrameLayerType.WoodLog;
             if (layer != null) 
             {
                 if (layer.TmpLayerInfo?.Layer?.Function == Autodesk.Revit.DB.MaterialFunctionAssignment.Structure) 
@@ -99,7 +99,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.Converters
                     return false;
                 }
             }
-            return rs;
+            return isDisallowed;
         }
 
         private static void SetNoneStringFornInvalidConfigurations(List<EnumerationMember> members)
