@@ -56,11 +56,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningCon
     {
       if (ShowConfigs != null)
       {
-        var rs = ShowConfigs(SelectedConfigurationName, true);
+        var result = ShowConfigs(SelectedConfigurationName, true);
         Repo = null;
         Repo = AssemblyViewConfigRepository.GetRepository(_doc);
         // If the dialog returns null, this throws.
-        SelectedConfigurationName = rs.Last;
+        SelectedConfigurationName = result.Last;
       }
     }
 
