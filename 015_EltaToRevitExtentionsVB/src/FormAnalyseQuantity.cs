@@ -308,32 +308,32 @@ namespace EltaTo.Revit.Extentions.VB
         {
             _ = _uiApp.ActiveUIDocument.Document.ActiveView;
             var selectionElements = SelectionUtils.GetSelectionElements(_uiApp.ActiveUIDocument);
-            List<Element> array = null;
+            List<Element> arrayedElements = null;
             // Here the copy count is the number of visible grid rows, so the array follows the
             // current filter. miArrayTable_Click uses every table row instead.
-            int num = dgData.Rows.Count;
+            int copyCount = dgData.Rows.Count;
             // The copies are spaced 500 mm apart, converted to internal units. Because the switch
             // value is the constant "V", the array always runs downwards along negative Y.
-            double num2 = 500.0.DUT_MILLIMETERS_ToApi();
+            double spacing = 500.0.DUT_MILLIMETERS_ToApi();
             switch ("V")
             {
                 case "H":
-                    array = TransformationUtils.ArrayElementsWithoutAssociation(_uiApp.ActiveUIDocument.ActiveView, selectionElements, num, new XYZ(num2, 0.0, 0.0));
+                    arrayedElements = TransformationUtils.ArrayElementsWithoutAssociation(_uiApp.ActiveUIDocument.ActiveView, selectionElements, copyCount, new XYZ(spacing, 0.0, 0.0));
                     break;
                 case "V":
-                    array = TransformationUtils.ArrayElementsWithoutAssociation(_uiApp.ActiveUIDocument.ActiveView, selectionElements, num, new XYZ(0.0, num2 * -1.0, 0.0));
+                    arrayedElements = TransformationUtils.ArrayElementsWithoutAssociation(_uiApp.ActiveUIDocument.ActiveView, selectionElements, copyCount, new XYZ(0.0, spacing * -1.0, 0.0));
                     break;
             }
 
-            if (array == null)
+            if (arrayedElements == null)
             {
                 return;
             }
 
             var areaElements = new Dictionary<int, Element>();
-            var dictionary = new Dictionary<int, Element>();
+            var textElements = new Dictionary<int, Element>();
             var oRoomLinkedElements = new Dictionary<int, Element>();
-            AnalyzeQuantities.GetLegendElements(_uiApp, array, ref areaElements, ref dictionary, ref oRoomLinkedElements);
+            AnalyzeQuantities.GetLegendElements(_uiApp, arrayedElements, ref areaElements, ref textElements, ref oRoomLinkedElements);
             _dataView.Sort = _choosedCategories.GetGroupingFieldsSortString();
             // intNo counts text slots across the whole table. Each row uses one slot per grouping
             // field and then one per remaining table column, so the legend text elements are
@@ -345,17 +345,17 @@ namespace EltaTo.Revit.Extentions.VB
                 foreach (zaltezaChoosedCategoryGroupingField groupingField in _choosedCategories.GroupingFields)
                 {
                     intNo = checked(intNo + 1);
-                    AnalyzeQuantities.SetLegendAnnotationParameters(ref dictionary, ref intNo, item.Cells[groupingField.FieldName].Value.GetStringValue());
+                    AnalyzeQuantities.SetLegendAnnotationParameters(ref textElements, ref intNo, item.Cells[groupingField.FieldName].Value.GetStringValue());
                 }
 
-                int num3 = _choosedCategories.GroupingFields.Count;
-                int num4 = checked(_dataTable.Columns.Count - 1);
+                int firstCountColumn = _choosedCategories.GroupingFields.Count;
+                int lastColumn = checked(_dataTable.Columns.Count - 1);
                 // The columns after the grouping fields are read by position, so the grouping
                 // fields are expected to be the first columns of both the table and the grid.
-                for (int i = num3; i <= num4; i = checked(i + 1))
+                for (int i = firstCountColumn; i <= lastColumn; i = checked(i + 1))
                 {
                     intNo = checked(intNo + 1);
-                    AnalyzeQuantities.SetLegendAnnotationParameters(ref dictionary, ref intNo, item.Cells[i].Value.GetStringValue());
+                    AnalyzeQuantities.SetLegendAnnotationParameters(ref textElements, ref intNo, item.Cells[i].Value.GetStringValue());
                 }
             }
         }
@@ -368,23 +368,23 @@ namespace EltaTo.Revit.Extentions.VB
         private void miArrayFields_Click(object sender, EventArgs e)
         {
             var selectionElements = SelectionUtils.GetSelectionElements(_uiApp.ActiveUIDocument);
-            double num2 = 500.0.DUT_MILLIMETERS_ToApi();
-            List<Element> array = TransformationUtils.ArrayElementsWithoutAssociation(_uiApp.ActiveUIDocument.ActiveView, selectionElements, _dataTable.Columns.Count, new XYZ(num2, 0.0, 0.0));
-            if (array == null)
+            double spacing = 500.0.DUT_MILLIMETERS_ToApi();
+            List<Element> arrayedElements = TransformationUtils.ArrayElementsWithoutAssociation(_uiApp.ActiveUIDocument.ActiveView, selectionElements, _dataTable.Columns.Count, new XYZ(spacing, 0.0, 0.0));
+            if (arrayedElements == null)
             {
                 return;
             }
 
             var areaElements = new Dictionary<int, Element>();
-            var dictionary = new Dictionary<int, Element>();
+            var textElements = new Dictionary<int, Element>();
             var oRoomLinkedElements = new Dictionary<int, Element>();
-            AnalyzeQuantities.GetLegendElements(_uiApp, array, ref areaElements, ref dictionary, ref oRoomLinkedElements);
+            AnalyzeQuantities.GetLegendElements(_uiApp, arrayedElements, ref areaElements, ref textElements, ref oRoomLinkedElements);
             var intNo = 0;
             foreach (DataColumn column in _dataTable.Columns)
             {
                 intNo = checked(intNo + 1);
                 string caption = dgData.Columns.Contains(column.ColumnName) ? dgData.Columns[column.ColumnName].HeaderText : column.ColumnName;
-                AnalyzeQuantities.SetLegendAnnotationParameters(ref dictionary, ref intNo, caption);
+                AnalyzeQuantities.SetLegendAnnotationParameters(ref textElements, ref intNo, caption);
             }
         }
 
@@ -392,28 +392,28 @@ namespace EltaTo.Revit.Extentions.VB
         {
             _ = _uiApp.ActiveUIDocument.Document.ActiveView;
             var selectionElements = SelectionUtils.GetSelectionElements(_uiApp.ActiveUIDocument);
-            List<Element> array = null;
-            int num = _dataTable.Rows.Count;
-            double num2 = 500.0.DUT_MILLIMETERS_ToApi();
+            List<Element> arrayedElements = null;
+            int copyCount = _dataTable.Rows.Count;
+            double spacing = 500.0.DUT_MILLIMETERS_ToApi();
             switch ("V")
             {
                 case "H":
-                    array = TransformationUtils.ArrayElementsWithoutAssociation(_uiApp.ActiveUIDocument.ActiveView, selectionElements, num, new XYZ(num2, 0.0, 0.0));
+                    arrayedElements = TransformationUtils.ArrayElementsWithoutAssociation(_uiApp.ActiveUIDocument.ActiveView, selectionElements, copyCount, new XYZ(spacing, 0.0, 0.0));
                     break;
                 case "V":
-                    array = TransformationUtils.ArrayElementsWithoutAssociation(_uiApp.ActiveUIDocument.ActiveView, selectionElements, num, new XYZ(0.0, num2 * -1.0, 0.0));
+                    arrayedElements = TransformationUtils.ArrayElementsWithoutAssociation(_uiApp.ActiveUIDocument.ActiveView, selectionElements, copyCount, new XYZ(0.0, spacing * -1.0, 0.0));
                     break;
             }
 
-            if (array == null)
+            if (arrayedElements == null)
             {
                 return;
             }
 
             var areaElements = new Dictionary<int, Element>();
-            var dictionary = new Dictionary<int, Element>();
+            var textElements = new Dictionary<int, Element>();
             var oRoomLinkedElements = new Dictionary<int, Element>();
-            AnalyzeQuantities.GetLegendElements(_uiApp, array, ref areaElements, ref dictionary, ref oRoomLinkedElements);
+            AnalyzeQuantities.GetLegendElements(_uiApp, arrayedElements, ref areaElements, ref textElements, ref oRoomLinkedElements);
             // The row filter is cleared so every count row is written, in the order of the
             // grouping-field sort.
             _dataView.RowFilter = "";
@@ -426,15 +426,15 @@ namespace EltaTo.Revit.Extentions.VB
                 foreach (zaltezaChoosedCategoryGroupingField groupingField in _choosedCategories.GroupingFields)
                 {
                     intNo = checked(intNo + 1);
-                    AnalyzeQuantities.SetLegendAnnotationParameters(ref dictionary, ref intNo, row[groupingField.FieldName].GetStringValue());
+                    AnalyzeQuantities.SetLegendAnnotationParameters(ref textElements, ref intNo, row[groupingField.FieldName].GetStringValue());
                 }
 
-                int num3 = _choosedCategories.GroupingFields.Count;
-                int num4 = checked(_dataTable.Columns.Count - 1);
-                for (int i = num3; i <= num4; i = checked(i + 1))
+                int firstCountColumn = _choosedCategories.GroupingFields.Count;
+                int lastColumn = checked(_dataTable.Columns.Count - 1);
+                for (int i = firstCountColumn; i <= lastColumn; i = checked(i + 1))
                 {
                     intNo = checked(intNo + 1);
-                    AnalyzeQuantities.SetLegendAnnotationParameters(ref dictionary, ref intNo, row[i].GetStringValue());
+                    AnalyzeQuantities.SetLegendAnnotationParameters(ref textElements, ref intNo, row[i].GetStringValue());
                 }
             }
         }
