@@ -457,9 +457,9 @@ namespace EltaTo.Revit.Extentions.VB
             AnalyzeQuantities.SetLegendAnnotationParameters(ref TextList, ref textObjectNum, "Total");
             textObjectNum = checked(textObjectNum + 1);
             AnalyzeQuantities.SetLegendAnnotationParameters(ref TextList, ref textObjectNum, "");
-            int num = _choosedCategories.GroupingFields.Count;
-            int num2 = checked(_dataTable.Columns.Count - 1);
-            for (int i = num; i <= num2; i = checked(i + 1))
+            int firstCountColumn = _choosedCategories.GroupingFields.Count;
+            int lastColumn = checked(_dataTable.Columns.Count - 1);
+            for (int i = firstCountColumn; i <= lastColumn; i = checked(i + 1))
             {
                 textObjectNum = checked(textObjectNum + 1);
                 string columnName = _dataTable.Columns[i].ColumnName;
@@ -487,9 +487,9 @@ namespace EltaTo.Revit.Extentions.VB
             var dataView = new DataView(dtLevels, "[Level]='" + oldLevel.SqlEncode() + "'", "", DataViewRowState.CurrentRows);
             if (dataView.Count == 1)
             {
-                int num = _choosedCategories.GroupingFields.Count;
-                int num2 = checked(_dataTable.Columns.Count - 1);
-                for (int i = num; i <= num2; i = checked(i + 1))
+                int firstCountColumn = _choosedCategories.GroupingFields.Count;
+                int lastColumn = checked(_dataTable.Columns.Count - 1);
+                for (int i = firstCountColumn; i <= lastColumn; i = checked(i + 1))
                 {
                     textObjectNum = checked(textObjectNum + 1);
                     string columnName = _dataTable.Columns[i].ColumnName;
@@ -513,9 +513,9 @@ namespace EltaTo.Revit.Extentions.VB
                 AnalyzeQuantities.SetLegendAnnotationParameters(ref TextList, ref textObjectNum, "");
             }
 
-            int num = _choosedCategories.GroupingFields.Count;
-            int num2 = checked(_dataTable.Columns.Count - 1);
-            for (int i = num; i <= num2; i = checked(i + 1))
+            int firstCountColumn = _choosedCategories.GroupingFields.Count;
+            int lastColumn = checked(_dataTable.Columns.Count - 1);
+            for (int i = firstCountColumn; i <= lastColumn; i = checked(i + 1))
             {
                 textObjectNum = checked(textObjectNum + 1);
                 AnalyzeQuantities.SetLegendAnnotationParameters(ref TextList, ref textObjectNum, "");
