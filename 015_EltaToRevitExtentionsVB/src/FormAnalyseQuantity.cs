@@ -278,8 +278,8 @@ namespace EltaTo.Revit.Extentions.VB
             familySymbolsData.AcceptChanges();
             // One InsertComponents row is added per matching family symbol. A selected cell whose
             // column names no family type gets a single row holding only its room filter.
-            int num = checked(dgData.SelectedCells.Count - 1);
-            for (int i = 0; i <= num; i = checked(i + 1))
+            int lastCellIndex = checked(dgData.SelectedCells.Count - 1);
+            for (int i = 0; i <= lastCellIndex; i = checked(i + 1))
             {
                 string oRoomFilter = GetRoomFilterWithoutId(dgData.SelectedCells[i]);
                 var dataView = new DataView(familySymbolsData, "FamilyAndType = '" + dgData.Columns[dgData.SelectedCells[i].ColumnIndex].Name.SqlEncode() + "'", "", DataViewRowState.CurrentRows);
@@ -297,9 +297,9 @@ namespace EltaTo.Revit.Extentions.VB
                 }
                 else
                 {
-                    DataRow dataRow2 = InsertComponents.NewRow();
-                    dataRow2["RoomFilter"] = oRoomFilter;
-                    InsertComponents.Rows.Add(dataRow2);
+                    DataRow roomFilterRow = InsertComponents.NewRow();
+                    roomFilterRow["RoomFilter"] = oRoomFilter;
+                    InsertComponents.Rows.Add(roomFilterRow);
                 }
             }
         }
@@ -668,8 +668,8 @@ namespace EltaTo.Revit.Extentions.VB
         internal IEnumerable<Element> GetSelectedElements()
         {
             var list = new List<Element>();
-            int num = checked(dgData.SelectedCells.Count - 1);
-            for (int i = 0; i <= num; i = checked(i + 1))
+            int lastCellIndex = checked(dgData.SelectedCells.Count - 1);
+            for (int i = 0; i <= lastCellIndex; i = checked(i + 1))
             {
                 // Only integer cells, meaning count cells, name elements. Grouping-field text
                 // cells are skipped.
@@ -705,8 +705,8 @@ namespace EltaTo.Revit.Extentions.VB
                 // The LINQ query is re-enumerated for every index. Its cost grows with the square
                 // of the number of rows.
                 int index = rows.ElementAtOrDefault(i).Index;
-                int num = checked(dgData.Rows[index].Cells.Count - 1);
-                for (int j = 0; j <= num; j = checked(j + 1))
+                int lastCellIndex = checked(dgData.Rows[index].Cells.Count - 1);
+                for (int j = 0; j <= lastCellIndex; j = checked(j + 1))
                 {
                     if (dgData.Rows[index].Cells[j].Value is int)
                     {
@@ -729,11 +729,11 @@ namespace EltaTo.Revit.Extentions.VB
         public List<Element> GetGridElements()
         {
             var list = new List<Element>();
-            int num = checked(dgData.Rows.Count - 1);
-            for (int i = 0; i <= num; i = checked(i + 1))
+            int lastRowIndex = checked(dgData.Rows.Count - 1);
+            for (int i = 0; i <= lastRowIndex; i = checked(i + 1))
             {
-                int num2 = checked(dgData.Rows[i].Cells.Count - 1);
-                for (int j = 0; j <= num2; j = checked(j + 1))
+                int lastCellIndex = checked(dgData.Rows[i].Cells.Count - 1);
+                for (int j = 0; j <= lastCellIndex; j = checked(j + 1))
                 {
                     if (dgData.Rows[i].Cells[j].Value is int)
                     {
@@ -752,10 +752,10 @@ namespace EltaTo.Revit.Extentions.VB
         private IEnumerable<int> GetSelectedElementIds()
         {
             var list = new List<int>();
-            int num = checked(dgData.SelectedCells.Count - 1);
+            int lastCellIndex = checked(dgData.SelectedCells.Count - 1);
             // An element can be listed twice if its cells are selected twice. Callers only test
             // the count or isolate by id.
-            for (int i = 0; i <= num; i = checked(i + 1))
+            for (int i = 0; i <= lastCellIndex; i = checked(i + 1))
             {
                 if (dgData.SelectedCells[i].Value is int)
                 {
@@ -973,8 +973,8 @@ namespace EltaTo.Revit.Extentions.VB
             // below exist. FillWeight 1 is set on each.
             dataGridView.AutoGenerateColumns = false;
             dataGridView.DataSource = dataTable;
-            int num = checked(dataTable.Columns.Count - 1);
-            for (int i = 0; i <= num; i = checked(i + 1))
+            int lastColumnIndex = checked(dataTable.Columns.Count - 1);
+            for (int i = 0; i <= lastColumnIndex; i = checked(i + 1))
             {
                 dataGridView.Columns.Add(new DataGridViewTextBoxColumn
                 {
