@@ -778,57 +778,57 @@ namespace EltaTo.Revit.Extentions.VB
                 if (nodeData.Commands != null)
                 {
                     string nodeFilter = "";
-                    TreeViewNodeCommand treeViewNodeCommand = nodeData.GetCommand(TreeViewNodeCommandType.Filter);
-                    if (treeViewNodeCommand != null)
+                    TreeViewNodeCommand filterCommand = nodeData.GetCommand(TreeViewNodeCommandType.Filter);
+                    if (filterCommand != null)
                     {
-                        nodeFilter = Conversions.ToString(treeViewNodeCommand.Value);
+                        nodeFilter = Conversions.ToString(filterCommand.Value);
                     }
 
-                    TreeViewNodeCommand treeViewNodeCommand2 = nodeData.GetCommand(TreeViewNodeCommandType.GetChildFields);
-                    if (treeViewNodeCommand2 != null)
+                    TreeViewNodeCommand childFieldsCommand = nodeData.GetCommand(TreeViewNodeCommandType.GetChildFields);
+                    if (childFieldsCommand != null)
                     {
                         var dataView = new DataView(_dataTable, nodeFilter, "", DataViewRowState.CurrentRows);
                         // The "*****" placeholder child is cleared here. Children are built lazily
                         // from the distinct values of the grouping field at this depth, within the
                         // parent's filter.
                         e.Node.Nodes.Clear();
-                        int num = Conversions.ToInteger(treeViewNodeCommand2.Value);
-                        string columnName = _groupingFields.Columns[num].ColumnName;
+                        int fieldIndex = Conversions.ToInteger(childFieldsCommand.Value);
+                        string columnName = _groupingFields.Columns[fieldIndex].ColumnName;
                         DataTable table = dataView.ToTable(distinct: true, columnName);
                         table.DefaultView.Sort = columnName;
 
                         foreach (DataRowView dataRowView in table.DefaultView)
                         {
-                            string text = MyDataSet.GetString4RowFilter(columnName, dataRowView[columnName]);
-                            dataView.RowFilter = text;
-                            string text2;
+                            string fieldFilter = MyDataSet.GetString4RowFilter(columnName, dataRowView[columnName]);
+                            dataView.RowFilter = fieldFilter;
+                            string nodeText;
                             // A DBNull value gets the label "<Empty>", but the filter for that
                             // node still comes from GetString4RowFilter for a null value.
                             if (dataRowView[columnName] is DBNull)
                             {
-                                text2 = "<Empty>";
+                                nodeText = "<Empty>";
                             }
                             else
                             {
-                                text2 = Conversions.ToString(dataRowView[columnName]);
+                                nodeText = Conversions.ToString(dataRowView[columnName]);
                             }
 
-                            string text3 = nodeFilter;
+                            string childFilter = nodeFilter;
                             if (!nodeFilter.Equals(""))
                             {
-                                text3 += " AND ";
+                                childFilter += " AND ";
                             }
 
-                            text3 += text;
-                            var treeNode = e.Node.Nodes.Add(text2);
-                            object commandValue = text3;
+                            childFilter += fieldFilter;
+                            var treeNode = e.Node.Nodes.Add(nodeText);
+                            object commandValue = childFilter;
                             var treeViewNodeCommands = new TreeViewNodeCommands(TreeViewNodeCommandType.Filter, ref commandValue);
-                            text3 = Conversions.ToString(commandValue);
+                            childFilter = Conversions.ToString(commandValue);
                             // Placeholder children and GetChildFields are added only above the
                             // last grouping field. The deepest level therefore has leaf nodes.
-                            if (checked(num < _groupingFields.Columns.Count - 1))
+                            if (checked(fieldIndex < _groupingFields.Columns.Count - 1))
                             {
-                                commandValue = checked(num + 1);
+                                commandValue = checked(fieldIndex + 1);
                                 treeViewNodeCommands.AddCommand(TreeViewNodeCommandType.GetChildFields, ref commandValue);
                                 treeNode.Nodes.Add("*****");
                             }
@@ -838,16 +838,16 @@ namespace EltaTo.Revit.Extentions.VB
 
                         // Removing the command makes the expansion run once per node. Later
                         // expands keep the children that were already built.
-                        nodeData.RemoveCommand(treeViewNodeCommand2);
+                        nodeData.RemoveCommand(childFieldsCommand);
                         return;
                     }
 
-                    TreeViewNodeCommand treeViewNodeCommand3 = nodeData.GetCommand(TreeViewNodeCommandType.GetChildRoomNumbers);
-                    if (treeViewNodeCommand3 != null)
+                    TreeViewNodeCommand roomNumbersCommand = nodeData.GetCommand(TreeViewNodeCommandType.GetChildRoomNumbers);
+                    if (roomNumbersCommand != null)
                     {
                         e.Node.Nodes.Clear();
-                        var dataView2 = new DataView(_dataTable, treeViewNodeCommand3.Value?.ToString() ?? string.Empty, "", DataViewRowState.CurrentRows);
-                        foreach (DataRowView item in dataView2)
+                        var roomCountsView = new DataView(_dataTable, roomNumbersCommand.Value?.ToString() ?? string.Empty, "", DataViewRowState.CurrentRows);
+                        foreach (DataRowView item in roomCountsView)
                         {
                             DataRow row = item.Row;
                             foreach (DataColumn column in row.Table.Columns)
@@ -857,16 +857,16 @@ namespace EltaTo.Revit.Extentions.VB
                                 // are skipped.
                                 if (row[column.ColumnName].GetType().ToString().Equals("System.Int32"))
                                 {
-                                    object oFilter = Operators.ConcatenateObject(Operators.ConcatenateObject(Operators.ConcatenateObject(treeViewNodeCommand3.Value, " AND [Name]='"), column.ColumnName), "'");
-                                    DataView dataView3 = new DataView(_elements, Conversions.ToString(oFilter), "", DataViewRowState.CurrentRows);
+                                    object oFilter = Operators.ConcatenateObject(Operators.ConcatenateObject(Operators.ConcatenateObject(roomNumbersCommand.Value, " AND [Name]='"), column.ColumnName), "'");
+                                    DataView nameElementsView = new DataView(_elements, Conversions.ToString(oFilter), "", DataViewRowState.CurrentRows);
 
-                                    foreach (DataRowView item2 in dataView3)
+                                    foreach (DataRowView elementRowView in nameElementsView)
                                     {
-                                        DataRow row2 = item2.Row;
+                                        DataRow elementRow = elementRowView.Row;
                                         Element element = (Element)NewLateBinding.LateGet(null, typeof(CollectorUtils), "GetElement", new object[]
                                         {
                                             _uiApp.ActiveUIDocument.Document,
-                                            row2["Id"]
+                                            elementRow["Id"]
                                         }, null, null, null);
                                         if (element != null && element is Autodesk.Revit.DB.Architecture.Room)
                                         {
@@ -881,7 +881,7 @@ namespace EltaTo.Revit.Extentions.VB
                             }
                         }
 
-                        nodeData.RemoveCommand(treeViewNodeCommand3);
+                        nodeData.RemoveCommand(roomNumbersCommand);
                     }
                 }
             }
