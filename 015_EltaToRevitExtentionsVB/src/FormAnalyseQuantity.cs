@@ -567,7 +567,6 @@ namespace EltaTo.Revit.Extentions.VB
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception ex2 = ex;
                 ProjectData.ClearProjectError();
             }
         }
@@ -1151,7 +1150,6 @@ namespace EltaTo.Revit.Extentions.VB
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception ex2 = ex;
                 ProjectData.ClearProjectError();
             }
         }
