@@ -650,7 +650,7 @@ namespace EltaTo.Revit.Extentions.VB
 
             // A null result from ChooseCategory means the user cancelled. In that case the data is
             // neither reloaded nor rebuilt.
-            if ((object)oInsert.ChooseCategory(null, ref chooseResult, true, true, null) != null)
+            if (oInsert.ChooseCategory(null, ref chooseResult, true, true, null) != null)
             {
                 _core.categoriesAndGroups = oInsert.categoriesAndGroups;
                 _choosedCategories = _core.categoriesAndGroups;
