@@ -48,7 +48,7 @@ namespace EltaTo.Revit.Extentions.VB
         {
             base.FormClosed += fAnalyseData_FormClosed;
             base.FormClosing += FormAnalyseQuantity_FormClosing;
-            base.Load += fvz001_Load;
+            base.Load += FormAnalyseQuantity_Load;
 
             ExitCode = "";
             InsertComponents = null;
@@ -928,7 +928,7 @@ namespace EltaTo.Revit.Extentions.VB
         /// _isLoaded is set last, so selection changes raised while the grid is being bound do not
         /// reach the model.
         /// </summary>
-        private void fvz001_Load(object sender, EventArgs e)
+        private void FormAnalyseQuantity_Load(object sender, EventArgs e)
         {
             _mainNode.Expand();
             SetMultilanguage();
