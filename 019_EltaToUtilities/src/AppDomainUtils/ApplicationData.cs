@@ -47,15 +47,15 @@ namespace EltaTo.Utilities.AppDomainUtils
 
 		public static string GetApplicationDataAndToolFolder()
 		{
-			string text = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+			string appDataFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
 			string resource_ProductG = Properties.Resources.ApplicationData_ProductG51;
 			string resource_SubProductG = Properties.Resources.ApplicationData_SubProductG51;
-			string value = ConfigAppDomain.GetValue("ApplicationData_ProductG51", resource_ProductG);
-			string value2 = ConfigAppDomain.GetValue("ApplicationData_SubProductG51", resource_SubProductG);
+			string productFolder = ConfigAppDomain.GetValue("ApplicationData_ProductG51", resource_ProductG);
+			string subProductFolder = ConfigAppDomain.GetValue("ApplicationData_SubProductG51", resource_SubProductG);
 			// The _HACK key, when set, overrides the sub-product folder name.
-			value2 = ConfigAppDomain.GetValue("ApplicationData_SubProductG51_HACK", value2);
-			string path = Path.Combine(value, value2);
-			return Path.Combine(text, path);
+			subProductFolder = ConfigAppDomain.GetValue("ApplicationData_SubProductG51_HACK", subProductFolder);
+			string path = Path.Combine(productFolder, subProductFolder);
+			return Path.Combine(appDataFolder, path);
 		}
 
 		/// <summary>
@@ -74,17 +74,17 @@ namespace EltaTo.Utilities.AppDomainUtils
 
 		public static string GetApplicationDataAndToolFolder(string toolName, bool createIfNotExist = false)
 		{
-			string text = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+			string appDataFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
 			string resource_ProductG = Properties.Resources.ApplicationData_ProductG51;
-			string value = ConfigAppDomain.GetValue("ApplicationData_ProductG51", resource_ProductG);
+			string productFolder = ConfigAppDomain.GetValue("ApplicationData_ProductG51", resource_ProductG);
 			string path = toolName;
-			string path2 = Path.Combine(value, path);
-			string text2 = Path.Combine(text, path2);
-			if (createIfNotExist && !InputOutputUtilities.DirectoryExists(text2))
+			string productToolPath = Path.Combine(productFolder, path);
+			string toolFolder = Path.Combine(appDataFolder, productToolPath);
+			if (createIfNotExist && !InputOutputUtilities.DirectoryExists(toolFolder))
 			{
-				InputOutputUtilities.CreateDirectory(text2);
+				InputOutputUtilities.CreateDirectory(toolFolder);
 			}
-			return text2;
+			return toolFolder;
 		}
 
 		public static string GetApplicationDataAndToolFolder(string t4rName, string toolWithVersionName)
@@ -94,10 +94,10 @@ namespace EltaTo.Utilities.AppDomainUtils
 
 		public static string GetApplicationData()
 		{
-			string text = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+			string appDataFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
 			string resource_ProductG = Properties.Resources.ApplicationData_ProductG51;
-			string value = ConfigAppDomain.GetValue("ApplicationData_ProductG51", resource_ProductG);
-			return Path.Combine(text, value);
+			string productFolder = ConfigAppDomain.GetValue("ApplicationData_ProductG51", resource_ProductG);
+			return Path.Combine(appDataFolder, productFolder);
 		}
 
 		/// <summary>
@@ -107,117 +107,117 @@ namespace EltaTo.Utilities.AppDomainUtils
 		public static string GetFileName(string FileName, FileExistsAction fileExistsAction)
 		{
 			FileName = StringUtils.PrepareFileName(FileName);
-			string text = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+			string appDataFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
 			string resource_ProductG = Properties.Resources.ApplicationData_ProductG51;
 			string resource_SubProductG = Properties.Resources.ApplicationData_SubProductG51;
-			string value = ConfigAppDomain.GetValue("ApplicationData_ProductG51", resource_ProductG);
-			string value2 = ConfigAppDomain.GetValue("ApplicationData_SubProductG51", resource_SubProductG);
+			string productFolder = ConfigAppDomain.GetValue("ApplicationData_ProductG51", resource_ProductG);
+			string subProductFolder = ConfigAppDomain.GetValue("ApplicationData_SubProductG51", resource_SubProductG);
 			// For these products the sub-product folder comes from a separate static-folder key.
 			// The _HACK key below still overrides it.
 			if (ConfigAppDomain.IsWoodFramingCltOrSmartDocumentation())
 			{
-				value2 = ConfigAppDomain.GetValue("ApplicationData_SubProductG51StaticFolder", resource_SubProductG);
+				subProductFolder = ConfigAppDomain.GetValue("ApplicationData_SubProductG51StaticFolder", resource_SubProductG);
 			}
-			value2 = ConfigAppDomain.GetValue("ApplicationData_SubProductG51_HACK", value2);
-			string path = Path.Combine(value, value2);
-			string path2 = Path.Combine(path, FileName);
-			string fileName = Path.GetFileName(path2);
-			path = Path.GetDirectoryName(path2);
-			string text2 = Path.Combine(text, path);
-			string text4;
-			if (!Directory.Exists(text2))
+			subProductFolder = ConfigAppDomain.GetValue("ApplicationData_SubProductG51_HACK", subProductFolder);
+			string path = Path.Combine(productFolder, subProductFolder);
+			string relativeFilePath = Path.Combine(path, FileName);
+			string fileName = Path.GetFileName(relativeFilePath);
+			path = Path.GetDirectoryName(relativeFilePath);
+			string fullFolder = Path.Combine(appDataFolder, path);
+			string fullPath;
+			if (!Directory.Exists(fullFolder))
 			{
 				// Creates each level in turn, splitting on backslash only. When the folder was
 				// missing no file can exist, so the existing-file handling is skipped.
-				string[] array = path.Split('\\');
-				string text3 = text;
-				string[] array2 = array;
-				foreach (string path3 in array2)
+				string[] folderNames = path.Split('\\');
+				string createdFolder = appDataFolder;
+				string[] array2 = folderNames;
+				foreach (string folderName in array2)
 				{
-					text3 = Path.Combine(text3, path3);
-					if (!Directory.Exists(text3))
+					createdFolder = Path.Combine(createdFolder, folderName);
+					if (!Directory.Exists(createdFolder))
 					{
-						Directory.CreateDirectory(text3);
+						Directory.CreateDirectory(createdFolder);
 					}
 				}
-				text4 = text2 + "\\" + fileName;
+				fullPath = fullFolder + "\\" + fileName;
 			}
 			else
 			{
-				text4 = text2 + "\\" + fileName;
-				if (File.Exists(text4))
+				fullPath = fullFolder + "\\" + fileName;
+				if (File.Exists(fullPath))
 				{
-					int num;
+					int index;
 					switch (fileExistsAction)
 					{
 					case FileExistsAction.Delete:
-						InputOutputUtilities.DeleteFile(text4);
+						InputOutputUtilities.DeleteFile(fullPath);
 						break;
 					case FileExistsAction.DeleteOrAddIndex:
 						try
 						{
-							File.Delete(text4);
+							File.Delete(fullPath);
 						}
 						catch (Exception)
 						{
-							num = 1;
+							index = 1;
 							do
 							{
 								// Index goes before the extension. Example: "a.xml" becomes
 								// "a1.xml", then "a2.xml", until an unused name turns up.
-								string path4 = Path.GetFileNameWithoutExtension(FileName) + num + Path.GetExtension(FileName);
-								text4 = Path.Combine(text2, path4);
-								num++;
+								string indexedFileName = Path.GetFileNameWithoutExtension(FileName) + index + Path.GetExtension(FileName);
+								fullPath = Path.Combine(fullFolder, indexedFileName);
+								index++;
 							}
-							while (File.Exists(text4));
+							while (File.Exists(fullPath));
 						}
 						break;
 					case FileExistsAction.BackUpExistingFile:
 						// The file found is kept beside it as "<name>.bak", replacing an older backup.
-						InputOutputUtilities.DeleteFile(text4 + ".bak");
-						File.Move(text4, text4 + ".bak");
+						InputOutputUtilities.DeleteFile(fullPath + ".bak");
+						File.Move(fullPath, fullPath + ".bak");
 						break;
 					case FileExistsAction.AddIndex:
-						num = 1;
+						index = 1;
 						do
 						{
-							string path4 = Path.GetFileNameWithoutExtension(FileName) + num + Path.GetExtension(FileName);
-							text4 = Path.Combine(text2, path4);
-							num++;
+							string indexedFileName = Path.GetFileNameWithoutExtension(FileName) + index + Path.GetExtension(FileName);
+							fullPath = Path.Combine(fullFolder, indexedFileName);
+							index++;
 						}
-						while (File.Exists(text4));
+						while (File.Exists(fullPath));
 						break;
 					}
 				}
 			}
-			return text4;
+			return fullPath;
 		}
 
 		public static string GetFileNameInUserLocal(string Folder, string FileName, FileExistsAction fileExistsAction)
 		{
 			string folderPath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-			string text = Path.Combine(folderPath, Folder);
-			if (!Directory.Exists(text))
+			string fullFolder = Path.Combine(folderPath, Folder);
+			if (!Directory.Exists(fullFolder))
 			{
-				string[] array = Folder.Split('\\');
-				string text2 = folderPath;
+				string[] folderNames = Folder.Split('\\');
+				string createdFolder = folderPath;
 				int i = 0;
-				for (int num = array.Length; i < num; i++)
+				for (int folderCount = folderNames.Length; i < folderCount; i++)
 				{
-					text2 = text2 + "\\" + array[i];
-					if (!Directory.Exists(text2))
+					createdFolder = createdFolder + "\\" + folderNames[i];
+					if (!Directory.Exists(createdFolder))
 					{
-						Directory.CreateDirectory(text2);
+						Directory.CreateDirectory(createdFolder);
 					}
 				}
 			}
-			string text3 = Path.Combine(text, FileName);
+			string fullPath = Path.Combine(fullFolder, FileName);
 			// Only Delete is applied here; the index actions are ignored.
-			if (File.Exists(text3) && fileExistsAction == FileExistsAction.Delete)
+			if (File.Exists(fullPath) && fileExistsAction == FileExistsAction.Delete)
 			{
-				InputOutputUtilities.DeleteFile(text3);
+				InputOutputUtilities.DeleteFile(fullPath);
 			}
-			return text3;
+			return fullPath;
 		}
 
 		public static string GetFileNameInFolder(string FileName, string Folder, FileExistsAction fileExistsAction)
@@ -227,57 +227,57 @@ namespace EltaTo.Utilities.AppDomainUtils
 			{
 				// Only the directory part of FileName is created under Folder, and only when
 				// Folder itself is missing.
-				string[] array = (Path.GetDirectoryName(FileName) ?? string.Empty).Split('\\');
-				string text2 = Folder;
+				string[] folderNames = (Path.GetDirectoryName(FileName) ?? string.Empty).Split('\\');
+				string createdFolder = Folder;
 				int i = 0;
-				for (int num = array.Length; i < num; i++)
+				for (int folderCount = folderNames.Length; i < folderCount; i++)
 				{
-					text2 = text2 + "\\" + array[i];
-					if (!Directory.Exists(text2))
+					createdFolder = createdFolder + "\\" + folderNames[i];
+					if (!Directory.Exists(createdFolder))
 					{
-						Directory.CreateDirectory(text2);
+						Directory.CreateDirectory(createdFolder);
 					}
 				}
 			}
-			string text3 = text + "\\" + FileName;
-			if (File.Exists(text3))
+			string fullPath = text + "\\" + FileName;
+			if (File.Exists(fullPath))
 			{
-				int num;
+				int index;
 				switch (fileExistsAction)
 				{
 				case FileExistsAction.Delete:
-					InputOutputUtilities.DeleteFile(text3);
+					InputOutputUtilities.DeleteFile(fullPath);
 					break;
 				case FileExistsAction.DeleteOrAddIndex:
 					try
 					{
-						File.Delete(text3);
+						File.Delete(fullPath);
 					}
 					catch (Exception)
 					{
-						num = 1;
+						index = 1;
 						do
 						{
-							string path = Path.GetFileNameWithoutExtension(FileName) + num + Path.GetExtension(FileName);
-							text3 = Path.Combine(text, Path.GetDirectoryName(FileName) ?? string.Empty, path);
-							num++;
+							string indexedFileName = Path.GetFileNameWithoutExtension(FileName) + index + Path.GetExtension(FileName);
+							fullPath = Path.Combine(text, Path.GetDirectoryName(FileName) ?? string.Empty, indexedFileName);
+							index++;
 						}
-						while (File.Exists(text3));
+						while (File.Exists(fullPath));
 					}
 					break;
 				case FileExistsAction.AddIndex:
-					num = 1;
+					index = 1;
 					do
 					{
-						string path = Path.GetFileNameWithoutExtension(FileName) + num + Path.GetExtension(FileName);
-						text3 = Path.Combine(text, Path.GetDirectoryName(FileName) ?? string.Empty, path);
-						num++;
+						string indexedFileName = Path.GetFileNameWithoutExtension(FileName) + index + Path.GetExtension(FileName);
+						fullPath = Path.Combine(text, Path.GetDirectoryName(FileName) ?? string.Empty, indexedFileName);
+						index++;
 					}
-					while (File.Exists(text3));
+					while (File.Exists(fullPath));
 					break;
 				}
 			}
-			return text3;
+			return fullPath;
 		}
 
 		public static string GetToolNameFolderName()
@@ -288,83 +288,83 @@ namespace EltaTo.Utilities.AppDomainUtils
 
 		public static string GetFolderNameInFolder(string FolderName, string Folder, FileExistsAction fileExistsAction = FileExistsAction.None)
 		{
-			string text = Path.Combine(Folder, FolderName);
-			if (!Directory.Exists(text))
+			string fullFolder = Path.Combine(Folder, FolderName);
+			if (!Directory.Exists(fullFolder))
 			{
-				string[] array = FolderName.Split('\\');
-				string text2 = Folder;
+				string[] folderNames = FolderName.Split('\\');
+				string createdFolder = Folder;
 				int i = 0;
-				for (int num = array.Length; i < num; i++)
+				for (int folderCount = folderNames.Length; i < folderCount; i++)
 				{
-					text2 = text2 + "\\" + array[i];
-					if (!Directory.Exists(text2))
+					createdFolder = createdFolder + "\\" + folderNames[i];
+					if (!Directory.Exists(createdFolder))
 					{
-						Directory.CreateDirectory(text2);
+						Directory.CreateDirectory(createdFolder);
 					}
 				}
 			}
-			return text;
+			return fullFolder;
 		}
 
 		public static string GetFileNameInToolsFolder(string FileName, FileExistsAction fileExistsAction)
 		{
 			string folderPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
 			string resource_ProductG = Properties.Resources.ApplicationData_ProductG51;
-			string value = ConfigAppDomain.GetValue("ApplicationData_ProductG51", resource_ProductG);
-			string text = Path.Combine(folderPath, value);
-			if (!Directory.Exists(text))
+			string productFolder = ConfigAppDomain.GetValue("ApplicationData_ProductG51", resource_ProductG);
+			string toolsFolder = Path.Combine(folderPath, productFolder);
+			if (!Directory.Exists(toolsFolder))
 			{
-				string[] array = value.Split('\\');
-				string text2 = folderPath;
+				string[] folderNames = productFolder.Split('\\');
+				string createdFolder = folderPath;
 				int i = 0;
-				for (int num = array.Length; i < num; i++)
+				for (int folderCount = folderNames.Length; i < folderCount; i++)
 				{
-					text2 = text2 + "\\" + array[i];
-					if (!Directory.Exists(text2))
+					createdFolder = createdFolder + "\\" + folderNames[i];
+					if (!Directory.Exists(createdFolder))
 					{
-						Directory.CreateDirectory(text2);
+						Directory.CreateDirectory(createdFolder);
 					}
 				}
 			}
-			string text3 = text + "\\" + FileName;
-			if (File.Exists(text3))
+			string fullPath = toolsFolder + "\\" + FileName;
+			if (File.Exists(fullPath))
 			{
-				int num;
+				int index;
 				switch (fileExistsAction)
 				{
 				case FileExistsAction.Delete:
-					InputOutputUtilities.DeleteFile(text3);
+					InputOutputUtilities.DeleteFile(fullPath);
 					break;
 				case FileExistsAction.DeleteOrAddIndex:
 					try
 					{
-						File.Delete(text3);
+						File.Delete(fullPath);
 					}
 					catch (Exception)
 					{
-						num = 1;
+						index = 1;
 						do
 						{
-							string path = Path.GetFileNameWithoutExtension(FileName) + num + Path.GetExtension(FileName);
-							text3 = Path.Combine(text, Path.GetDirectoryName(FileName) ?? string.Empty, path);
-							num++;
+							string indexedFileName = Path.GetFileNameWithoutExtension(FileName) + index + Path.GetExtension(FileName);
+							fullPath = Path.Combine(toolsFolder, Path.GetDirectoryName(FileName) ?? string.Empty, indexedFileName);
+							index++;
 						}
-						while (File.Exists(text3));
+						while (File.Exists(fullPath));
 					}
 					break;
 				case FileExistsAction.AddIndex:
-					num = 1;
+					index = 1;
 					do
 					{
-						string path = Path.GetFileNameWithoutExtension(FileName) + num + Path.GetExtension(FileName);
-						text3 = Path.Combine(text, Path.GetDirectoryName(FileName) ?? string.Empty, path);
-						num++;
+						string indexedFileName = Path.GetFileNameWithoutExtension(FileName) + index + Path.GetExtension(FileName);
+						fullPath = Path.Combine(toolsFolder, Path.GetDirectoryName(FileName) ?? string.Empty, indexedFileName);
+						index++;
 					}
-					while (File.Exists(text3));
+					while (File.Exists(fullPath));
 					break;
 				}
 			}
-			return text3;
+			return fullPath;
 		}
 
 		public static void SerializeXml(object oSerializationObject, string sFileName)
@@ -378,23 +378,23 @@ namespace EltaTo.Utilities.AppDomainUtils
 		{
 			string path = Path.Combine(productFolder, subProductFolder);
 			string folderPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-			string text = Path.Combine(folderPath, path);
-			if (!Directory.Exists(text))
+			string fullFolder = Path.Combine(folderPath, path);
+			if (!Directory.Exists(fullFolder))
 			{
-				string[] array = path.Split('\\');
-				string text2 = folderPath;
+				string[] folderNames = path.Split('\\');
+				string createdFolder = folderPath;
 				int i = 0;
-				for (int num = array.Length; i < num; i++)
+				for (int folderCount = folderNames.Length; i < folderCount; i++)
 				{
-					text2 = text2 + "\\" + array[i];
-					if (!Directory.Exists(text2))
+					createdFolder = createdFolder + "\\" + folderNames[i];
+					if (!Directory.Exists(createdFolder))
 					{
-						Directory.CreateDirectory(text2);
+						Directory.CreateDirectory(createdFolder);
 					}
 				}
 			}
 			// Delete mode removes the previous file before it is written.
-			string fullPath = GetFullPath(text, sFileName, FileExistsAction.Delete);
+			string fullPath = GetFullPath(fullFolder, sFileName, FileExistsAction.Delete);
 			SerializationUtils.Serializer.SerializeXml(oSerializationObject, fullPath);
 		}
 
@@ -434,45 +434,45 @@ namespace EltaTo.Utilities.AppDomainUtils
 
 		public static string GetFullPath(string folder, string FileName, FileExistsAction fileExistsAction)
 		{
-			string text = folder + "\\" + FileName;
-			if (File.Exists(text))
+			string fullPath = folder + "\\" + FileName;
+			if (File.Exists(fullPath))
 			{
-				int num;
+				int index;
 				switch (fileExistsAction)
 				{
 				case FileExistsAction.Delete:
-					InputOutputUtilities.DeleteFile(text);
+					InputOutputUtilities.DeleteFile(fullPath);
 					break;
 				case FileExistsAction.DeleteOrAddIndex:
 					try
 					{
-						File.Delete(text);
+						File.Delete(fullPath);
 					}
 					catch (Exception)
 					{
-						num = 1;
+						index = 1;
 						do
 						{
-							string path = Path.GetFileNameWithoutExtension(FileName) + num + Path.GetExtension(FileName);
-							text = Path.Combine(folder, Path.GetDirectoryName(FileName) ?? string.Empty, path);
-							num++;
+							string indexedFileName = Path.GetFileNameWithoutExtension(FileName) + index + Path.GetExtension(FileName);
+							fullPath = Path.Combine(folder, Path.GetDirectoryName(FileName) ?? string.Empty, indexedFileName);
+							index++;
 						}
-						while (File.Exists(text));
+						while (File.Exists(fullPath));
 					}
 					break;
 				case FileExistsAction.AddIndex:
-					num = 1;
+					index = 1;
 					do
 					{
-						string path = Path.GetFileNameWithoutExtension(FileName) + num + Path.GetExtension(FileName);
-						text = Path.Combine(folder, Path.GetDirectoryName(FileName) ?? string.Empty, path);
-						num++;
+						string indexedFileName = Path.GetFileNameWithoutExtension(FileName) + index + Path.GetExtension(FileName);
+						fullPath = Path.Combine(folder, Path.GetDirectoryName(FileName) ?? string.Empty, indexedFileName);
+						index++;
 					}
-					while (File.Exists(text));
+					while (File.Exists(fullPath));
 					break;
 				}
 			}
-			return text;
+			return fullPath;
 		}
 
 		public static bool CheckWritePermissionsInApplicationDataFolder()
@@ -598,12 +598,12 @@ namespace EltaTo.Utilities.AppDomainUtils
 		{
 			try
 			{
-				string fileName = GetFileName(pathOld, false);
+				string oldFileName = GetFileName(pathOld, false);
 				// The target is deleted first, because File.Copy without overwrite throws when it
 				// exists. All errors are swallowed.
-				string fileName2 = GetFileName(pathNew, true);
-				File.Copy(fileName, fileName2);
-				File.Delete(fileName);
+				string newFileName = GetFileName(pathNew, true);
+				File.Copy(oldFileName, newFileName);
+				File.Delete(oldFileName);
 			}
 			catch (Exception)
 			{
