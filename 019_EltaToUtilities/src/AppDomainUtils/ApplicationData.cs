@@ -480,22 +480,22 @@ namespace EltaTo.Utilities.AppDomainUtils
 			string folderPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
 			// Uses the resource names directly, ignoring any AppDomain overrides.
 			string path = Path.Combine(Properties.Resources.ApplicationData_ProductG51, Properties.Resources.ApplicationData_SubProductG51);
-			string path2 = Path.Combine(folderPath, path);
+			string subProductFolder = Path.Combine(folderPath, path);
 			// Probes by creating and deleting a file. Any failure, not only access denial, returns
 			// false.
-			string text = path2 + "\\test_Permissions.txt";
-			if (Directory.Exists(path2))
+			string testFilePath = subProductFolder + "\\test_Permissions.txt";
+			if (Directory.Exists(subProductFolder))
 			{
 				try
 				{
-					using (FileStream stream = new FileStream(text, FileMode.Create))
+					using (FileStream stream = new FileStream(testFilePath, FileMode.Create))
 					{
 						using (TextWriter textWriter = new StreamWriter(stream))
 						{
 							textWriter.WriteLine("some text");
 						}
 					}
-					File.Delete(text);
+					File.Delete(testFilePath);
 				}
 				catch (UnauthorizedAccessException)
 				{
@@ -508,17 +508,17 @@ namespace EltaTo.Utilities.AppDomainUtils
 			}
 			else
 			{
-				text = folderPath + "\\test_Permissions.txt";
+				testFilePath = folderPath + "\\test_Permissions.txt";
 				try
 				{
-					using (FileStream stream2 = new FileStream(text, FileMode.Create))
+					using (FileStream stream = new FileStream(testFilePath, FileMode.Create))
 					{
-						using (TextWriter textWriter2 = new StreamWriter(stream2))
+						using (TextWriter textWriter = new StreamWriter(stream))
 						{
-							textWriter2.WriteLine("sometext");
+							textWriter.WriteLine("sometext");
 						}
 					}
-					File.Delete(text);
+					File.Delete(testFilePath);
 				}
 				catch (UnauthorizedAccessException)
 				{
