@@ -77,8 +77,7 @@ namespace EltaTo.Utilities.AppDomainUtils
 			string appDataFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
 			string resource_ProductG = Properties.Resources.ApplicationData_ProductG51;
 			string productFolder = ConfigAppDomain.GetValue("ApplicationData_ProductG51", resource_ProductG);
-			string path = toolName;
-			string productToolPath = Path.Combine(productFolder, path);
+			string productToolPath = Path.Combine(productFolder, toolName);
 			string toolFolder = Path.Combine(appDataFolder, productToolPath);
 			if (createIfNotExist && !InputOutputUtilities.DirectoryExists(toolFolder))
 			{
@@ -131,8 +130,7 @@ namespace EltaTo.Utilities.AppDomainUtils
 				// missing no file can exist, so the existing-file handling is skipped.
 				string[] folderNames = path.Split('\\');
 				string createdFolder = appDataFolder;
-				string[] array2 = folderNames;
-				foreach (string folderName in array2)
+				foreach (string folderName in folderNames)
 				{
 					createdFolder = Path.Combine(createdFolder, folderName);
 					if (!Directory.Exists(createdFolder))
@@ -222,8 +220,7 @@ namespace EltaTo.Utilities.AppDomainUtils
 
 		public static string GetFileNameInFolder(string FileName, string Folder, FileExistsAction fileExistsAction)
 		{
-			string text = Folder;
-			if (!Directory.Exists(text))
+			if (!Directory.Exists(Folder))
 			{
 				// Only the directory part of FileName is created under Folder, and only when
 				// Folder itself is missing.
@@ -239,7 +236,7 @@ namespace EltaTo.Utilities.AppDomainUtils
 					}
 				}
 			}
-			string fullPath = text + "\\" + FileName;
+			string fullPath = Folder + "\\" + FileName;
 			if (File.Exists(fullPath))
 			{
 				int index;
@@ -259,7 +256,7 @@ namespace EltaTo.Utilities.AppDomainUtils
 						do
 						{
 							string indexedFileName = Path.GetFileNameWithoutExtension(FileName) + index + Path.GetExtension(FileName);
-							fullPath = Path.Combine(text, Path.GetDirectoryName(FileName) ?? string.Empty, indexedFileName);
+							fullPath = Path.Combine(Folder, Path.GetDirectoryName(FileName) ?? string.Empty, indexedFileName);
 							index++;
 						}
 						while (File.Exists(fullPath));
@@ -270,7 +267,7 @@ namespace EltaTo.Utilities.AppDomainUtils
 					do
 					{
 						string indexedFileName = Path.GetFileNameWithoutExtension(FileName) + index + Path.GetExtension(FileName);
-						fullPath = Path.Combine(text, Path.GetDirectoryName(FileName) ?? string.Empty, indexedFileName);
+						fullPath = Path.Combine(Folder, Path.GetDirectoryName(FileName) ?? string.Empty, indexedFileName);
 						index++;
 					}
 					while (File.Exists(fullPath));
