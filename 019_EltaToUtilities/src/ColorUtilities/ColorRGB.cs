@@ -62,58 +62,58 @@ namespace EltaTo.Utilities.ColorUtilities
 			{
 				A = 1.0;
 			}
-			double num = L;
-			double num2 = L;
-			double num3 = L;
+			double red = L;
+			double green = L;
+			double blue = L;
 			// Upper bound of the channel range. Example: L=0.25, S=1 gives 0.5; L=0.75, S=1 gives
 			// 1.0.
-			double num4 = (L <= 0.5) ? (L * (1.0 + S)) : (L + S - L * S);
+			double max = (L <= 0.5) ? (L * (1.0 + S)) : (L + S - L * S);
 			// With zero saturation or L=0 the value is 0 and all three channels stay at L, giving
 			// grey.
-			if (num4 > 0.0)
+			if (max > 0.0)
 			{
-				double num5 = L + L - num4;
-				double num6 = (num4 - num5) / num4;
+				double min = L + L - max;
+				double valueSaturation = (max - min) / max;
 				// Scales hue to six sextants; the integer part picks the case, the fraction
 				// interpolates. H=1.0 gives sextant 6, which is treated as sextant 0 (red).
 				H *= 6.0;
-				int num7 = (int)H;
-				double num8 = H - (double)num7;
-				double num9 = num4 * num6 * num8;
-				double num10 = num5 + num9;
-				double num11 = num4 - num9;
-				switch (num7)
+				int sextant = (int)H;
+				double fraction = H - (double)sextant;
+				double step = max * valueSaturation * fraction;
+				double rising = min + step;
+				double falling = max - step;
+				switch (sextant)
 				{
 				case 0:
 				case 6:
-					num = num4;
-					num2 = num10;
-					num3 = num5;
+					red = max;
+					green = rising;
+					blue = min;
 					break;
 				case 1:
-					num = num11;
-					num2 = num4;
-					num3 = num5;
+					red = falling;
+					green = max;
+					blue = min;
 					break;
 				case 2:
-					num = num5;
-					num2 = num4;
-					num3 = num10;
+					red = min;
+					green = max;
+					blue = rising;
 					break;
 				case 3:
-					num = num5;
-					num2 = num11;
-					num3 = num4;
+					red = min;
+					green = falling;
+					blue = max;
 					break;
 				case 4:
-					num = num10;
-					num2 = num5;
-					num3 = num4;
+					red = rising;
+					green = min;
+					blue = max;
 					break;
 				case 5:
-					num = num4;
-					num2 = num5;
-					num3 = num11;
+					red = max;
+					green = min;
+					blue = falling;
 					break;
 				}
 			}
@@ -121,9 +121,9 @@ namespace EltaTo.Utilities.ColorUtilities
 			// or an out-of-range S or L throws here.
 			return new ColorRGB
 			{
-				R = Convert.ToByte(num * 255.0),
-				G = Convert.ToByte(num2 * 255.0),
-				B = Convert.ToByte(num3 * 255.0),
+				R = Convert.ToByte(red * 255.0),
+				G = Convert.ToByte(green * 255.0),
+				B = Convert.ToByte(blue * 255.0),
 				A = Convert.ToByte(A * 255.0)
 			};
 		}
