@@ -38,14 +38,12 @@ namespace EltaTo.Utilities.ColorUtilities
 
 		public static implicit operator Color(ColorRGB rgb)
 		{
-			Color result = Color.FromArgb((int)rgb.A, (int)rgb.R, (int)rgb.G, (int)rgb.B);
-			return result;
+			return Color.FromArgb((int)rgb.A, (int)rgb.R, (int)rgb.G, (int)rgb.B);
 		}
 
 		public static explicit operator ColorRGB(Color c)
 		{
-			ColorRGB result = new ColorRGB(c);
-			return result;
+			return new ColorRGB(c);
 		}
 
 		public static ColorRGB FromHSL(double H, double S, double L)
