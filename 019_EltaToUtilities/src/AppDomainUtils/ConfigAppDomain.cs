@@ -98,11 +98,11 @@ namespace EltaTo.Utilities.AppDomainUtils
         {
             try
             {
-                object obj = null;
-                obj = AppDomain.CurrentDomain.GetData(code);
-                if (obj != null)
+                object value = null;
+                value = AppDomain.CurrentDomain.GetData(code);
+                if (value != null)
                 {
-                    return obj.ToString();
+                    return value.ToString();
                 }
                 else
                 {
@@ -288,11 +288,11 @@ namespace EltaTo.Utilities.AppDomainUtils
         {
             try
             {
-                Parameter par1 = component.Parameters.Find(x => x.Key == "AppGuid");
-                if ((par1 != null) && (!string.IsNullOrWhiteSpace(par1.Value)))
+                Parameter appGuidParameter = component.Parameters.Find(x => x.Key == "AppGuid");
+                if ((appGuidParameter != null) && (!string.IsNullOrWhiteSpace(appGuidParameter.Value)))
                 {
                     string validationUrl
-                            = GetValue(par1.Value + "HelpUrl", "");
+                            = GetValue(appGuidParameter.Value + "HelpUrl", "");
                     if (!string.IsNullOrWhiteSpace((validationUrl)))
                     {
                         return validationUrl;
