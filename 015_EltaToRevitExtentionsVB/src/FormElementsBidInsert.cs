@@ -2295,7 +2295,7 @@ namespace EltaTo.Revit.Extentions.VB
 					dic = new Dictionary<Family, Dictionary<Element, DataGridViewCell>>();
 					var pElementCell = new Dictionary<Element, DataGridViewCell>();
 					var pFamilyId4Find = -1;
-					for (int n = 0, loopTo = dgElements.SelectedCells.Count - 1; n <= loopTo; n++)
+					for (int n = 0, lastCellIndex = dgElements.SelectedCells.Count - 1; n <= lastCellIndex; n++)
 					{
 						if (Operators.CompareString(dgElements.Columns[dgElements.SelectedCells[n].ColumnIndex].Name, colName, false) != 0)
 						{
@@ -2367,7 +2367,7 @@ namespace EltaTo.Revit.Extentions.VB
 					string colName = dgElements.Columns[dgElements.SelectedCells[0].ColumnIndex].Name;
 					string colType = dgElements.Columns[dgElements.SelectedCells[0].ColumnIndex].ValueType.ToString();
 					var storaType = default(StorageType);
-					for (int n = 0, loopTo = dgElements.SelectedCells.Count - 1; n <= loopTo; n++)
+					for (int n = 0, lastCellIndex = dgElements.SelectedCells.Count - 1; n <= lastCellIndex; n++)
 					{
 						if (Operators.CompareString(dgElements.Columns[dgElements.SelectedCells[n].ColumnIndex].Name, colName, false) != 0)
 						{
