@@ -2366,7 +2366,7 @@ namespace EltaTo.Revit.Extentions.VB
 				{
 					string colName = dgElements.Columns[dgElements.SelectedCells[0].ColumnIndex].Name;
 					string colType = dgElements.Columns[dgElements.SelectedCells[0].ColumnIndex].ValueType.ToString();
-					var storaType = default(StorageType);
+					var storageType = default(StorageType);
 					for (int n = 0, lastCellIndex = dgElements.SelectedCells.Count - 1; n <= lastCellIndex; n++)
 					{
 						if (Operators.CompareString(dgElements.Columns[dgElements.SelectedCells[n].ColumnIndex].Name, colName, false) != 0)
@@ -2394,12 +2394,12 @@ namespace EltaTo.Revit.Extentions.VB
 							{
 								// StorageType.None is used as "not yet set", so the first
 								// parameter found fixes the storage type for the rest.
-								if (storaType == StorageType.None)
+								if (storageType == StorageType.None)
 								{
-									storaType = pa.StorageType;
+									storageType = pa.StorageType;
 								}
 
-								if (pa.StorageType != storaType)
+								if (pa.StorageType != storageType)
 								{
 									return false;
 								}
