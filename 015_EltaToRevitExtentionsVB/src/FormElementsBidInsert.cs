@@ -2312,11 +2312,11 @@ namespace EltaTo.Revit.Extentions.VB
 							{
 								_uiApp.ActiveUIDocument.Document, dgElements.Rows[dgElements.SelectedCells[n].RowIndex].Cells["Id"].Value
 							}, null, null, null);
-						var ela = elem as Element;
-						Element elt = ElementInfoUtils.GetObjectTypeAsElement(ela, null);
-						if (ela != null && elt != null && elt is FamilySymbol)
+						var element = elem as Element;
+						Element elementType = ElementInfoUtils.GetObjectTypeAsElement(element, null);
+						if (element != null && elementType != null && elementType is FamilySymbol)
 						{
-							var fs = (FamilySymbol)elt;
+							var fs = (FamilySymbol)elementType;
 							if (fs.Family != null)
 							{
 								pFamily = fs.Family;
@@ -2334,7 +2334,7 @@ namespace EltaTo.Revit.Extentions.VB
 									return false;
 								}
 
-								pElementCell.Add(ela, dgElements.SelectedCells[n]);
+								pElementCell.Add(element, dgElements.SelectedCells[n]);
 							}
 						}
 					}
@@ -2409,12 +2409,12 @@ namespace EltaTo.Revit.Extentions.VB
 									// element id values are only editable when they refer to a material
 									if (pa.StorageType == StorageType.ElementId)
 									{
-										Element ee = CollectorUtils.GetElement(el.Document, pa.AsElementId().IntOrLong());
-										if (ee != null)
+										Element referencedElement = CollectorUtils.GetElement(el.Document, pa.AsElementId().IntOrLong());
+										if (referencedElement != null)
 										{
-											if (ee.Category != null)
+											if (referencedElement.Category != null)
 											{
-												if (ee.Category.Id.IntOrLong() == (long)BuiltInCategory.OST_Materials)
+												if (referencedElement.Category.Id.IntOrLong() == (long)BuiltInCategory.OST_Materials)
 												{
 													oElementSet.Add(pa, dgElements.SelectedCells[n]);
 												}
@@ -2466,12 +2466,12 @@ namespace EltaTo.Revit.Extentions.VB
 						{
 							if (pa.StorageType == StorageType.ElementId)
 							{
-								Element ee = CollectorUtils.GetElement(el.Document, pa.AsElementId().IntOrLong());
-								if (ee != null)
+								Element referencedElement = CollectorUtils.GetElement(el.Document, pa.AsElementId().IntOrLong());
+								if (referencedElement != null)
 								{
-									if (ee.Category != null)
+									if (referencedElement.Category != null)
 									{
-										if (ee.Category.Id.IntOrLong() == (long)BuiltInCategory.OST_Materials)
+										if (referencedElement.Category.Id.IntOrLong() == (long)BuiltInCategory.OST_Materials)
 										{
 											return true;
 										}
