@@ -1768,7 +1768,7 @@ namespace EltaTo.Revit.Extentions.VB
 							selectedElements.Add((Element)row.Cells["ElementObject"].Value);
 						}
 
-						var iEnumerable = from el in selectedElements
+						var elementInfos = from el in selectedElements
 							select new ElementInfo(el);
 						// For a modal form the section box is built directly. Otherwise the call
 						// is routed through TaskExecutor so it runs where the model may be
@@ -1776,12 +1776,12 @@ namespace EltaTo.Revit.Extentions.VB
 						if (Modal)
 						{
 							DynamicSectionBox.BoxLevelsWithSelectedElements(_uiApp.ActiveUIDocument, elFilterInfo,
-								iEnumerable);
+								elementInfos);
 						}
 						else
 						{
 							// AppDomain based static task executor based on AppDomainExecuter
-							TaskExecutor.ExecuteTaskModalOrModless(() => DynamicSectionBox.BoxLevelsWithSelectedElements(_uiApp.ActiveUIDocument, elFilterInfo, iEnumerable), "");
+							TaskExecutor.ExecuteTaskModalOrModless(() => DynamicSectionBox.BoxLevelsWithSelectedElements(_uiApp.ActiveUIDocument, elFilterInfo, elementInfos), "");
 						}
 					}
 				}
