@@ -1644,7 +1644,7 @@ namespace EltaTo.Revit.Extentions.VB
 			{
 				SetMultilanguage();
 				SetElementsEditableColumns();
-				var test = _category.Id.IntOrLong();
+				_category.Id.IntOrLong();
 				_mainNode.Expand();
 				DgvUtils.SetDataGridViewRowCount(dgElements, labeNumberOfRowsValue);
 				_isLoaded = true;
