@@ -262,55 +262,55 @@ namespace EltaTo.CncUtils.Model
 
                             // Both empty parameters are listed in one message, separated by a
                             // blank line.
-                            string value = "";
+                            string message = "";
                             if (string.IsNullOrWhiteSpace(projectValue))
                             {
-                                value += string.Format(Localization.GetString("messageParameterValueIsEmpty"),
+                                message += string.Format(Localization.GetString("messageParameterValueIsEmpty"),
                                     ProjectNameParameter.Name);
                             }
 
                             if (string.IsNullOrWhiteSpace(objectNumberValue))
                             {
-                                if (!string.IsNullOrWhiteSpace(value))
+                                if (!string.IsNullOrWhiteSpace(message))
                                 {
-                                    value += Environment.NewLine + Environment.NewLine;
+                                    message += Environment.NewLine + Environment.NewLine;
                                 }
 
-                                value += string.Format(Localization.GetString("messageParameterValueIsEmpty"),
+                                message += string.Format(Localization.GetString("messageParameterValueIsEmpty"),
                                     ObjectNumberParameter.Name);
                             }
 
 
-                            value += Environment.NewLine + Environment.NewLine +
+                            message += Environment.NewLine + Environment.NewLine +
                                      Localization.GetString("messagePleaseFillParameters");
 
-                            MessageBoxUtilities.ShowMessage1(value, MessageBoxIcon.Information, true);
+                            MessageBoxUtilities.ShowMessage1(message, MessageBoxIcon.Information, true);
                         }
                         else
                         {
-                            string text = "";
+                            string message = "";
 
                             if (project == null)
                             {
-                                text += string.Format(Localization.GetString("messageParameterSetButNotFoundInProjectInformation"),
+                                message += string.Format(Localization.GetString("messageParameterSetButNotFoundInProjectInformation"),
                                     ProjectNameParameter.Name);
                             }
 
                             if (objectNumber == null)
                             {
-                                if (!string.IsNullOrWhiteSpace(text))
+                                if (!string.IsNullOrWhiteSpace(message))
                                 {
-                                    text += Environment.NewLine + Environment.NewLine;
+                                    message += Environment.NewLine + Environment.NewLine;
                                 }
 
-                                text += string.Format(Localization.GetString("messageParameterSetButNotFoundInProjectInformation"),
+                                message += string.Format(Localization.GetString("messageParameterSetButNotFoundInProjectInformation"),
                                     ObjectNumberParameter.Name);
                             }
 
-                            text += Environment.NewLine + Environment.NewLine +
+                            message += Environment.NewLine + Environment.NewLine +
                                     Localization.GetString("messagePleaseSelectParametersGeneral");
 
-                            MessageBoxUtilities.ShowMessage1(text, MessageBoxIcon.Information, true);
+                            MessageBoxUtilities.ShowMessage1(message, MessageBoxIcon.Information, true);
                         }
                     }
                     else
