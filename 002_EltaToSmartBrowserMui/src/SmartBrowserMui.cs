@@ -17,8 +17,7 @@ public static class SmartBrowserMui
     public static string GetString(string mlCode, string defaultValue = "")
     {
         var assembly = Assembly.GetExecutingAssembly();
-        string x = Localization.GetString(assembly, mlCode, defaultValue, null, false, false);
-        return x;
+        return Localization.GetString(assembly, mlCode, defaultValue, null, false, false);
     }
 
     /// <summary>
