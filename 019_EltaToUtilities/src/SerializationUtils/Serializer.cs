@@ -75,8 +75,8 @@ namespace EltaTo.Utilities.SerializationUtils
         public static object DeserializeXml(this string xml, Type oSerializationClass, bool useXmlTextReader)
         {
             XmlSerializer serializer = new XmlSerializer(oSerializationClass);
-            using (StringReader text = new StringReader(xml))
-            using (XmlReader reader = useXmlTextReader ? new XmlTextReader(text) : XmlReader.Create(text))
+            using (StringReader stringReader = new StringReader(xml))
+            using (XmlReader reader = useXmlTextReader ? new XmlTextReader(stringReader) : XmlReader.Create(stringReader))
             {
                 return serializer.Deserialize(reader);
             }
