@@ -255,7 +255,7 @@ namespace EltaTo.BimTreeCore.Models.Categories
         {
             try
             {
-                if (sender is DataGrid dGrd)
+                if (sender is DataGrid dataGrid)
                 {
                     if (e.Key == Key.F1)
                     {
@@ -271,7 +271,7 @@ namespace EltaTo.BimTreeCore.Models.Categories
                         return;
                     }
 
-                    var categories = dGrd.ItemsSource as ObservableCollection<CategoryVM>;
+                    var categories = dataGrid.ItemsSource as ObservableCollection<CategoryVM>;
                     // Uses the first character of the key name, which for the letter keys is the
                     // letter itself.
                     char c = e.Key.ToString().ToUpper()[0];
@@ -279,7 +279,7 @@ namespace EltaTo.BimTreeCore.Models.Categories
 
                     try
                     {
-                        if (dGrd.CurrentItem is CategoryVM item)
+                        if (dataGrid.CurrentItem is CategoryVM item)
                         {
                             // When the current item is not found, IndexOf returns -1, so the
                             // search starts at 0.
@@ -306,8 +306,8 @@ namespace EltaTo.BimTreeCore.Models.Categories
                             // The match is also flagged as selected, which raises the category
                             // selection events.
                             categories[i].IsSelected = true;
-                            dGrd.CurrentItem = categories[i];
-                            dGrd.SelectedItem = dGrd.CurrentItem;
+                            dataGrid.CurrentItem = categories[i];
+                            dataGrid.SelectedItem = dataGrid.CurrentItem;
                             handled = true;
                             break;
                         }
@@ -320,8 +320,8 @@ namespace EltaTo.BimTreeCore.Models.Categories
                             if (categories[i].Name.ToUpper()[0] == c)
                             {
                                 categories[i].IsSelected = true;
-                                dGrd.CurrentItem = categories[i];
-                                dGrd.SelectedItem = dGrd.CurrentItem;
+                                dataGrid.CurrentItem = categories[i];
+                                dataGrid.SelectedItem = dataGrid.CurrentItem;
                                 break;
                             }
                         }
