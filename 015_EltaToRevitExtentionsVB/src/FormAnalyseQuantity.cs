@@ -181,8 +181,8 @@ namespace EltaTo.Revit.Extentions.VB
                 if (dvElements.Count == 1)
                 {
                     string f1 = "";
-                    foreach (zaltezaChoosedCategoryGroupingField csg in _choosedCategories.GroupingFields)
-                        f1 += " AND " + MyDataSet.GetString4RowFilter(csg.FieldName, dvElements[0][csg.FieldName]);
+                    foreach (zaltezaChoosedCategoryGroupingField groupingField in _choosedCategories.GroupingFields)
+                        f1 += " AND " + MyDataSet.GetString4RowFilter(groupingField.FieldName, dvElements[0][groupingField.FieldName]);
                     // Each matched element adds one OR-group of its grouping-field values.
                     // Substring(5) drops the leading " AND ", so for fields A and B the group
                     // reads "(A='x' AND B='y')".
@@ -207,8 +207,8 @@ namespace EltaTo.Revit.Extentions.VB
             // converted to an integer throw before any filter is built.
             Conversions.ToInteger(oCell.Value);
             string oFilter = "";
-            foreach (zaltezaChoosedCategoryGroupingField acss in _choosedCategories.GroupingFields)
-                oFilter += " AND " + MyDataSet.GetString4RowFilter(acss.FieldName, dgData.Rows[oCell.RowIndex].Cells[acss.FieldName].Value);
+            foreach (zaltezaChoosedCategoryGroupingField groupingField in _choosedCategories.GroupingFields)
+                oFilter += " AND " + MyDataSet.GetString4RowFilter(groupingField.FieldName, dgData.Rows[oCell.RowIndex].Cells[groupingField.FieldName].Value);
             // The cell's column name is matched against the "Name" field of the Elements table, so
             // each count column stands for one Name value.
             oFilter += " AND " + MyDataSet.GetString4RowFilter("Name", dgData.Columns[oCell.ColumnIndex].Name);
@@ -228,14 +228,14 @@ namespace EltaTo.Revit.Extentions.VB
         private string GetRoomFilterWithoutId(DataGridViewCell oCell, DataTable roomsTable)
         {
             string oFilter = "";
-            foreach (zaltezaChoosedCategoryGroupingField acss in _choosedCategories.GroupingFields)
+            foreach (zaltezaChoosedCategoryGroupingField groupingField in _choosedCategories.GroupingFields)
             {
-                if (roomsTable.Columns.Contains(acss.FieldName))
+                if (roomsTable.Columns.Contains(groupingField.FieldName))
                 {
                     if (string.IsNullOrEmpty(oFilter))
-                        oFilter = MyDataSet.GetString4RowFilter(acss.FieldName, dgData.Rows[oCell.RowIndex].Cells[acss.FieldName].Value);
+                        oFilter = MyDataSet.GetString4RowFilter(groupingField.FieldName, dgData.Rows[oCell.RowIndex].Cells[groupingField.FieldName].Value);
                     else
-                        oFilter += " AND " + MyDataSet.GetString4RowFilter(acss.FieldName, dgData.Rows[oCell.RowIndex].Cells[acss.FieldName].Value);
+                        oFilter += " AND " + MyDataSet.GetString4RowFilter(groupingField.FieldName, dgData.Rows[oCell.RowIndex].Cells[groupingField.FieldName].Value);
                 }
             }
 
@@ -245,13 +245,13 @@ namespace EltaTo.Revit.Extentions.VB
         private string GetRoomFilterWithoutId(DataGridViewCell oCell)
         {
             string oFilter = "";
-            foreach (zaltezaChoosedCategoryGroupingField acss in _choosedCategories.GroupingFields)
+            foreach (zaltezaChoosedCategoryGroupingField groupingField in _choosedCategories.GroupingFields)
             {
                 // Only these room-related grouping fields go into the room filter. All others are
                 // skipped, and with none of them the result is an empty string.
-                if (new[] { "RoomNumber", "RoomName", "Level", "Department" }.Contains(acss.FieldName))
+                if (new[] { "RoomNumber", "RoomName", "Level", "Department" }.Contains(groupingField.FieldName))
                 {
-                    string f = MyDataSet.GetString4RowFilter(acss.FieldName, dgData.Rows[oCell.RowIndex].Cells[acss.FieldName].Value);
+                    string f = MyDataSet.GetString4RowFilter(groupingField.FieldName, dgData.Rows[oCell.RowIndex].Cells[groupingField.FieldName].Value);
 
                     if (string.IsNullOrEmpty(oFilter))
                         oFilter = f;
