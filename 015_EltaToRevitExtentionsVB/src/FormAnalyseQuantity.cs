@@ -171,7 +171,7 @@ namespace EltaTo.Revit.Extentions.VB
         private void SetFilter(DataTable dtSelectedElementIds)
         {
             DataView dvElements = _elements.DefaultView;
-            string f = "";
+            string rowFilter = "";
 
             foreach (DataRow r in dtSelectedElementIds.Rows)
             {
@@ -180,22 +180,22 @@ namespace EltaTo.Revit.Extentions.VB
                 dvElements.RowFilter = "Id=" + r["Id"].ToString();
                 if (dvElements.Count == 1)
                 {
-                    string f1 = "";
+                    string elementFilter = "";
                     foreach (zaltezaChoosedCategoryGroupingField groupingField in _choosedCategories.GroupingFields)
-                        f1 += " AND " + MyDataSet.GetString4RowFilter(groupingField.FieldName, dvElements[0][groupingField.FieldName]);
+                        elementFilter += " AND " + MyDataSet.GetString4RowFilter(groupingField.FieldName, dvElements[0][groupingField.FieldName]);
                     // Each matched element adds one OR-group of its grouping-field values.
                     // Substring(5) drops the leading " AND ", so for fields A and B the group
                     // reads "(A='x' AND B='y')".
-                    f += " OR (" + f1.Substring(5) + ")";
+                    rowFilter += " OR (" + elementFilter.Substring(5) + ")";
                 }
             }
 
             // Substring(4) drops the leading " OR ". If no id matched exactly one element row, the
             // filter stays empty and the count view is unfiltered.
-            if (!f.Equals(""))
-                f = f.Substring(4);
+            if (!rowFilter.Equals(""))
+                rowFilter = rowFilter.Substring(4);
 
-            _dataTable.DefaultView.RowFilter = f;
+            _dataTable.DefaultView.RowFilter = rowFilter;
             // The Elements default view is shared, so its filter is cleared again after it has
             // been used for the lookups.
             dvElements.RowFilter = "";
