@@ -131,8 +131,8 @@ namespace EltaTo.Revit.Extentions.VB
             _dataView.RowFilter = "";
             _dataView.Sort = _choosedCategories.GetGroupingFieldsSortString();
 
-            string[] f = _choosedCategories.GetGroupingFieldsFieldNames();
-            _groupingFields = _dataView.ToTable(true, f);
+            string[] fieldNames = _choosedCategories.GetGroupingFieldsFieldNames();
+            _groupingFields = _dataView.ToTable(true, fieldNames);
             _groupingFields.DefaultView.Sort = _choosedCategories.GetGroupingFieldsSortString();
             _groupingFields.TableName = "GroupingFields";
 
@@ -251,12 +251,12 @@ namespace EltaTo.Revit.Extentions.VB
                 // skipped, and with none of them the result is an empty string.
                 if (new[] { "RoomNumber", "RoomName", "Level", "Department" }.Contains(groupingField.FieldName))
                 {
-                    string f = MyDataSet.GetString4RowFilter(groupingField.FieldName, dgData.Rows[oCell.RowIndex].Cells[groupingField.FieldName].Value);
+                    string fieldFilter = MyDataSet.GetString4RowFilter(groupingField.FieldName, dgData.Rows[oCell.RowIndex].Cells[groupingField.FieldName].Value);
 
                     if (string.IsNullOrEmpty(oFilter))
-                        oFilter = f;
+                        oFilter = fieldFilter;
                     else
-                        oFilter += " AND " + f;
+                        oFilter += " AND " + fieldFilter;
                 }
             }
 
