@@ -434,27 +434,27 @@ public class CreateRibbon
         items.Add(menu.CreatePushItem<cConfigureHipValley>("cConfigureHipValley1"));
         
 
-        // items2 is the settings list for the "cSettings" pulldown; it largely repeats
+        // The settings list for the "cSettings" pulldown; it largely repeats
         // CreateSettingsMenuItem, but puts cUpdateFrameByMaxSpacing in place of cWallLink.
-        var items2 = new List<IMenuItem>();
+        var settingsItems = new List<IMenuItem>();
 
-        items2.Add(menu.CreatePushItem<cLoadFamiliesAndSchedules>());
-        items2.Add(menu.CreateSeparator());
-        items2.Add(menu.CreatePushItem<cUpdateFrameByMaxSpacing>());
-        items2.Add(menu.CreateSeparator());
-        items2.Add(menu.CreatePushItem<cCheckWallFramings>());
-        items2.Add(menu.CreatePushItem<cModifyStructuralFramings>());
-        items2.Add(menu.CreatePushItem<cModifyStructuralConnections>());
-        items2.Add(menu.CreateSeparator());
-        items2.Add(menu.CreatePushItem<cConfigurePaths>());
-        items2.Add(menu.CreateSeparator());
-        items2.Add(menu.CreatePushItem<cRevitTemplateFilePathConfiguration>());
-        items2.Add(menu.CreatePushItem<cTransferProjectStandarts>());
-        items2.Add(menu.CreatePushItem<cLoadAnnotationSymbols>());
-        items2.Add(menu.CreateSeparator());
-        items2.Add(menu.CreatePushItem<cEHelp>());
+        settingsItems.Add(menu.CreatePushItem<cLoadFamiliesAndSchedules>());
+        settingsItems.Add(menu.CreateSeparator());
+        settingsItems.Add(menu.CreatePushItem<cUpdateFrameByMaxSpacing>());
+        settingsItems.Add(menu.CreateSeparator());
+        settingsItems.Add(menu.CreatePushItem<cCheckWallFramings>());
+        settingsItems.Add(menu.CreatePushItem<cModifyStructuralFramings>());
+        settingsItems.Add(menu.CreatePushItem<cModifyStructuralConnections>());
+        settingsItems.Add(menu.CreateSeparator());
+        settingsItems.Add(menu.CreatePushItem<cConfigurePaths>());
+        settingsItems.Add(menu.CreateSeparator());
+        settingsItems.Add(menu.CreatePushItem<cRevitTemplateFilePathConfiguration>());
+        settingsItems.Add(menu.CreatePushItem<cTransferProjectStandarts>());
+        settingsItems.Add(menu.CreatePushItem<cLoadAnnotationSymbols>());
+        settingsItems.Add(menu.CreateSeparator());
+        settingsItems.Add(menu.CreatePushItem<cEHelp>());
 
-        // cWallLink sits at the top of the stack here, which is why it is left out of items2.
+        // cWallLink sits at the top of the stack here, which is why it is left out of settingsItems.
         return menu.CreateStackMenuItem(new StackMenuItem
         {
             Name = "configurationStack",
@@ -464,7 +464,7 @@ public class CreateRibbon
                 new PulldownMenuItem
                 { Name = "cConfigs", Title = string.Empty, Items = items },
                 new PulldownMenuItem
-                { Name = "cSettings", Title = string.Empty, Items = items2,UseSmallImagesForChildItems = true }
+                { Name = "cSettings", Title = string.Empty, Items = settingsItems,UseSmallImagesForChildItems = true }
             }
         });
     }
