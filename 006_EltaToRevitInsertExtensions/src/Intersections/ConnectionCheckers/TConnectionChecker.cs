@@ -25,10 +25,10 @@ namespace EltaTo.Revit.InsertExtensions.Intersections.ConnectionCheckers
         {
             // Parallel lines cannot form a T even when an end point lies on the other line; that
             // case is collinear or overlapping.
-            bool res1 = !mainLine.IsLinesParallel(otherLine);
+            bool isNotParallel = !mainLine.IsLinesParallel(otherLine);
             // Either end of otherLine may be the touching end, so both are tried.
-            bool res2 = HasConnection(mainLine, otherLine.GetEndPoint(0)) || HasConnection(mainLine, otherLine.GetEndPoint(1));
-            return res1 && res2;
+            bool hasEndInsideMainLine = HasConnection(mainLine, otherLine.GetEndPoint(0)) || HasConnection(mainLine, otherLine.GetEndPoint(1));
+            return isNotParallel && hasEndInsideMainLine;
         }
 
         public bool HasConnection(Line mainLine, XYZ point)
@@ -52,11 +52,11 @@ namespace EltaTo.Revit.InsertExtensions.Intersections.ConnectionCheckers
         }
         public bool HasConnectionUnjoined(Line mainLine, Line otherLine, ElementHost otherElementHost)
         {
-            bool res1 = HasConnection(mainLine, otherLine);
+            bool isTConnection = HasConnection(mainLine, otherLine);
             // An L joint found on the unjoined geometry takes precedence, so it is not also
             // reported as a T.
-            bool res2 = !_lConnectionChecker.HasConnectionUnjoined(mainLine, otherLine, otherElementHost);
-            return res1 && res2;
+            bool isNotLConnection = !_lConnectionChecker.HasConnectionUnjoined(mainLine, otherLine, otherElementHost);
+            return isTConnection && isNotLConnection;
         }
 
         private bool IsPointInEnd(Line mainLine, XYZ point)
