@@ -25,24 +25,24 @@ namespace EltaTo.Revit.InsertExtensions.Intersections.ConnectionCheckers
         {
             // The T test runs against otherLine, so endPoint must fall strictly between
             // otherLine's end points.
-            bool res1 = _tConnectionChecker.HasConnection(otherLine, endPoint);
+            bool hasEndInsideOtherLine = _tConnectionChecker.HasConnection(otherLine, endPoint);
             // Negated: an end-to-end joint is reported by its own checker, so it must not also
             // count as a T butt.
-            bool res2 = !_endConnectionChecker.HasConnection(mainLine, otherLine, endPoint);
-            bool res3 = !_lButtConnectionChecker.HasConnection(mainLine, otherLine, endPoint);
-            return res1 && res2 && res3;
+            bool isNotEndConnection = !_endConnectionChecker.HasConnection(mainLine, otherLine, endPoint);
+            bool isNotLButtConnection = !_lButtConnectionChecker.HasConnection(mainLine, otherLine, endPoint);
+            return hasEndInsideOtherLine && isNotEndConnection && isNotLButtConnection;
         }
 
         public bool HasConnectionForUnjoined(Line mainLine, Line otherLine, XYZ endPoint, ElementHost elementHost)
         {
             // Unjoined elements carry no joint data, so the lines must first form a T on their own
             // geometry before the end point is checked.
-            bool res1 = _tConnectionChecker.HasConnection(otherLine, mainLine);
-            bool res2 = _tConnectionChecker.HasConnection(otherLine, endPoint);
+            bool isTConnection = _tConnectionChecker.HasConnection(otherLine, mainLine);
+            bool hasEndInsideOtherLine = _tConnectionChecker.HasConnection(otherLine, endPoint);
             // Only the L butt checker is excluded here; the end-joint checker has no unjoined
             // variant on this interface.
-            bool res3 = !_lButtConnectionChecker.HasConnectionForUnjoined(mainLine, otherLine, endPoint, elementHost);
-            return res1 && res2 && res3;
+            bool isNotLButtConnection = !_lButtConnectionChecker.HasConnectionForUnjoined(mainLine, otherLine, endPoint, elementHost);
+            return isTConnection && hasEndInsideOtherLine && isNotLButtConnection;
         }
 
     }
