@@ -27,15 +27,15 @@ namespace EltaTo.Revit.InsertExtensions.Intersections.ConnectionCheckers
 
         public bool HasConnection(Line mainLine, Line otherLine, XYZ endPoint)
         {
-            bool res1 = _tButtConnectionChecker.HasConnection(mainLine, otherLine, endPoint);
-            bool res2 = IsAllowedEndPoint(mainLine, endPoint);
-            return res1 && res2;
+            bool isTButtConnection = _tButtConnectionChecker.HasConnection(mainLine, otherLine, endPoint);
+            bool isAllowedEndPoint = IsAllowedEndPoint(mainLine, endPoint);
+            return isTButtConnection && isAllowedEndPoint;
         }
         public bool HasConnectionForUnjoined(Line mainLine, Line otherLine, XYZ endPoint, ElementHost elementHost)
         {
-            bool res1 = _tButtConnectionChecker.HasConnectionForUnjoined(mainLine, otherLine, endPoint, elementHost);
-            bool res2 = IsAllowedEndPoint(mainLine, endPoint);
-            return res1 && res2;
+            bool isTButtConnection = _tButtConnectionChecker.HasConnectionForUnjoined(mainLine, otherLine, endPoint, elementHost);
+            bool isAllowedEndPoint = IsAllowedEndPoint(mainLine, endPoint);
+            return isTButtConnection && isAllowedEndPoint;
         }
         private bool IsAllowedEndPoint(Line mainLine, XYZ endPoint)
         {
