@@ -57,8 +57,7 @@ namespace EltaTo.Revit.SmartTags
         {
             // The built-in filters always come first, followed by the category-specific ones from
             // the provider.
-            var res = _builtInFilters.Concat(TaggingAvailableFilterParametersProvider.GetForCatagory(category));
-            return res.ToList();
+            return _builtInFilters.Concat(TaggingAvailableFilterParametersProvider.GetForCatagory(category)).ToList();
         }
 
         /// <summary>
@@ -94,8 +93,7 @@ namespace EltaTo.Revit.SmartTags
                 }
             }
 
-            var res1 = res.Concat(TaggingAvailableFilterParametersProvider.GetForCatagory(elCategoryId));
-            return res1.ToList();
+            return res.Concat(TaggingAvailableFilterParametersProvider.GetForCatagory(elCategoryId)).ToList();
         }
 
         public static void PrepareSmartTags(UIApplication uiApp, bool forceFullReload = false)
