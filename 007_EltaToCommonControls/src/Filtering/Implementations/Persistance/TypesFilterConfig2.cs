@@ -194,56 +194,56 @@ namespace EltaTo.CommonControls.Filtering.Implementations.Persistance
                 {
                     // All three rules are evaluated up front; an empty rule's result is
                     // neutralised below by the empty-filter flags.
-                    var res1 = Filters[0].AllowElement(element);
-                    var res2 = Filters[1].AllowElement(element);
-                    var res3 = Filters[2].AllowElement(element);
+                    var allowedByFirst = Filters[0].AllowElement(element);
+                    var allowedBySecond = Filters[1].AllowElement(element);
+                    var allowedByThird = Filters[2].AllowElement(element);
 
-                    var epmtyFilterByFilter1 = Filters[0].FilterByGuid == FilterByConstants.EmptyFilterByGuid;
-                    var epmtyFilterByFilter2 = Filters[1].FilterByGuid == FilterByConstants.EmptyFilterByGuid;
-                    var epmtyFilterByFilter3 = Filters[2].FilterByGuid == FilterByConstants.EmptyFilterByGuid;
+                    var isFirstEmpty = Filters[0].FilterByGuid == FilterByConstants.EmptyFilterByGuid;
+                    var isSecondEmpty = Filters[1].FilterByGuid == FilterByConstants.EmptyFilterByGuid;
+                    var isThirdEmpty = Filters[2].FilterByGuid == FilterByConstants.EmptyFilterByGuid;
 
-                    bool res23;
+                    bool allowedBySecondAndThird;
                     // The operation stored on rule 2 joins rules 2 and 3; with Or, an empty side
                     // is ignored so it cannot let everything through.
                     if (Filters[1].BooleanOperation == FilterBooleanOperation.And)
                     {
-                        res23 = res2 && res3;
+                        allowedBySecondAndThird = allowedBySecond && allowedByThird;
                     }
                     else
                     {
-                        if (epmtyFilterByFilter3)
+                        if (isThirdEmpty)
                         {
-                            res23 = res2;
+                            allowedBySecondAndThird = allowedBySecond;
                         }
-                        else if (epmtyFilterByFilter2)
+                        else if (isSecondEmpty)
                         {
-                            res23 = res3;
+                            allowedBySecondAndThird = allowedByThird;
                         }
                         else
                         {
-                            res23 = res2 || res3;
+                            allowedBySecondAndThird = allowedBySecond || allowedByThird;
                         }
                     }
 
                     // When rules 2 and 3 are both empty and rule 1 joins with Or, their pass
                     // result is forced false so only rule 1 decides.
-                    if ((epmtyFilterByFilter2 && epmtyFilterByFilter3) && Filters[0].BooleanOperation == FilterBooleanOperation.Or)
+                    if ((isSecondEmpty && isThirdEmpty) && Filters[0].BooleanOperation == FilterBooleanOperation.Or)
                     {
-                        res23 = false;
+                        allowedBySecondAndThird = false;
                     }
 
 
                     // An empty rule 1 joined with Or to real rules is forced false so the result
                     // comes from rules 2 and 3 alone.
-                    if (epmtyFilterByFilter1 && !(epmtyFilterByFilter2 && epmtyFilterByFilter3) && Filters[0].BooleanOperation == FilterBooleanOperation.Or)
+                    if (isFirstEmpty && !(isSecondEmpty && isThirdEmpty) && Filters[0].BooleanOperation == FilterBooleanOperation.Or)
                     {
-                        res1 = false;
+                        allowedByFirst = false;
                     }
 
                     // 0 - это And. c 1 первого!
                     var resFinal = Filters[0].BooleanOperation == FilterBooleanOperation.And ?
-                        res23 && res1 :
-                        res23 || res1;
+                        allowedBySecondAndThird && allowedByFirst :
+                        allowedBySecondAndThird || allowedByFirst;
 
                     return resFinal;
                 }
