@@ -80,9 +80,8 @@ namespace EltaTo.CommonControls.Filtering.Implementations.Persistance
         public bool HasFilters()
         {
             // A rule with a non-empty filter counts even if its criteria Guid is empty.
-            var result = this.Filters?.Any(filter =>
-                filter.FilterByGuid != FilterByConstants.EmptyFilterByGuid);
-            return result ?? false;
+            return this.Filters?.Any(filter =>
+                filter.FilterByGuid != FilterByConstants.EmptyFilterByGuid) ?? false;
         }
     }
 
@@ -241,11 +240,9 @@ namespace EltaTo.CommonControls.Filtering.Implementations.Persistance
                     }
 
                     // 0 - это And. c 1 первого!
-                    var resFinal = Filters[0].BooleanOperation == FilterBooleanOperation.And ?
+                    return Filters[0].BooleanOperation == FilterBooleanOperation.And ?
                         allowedBySecondAndThird && allowedByFirst :
                         allowedBySecondAndThird || allowedByFirst;
-
-                    return resFinal;
                 }
                 else // если фильтр 1, просто возвращаем от него, если больше - то все, то возвращем комбинированный AND
                 {
@@ -280,8 +277,7 @@ namespace EltaTo.CommonControls.Filtering.Implementations.Persistance
                         results.Add(isElementAllowedByFilter);
                     }
 
-                    var resultCombined = results.All(x => x);
-                    return resultCombined;
+                    return results.All(x => x);
                 }
             }
             else
