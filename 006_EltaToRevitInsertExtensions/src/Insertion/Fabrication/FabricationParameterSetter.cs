@@ -53,13 +53,13 @@ namespace EltaTo.Revit.InsertExtensions.Insertion.Fabrication
                 // Half of the amount needed to reach the next increment multiple, applied to each
                 // side. Example: length 25, increment 10 gives (10 - 5) / 2 = 2.5. Lengths that are
                 // already a multiple never reach this point.
-                double locationChange1 = (unistrutIncrement - unistrutLenght % unistrutIncrement) / 2;
+                double rodShift = (unistrutIncrement - unistrutLenght % unistrutIncrement) / 2;
                 // Rod 0 moves along the bearer centerline direction and rod 1 against it, so the
-                // two rods move apart symmetrically by 2 × locationChange1.
-                XYZ newRodEnd1 = rodInfo.GetRodEndPosition(0) + new XYZ(towardsDuctCenterLine.Direction.X * locationChange1, towardsDuctCenterLine.Direction.Y * locationChange1, towardsDuctCenterLine.Direction.Z * locationChange1);
+                // two rods move apart symmetrically by 2 × rodShift.
+                XYZ newRodEnd1 = rodInfo.GetRodEndPosition(0) + new XYZ(towardsDuctCenterLine.Direction.X * rodShift, towardsDuctCenterLine.Direction.Y * rodShift, towardsDuctCenterLine.Direction.Z * rodShift);
                 rodInfo.SetRodEndPosition(0, newRodEnd1);
 
-                XYZ newRodEnd2 = rodInfo.GetRodEndPosition(1) - new XYZ(towardsDuctCenterLine.Direction.X * locationChange1, towardsDuctCenterLine.Direction.Y * locationChange1, towardsDuctCenterLine.Direction.Z * locationChange1);
+                XYZ newRodEnd2 = rodInfo.GetRodEndPosition(1) - new XYZ(towardsDuctCenterLine.Direction.X * rodShift, towardsDuctCenterLine.Direction.Y * rodShift, towardsDuctCenterLine.Direction.Z * rodShift);
                 rodInfo.SetRodEndPosition(1, newRodEnd2);
 
                 fabHanger.Document.RegenerateDocument();
