@@ -204,33 +204,33 @@ namespace EltaTo.Revit.InsertExtensions.Insertion
         {
             if (ConnectToElement != null)
             {
-                Element e1 = null;
-                Element el2 = null;
+                Element cutElement = null;
+                Element cuttingElement = null;
                 switch (cutType)
                 {
                     case CutConnectedElementWithDetailType.FromDetail:
                     {
-                        e1 = ConnectToElement.ConnectTo;
-                        el2 = detail;
+                        cutElement = ConnectToElement.ConnectTo;
+                        cuttingElement = detail;
                         break;
                     }
                     case CutConnectedElementWithDetailType.FromConnectedElement:
                         {
-                            e1 = detail;
-                            el2 = ConnectToElement.ConnectTo;
+                            cutElement = detail;
+                            cuttingElement = ConnectToElement.ConnectTo;
                             break;
                         }
                    
                     case CutConnectedElementWithDetailType.HostOfConnectedElement:
                         {
-                            e1 = ConnectToElement.ConnectTo.GetHostElement();
-                            el2 = detail;
+                            cutElement = ConnectToElement.ConnectTo.GetHostElement();
+                            cuttingElement = detail;
                             break;
                         }
                 }
                 // For cut types not handled by the switch both elements are null, and Cut does
                 // nothing.
-                Cut(host , e1 , el2);
+                Cut(host , cutElement , cuttingElement);
                
                 if (cutType == CutConnectedElementWithDetailType.ElementsFromConnectedElementLocation)
                 {
