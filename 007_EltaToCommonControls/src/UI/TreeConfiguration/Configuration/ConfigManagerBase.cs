@@ -29,10 +29,10 @@ public class ConfigManagerBase
 		{
 			// fileName is given without extension; ".xml" is appended, e.g. "Walls" becomes
 			// PathToConfigs\Walls.xml.
-			string fileName2 = Path.Combine(PathToConfigs, fileName) + ".xml";
+			string filePath = Path.Combine(PathToConfigs, fileName) + ".xml";
 			// Any failure, including a null PathToConfigs, is swallowed, so a failed delete is not
 			// reported.
-			AppDomainUtils.ApplicationData.DeleteFileByFullPath(fileName2);
+			AppDomainUtils.ApplicationData.DeleteFileByFullPath(filePath);
 		}
 		catch
 		{
