@@ -151,16 +151,16 @@ namespace EltaTo.RoofSplit.Menu
                 Command dataButtonDataForUpdate = new Command(typeof(commandUpdate).FullName, VersionCheck.GetUpdateFunctionName(CurrentPackage.Package.Components.Count, CurrentPackage.Package.DisplayName), thisAssemblyPath, typeof(commandUpdate).FullName, Properties.Resources.RecommendedUpdate);
                 // This third copy of the About command exists only to fill out the stack, which
                 // must hold two or three items. It is hidden again below by its GUID name.
-                Command sbutton1 = new Command("2000C921-786C-455D-ABB4-020B94160FE4", Localization.GetString(typeof(cAbout).Name), thisAssemblyPath, typeof(cAbout).FullName);
+                Command stackFillerButtonData = new Command("2000C921-786C-455D-ABB4-020B94160FE4", Localization.GetString(typeof(cAbout).Name), thisAssemblyPath, typeof(cAbout).FullName);
 
-                targetPanel.CreatedPanel.AddStackedItems(GetDataFromCreatedMenuItem(dataButtonData), GetDataFromCreatedMenuItem(dataButtonDataForUpdate), GetDataFromCreatedMenuItem(sbutton1));
+                targetPanel.CreatedPanel.AddStackedItems(GetDataFromCreatedMenuItem(dataButtonData), GetDataFromCreatedMenuItem(dataButtonDataForUpdate), GetDataFromCreatedMenuItem(stackFillerButtonData));
 
                 createdItems = targetPanel.CreatedPanel.GetItems();
                 if (createdItems != null)
                 {
                     foreach (RibbonItem ribbonItem in createdItems)
                     {
-                        // The name compared here must match the identifier given to sbutton1
+                        // The name compared here must match the identifier given to stackFillerButtonData
                         // above.
                         if (ribbonItem?.Name == "2000C921-786C-455D-ABB4-020B94160FE4")
                         {
