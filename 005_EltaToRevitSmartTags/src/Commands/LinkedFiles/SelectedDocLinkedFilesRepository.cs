@@ -43,7 +43,7 @@ namespace EltaTo.Revit.SmartTags.Commands.LinkedFiles
 
         public SelectedDocumentLinkedFiles GetSelectedDocumentLinkedFiles()
         {
-            SelectedDocumentLinkedFiles obj = null;
+            SelectedDocumentLinkedFiles selection = null;
             // When the folder is missing it is created and defaults are returned without reading.
             if (!Directory.Exists(this._toolUserSettingsPath))
             {
@@ -54,20 +54,20 @@ namespace EltaTo.Revit.SmartTags.Commands.LinkedFiles
                 string filePath = this.GetXmlFullFilePath();
                 if (File.Exists(filePath))
                 {
-                    obj = ApplicationData.DeserializeXmlFromPath(typeof(SelectedDocumentLinkedFiles), filePath, false) as SelectedDocumentLinkedFiles;
+                    selection = ApplicationData.DeserializeXmlFromPath(typeof(SelectedDocumentLinkedFiles), filePath, false) as SelectedDocumentLinkedFiles;
                 }
             }
 
             // When nothing is saved or it cannot be read, the default is the active file with no
             // links.
-            if (obj == null)
+            if (selection == null)
             {
-                obj = new SelectedDocumentLinkedFiles();
-                obj.ActiveDocumentSelected = true;
-                obj.SelectedLinkedFiles = new();
+                selection = new SelectedDocumentLinkedFiles();
+                selection.ActiveDocumentSelected = true;
+                selection.SelectedLinkedFiles = new();
             }
 
-            return obj;
+            return selection;
         }
 
         /// <summary>
@@ -76,33 +76,33 @@ namespace EltaTo.Revit.SmartTags.Commands.LinkedFiles
         /// </summary>
         public SelectedDocumentLinkedFiles GetSelectedDocumentLinkedFilesWithFullPath()
         {
-            var obj = this.GetSelectedDocumentLinkedFiles();
+            var selection = this.GetSelectedDocumentLinkedFiles();
             IEnumerable<string> linkedFiles = null;
-            for (int i = obj.SelectedLinkedFiles.Count - 1; i >= 0; i--)
+            for (int i = selection.SelectedLinkedFiles.Count - 1; i >= 0; i--)
             {
-                var linkFileName = obj.SelectedLinkedFiles[i];
+                var linkFileName = selection.SelectedLinkedFiles[i];
                 linkedFiles = linkedFiles
                     ?? LinkedFilesConfig.GetValidLinkedDocumentInstances(_doc).Select(x => x.GetLinkDocument().PathName);
 
                 var fileName = linkedFiles.FirstOrDefault(x => Path.GetFileName(x) == linkFileName);
                 if (fileName != null)
                 {
-                    obj.SelectedLinkedFiles[i] = fileName;
+                    selection.SelectedLinkedFiles[i] = fileName;
                 }
                 else
                 {
-                    obj.SelectedLinkedFiles.RemoveAt(i);
+                    selection.SelectedLinkedFiles.RemoveAt(i);
                 }
             }
 
             // If no link survives, the active file is forced on so that something is always
             // included.
-            if (obj.SelectedLinkedFiles.Count == 0)
+            if (selection.SelectedLinkedFiles.Count == 0)
             {
-                obj.ActiveDocumentSelected = true;
+                selection.ActiveDocumentSelected = true;
             }
 
-            return obj;
+            return selection;
         }
     }
 }
