@@ -206,13 +206,13 @@ public partial class TreeConfigMainWindow : HelpWindowBase, INotifyPropertyChang
 			// again.
 			base.DataContext = null;
 			base.DataContext = Nodes.TreeNodes;
-			int num = 0;
+			int firstVisibleIndex = 0;
 			try
 			{
-				num = Nodes.TreeNodes.ToList().FindIndex((TreeViewNodeProvider x) => x.IsVisible);
-				if (num < 0)
+				firstVisibleIndex = Nodes.TreeNodes.ToList().FindIndex((TreeViewNodeProvider x) => x.IsVisible);
+				if (firstVisibleIndex < 0)
 				{
-					num = 0;
+					firstVisibleIndex = 0;
 				}
 			}
 			catch
@@ -220,15 +220,15 @@ public partial class TreeConfigMainWindow : HelpWindowBase, INotifyPropertyChang
 			}
 			try
 			{
-				NodeData = Nodes.TreeNodes[num].Data;
-				VisibilitySettings = Nodes.TreeNodes[num].VisibilitySettings;
+				NodeData = Nodes.TreeNodes[firstVisibleIndex].Data;
+				VisibilitySettings = Nodes.TreeNodes[firstVisibleIndex].VisibilitySettings;
 			}
 			catch
 			{
 			}
 			// Setting the index raises ListBox_SelectionChanged, which fills the tabs for the
 			// chosen group.
-			listBox.SelectedIndex = num;
+			listBox.SelectedIndex = firstVisibleIndex;
 		}
 		catch
 		{
