@@ -280,7 +280,6 @@ public partial class TreeConfigMainWindow : HelpWindowBase, INotifyPropertyChang
 			NodeData = treeViewNodeProvider.Data;
 			VisibilitySettings = treeViewNodeProvider.VisibilitySettings;
 			ObservableCollectionEx<ITreeViewTabProvider> tabsProvider = treeViewNodeProvider.TabsProvider;
-			MainTabControl obj = tc;
 			IEnumerable itemsSource;
 			if (!_ignoreInvisible)
 			{
@@ -292,7 +291,7 @@ public partial class TreeConfigMainWindow : HelpWindowBase, INotifyPropertyChang
 			{
 				itemsSource = tabsProvider;
 			}
-			obj.ItemsSource = itemsSource;
+			tc.ItemsSource = itemsSource;
 		}
 		tc.SelectedIndex = 0;
 	}
