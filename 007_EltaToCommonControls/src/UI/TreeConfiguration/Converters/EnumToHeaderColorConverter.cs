@@ -20,10 +20,10 @@ public class EnumToHeaderColorConverter : MarkupExtension, IMultiValueConverter
 	{
 		try
 		{
-			object obj = values[0];
-			if (obj.GetType().IsEnum)
+			object headerState = values[0];
+			if (headerState.GetType().IsEnum)
 			{
-				switch ((CustomTabControlHeaderColor)Enum.Parse(typeof(CustomTabControlHeaderColor), obj.ToString()))
+				switch ((CustomTabControlHeaderColor)Enum.Parse(typeof(CustomTabControlHeaderColor), headerState.ToString()))
 				{
 				case CustomTabControlHeaderColor.Empty:
 					return Theme.GetResource(ThemeResourceKey.HeaderColorEmpty);
