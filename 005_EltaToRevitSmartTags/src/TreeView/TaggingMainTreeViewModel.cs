@@ -109,13 +109,13 @@ public class TaggingMainTreeViewModel : ViewModelFirstBase<TreeConfigMainWindow>
         _eventAggregator.GetEvent<TreeNodesChangeEvent>().Subscribe(UpdateNodes);
     }
 
-    private void TreeNodeSelectionChanged(TaggingRuleWrapper obj)
+    private void TreeNodeSelectionChanged(TaggingRuleWrapper selectedRule)
     {
         try
         {
             // Restyling happens only for a node that yields at least one rule; a null node or a
             // failure leaves the tab control as it was.
-            if (obj?.GetRules()?.Any() ?? false)
+            if (selectedRule?.GetRules()?.Any() ?? false)
             {
                 _treeViewModel.View.tc.Style = _treeViewModel.View.FindResource("TabControlWithAddDeleteButtonsStyle") as Style;
                 _treeViewModel.View.tc.ItemTemplate = _treeViewModel.View.FindResource("EditableTabHeaderDataTemplate") as DataTemplate; ;
