@@ -69,8 +69,7 @@ namespace EltaTo.Revit.InsertExtensions.Insertion.Fabrication
         {
             try
             {
-                var nearestConnector = cm.Connectors.Cast<Connector>().GetConnectorNearest(point);
-                return nearestConnector;
+                return cm.Connectors.Cast<Connector>().GetConnectorNearest(point);
             }
             catch { }
 
