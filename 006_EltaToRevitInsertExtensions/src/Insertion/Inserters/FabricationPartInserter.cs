@@ -153,9 +153,7 @@ namespace EltaTo.Revit.InsertExtensions.Insertion.Inserters
         {
             XYZ startPoint = host.LengthCurve.GetEndPoint(0);
             XYZ pointI = ProjectionUtils.GetPointProjected(host.LengthCurve, point);
-            double distanceFromProjection = pointI.DistanceTo(startPoint);
-
-            return distanceFromProjection;
+            return pointI.DistanceTo(startPoint);
         }
     }
 }
