@@ -152,8 +152,8 @@ namespace EltaTo.Revit.InsertExtensions.Insertion.Inserters
         private double PointToDistance(XYZ point , ElementHost host)
         {
             XYZ startPoint = host.LengthCurve.GetEndPoint(0);
-            XYZ pointI = ProjectionUtils.GetPointProjected(host.LengthCurve, point);
-            return pointI.DistanceTo(startPoint);
+            XYZ projectedPoint = ProjectionUtils.GetPointProjected(host.LengthCurve, point);
+            return projectedPoint.DistanceTo(startPoint);
         }
     }
 }
