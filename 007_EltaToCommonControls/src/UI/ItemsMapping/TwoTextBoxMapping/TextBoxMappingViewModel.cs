@@ -71,9 +71,7 @@ namespace EltaTo.CommonControls.UI.ItemsMapping.TwoTextBoxMapping
     /// </summary>
     public static TextBoxMappingViewModel Create(IEventAggregator eventAggregator, TextBoxMappingEntryViewModelBuilder itemBuilder, List<TextBoxMappingEntryViewModel> items)
     {
-      TextBoxMappingViewModel textBoxMappingViewModel = new TextBoxMappingViewModel(eventAggregator, itemBuilder, items);
-
-      return textBoxMappingViewModel;
+      return new TextBoxMappingViewModel(eventAggregator, itemBuilder, items);
     }
 
     /// <summary>
