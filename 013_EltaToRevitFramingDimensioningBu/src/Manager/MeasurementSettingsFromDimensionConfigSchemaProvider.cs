@@ -17,8 +17,7 @@ namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Manager
             var name = "Tools4Revit_SmartDimensions_DimensionInfo_Schema";
             var description = "Entity for persisting subset of dimension settings";
             var fieldName = "DimensionSettings";
-            var schema = new GeneralElementSchema<MeasurementSettingsFromDimensionConfig>(schemaId, name, description, fieldName);
-            return schema;
+            return new GeneralElementSchema<MeasurementSettingsFromDimensionConfig>(schemaId, name, description, fieldName);
         }
     }
 }
