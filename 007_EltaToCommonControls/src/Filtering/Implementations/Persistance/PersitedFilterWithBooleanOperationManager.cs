@@ -123,12 +123,12 @@ namespace EltaTo.CommonControls.Filtering.Implementations.Persistance
             List<IFilterBy<TElement, TParameter, object>> availableFilters,
             PersistedFilterWithBooleanOperation persistedFilter)
         {
-            var newGuidPropertyFilter = persistedFilter.FilterByGuid != new EmptyFilterBy<TElement, TParameter>().Guid;
-            var newGuidCriteriaFilter =
+            var hasFilterByGuid = persistedFilter.FilterByGuid != new EmptyFilterBy<TElement, TParameter>().Guid;
+            var hasCriteriaGuid =
                 persistedFilter.FilterCriteriaGuid != new EmptyCriteriaComparer<TElement, TParameter>().Guid;
-            var res = availableFilters.FirstOrDefault(x => x.Guid == persistedFilter.FilterByGuid);
-            var filterExists = res is not null;
-            if (newGuidPropertyFilter && newGuidCriteriaFilter && filterExists)
+            var foundFilter = availableFilters.FirstOrDefault(x => x.Guid == persistedFilter.FilterByGuid);
+            var filterExists = foundFilter is not null;
+            if (hasFilterByGuid && hasCriteriaGuid && filterExists)
             {
                 var filterBy = availableFilters.Find(x => x.Guid == persistedFilter.FilterByGuid);
 
