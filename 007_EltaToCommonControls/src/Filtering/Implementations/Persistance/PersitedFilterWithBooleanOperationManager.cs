@@ -135,7 +135,7 @@ namespace EltaTo.CommonControls.Filtering.Implementations.Persistance
                 if (filterBy.ValueProvider != null &&
                     filterBy.Criterias.Any(x => x.Guid == persistedFilter.FilterCriteriaGuid))
                 {
-                    var par = new ParameterValueFilter<TElement, TParameter>()
+                    return new ParameterValueFilter<TElement, TParameter>()
                     {
                         Criteria = persistedFilter.CriteriaApi,
                         CriteriaValueConverterToApi = new EmptyValueConverter(),
@@ -143,8 +143,6 @@ namespace EltaTo.CommonControls.Filtering.Implementations.Persistance
                         CriteriaComparer = filterBy.Criterias.Find(x =>
                             x.Guid == persistedFilter.FilterCriteriaGuid),
                     };
-
-                    return par;
                 }
             }
 
