@@ -165,7 +165,7 @@ namespace EltaTo.CommonControls.Filtering.Implementations.Persistance
         {
             // The index initializer assigns into the Filters list created by FilteringRules, so
             // that list must already have three slots.
-            var filteringRules = new FilteringRules()
+            return new FilteringRules()
             {
                 Filters =
                 {
@@ -174,8 +174,6 @@ namespace EltaTo.CommonControls.Filtering.Implementations.Persistance
                     [2] = Convert(filteringVm.Filter3)
                 }
             };
-
-            return filteringRules;
         }
     }
 }
