@@ -320,13 +320,12 @@ namespace EltaTo.Revit.RoofPlus
         /// </summary>
         private ModifyAdditionalCaptions GetModifyAdditionalElementsCaptions()
         {
-            var modificationCaptions = new ModifyAdditionalCaptions
+            return new ModifyAdditionalCaptions
             {
                 ModifyAdditionalHorizontal = Localization.GetString("cModifyAdditionalElement"),
                 ModifyAdditionalSupportStud = Localization.GetString("cModifyAdditionalSupportStud"),
                 ModifyAdditionalStud = Localization.GetString("cModifyVerAdditionalElement")
             };
-            return modificationCaptions;
         }
 
         /// <summary>
