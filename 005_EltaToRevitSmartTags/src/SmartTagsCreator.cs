@@ -779,7 +779,7 @@ public partial class SmartTagsCreator : ISmartTags
     {
         IEnumerable<TaggingRule> taggingRules = null;
 
-        bool wallsFound = ElementGroupingByMeasureConfig.IsFamilyCurveBased(element);
+        bool isCurveBased = ElementGroupingByMeasureConfig.IsFamilyCurveBased(element);
         bool isLineBased = ElementGroupingByMeasureConfig.IsLineBasedElement(element);
 
         bool isPointFaceBasedDetail = ElementGroupingByMeasureConfig.IsPointFaceBasedDetail(element);
@@ -793,7 +793,7 @@ public partial class SmartTagsCreator : ISmartTags
         {
             taggingRules = tggConfig.TaggingRules.Where(x => x.Category == elCategoryId); //vyberieme len tie, kt splnaju kategoriu n
         }
-        else if ((elCategoryId != -2001320 || elCategoryId == -2000151 || elCategoryId == -2009030) & wallsFound && isLineBased
+        else if ((elCategoryId != -2001320 || elCategoryId == -2000151 || elCategoryId == -2009030) & isCurveBased && isLineBased
                                                                                             && !isPointFaceBasedDetail
                                                                                             && !(isHosted && isPointBasedElement))
         {
