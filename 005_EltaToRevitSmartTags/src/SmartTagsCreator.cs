@@ -760,16 +760,16 @@ public partial class SmartTagsCreator : ISmartTags
             return ElementViewType.Plan;
         }
 
-        var v = Line.CreateBound(viewPlane.Origin, viewPlane.Origin + vector);
-        var pr = viewPlane.Project(v, true);
+        var directionLine = Line.CreateBound(viewPlane.Origin, viewPlane.Origin + vector);
+        var projectedLine = viewPlane.Project(directionLine, true);
 
         var vtype = ElementViewType.All;
 
         // Directions that aren't parallel to a view axis give All, which only matches details with
         // ViewType All or one of the special cases below.
-        if (elementViewTypeDirection.ContainsKey(pr.Direction))
+        if (elementViewTypeDirection.ContainsKey(projectedLine.Direction))
         {
-            vtype = elementViewTypeDirection[pr.Direction];
+            vtype = elementViewTypeDirection[projectedLine.Direction];
         }
 
         return vtype;
