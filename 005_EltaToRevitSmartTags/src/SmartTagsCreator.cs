@@ -554,12 +554,12 @@ public partial class SmartTagsCreator : ISmartTags
 
             #region point out of element by looking where host is at horizontal position - horizontal offset
 
-            var prefferedPostionPush1 = TagOffsetFromElementToTagHost(view.RightDirection,
+            var horizontalPush = TagOffsetFromElementToTagHost(view.RightDirection,
                                                                       tag, view, td, elementToTag, tagOutlineDelta);
 
-            if (!prefferedPostionPush1.IsAlmostEqualTo(XYZ.Zero))
+            if (!horizontalPush.IsAlmostEqualTo(XYZ.Zero))
             {
-                return prefferedPostionPush1;
+                return horizontalPush;
             }
 
             #endregion
@@ -570,12 +570,12 @@ public partial class SmartTagsCreator : ISmartTags
 
             #region point out of element by looking where host is at vertical position - vertical offset
 
-            var prefferedPostionPush2 = TagOffsetFromElementToTagHost(view.UpDirection,
+            var verticalPush = TagOffsetFromElementToTagHost(view.UpDirection,
                                                                       tag, view, td, elementToTag, tagOutlineDelta);
 
-            if (!prefferedPostionPush2.IsAlmostEqualTo(XYZ.Zero))
+            if (!verticalPush.IsAlmostEqualTo(XYZ.Zero))
             {
-                return prefferedPostionPush2;
+                return verticalPush;
             }
 
             #endregion
@@ -695,14 +695,14 @@ public partial class SmartTagsCreator : ISmartTags
             if (elementToTag.Category.Id.IntOrLong() == -2000151)
             {
 
-                XYZ prefferedPostionPush1 =
+                XYZ backwardPush =
                     TagOverlapFixer.
                         MoveToDesiredDirectioByTagBoxSize
                         (tag,
                          view,
                          -offsetDirection);
 
-                XYZ prefferedPostionPush2 =
+                XYZ forwardPush =
                     TagOverlapFixer.
                         MoveToDesiredDirectioByTagBoxSize
                         (tag,
@@ -711,10 +711,10 @@ public partial class SmartTagsCreator : ISmartTags
 
                 // Both directions are tried and the shorter move wins. A tie picks the negative
                 // direction.
-                return prefferedPostionPush1.GetLength() <=
-                       prefferedPostionPush2.GetLength()
-                           ? prefferedPostionPush1
-                           : prefferedPostionPush2;
+                return backwardPush.GetLength() <=
+                       forwardPush.GetLength()
+                           ? backwardPush
+                           : forwardPush;
             }
 
             return TagOverlapFixer.
