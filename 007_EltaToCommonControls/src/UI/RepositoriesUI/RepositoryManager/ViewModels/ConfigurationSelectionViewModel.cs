@@ -159,13 +159,13 @@ namespace EltaTo.CommonControls.UI.RepositoriesUI.RepositoryManager.ViewModels
 
                 if (!availableNotFilteredConfigs.IsNullOrEmptyIList())
                 {
-                    var nn = StringUtils.GetNameWithNumber(Localization.GetString("globalCaptionDefaultConfiguration", "Default Configuration"), availableNotFilteredConfigs.Select(x => x.Item.ConfigurationName).ToList());
+                    var defaultName = StringUtils.GetNameWithNumber(Localization.GetString("globalCaptionDefaultConfiguration", "Default Configuration"), availableNotFilteredConfigs.Select(x => x.Item.ConfigurationName).ToList());
                     // When the default caption is already taken, the default gets the numbered
                     // name and a fresh GUID so it does not share identity with the existing file
                     // of the plain name.
-                    if (nn != Localization.GetString("globalCaptionDefaultConfiguration", "Default Configuration"))
+                    if (defaultName != Localization.GetString("globalCaptionDefaultConfiguration", "Default Configuration"))
                     {
-                        defRep.ConfigurationName = nn;
+                        defRep.ConfigurationName = defaultName;
                         defRep.GUID = Guid.NewGuid().ToString();
                     }
                 }
