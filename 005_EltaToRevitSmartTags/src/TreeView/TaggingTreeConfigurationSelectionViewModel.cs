@@ -99,8 +99,8 @@ namespace EltaTo.Revit.SmartTags.TreeView
             // The names in use are passed as reserved values, so the new name cannot clash with
             // another configuration.
             valueViewModel.SetReservedValues(TaggingConfigurations.Select(x => x.Name).ToArray());
-            GetValueView dd = new GetValueView(valueViewModel, new ViewPositionInitializer());
-            if (dd.ShowDialog().Value)
+            GetValueView renameView = new GetValueView(valueViewModel, new ViewPositionInitializer());
+            if (renameView.ShowDialog().Value)
             {
                 // Entries are deleted by name, so the old entry is removed before the name changes
                 // and then saved again under the new name.
