@@ -671,11 +671,11 @@ namespace EltaTo.Revit.InsertExtensions.Intersections
         /// </summary>
         private VectorWithStart GetSideOfConnection(Line mainLine, Line otherLine, ElementHost elementHost)
         {
-            var i = LineUtils.IsPointInLine(mainLine, otherLine.GetEndPoint(0)) ? 0 : 1;
-            var otherIndex = 1 - i;
+            var touchingIndex = LineUtils.IsPointInLine(mainLine, otherLine.GetEndPoint(0)) ? 0 : 1;
+            var otherIndex = 1 - touchingIndex;
 
             var connectionPoint = ProjectionUtils
-                .GetPointProjected(elementHost.LengthCurve, otherLine.GetEndPoint(i));
+                .GetPointProjected(elementHost.LengthCurve, otherLine.GetEndPoint(touchingIndex));
 
             var connectionLine = Line.CreateBound(
                 connectionPoint + (elementHost.Center - connectionPoint) * 0.01,
