@@ -617,11 +617,11 @@ namespace EltaTo.Revit.InsertExtensions.Intersections
         /// </summary>
         private bool IsLinesJoined(Line mainLine, Line connectedLine)
         {
-            var connectedLineCorner = connectedLine.GetEndPoint(0);
-            var connectedLineCorner1 = connectedLine.GetEndPoint(1);
+            var connectedLineStart = connectedLine.GetEndPoint(0);
+            var connectedLineEnd = connectedLine.GetEndPoint(1);
 
-            var isBegginingInElement = LineUtils.IsPointInLine(mainLine, connectedLineCorner);
-            var isEndInElement = LineUtils.IsPointInLine(mainLine, connectedLineCorner1);
+            var isBegginingInElement = LineUtils.IsPointInLine(mainLine, connectedLineStart);
+            var isEndInElement = LineUtils.IsPointInLine(mainLine, connectedLineEnd);
 
             if (isBegginingInElement && isEndInElement)
             {
