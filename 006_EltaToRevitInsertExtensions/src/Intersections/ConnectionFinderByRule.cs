@@ -320,16 +320,16 @@ namespace EltaTo.Revit.InsertExtensions.Intersections
 
             foreach (var around in arounds)
             {
-                var substract = GetElementLocationLine(around);
-                if (substract == null)
+                var aroundLine = GetElementLocationLine(around);
+                if (aroundLine == null)
                 {
                     continue;
                 }
 
-                var isLinesJoined = IsLinesJoined(line, substract);
+                var isLinesJoined = IsLinesJoined(line, aroundLine);
                 if (!isLinesJoined)
                 {
-                    var d = GetDistance(line, substract);
+                    var d = GetDistance(line, aroundLine);
                     // A line that touches the main line at zero distance without being joined (for
                     // example, both ends lie on it) is skipped, as is anything farther than the
                     // search distance.
@@ -341,21 +341,21 @@ namespace EltaTo.Revit.InsertExtensions.Intersections
                     // An unjoined neighbour is extended until it reaches the main line's infinite
                     // extension; if it already crosses the main line within bounds, or the lines
                     // never meet, null comes back and the neighbour is dropped.
-                    substract = LengthenLineForConnection(substract, line);
-                    if (substract == null)
+                    aroundLine = LengthenLineForConnection(aroundLine, line);
+                    if (aroundLine == null)
                     {
                         continue;
                     }
                 }
 
-                if (!connectionChecker.HasConnectionUnjoined(line, substract, around))
+                if (!connectionChecker.HasConnectionUnjoined(line, aroundLine, around))
                 {
                     continue;
                 }
 
                 // Null here means the neighbour already meets the main line within bounds, or
                 // never meets it, so the unextended main line is used for the side calculation.
-                var lengthenedMain = LengthenLineForConnection(line, substract);
+                var lengthenedMain = LengthenLineForConnection(line, aroundLine);
 
                 if (lengthenedMain == null)
                 {
@@ -364,7 +364,7 @@ namespace EltaTo.Revit.InsertExtensions.Intersections
 
                 var sideOfConnection = GetSideOfConnection(
                     lengthenedMain,
-                    substract,
+                    aroundLine,
                     _elementHost);
 
                 if (_topByProject)
@@ -388,7 +388,7 @@ namespace EltaTo.Revit.InsertExtensions.Intersections
                 {
                     var newConnectionDirection = _directionProvider.Invoke(
                         line,
-                        substract,
+                        aroundLine,
                         line.GetEndPoint(connectedEnd),
                         _elementHost);
                     if (newConnectionDirection != null)
@@ -412,7 +412,7 @@ namespace EltaTo.Revit.InsertExtensions.Intersections
                         ConnectedEndIndex = connectedEnd,
                         ConnectedEndIndexForWritingStartEnd = connectedEnd,
                         OtherConnectedElementEndIndex = PointUtils.GetCurveEndIndexCloserToPoint(
-                            substract,
+                            aroundLine,
                             sideOfConnection.Start),
                         ConnectionType = connectionType
                     };
@@ -431,13 +431,13 @@ namespace EltaTo.Revit.InsertExtensions.Intersections
                     }
 
                     var otherConnectedElementEnd =
-                        PointUtils.GetCurveEndIndexCloserToPoint(substract, sideOfConnection.Start);
+                        PointUtils.GetCurveEndIndexCloserToPoint(aroundLine, sideOfConnection.Start);
 
                     // This points from the neighbour's end nearest the joint to its far end, so it
                     // points away from the joint along the neighbour.
                     connection.ConnectedElementDirectionFromConnection =
-                        VectorUtils.GetVector(substract.GetEndPoint(otherConnectedElementEnd),
-                            substract.GetEndPoint((otherConnectedElementEnd + 1) % 2));
+                        VectorUtils.GetVector(aroundLine.GetEndPoint(otherConnectedElementEnd),
+                            aroundLine.GetEndPoint((otherConnectedElementEnd + 1) % 2));
 
                     connection.DirectionFromIntersectionToConnectedElementByMainElementVectors =
                         sideOfConnection.Direction;
@@ -482,18 +482,18 @@ namespace EltaTo.Revit.InsertExtensions.Intersections
             var mainLineEnds = new int[] { 0, 1 };
             foreach (var around in arounds)
             {
-                var substract = GetElementLocationLine(around);
-                if (substract == null)
+                var aroundLine = GetElementLocationLine(around);
+                if (aroundLine == null)
                 {
                     continue;
                 }
 
                 var lengthenedMain = line;
 
-                var isLinesJoined = IsLinesJoined(substract, line);
+                var isLinesJoined = IsLinesJoined(aroundLine, line);
                 if (!isLinesJoined)
                 {
-                    var d = GetDistance(line, substract);
+                    var d = GetDistance(line, aroundLine);
                     // Unlike GetConnectedElements, a neighbour at zero distance is not skipped
                     // here.
                     if (d > _connectionSettings.MaximalSearchingDistance)
@@ -503,39 +503,39 @@ namespace EltaTo.Revit.InsertExtensions.Intersections
 
                     // If the intersection cannot be used, the main line is instead extended by the
                     // gap distance at both ends, so a butt at a small gap can still be detected.
-                    lengthenedMain = LengthenLineForConnection(line, substract) ??
+                    lengthenedMain = LengthenLineForConnection(line, aroundLine) ??
                         LineUtils.LengthenLine(line, d, d);
                 }
 
                 // By default parallel neighbours are ignored; callers pass true to allow straight,
                 // end-to-end continuations.
                 if (!allowParallel &&
-                    LineUtils.IsLinesParallel(lengthenedMain, substract))
+                    LineUtils.IsLinesParallel(lengthenedMain, aroundLine))
                 {
                     continue;
                 }
 
                 foreach (var endIndex in mainLineEnds)
                 {
-                    if (buttConnectionChecker.HasConnectionForUnjoined(lengthenedMain, substract, lengthenedMain.GetEndPoint(endIndex), _elementHost))
+                    if (buttConnectionChecker.HasConnectionForUnjoined(lengthenedMain, aroundLine, lengthenedMain.GetEndPoint(endIndex), _elementHost))
                     {
                         connectionEnds.Add(GetEndConnectionData(
                             endIndex,
                             around.Id.IntOrLong(),
                             _directionProvider.Invoke(
                                 lengthenedMain,
-                                substract,
+                                aroundLine,
                                 lengthenedMain.GetEndPoint(endIndex),
                                 _elementHost),
                             lengthenedMain));
                     }
 
-                    var connectionLine = isLinesJoined ? substract : LengthenLineForConnection(substract, lengthenedMain);
+                    var connectionLine = isLinesJoined ? aroundLine : LengthenLineForConnection(aroundLine, lengthenedMain);
 
                     if (connectionLine != null)
                     {
                         if (isLinesJoined ?
-                            otherConnectionChecker.HasConnection(line, substract) :
+                            otherConnectionChecker.HasConnection(line, aroundLine) :
                             otherConnectionChecker.HasConnectionUnjoined(line, connectionLine, around))
                         {
                             // The neighbour end that lies on the lengthened main line marks the
