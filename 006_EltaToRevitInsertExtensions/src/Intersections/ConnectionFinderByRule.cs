@@ -329,11 +329,11 @@ namespace EltaTo.Revit.InsertExtensions.Intersections
                 var isLinesJoined = IsLinesJoined(line, aroundLine);
                 if (!isLinesJoined)
                 {
-                    var d = GetDistance(line, aroundLine);
+                    var distance = GetDistance(line, aroundLine);
                     // A line that touches the main line at zero distance without being joined (for
                     // example, both ends lie on it) is skipped, as is anything farther than the
                     // search distance.
-                    if (DoubleUtilities.IsDoublesEqual(d, 0.0) || d > _connectionSettings.MaximalSearchingDistance)
+                    if (DoubleUtilities.IsDoublesEqual(distance, 0.0) || distance > _connectionSettings.MaximalSearchingDistance)
                     {
                         continue;
                     }
@@ -493,10 +493,10 @@ namespace EltaTo.Revit.InsertExtensions.Intersections
                 var isLinesJoined = IsLinesJoined(aroundLine, line);
                 if (!isLinesJoined)
                 {
-                    var d = GetDistance(line, aroundLine);
+                    var distance = GetDistance(line, aroundLine);
                     // Unlike GetConnectedElements, a neighbour at zero distance is not skipped
                     // here.
-                    if (d > _connectionSettings.MaximalSearchingDistance)
+                    if (distance > _connectionSettings.MaximalSearchingDistance)
                     {
                         continue;
                     }
@@ -504,7 +504,7 @@ namespace EltaTo.Revit.InsertExtensions.Intersections
                     // If the intersection cannot be used, the main line is instead extended by the
                     // gap distance at both ends, so a butt at a small gap can still be detected.
                     lengthenedMain = LengthenLineForConnection(line, aroundLine) ??
-                        LineUtils.LengthenLine(line, d, d);
+                        LineUtils.LengthenLine(line, distance, distance);
                 }
 
                 // By default parallel neighbours are ignored; callers pass true to allow straight,
