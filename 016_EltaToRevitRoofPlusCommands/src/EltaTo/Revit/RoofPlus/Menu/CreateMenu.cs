@@ -109,55 +109,55 @@ public class CreateMenu
     private static void CreateNewStyleMenu(string tabName, string panelName)
     {
 	    // Items appear in the order added, so the sequence below sets the panel layout.
-	    var rib = new CreateRibbon(_menuBuilder);
-	    var men = new EltaTo.Revit.MenuBuilder.Ribbon.Menu(_menuBuilder);
+	    var ribbon = new CreateRibbon(_menuBuilder);
+	    var menu = new EltaTo.Revit.MenuBuilder.Ribbon.Menu(_menuBuilder);
 
-	    _menuBuilder.AddMenuItem(rib.CreateFrameWallMenuItem());
+	    _menuBuilder.AddMenuItem(ribbon.CreateFrameWallMenuItem());
 
-		_menuBuilder.AddMenuItem(men.CreateSeparator("FirstSeparator"));
+		_menuBuilder.AddMenuItem(menu.CreateSeparator("FirstSeparator"));
 		
-		_menuBuilder.AddMenuItem(rib.CreateAddModifyElementsMenuItem());
+		_menuBuilder.AddMenuItem(ribbon.CreateAddModifyElementsMenuItem());
 
-		_menuBuilder.AddMenuItem(men.CreateSeparator());
-		_menuBuilder.AddMenuItem(rib.CreateModifyFrameEditElementsMenuItem());
-		_menuBuilder.AddMenuItem(rib.CreateModifyOtherStackMenuItem());
+		_menuBuilder.AddMenuItem(menu.CreateSeparator());
+		_menuBuilder.AddMenuItem(ribbon.CreateModifyFrameEditElementsMenuItem());
+		_menuBuilder.AddMenuItem(ribbon.CreateModifyOtherStackMenuItem());
 
-		_menuBuilder.AddMenuItem(men.CreateSeparator());
+		_menuBuilder.AddMenuItem(menu.CreateSeparator());
 		// For SIP the selection group moves lower, next to the SIP assembly item; the two IsSip
 		// blocks must stay mirrored so it appears exactly once.
 		if (!IsSip)
 		{
-			_menuBuilder.AddMenuItem(rib.CreateSelectElementsMenuItem());
-			_menuBuilder.AddMenuItem(men.CreateSeparator());
+			_menuBuilder.AddMenuItem(ribbon.CreateSelectElementsMenuItem());
+			_menuBuilder.AddMenuItem(menu.CreateSeparator());
 		}
-		_menuBuilder.AddMenuItem(rib.CreateRafterConfigurationMenuItem());
+		_menuBuilder.AddMenuItem(ribbon.CreateRafterConfigurationMenuItem());
 
-		_menuBuilder.AddMenuItem(men.CreateSeparator());
+		_menuBuilder.AddMenuItem(menu.CreateSeparator());
 
-		_menuBuilder.AddMenuItem(rib.CreateSplitPartsMenuItem());
+		_menuBuilder.AddMenuItem(ribbon.CreateSplitPartsMenuItem());
 
-		_menuBuilder.AddMenuItem(men.CreateSeparator());
+		_menuBuilder.AddMenuItem(menu.CreateSeparator());
 
-		_menuBuilder.AddMenuItem(rib.CreateNumberingMenuItem());
+		_menuBuilder.AddMenuItem(ribbon.CreateNumberingMenuItem());
 
-		_menuBuilder.AddMenuItem(men.CreateSeparator());
+		_menuBuilder.AddMenuItem(menu.CreateSeparator());
 
 		if (IsSip)
 		{
-			_menuBuilder.AddMenuItem(rib.CreateSelectElementsMenuItem());
-			_menuBuilder.AddMenuItem(men.CreateSeparator());
-			_menuBuilder.AddMenuItem(rib.CreateSipAssemblyMenuItem());
+			_menuBuilder.AddMenuItem(ribbon.CreateSelectElementsMenuItem());
+			_menuBuilder.AddMenuItem(menu.CreateSeparator());
+			_menuBuilder.AddMenuItem(ribbon.CreateSipAssemblyMenuItem());
 		}
 		else
 		{
-			_menuBuilder.AddMenuItem(rib.CreateAssemblyMenuItem());
+			_menuBuilder.AddMenuItem(ribbon.CreateAssemblyMenuItem());
 		}
 		
-		_menuBuilder.AddMenuItem(men.CreateSeparator());
+		_menuBuilder.AddMenuItem(menu.CreateSeparator());
 
-		_menuBuilder.AddMenuItem(rib.CreateConfigurationsStackMenuItem());
+		_menuBuilder.AddMenuItem(ribbon.CreateConfigurationsStackMenuItem());
 
-		_menuBuilder.AddMenuItem(rib.CreateInvisibleDimensionsMenuItem());
+		_menuBuilder.AddMenuItem(ribbon.CreateInvisibleDimensionsMenuItem());
 
 		// Nothing is visible until BuildMenu runs with the tab and panel names.
 		_menuBuilder.BuildMenu(tabName, panelName);
