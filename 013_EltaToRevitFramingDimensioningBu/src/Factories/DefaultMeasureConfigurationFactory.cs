@@ -33,19 +33,19 @@ namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Factories
     {
       // Grid and level rules use GroupId 5 and measure from the location line instead of element
       // faces.
-      var headerFooterMeasureDistance2 = new MeasureRule(_pointBasedElementsAvailableViews)
+      var gridRule = new MeasureRule(_pointBasedElementsAvailableViews)
                                            {
                                              Category = (long)BuiltInCategory.OST_Grids,
                                              GroupId = 5
                                            };
 
-      var headerFooterMeasureDistance3 = new MeasureRule(_pointBasedElementsAvailableViews)
+      var levelRule = new MeasureRule(_pointBasedElementsAvailableViews)
                                          {
                                             Category = (long)BuiltInCategory.OST_Levels,
                                             GroupId = 5
                                           };
-      InitializeLineMeasureRule(headerFooterMeasureDistance2);
-      InitializeLineMeasureRule(headerFooterMeasureDistance3);
+      InitializeLineMeasureRule(gridRule);
+      InitializeLineMeasureRule(levelRule);
       // The rule list is ordered; there are three identical structural framing rules and two Parts
       // rules that differ only by GroupId -99. Rules carry no other key, so removing or reordering
       // entries changes which rule each position refers to.
@@ -148,8 +148,8 @@ namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Factories
                          {
                            Category = (long)BuiltInCategory.OST_Floors
                          },
-                         headerFooterMeasureDistance2,
-                         headerFooterMeasureDistance3,
+                         gridRule,
+                         levelRule,
                              new MeasureRule(_standardAvailableViews)
                              {
                                  GroupId = 6
