@@ -172,7 +172,7 @@ namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Factories
 
         if (includeGrids)
         {
-            var rule1 = new MeasureRule(_pointBasedElementsAvailableViews)
+            var gridRule = new MeasureRule(_pointBasedElementsAvailableViews)
             {
                 Category = (long)BuiltInCategory.OST_Grids,
                 GroupId = 5
@@ -180,25 +180,25 @@ namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Factories
             // Index 0 assumes a new MeasureRule always starts with at least one MeasureDetails
             // entry; otherwise this throws. Horizontal and vertical measuring are switched on
             // here, whereas Create leaves the grid and level rules at their defaults.
-            rule1.MeasureDetails[0].VerticalDetails.Measure= true;
-            rule1.MeasureDetails[0].HorizontalDetails.Measure= true;
+            gridRule.MeasureDetails[0].VerticalDetails.Measure= true;
+            gridRule.MeasureDetails[0].HorizontalDetails.Measure= true;
             // Applied after the flags are set, and it changes only the measuring side, so the
             // Measure flags stay as set.
-            InitializeLineMeasureRule(rule1);
-            configuration.Rules.Add(rule1);
+            InitializeLineMeasureRule(gridRule);
+            configuration.Rules.Add(gridRule);
         }
 
         if (includeLevels)
         {
-            var rule2 = new MeasureRule(_pointBasedElementsAvailableViews)
+            var levelRule = new MeasureRule(_pointBasedElementsAvailableViews)
             {
                 Category = (long)BuiltInCategory.OST_Levels,
                 GroupId = 5
             };
-            rule2.MeasureDetails[0].VerticalDetails.Measure= true;
-            rule2.MeasureDetails[0].HorizontalDetails.Measure= true;
-            InitializeLineMeasureRule(rule2);
-            configuration.Rules.Add(rule2);
+            levelRule.MeasureDetails[0].VerticalDetails.Measure= true;
+            levelRule.MeasureDetails[0].HorizontalDetails.Measure= true;
+            InitializeLineMeasureRule(levelRule);
+            configuration.Rules.Add(levelRule);
         }
         return configuration;
     }
