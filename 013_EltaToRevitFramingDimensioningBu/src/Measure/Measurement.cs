@@ -124,11 +124,11 @@ namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Measure
                 InitializeMeasurement(measureSegment);
             }
 
-            var ptn = GetPointProjected(measureSegment);
+            var projectedPoint = GetPointProjected(measureSegment);
 
             // A duplicate position keeps the first reference; the later one is only recorded in
             // DuplicateReferences, keyed by element id.
-            if (_measureSegments.ContainsKey(ptn))
+            if (_measureSegments.ContainsKey(projectedPoint))
             {
                 TriedToAddDuplicatePoint(reference);
                 return;
@@ -139,13 +139,13 @@ namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Measure
             }
 
             // adding the new measurement to collection of measurements
-            _measureSegments.Add(ptn, reference);
+            _measureSegments.Add(projectedPoint, reference);
 
             // updating map extents, first and last measurements locations
             if (FirstMeasure == null && LastMeasure == null)
             {
-                FirstMeasure = ptn;
-                LastMeasure = ptn;
+                FirstMeasure = projectedPoint;
+                LastMeasure = projectedPoint;
 
                 FirstMeasureNonProjected = measureSegment;
                 LastMeasureNonProjected = measureSegment;
@@ -156,15 +156,15 @@ namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Measure
             // First, and Last only if it lies along OrderDirection from the current Last; interior
             // points leave both ends unchanged. For example, with OrderDirection (1,0,0) and ends
             // at x=0 and x=5, a point at x=-2 becomes First and x=3 changes nothing.
-            if (IsFirstMeasureSegement(ptn))
+            if (IsFirstMeasureSegement(projectedPoint))
             {
-                FirstMeasure = ptn;
+                FirstMeasure = projectedPoint;
                 FirstMeasureNonProjected = measureSegment;
             }
 
-            else if (IsLastMeasureSegment(ptn))
+            else if (IsLastMeasureSegment(projectedPoint))
             {
-                LastMeasure = ptn;
+                LastMeasure = projectedPoint;
                 LastMeasureNonProjected = measureSegment;
             }
         }
