@@ -260,8 +260,7 @@ namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Measure
         /// </summary>
         public bool ContainsSegment(XYZ segment)
         {
-            var pts = ProjectToMeasurement(segment);
-            return _measureSegments.ContainsKey(pts);
+            return _measureSegments.ContainsKey(ProjectToMeasurement(segment));
         }
         private void InitializeMeasurement(XYZ measureSegement)
         {
