@@ -114,11 +114,11 @@ namespace EltaTo.Revit.FramingDimensioning.BusinessLogic.Measure
 
             // The total spans only the outermost first and last points of all the measurements
             // added so far.
-            var net = new Measurement(_orderDirection,_measurementDirection);
-            net.Add(FirstMeasure, FirstMeasureReference);
-            net.Add(LastMeasure, LastMeasureReference);
+            var totalMeasurement = new Measurement(_orderDirection,_measurementDirection);
+            totalMeasurement.Add(FirstMeasure, FirstMeasureReference);
+            totalMeasurement.Add(LastMeasure, LastMeasureReference);
 
-            return net;
+            return totalMeasurement;
         }
         private void UpdateSideMeasures(Measurement measurement)
         {
