@@ -34,14 +34,14 @@ namespace EltaTo.CommonControls.Filtering.Implementations.Persistance
                     if (filter3 != null && filter1 == null && filter2 == null)
                         return filter3;
 
-                    IFactory<ICompositionFilter<TElement>, FilterBooleanOperation> fFactory = new CompositionElementFilterFactory<TElement>();
+                    IFactory<ICompositionFilter<TElement>, FilterBooleanOperation> compositionFactory = new CompositionElementFilterFactory<TElement>();
 
                     ICompositionFilter<TElement> compositionFilter = null;
                     if (filter1 != null)
                     {
                         // Slot 1 holds the operation that joins rule 1 to what follows. With all
                         // three rules present, the result is rule1 op1 (rule2 op2 rule3).
-                        compositionFilter = fFactory.Construct(filterRules.Filters[0].BooleanOperation);
+                        compositionFilter = compositionFactory.Construct(filterRules.Filters[0].BooleanOperation);
                         compositionFilter.Filters.Add(filter1);
 
                         if (filter2 != null && filter3 == null)
@@ -54,17 +54,17 @@ namespace EltaTo.CommonControls.Filtering.Implementations.Persistance
                         }
                         else
                         {
-                            ICompositionFilter<TElement> compositionFilter2 = fFactory.Construct(filterRules.Filters[1].BooleanOperation);
-                            compositionFilter2.Filters.Add(filter2);
-                            compositionFilter2.Filters.Add(filter3);
-                            compositionFilter.Filters.Add(compositionFilter2);
+                            ICompositionFilter<TElement> secondAndThirdFilter = compositionFactory.Construct(filterRules.Filters[1].BooleanOperation);
+                            secondAndThirdFilter.Filters.Add(filter2);
+                            secondAndThirdFilter.Filters.Add(filter3);
+                            compositionFilter.Filters.Add(secondAndThirdFilter);
                         }
                     }
                     else
                     {
                         // Rule 1 is missing and at least two rules are present, so rules 2 and 3
                         // are joined by the operation of slot 2.
-                        compositionFilter = fFactory.Construct(filterRules.Filters[1].BooleanOperation);
+                        compositionFilter = compositionFactory.Construct(filterRules.Filters[1].BooleanOperation);
                         compositionFilter.Filters.Add(filter2);
                         compositionFilter.Filters.Add(filter3);
                     }
