@@ -55,14 +55,14 @@ namespace EltaTo.CommonControls.Filtering.Implementations.RecursiveFilter.Model
         /// </summary>
         public bool HasFilters()
         {
-            bool ret = false;
+            bool hasRule = false;
             foreach (PersistedFilterWithBooleanOperation filter in Filters)
             {
                 if (!filter.IsEmpty())
-                    ret = true;
+                    hasRule = true;
             }
 
-            if (!ret)
+            if (!hasRule)
             {
                 if (RecursiveSets != null)
                 {
@@ -73,7 +73,7 @@ namespace EltaTo.CommonControls.Filtering.Implementations.RecursiveFilter.Model
                 }
             }
 
-            return ret;
+            return hasRule;
         }
 
         /// <summary>
@@ -82,7 +82,7 @@ namespace EltaTo.CommonControls.Filtering.Implementations.RecursiveFilter.Model
         /// </summary>
         public static RecursiveFilterSetModel BuildModel(FilterSetViewModel<Element, Parameter, object> vm)
         {
-            RecursiveFilterSetModel ret = new RecursiveFilterSetModel();
+            RecursiveFilterSetModel model = new RecursiveFilterSetModel();
             List<PersistedFilterWithBooleanOperation> filters = new List<PersistedFilterWithBooleanOperation>();
             foreach (FilterRuleViewModel filter in vm.Filters)
             {
@@ -91,20 +91,20 @@ namespace EltaTo.CommonControls.Filtering.Implementations.RecursiveFilter.Model
                     filters.Add(f);
             }
 
-            ret.BooleanOperation = vm.CurrentBooleanOperation;
-            ret.Filters = filters;
+            model.BooleanOperation = vm.CurrentBooleanOperation;
+            model.Filters = filters;
 
-            ret.RecursiveSets = new List<RecursiveFilterSetModel>();
+            model.RecursiveSets = new List<RecursiveFilterSetModel>();
             foreach (FiltersViewModel set in vm.FilterSets)
             {
                 RecursiveFilterSetModel nested = BuildModel(set);
                 if (nested.HasFilters())
                 {
-                    ret.RecursiveSets.Add(nested);
+                    model.RecursiveSets.Add(nested);
                 }
             }
 
-            return ret;
+            return model;
         }
 
         /// <summary>
@@ -168,17 +168,17 @@ namespace EltaTo.CommonControls.Filtering.Implementations.RecursiveFilter.Model
         /// </summary>
         public string GetActiveFilterName()
         {
-            string ret = "";
+            string name = "";
             foreach (PersistedFilterWithBooleanOperation filter in Filters)
             {
                 if (filter.IsEmpty())
                     continue;
 
-                ret += ((!string.IsNullOrEmpty(ret) && !string.IsNullOrEmpty(filter.Criteria)) ? "; " : "") + "" + filter.Criteria;
+                name += ((!string.IsNullOrEmpty(name) && !string.IsNullOrEmpty(filter.Criteria)) ? "; " : "") + "" + filter.Criteria;
             }
 
-            if (!string.IsNullOrEmpty(ret))
-                return ret;
+            if (!string.IsNullOrEmpty(name))
+                return name;
 
             foreach (RecursiveFilterSetModel set in RecursiveSets)
             {
