@@ -272,13 +272,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Frame.Layers
 		}
 
 		[XmlIgnore]
-		public bool IsSplitSheathingByThisLayerEnabled => !base.LayerIsNotDummy;
+		public bool IsSplitSheathingByThisLayerEnabled => !base.LayerIsDummy;
 
 		[XmlIgnore]
-		public bool IsFramePartEnabled => !IsFramingConfigurationEnabled && base.LayerIsNotDummy;
+		public bool IsFramePartEnabled => !IsFramingConfigurationEnabled && base.LayerIsDummy;
 
 		[XmlIgnore]
-		public bool IsSheatingConfigurationEnabled => !IsReadOnly && base.LayerIsNotDummy;
+		public bool IsSheatingConfigurationEnabled => !IsReadOnly && base.LayerIsDummy;
 
 		[XmlIgnore]
 		public bool IsFramingConfigurationEnabled

@@ -139,7 +139,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Frame.Layers
 		}
 
 		[XmlIgnore]
-		public bool LayerIsNotDummy => !LayerThicknessIsReadOnly;
+		public bool LayerIsDummy => !LayerThicknessIsReadOnly;
 
 		[XmlIgnore]
 		public double ThickensApi = -1.0;
