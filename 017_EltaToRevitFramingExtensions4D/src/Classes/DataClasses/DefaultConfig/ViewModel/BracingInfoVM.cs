@@ -426,17 +426,17 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
             {
                 // Used as the fallback for conversion. A result equal to it means the text could
                 // not be read as a number.
-                var cd = -9.912399E6;
+                var errorValue = -9.912399E6;
                 if (rp.Name == "deltaY_Rule")
                 {
-                    double num = rp.GetLenghtValueDoubleFromDoubleOfFractional(_doc, cd);
-                    if (num.IsDoublesEqual(cd))
+                    double deltaY = rp.GetLenghtValueDoubleFromDoubleOfFractional(_doc, errorValue);
+                    if (deltaY.IsDoublesEqual(errorValue))
                     {
                         strReturn = Localization.GetString("messageEnterNumericValue");
                     }
                     // This test comes after the numeric check, so a negative value replaces the
                     // non-numeric message.
-                    if (num < 0)
+                    if (deltaY < 0)
                     {
                         strReturn = Localization.GetString("messageEnterPossitiveNumericValue");
                     }
