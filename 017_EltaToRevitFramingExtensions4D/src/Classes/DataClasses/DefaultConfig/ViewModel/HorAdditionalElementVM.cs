@@ -227,7 +227,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
             {
                 if (_createData != null)
                 {
-                    var l1 = RuleParameterExtended.CreateEmptyRule();
+                    var emptyRule = RuleParameterExtended.CreateEmptyRule();
                     var button = new RuleParameterExtendedWithCommand()
                     {
                         Name = "pickElementToOffsetFrom",
@@ -240,22 +240,22 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                     // The offset from a selected element is validated as a double. It is editable
                     // only when IsPickElementForOffsetEnabled allows it, and the button shares
                     // that read-only state.
-                    var num = RuleParameterExtended.CreateLength(doc, "offsetFromSelectedElementRule",
+                    var offsetRule = RuleParameterExtended.CreateLength(doc, "offsetFromSelectedElementRule",
                         Ac.Mui.Localization.GetString("globalCaptionOffsetFromSelectedElement"),
                         _createData.OffsetFromSelectedElement, groupNamePrefix);
-                    num.ValidationCallback = new WeakFunc<Document, RuleParameterExtended, string>
+                    offsetRule.ValidationCallback = new WeakFunc<Document, RuleParameterExtended, string>
                         (Validator.ValidateDouble);
 
-                    button.ReadOnly = num.ReadOnly = !IsPickElementForOffsetEnabled(_createData, _frame);
+                    button.ReadOnly = offsetRule.ReadOnly = !IsPickElementForOffsetEnabled(_createData, _frame);
 
                     // The index of ruleArraySpacing1 is looked up again before each insert, so
-                    // each item lands just before spacing. The final order is l1, num, button, l1,
+                    // each item lands just before spacing. The final order is emptyRule, offsetRule, button, emptyRule,
                     // spacing; the same empty rule instance appears twice. Any failure skips the
                     // rest of the block.
-                    _ruleParameters.Insert(_ruleParameters.GetIndexOfParameter("ruleArraySpacing1"), l1);
-                    _ruleParameters.Insert(_ruleParameters.GetIndexOfParameter("ruleArraySpacing1"), num);
+                    _ruleParameters.Insert(_ruleParameters.GetIndexOfParameter("ruleArraySpacing1"), emptyRule);
+                    _ruleParameters.Insert(_ruleParameters.GetIndexOfParameter("ruleArraySpacing1"), offsetRule);
                     _ruleParameters.Insert(_ruleParameters.GetIndexOfParameter("ruleArraySpacing1"), button);
-                    _ruleParameters.Insert(_ruleParameters.GetIndexOfParameter("ruleArraySpacing1"), l1);
+                    _ruleParameters.Insert(_ruleParameters.GetIndexOfParameter("ruleArraySpacing1"), emptyRule);
                 }
             }
             catch
@@ -284,11 +284,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
             {
                 try
                 {
-                    int num = 1;
+                    int number = 1;
 
                     if(_createData != null)
                     {
-                        num = _createData.Number;
+                        number = _createData.Number;
                     }
 
 
@@ -296,7 +296,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                     {
                         Name = "numberRule",
                         Caption = Ac.Mui.Localization.GetString("globalCaptionNumber"),
-                        ValueString = Convert.ToString(num),
+                        ValueString = Convert.ToString(number),
                         ToolTipDescription = "maximum500;minimum1"
                     };
 
