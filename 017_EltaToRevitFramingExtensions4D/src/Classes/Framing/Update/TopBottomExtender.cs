@@ -118,23 +118,23 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update
             // frames and equal bottom plate height, in the same way as the top path.
             if (ValidateForExtendingBottom(Frame, tButtFrame))
             {
-                var list3 = GetBeamsForExtendingBottom(tButtFrame, doc, out string lenthenEndButt, coreEndPoint);
+                var bottomBeams = GetBeamsForExtendingBottom(tButtFrame, doc, out string lenthenEndButt, coreEndPoint);
                 var list = GetBeamsForExtendingBottom(this.Frame, doc, out string lenthenEnd, coreEndPoint);
                 if (WallJoinTypeUtils.IsVJoin(connectionInpo.Wall0JoinType))
                 {
-                    new TopBottomVJoinExtender().ExtendV(connectionInpo, list, lenthenEnd, lenthenEndButt, list3, Frame.GetBottom_Plate_h(), tButtFrame.GetBottom_Plate_h(),Frame,tButtFrame);
+                    new TopBottomVJoinExtender().ExtendV(connectionInpo, list, lenthenEnd, lenthenEndButt, bottomBeams, Frame.GetBottom_Plate_h(), tButtFrame.GetBottom_Plate_h(),Frame,tButtFrame);
                 }
                 else if (WallJoinTypeUtils.IsLJoin(connectionInpo.Wall0JoinType))
                 {
-                    new TopBottomLJoinExtender().ExtendL(doc, list, lenthenEnd, lenthenEndButt, list3,  Frame, tButtFrame);
+                    new TopBottomLJoinExtender().ExtendL(doc, list, lenthenEnd, lenthenEndButt, bottomBeams,  Frame, tButtFrame);
                 }
                 else
                 {
-                    new TopBottomLJoinExtender().ExtendLFree(doc, list, lenthenEnd, lenthenEndButt, list3, Frame, tButtFrame);
+                    new TopBottomLJoinExtender().ExtendLFree(doc, list, lenthenEnd, lenthenEndButt, bottomBeams, Frame, tButtFrame);
                 }
                 // Formulas are only rerun for the connecting frame's plates, not for this frame's
                 // own list.
-                CalculateFormulasForConnectedFrame(list3, tButtFrame);
+                CalculateFormulasForConnectedFrame(bottomBeams, tButtFrame);
             }
         }
 
@@ -281,9 +281,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update
         {
             try
             {
-                System.Collections.Generic.List<System.Tuple<int, System.Collections.Generic.List<System.Collections.Generic.List<FamilyInstance>>>> list3 = connectingFrame.GetBottomProfileBeamsInRows(doc);
+                System.Collections.Generic.List<System.Tuple<int, System.Collections.Generic.List<System.Collections.Generic.List<FamilyInstance>>>> bottomBeams = connectingFrame.GetBottomProfileBeamsInRows(doc);
                 var startPlane = PlaneUtils.NewPlane(connectingFrame.CommonWallFrameInfo.FrameV.LeftToRight, coreEndPoint);
-                return GetBeamsForExtending(out lengthenEnd, startPlane, list3);
+                return GetBeamsForExtending(out lengthenEnd, startPlane, bottomBeams);
             }
             catch { }
             lengthenEnd = string.Empty;
