@@ -291,36 +291,36 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update
         }
         private static System.Collections.Generic.List<System.Tuple<int, System.Collections.Generic.List<FamilyInstance>>> GetBeamsForExtending(out string lenthenEnd, Plane startPlane, System.Collections.Generic.List<System.Tuple<int, System.Collections.Generic.List<System.Collections.Generic.List<FamilyInstance>>>> beamsForCope)
         {
-            var list2 = new System.Collections.Generic.List<System.Tuple<int, System.Collections.Generic.List<System.Collections.Generic.List<FamilyInstance>>>>();
+            var mergedRows = new System.Collections.Generic.List<System.Tuple<int, System.Collections.Generic.List<System.Collections.Generic.List<FamilyInstance>>>>();
             // Rows that share the same row number are merged first, so two entries with key 1
             // become one row holding both plate lists. Rows in the result are then renumbered from
             // 0 in group order, and the original keys are not kept.
             foreach (var item in beamsForCope.GroupBy(x => x.Item1))
             {
-                list2.Add(new System.Tuple<int, System.Collections.Generic.List<System.Collections.Generic.List<FamilyInstance>>>(item.Key, item.SelectMany(x => x.Item2).ToList()));
+                mergedRows.Add(new System.Tuple<int, System.Collections.Generic.List<System.Collections.Generic.List<FamilyInstance>>>(item.Key, item.SelectMany(x => x.Item2).ToList()));
             }
 
-            beamsForCope = list2;
+            beamsForCope = mergedRows;
             lenthenEnd = GLOBAL_PARAMETERS.BEAM_LENGTHEN_START;
             FamilyInstance plateSelected = null;
             // The end is chosen once for all plates together, so every row returned shares a
             // single lengthen end. Each plate is still looked up again per group below, and a
             // group whose lookup returns null adds no plate but still adds an empty row.
             int reversed = DistanceToPlaneUtils.GetEndPointClosestToPlane(startPlane, beamsForCope.SelectMany(x => x.Item2.SelectMany(y => y)).ToList(), out plateSelected);
-            System.Collections.Generic.List<System.Tuple<int, System.Collections.Generic.List<FamilyInstance>>> list4 = new System.Collections.Generic.List<System.Tuple<int, System.Collections.Generic.List<FamilyInstance>>>();
+            System.Collections.Generic.List<System.Tuple<int, System.Collections.Generic.List<FamilyInstance>>> rows = new System.Collections.Generic.List<System.Tuple<int, System.Collections.Generic.List<FamilyInstance>>>();
             for (int i = 0; i < beamsForCope.Count; i++)
             {
-                var cd = new System.Tuple<int, System.Collections.Generic.List<FamilyInstance>>(i, new System.Collections.Generic.List<FamilyInstance>());
-                foreach (var item2 in beamsForCope[i].Item2)
+                var row = new System.Tuple<int, System.Collections.Generic.List<FamilyInstance>>(i, new System.Collections.Generic.List<FamilyInstance>());
+                foreach (var plateList in beamsForCope[i].Item2)
                 {
                     FamilyInstance reversedElement = null;
-                    DistanceToPlaneUtils.GetEndPointClosestToPlane(startPlane, item2, out reversedElement);
+                    DistanceToPlaneUtils.GetEndPointClosestToPlane(startPlane, plateList, out reversedElement);
                     if (reversedElement != null)
                     {
-                        cd.Item2.Add(reversedElement);
+                        row.Item2.Add(reversedElement);
                     }
                 }
-                list4.Add(cd);
+                rows.Add(row);
             }
             // GetEndPointClosestToPlane returns 1 when the closest plate end lies at the far end
             // of the row, so the extension goes on the end parameter instead of the start. Any
@@ -331,7 +331,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update
                 lenthenEnd = GLOBAL_PARAMETERS.BEAM_LENGTHEN_END;
             }
 
-            return list4;
+            return rows;
         }
         public static bool ValidateForExtendingTop(TotalFrame tFrame, TotalFrame tButtFrame)
         {
