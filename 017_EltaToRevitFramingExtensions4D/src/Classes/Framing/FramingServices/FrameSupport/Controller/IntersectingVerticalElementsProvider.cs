@@ -26,7 +26,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Frame
          var horizontal = GetHorizontalCurve(tItem.FrameElement);
 
          var intersected  = allVerticalCandidates.FindAll(x => Intersects( horizontal, x.SegmentLine ));
-         return Aaa(intersected, tItem.FrameElement, tItem.Frame.CommonWallFrameInfo.FrameV);
+         return GetEndAndCrossingPairs(intersected, tItem.FrameElement, tItem.Frame.CommonWallFrameInfo.FrameV);
       }
 
       public static Curve GetHorizontalCurve(Element element)
@@ -47,7 +47,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Frame
       /// Builds one pair per endpoint that lies sideways (along the frame's left-to-right axis)
       /// from the crossing, so a crossing can yield zero, one or two pairs.
       /// </summary>
-      public List<System.Tuple<FamilyInstanceAndPointOnInstance, FamilyInstanceAndPointOnInstance>> Aaa(List<LineBeamAndSegmentUID> intersected, Element  horizontal, FrameVectorBase fv)
+      public List<System.Tuple<FamilyInstanceAndPointOnInstance, FamilyInstanceAndPointOnInstance>> GetEndAndCrossingPairs(List<LineBeamAndSegmentUID> intersected, Element  horizontal, FrameVectorBase fv)
       {
          var res = new List<System.Tuple<FamilyInstanceAndPointOnInstance, FamilyInstanceAndPointOnInstance>>();
 
