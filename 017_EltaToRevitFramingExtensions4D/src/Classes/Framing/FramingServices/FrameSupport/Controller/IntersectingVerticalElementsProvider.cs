@@ -58,9 +58,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Frame
             var hor = GetHorizontalCurve(horizontal);
             XYZ p1  = hor.GetEndPoint(0);
             XYZ p2 = hor.GetEndPoint(1);
-            foreach (var obj in intersected)
+            foreach (var vertical in intersected)
             {
-               var       line          = obj.SegmentLine;
+               var       line          = vertical.SegmentLine;
                // A candidate that passed the intersection test may still give no point here; it is
                // then skipped.
                XYZ       intersectP = IntersectionUtils.GetCurvesIntersectionPoint(hor, line, null);
@@ -75,14 +75,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Frame
                {
                   // The vertical point sits 0.5 along that direction from the crossing, e.g.
                   // crossing at Z=10 gives Z=10.5 or 9.5.
-                  var fiVer = new FamilyInstanceAndPointOnInstance( obj.SegmentBeam ,intersectP + direction * 0.5);
+                  var fiVer = new FamilyInstanceAndPointOnInstance( vertical.SegmentBeam ,intersectP + direction * 0.5);
                   // Null when the horizontal element is not a family instance.
                   var fiHor = new FamilyInstanceAndPointOnInstance(horizontal as FamilyInstance, p1);
                   res.Add(new System.Tuple<FamilyInstanceAndPointOnInstance, FamilyInstanceAndPointOnInstance>( fiHor, fiVer));
                }
                if (p2.GetVector( intersectP).IsVectorPointingToSide(fv.LeftToRight) || p2.GetVector( intersectP).IsVectorPointingToSide(fv.LeftToRight.Negate()))
                {
-                  var fiVer = new FamilyInstanceAndPointOnInstance(obj.SegmentBeam , intersectP + direction * 0.5);
+                  var fiVer = new FamilyInstanceAndPointOnInstance(vertical.SegmentBeam , intersectP + direction * 0.5);
                   var fiHor = new FamilyInstanceAndPointOnInstance(horizontal as FamilyInstance, p2);
                   res.Add(new System.Tuple<FamilyInstanceAndPointOnInstance, FamilyInstanceAndPointOnInstance>( fiHor,fiVer));
                }
