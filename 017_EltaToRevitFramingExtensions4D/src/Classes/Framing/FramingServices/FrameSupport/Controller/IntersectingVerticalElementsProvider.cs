@@ -38,9 +38,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Frame
       }
 
 
-      bool Intersects( Curve horizontal, Line objSegmentLine )
+      bool Intersects( Curve horizontal, Line verticalLine )
       {
-         return horizontal.IsCurvesIntersectingInAnyWay(objSegmentLine);
+         return horizontal.IsCurvesIntersectingInAnyWay(verticalLine);
       }
 
       /// <summary>
