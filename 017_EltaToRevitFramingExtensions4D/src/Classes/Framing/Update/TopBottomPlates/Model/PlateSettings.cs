@@ -62,9 +62,9 @@ public static class ObsoletePlateSettingsMigrator
         var ctype = new CustomConnectionBase();
         ctype.Definition.ConfigurationName = "Top Plate";
             
-        var item = MigrateTopItem( oldSettings );
+        var firstItem = MigrateTopItem( oldSettings );
 
-        ctype.Definition.Items.Add( item );
+        ctype.Definition.Items.Add( firstItem );
 
         // With two or more rows, the first row is placed on the external side and the second on
         // the internal side joined to the first. Rows from the third onward join the previous row
@@ -72,18 +72,18 @@ public static class ObsoletePlateSettingsMigrator
         // Center. RowCount 0 or 1 gives one Center item.
         if ( oldSettings.RowCount > 1 )
         {
-            item.JoinItemDefinition.RotatedPosition = JoinItemRotatedPositionType.External;
+            firstItem.JoinItemDefinition.RotatedPosition = JoinItemRotatedPositionType.External;
 
-            var item2 = MigrateTopItem( oldSettings );
-            item2.JoinItemDefinition.AllignType = JoinItemAllignType.JoinWithPrevious;
-            item2.JoinItemDefinition.RotatedPosition = JoinItemRotatedPositionType.Internal;
-            ctype.Definition.Items.Add( item2 );
+            var secondItem = MigrateTopItem( oldSettings );
+            secondItem.JoinItemDefinition.AllignType = JoinItemAllignType.JoinWithPrevious;
+            secondItem.JoinItemDefinition.RotatedPosition = JoinItemRotatedPositionType.Internal;
+            ctype.Definition.Items.Add( secondItem );
 
             for ( var i = 2; i < oldSettings.RowCount; i++ )
             {
-                var item3 = MigrateTopItem( oldSettings );
-                item3.JoinItemDefinition.AllignType = JoinItemAllignType.JoinWithPrevious;
-                ctype.Definition.Items.Add( item3 );
+                var nextItem = MigrateTopItem( oldSettings );
+                nextItem.JoinItemDefinition.AllignType = JoinItemAllignType.JoinWithPrevious;
+                ctype.Definition.Items.Add( nextItem );
             }
         }
         
