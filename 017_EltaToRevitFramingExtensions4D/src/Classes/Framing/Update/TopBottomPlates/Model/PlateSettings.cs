@@ -115,7 +115,7 @@ public static class ObsoletePlateSettingsMigrator
 
     public static BottomPlateSettings Migrate( BottomPlateFrameInfoSingle oldSettings )
     {
-        var res = new BottomPlateSettings()
+        return new BottomPlateSettings()
         {
             Block = MigrateBlock( oldSettings ),
             Settings = new PlateAdditionalSettings()
@@ -124,8 +124,6 @@ public static class ObsoletePlateSettingsMigrator
                 DoNotRotateBySlope = oldSettings.DoNotRotateBySlope
             }
         };
-
-        return res;
     }
     
     /// <summary>
@@ -134,7 +132,7 @@ public static class ObsoletePlateSettingsMigrator
     /// </summary>
     public static TopPlateSettings Migrate( TopPlateFrameInfoSingle oldSettings )
     {
-        var res = new TopPlateSettings()
+        return new TopPlateSettings()
         {
             Block = MigrateBlock( oldSettings ),
             Settings = new PlateAdditionalSettings()
@@ -142,7 +140,5 @@ public static class ObsoletePlateSettingsMigrator
                 DoNotRotateBySlope = oldSettings.DoNotRotateBySlope
             }
         };
-
-        return res;
     }
 }
