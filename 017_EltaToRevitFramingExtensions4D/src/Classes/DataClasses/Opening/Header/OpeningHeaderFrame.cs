@@ -189,13 +189,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Header
             {
                 if (VerticalSegmentGroups != null)
                 {
-                    foreach (var item in VerticalSegmentGroups)
+                    foreach (var group in VerticalSegmentGroups)
                     {
-                        if (item?.Segments != null)
+                        if (group?.Segments != null)
                         {
-                            foreach (var item1 in item.Segments)
+                            foreach (var segment in group.Segments)
                             {
-                                res.AddRange(item1.GetAllBeams(doc));
+                                res.AddRange(segment.GetAllBeams(doc));
                             }
                         }
                     }
