@@ -239,10 +239,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Header
                 var line = LineUtils.NewLineUnbound(point, topToBottom);
                 var elSegment = Segments.Segments;
 
-                foreach (var item in elSegment)
+                foreach (var segment in elSegment)
                 {
-                    var qBeams = item.GetAllBeams(doc);
-                    if (!qBeams.Any())
+                    var beams = segment.GetAllBeams(doc);
+                    if (!beams.Any())
                     {
                         // With no beams on this segment, the opening's offset top or bottom
                         // profile curves stand in for the bound. Every curve the line meets is
@@ -256,9 +256,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Header
                                 lstCurves = boundCurve.TopCurves;
                             }
 
-                            foreach (var item2 in lstCurves)
+                            foreach (var profileCurve in lstCurves)
                             {
-                                var intersection = item2.GetIntersectPointsReal(line).FirstOrDefault();
+                                var intersection = profileCurve.GetIntersectPointsReal(line).FirstOrDefault();
                                 if (intersection != null)
                                 {
                                     res = new EltaTo.ElementUtils.StorageClasses.PointAndElement
@@ -276,16 +276,16 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Header
                         // test.
                         continue;
                     }
-                    foreach (var item1 in qBeams)
+                    foreach (var beam in beams)
                     {
-                        var curve = newFrame.GetCrippleBoundCurveFromBeam(item1, item, out bool doNotDeleteElementCreatedInThisPositionByOpeningProtectionBoxes);
+                        var curve = newFrame.GetCrippleBoundCurveFromBeam(beam, segment, out bool doNotDeleteElementCreatedInThisPositionByOpeningProtectionBoxes);
                         var intersection = curve.GetIntersectPointsReal(line)?.FirstOrDefault();
                         if (intersection != null)
                         {
                             res = new EltaTo.ElementUtils.StorageClasses.PointAndElement
                                 (
                                     intersection,
-                                    item1,
+                                    beam,
                                     doNotDeleteElementCreatedInThisPositionByOpeningProtectionBoxes
                                 );
 
@@ -298,11 +298,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Header
 
                 if (ChildFrames != null)
                 {
-                    foreach (var item in ChildFrames)
+                    foreach (var childFrame in ChildFrames)
                     {
                         // Each child frame contributes its own best hit, so nested frames are
                         // searched recursively and compete with this frame's results.
-                        res = item.GetIntersection(fOpening, fv, doc, point, header, frame);
+                        res = childFrame.GetIntersection(fOpening, fv, doc, point, header, frame);
                         if (res != null)
                         {
                             allRes.Add(res);
