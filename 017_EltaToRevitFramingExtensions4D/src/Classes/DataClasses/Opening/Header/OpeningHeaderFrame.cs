@@ -314,9 +314,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Header
                 // Results are sorted along the search direction and the last one is kept, so the
                 // hit farthest along that direction wins. Direct beam hits, opening-curve hits and
                 // child-frame hits all compete in one list.
-                var min = allRes.OrderBy(x => x.Point, new XYZ_ByDirectionComparer(topToBottom)).LastOrDefault();
-
-                res = min;
+                res = allRes.OrderBy(x => x.Point, new XYZ_ByDirectionComparer(topToBottom)).LastOrDefault();
             }
             catch
             {
