@@ -213,11 +213,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
             var ruleConfigurationPreview = _ruleParameters.FirstOrDefault(x => x.Name == "ruleConfigurationType");
             // Parses the value set above, so it matches _base.ConfigType. If that row were
             // missing, ruleConfigurationPreview would be null and this line would throw.
-            var val = (ConfigurationType) Enum.Parse(typeof(ConfigurationType), ruleConfigurationPreview.GetValueString());
+            var configType = (ConfigurationType) Enum.Parse(typeof(ConfigurationType), ruleConfigurationPreview.GetValueString());
 
             // Custom configurations get no preview icon, and the configuration type row stays
             // first in that case.
-            if(val!=ConfigurationType.Custom)
+            if(configType!=ConfigurationType.Custom)
             {
                 var ruleConfType = new RuleParameterExtended();
                 ruleConfType.Name      = "FramingIcon";
@@ -228,7 +228,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                     
                 // The image key is the enum name plus a suffix, for example "<ConfigType
                 // name>_CommonSettings".
-                var imageBase = $"{val.ToString()}_CommonSettings";
+                var imageBase = $"{configType.ToString()}_CommonSettings";
 
 
                 ruleConfType.ValueObject = new PreviewImageVm(imageBase);
