@@ -1081,14 +1081,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                         if (rp.Name == "FreeEndType" || rp.Name == "ruleLeftWallEndType" ||
                             rp.Name == "ruleTJoinType" || rp.Name == "ruleVJoinType")
                         {
-                            var val = IsCustomJoin(rp);
-                            RuleParameters.SetVisibilityForParameter("customJoinRuleParameter", val);
-                            RuleParameters.SetVisibilityForParametersStartingWith("LNonRotatableType", !val);
-                            RuleParameters.SetVisibilityForParametersStartingWith("CommonTypeInfoBase", !val);
+                            var isCustomJoin = IsCustomJoin(rp);
+                            RuleParameters.SetVisibilityForParameter("customJoinRuleParameter", isCustomJoin);
+                            RuleParameters.SetVisibilityForParametersStartingWith("LNonRotatableType", !isCustomJoin);
+                            RuleParameters.SetVisibilityForParametersStartingWith("CommonTypeInfoBase", !isCustomJoin);
                             RuleParameters.SetVisibilityForParametersContaining("ruleMaterial", false);
                             // The link-to-wall options only show for V joins, so the row's own
                             // name decides the V-join flag.
-                            SetLinkToWallVisibility(val, rp.Name == "ruleVJoinType");
+                            SetLinkToWallVisibility(isCustomJoin, rp.Name == "ruleVJoinType");
                         }
                     }
                     catch
