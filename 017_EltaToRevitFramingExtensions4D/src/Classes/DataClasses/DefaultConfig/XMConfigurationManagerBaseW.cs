@@ -230,8 +230,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
 
                 _bindConfigToViewImplementation.BindCurrentConfig(configBase, GLOBAL_STATE.GetCurrentStructuralMaterialType(), CT);
 
-                var temp = (T)CbConfigs.SelectedItem;
-                if (temp != null && temp.IsPedefinedConfig)
+                var selectedConfig = (T)CbConfigs.SelectedItem;
+                if (selectedConfig != null && selectedConfig.IsPedefinedConfig)
                 {
                     Window.DeleteMenuItem.IsEnabled = false;
                     Window.btDelete.IsEnabled = false;
@@ -246,9 +246,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
                     Window.btDelete.IsEnabled = true;
                     Window.btRename.IsEnabled = true;
                 }
-                if (temp != null)
+                if (selectedConfig != null)
                 {
-                    if (temp.IsValid)
+                    if (selectedConfig.IsValid)
                     {
                         Window.btSaveA.IsEnabled = true;
                         Window.btSave.IsEnabled = true;
@@ -261,7 +261,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
                 }
 
 
-                if (temp == null)
+                if (selectedConfig == null)
                 {
                     Window.DeleteMenuItem.IsEnabled = false;
                     Window.btDelete.IsEnabled = false;
