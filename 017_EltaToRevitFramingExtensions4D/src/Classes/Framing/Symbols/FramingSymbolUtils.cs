@@ -559,17 +559,17 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Symbols
           {
             int n = 1;
 
-            string temp = newTypeName;
-            temp += " " + n;
+            string candidateName = newTypeName;
+            candidateName += " " + n;
 
-            while (!FamilySymbolUtilities.IsFamilyTypeNameValid(temp, fs.Family))
+            while (!FamilySymbolUtilities.IsFamilyTypeNameValid(candidateName, fs.Family))
             {
-              temp = newTypeName;
+              candidateName = newTypeName;
               n++;
-              temp += " " + n;
+              candidateName += " " + n;
             }
 
-            result = (FamilySymbol) fs.Duplicate(temp);
+            result = (FamilySymbol) fs.Duplicate(candidateName);
           }
 
           // A failed sub-transaction commit is ignored and B/H are still written to result.
@@ -623,24 +623,24 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Symbols
       string post;
       CategoryBrowserController.GetPreAndPost(fs.Name, out pre, out post);
 
-      string temp = pre + bfVal + "x" + hVal + post;
-      if (!FamilySymbolUtilities.IsFamilyTypeNameValid(temp, fs.Family))
+      string typeName = pre + bfVal + "x" + hVal + post;
+      if (!FamilySymbolUtilities.IsFamilyTypeNameValid(typeName, fs.Family))
       {
         int n = 1;
-        string h = temp;
-        h += " " + n;
+        string candidateName = typeName;
+        candidateName += " " + n;
 
-        while (!FamilySymbolUtilities.IsFamilyTypeNameValid(h, fs.Family))
+        while (!FamilySymbolUtilities.IsFamilyTypeNameValid(candidateName, fs.Family))
         {
-          h = temp;
+          candidateName = typeName;
           n++;
-          h += " " + n;
+          candidateName += " " + n;
         }
 
-        temp = h;
+        typeName = candidateName;
       }
 
-      return temp;
+      return typeName;
     }
   }
 }
