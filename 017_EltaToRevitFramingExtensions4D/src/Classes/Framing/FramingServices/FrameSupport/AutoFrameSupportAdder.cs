@@ -80,13 +80,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Frame
                             var frameSupportBraceCreator =
                                 new FrameSupportBraceCreator(new UIDocument(_doc));
                             
-                            foreach (var val in provision)
+                            foreach (var supportPair in provision)
                             {
                                 // A failed brace is skipped so the rest still get placed.
                                 try
                                 {
-                                    frameSupportBraceCreator.Add(panel, val.Item1.Instance, val.Item1.Point,
-                                        val.Item2.Instance, val.Item2.Point, BraceAddPossiton.ToCenter,
+                                    frameSupportBraceCreator.Add(panel, supportPair.Item1.Instance, supportPair.Item1.Point,
+                                        supportPair.Item2.Instance, supportPair.Item2.Point, BraceAddPossiton.ToCenter,
                                         selectedElement.Frame.BracingManager.CornerBracingSettings, true);
                                 }
                                 catch { }
