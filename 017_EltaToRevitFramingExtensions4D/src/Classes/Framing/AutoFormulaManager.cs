@@ -219,11 +219,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
                 {
                     if (calculateEnds.IsStartCalculatable() && !ParameterUtilsAc.HasParameter(beam, "LB_Start"))
                     {
-                        SetParameterValue(beam, (BuiltInParameter)(-1152357), (object)LB_Start());
+                        SetParameterValue(beam, (BuiltInParameter)(-1152357), LB_Start());
                     }
                     if (calculateEnds.IsEndCalculatable() && !ParameterUtilsAc.HasParameter(beam, "LB_End"))
                     {
-                        SetParameterValue(beam, (BuiltInParameter)(-1152358), (object)LB_End());
+                        SetParameterValue(beam, (BuiltInParameter)(-1152358), LB_End());
                     }
                 }
             }
@@ -277,11 +277,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
                 {
                     if (calculateEnds.IsStartCalculatable() && !ParameterUtilsAc.HasParameter(beam, "LB_Start"))
                     {
-                        SetParameterValue(beam, (BuiltInParameter)(-1152357), (object)Stud_LB_Start());
+                        SetParameterValue(beam, (BuiltInParameter)(-1152357), Stud_LB_Start());
                     }
                     if (calculateEnds.IsEndCalculatable() && !ParameterUtilsAc.HasParameter(beam, "LB_End"))
                     {
-                        SetParameterValue(beam, (BuiltInParameter)(-1152358), (object)Stud_LB_End());
+                        SetParameterValue(beam, (BuiltInParameter)(-1152358), Stud_LB_End());
                     }
 
                 }
