@@ -1,4 +1,5 @@
 using EltaTo.CommonControls.Filtering.Implementations.Persistance;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
@@ -61,7 +62,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlate
                     "DoNotRotateBySlope",
                     Localization.GetString("globalCaptionRotateBySlope"),
                     !_plateSettings.Settings.DoNotRotateBySlope,
-                    !_studType.IsTopCoverOrBottomPad() && (int)GLOBAL_STATE.FRAME_HOST_TYPE != 0),
+                    !_studType.IsTopCoverOrBottomPad() && GLOBAL_STATE.FRAME_HOST_TYPE != FrameHostType.WallFrame),
                 CreateCutTypeRule()
             };
 
