@@ -2417,9 +2417,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
 			{
 				return 0;
 			}
-			double ac = Frame.GetDistanceFromFrameHostExternalSideToCenterOfThisFrameLayer(FrameHost);
-
-			return ac;
+			return Frame.GetDistanceFromFrameHostExternalSideToCenterOfThisFrameLayer(FrameHost);
 		}
 		private double GetDistanceFromFrameHostExternalSideToTopOfThisFrameLayer()
 		{
@@ -2429,9 +2427,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
 				// toward the top and positive toward the bottom.
 				return -Frame.GetCurrentLayerWidth() / 2;
 			}
-			double ac = Frame.GetDistanceFromFrameHostExternalSideToTopOfThisFrameLayer(FrameHost);
-
-			return ac;
+			return Frame.GetDistanceFromFrameHostExternalSideToTopOfThisFrameLayer(FrameHost);
 		}
 		private double GetDistanceFromFrameHostExternalSideToBottomOfThisFrameLayer()
 		{
@@ -2439,8 +2435,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
 			{
 				return Frame.GetCurrentLayerWidth() / 2;
 			}
-			double ac = Frame.GetDistanceFromFrameHostExternalSideToBottomOfThisFrameLayer(FrameHost);
-			return ac;
+			return Frame.GetDistanceFromFrameHostExternalSideToBottomOfThisFrameLayer(FrameHost);
 		}
 
 		public static void CloseLines(List<Curve> list, List<ProfileCurvesJoins> areConnected)
