@@ -327,9 +327,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FormulaManager
                 return 0;
             }
 
-            var ret = Iif(and(Is90(abs(Slope)), IsZero(Slope_Angle_Start)), Iif(FM_Start, -1, 1) * Iif(Slope < 0, 1, -1) * Start_Flange / 2, 0);
-
-            return ret;
+            return Iif(and(Is90(abs(Slope)), IsZero(Slope_Angle_Start)), Iif(FM_Start, -1, 1) * Iif(Slope < 0, 1, -1) * Start_Flange / 2, 0);
         }
 
         private double B_End_90()
@@ -339,9 +337,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FormulaManager
                 return 0;
             }
 
-            var ret = Iif(and(Is90(abs(Slope)), IsZero(Slope_Angle_End)), Iif(FM_Start, -1, 1) * Iif(Slope < 0, -1, 1) * End_Flange / 2, 0);
-
-            return ret;
+            return Iif(and(Is90(abs(Slope)), IsZero(Slope_Angle_End)), Iif(FM_Start, -1, 1) * Iif(Slope < 0, -1, 1) * End_Flange / 2, 0);
         }
 
         /// <summary>
@@ -533,8 +529,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FormulaManager
 
         private double Calculated_Start_Extension_Base()
         {
-            var ret = Lengthen_Start_T() + LengthenStart_T() - B_Start() + Split_Lengthen_Start / cos(Slope) + User_Start_Formula;
-            return ret;
+            return Lengthen_Start_T() + LengthenStart_T() - B_Start() + Split_Lengthen_Start / cos(Slope) + User_Start_Formula;
         }
 
         /// <summary>
