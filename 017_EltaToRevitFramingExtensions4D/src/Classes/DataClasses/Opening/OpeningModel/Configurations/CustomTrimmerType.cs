@@ -288,9 +288,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningMo
         {
             CustomTypeLeftRightSideAnalyzer csa = new(this, currentLayerWidth, doc, fv, null);
 
-            double ret = csa.GetWidthLeft();
-
-            return ret;
+            return csa.GetWidthLeft();
         }
 
         public bool HasTrimmers()
