@@ -124,8 +124,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Con
         {
             if (_comboBoxSavedConfiguration != null)
             {
-                T curr = _comboBoxSavedConfiguration.SelectedItem as T;
-                return curr;
+                return _comboBoxSavedConfiguration.SelectedItem as T;
             }
             return null;
         }
