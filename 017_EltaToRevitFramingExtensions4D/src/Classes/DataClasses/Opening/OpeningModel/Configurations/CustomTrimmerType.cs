@@ -86,14 +86,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningMo
                                                            TrimmerType.BottomFrameToTopFrame && trimmerLayeredType.InternalSecondRowTrimmerPossition == TrimmerType.BottomFrameToSill;
 
                         // first external row
-                        var item = CreateCustomJoinItem(trimmerLayeredType, count, trimmerLayeredType.TrimmerPosition);
-                        item.JoinItemDefinition.RotatedPosition = JoinItemRotatedPositionType.External;
-                        ret.Definition.Items.Add(item);
+                        var firstRowItem = CreateCustomJoinItem(trimmerLayeredType, count, trimmerLayeredType.TrimmerPosition);
+                        firstRowItem.JoinItemDefinition.RotatedPosition = JoinItemRotatedPositionType.External;
+                        ret.Definition.Items.Add(firstRowItem);
 
                         // second internal row
-                        CustomJoinItemWithType item1 = GetSecondOrThirdRowInternalCustomJoinItem(hasSecondRowWithDifferentTrimmerPossition, false, trimmerLayeredType, count);
-                        item1.JoinItemDefinition.AllignType = JoinItemAllignType.JoinWithPrevious;
-                        ret.Definition.Items.Add(item1);
+                        CustomJoinItemWithType secondRowItem = GetSecondOrThirdRowInternalCustomJoinItem(hasSecondRowWithDifferentTrimmerPossition, false, trimmerLayeredType, count);
+                        secondRowItem.JoinItemDefinition.AllignType = JoinItemAllignType.JoinWithPrevious;
+                        ret.Definition.Items.Add(secondRowItem);
 
                         // For three rows, the third item repeats the second row's logic unless the
                         // shifting case applies. In that case it becomes HeaderToTopFrame, so a
@@ -102,9 +102,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningMo
                         if (trimmerLayeredType.RowCount > 2)
                         {
                             // third internal row
-                            CustomJoinItemWithType item2 = GetSecondOrThirdRowInternalCustomJoinItem(hasSecondRowWithDifferentTrimmerPossition, hasShiftingInternalRowCount, trimmerLayeredType, count);
-                            item2.JoinItemDefinition.AllignType = JoinItemAllignType.JoinWithPrevious;
-                            ret.Definition.Items.Add(item2);
+                            CustomJoinItemWithType thirdRowItem = GetSecondOrThirdRowInternalCustomJoinItem(hasSecondRowWithDifferentTrimmerPossition, hasShiftingInternalRowCount, trimmerLayeredType, count);
+                            thirdRowItem.JoinItemDefinition.AllignType = JoinItemAllignType.JoinWithPrevious;
+                            ret.Definition.Items.Add(thirdRowItem);
                         }
                     }
 
