@@ -204,14 +204,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Typ
 			{
 				var fromLevel = _levelEvaluator.Provide(levelsRange.From);
 				var toLevel = _levelEvaluator.Provide(levelsRange.To);
-				var fromIsLowest = !LevelType.MostLowest.GetPersistableElementRepresentation()
+				var fromIsNotLowest = !LevelType.MostLowest.GetPersistableElementRepresentation()
 					.Equals(levelsRange.From);
-				var ToIsTop = !LevelType.MostTop.GetPersistableElementRepresentation()
+				var toIsNotTop = !LevelType.MostTop.GetPersistableElementRepresentation()
 					.Equals(levelsRange.To);
-				var c1 = fromIsLowest
+				var c1 = fromIsNotLowest
 					? _hostLevel.Elevation.IsMoreOrEqual(fromLevel?.Elevation)
 					: true;
-				var c2 = ToIsTop ? _hostLevel.Elevation.IsLessAndNotEqual(toLevel?.Elevation) : true;
+				var c2 = toIsNotTop ? _hostLevel.Elevation.IsLessAndNotEqual(toLevel?.Elevation) : true;
 				return c1 && c2;
 			}
 			catch
