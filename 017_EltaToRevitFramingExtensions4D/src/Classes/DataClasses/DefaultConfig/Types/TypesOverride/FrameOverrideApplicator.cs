@@ -208,11 +208,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Typ
 					.Equals(levelsRange.From);
 				var toIsNotTop = !LevelType.MostTop.GetPersistableElementRepresentation()
 					.Equals(levelsRange.To);
-				var c1 = fromIsNotLowest
+				var passesFrom = fromIsNotLowest
 					? _hostLevel.Elevation.IsMoreOrEqual(fromLevel?.Elevation)
 					: true;
-				var c2 = toIsNotTop ? _hostLevel.Elevation.IsLessAndNotEqual(toLevel?.Elevation) : true;
-				return c1 && c2;
+				var passesTo = toIsNotTop ? _hostLevel.Elevation.IsLessAndNotEqual(toLevel?.Elevation) : true;
+				return passesFrom && passesTo;
 			}
 			catch
 			{
