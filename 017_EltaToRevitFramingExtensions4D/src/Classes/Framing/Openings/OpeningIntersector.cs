@@ -189,18 +189,18 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Openings
                     {
                         var isOnTopOfHeader = StudTypeUtilities.IsOnTopOfHeader(studType);
 
-                        var isElementFromThisOpening1 = IsElementFromThisOpening(openingUid, fOpening);
+                        var isElementFromThisOpening = IsElementFromThisOpening(openingUid, fOpening);
 
                         // Unlike AllowOpening, this method checks only the caller's own opening,
                         // or openings joined with it; each special case below turns on that check.
-                        var allowCheck = isElementFromThisOpening1;
+                        var allowCheck = isElementFromThisOpening;
 
                         // Non-short-circuit & is used; both sides are plain bools, so the result
                         // equals &&.
                         bool trimmerToTopSupportHeader =
                             (studType == StudType.TrimmerStud) & isTrimmerAndToTopSupportHeader;
 
-                        var modifyToTopSupportHeader = isElementFromThisOpening1 && (isOnTopOfHeader || trimmerToTopSupportHeader);
+                        var modifyToTopSupportHeader = isElementFromThisOpening && (isOnTopOfHeader || trimmerToTopSupportHeader);
 
                         if (modifyToTopSupportHeader)
                         {
@@ -208,7 +208,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Openings
                         }
 
                         bool trimmerToTopHeader =
-                            (isElementFromThisOpening1 && studType == StudType.TrimmerStud) &
+                            (isElementFromThisOpening && studType == StudType.TrimmerStud) &
                             isTriangleHeaderFrameAndNoHorizontalHeaderAndTrimmerTypeToHeader;
 
                         if (trimmerToTopHeader)
@@ -217,7 +217,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Openings
                         }
 
                         bool trimmerToTopSill =
-                            (isElementFromThisOpening1 && studType == StudType.TrimmerStud) &
+                            (isElementFromThisOpening && studType == StudType.TrimmerStud) &
                             isTriangleSillFrameAndNoHorizontalSillAndTrimmerTypeToSill;
 
                         if (trimmerToTopSill)
@@ -225,9 +225,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Openings
                             allowCheck = false;
                         }
 
-                        var checkAgainstOpeningOwnHeader = isElementFromThisOpening1 & checkAgainstOwnHeader;
+                        var checkAgainstOpeningOwnHeader = isElementFromThisOpening & checkAgainstOwnHeader;
 
-                        var checkAgainstOpeningOwnSill = isElementFromThisOpening1 & checkAgainsOwnSill;
+                        var checkAgainstOpeningOwnSill = isElementFromThisOpening & checkAgainsOwnSill;
 
                         if (checkAgainstOpeningOwnHeader | checkAgainstOpeningOwnSill)
                         {
@@ -307,7 +307,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Openings
                                         // A projected hit is taken only for the caller's own
                                         // openings; for others a missed real hit yields no result.
                                         var p = IntersectionUtils.LinePlaneIntersectionRealNotProjection(beamPlane, testLine) ??
-                                                (isElementFromThisOpening1 //if point was found by projection and creating new line by direction test line is accurate enough not to take projection intersection and trim on mapped splits.
+                                                (isElementFromThisOpening //if point was found by projection and creating new line by direction test line is accurate enough not to take projection intersection and trim on mapped splits.
                                                     ? IntersectionUtils.LinePlaneIntersection(beamPlane, testLine)
                                                     : null);
                                         // The end-point test is made on the hit projected onto the
@@ -463,17 +463,17 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Openings
         private bool AllowOpening(string openingUid, OpeningAndBeams fOpening, StudType studType,
            out List<LineAndFamilyInstance> checkAgainst)
         {
-            var isElementFromThisOpening1 = IsElementFromThisOpening(openingUid, fOpening);
+            var isElementFromThisOpening = IsElementFromThisOpening(openingUid, fOpening);
 
             // The own opening is skipped by default; it is checked only for studs on top of a
             // header.
-            var allowCheck = !isElementFromThisOpening1;
+            var allowCheck = !isElementFromThisOpening;
 
             var isOnTopOfHeader = StudTypeUtilities.IsOnTopOfHeader(studType);
 
             checkAgainst = fOpening.SillHeaderBeams;
 
-            if (isOnTopOfHeader & isElementFromThisOpening1)
+            if (isOnTopOfHeader & isElementFromThisOpening)
             {
                 allowCheck = true;
 
@@ -550,8 +550,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Openings
         private bool IsElementFromThisOpening(string openingUid, OpeningAndBeams fOpening)
         {
             // A null openingUid matches only openings whose OpeningUid is also null.
-            var isElementFromThisOpening1 = fOpening.OpeningUid == openingUid;
-            if (!isElementFromThisOpening1)
+            var isElementFromThisOpening = fOpening.OpeningUid == openingUid;
+            if (!isElementFromThisOpening)
             {
                 try
                 {
@@ -561,7 +561,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Openings
                         _totalWallFrame.FrameOpenings.Find(x =>
                             x.IsJoinedOpening() && x.JoinedOpening.OpeningUid == openingUid);
                     if (frameOpening != null)
-                        isElementFromThisOpening1 =
+                        isElementFromThisOpening =
                             frameOpening.JoinedOpening.OpeningsInJoin.Any(x =>
                                 x.OpeningInfo.OpeningUID == fOpening.OpeningUid);
                 }
@@ -570,7 +570,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Openings
                 }
             }
 
-            return isElementFromThisOpening1;
+            return isElementFromThisOpening;
         }
     }
     public class OpeningAndBeams
