@@ -308,11 +308,11 @@ public class MultiConfigController : MultiConfigControllerBase<FrameConfiguratio
         var jc_openings = CobnfigurationFromToItem.GetAllDimensioningConfigsFull(confData, _filterByMateral, beamCache,
             framingConfig != null ? ElementBlockUtils.GetStudBlock(framingConfig) : null);
 
-        var jivwo = JoinedOpeningConfigRepository<JoinedOpeningConfig>.GetAllJoinConfigsFull(confData, _filterByMateral, beamCache);
+        var windowWindowJoinConfigs = JoinedOpeningConfigRepository<JoinedOpeningConfig>.GetAllJoinConfigsFull(confData, _filterByMateral, beamCache);
         var confDataForDoorWindowJoin = CommonOpeningConfigurationManager.GetFrameConfigurationDataForOpeningRanges(framingConfig, ct, bearingType, OpeningOpeningJoinType.DoorToWindow);
-        var jivwo2 = JoinedOpeningConfigRepository<JoinedOpeningConfig>.GetAllJoinConfigsFull(confDataForDoorWindowJoin, _filterByMateral, beamCache);
-        var windowWindoJoinConfigsGuidAndName = jivwo.Select(x =>  new GuidAndName(x.GUID, x.ConfigurationName)).ToList();
-        var doorWindowJoinConfigsGuidAndName = jivwo2.Select(x =>  new GuidAndName(x.GUID, x.ConfigurationName)).ToList();
+        var doorWindowJoinConfigs = JoinedOpeningConfigRepository<JoinedOpeningConfig>.GetAllJoinConfigsFull(confDataForDoorWindowJoin, _filterByMateral, beamCache);
+        var windowWindoJoinConfigsGuidAndName = windowWindowJoinConfigs.Select(x =>  new GuidAndName(x.GUID, x.ConfigurationName)).ToList();
+        var doorWindowJoinConfigsGuidAndName = doorWindowJoinConfigs.Select(x =>  new GuidAndName(x.GUID, x.ConfigurationName)).ToList();
         var door = new List<GuidAndName>();
         var window = new List<GuidAndName>();
         var systemOp = new List<GuidAndName>();
