@@ -414,17 +414,17 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins
                     // The first group is placed against the core face nearer to zero, and every
                     // later group against the farther face. When both faces are the same distance
                     // away, the first group takes Plane2.
-                    bool curCoreIsIsIn1 = groupIndex == 0;
+                    bool isFirstGroup = groupIndex == 0;
                     if (ProjectionUtils.PointProjectionOnPlane(_connectingCorePlanes.Plane2, zero).DistanceTo(zero) >
                         ProjectionUtils.PointProjectionOnPlane(_connectingCorePlanes.Plane1, zero).DistanceTo(zero))
                     {
                         connectionCore = _connectingCorePlanes.Plane2;
-                        if (curCoreIsIsIn1)
+                        if (isFirstGroup)
                         {
                             connectionCore = _connectingCorePlanes.Plane1;
                         }
                     }
-                    else if (curCoreIsIsIn1)
+                    else if (isFirstGroup)
                     {
                         connectionCore = _connectingCorePlanes.Plane2;
                     }
@@ -437,7 +437,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins
                     // direction counts as inside depends on whether this is the first group.
                     if (currentGroup.JoinItemDefinition.AllignType == JoinItemAllignType.JoinWithCoreOutside)
                     {
-                        if (curCoreIsIsIn1)
+                        if (isFirstGroup)
                         {
                             first = first - _xAxis * (((indexInGroup + 1) * 2 - 1) * GetDimensionInXAxis(currentGroup, fs) / 2)
                                       + _xAxis.Negate() * spacing;
@@ -450,7 +450,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins
                     }
                     else
                     {
-                        if (curCoreIsIsIn1)
+                        if (isFirstGroup)
                         {
                             first = first + _xAxis *
                                     (((indexInGroup + 1) * 2 - 1) * GetDimensionInXAxis(currentGroup, fs) / 2) + _xAxis * spacing;
