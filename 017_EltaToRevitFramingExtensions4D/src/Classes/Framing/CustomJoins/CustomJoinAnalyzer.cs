@@ -489,12 +489,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins
 
                     // Sorted by their position along xAxis. When the next group has no items, this
                     // finds nothing and the position is left as it was.
-                    var first3 = nextGroupItems.OrderBy(x => x.Item1, new XYZ_ByDirectionComparer(_xAxis)).FirstOrDefault();
+                    var firstNextItem = nextGroupItems.OrderBy(x => x.Item1, new XYZ_ByDirectionComparer(_xAxis)).FirstOrDefault();
                     
-                    if (first3 != null)
+                    if (firstNextItem != null)
                     {
-                        first = first3.Item1 + _xAxis.Negate() *
-                                GetDimensionInXAxis(nextGroup, first3.Item2) / 2
+                        first = firstNextItem.Item1 + _xAxis.Negate() *
+                                GetDimensionInXAxis(nextGroup, firstNextItem.Item2) / 2
                                 + _xAxis.Negate() *
                                 GetDimensionInXAxis(currentGroup, fs) / 2;
                         first = first + _xAxis.Negate() * spacing
