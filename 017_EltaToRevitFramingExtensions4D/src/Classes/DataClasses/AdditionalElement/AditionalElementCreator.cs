@@ -111,12 +111,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement
 
                     if (addType == AdditionalElementType.SupportStudVertical)
                     {
-                        OnlyHorizontalStudWithFrameDataSelectionFilter selection2 = new(_doc);
+                        OnlyHorizontalStudWithFrameDataSelectionFilter selection = new(_doc);
 
-                        string caption1 =
+                        string caption =
                             Localization.GetString("messageSelectHorizontalElement");
 
-                        FamilyInstance stud = WallStudSelectionManager.GetSingleStud(_uiDoc, out pickedEndPoint, caption1, selection2);
+                        FamilyInstance stud = WallStudSelectionManager.GetSingleStud(_uiDoc, out pickedEndPoint, caption, selection);
 
                         if (stud != null)
                         {
