@@ -51,8 +51,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details.Additiona
                     var nor = line.Direction.CrossProduct(lineOfelem.Direction).Normalize();
                     var pl = Plane.CreateByNormalAndOrigin(nor, line.GetEndPoint(0));
 
-                    var projLine2 = ProjectionUtils.LineProjectationOnPlane(pl, lineOfelem);
-                    virtualIntersectionPoint = IntersectionUtils.GetLinesIntersectionPoint(line, LineUtils.MakeLineUnbound(projLine2));
+                    var projectedLine = ProjectionUtils.LineProjectationOnPlane(pl, lineOfelem);
+                    virtualIntersectionPoint = IntersectionUtils.GetLinesIntersectionPoint(line, LineUtils.MakeLineUnbound(projectedLine));
 
                 }
 
