@@ -102,7 +102,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
                 {
                     var framingConfigurationDepth = framingConfiguration.DefaultCommonFramingSettings.Depth;
 
-                    //If there's no such frame layer type as selected in frame host type & frame configuration depth is not 0.#246
+                    //If there's no such frame layer type as selected in frame host type & frame configuration depth is not 0.
                     if (!framingConfigurationDepth.IsZero())
                     {
 
