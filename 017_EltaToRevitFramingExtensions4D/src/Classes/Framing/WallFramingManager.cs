@@ -2157,7 +2157,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
 					if (Frame.IsBottomRotateBySlope() == false)
 					{
 						bottomChanged = true;
-						double ac = GetDistanceFromFrameHostExternalSideToCenterOfThisFrameLayer();
+						double layerDistance = GetDistanceFromFrameHostExternalSideToCenterOfThisFrameLayer();
 
 						List<ProfileCurvesJoins> bal =
 							 FrameProfileRecalulatorDifferentSlopedOffsets
@@ -2172,7 +2172,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
 								XYZ vector = curve.GetVectorOfCurve();
 								// The shift is the layer distance times the tangent of the slope.
 								// Example: distance 1.0 on a 45° edge moves the curve by 1.0.
-								double distance = ac * Math
+								double distance = layerDistance * Math
 										 .Tan(BeamCreator.GetAnglePerpendicularyWithGround(Frame.CommonWallFrameInfo.FrameV, vector,
 											  true));
 								// Perpendicular vector.
@@ -2192,7 +2192,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
 					&& isPart == false) // Issue fixed for floor and roof id id different offsets + bottom or top plate rotated by slope. For part edge lays on datum plane so, no extra offsets are needed for horizontal plate. 
 					{
 						bottomChanged = true;
-						double ac = GetDistanceFromFrameHostExternalSideToTopOfThisFrameLayer();
+						double layerDistance = GetDistanceFromFrameHostExternalSideToTopOfThisFrameLayer();
 
 						List<ProfileCurvesJoins> bal =
 							 FrameProfileRecalulatorDifferentSlopedOffsets
@@ -2208,7 +2208,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
 								// Horizontal curves are skipped, since tan 0 gives no shift.
 								if (!FramesVectors.LeftToRight.IsVectorsEqualAnySide(vector))
 								{
-									double distance = ac * Math
+									double distance = layerDistance * Math
 											 .Tan(
 												  BeamCreator.GetAnglePerpendicularyWithGround(Frame.CommonWallFrameInfo.FrameV, vector, true));
 									// Perpendicular vector.
@@ -2240,7 +2240,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
 								  Frame.CommonWallFrameInfo.FrameV.LeftToRight);
 
 						topChanged = true;
-						double ac = GetDistanceFromFrameHostExternalSideToCenterOfThisFrameLayer();
+						double layerDistance = GetDistanceFromFrameHostExternalSideToCenterOfThisFrameLayer();
 						for (int i = 0; i < frameHostProfileCurveModel.TopCurves.Count; i++)
 						{
 							if (changeProtector.IsCurveProtectedSideCutOutCurve(frameHostProfileCurveModel.TopCurves[i]) == false)
@@ -2248,7 +2248,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
 								Curve curve = frameHostProfileCurveModel.TopCurves[i];
 
 								XYZ vector = curve.GetVectorOfCurve();
-								double distance = ac * Math
+								double distance = layerDistance * Math
 										 .Tan(BeamCreator.GetAnglePerpendicularyWithGround(Frame.CommonWallFrameInfo.FrameV, vector, true));
 								// Perpendicular vector.
 								XYZ ver = vector.CrossProduct(DatumPlane.Normal);
@@ -2266,7 +2266,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
 							 .GetIsCurvesIsConnectedMatrix(frameHostProfileCurveModel.TopCurves,
 								  Frame.CommonWallFrameInfo.FrameV.LeftToRight);
 						topChanged = true;
-						double ac = GetDistanceFromFrameHostExternalSideToBottomOfThisFrameLayer();
+						double layerDistance = GetDistanceFromFrameHostExternalSideToBottomOfThisFrameLayer();
 
 
 						for (int i = 0; i < frameHostProfileCurveModel.TopCurves.Count; i++)
@@ -2276,7 +2276,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
 								Curve curve = frameHostProfileCurveModel.TopCurves[i];
 
 								XYZ vector = curve.GetVectorOfCurve();
-								double distance = ac * Math
+								double distance = layerDistance * Math
 										 .Tan(BeamCreator.GetAnglePerpendicularyWithGround(Frame.CommonWallFrameInfo.FrameV, vector, true));
 								// Perpendicular vector.
 								XYZ ver = vector.CrossProduct(DatumPlane.Normal);
