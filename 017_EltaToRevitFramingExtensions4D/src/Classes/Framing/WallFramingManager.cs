@@ -1301,12 +1301,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
 					if (intersect != null && intersect.Count >= 2)
 					{
 						intersect.Sort(comparer); // Sort back
-						List<XYZ> list = intersect;
-						VerticalFrameSegment verticalElement = new VerticalFrameSegment(LineUtils.NewLineBound(list.First(), list.Last()), 99, FrameSide.Left); // We are using left because this is not real vertical. Left is not applicable in validaion.
+						VerticalFrameSegment verticalElement = new VerticalFrameSegment(LineUtils.NewLineBound(intersect.First(), intersect.Last()), 99, FrameSide.Left); // We are using left because this is not real vertical. Left is not applicable in validaion.
 						ConnectsToTopBottomProfileHelper segmentConnector = ConnectsToTopBottomProfileHelper.GetFromFrame(frame, limit);
 
-						verticalElement.TopUID = segmentConnector.GetConnectedTopSegmentUid(list.Last());
-						verticalElement.BottomUID = segmentConnector.GetConnectedBottomSegmentUid(list.First());
+						verticalElement.TopUID = segmentConnector.GetConnectedTopSegmentUid(intersect.Last());
+						verticalElement.BottomUID = segmentConnector.GetConnectedBottomSegmentUid(intersect.First());
 						result = verticalElement;
 					}
 				}
