@@ -144,7 +144,7 @@ public class AdditionalBlockUpdater : VerticalBlockBase
           else
           {
             firstFamilyInstance = BeamCreator.CreateBeam(this._frame.GetCreateBeamData(), this._frameHost.UniqueId, this._doc, item.Symbol.Symbol, this._level, matchPointInSegmentForIt, dissallowJoins, false);
-            createdSegment.ProfileCurve.FramingBeamsMngr.FramingBeams[index] = new FramingBeam((Element) firstFamilyInstance);
+            createdSegment.ProfileCurve.FramingBeamsMngr.FramingBeams[index] = new FramingBeam(firstFamilyInstance);
           }
           this.UpdateParameters(firstFamilyInstance, item, insertSegment, createdSegment.ProfileCurve.FramingBeamsMngr.FramingBeams[index], block.Settings.LockToElementSettings);
         }
