@@ -69,7 +69,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
                     SteppedBottomPlateRidge, CrippledBottomPlateRidge, MiddleStudRidge
                 }
                 .Where(x => x?.Block != null)
-                .Select(x => (CustomConnectionBase)x.Block)
+                .Select(x => x.Block)
                 .ToList();
         }
     }
