@@ -75,7 +75,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
         {
             // The initial selection comes from the edited end segment, or else from the stored
             // end type of this connection.
-            FrameEndType p = _segmentEndType ?? (FrameEndType)_connectionConfig.ConnectionJoinType;
+            FrameEndType p = _segmentEndType ?? _connectionConfig.ConnectionJoinType;
 
             var material = GLOBAL_STATE.GetCurrentStructuralMaterialType();
 
