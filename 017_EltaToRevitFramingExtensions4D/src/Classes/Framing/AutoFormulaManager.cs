@@ -240,7 +240,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
             {
                 //we are using projected parameters when steel tool is active
                 //split gap overriden not used
-                var para=beam.GetParameter("B_Start") as Parameter;
+                var para=beam.GetParameter("B_Start");
                 if (para != null && !para.IsReadOnly)
                 {
                     return false;
