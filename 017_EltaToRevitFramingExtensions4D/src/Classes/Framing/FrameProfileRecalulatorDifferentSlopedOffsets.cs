@@ -81,7 +81,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
                     // Lines are moved with MoveLine; any other curve, such as an arc, is translated
                     // by the same vector.
                     topCurves[i] = current is Line currentLine
-                        ? (Curve) currentLine.MoveLine(perpendicularySide * delta)
+                        ? currentLine.MoveLine(perpendicularySide * delta)
                         : current.CreateTransformed(Transform.CreateTranslation(perpendicularySide * delta));
                 }
 
