@@ -238,7 +238,7 @@ public class OpeningOverlayManager
             {
                 // Unlike IsInsideFrame, this passes the extra flag to IsPointInFrame, so the two
                 // methods can disagree for the same line.
-                isPointInFrame = FrameProfileWithOffsetsPolygon.IsPointInFrame(((Curve)insertLine).GetMiddlePointOfCurve(), true);
+                isPointInFrame = FrameProfileWithOffsetsPolygon.IsPointInFrame(insertLine.GetMiddlePointOfCurve(), true);
             }
 
             return isPointInFrame;
