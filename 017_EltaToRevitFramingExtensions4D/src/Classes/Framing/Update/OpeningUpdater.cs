@@ -156,7 +156,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update
                 return studSymbol;
             }
 
-            var block = fOpening?.OpeningSettings?.TopCrippleBlock?.CustomConnection as CustomConnectionBase;
+            var block = fOpening?.OpeningSettings?.TopCrippleBlock?.CustomConnection;
             return block?.Definition?.GetFirstSymbol(doc, currentLayerWidth) ?? studSymbol;
         }
 
@@ -297,7 +297,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update
             {
                 BottomCrippleUpdaterFactory.Create(frameManager, fOpening, intersectionProvider, sill, fOpening.BottomCrippleStudsManager, openingUid,
                         fOpening.GetBottomOffset(true), alignWithStuds, _verticalSegmenstForCripples,
-                        fOpening.OpeningSettings?.BottomCrippleBlock?.CustomConnection as CustomConnectionBase)
+                        fOpening.OpeningSettings?.BottomCrippleBlock?.CustomConnection)
                     .CreateUpdateBottomCrippleStuds(fOpening.DoesSillFrameExists(fv));
             }
         }
