@@ -179,7 +179,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripp
                             // User move settings for this beam are applied before the
                             // intersections are recalculated.
                             move.InsertLine = MoveStudService.MoveStudLineIfHasSettings(
-                                (Line)move.InsertLine, fb, _frame.CommonWallFrameInfo.FrameV.LeftToRight);
+                                move.InsertLine, fb, _frame.CommonWallFrameInfo.FrameV.LeftToRight);
                             ProfileSegment joinsToTopSegment;
                             ProfileSegment joinsToBottomSegment;
                             // The line is recalculated from the original start point shifted by
