@@ -35,7 +35,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripp
                     frameManager,
                     OpeningUpdater.OverlayManagerSingelton, fOpening, intersectManager,
                     openingHeader, topCrippleStudsManager,
-                    openingUid, topOffset, (CustomConnectionBase)fOpening.OpeningSettings.TopCrippleBlock.CustomConnection,
+                    openingUid, topOffset, fOpening.OpeningSettings.TopCrippleBlock.CustomConnection,
                     verticalSegments,
                     useVerticalSegments, OpeningUpdater._topCripplesFroBottomCrippleAllign,
                     fOpening?.OpeningSettings?.CustomTopTrimmerType?.Left?.Definition?.Items?.FirstOrDefault()
