@@ -119,7 +119,6 @@ public class CutOpeningsInfoVM : CommonTypeInfoBaseVM, IRuleParameterExtendedPro
 			// The two-column group goes in last, after the cripple-stud flags, as a single
 			// parameter.
 			_ruleParameters.Add(
-				(RuleParameterExtended)
 				TwoColumnsParameters);
 		}
 
