@@ -677,7 +677,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement
                                     WallFramingManager manager = new WallFramingManager(
                                                 _currentHostObject, _currentFrame.LayerInfo.MainLayer,
                                                 _currentFrame.DefaultFrameInfo, _currentFrame);
-                                    ((IFrameUpdate)new FramingUpdater(_currentHostObject, _currentFrame) { _frameManager = manager }).Update(_currentFrame);
+                                    new FramingUpdater(_currentHostObject, _currentFrame) { _frameManager = manager }.Update(_currentFrame);
                                 }
                             }
                         }
