@@ -80,7 +80,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Typ
 
             // On a project without structural framing symbols or levels these values are null and
             // the default override is built with empty references.
-            var defaultSymbol = _doc.GetFamilySymbolsOfCategory(BuiltInCategory.OST_StructuralFraming).FirstOrDefault() as FamilySymbol;
+            var defaultSymbol = _doc.GetFamilySymbolsOfCategory(BuiltInCategory.OST_StructuralFraming).FirstOrDefault();
             var allLevels = _doc.GetAllLevels();
             // First and last level from GetAllLevels serve as the bottom and top of the default
             // range; this relies on the order that call returns.
