@@ -24,7 +24,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Con
     public class MultiConfigControllerBaseWithButtons<T> : MultiConfigControllerBase<T>
      where T : class, IXmlConfigurationBase, IXmlConfigurationWithPersistance<T>, new()
     {
-        protected MainWindow dtr;
+        protected MainWindow _mainWindow;
         private GenericRepository<T> _repository;
         protected bool AllowRenameOfPredefinedConfigs = true;
 
@@ -32,7 +32,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Con
             Button buttonSave, Button buttonSaveAs, Button buttonRename, Button buttonDelete, BeamTypesCahce beamCache, BeamTypesCahce globalDetails, Autodesk.Revit.DB.Document doc)
             : base(comboBoxSavedConfiguration, buttonSaveAs, buttonSave, buttonRename, buttonDelete, beamCache, globalDetails, doc)
         {
-            dtr = form;
+            _mainWindow = form;
             _repository = repo;
 
             // For the modify-instance repository, OK applies the edited parameters and closes with
@@ -40,7 +40,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Con
             // Save.
             if (repo is FrameDetailsConfigurationRepositoryModifyInstance)
             {
-                dtr.buttonOk.Click += (s, e) =>
+                _mainWindow.buttonOk.Click += (s, e) =>
                 {
                     UpdateRuleParameters();
                     form.DialogResult = true;
@@ -49,7 +49,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Con
             }
             else
             {
-                dtr.buttonOk.Click += btSave_Click;
+                _mainWindow.buttonOk.Click += btSave_Click;
             }
             buttonSave.Click += btSave_Click;
             buttonSaveAs.Click += btSaveAsA_Click;
@@ -180,10 +180,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Con
                 if (t != null)
                 {
                     GetValue dlg = new GetValue(false);
-                    dlg.Title = dtr.SaveAsMenuItem.Content.ToString();
+                    dlg.Title = _mainWindow.SaveAsMenuItem.Content.ToString();
                     dlg.labelValue.Content = Ac.Mui.Localization.GetString("messageEnterConfigurationName");
                     dlg.tbValue.Text = t.ConfigurationName;
-                    dlg.Owner = dtr;
+                    dlg.Owner = _mainWindow;
                     dlg.WindowStartupLocation = System.Windows.WindowStartupLocation.CenterOwner;
                     if (dlg.ShowDialog() == true)
                     {
@@ -240,10 +240,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Con
             if (t != null)
             {
                 GetValue dlg = new GetValue(false);
-                dlg.Title = dtr.RenameMenuItem.Content.ToString();
+                dlg.Title = _mainWindow.RenameMenuItem.Content.ToString();
                 dlg.labelValue.Content = Ac.Mui.Localization.GetString("messageEnterConfigurationName");
                 dlg.tbValue.Text = t.ConfigurationName;
-                dlg.Owner = dtr;
+                dlg.Owner = _mainWindow;
                 dlg.WindowStartupLocation = System.Windows.WindowStartupLocation.CenterOwner;
                 dlg.ReservedNames = _repository.Configurations?.Select(x => x.Item.ConfigurationName).Where(x => x != t.ConfigurationName).ToList();
                 if (dlg.ShowDialog() == true)
@@ -296,7 +296,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Con
         {
             try
             {
-                dtr.WPF.UpdateDetails(_doc);
+                _mainWindow.WPF.UpdateDetails(_doc);
             }
             catch
             { }
