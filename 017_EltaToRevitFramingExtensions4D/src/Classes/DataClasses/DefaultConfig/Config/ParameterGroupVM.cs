@@ -14,13 +14,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Con
     /// </summary>
     public class ParameterGroupVM
     {
-        private Element e;
+        private Element _element;
 
         public ParameterGroupVM(Element el)
         {
             try
             {
-                e = el;
+                _element = el;
                 if (el != null)
                 {
                     foreach (var x in InstaceTextParametersGetter.GetAllTypeParameters(el.Document, el, GroupTypeId.Construction))
@@ -66,7 +66,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Con
             {
                 foreach (var item in RuleParameters)
                 {
-                    FramingParameterUtils.SetParameterValue(e, item.Caption, item.GetLenghtValueDoubleFromDoubleOfFractional(e.Document, 0));
+                    FramingParameterUtils.SetParameterValue(_element, item.Caption, item.GetLenghtValueDoubleFromDoubleOfFractional(_element.Document, 0));
                 }
             }
             catch
