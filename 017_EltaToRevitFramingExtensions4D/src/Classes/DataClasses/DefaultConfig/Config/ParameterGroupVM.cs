@@ -27,9 +27,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Con
                     {
                         if (x.StorageType == StorageType.Double)
                         {
-                            var t = RuleParameterExtended.CreateLength(el.Document, x.Name, x.Name, x.P.AsDouble(), "", true, x.IsReadOnly, "");
-                            t.ReadOnly = true;
-                            RuleParameters.Add(t);
+                            var lengthRule = RuleParameterExtended.CreateLength(el.Document, x.Name, x.Name, x.P.AsDouble(), "", true, x.IsReadOnly, "");
+                            lengthRule.ReadOnly = true;
+                            RuleParameters.Add(lengthRule);
                         }
                     }
                     // The list is replaced rather than sorted in place, so any reference taken to
