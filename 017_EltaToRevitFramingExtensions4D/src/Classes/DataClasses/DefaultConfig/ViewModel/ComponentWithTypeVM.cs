@@ -20,7 +20,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
     {
         protected readonly TypesFilter _typesFilter;
 
-        protected Document dpi;
+        protected Document _document;
 
         protected BeamTypesCahce beamCache;
 
@@ -44,7 +44,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 
         public void Init(Document doc, BeamTypesCahce beamTypesCache, ConfigurationType configurationType)
         {
-            dpi = doc;
+            _document = doc;
             beamCache = beamTypesCache;
             ct = configurationType;
         }
@@ -62,8 +62,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                 var ruleType = RuleParameters.FindParameter(group + GROUP_CONST.RULE_BEAM_TYPE);
                 if (ruleType != null)
                 {
-                    DefaultSettingsUtilities.FillBeamTypes(dpi, _typesFilter, beamCache, material, ruleType,
-                        GLOBAL_STATE.GetFamilyFilter(dpi, ct, false, false), ct,
+                    DefaultSettingsUtilities.FillBeamTypes(_document, _typesFilter, beamCache, material, ruleType,
+                        GLOBAL_STATE.GetFamilyFilter(_document, ct, false, false), ct,
                         GLOBAL_STATE.GetFamilyStrictByFiltervalue(ct, false));
                 }
             }

@@ -197,10 +197,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                     customJoinType.Identity.FrameType = ct;
                     var rp = new RuleParameterExtended();
 
-                    DefaultSettingsUtilities.FillBeamTypes(dpi, _typesFilter,
+                    DefaultSettingsUtilities.FillBeamTypes(_document, _typesFilter,
                         GLOBAL_SETTINGS.GlobalBeamsCache,
                         _mt, rp,
-                        GLOBAL_STATE.GetFamilyFilter(dpi, ct, false, false),
+                        GLOBAL_STATE.GetFamilyFilter(_document, ct, false, false),
                         ct, GLOBAL_STATE.GetFamilyStrictByFiltervalue(ct, false),
                         false, false);
                     customJoinType.AllAvailableTypes = rp.KeyValues;
@@ -221,7 +221,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                 // The T-join lengthen distance is read from, and written back to, only the first
                 // top plate split entry. If there is no entry, FirstOrDefault returns null, the
                 // catch below fires and no lengthen row is created.
-                var lengthenDistanceParameter = RuleParameterExtended.CreateLength(dpi, parentGroupName + "rpLengthenTopBottomPlate",
+                var lengthenDistanceParameter = RuleParameterExtended.CreateLength(_document, parentGroupName + "rpLengthenTopBottomPlate",
                     FramingLocalizationUtils.GetString("globalCaptionLengthenTopBottomPlate", ""), dro.PlatesSplitInfo.TopPlate.PlateSplitData.FirstOrDefault().LengthenDistance,
                     "", true, false, GroupName);
                 lengthenDistanceParameter.IsVisible = isTJoin;
@@ -279,7 +279,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                     var parentGroupName = GroupName + "Split";
                     try
                     {
-                        dro.PlatesSplitInfo.TopPlate.PlateSplitData.FirstOrDefault().LengthenDistance = _splitParameters.UpdateDoubleLength(parentGroupName + "rpLengthenTopBottomPlate", dpi, dro.PlatesSplitInfo.TopPlate.PlateSplitData.FirstOrDefault().LengthenDistance);
+                        dro.PlatesSplitInfo.TopPlate.PlateSplitData.FirstOrDefault().LengthenDistance = _splitParameters.UpdateDoubleLength(parentGroupName + "rpLengthenTopBottomPlate", _document, dro.PlatesSplitInfo.TopPlate.PlateSplitData.FirstOrDefault().LengthenDistance);
                     }
                     catch
                     {
@@ -401,7 +401,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
             {
                 // The main and second offsets must be zero or more. The bisecting offset uses
                 // ValidateDouble and so may be negative.
-                var param1 = RuleParameterExtended.CreateLength(dpi, GroupName + "ruleSideStudOffset",
+                var param1 = RuleParameterExtended.CreateLength(_document, GroupName + "ruleSideStudOffset",
                     sideStudOffsetCaption, dro.SideStudOffset, "", true, false, GroupName);
                 param1.ValidationCallback =
                     new WeakFunc<Document, RuleParameterExtended, string>(Validator.ValidateDoubleValuePossitive);
@@ -430,7 +430,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 
             try
             {
-                var param1 = RuleParameterExtended.CreateLength(dpi, GroupName + "rpSideStudOffsetBisecting",
+                var param1 = RuleParameterExtended.CreateLength(_document, GroupName + "rpSideStudOffsetBisecting",
                     sideStudOffsetCaption, dro.SideStudOffsetBisecting, "", true, false, GroupName);
                 param1.ValidationCallback =
                     new WeakFunc<Document, RuleParameterExtended, string>(Validator.ValidateDouble);
@@ -461,7 +461,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
             try
             {
                 var param1 = RuleParameterExtended.CreateLength(
-                    dpi, GroupName + "ruleSideStudOffsetSecond", sideToSideStudOffsetSecondCaption,
+                    _document, GroupName + "ruleSideStudOffsetSecond", sideToSideStudOffsetSecondCaption,
                     dro.SideStudOffsetSecond, "", true, false, GroupName);
                 param1.ValidationCallback =
                     new WeakFunc<Document, RuleParameterExtended, string>(Validator.ValidateDoubleValuePossitive);
@@ -489,7 +489,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 
             try
             {
-                var param1 = RuleParameterExtended.CreateLength(dpi, GroupName + "ruleSideStudOffsetSecondBisecting",
+                var param1 = RuleParameterExtended.CreateLength(_document, GroupName + "ruleSideStudOffsetSecondBisecting",
                     sideToSideStudOffsetSecondCaption, dro.SideStudOffsetSecondBisecting, "", true, false, GroupName);
                 param1.ValidationCallback =
                     new WeakFunc<Document, RuleParameterExtended, string>(Validator.ValidateDoubleValuePossitive);
@@ -676,7 +676,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
             {
                 dro.SideStudOffset = _sideStudOffsetParameters
                     .First(x => x.Name == GroupName + "ruleSideStudOffset")
-                    .GetLenghtValueDoubleFromDoubleOfFractional(dpi, dro.SideStudOffset);
+                    .GetLenghtValueDoubleFromDoubleOfFractional(_document, dro.SideStudOffset);
             }
             catch
             {
@@ -687,7 +687,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                 dro.SideStudOffsetBisecting =
                         _sideStudOffsetParameters
                             .First(x => x.Name == GroupName + "rpSideStudOffsetBisecting")
-                            .GetLenghtValueDoubleFromDoubleOfFractional(dpi, dro.SideStudOffsetBisecting);
+                            .GetLenghtValueDoubleFromDoubleOfFractional(_document, dro.SideStudOffsetBisecting);
             }
             catch
             {
@@ -721,7 +721,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                 dro.SideStudOffsetSecond =
                         _sideStudOffsetParameters
                             .First(x => x.Name == GroupName + "ruleSideStudOffsetSecond")
-                            .GetLenghtValueDoubleFromDoubleOfFractional(dpi, dro.SideStudOffset);
+                            .GetLenghtValueDoubleFromDoubleOfFractional(_document, dro.SideStudOffset);
             }
             catch
             {
@@ -743,7 +743,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                 dro.SideStudOffsetSecondBisecting =
                         _sideStudOffsetParameters
                             .First(x => x.Name == GroupName + "ruleSideStudOffsetSecondBisecting")
-                            .GetLenghtValueDoubleFromDoubleOfFractional(dpi, dro.SideStudOffsetSecondBisecting);
+                            .GetLenghtValueDoubleFromDoubleOfFractional(_document, dro.SideStudOffsetSecondBisecting);
             }
             catch
             {
@@ -770,7 +770,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
         {
             try
             {
-                var param1 = RuleParameterExtended.CreateLength(dpi, GroupName + "ruleBlockLength",
+                var param1 = RuleParameterExtended.CreateLength(_document, GroupName + "ruleBlockLength",
                     Localization.GetString("globalCaptionBlockLength"), dro.BlockLength, "",
                     true, false, GroupName);
                 param1.IsVisible = jti.IsBlockingLength;
@@ -784,7 +784,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 
             try
             {
-                var param1 = RuleParameterExtended.CreateLength(dpi, GroupName + "ruleSideBlockSpacing",
+                var param1 = RuleParameterExtended.CreateLength(_document, GroupName + "ruleSideBlockSpacing",
                     Localization.GetString("globalCaptionBlockSpacing"), dro.BlockMaxSpacing, "", true, false, GroupName);
                 param1.IsVisible = jti.IsBlocking;
                 param1.ValidationCallback =
@@ -856,7 +856,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
             {
                 dro.BlockLength = RuleParameters
                     .First(x => x.Name == GroupName + "ruleBlockLength")
-                    .GetLenghtValueDoubleFromDoubleOfFractional(dpi, dro.BlockLength);
+                    .GetLenghtValueDoubleFromDoubleOfFractional(_document, dro.BlockLength);
             }
             catch
             {
@@ -867,7 +867,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                 dro.BlockMaxSpacing =
                         RuleParameters
                             .First(x => x.Name == GroupName + "ruleSideBlockSpacing")
-                            .GetLenghtValueDoubleFromDoubleOfFractional(dpi, dro.BlockMaxSpacing);
+                            .GetLenghtValueDoubleFromDoubleOfFractional(_document, dro.BlockMaxSpacing);
             }
             catch
             {
@@ -913,7 +913,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                 param1.IsVisible = visibility;
                 _frameEndOffsetParameters.Add(param1);
 
-                var param2 = RuleParameterExtended.CreateLength(dpi, GroupName + "rpFrameHostEndOffset",
+                var param2 = RuleParameterExtended.CreateLength(_document, GroupName + "rpFrameHostEndOffset",
                     Localization.GetString("globalCaptionFrameHostEndOffset"), -dro.FrameHostEndOffset, "", true, false,
                     GroupName);
                 param2.ValidationCallback =
@@ -931,7 +931,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                 param3.SetDataType(typeof(bool));
                 _frameEndOffsetParameters.Add(param3);
 
-                var param4 = RuleParameterExtended.CreateLength(dpi, GroupName + "rpFrameHostEndOffsetSecond",
+                var param4 = RuleParameterExtended.CreateLength(_document, GroupName + "rpFrameHostEndOffsetSecond",
                     Localization.GetString("globalCaptionFrameHostEndOffsetSecondary"), -dro.FrameHostEndOffsetSecond, "", true, false, GroupName);
                 param4.IsVisible = recalculateByConnectionAngleIsVisible || GLOBAL_SETTINGS.OPEN_ALL_TREE;
                 param4.ValidationCallback =
@@ -951,7 +951,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 
                 var param6 = new RuleParameterExtended()
                 {
-                    IsVisible = GLOBAL_SETTINGS.IsFrameEndSplitsEnabled(ct, dpi) &&
+                    IsVisible = GLOBAL_SETTINGS.IsFrameEndSplitsEnabled(ct, _document) &&
                                 ct != ConfigurationType.NONE && GLOBAL_STATE.IsWall() || GLOBAL_SETTINGS.OPEN_ALL_TREE,
                     Group = GroupName,
                     Name = GroupName + "ruleRecalculateFrameHostEndOffsetByMainFrameStud",
@@ -984,7 +984,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                 dro.FrameHostEndOffset = -
                         _frameEndOffsetParameters
                             .First(x => x.Name == GroupName + "rpFrameHostEndOffset")
-                            .GetLenghtValueDoubleFromDoubleOfFractional(dpi, -dro.FrameHostEndOffset);
+                            .GetLenghtValueDoubleFromDoubleOfFractional(_document, -dro.FrameHostEndOffset);
             }
             catch
             {
@@ -995,7 +995,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                 dro.FrameHostEndOffsetSecond = -
                         _frameEndOffsetParameters
                             .First(x => x.Name == GroupName + "rpFrameHostEndOffsetSecond")
-                            .GetLenghtValueDoubleFromDoubleOfFractional(dpi, -dro.FrameHostEndOffsetSecond);
+                            .GetLenghtValueDoubleFromDoubleOfFractional(_document, -dro.FrameHostEndOffsetSecond);
             }
             catch
             {
@@ -1212,10 +1212,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
             dro.CustomConnection.Definition.Identity = new CustomJoinTypeIdentity(_endJoinType, _extendEndsEnabled, ct);
 
             param.ComboBoxRevitVMDataContext = new CommonControls.UI.ItemsSelection.ComboBoxRevitVM();
-            DefaultSettingsUtilities.FillBeamTypesWithFamilySymbols(dpi, _typesFilter,
+            DefaultSettingsUtilities.FillBeamTypesWithFamilySymbols(_document, _typesFilter,
                 GlobalBeams,
                 _mt, param,
-                GLOBAL_STATE.GetFamilyFilter(dpi, ct, false, false),
+                GLOBAL_STATE.GetFamilyFilter(_document, ct, false, false),
                 ct, GLOBAL_STATE.GetFamilyStrictByFiltervalue(ct, false),
                 false, false);
 
@@ -1241,11 +1241,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 
             // This throws a NullReferenceException if any item has no TypeDefinition, and the rest
             // of the editor set-up is then skipped.
-            dro.CustomConnection.Definition.Items.ForEachExt(x => x.TypeDefinition._doc = dpi);
+            dro.CustomConnection.Definition.Items.ForEachExt(x => x.TypeDefinition._doc = _document);
 
             dro.CustomConnection.Definition.Items
                 .Where(x => x.JoinItemDefinition?.TypeDefinition != null).ForEachExt(x =>
-                x.JoinItemDefinition.TypeDefinition._doc = dpi);
+                x.JoinItemDefinition.TypeDefinition._doc = _document);
 
             dro.CustomConnection.Definition.Items.ForEachExt(x =>
                 x.ComboBoxRevitVMDataContext =
@@ -1282,11 +1282,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
             {
                 foreach (var jtt in dro.CustomConnection.Definition.Items)
                 {
-                    jtt.TypeDefinition.UpdateTypeInfo(dpi);
+                    jtt.TypeDefinition.UpdateTypeInfo(_document);
                     jtt.TypeDefinition.IsDepthDefinedByExternalSources = jtt.JoinItemDefinition.DepthByLayer;
                     if (jtt.JoinItemDefinition?.TypeDefinition != null)
                     {
-                        jtt.JoinItemDefinition.TypeDefinition.UpdateTypeInfo(dpi);
+                        jtt.JoinItemDefinition.TypeDefinition.UpdateTypeInfo(_document);
                         jtt.JoinItemDefinition.TypeDefinition.IsDepthDefinedByExternalSources = jtt.JoinItemDefinition.DepthByLayer;
                     }
                 }

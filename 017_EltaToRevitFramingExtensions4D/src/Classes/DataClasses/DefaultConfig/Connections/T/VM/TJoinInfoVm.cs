@@ -63,7 +63,7 @@ public class TJoinInfoVm : RotatableConnectionBaseVM
 
         // A result of 0 from the validator is reported as a request for a positive number; any
         // other result returns whatever message the validator set.
-        if (RulePameterextendedValidator.ValidateDouble(rp, this.dpi, out msg) == 0)
+        if (RulePameterextendedValidator.ValidateDouble(rp, this._document, out msg) == 0)
             msg = Localization.GetString("messageEnterPossitiveNumericValue");
 
         return msg;
