@@ -76,7 +76,7 @@ public class TJoinInfoVm : RotatableConnectionBaseVM
         UpdateBlockRuleParameters();
     }
 
-    public void UpdateFromRuleParameters(TJoinInfo tJoinInfooo, Document doc)
+    public void UpdateFromRuleParameters(TJoinInfo tJoinInfo, Document doc)
     {
         UpdateLinkToWallRuleParameters();
         UpdateSideStudOffsetRuleParameters();
@@ -87,10 +87,10 @@ public class TJoinInfoVm : RotatableConnectionBaseVM
     /// Variant used for a single frame: Init gets true where the tab variant passes false, and the
     /// link-to-wall parameters take the frame's defaults.
     /// </summary>
-    internal void CreateRuleParameters(TJoinInfo tJoinInfooo, Document doc, TotalFrame frame, BeamTypesCahce beamCache, ConfigurationType ct)
+    internal void CreateRuleParameters(TJoinInfo tJoinInfo, Document doc, TotalFrame frame, BeamTypesCahce beamCache, ConfigurationType ct)
     {
-        Init(doc, beamCache, ct, tJoinInfooo.ConnectionConfig, GLOBAL_STATE.GetCurrentStructuralMaterialType(), WallJoinType.T, true);
-        JoinTypeInfo jfi2 = TJoinConfigurationBase.IsBlockingAndDistance(tJoinInfooo.JoinType);
+        Init(doc, beamCache, ct, tJoinInfo.ConnectionConfig, GLOBAL_STATE.GetCurrentStructuralMaterialType(), WallJoinType.T, true);
+        JoinTypeInfo jfi2 = TJoinConfigurationBase.IsBlockingAndDistance(tJoinInfo.JoinType);
 
         CreateSideStudOffsetRuleParameters(Localization.GetString("globalCaptionSideStudOffset"), jfi2);
         CreateBlockRuleParameters(jfi2);
