@@ -50,10 +50,10 @@ public class TJoinInfoVm : RotatableConnectionBaseVM
 
         // The side stud offset and blocking parameters are created from the join kind this
         // returns, so it has to be resolved first.
-        JoinTypeInfo jfi2 = TJoinConfigurationBase.IsBlockingAndDistance(dwfi.TJoinType);
+        JoinTypeInfo joinTypeInfo = TJoinConfigurationBase.IsBlockingAndDistance(dwfi.TJoinType);
 
-        CreateSideStudOffsetRuleParameters(Localization.GetString("globalCaptionSideStudOffset"), jfi2);
-        CreateBlockRuleParameters(jfi2);
+        CreateSideStudOffsetRuleParameters(Localization.GetString("globalCaptionSideStudOffset"), joinTypeInfo);
+        CreateBlockRuleParameters(joinTypeInfo);
         CreateLinkToWallRuleParameters(null, false, true);
     }
 
@@ -90,10 +90,10 @@ public class TJoinInfoVm : RotatableConnectionBaseVM
     internal void CreateRuleParameters(TJoinInfo tJoinInfo, Document doc, TotalFrame frame, BeamTypesCahce beamCache, ConfigurationType ct)
     {
         Init(doc, beamCache, ct, tJoinInfo.ConnectionConfig, GLOBAL_STATE.GetCurrentStructuralMaterialType(), WallJoinType.T, true);
-        JoinTypeInfo jfi2 = TJoinConfigurationBase.IsBlockingAndDistance(tJoinInfo.JoinType);
+        JoinTypeInfo joinTypeInfo = TJoinConfigurationBase.IsBlockingAndDistance(tJoinInfo.JoinType);
 
-        CreateSideStudOffsetRuleParameters(Localization.GetString("globalCaptionSideStudOffset"), jfi2);
-        CreateBlockRuleParameters(jfi2);
+        CreateSideStudOffsetRuleParameters(Localization.GetString("globalCaptionSideStudOffset"), joinTypeInfo);
+        CreateBlockRuleParameters(joinTypeInfo);
         CreateLinkToWallRuleParameters(frame.DefaultFrameInfo, false, true);
     }
 
@@ -112,10 +112,10 @@ public class TJoinInfoVm : RotatableConnectionBaseVM
                 {
                     // The value string is parsed as a TJoinType name; a string that does not parse
                     // throws, and the empty catch below absorbs it, leaving visibility unchanged.
-                    JoinTypeInfo jfi2 = TJoinConfigurationBase.IsBlockingAndDistance((TJoinType)Enum.Parse(typeof(TJoinType), item.GetValueString()));
+                    JoinTypeInfo joinTypeInfo = TJoinConfigurationBase.IsBlockingAndDistance((TJoinType)Enum.Parse(typeof(TJoinType), item.GetValueString()));
 
-                    SetSideStudOffsetRuleParametersVisibility(jfi2, FrameEndType._0Y0X0Z);
-                    SetBlockingRuleParametersVisibility(jfi2);
+                    SetSideStudOffsetRuleParametersVisibility(joinTypeInfo, FrameEndType._0Y0X0Z);
+                    SetBlockingRuleParametersVisibility(joinTypeInfo);
                 }
             }
             catch { }
