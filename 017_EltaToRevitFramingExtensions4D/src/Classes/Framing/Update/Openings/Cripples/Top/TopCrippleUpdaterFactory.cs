@@ -28,7 +28,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripp
                     intersectManager, frameManager.FrameHostLevel, topCrippleSymbol, openingHeader, topCrippleStudsManager);
             }
 
-            // The opening's top cripple block must be a CustomConnectionBase, or the cast throws.
             // The shared alignment list is passed so that the top lines accumulate for the bottom
             // cripples.
             var g = new TopCrippleUpdaterCustom(
