@@ -30,7 +30,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripp
 
             // The shared alignment list is passed so that the top lines accumulate for the bottom
             // cripples.
-            var g = new TopCrippleUpdaterCustom(
+            return new TopCrippleUpdaterCustom(
                     frameManager,
                     OpeningUpdater.OverlayManagerSingelton, fOpening, intersectManager,
                     openingHeader, topCrippleStudsManager,
@@ -39,7 +39,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripp
                     useVerticalSegments, OpeningUpdater._topCripplesFroBottomCrippleAllign,
                     fOpening?.OpeningSettings?.CustomTopTrimmerType?.Left?.Definition?.Items?.FirstOrDefault()
                         ?.TypeDefinition);
-            return g;
         }
     }
 }
