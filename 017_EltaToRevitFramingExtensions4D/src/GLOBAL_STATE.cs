@@ -8,7 +8,6 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Parameters;
 using EltaTo.Revit.FramingExtensions4D.Classes.Selection;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
-using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
 using EltaTo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration;
 using EltaTo.Utilities.Extensions;
 using EltaTo.Utilities.SerializationUtils;

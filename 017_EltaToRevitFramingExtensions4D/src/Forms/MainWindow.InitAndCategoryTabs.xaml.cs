@@ -27,7 +27,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
 using EltaTo.Revit.FramingExtensions4D.Classes.Split.StudSplit;
 using EltaTo.Revit.FramingExtensions4D.Classes.Split.StudSplit.ViewModel;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop;
-using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.VM;
 using EltaTo.Utilities.AppDomainUtils;
 using EltaTo.Wpf.Extensions.ObservableCollections;

@@ -18,7 +18,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Modify;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel;
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop;
-using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 using EltaTo.Revit.FramingExtensions4D.Forms.RP;
 using EltaTo.Revit.FramingExtensions4D.Frame;
 using EltaTo.Revit.FramingExtensions4D.Properties;

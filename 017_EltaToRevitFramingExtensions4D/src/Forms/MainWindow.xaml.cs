@@ -32,7 +32,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewMode
 using EltaTo.Revit.FramingExtensions4D.Classes.Mark;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop;
-using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.VM;
 using EltaTo.Wpf.Extensions.EventsHandlers;
 using Autodesk.Revit.DB;

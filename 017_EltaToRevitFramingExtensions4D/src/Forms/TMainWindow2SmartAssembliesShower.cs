@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using EltaTo.CommonControls.UI.TreeConfiguration;
 using EltaTo.Common.UI;
-using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningConfig;
 using Autodesk.Revit.DB;
 

@@ -7,7 +7,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Assembly.Persistance;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop;
-using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 using Program.Tests._019;
 using Xunit;
 

@@ -3,7 +3,7 @@ using System.IO;
 using Autodesk.Revit.DB;
 using EltaTo.Revit.FramingExtensions4D;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.ExtendedData;
-using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 using Xunit;
 
 namespace Program.Tests._017

@@ -1,6 +1,6 @@
 using EltaTo.CollectionExtensions;
 using static EltaTo.Revit.FramingExtensions4D.Classes.Cache.GlobalCache;
-using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 using EltaTo.Revit.FramingExtensions4D.Classes.XmlConfigurations;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningConfig;
 using EltaTo.Utilities.AppDomainUtils;

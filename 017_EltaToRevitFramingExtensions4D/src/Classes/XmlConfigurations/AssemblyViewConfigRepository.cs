@@ -6,7 +6,7 @@ using Autodesk.Revit.DB;
 using EltaTo.Repository.Common;
 using EltaTo.Repository.Configuration;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop;
-using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.VM;
 using EltaTo.Utilities.AppDomainUtils;
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 using EltaTo.CollectionExtensions;
-using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.Priority;
 using EltaTo.Wpf.Extensions.ObservableCollections;
 using Ac.Mui;

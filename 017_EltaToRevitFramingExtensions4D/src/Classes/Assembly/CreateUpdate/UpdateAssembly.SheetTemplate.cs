@@ -3,7 +3,7 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using EltaTo.Revit.FramingExtensions4D.Classes.Assembly.Utils;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.ExtendedData;
-using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartAssemblies;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate

@@ -4,7 +4,7 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using EltaTo.ElementUtils;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop;
-using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningConfig;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Assembly.Manager

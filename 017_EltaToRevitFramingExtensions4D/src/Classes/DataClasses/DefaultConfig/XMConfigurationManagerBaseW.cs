@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using Ac.Mui;
-using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 using EltaTo.Revit.FramingExtensions4D.Forms;
 using EltaTo.Wpf.Extensions.ObservableCollections;
 using Autodesk.Revit.DB;

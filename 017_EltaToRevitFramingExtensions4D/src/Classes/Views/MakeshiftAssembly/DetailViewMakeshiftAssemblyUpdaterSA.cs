@@ -9,7 +9,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly.Model;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.CustomViews;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.ExtendedData;
-using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly
 {

@@ -12,7 +12,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Assembly.Manager;
 using EltaTo.Revit.FramingExtensions4D.Classes.Assembly.MainAssembly;
 using EltaTo.Revit.FramingExtensions4D.Classes.Utils;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop;
-using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 using EltaTo.Revit.FramingExtensions4D.Classes.XmlConfigurations;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningConfig;
 using EltaTo.Wpf.Extensions.Base;

@@ -6,7 +6,7 @@ using System.Text;
 using System.Windows;
 using System.Windows.Input;
 using EltaTo.Common.Model;
-using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 using EltaTo.Wpf.Extensions.Base;
 using Ac.Mui;
 using EltaTo.CollectionExtensions;

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows;
 using Autodesk.Revit.DB;
 using EltaTo.DataAnalytics.GoogleAnalytics;
-using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.AssemblyPartialUpdate
 {

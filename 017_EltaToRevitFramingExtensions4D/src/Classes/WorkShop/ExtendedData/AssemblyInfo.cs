@@ -1,4 +1,4 @@
-using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 using System;
 using System.Collections.Generic;
 using System.Linq;

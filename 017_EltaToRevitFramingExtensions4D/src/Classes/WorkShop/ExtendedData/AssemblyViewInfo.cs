@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using EltaTo.Revit.Extentions.Utilities;
-using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.VM;
 using EltaTo.Revit.FramingExtensions4D.Frame.Layers;

@@ -1,6 +1,6 @@
 using EltaTo.Utilities.AppDomainUtils;
 using System.Xml.Serialization;
-using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies;
 using System;
 using System.IO;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using EltaTo.Revit.FramingExtensions4D.Classes.Assembly.MainAssembly;
-using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly.SmartAssemblies
 {

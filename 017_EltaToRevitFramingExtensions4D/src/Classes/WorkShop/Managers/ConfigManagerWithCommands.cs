@@ -17,7 +17,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 
-namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx
+namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers
 {
     public class ConfigManagerWithCommands : ConfigManager, System.ComponentModel.INotifyPropertyChanged
     {

@@ -3,7 +3,7 @@ using System.Xml.Serialization;
 using Autodesk.Revit.DB;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningConfig;
 
-namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 
 /// <summary>
 /// The workshop drawing configuration kept on an assembly: the configuration of its views and the

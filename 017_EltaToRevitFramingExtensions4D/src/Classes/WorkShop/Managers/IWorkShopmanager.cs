@@ -1,4 +1,4 @@
-namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 
 /// <summary>
 /// A saved workshop drawing configuration (assembly views or smart views), known by its name.

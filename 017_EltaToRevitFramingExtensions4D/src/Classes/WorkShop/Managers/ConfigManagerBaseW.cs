@@ -8,7 +8,7 @@ using System.IO;
 using System.Windows.Controls;
 using ApplicationData = EltaTo.Utilities.AppDomainUtils.ApplicationData;
 
-namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx
+namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers
 {
     /// <summary>
     /// Holds the document, window, config folder and combo box shared by the configuration

@@ -2,7 +2,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.DynamicUpda
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 
-namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 
 /// <summary>
 /// Add-in info for Smart Assemblies, which ties the updater to the dynamic-update setting.

@@ -22,7 +22,7 @@ using System.Xml.Serialization;
 using Window = System.Windows.Window;
 
 
-namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx
+namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers
 {
     public class ConfigManager
     {

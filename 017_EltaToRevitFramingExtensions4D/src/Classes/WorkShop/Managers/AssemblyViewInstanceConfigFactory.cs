@@ -3,7 +3,7 @@ using Autodesk.Revit.DB;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.ExtendedData;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningConfig;
 
-namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 
 /// <summary>
 /// Makes the configuration an assembly keeps of its own from the saved configuration it was made

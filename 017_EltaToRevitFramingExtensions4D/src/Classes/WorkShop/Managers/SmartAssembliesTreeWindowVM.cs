@@ -3,7 +3,7 @@ using EltaTo.CommonControls.UI.TreeConfiguration.Classes;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningConfig;
 using Prism.Events;
 
-namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 
 /// <summary>
 /// The view model of the dimensioning settings window: the settings chosen in the window (its

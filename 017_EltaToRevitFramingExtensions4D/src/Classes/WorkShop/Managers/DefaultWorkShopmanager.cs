@@ -11,7 +11,7 @@ using EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningConfig;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 
-namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 
 /// <summary>
 /// Settings holder for workshop drawings of one document: sheet, tag, take-off, part-list,

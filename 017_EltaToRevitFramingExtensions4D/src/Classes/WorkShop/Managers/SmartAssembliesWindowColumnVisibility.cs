@@ -2,7 +2,7 @@ using System.Windows;
 using Ac.Mui;
 using EltaTo.Revit.FramingExtensions4D.Forms;
 
-namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 
 /// <summary>
 /// Column visibility for the settings grid. Columns with no initializer default to Visible, which

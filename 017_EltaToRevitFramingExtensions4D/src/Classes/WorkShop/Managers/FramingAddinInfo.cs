@@ -3,7 +3,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewMod
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 
-namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 
 /// <summary>
 /// Add-in info for the framing tool, which switches the assembly-modified updater on or off from

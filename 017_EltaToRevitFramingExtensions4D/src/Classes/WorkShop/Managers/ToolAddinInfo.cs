@@ -1,6 +1,6 @@
 using Autodesk.Revit.DB;
 
-namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 
 /// <summary>
 /// Holds the Revit add-in id that updater registration is keyed on.

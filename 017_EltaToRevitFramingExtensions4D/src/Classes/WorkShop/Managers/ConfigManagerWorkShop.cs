@@ -27,7 +27,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.Dimensions.SmartDimensionsIntegra
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews;
 
 
-namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx
+namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers
 {
     /// <summary>
     /// Drives the configuration combo box and its save, save as, rename and delete menu items for

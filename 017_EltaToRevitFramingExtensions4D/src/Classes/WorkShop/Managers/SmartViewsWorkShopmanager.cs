@@ -8,7 +8,7 @@ using EltaTo.Repository.Configuration.Interfaces;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews;
 using Autodesk.Revit.UI;
 
-namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 
 /// <summary>
 /// Smart-view variant of the workshop settings, which also persists itself as XML configuration.

@@ -1,7 +1,7 @@
 using EltaTo.Utilities;
 using ApplicationData = EltaTo.Utilities.AppDomainUtils.ApplicationData;
 
-namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx
+namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers
 {
     /// <summary>
     /// Stores whether assembly drawings update automatically, as an XML file in application data.
