@@ -48,7 +48,7 @@ namespace EltaTo.Revit.Extentions.VB
         {
             base.FormClosed += fAnalyseData_FormClosed;
             base.FormClosing += FormAnalyseQuantity_FormClosing;
-            base.Load += fvz001_Load;
+            base.Load += FormAnalyseQuantity_Load;
 
             ExitCode = "";
             InsertComponents = null;
@@ -131,8 +131,8 @@ namespace EltaTo.Revit.Extentions.VB
             _dataView.RowFilter = "";
             _dataView.Sort = _choosedCategories.GetGroupingFieldsSortString();
 
-            string[] f = _choosedCategories.GetGroupingFieldsFieldNames();
-            _groupingFields = _dataView.ToTable(true, f);
+            string[] fieldNames = _choosedCategories.GetGroupingFieldsFieldNames();
+            _groupingFields = _dataView.ToTable(true, fieldNames);
             _groupingFields.DefaultView.Sort = _choosedCategories.GetGroupingFieldsSortString();
             _groupingFields.TableName = "GroupingFields";
 
@@ -171,7 +171,7 @@ namespace EltaTo.Revit.Extentions.VB
         private void SetFilter(DataTable dtSelectedElementIds)
         {
             DataView dvElements = _elements.DefaultView;
-            string f = "";
+            string rowFilter = "";
 
             foreach (DataRow r in dtSelectedElementIds.Rows)
             {
@@ -180,22 +180,22 @@ namespace EltaTo.Revit.Extentions.VB
                 dvElements.RowFilter = "Id=" + r["Id"].ToString();
                 if (dvElements.Count == 1)
                 {
-                    string f1 = "";
-                    foreach (zaltezaChoosedCategoryGroupingField csg in _choosedCategories.GroupingFields)
-                        f1 += " AND " + MyDataSet.GetString4RowFilter(csg.FieldName, dvElements[0][csg.FieldName]);
+                    string elementFilter = "";
+                    foreach (zaltezaChoosedCategoryGroupingField groupingField in _choosedCategories.GroupingFields)
+                        elementFilter += " AND " + MyDataSet.GetString4RowFilter(groupingField.FieldName, dvElements[0][groupingField.FieldName]);
                     // Each matched element adds one OR-group of its grouping-field values.
                     // Substring(5) drops the leading " AND ", so for fields A and B the group
                     // reads "(A='x' AND B='y')".
-                    f += " OR (" + f1.Substring(5) + ")";
+                    rowFilter += " OR (" + elementFilter.Substring(5) + ")";
                 }
             }
 
             // Substring(4) drops the leading " OR ". If no id matched exactly one element row, the
             // filter stays empty and the count view is unfiltered.
-            if (!f.Equals(""))
-                f = f.Substring(4);
+            if (!rowFilter.Equals(""))
+                rowFilter = rowFilter.Substring(4);
 
-            _dataTable.DefaultView.RowFilter = f;
+            _dataTable.DefaultView.RowFilter = rowFilter;
             // The Elements default view is shared, so its filter is cleared again after it has
             // been used for the lookups.
             dvElements.RowFilter = "";
@@ -207,8 +207,8 @@ namespace EltaTo.Revit.Extentions.VB
             // converted to an integer throw before any filter is built.
             Conversions.ToInteger(oCell.Value);
             string oFilter = "";
-            foreach (zaltezaChoosedCategoryGroupingField acss in _choosedCategories.GroupingFields)
-                oFilter += " AND " + MyDataSet.GetString4RowFilter(acss.FieldName, dgData.Rows[oCell.RowIndex].Cells[acss.FieldName].Value);
+            foreach (zaltezaChoosedCategoryGroupingField groupingField in _choosedCategories.GroupingFields)
+                oFilter += " AND " + MyDataSet.GetString4RowFilter(groupingField.FieldName, dgData.Rows[oCell.RowIndex].Cells[groupingField.FieldName].Value);
             // The cell's column name is matched against the "Name" field of the Elements table, so
             // each count column stands for one Name value.
             oFilter += " AND " + MyDataSet.GetString4RowFilter("Name", dgData.Columns[oCell.ColumnIndex].Name);
@@ -228,14 +228,14 @@ namespace EltaTo.Revit.Extentions.VB
         private string GetRoomFilterWithoutId(DataGridViewCell oCell, DataTable roomsTable)
         {
             string oFilter = "";
-            foreach (zaltezaChoosedCategoryGroupingField acss in _choosedCategories.GroupingFields)
+            foreach (zaltezaChoosedCategoryGroupingField groupingField in _choosedCategories.GroupingFields)
             {
-                if (roomsTable.Columns.Contains(acss.FieldName))
+                if (roomsTable.Columns.Contains(groupingField.FieldName))
                 {
                     if (string.IsNullOrEmpty(oFilter))
-                        oFilter = MyDataSet.GetString4RowFilter(acss.FieldName, dgData.Rows[oCell.RowIndex].Cells[acss.FieldName].Value);
+                        oFilter = MyDataSet.GetString4RowFilter(groupingField.FieldName, dgData.Rows[oCell.RowIndex].Cells[groupingField.FieldName].Value);
                     else
-                        oFilter += " AND " + MyDataSet.GetString4RowFilter(acss.FieldName, dgData.Rows[oCell.RowIndex].Cells[acss.FieldName].Value);
+                        oFilter += " AND " + MyDataSet.GetString4RowFilter(groupingField.FieldName, dgData.Rows[oCell.RowIndex].Cells[groupingField.FieldName].Value);
                 }
             }
 
@@ -245,18 +245,18 @@ namespace EltaTo.Revit.Extentions.VB
         private string GetRoomFilterWithoutId(DataGridViewCell oCell)
         {
             string oFilter = "";
-            foreach (zaltezaChoosedCategoryGroupingField acss in _choosedCategories.GroupingFields)
+            foreach (zaltezaChoosedCategoryGroupingField groupingField in _choosedCategories.GroupingFields)
             {
                 // Only these room-related grouping fields go into the room filter. All others are
                 // skipped, and with none of them the result is an empty string.
-                if (new[] { "RoomNumber", "RoomName", "Level", "Department" }.Contains(acss.FieldName))
+                if (new[] { "RoomNumber", "RoomName", "Level", "Department" }.Contains(groupingField.FieldName))
                 {
-                    string f = MyDataSet.GetString4RowFilter(acss.FieldName, dgData.Rows[oCell.RowIndex].Cells[acss.FieldName].Value);
+                    string fieldFilter = MyDataSet.GetString4RowFilter(groupingField.FieldName, dgData.Rows[oCell.RowIndex].Cells[groupingField.FieldName].Value);
 
                     if (string.IsNullOrEmpty(oFilter))
-                        oFilter = f;
+                        oFilter = fieldFilter;
                     else
-                        oFilter += " AND " + f;
+                        oFilter += " AND " + fieldFilter;
                 }
             }
 
@@ -278,8 +278,8 @@ namespace EltaTo.Revit.Extentions.VB
             familySymbolsData.AcceptChanges();
             // One InsertComponents row is added per matching family symbol. A selected cell whose
             // column names no family type gets a single row holding only its room filter.
-            int num = checked(dgData.SelectedCells.Count - 1);
-            for (int i = 0; i <= num; i = checked(i + 1))
+            int lastCellIndex = checked(dgData.SelectedCells.Count - 1);
+            for (int i = 0; i <= lastCellIndex; i = checked(i + 1))
             {
                 string oRoomFilter = GetRoomFilterWithoutId(dgData.SelectedCells[i]);
                 var dataView = new DataView(familySymbolsData, "FamilyAndType = '" + dgData.Columns[dgData.SelectedCells[i].ColumnIndex].Name.SqlEncode() + "'", "", DataViewRowState.CurrentRows);
@@ -297,9 +297,9 @@ namespace EltaTo.Revit.Extentions.VB
                 }
                 else
                 {
-                    DataRow dataRow2 = InsertComponents.NewRow();
-                    dataRow2["RoomFilter"] = oRoomFilter;
-                    InsertComponents.Rows.Add(dataRow2);
+                    DataRow roomFilterRow = InsertComponents.NewRow();
+                    roomFilterRow["RoomFilter"] = oRoomFilter;
+                    InsertComponents.Rows.Add(roomFilterRow);
                 }
             }
         }
@@ -308,32 +308,32 @@ namespace EltaTo.Revit.Extentions.VB
         {
             _ = _uiApp.ActiveUIDocument.Document.ActiveView;
             var selectionElements = SelectionUtils.GetSelectionElements(_uiApp.ActiveUIDocument);
-            List<Element> array = null;
+            List<Element> arrayedElements = null;
             // Here the copy count is the number of visible grid rows, so the array follows the
             // current filter. miArrayTable_Click uses every table row instead.
-            int num = dgData.Rows.Count;
+            int copyCount = dgData.Rows.Count;
             // The copies are spaced 500 mm apart, converted to internal units. Because the switch
             // value is the constant "V", the array always runs downwards along negative Y.
-            double num2 = 500.0.DUT_MILLIMETERS_ToApi();
+            double spacing = 500.0.DUT_MILLIMETERS_ToApi();
             switch ("V")
             {
                 case "H":
-                    array = TransformationUtils.ArrayElementsWithoutAssociation(_uiApp.ActiveUIDocument.ActiveView, selectionElements, num, new XYZ(num2, 0.0, 0.0));
+                    arrayedElements = TransformationUtils.ArrayElementsWithoutAssociation(_uiApp.ActiveUIDocument.ActiveView, selectionElements, copyCount, new XYZ(spacing, 0.0, 0.0));
                     break;
                 case "V":
-                    array = TransformationUtils.ArrayElementsWithoutAssociation(_uiApp.ActiveUIDocument.ActiveView, selectionElements, num, new XYZ(0.0, num2 * -1.0, 0.0));
+                    arrayedElements = TransformationUtils.ArrayElementsWithoutAssociation(_uiApp.ActiveUIDocument.ActiveView, selectionElements, copyCount, new XYZ(0.0, spacing * -1.0, 0.0));
                     break;
             }
 
-            if (array == null)
+            if (arrayedElements == null)
             {
                 return;
             }
 
             var areaElements = new Dictionary<int, Element>();
-            var dictionary = new Dictionary<int, Element>();
+            var textElements = new Dictionary<int, Element>();
             var oRoomLinkedElements = new Dictionary<int, Element>();
-            AnalyzeQuantities.GetLegendElements(_uiApp, array, ref areaElements, ref dictionary, ref oRoomLinkedElements);
+            AnalyzeQuantities.GetLegendElements(_uiApp, arrayedElements, ref areaElements, ref textElements, ref oRoomLinkedElements);
             _dataView.Sort = _choosedCategories.GetGroupingFieldsSortString();
             // intNo counts text slots across the whole table. Each row uses one slot per grouping
             // field and then one per remaining table column, so the legend text elements are
@@ -345,17 +345,17 @@ namespace EltaTo.Revit.Extentions.VB
                 foreach (zaltezaChoosedCategoryGroupingField groupingField in _choosedCategories.GroupingFields)
                 {
                     intNo = checked(intNo + 1);
-                    AnalyzeQuantities.SetLegendAnnotationParameters(ref dictionary, ref intNo, item.Cells[groupingField.FieldName].Value.GetStringValue());
+                    AnalyzeQuantities.SetLegendAnnotationParameters(ref textElements, ref intNo, item.Cells[groupingField.FieldName].Value.GetStringValue());
                 }
 
-                int num3 = _choosedCategories.GroupingFields.Count;
-                int num4 = checked(_dataTable.Columns.Count - 1);
+                int firstCountColumn = _choosedCategories.GroupingFields.Count;
+                int lastColumn = checked(_dataTable.Columns.Count - 1);
                 // The columns after the grouping fields are read by position, so the grouping
                 // fields are expected to be the first columns of both the table and the grid.
-                for (int i = num3; i <= num4; i = checked(i + 1))
+                for (int i = firstCountColumn; i <= lastColumn; i = checked(i + 1))
                 {
                     intNo = checked(intNo + 1);
-                    AnalyzeQuantities.SetLegendAnnotationParameters(ref dictionary, ref intNo, item.Cells[i].Value.GetStringValue());
+                    AnalyzeQuantities.SetLegendAnnotationParameters(ref textElements, ref intNo, item.Cells[i].Value.GetStringValue());
                 }
             }
         }
@@ -368,23 +368,23 @@ namespace EltaTo.Revit.Extentions.VB
         private void miArrayFields_Click(object sender, EventArgs e)
         {
             var selectionElements = SelectionUtils.GetSelectionElements(_uiApp.ActiveUIDocument);
-            double num2 = 500.0.DUT_MILLIMETERS_ToApi();
-            List<Element> array = TransformationUtils.ArrayElementsWithoutAssociation(_uiApp.ActiveUIDocument.ActiveView, selectionElements, _dataTable.Columns.Count, new XYZ(num2, 0.0, 0.0));
-            if (array == null)
+            double spacing = 500.0.DUT_MILLIMETERS_ToApi();
+            List<Element> arrayedElements = TransformationUtils.ArrayElementsWithoutAssociation(_uiApp.ActiveUIDocument.ActiveView, selectionElements, _dataTable.Columns.Count, new XYZ(spacing, 0.0, 0.0));
+            if (arrayedElements == null)
             {
                 return;
             }
 
             var areaElements = new Dictionary<int, Element>();
-            var dictionary = new Dictionary<int, Element>();
+            var textElements = new Dictionary<int, Element>();
             var oRoomLinkedElements = new Dictionary<int, Element>();
-            AnalyzeQuantities.GetLegendElements(_uiApp, array, ref areaElements, ref dictionary, ref oRoomLinkedElements);
+            AnalyzeQuantities.GetLegendElements(_uiApp, arrayedElements, ref areaElements, ref textElements, ref oRoomLinkedElements);
             var intNo = 0;
             foreach (DataColumn column in _dataTable.Columns)
             {
                 intNo = checked(intNo + 1);
                 string caption = dgData.Columns.Contains(column.ColumnName) ? dgData.Columns[column.ColumnName].HeaderText : column.ColumnName;
-                AnalyzeQuantities.SetLegendAnnotationParameters(ref dictionary, ref intNo, caption);
+                AnalyzeQuantities.SetLegendAnnotationParameters(ref textElements, ref intNo, caption);
             }
         }
 
@@ -392,28 +392,28 @@ namespace EltaTo.Revit.Extentions.VB
         {
             _ = _uiApp.ActiveUIDocument.Document.ActiveView;
             var selectionElements = SelectionUtils.GetSelectionElements(_uiApp.ActiveUIDocument);
-            List<Element> array = null;
-            int num = _dataTable.Rows.Count;
-            double num2 = 500.0.DUT_MILLIMETERS_ToApi();
+            List<Element> arrayedElements = null;
+            int copyCount = _dataTable.Rows.Count;
+            double spacing = 500.0.DUT_MILLIMETERS_ToApi();
             switch ("V")
             {
                 case "H":
-                    array = TransformationUtils.ArrayElementsWithoutAssociation(_uiApp.ActiveUIDocument.ActiveView, selectionElements, num, new XYZ(num2, 0.0, 0.0));
+                    arrayedElements = TransformationUtils.ArrayElementsWithoutAssociation(_uiApp.ActiveUIDocument.ActiveView, selectionElements, copyCount, new XYZ(spacing, 0.0, 0.0));
                     break;
                 case "V":
-                    array = TransformationUtils.ArrayElementsWithoutAssociation(_uiApp.ActiveUIDocument.ActiveView, selectionElements, num, new XYZ(0.0, num2 * -1.0, 0.0));
+                    arrayedElements = TransformationUtils.ArrayElementsWithoutAssociation(_uiApp.ActiveUIDocument.ActiveView, selectionElements, copyCount, new XYZ(0.0, spacing * -1.0, 0.0));
                     break;
             }
 
-            if (array == null)
+            if (arrayedElements == null)
             {
                 return;
             }
 
             var areaElements = new Dictionary<int, Element>();
-            var dictionary = new Dictionary<int, Element>();
+            var textElements = new Dictionary<int, Element>();
             var oRoomLinkedElements = new Dictionary<int, Element>();
-            AnalyzeQuantities.GetLegendElements(_uiApp, array, ref areaElements, ref dictionary, ref oRoomLinkedElements);
+            AnalyzeQuantities.GetLegendElements(_uiApp, arrayedElements, ref areaElements, ref textElements, ref oRoomLinkedElements);
             // The row filter is cleared so every count row is written, in the order of the
             // grouping-field sort.
             _dataView.RowFilter = "";
@@ -426,15 +426,15 @@ namespace EltaTo.Revit.Extentions.VB
                 foreach (zaltezaChoosedCategoryGroupingField groupingField in _choosedCategories.GroupingFields)
                 {
                     intNo = checked(intNo + 1);
-                    AnalyzeQuantities.SetLegendAnnotationParameters(ref dictionary, ref intNo, row[groupingField.FieldName].GetStringValue());
+                    AnalyzeQuantities.SetLegendAnnotationParameters(ref textElements, ref intNo, row[groupingField.FieldName].GetStringValue());
                 }
 
-                int num3 = _choosedCategories.GroupingFields.Count;
-                int num4 = checked(_dataTable.Columns.Count - 1);
-                for (int i = num3; i <= num4; i = checked(i + 1))
+                int firstCountColumn = _choosedCategories.GroupingFields.Count;
+                int lastColumn = checked(_dataTable.Columns.Count - 1);
+                for (int i = firstCountColumn; i <= lastColumn; i = checked(i + 1))
                 {
                     intNo = checked(intNo + 1);
-                    AnalyzeQuantities.SetLegendAnnotationParameters(ref dictionary, ref intNo, row[i].GetStringValue());
+                    AnalyzeQuantities.SetLegendAnnotationParameters(ref textElements, ref intNo, row[i].GetStringValue());
                 }
             }
         }
@@ -457,9 +457,9 @@ namespace EltaTo.Revit.Extentions.VB
             AnalyzeQuantities.SetLegendAnnotationParameters(ref TextList, ref textObjectNum, "Total");
             textObjectNum = checked(textObjectNum + 1);
             AnalyzeQuantities.SetLegendAnnotationParameters(ref TextList, ref textObjectNum, "");
-            int num = _choosedCategories.GroupingFields.Count;
-            int num2 = checked(_dataTable.Columns.Count - 1);
-            for (int i = num; i <= num2; i = checked(i + 1))
+            int firstCountColumn = _choosedCategories.GroupingFields.Count;
+            int lastColumn = checked(_dataTable.Columns.Count - 1);
+            for (int i = firstCountColumn; i <= lastColumn; i = checked(i + 1))
             {
                 textObjectNum = checked(textObjectNum + 1);
                 string columnName = _dataTable.Columns[i].ColumnName;
@@ -487,9 +487,9 @@ namespace EltaTo.Revit.Extentions.VB
             var dataView = new DataView(dtLevels, "[Level]='" + oldLevel.SqlEncode() + "'", "", DataViewRowState.CurrentRows);
             if (dataView.Count == 1)
             {
-                int num = _choosedCategories.GroupingFields.Count;
-                int num2 = checked(_dataTable.Columns.Count - 1);
-                for (int i = num; i <= num2; i = checked(i + 1))
+                int firstCountColumn = _choosedCategories.GroupingFields.Count;
+                int lastColumn = checked(_dataTable.Columns.Count - 1);
+                for (int i = firstCountColumn; i <= lastColumn; i = checked(i + 1))
                 {
                     textObjectNum = checked(textObjectNum + 1);
                     string columnName = _dataTable.Columns[i].ColumnName;
@@ -513,9 +513,9 @@ namespace EltaTo.Revit.Extentions.VB
                 AnalyzeQuantities.SetLegendAnnotationParameters(ref TextList, ref textObjectNum, "");
             }
 
-            int num = _choosedCategories.GroupingFields.Count;
-            int num2 = checked(_dataTable.Columns.Count - 1);
-            for (int i = num; i <= num2; i = checked(i + 1))
+            int firstCountColumn = _choosedCategories.GroupingFields.Count;
+            int lastColumn = checked(_dataTable.Columns.Count - 1);
+            for (int i = firstCountColumn; i <= lastColumn; i = checked(i + 1))
             {
                 textObjectNum = checked(textObjectNum + 1);
                 AnalyzeQuantities.SetLegendAnnotationParameters(ref TextList, ref textObjectNum, "");
@@ -567,7 +567,6 @@ namespace EltaTo.Revit.Extentions.VB
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception ex2 = ex;
                 ProjectData.ClearProjectError();
             }
         }
@@ -651,7 +650,7 @@ namespace EltaTo.Revit.Extentions.VB
 
             // A null result from ChooseCategory means the user cancelled. In that case the data is
             // neither reloaded nor rebuilt.
-            if ((object)oInsert.ChooseCategory(null, ref chooseResult, true, true, null) != null)
+            if (oInsert.ChooseCategory(null, ref chooseResult, true, true, null) != null)
             {
                 _core.categoriesAndGroups = oInsert.categoriesAndGroups;
                 _choosedCategories = _core.categoriesAndGroups;
@@ -668,8 +667,8 @@ namespace EltaTo.Revit.Extentions.VB
         internal IEnumerable<Element> GetSelectedElements()
         {
             var list = new List<Element>();
-            int num = checked(dgData.SelectedCells.Count - 1);
-            for (int i = 0; i <= num; i = checked(i + 1))
+            int lastCellIndex = checked(dgData.SelectedCells.Count - 1);
+            for (int i = 0; i <= lastCellIndex; i = checked(i + 1))
             {
                 // Only integer cells, meaning count cells, name elements. Grouping-field text
                 // cells are skipped.
@@ -705,8 +704,8 @@ namespace EltaTo.Revit.Extentions.VB
                 // The LINQ query is re-enumerated for every index. Its cost grows with the square
                 // of the number of rows.
                 int index = rows.ElementAtOrDefault(i).Index;
-                int num = checked(dgData.Rows[index].Cells.Count - 1);
-                for (int j = 0; j <= num; j = checked(j + 1))
+                int lastCellIndex = checked(dgData.Rows[index].Cells.Count - 1);
+                for (int j = 0; j <= lastCellIndex; j = checked(j + 1))
                 {
                     if (dgData.Rows[index].Cells[j].Value is int)
                     {
@@ -729,11 +728,11 @@ namespace EltaTo.Revit.Extentions.VB
         public List<Element> GetGridElements()
         {
             var list = new List<Element>();
-            int num = checked(dgData.Rows.Count - 1);
-            for (int i = 0; i <= num; i = checked(i + 1))
+            int lastRowIndex = checked(dgData.Rows.Count - 1);
+            for (int i = 0; i <= lastRowIndex; i = checked(i + 1))
             {
-                int num2 = checked(dgData.Rows[i].Cells.Count - 1);
-                for (int j = 0; j <= num2; j = checked(j + 1))
+                int lastCellIndex = checked(dgData.Rows[i].Cells.Count - 1);
+                for (int j = 0; j <= lastCellIndex; j = checked(j + 1))
                 {
                     if (dgData.Rows[i].Cells[j].Value is int)
                     {
@@ -752,10 +751,10 @@ namespace EltaTo.Revit.Extentions.VB
         private IEnumerable<int> GetSelectedElementIds()
         {
             var list = new List<int>();
-            int num = checked(dgData.SelectedCells.Count - 1);
+            int lastCellIndex = checked(dgData.SelectedCells.Count - 1);
             // An element can be listed twice if its cells are selected twice. Callers only test
             // the count or isolate by id.
-            for (int i = 0; i <= num; i = checked(i + 1))
+            for (int i = 0; i <= lastCellIndex; i = checked(i + 1))
             {
                 if (dgData.SelectedCells[i].Value is int)
                 {
@@ -778,57 +777,57 @@ namespace EltaTo.Revit.Extentions.VB
                 if (nodeData.Commands != null)
                 {
                     string nodeFilter = "";
-                    TreeViewNodeCommand treeViewNodeCommand = nodeData.GetCommand(TreeViewNodeCommandType.Filter);
-                    if (treeViewNodeCommand != null)
+                    TreeViewNodeCommand filterCommand = nodeData.GetCommand(TreeViewNodeCommandType.Filter);
+                    if (filterCommand != null)
                     {
-                        nodeFilter = Conversions.ToString(treeViewNodeCommand.Value);
+                        nodeFilter = Conversions.ToString(filterCommand.Value);
                     }
 
-                    TreeViewNodeCommand treeViewNodeCommand2 = nodeData.GetCommand(TreeViewNodeCommandType.GetChildFields);
-                    if (treeViewNodeCommand2 != null)
+                    TreeViewNodeCommand childFieldsCommand = nodeData.GetCommand(TreeViewNodeCommandType.GetChildFields);
+                    if (childFieldsCommand != null)
                     {
                         var dataView = new DataView(_dataTable, nodeFilter, "", DataViewRowState.CurrentRows);
                         // The "*****" placeholder child is cleared here. Children are built lazily
                         // from the distinct values of the grouping field at this depth, within the
                         // parent's filter.
                         e.Node.Nodes.Clear();
-                        int num = Conversions.ToInteger(treeViewNodeCommand2.Value);
-                        string columnName = _groupingFields.Columns[num].ColumnName;
+                        int fieldIndex = Conversions.ToInteger(childFieldsCommand.Value);
+                        string columnName = _groupingFields.Columns[fieldIndex].ColumnName;
                         DataTable table = dataView.ToTable(distinct: true, columnName);
                         table.DefaultView.Sort = columnName;
 
                         foreach (DataRowView dataRowView in table.DefaultView)
                         {
-                            string text = MyDataSet.GetString4RowFilter(columnName, dataRowView[columnName]);
-                            dataView.RowFilter = text;
-                            string text2;
+                            string fieldFilter = MyDataSet.GetString4RowFilter(columnName, dataRowView[columnName]);
+                            dataView.RowFilter = fieldFilter;
+                            string nodeText;
                             // A DBNull value gets the label "<Empty>", but the filter for that
                             // node still comes from GetString4RowFilter for a null value.
                             if (dataRowView[columnName] is DBNull)
                             {
-                                text2 = "<Empty>";
+                                nodeText = "<Empty>";
                             }
                             else
                             {
-                                text2 = Conversions.ToString(dataRowView[columnName]);
+                                nodeText = Conversions.ToString(dataRowView[columnName]);
                             }
 
-                            string text3 = nodeFilter;
+                            string childFilter = nodeFilter;
                             if (!nodeFilter.Equals(""))
                             {
-                                text3 += " AND ";
+                                childFilter += " AND ";
                             }
 
-                            text3 += text;
-                            var treeNode = e.Node.Nodes.Add(text2);
-                            object commandValue = text3;
+                            childFilter += fieldFilter;
+                            var treeNode = e.Node.Nodes.Add(nodeText);
+                            object commandValue = childFilter;
                             var treeViewNodeCommands = new TreeViewNodeCommands(TreeViewNodeCommandType.Filter, ref commandValue);
-                            text3 = Conversions.ToString(commandValue);
+                            childFilter = Conversions.ToString(commandValue);
                             // Placeholder children and GetChildFields are added only above the
                             // last grouping field. The deepest level therefore has leaf nodes.
-                            if (checked(num < _groupingFields.Columns.Count - 1))
+                            if (checked(fieldIndex < _groupingFields.Columns.Count - 1))
                             {
-                                commandValue = checked(num + 1);
+                                commandValue = checked(fieldIndex + 1);
                                 treeViewNodeCommands.AddCommand(TreeViewNodeCommandType.GetChildFields, ref commandValue);
                                 treeNode.Nodes.Add("*****");
                             }
@@ -838,16 +837,16 @@ namespace EltaTo.Revit.Extentions.VB
 
                         // Removing the command makes the expansion run once per node. Later
                         // expands keep the children that were already built.
-                        nodeData.RemoveCommand(treeViewNodeCommand2);
+                        nodeData.RemoveCommand(childFieldsCommand);
                         return;
                     }
 
-                    TreeViewNodeCommand treeViewNodeCommand3 = nodeData.GetCommand(TreeViewNodeCommandType.GetChildRoomNumbers);
-                    if (treeViewNodeCommand3 != null)
+                    TreeViewNodeCommand roomNumbersCommand = nodeData.GetCommand(TreeViewNodeCommandType.GetChildRoomNumbers);
+                    if (roomNumbersCommand != null)
                     {
                         e.Node.Nodes.Clear();
-                        var dataView2 = new DataView(_dataTable, treeViewNodeCommand3.Value?.ToString() ?? string.Empty, "", DataViewRowState.CurrentRows);
-                        foreach (DataRowView item in dataView2)
+                        var roomCountsView = new DataView(_dataTable, roomNumbersCommand.Value?.ToString() ?? string.Empty, "", DataViewRowState.CurrentRows);
+                        foreach (DataRowView item in roomCountsView)
                         {
                             DataRow row = item.Row;
                             foreach (DataColumn column in row.Table.Columns)
@@ -857,16 +856,16 @@ namespace EltaTo.Revit.Extentions.VB
                                 // are skipped.
                                 if (row[column.ColumnName].GetType().ToString().Equals("System.Int32"))
                                 {
-                                    object oFilter = Operators.ConcatenateObject(Operators.ConcatenateObject(Operators.ConcatenateObject(treeViewNodeCommand3.Value, " AND [Name]='"), column.ColumnName), "'");
-                                    DataView dataView3 = new DataView(_elements, Conversions.ToString(oFilter), "", DataViewRowState.CurrentRows);
+                                    object oFilter = Operators.ConcatenateObject(Operators.ConcatenateObject(Operators.ConcatenateObject(roomNumbersCommand.Value, " AND [Name]='"), column.ColumnName), "'");
+                                    DataView nameElementsView = new DataView(_elements, Conversions.ToString(oFilter), "", DataViewRowState.CurrentRows);
 
-                                    foreach (DataRowView item2 in dataView3)
+                                    foreach (DataRowView elementRowView in nameElementsView)
                                     {
-                                        DataRow row2 = item2.Row;
+                                        DataRow elementRow = elementRowView.Row;
                                         Element element = (Element)NewLateBinding.LateGet(null, typeof(CollectorUtils), "GetElement", new object[]
                                         {
                                             _uiApp.ActiveUIDocument.Document,
-                                            row2["Id"]
+                                            elementRow["Id"]
                                         }, null, null, null);
                                         if (element != null && element is Autodesk.Revit.DB.Architecture.Room)
                                         {
@@ -881,7 +880,7 @@ namespace EltaTo.Revit.Extentions.VB
                             }
                         }
 
-                        nodeData.RemoveCommand(treeViewNodeCommand3);
+                        nodeData.RemoveCommand(roomNumbersCommand);
                     }
                 }
             }
@@ -929,7 +928,7 @@ namespace EltaTo.Revit.Extentions.VB
         /// _isLoaded is set last, so selection changes raised while the grid is being bound do not
         /// reach the model.
         /// </summary>
-        private void fvz001_Load(object sender, EventArgs e)
+        private void FormAnalyseQuantity_Load(object sender, EventArgs e)
         {
             _mainNode.Expand();
             SetMultilanguage();
@@ -973,8 +972,8 @@ namespace EltaTo.Revit.Extentions.VB
             // below exist. FillWeight 1 is set on each.
             dataGridView.AutoGenerateColumns = false;
             dataGridView.DataSource = dataTable;
-            int num = checked(dataTable.Columns.Count - 1);
-            for (int i = 0; i <= num; i = checked(i + 1))
+            int lastColumnIndex = checked(dataTable.Columns.Count - 1);
+            for (int i = 0; i <= lastColumnIndex; i = checked(i + 1))
             {
                 dataGridView.Columns.Add(new DataGridViewTextBoxColumn
                 {
@@ -1151,7 +1150,6 @@ namespace EltaTo.Revit.Extentions.VB
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception ex2 = ex;
                 ProjectData.ClearProjectError();
             }
         }

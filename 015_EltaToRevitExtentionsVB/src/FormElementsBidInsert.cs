@@ -1644,7 +1644,7 @@ namespace EltaTo.Revit.Extentions.VB
 			{
 				SetMultilanguage();
 				SetElementsEditableColumns();
-				var test = _category.Id.IntOrLong();
+				_category.Id.IntOrLong();
 				_mainNode.Expand();
 				DgvUtils.SetDataGridViewRowCount(dgElements, labeNumberOfRowsValue);
 				_isLoaded = true;
@@ -1768,7 +1768,7 @@ namespace EltaTo.Revit.Extentions.VB
 							selectedElements.Add((Element)row.Cells["ElementObject"].Value);
 						}
 
-						var iEnumerable = from el in selectedElements
+						var elementInfos = from el in selectedElements
 							select new ElementInfo(el);
 						// For a modal form the section box is built directly. Otherwise the call
 						// is routed through TaskExecutor so it runs where the model may be
@@ -1776,12 +1776,12 @@ namespace EltaTo.Revit.Extentions.VB
 						if (Modal)
 						{
 							DynamicSectionBox.BoxLevelsWithSelectedElements(_uiApp.ActiveUIDocument, elFilterInfo,
-								iEnumerable);
+								elementInfos);
 						}
 						else
 						{
 							// AppDomain based static task executor based on AppDomainExecuter
-							TaskExecutor.ExecuteTaskModalOrModless(() => DynamicSectionBox.BoxLevelsWithSelectedElements(_uiApp.ActiveUIDocument, elFilterInfo, iEnumerable), "");
+							TaskExecutor.ExecuteTaskModalOrModless(() => DynamicSectionBox.BoxLevelsWithSelectedElements(_uiApp.ActiveUIDocument, elFilterInfo, elementInfos), "");
 						}
 					}
 				}
@@ -2295,7 +2295,7 @@ namespace EltaTo.Revit.Extentions.VB
 					dic = new Dictionary<Family, Dictionary<Element, DataGridViewCell>>();
 					var pElementCell = new Dictionary<Element, DataGridViewCell>();
 					var pFamilyId4Find = -1;
-					for (int n = 0, loopTo = dgElements.SelectedCells.Count - 1; n <= loopTo; n++)
+					for (int n = 0, lastCellIndex = dgElements.SelectedCells.Count - 1; n <= lastCellIndex; n++)
 					{
 						if (Operators.CompareString(dgElements.Columns[dgElements.SelectedCells[n].ColumnIndex].Name, colName, false) != 0)
 						{
@@ -2312,11 +2312,11 @@ namespace EltaTo.Revit.Extentions.VB
 							{
 								_uiApp.ActiveUIDocument.Document, dgElements.Rows[dgElements.SelectedCells[n].RowIndex].Cells["Id"].Value
 							}, null, null, null);
-						var ela = elem as Element;
-						Element elt = ElementInfoUtils.GetObjectTypeAsElement(ela, null);
-						if (ela != null && elt != null && elt is FamilySymbol)
+						var element = elem as Element;
+						Element elementType = ElementInfoUtils.GetObjectTypeAsElement(element, null);
+						if (element != null && elementType != null && elementType is FamilySymbol)
 						{
-							var fs = (FamilySymbol)elt;
+							var fs = (FamilySymbol)elementType;
 							if (fs.Family != null)
 							{
 								pFamily = fs.Family;
@@ -2334,7 +2334,7 @@ namespace EltaTo.Revit.Extentions.VB
 									return false;
 								}
 
-								pElementCell.Add(ela, dgElements.SelectedCells[n]);
+								pElementCell.Add(element, dgElements.SelectedCells[n]);
 							}
 						}
 					}
@@ -2366,8 +2366,8 @@ namespace EltaTo.Revit.Extentions.VB
 				{
 					string colName = dgElements.Columns[dgElements.SelectedCells[0].ColumnIndex].Name;
 					string colType = dgElements.Columns[dgElements.SelectedCells[0].ColumnIndex].ValueType.ToString();
-					var storaType = default(StorageType);
-					for (int n = 0, loopTo = dgElements.SelectedCells.Count - 1; n <= loopTo; n++)
+					var storageType = default(StorageType);
+					for (int n = 0, lastCellIndex = dgElements.SelectedCells.Count - 1; n <= lastCellIndex; n++)
 					{
 						if (Operators.CompareString(dgElements.Columns[dgElements.SelectedCells[n].ColumnIndex].Name, colName, false) != 0)
 						{
@@ -2394,12 +2394,12 @@ namespace EltaTo.Revit.Extentions.VB
 							{
 								// StorageType.None is used as "not yet set", so the first
 								// parameter found fixes the storage type for the rest.
-								if (storaType == StorageType.None)
+								if (storageType == StorageType.None)
 								{
-									storaType = pa.StorageType;
+									storageType = pa.StorageType;
 								}
 
-								if (pa.StorageType != storaType)
+								if (pa.StorageType != storageType)
 								{
 									return false;
 								}
@@ -2409,12 +2409,12 @@ namespace EltaTo.Revit.Extentions.VB
 									// element id values are only editable when they refer to a material
 									if (pa.StorageType == StorageType.ElementId)
 									{
-										Element ee = CollectorUtils.GetElement(el.Document, pa.AsElementId().IntOrLong());
-										if (ee != null)
+										Element referencedElement = CollectorUtils.GetElement(el.Document, pa.AsElementId().IntOrLong());
+										if (referencedElement != null)
 										{
-											if (ee.Category != null)
+											if (referencedElement.Category != null)
 											{
-												if (ee.Category.Id.IntOrLong() == (long)BuiltInCategory.OST_Materials)
+												if (referencedElement.Category.Id.IntOrLong() == (long)BuiltInCategory.OST_Materials)
 												{
 													oElementSet.Add(pa, dgElements.SelectedCells[n]);
 												}
@@ -2466,12 +2466,12 @@ namespace EltaTo.Revit.Extentions.VB
 						{
 							if (pa.StorageType == StorageType.ElementId)
 							{
-								Element ee = CollectorUtils.GetElement(el.Document, pa.AsElementId().IntOrLong());
-								if (ee != null)
+								Element referencedElement = CollectorUtils.GetElement(el.Document, pa.AsElementId().IntOrLong());
+								if (referencedElement != null)
 								{
-									if (ee.Category != null)
+									if (referencedElement.Category != null)
 									{
-										if (ee.Category.Id.IntOrLong() == (long)BuiltInCategory.OST_Materials)
+										if (referencedElement.Category.Id.IntOrLong() == (long)BuiltInCategory.OST_Materials)
 										{
 											return true;
 										}

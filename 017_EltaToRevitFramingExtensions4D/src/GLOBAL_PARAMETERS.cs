@@ -25,15 +25,15 @@ namespace EltaTo.Revit.FramingExtensions4D
             {
                 // The saved setting is read first, and in the wood framing, CLT or documentation
                 // mode it is then replaced by that mode's own path setting.
-                var res = EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.ConfigurationPathConfigSmartAssembliesFr4d.GetSettings()?.GetPath(); 
+                var path = EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.ConfigurationPathConfigSmartAssembliesFr4d.GetSettings()?.GetPath(); 
                 if (AppDomainUtils.ConfigAppDomain.IsWoodFramingCltOrSmartDocumentation())
                 {
-                    res = FramingConfigurationPathConfigUtils.GetPathSettings();
+                    path = FramingConfigurationPathConfigUtils.GetPathSettings();
                 }
 
                 // A null path, or any exception while reading settings, falls through to the
                 // default folder below instead of failing.
-                if (res != null)
+                if (path != null)
                 {
                     if (AppDomainUtils.ConfigAppDomain.IsWoodFramingCltOrSmartDocumentation())
                     {
@@ -42,10 +42,10 @@ namespace EltaTo.Revit.FramingExtensions4D
                         // Root\Assemblies\WorkshopDrawingConfigurations instead of
                         // Root\WorkshopDrawingConfigurations.
                         string assemblyFolder = AppDomainUtils.ConfigAppDomain.GetValue("ApplicationData_SubProductG51CLT", "Assemblies");
-                        res = Path.Combine(res, assemblyFolder);
+                        path = Path.Combine(path, assemblyFolder);
                     }
 
-                    return Path.Combine(res, VIEW_CONFS_FOLDER_NAME);
+                    return Path.Combine(path, VIEW_CONFS_FOLDER_NAME);
                 }
             }
             catch
@@ -73,21 +73,21 @@ namespace EltaTo.Revit.FramingExtensions4D
             // moved under "Views" the first time this runs.
             if (AppDomainUtils.ConfigAppDomain.GetValue("ApplicationData_SubProductG51", "") == Global.GlobalConstants.ToolNameSmartViews)
             {
-                string conf = Path.Combine(AppDomainUtils.ApplicationData.GetApplicationDataAndToolFolder(), "View Configurations");
-                string conf2 = Path.Combine(AppDomainUtils.ApplicationData.GetApplicationDataAndToolFolder(), "Views", "View Configurations");
+                string oldFolder = Path.Combine(AppDomainUtils.ApplicationData.GetApplicationDataAndToolFolder(), "View Configurations");
+                string newFolder = Path.Combine(AppDomainUtils.ApplicationData.GetApplicationDataAndToolFolder(), "Views", "View Configurations");
                 // The move happens only when the new folder is absent, so an existing Views\View
                 // Configurations is never overwritten or merged. Once moved, the old path no
                 // longer exists and later calls skip this block.
-                if (Directory.Exists(conf) && !Directory.Exists(conf2))
+                if (Directory.Exists(oldFolder) && !Directory.Exists(newFolder))
                 {
                     // Directory.Move needs the destination's parent folder to exist, so "Views" is
                     // created first. Exceptions from either call are not caught and reach the
                     // caller.
                     Directory.CreateDirectory(Path.Combine(AppDomainUtils.ApplicationData.GetApplicationDataAndToolFolder(), "Views"));
-                    Directory.Move(conf, conf2);
+                    Directory.Move(oldFolder, newFolder);
                 }
 
-                return conf2;
+                return newFolder;
             }
 
 
@@ -380,10 +380,10 @@ namespace EltaTo.Revit.FramingExtensions4D
                     return FramingConfigurationPathConfigUtils.GetPathSettings();
                 }
 
-                var res = settings?.GetPath();
-                if (res != null)
+                var path = settings?.GetPath();
+                if (path != null)
                 {
-                    return res;
+                    return path;
                 }
             }
             catch

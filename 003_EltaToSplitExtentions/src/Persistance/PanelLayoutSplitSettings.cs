@@ -290,9 +290,8 @@ namespace EltaTo.SplitExtentions.Persistance
     /// </summary>
     public PanelLayoutSplitSettings Dupblicate()
     {
-      var x = Serializer.SerializeXml(this);
-      var layoutRuleSettings = Serializer.DeserializeXml(x, typeof(PanelLayoutSplitSettings), true);
-      return layoutRuleSettings as PanelLayoutSplitSettings;
+      var serializedObject = Serializer.SerializeXml(this);
+      return Serializer.DeserializeXml(serializedObject, typeof(PanelLayoutSplitSettings), true) as PanelLayoutSplitSettings;
     }
 
     /// <summary>

@@ -599,9 +599,8 @@ namespace EltaTo.SplitExtentions.Persistance
     /// </summary>
     public PanelSettings Dupblicate()
     {
-      var x = Serializer.SerializeXml(this);
-      var layoutRuleSettings = Serializer.DeserializeXml(x, typeof(PanelSettings), true);
-      return layoutRuleSettings as PanelSettings;
+      var serializedObject = Serializer.SerializeXml(this);
+      return Serializer.DeserializeXml(serializedObject, typeof(PanelSettings), true) as PanelSettings;
     }
     #endregion
 

@@ -320,20 +320,20 @@ namespace EltaTo.Revit.InsertExtensions.Intersections
 
             foreach (var around in arounds)
             {
-                var substract = GetElementLocationLine(around);
-                if (substract == null)
+                var aroundLine = GetElementLocationLine(around);
+                if (aroundLine == null)
                 {
                     continue;
                 }
 
-                var isLinesJoined = IsLinesJoined(line, substract);
+                var isLinesJoined = IsLinesJoined(line, aroundLine);
                 if (!isLinesJoined)
                 {
-                    var d = GetDistance(line, substract);
+                    var distance = GetDistance(line, aroundLine);
                     // A line that touches the main line at zero distance without being joined (for
                     // example, both ends lie on it) is skipped, as is anything farther than the
                     // search distance.
-                    if (DoubleUtilities.IsDoublesEqual(d, 0.0) || d > _connectionSettings.MaximalSearchingDistance)
+                    if (DoubleUtilities.IsDoublesEqual(distance, 0.0) || distance > _connectionSettings.MaximalSearchingDistance)
                     {
                         continue;
                     }
@@ -341,21 +341,21 @@ namespace EltaTo.Revit.InsertExtensions.Intersections
                     // An unjoined neighbour is extended until it reaches the main line's infinite
                     // extension; if it already crosses the main line within bounds, or the lines
                     // never meet, null comes back and the neighbour is dropped.
-                    substract = LengthenLineForConnection(substract, line);
-                    if (substract == null)
+                    aroundLine = LengthenLineForConnection(aroundLine, line);
+                    if (aroundLine == null)
                     {
                         continue;
                     }
                 }
 
-                if (!connectionChecker.HasConnectionUnjoined(line, substract, around))
+                if (!connectionChecker.HasConnectionUnjoined(line, aroundLine, around))
                 {
                     continue;
                 }
 
                 // Null here means the neighbour already meets the main line within bounds, or
                 // never meets it, so the unextended main line is used for the side calculation.
-                var lengthenedMain = LengthenLineForConnection(line, substract);
+                var lengthenedMain = LengthenLineForConnection(line, aroundLine);
 
                 if (lengthenedMain == null)
                 {
@@ -364,7 +364,7 @@ namespace EltaTo.Revit.InsertExtensions.Intersections
 
                 var sideOfConnection = GetSideOfConnection(
                     lengthenedMain,
-                    substract,
+                    aroundLine,
                     _elementHost);
 
                 if (_topByProject)
@@ -388,7 +388,7 @@ namespace EltaTo.Revit.InsertExtensions.Intersections
                 {
                     var newConnectionDirection = _directionProvider.Invoke(
                         line,
-                        substract,
+                        aroundLine,
                         line.GetEndPoint(connectedEnd),
                         _elementHost);
                     if (newConnectionDirection != null)
@@ -412,7 +412,7 @@ namespace EltaTo.Revit.InsertExtensions.Intersections
                         ConnectedEndIndex = connectedEnd,
                         ConnectedEndIndexForWritingStartEnd = connectedEnd,
                         OtherConnectedElementEndIndex = PointUtils.GetCurveEndIndexCloserToPoint(
-                            substract,
+                            aroundLine,
                             sideOfConnection.Start),
                         ConnectionType = connectionType
                     };
@@ -431,13 +431,13 @@ namespace EltaTo.Revit.InsertExtensions.Intersections
                     }
 
                     var otherConnectedElementEnd =
-                        PointUtils.GetCurveEndIndexCloserToPoint(substract, sideOfConnection.Start);
+                        PointUtils.GetCurveEndIndexCloserToPoint(aroundLine, sideOfConnection.Start);
 
                     // This points from the neighbour's end nearest the joint to its far end, so it
                     // points away from the joint along the neighbour.
                     connection.ConnectedElementDirectionFromConnection =
-                        VectorUtils.GetVector(substract.GetEndPoint(otherConnectedElementEnd),
-                            substract.GetEndPoint((otherConnectedElementEnd + 1) % 2));
+                        VectorUtils.GetVector(aroundLine.GetEndPoint(otherConnectedElementEnd),
+                            aroundLine.GetEndPoint((otherConnectedElementEnd + 1) % 2));
 
                     connection.DirectionFromIntersectionToConnectedElementByMainElementVectors =
                         sideOfConnection.Direction;
@@ -482,60 +482,60 @@ namespace EltaTo.Revit.InsertExtensions.Intersections
             var mainLineEnds = new int[] { 0, 1 };
             foreach (var around in arounds)
             {
-                var substract = GetElementLocationLine(around);
-                if (substract == null)
+                var aroundLine = GetElementLocationLine(around);
+                if (aroundLine == null)
                 {
                     continue;
                 }
 
                 var lengthenedMain = line;
 
-                var isLinesJoined = IsLinesJoined(substract, line);
+                var isLinesJoined = IsLinesJoined(aroundLine, line);
                 if (!isLinesJoined)
                 {
-                    var d = GetDistance(line, substract);
+                    var distance = GetDistance(line, aroundLine);
                     // Unlike GetConnectedElements, a neighbour at zero distance is not skipped
                     // here.
-                    if (d > _connectionSettings.MaximalSearchingDistance)
+                    if (distance > _connectionSettings.MaximalSearchingDistance)
                     {
                         continue;
                     }
 
                     // If the intersection cannot be used, the main line is instead extended by the
                     // gap distance at both ends, so a butt at a small gap can still be detected.
-                    lengthenedMain = LengthenLineForConnection(line, substract) ??
-                        LineUtils.LengthenLine(line, d, d);
+                    lengthenedMain = LengthenLineForConnection(line, aroundLine) ??
+                        LineUtils.LengthenLine(line, distance, distance);
                 }
 
                 // By default parallel neighbours are ignored; callers pass true to allow straight,
                 // end-to-end continuations.
                 if (!allowParallel &&
-                    LineUtils.IsLinesParallel(lengthenedMain, substract))
+                    LineUtils.IsLinesParallel(lengthenedMain, aroundLine))
                 {
                     continue;
                 }
 
                 foreach (var endIndex in mainLineEnds)
                 {
-                    if (buttConnectionChecker.HasConnectionForUnjoined(lengthenedMain, substract, lengthenedMain.GetEndPoint(endIndex), _elementHost))
+                    if (buttConnectionChecker.HasConnectionForUnjoined(lengthenedMain, aroundLine, lengthenedMain.GetEndPoint(endIndex), _elementHost))
                     {
                         connectionEnds.Add(GetEndConnectionData(
                             endIndex,
                             around.Id.IntOrLong(),
                             _directionProvider.Invoke(
                                 lengthenedMain,
-                                substract,
+                                aroundLine,
                                 lengthenedMain.GetEndPoint(endIndex),
                                 _elementHost),
                             lengthenedMain));
                     }
 
-                    var connectionLine = isLinesJoined ? substract : LengthenLineForConnection(substract, lengthenedMain);
+                    var connectionLine = isLinesJoined ? aroundLine : LengthenLineForConnection(aroundLine, lengthenedMain);
 
                     if (connectionLine != null)
                     {
                         if (isLinesJoined ?
-                            otherConnectionChecker.HasConnection(line, substract) :
+                            otherConnectionChecker.HasConnection(line, aroundLine) :
                             otherConnectionChecker.HasConnectionUnjoined(line, connectionLine, around))
                         {
                             // The neighbour end that lies on the lengthened main line marks the
@@ -617,11 +617,11 @@ namespace EltaTo.Revit.InsertExtensions.Intersections
         /// </summary>
         private bool IsLinesJoined(Line mainLine, Line connectedLine)
         {
-            var connectedLineCorner = connectedLine.GetEndPoint(0);
-            var connectedLineCorner1 = connectedLine.GetEndPoint(1);
+            var connectedLineStart = connectedLine.GetEndPoint(0);
+            var connectedLineEnd = connectedLine.GetEndPoint(1);
 
-            var isBegginingInElement = LineUtils.IsPointInLine(mainLine, connectedLineCorner);
-            var isEndInElement = LineUtils.IsPointInLine(mainLine, connectedLineCorner1);
+            var isBegginingInElement = LineUtils.IsPointInLine(mainLine, connectedLineStart);
+            var isEndInElement = LineUtils.IsPointInLine(mainLine, connectedLineEnd);
 
             if (isBegginingInElement && isEndInElement)
             {
@@ -671,11 +671,11 @@ namespace EltaTo.Revit.InsertExtensions.Intersections
         /// </summary>
         private VectorWithStart GetSideOfConnection(Line mainLine, Line otherLine, ElementHost elementHost)
         {
-            var i = LineUtils.IsPointInLine(mainLine, otherLine.GetEndPoint(0)) ? 0 : 1;
-            var otherIndex = 1 - i;
+            var touchingIndex = LineUtils.IsPointInLine(mainLine, otherLine.GetEndPoint(0)) ? 0 : 1;
+            var otherIndex = 1 - touchingIndex;
 
             var connectionPoint = ProjectionUtils
-                .GetPointProjected(elementHost.LengthCurve, otherLine.GetEndPoint(i));
+                .GetPointProjected(elementHost.LengthCurve, otherLine.GetEndPoint(touchingIndex));
 
             var connectionLine = Line.CreateBound(
                 connectionPoint + (elementHost.Center - connectionPoint) * 0.01,

@@ -33,7 +33,7 @@ public static class TJoinTypeUtilities
         try
         {
             // The "T" anchor reads only the leading group, e.g. "T2YE1XSA" gives 2.
-            foreach (Match match in new Regex("T(?<YCount>\\d)Y").Matches(Enum.GetName(typeof (TJoinType), (object) type)))
+            foreach (Match match in new Regex("T(?<YCount>\\d)Y").Matches(Enum.GetName(typeof (TJoinType), type)))
                 return int.Parse(match.Groups["YCount"].Value);
         }
         catch
@@ -46,7 +46,7 @@ public static class TJoinTypeUtilities
     {
         try
         {
-            foreach (Match match in new Regex("T(?<YCount>\\d)YE").Matches(Enum.GetName(typeof (TJoinType), (object) type)))
+            foreach (Match match in new Regex("T(?<YCount>\\d)YE").Matches(Enum.GetName(typeof (TJoinType), type)))
                 return int.Parse(match.Groups["YCount"].Value);
         }
         catch
@@ -59,7 +59,7 @@ public static class TJoinTypeUtilities
     {
         try
         {
-            foreach (Match match in new Regex("T(?<YCount>\\d)YI").Matches(Enum.GetName(typeof (TJoinType), (object) type)))
+            foreach (Match match in new Regex("T(?<YCount>\\d)YI").Matches(Enum.GetName(typeof (TJoinType), type)))
                 return int.Parse(match.Groups["YCount"].Value);
         }
         catch
@@ -72,7 +72,7 @@ public static class TJoinTypeUtilities
     {
         try
         {
-            foreach (Match match in new Regex("(?<XCount>\\d)XSA").Matches(Enum.GetName(typeof (TJoinType), (object) type)))
+            foreach (Match match in new Regex("(?<XCount>\\d)XSA").Matches(Enum.GetName(typeof (TJoinType), type)))
                 return int.Parse(match.Groups["XCount"].Value);
         }
         catch
@@ -83,27 +83,27 @@ public static class TJoinTypeUtilities
 
     public static int GetCountAndSindeInXDirection(TJoinType type, out FrameSide side)
     {
-        int num = 0;
+        int xCount = 0;
         side = FrameSide.Undefined;
         try
         {
-            foreach (Match match1 in new Regex("(?<XCount>\\d)X").Matches(Enum.GetName(typeof (TJoinType), (object) type)))
+            foreach (Match match1 in new Regex("(?<XCount>\\d)X").Matches(Enum.GetName(typeof (TJoinType), type)))
             {
-                num = int.Parse(match1.Groups["XCount"].Value);
+                xCount = int.Parse(match1.Groups["XCount"].Value);
                 // The side is one character after "X" here, unlike the FrameEndType version, e.g.
                 // 'S' in "1XSA".
-                foreach (Match match2 in new Regex("\\dX(?<XSide>.)").Matches(Enum.GetName(typeof (TJoinType), (object) type)))
+                foreach (Match match2 in new Regex("\\dX(?<XSide>.)").Matches(Enum.GetName(typeof (TJoinType), type)))
                 {
                     string s = match2.Groups["XSide"].Value;
                     side = FrameSideUtilities.GetSide(s);
                 }
-                return num;
+                return xCount;
             }
         }
         catch
         {
         }
-        return num;
+        return xCount;
     }
 
     /// <summary>
@@ -111,17 +111,17 @@ public static class TJoinTypeUtilities
     /// </summary>
     public static int GetTotalBeamCount(TJoinType type)
     {
-        int num = 0;
+        int beamCount = 0;
         try
         {
-            num += TJoinTypeUtilities.GetCountInYDirectionFirst(type);
+            beamCount += TJoinTypeUtilities.GetCountInYDirectionFirst(type);
             FrameSide side = FrameSide.Undefined;
-            num += TJoinTypeUtilities.GetCountAndSindeInXDirection(type, out side);
+            beamCount += TJoinTypeUtilities.GetCountAndSindeInXDirection(type, out side);
         }
         catch
         {
         }
-        return num;
+        return beamCount;
     }
 
     /// <summary>

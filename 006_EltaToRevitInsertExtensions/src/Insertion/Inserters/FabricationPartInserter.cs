@@ -152,10 +152,8 @@ namespace EltaTo.Revit.InsertExtensions.Insertion.Inserters
         private double PointToDistance(XYZ point , ElementHost host)
         {
             XYZ startPoint = host.LengthCurve.GetEndPoint(0);
-            XYZ pointI = ProjectionUtils.GetPointProjected(host.LengthCurve, point);
-            double distanceFromProjection = pointI.DistanceTo(startPoint);
-
-            return distanceFromProjection;
+            XYZ projectedPoint = ProjectionUtils.GetPointProjected(host.LengthCurve, point);
+            return projectedPoint.DistanceTo(startPoint);
         }
     }
 }

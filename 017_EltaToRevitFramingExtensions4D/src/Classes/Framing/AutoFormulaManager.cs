@@ -219,11 +219,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
                 {
                     if (calculateEnds.IsStartCalculatable() && !ParameterUtilsAc.HasParameter(beam, "LB_Start"))
                     {
-                        SetParameterValue(beam, (BuiltInParameter)(-1152357), (object)LB_Start());
+                        SetParameterValue(beam, (BuiltInParameter)(-1152357), LB_Start());
                     }
                     if (calculateEnds.IsEndCalculatable() && !ParameterUtilsAc.HasParameter(beam, "LB_End"))
                     {
-                        SetParameterValue(beam, (BuiltInParameter)(-1152358), (object)LB_End());
+                        SetParameterValue(beam, (BuiltInParameter)(-1152358), LB_End());
                     }
                 }
             }
@@ -240,7 +240,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
             {
                 //we are using projected parameters when steel tool is active
                 //split gap overriden not used
-                var para=beam.GetParameter("B_Start") as Parameter;
+                var para=beam.GetParameter("B_Start");
                 if (para != null && !para.IsReadOnly)
                 {
                     return false;
@@ -277,11 +277,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
                 {
                     if (calculateEnds.IsStartCalculatable() && !ParameterUtilsAc.HasParameter(beam, "LB_Start"))
                     {
-                        SetParameterValue(beam, (BuiltInParameter)(-1152357), (object)Stud_LB_Start());
+                        SetParameterValue(beam, (BuiltInParameter)(-1152357), Stud_LB_Start());
                     }
                     if (calculateEnds.IsEndCalculatable() && !ParameterUtilsAc.HasParameter(beam, "LB_End"))
                     {
-                        SetParameterValue(beam, (BuiltInParameter)(-1152358), (object)Stud_LB_End());
+                        SetParameterValue(beam, (BuiltInParameter)(-1152358), Stud_LB_End());
                     }
 
                 }

@@ -1301,12 +1301,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
 					if (intersect != null && intersect.Count >= 2)
 					{
 						intersect.Sort(comparer); // Sort back
-						List<XYZ> list = intersect;
-						VerticalFrameSegment verticalElement = new VerticalFrameSegment(LineUtils.NewLineBound(list.First(), list.Last()), 99, FrameSide.Left); // We are using left because this is not real vertical. Left is not applicable in validaion.
+						VerticalFrameSegment verticalElement = new VerticalFrameSegment(LineUtils.NewLineBound(intersect.First(), intersect.Last()), 99, FrameSide.Left); // We are using left because this is not real vertical. Left is not applicable in validaion.
 						ConnectsToTopBottomProfileHelper segmentConnector = ConnectsToTopBottomProfileHelper.GetFromFrame(frame, limit);
 
-						verticalElement.TopUID = segmentConnector.GetConnectedTopSegmentUid(list.Last());
-						verticalElement.BottomUID = segmentConnector.GetConnectedBottomSegmentUid(list.First());
+						verticalElement.TopUID = segmentConnector.GetConnectedTopSegmentUid(intersect.Last());
+						verticalElement.BottomUID = segmentConnector.GetConnectedBottomSegmentUid(intersect.First());
 						result = verticalElement;
 					}
 				}
@@ -2157,7 +2156,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
 					if (Frame.IsBottomRotateBySlope() == false)
 					{
 						bottomChanged = true;
-						double ac = GetDistanceFromFrameHostExternalSideToCenterOfThisFrameLayer();
+						double layerDistance = GetDistanceFromFrameHostExternalSideToCenterOfThisFrameLayer();
 
 						List<ProfileCurvesJoins> bal =
 							 FrameProfileRecalulatorDifferentSlopedOffsets
@@ -2172,7 +2171,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
 								XYZ vector = curve.GetVectorOfCurve();
 								// The shift is the layer distance times the tangent of the slope.
 								// Example: distance 1.0 on a 45° edge moves the curve by 1.0.
-								double distance = ac * Math
+								double distance = layerDistance * Math
 										 .Tan(BeamCreator.GetAnglePerpendicularyWithGround(Frame.CommonWallFrameInfo.FrameV, vector,
 											  true));
 								// Perpendicular vector.
@@ -2192,7 +2191,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
 					&& isPart == false) // Issue fixed for floor and roof id id different offsets + bottom or top plate rotated by slope. For part edge lays on datum plane so, no extra offsets are needed for horizontal plate. 
 					{
 						bottomChanged = true;
-						double ac = GetDistanceFromFrameHostExternalSideToTopOfThisFrameLayer();
+						double layerDistance = GetDistanceFromFrameHostExternalSideToTopOfThisFrameLayer();
 
 						List<ProfileCurvesJoins> bal =
 							 FrameProfileRecalulatorDifferentSlopedOffsets
@@ -2208,7 +2207,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
 								// Horizontal curves are skipped, since tan 0 gives no shift.
 								if (!FramesVectors.LeftToRight.IsVectorsEqualAnySide(vector))
 								{
-									double distance = ac * Math
+									double distance = layerDistance * Math
 											 .Tan(
 												  BeamCreator.GetAnglePerpendicularyWithGround(Frame.CommonWallFrameInfo.FrameV, vector, true));
 									// Perpendicular vector.
@@ -2240,7 +2239,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
 								  Frame.CommonWallFrameInfo.FrameV.LeftToRight);
 
 						topChanged = true;
-						double ac = GetDistanceFromFrameHostExternalSideToCenterOfThisFrameLayer();
+						double layerDistance = GetDistanceFromFrameHostExternalSideToCenterOfThisFrameLayer();
 						for (int i = 0; i < frameHostProfileCurveModel.TopCurves.Count; i++)
 						{
 							if (changeProtector.IsCurveProtectedSideCutOutCurve(frameHostProfileCurveModel.TopCurves[i]) == false)
@@ -2248,7 +2247,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
 								Curve curve = frameHostProfileCurveModel.TopCurves[i];
 
 								XYZ vector = curve.GetVectorOfCurve();
-								double distance = ac * Math
+								double distance = layerDistance * Math
 										 .Tan(BeamCreator.GetAnglePerpendicularyWithGround(Frame.CommonWallFrameInfo.FrameV, vector, true));
 								// Perpendicular vector.
 								XYZ ver = vector.CrossProduct(DatumPlane.Normal);
@@ -2266,7 +2265,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
 							 .GetIsCurvesIsConnectedMatrix(frameHostProfileCurveModel.TopCurves,
 								  Frame.CommonWallFrameInfo.FrameV.LeftToRight);
 						topChanged = true;
-						double ac = GetDistanceFromFrameHostExternalSideToBottomOfThisFrameLayer();
+						double layerDistance = GetDistanceFromFrameHostExternalSideToBottomOfThisFrameLayer();
 
 
 						for (int i = 0; i < frameHostProfileCurveModel.TopCurves.Count; i++)
@@ -2276,7 +2275,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
 								Curve curve = frameHostProfileCurveModel.TopCurves[i];
 
 								XYZ vector = curve.GetVectorOfCurve();
-								double distance = ac * Math
+								double distance = layerDistance * Math
 										 .Tan(BeamCreator.GetAnglePerpendicularyWithGround(Frame.CommonWallFrameInfo.FrameV, vector, true));
 								// Perpendicular vector.
 								XYZ ver = vector.CrossProduct(DatumPlane.Normal);
@@ -2417,9 +2416,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
 			{
 				return 0;
 			}
-			double ac = Frame.GetDistanceFromFrameHostExternalSideToCenterOfThisFrameLayer(FrameHost);
-
-			return ac;
+			return Frame.GetDistanceFromFrameHostExternalSideToCenterOfThisFrameLayer(FrameHost);
 		}
 		private double GetDistanceFromFrameHostExternalSideToTopOfThisFrameLayer()
 		{
@@ -2429,9 +2426,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
 				// toward the top and positive toward the bottom.
 				return -Frame.GetCurrentLayerWidth() / 2;
 			}
-			double ac = Frame.GetDistanceFromFrameHostExternalSideToTopOfThisFrameLayer(FrameHost);
-
-			return ac;
+			return Frame.GetDistanceFromFrameHostExternalSideToTopOfThisFrameLayer(FrameHost);
 		}
 		private double GetDistanceFromFrameHostExternalSideToBottomOfThisFrameLayer()
 		{
@@ -2439,8 +2434,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
 			{
 				return Frame.GetCurrentLayerWidth() / 2;
 			}
-			double ac = Frame.GetDistanceFromFrameHostExternalSideToBottomOfThisFrameLayer(FrameHost);
-			return ac;
+			return Frame.GetDistanceFromFrameHostExternalSideToBottomOfThisFrameLayer(FrameHost);
 		}
 
 		public static void CloseLines(List<Curve> list, List<ProfileCurvesJoins> areConnected)

@@ -2,7 +2,7 @@ using System.Xml.Serialization;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using EltaTo.CompoundStructureExtensions.Classes;
-using EltaTo.Revit.FramingExtensions4D.NewFolder;
+using EltaTo.Revit.FramingExtensions4D.LayerPersistence;
 using EltaTo.Revit.UnitUtilities;
 using EltaTo.Utilities.Extensions;
 
@@ -139,7 +139,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Frame.Layers
 		}
 
 		[XmlIgnore]
-		public bool LayerIsNotDummy => !LayerThicknessIsReadOnly;
+		public bool LayerIsDummy => !LayerThicknessIsReadOnly;
 
 		[XmlIgnore]
 		public double ThickensApi = -1.0;

@@ -123,19 +123,19 @@ namespace EltaTo.CommonControls.Filtering.Implementations.Persistance
             List<IFilterBy<TElement, TParameter, object>> availableFilters,
             PersistedFilterWithBooleanOperation persistedFilter)
         {
-            var newGuidPropertyFilter = persistedFilter.FilterByGuid != new EmptyFilterBy<TElement, TParameter>().Guid;
-            var newGuidCriteriaFilter =
+            var hasFilterByGuid = persistedFilter.FilterByGuid != new EmptyFilterBy<TElement, TParameter>().Guid;
+            var hasCriteriaGuid =
                 persistedFilter.FilterCriteriaGuid != new EmptyCriteriaComparer<TElement, TParameter>().Guid;
-            var res = availableFilters.FirstOrDefault(x => x.Guid == persistedFilter.FilterByGuid);
-            var filterExists = res is not null;
-            if (newGuidPropertyFilter && newGuidCriteriaFilter && filterExists)
+            var foundFilter = availableFilters.FirstOrDefault(x => x.Guid == persistedFilter.FilterByGuid);
+            var filterExists = foundFilter is not null;
+            if (hasFilterByGuid && hasCriteriaGuid && filterExists)
             {
                 var filterBy = availableFilters.Find(x => x.Guid == persistedFilter.FilterByGuid);
 
                 if (filterBy.ValueProvider != null &&
                     filterBy.Criterias.Any(x => x.Guid == persistedFilter.FilterCriteriaGuid))
                 {
-                    var par = new ParameterValueFilter<TElement, TParameter>()
+                    return new ParameterValueFilter<TElement, TParameter>()
                     {
                         Criteria = persistedFilter.CriteriaApi,
                         CriteriaValueConverterToApi = new EmptyValueConverter(),
@@ -143,8 +143,6 @@ namespace EltaTo.CommonControls.Filtering.Implementations.Persistance
                         CriteriaComparer = filterBy.Criterias.Find(x =>
                             x.Guid == persistedFilter.FilterCriteriaGuid),
                     };
-
-                    return par;
                 }
             }
 
@@ -167,7 +165,7 @@ namespace EltaTo.CommonControls.Filtering.Implementations.Persistance
         {
             // The index initializer assigns into the Filters list created by FilteringRules, so
             // that list must already have three slots.
-            var filteringRules = new FilteringRules()
+            return new FilteringRules()
             {
                 Filters =
                 {
@@ -176,8 +174,6 @@ namespace EltaTo.CommonControls.Filtering.Implementations.Persistance
                     [2] = Convert(filteringVm.Filter3)
                 }
             };
-
-            return filteringRules;
         }
     }
 }

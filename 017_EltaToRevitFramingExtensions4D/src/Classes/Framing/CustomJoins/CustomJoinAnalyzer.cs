@@ -414,17 +414,17 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins
                     // The first group is placed against the core face nearer to zero, and every
                     // later group against the farther face. When both faces are the same distance
                     // away, the first group takes Plane2.
-                    bool curCoreIsIsIn1 = groupIndex == 0;
+                    bool isFirstGroup = groupIndex == 0;
                     if (ProjectionUtils.PointProjectionOnPlane(_connectingCorePlanes.Plane2, zero).DistanceTo(zero) >
                         ProjectionUtils.PointProjectionOnPlane(_connectingCorePlanes.Plane1, zero).DistanceTo(zero))
                     {
                         connectionCore = _connectingCorePlanes.Plane2;
-                        if (curCoreIsIsIn1)
+                        if (isFirstGroup)
                         {
                             connectionCore = _connectingCorePlanes.Plane1;
                         }
                     }
-                    else if (curCoreIsIsIn1)
+                    else if (isFirstGroup)
                     {
                         connectionCore = _connectingCorePlanes.Plane2;
                     }
@@ -437,7 +437,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins
                     // direction counts as inside depends on whether this is the first group.
                     if (currentGroup.JoinItemDefinition.AllignType == JoinItemAllignType.JoinWithCoreOutside)
                     {
-                        if (curCoreIsIsIn1)
+                        if (isFirstGroup)
                         {
                             first = first - _xAxis * (((indexInGroup + 1) * 2 - 1) * GetDimensionInXAxis(currentGroup, fs) / 2)
                                       + _xAxis.Negate() * spacing;
@@ -450,7 +450,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins
                     }
                     else
                     {
-                        if (curCoreIsIsIn1)
+                        if (isFirstGroup)
                         {
                             first = first + _xAxis *
                                     (((indexInGroup + 1) * 2 - 1) * GetDimensionInXAxis(currentGroup, fs) / 2) + _xAxis * spacing;
@@ -489,12 +489,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins
 
                     // Sorted by their position along xAxis. When the next group has no items, this
                     // finds nothing and the position is left as it was.
-                    var first3 = nextGroupItems.OrderBy(x => x.Item1, new XYZ_ByDirectionComparer(_xAxis)).FirstOrDefault();
+                    var firstNextItem = nextGroupItems.OrderBy(x => x.Item1, new XYZ_ByDirectionComparer(_xAxis)).FirstOrDefault();
                     
-                    if (first3 != null)
+                    if (firstNextItem != null)
                     {
-                        first = first3.Item1 + _xAxis.Negate() *
-                                GetDimensionInXAxis(nextGroup, first3.Item2) / 2
+                        first = firstNextItem.Item1 + _xAxis.Negate() *
+                                GetDimensionInXAxis(nextGroup, firstNextItem.Item2) / 2
                                 + _xAxis.Negate() *
                                 GetDimensionInXAxis(currentGroup, fs) / 2;
                         first = first + _xAxis.Negate() * spacing

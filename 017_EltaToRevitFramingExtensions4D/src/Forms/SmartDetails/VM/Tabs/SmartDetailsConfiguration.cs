@@ -510,8 +510,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs
             // For each rule, a LayoutRule the converter does not allow for the rule's shape and
             // layout direction is replaced with the first allowed value. Rules that are already
             // valid are left alone.
-            var temp = GetAllConfigRules();
-            foreach (var rule in temp)
+            foreach (var rule in GetAllConfigRules())
             {
                 var converter = new LayoutRuleConverter(rule.IsLineBasedRule(), true, rule.XAxis.LayoutDirection);
                 var allow = converter.Allow(rule.XAxis.LayoutRule, rule.XAxis.LayoutDirection == LayoutDirection.ByGravityPoint);
@@ -607,7 +606,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs
         }
         /// <summary>
         /// Set Side Offset equal to SideOffsetByGravityPoint if InsertDetails is set to True and if primary connector direction is ByGravityPoint.
-        /// This is fix for Issue #2954
         /// </summary>
         public void SetSideOffsetByGravityPoint()
         {
@@ -1391,7 +1389,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs
 
             /// <summary>
             /// The purpose of this method is to remove old neste files.
-            /// We need to remove Nested configs in that category folder of old value of host category or this will cause Issue #3061
+            /// We need to remove Nested configs in that category folder of old value of host category.
             /// </summary>
             public void RemoveFilesOfOldOriginalCategory(string folder)
             {

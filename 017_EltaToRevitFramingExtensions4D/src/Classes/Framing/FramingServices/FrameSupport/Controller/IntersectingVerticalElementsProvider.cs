@@ -26,7 +26,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Frame
          var horizontal = GetHorizontalCurve(tItem.FrameElement);
 
          var intersected  = allVerticalCandidates.FindAll(x => Intersects( horizontal, x.SegmentLine ));
-         return Aaa(intersected, tItem.FrameElement, tItem.Frame.CommonWallFrameInfo.FrameV);
+         return GetEndAndCrossingPairs(intersected, tItem.FrameElement, tItem.Frame.CommonWallFrameInfo.FrameV);
       }
 
       public static Curve GetHorizontalCurve(Element element)
@@ -38,16 +38,16 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Frame
       }
 
 
-      bool Intersects( Curve horizontal, Line objSegmentLine )
+      bool Intersects( Curve horizontal, Line verticalLine )
       {
-         return horizontal.IsCurvesIntersectingInAnyWay(objSegmentLine);
+         return horizontal.IsCurvesIntersectingInAnyWay(verticalLine);
       }
 
       /// <summary>
       /// Builds one pair per endpoint that lies sideways (along the frame's left-to-right axis)
       /// from the crossing, so a crossing can yield zero, one or two pairs.
       /// </summary>
-      public List<System.Tuple<FamilyInstanceAndPointOnInstance, FamilyInstanceAndPointOnInstance>> Aaa(List<LineBeamAndSegmentUID> intersected, Element  horizontal, FrameVectorBase fv)
+      public List<System.Tuple<FamilyInstanceAndPointOnInstance, FamilyInstanceAndPointOnInstance>> GetEndAndCrossingPairs(List<LineBeamAndSegmentUID> intersected, Element  horizontal, FrameVectorBase fv)
       {
          var res = new List<System.Tuple<FamilyInstanceAndPointOnInstance, FamilyInstanceAndPointOnInstance>>();
 
@@ -58,9 +58,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Frame
             var hor = GetHorizontalCurve(horizontal);
             XYZ p1  = hor.GetEndPoint(0);
             XYZ p2 = hor.GetEndPoint(1);
-            foreach (var obj in intersected)
+            foreach (var vertical in intersected)
             {
-               var       line          = obj.SegmentLine;
+               var       line          = vertical.SegmentLine;
                // A candidate that passed the intersection test may still give no point here; it is
                // then skipped.
                XYZ       intersectP = IntersectionUtils.GetCurvesIntersectionPoint(hor, line, null);
@@ -75,14 +75,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Frame
                {
                   // The vertical point sits 0.5 along that direction from the crossing, e.g.
                   // crossing at Z=10 gives Z=10.5 or 9.5.
-                  var fiVer = new FamilyInstanceAndPointOnInstance( obj.SegmentBeam ,intersectP + direction * 0.5);
+                  var fiVer = new FamilyInstanceAndPointOnInstance( vertical.SegmentBeam ,intersectP + direction * 0.5);
                   // Null when the horizontal element is not a family instance.
                   var fiHor = new FamilyInstanceAndPointOnInstance(horizontal as FamilyInstance, p1);
                   res.Add(new System.Tuple<FamilyInstanceAndPointOnInstance, FamilyInstanceAndPointOnInstance>( fiHor, fiVer));
                }
                if (p2.GetVector( intersectP).IsVectorPointingToSide(fv.LeftToRight) || p2.GetVector( intersectP).IsVectorPointingToSide(fv.LeftToRight.Negate()))
                {
-                  var fiVer = new FamilyInstanceAndPointOnInstance(obj.SegmentBeam , intersectP + direction * 0.5);
+                  var fiVer = new FamilyInstanceAndPointOnInstance(vertical.SegmentBeam , intersectP + direction * 0.5);
                   var fiHor = new FamilyInstanceAndPointOnInstance(horizontal as FamilyInstance, p2);
                   res.Add(new System.Tuple<FamilyInstanceAndPointOnInstance, FamilyInstanceAndPointOnInstance>( fiHor,fiVer));
                }

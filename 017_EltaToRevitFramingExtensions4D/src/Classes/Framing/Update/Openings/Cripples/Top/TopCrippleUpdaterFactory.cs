@@ -28,19 +28,17 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripp
                     intersectManager, frameManager.FrameHostLevel, topCrippleSymbol, openingHeader, topCrippleStudsManager);
             }
 
-            // The opening's top cripple block must be a CustomConnectionBase, or the cast throws.
             // The shared alignment list is passed so that the top lines accumulate for the bottom
             // cripples.
-            var g = new TopCrippleUpdaterCustom(
+            return new TopCrippleUpdaterCustom(
                     frameManager,
                     OpeningUpdater.OverlayManagerSingelton, fOpening, intersectManager,
                     openingHeader, topCrippleStudsManager,
-                    openingUid, topOffset, (CustomConnectionBase)fOpening.OpeningSettings.TopCrippleBlock.CustomConnection,
+                    openingUid, topOffset, fOpening.OpeningSettings.TopCrippleBlock.CustomConnection,
                     verticalSegments,
                     useVerticalSegments, OpeningUpdater._topCripplesFroBottomCrippleAllign,
                     fOpening?.OpeningSettings?.CustomTopTrimmerType?.Left?.Definition?.Items?.FirstOrDefault()
                         ?.TypeDefinition);
-            return g;
         }
     }
 }
