@@ -217,9 +217,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Nogging
             {
                 if (ArrayFromTopBottomUtils.IsFromTop(currentArray.ArrayDirection))
                 {
-                    List<be<T, Curve>> segs = profileSegments.Select(seg =>
+                    List<SegmentWithCurve<T, Curve>> segs = profileSegments.Select(seg =>
                     {
-                        return new be<T, Curve>(seg, GetTopProfileCurve(seg));
+                        return new SegmentWithCurve<T, Curve>(seg, GetTopProfileCurve(seg));
                     }).ToList();
 
                     var vec = Frame.CommonWallFrameInfo.FrameV.BottomToTop;
@@ -245,9 +245,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Nogging
                 }
                 else //From bottom plate
                 {
-                    List<be<T, Curve>> segs = profileSegments.Select(seg =>
+                    List<SegmentWithCurve<T, Curve>> segs = profileSegments.Select(seg =>
                     {
-                        return new be<T, Curve>(seg, GetBottomProfileCurve(seg));
+                        return new SegmentWithCurve<T, Curve>(seg, GetBottomProfileCurve(seg));
                     }).ToList();
 
                     // For the bottom plate the direction is reversed, so the most distant point is

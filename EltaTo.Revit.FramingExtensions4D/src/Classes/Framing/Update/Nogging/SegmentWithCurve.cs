@@ -3,9 +3,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Nogging
     /// <summary>
     /// A profile segment with the curve that stands for it.
     /// </summary>
-    public class be<TSegment, TCurve>
+    public class SegmentWithCurve<TSegment, TCurve>
     {
-        public be(TSegment segment, TCurve curve)
+        public SegmentWithCurve(TSegment segment, TCurve curve)
         {
             Segment = segment;
             Curve = curve;
