@@ -64,15 +64,15 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers
 					{
 						// Each element joins at most one curve: the first strategy that matches
 						// wins, and within a strategy the first curve in chain order wins.
-						var lp = GetLocationPointForSort(e);
+						var locationPoint = GetLocationPointForSort(e);
 						//Process perpendicular projection
-						if (!ProcessByPerpendicularProjection(e, lp, collectedCurves))
+						if (!ProcessByPerpendicularProjection(e, locationPoint, collectedCurves))
 						{
 							//Process projection
-							if (!ProcessByProjection(e, lp, collectedCurves))
+							if (!ProcessByProjection(e, locationPoint, collectedCurves))
 							{
 								//Process perpendicular projection on lengthened lines
-								ProcessByPerpendicularProjectionOnLengthenedByTolerance(e, lp, collectedCurves);
+								ProcessByPerpendicularProjectionOnLengthenedByTolerance(e, locationPoint, collectedCurves);
 							}
 						}
 					}
@@ -115,24 +115,24 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers
 		}
 
 		/// <summary>
-		/// Matches when the plan distance is within tolerance and lp lies in the same level band as
-		/// pp: at or above the highest level at or below pp, below the next level above.
+		/// Matches when the plan distance is within tolerance and locationPoint lies in the same level band as
+		/// pointOnCurve: at or above the highest level at or below pointOnCurve, below the next level above.
 		/// </summary>
-		private bool IsWithinRectangleLevel(XYZ lp, XYZ pp)
+		private bool IsWithinRectangleLevel(XYZ locationPoint, XYZ pointOnCurve)
 		{
 			// Empty level list gives an unbounded band through the MinValue/MaxValue defaults.
 			var levels = _docH.ActiveUiDocument.Document.GetAllLevels()
 				.OrderBy(l => l.Elevation).Select(l => l.Elevation);
 			var floor = levels
-				.Where(h => h.IsLessOrEqual(pp.Z)).DefaultIfEmpty(double.MinValue).LastOrDefault();
+				.Where(h => h.IsLessOrEqual(pointOnCurve.Z)).DefaultIfEmpty(double.MinValue).LastOrDefault();
 			var ceiling = levels
-				.Where(h => pp.Z.IsLessAndNotEqual(h)).DefaultIfEmpty(double.MaxValue).FirstOrDefault();
-					return lp.Get2DDistance(pp).IsLessOrEqual(_tolerance) &&
-						lp.Z.IsLessAndNotEqual(ceiling) &&
-						floor.IsLessOrEqual(lp.Z);
+				.Where(h => pointOnCurve.Z.IsLessAndNotEqual(h)).DefaultIfEmpty(double.MaxValue).FirstOrDefault();
+					return locationPoint.Get2DDistance(pointOnCurve).IsLessOrEqual(_tolerance) &&
+						locationPoint.Z.IsLessAndNotEqual(ceiling) &&
+						floor.IsLessOrEqual(locationPoint.Z);
 		}
 
-		private bool ProcessByPerpendicularProjection(Element e, XYZ lp, List<SortCurvesData> collectedCurves)
+		private bool ProcessByPerpendicularProjection(Element e, XYZ locationPoint, List<SortCurvesData> collectedCurves)
 		{
 			try
 			{
@@ -140,15 +140,15 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers
 				for (int i = 0; i < collectedCurves.Count; i++)
 				{
 					var sortCurvesData = collectedCurves[i];
-					var pp = lp.GetOnCurvePerpendicular(sortCurvesData.Curve);
-					if (pp != null)
+					var pointOnCurve = locationPoint.GetOnCurvePerpendicular(sortCurvesData.Curve);
+					if (pointOnCurve != null)
 					{
 						if (_levelToleranceCalc ?
-							IsWithinRectangleLevel(lp, pp) : lp.DistanceTo(pp).IsLessOrEqual(_tolerance))
+							IsWithinRectangleLevel(locationPoint, pointOnCurve) : locationPoint.DistanceTo(pointOnCurve).IsLessOrEqual(_tolerance))
 						{
 							var elementData = new ElementData()
 							{
-								LP = lp, LPOnC = pp,
+								LP = locationPoint, LPOnC = pointOnCurve,
 								Element = e,
 								ElementUID = e.UniqueId,
 							};
@@ -164,7 +164,7 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers
 			return false;
 		}
 
-		private bool ProcessByProjection(Element e, XYZ lp, List<SortCurvesData> collectedCurves)
+		private bool ProcessByProjection(Element e, XYZ locationPoint, List<SortCurvesData> collectedCurves)
 		{
 			try
 			{
@@ -172,16 +172,16 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers
 				for (int i = 0; i < collectedCurves.Count; i++)
 				{
 					var sortCurvesData = collectedCurves[i];
-					var pp = lp.GetOnCurve(sortCurvesData.Curve);
-					if (pp != null)
+					var pointOnCurve = locationPoint.GetOnCurve(sortCurvesData.Curve);
+					if (pointOnCurve != null)
 					{
 						// Only used without level tolerance; with level tolerance this step never
 						// matches and falls through.
-						if (!_levelToleranceCalc && lp.DistanceTo(pp).IsLessOrEqual(_tolerance))
+						if (!_levelToleranceCalc && locationPoint.DistanceTo(pointOnCurve).IsLessOrEqual(_tolerance))
 						{
 							var elementData = new ElementData()
 							{
-								LP = lp, LPOnC = pp,
+								LP = locationPoint, LPOnC = pointOnCurve,
 								Element = e,
 								ElementUID = e.UniqueId,
 							};
@@ -201,23 +201,23 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers
 		/// Catches elements just past a curve end, since each curve is extended by the tolerance at
 		/// both ends.
 		/// </summary>
-		private bool ProcessByPerpendicularProjectionOnLengthenedByTolerance(Element e, XYZ lp, List<SortCurvesData> collectedCurves)
+		private bool ProcessByPerpendicularProjectionOnLengthenedByTolerance(Element e, XYZ locationPoint, List<SortCurvesData> collectedCurves)
 		{
 			try
 			{
 				for (int i = 0; i < collectedCurves.Count; i++)
 				{
 					var sortCurvesData = collectedCurves[i];
-					var pp = lp.GetOnCurve(sortCurvesData.CurveLengthenedByTolerance);
-					if (pp != null)
+					var pointOnCurve = locationPoint.GetOnCurve(sortCurvesData.CurveLengthenedByTolerance);
+					if (pointOnCurve != null)
 					{
-						var d = lp.DistanceTo(pp);
+						var d = locationPoint.DistanceTo(pointOnCurve);
 						if (_levelToleranceCalc ?
-							IsWithinRectangleLevel(lp, pp) : d.IsLessOrEqual(_tolerance))
+							IsWithinRectangleLevel(locationPoint, pointOnCurve) : d.IsLessOrEqual(_tolerance))
 						{
 							var elementData = new ElementData()
 							{
-								LP = lp, LPOnC = pp,
+								LP = locationPoint, LPOnC = pointOnCurve,
 								Element = e,
 								ElementUID = e.UniqueId,
 							};
@@ -236,12 +236,12 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers
 		private XYZ GetLocationPointForSort(Element e)
 		{
 			// Falls back to the bounding box middle when the element has no usable location point.
-			XYZ lp = e.GelLocationMiddlePoint()!;
-			if (lp == null)
+			XYZ locationPoint = e.GelLocationMiddlePoint()!;
+			if (locationPoint == null)
 			{
-				lp = e.GetBoundingBoxMidPoint()!;
+				locationPoint = e.GetBoundingBoxMidPoint()!;
 			}
-			return lp;
+			return locationPoint;
 		}
 
 		private List<SortCurvesData> CollectCurves()
