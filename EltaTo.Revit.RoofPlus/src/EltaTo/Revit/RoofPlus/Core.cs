@@ -615,24 +615,22 @@ namespace EltaTo.Revit.RoofPlus
 
             var commandProvider = new FramingAssembliesCommandProvider { ShowOtherMenus = false };
 
-            var miscMirrorGroup = commandProvider;
-
-            miscMirrorGroup.AddToolCommandAction(RoofPlus.Commands.cCreateFramesGroup.Execute, "cCreateFramesGroup",
+            commandProvider.AddToolCommandAction(RoofPlus.Commands.cCreateFramesGroup.Execute, "cCreateFramesGroup",
                                                  Localization.GetString("cCreateFramesGroup"),
                                                  GetTooltip("cCreateFramesGroup"));
-            miscMirrorGroup.AddToolCommandAction(RoofPlus.Commands.cAddNewFrameHostToFramesGroup.Execute,
+            commandProvider.AddToolCommandAction(RoofPlus.Commands.cAddNewFrameHostToFramesGroup.Execute,
                                                  "cAddNewFrameHostToFramesGroup",
                                                  Localization.GetString("cAddNewFrameHostToFramesGroup"),
                                                  GetTooltip("cAddNewFrameHostToFramesGroup"));
-            miscMirrorGroup.AddToolCommandAction(RoofPlus.Commands.cRemoveFromFramesGroup.Execute, "cRemoveFromFramesGroup",
+            commandProvider.AddToolCommandAction(RoofPlus.Commands.cRemoveFromFramesGroup.Execute, "cRemoveFromFramesGroup",
                                                  Localization.GetString("cRemoveFromFramesGroup"),
                                                  GetTooltip("cRemoveFromFramesGroup"));
 
-            miscMirrorGroup.AddSeparator();
-            miscMirrorGroup.AddToolCommandAction(RoofPlus.Commands.cFindFrameHostMirrors.Execute, "cFindFrameHostMirrors",
+            commandProvider.AddSeparator();
+            commandProvider.AddToolCommandAction(RoofPlus.Commands.cFindFrameHostMirrors.Execute, "cFindFrameHostMirrors",
                                                  Localization.GetString("cFindFrameHostMirrors"),
                                                  GetTooltip("cFindFrameHostMirrors"));
-            miscMirrorGroup.AddToolCommandAction(RoofPlus.Commands.cFindOriginalFrameGroup.Execute, "cFindOriginalFrameGroup",
+            commandProvider.AddToolCommandAction(RoofPlus.Commands.cFindOriginalFrameGroup.Execute, "cFindOriginalFrameGroup",
                                                  Localization.GetString("cFindOriginalFrameGroup"),
                                                  GetTooltip("cFindOriginalFrameGroup"));
 
@@ -845,46 +843,45 @@ namespace EltaTo.Revit.RoofPlus
 
             var commandProvider = new FramingAssembliesCommandProvider { ShowOtherMenus = false };
 
-            var miscCycleGroup = commandProvider;
-            miscCycleGroup.AddToolCommandAction(RoofPlus.Commands.cAddAditionalElement.Execute, "cAddAditionalElement",
+            commandProvider.AddToolCommandAction(RoofPlus.Commands.cAddAditionalElement.Execute, "cAddAditionalElement",
                                                 Localization.GetString("cAddAditionalElement"),
                                                 Localization.GetString("cAddAditionalElementTooltip"));
-            miscCycleGroup.AddToolCommandAction(RoofPlus.Commands.cAddVerAditionalElement.Execute,
+            commandProvider.AddToolCommandAction(RoofPlus.Commands.cAddVerAditionalElement.Execute,
                                                 "cAddVerAditionalElement", Localization.GetString("cAddVerAditionalElement"),
                                                 Localization.GetString("cAddVerAditionalElementTooltip"));
-            miscCycleGroup.AddToolCommandAction(cAddVerticalBlock.Execute, "cAddVerticalBlock",
+            commandProvider.AddToolCommandAction(cAddVerticalBlock.Execute, "cAddVerticalBlock",
                                                 Localization.GetString("cAddVerticalBlock"), Localization.GetString("cAddVerticalBlockTooltip"));
-            miscCycleGroup.AddToolCommandAction(RoofPlus.Commands.cAddAditionalSupportStud.Execute,
+            commandProvider.AddToolCommandAction(RoofPlus.Commands.cAddAditionalSupportStud.Execute,
                                                 "cAddAditionalSupportStud", Localization.GetString("cAddAditionalSupportStud"),
                                                 Localization.GetString("cAddAditionalSupportStudTooltip"));
-            miscCycleGroup.AddToolCommandAction(RoofPlus.Commands.cChageAdditionalElements.Execute,
+            commandProvider.AddToolCommandAction(RoofPlus.Commands.cChageAdditionalElements.Execute,
                                                 "cChageAdditionalElements", Localization.GetString("cChageAdditionalElements"),
                                                 Localization.GetString("cChageAdditionalElementsTooltip"));
-            miscCycleGroup.AddToolCommandAction(RoofPlus.Commands.cDeleteDetails.Execute, "cDeleteDetails",
+            commandProvider.AddToolCommandAction(RoofPlus.Commands.cDeleteDetails.Execute, "cDeleteDetails",
                                                 Localization.GetString("cDeleteDetails"),
                                                 Localization.GetString("cDeleteDetailsTooltip"));
 
-            miscCycleGroup.AddSeparator();
+            commandProvider.AddSeparator();
 
-            miscCycleGroup.AddToolCommandAction(RoofPlus.Commands.cAddExternalFreeFrameElement.Execute,
+            commandProvider.AddToolCommandAction(RoofPlus.Commands.cAddExternalFreeFrameElement.Execute,
                                                 "cAddExternalFreeFrameElement",
                                                 Localization.GetString("cAddExternalFreeFrameElement"),
                                                 Localization.GetString("cAddExternalFreeFrameElementTooltip"));
-            miscCycleGroup.AddToolCommandAction(RoofPlus.Commands.cRemoveExternalFreeFrameElement.Execute,
+            commandProvider.AddToolCommandAction(RoofPlus.Commands.cRemoveExternalFreeFrameElement.Execute,
                                                 "cRemoveExternalFreeFrameElement",
                                                 Localization.GetString("cRemoveExternalFreeFrameElement"),
                                                 Localization.GetString("cRemoveExternalFreeFrameElementTooltip"));
 
-            miscCycleGroup.AddSeparator();
+            commandProvider.AddSeparator();
 
-            miscCycleGroup.AddToolCommandAction(RoofPlus.Commands.cAddExternalElementsAssHorAdditionalOnSlopedSplitingVertically.Execute,
+            commandProvider.AddToolCommandAction(RoofPlus.Commands.cAddExternalElementsAssHorAdditionalOnSlopedSplitingVertically.Execute,
                                                 "cAddExternalElementsAssHorAdditionalOnSlopedSplitingVertically", Localization.GetString("cAddExternalElementsAssHorAdditionalOnSlopedSplitingVertically"), Localization.GetString("cAddExternalElementsAssHorAdditionalOnSlopedSplitingVerticallyTooltip"));
-            miscCycleGroup.AddToolCommandAction(RoofPlus.Commands.cAddExternalElementsAssHorAdditional.Execute,
+            commandProvider.AddToolCommandAction(RoofPlus.Commands.cAddExternalElementsAssHorAdditional.Execute,
                                                 "cAddExternalElementsAssHorAdditional",
                                                 Localization.GetString("cAddExternalElementsAssHorAdditional"),
                                                 Localization.GetString("cAddExternalElementsAssHorAdditionalTooltip"));
 
-            miscCycleGroup.AddToolCommandAction(RoofPlus.Commands.cRemoveExternalElementsAssHorAdditional.Execute,
+            commandProvider.AddToolCommandAction(RoofPlus.Commands.cRemoveExternalElementsAssHorAdditional.Execute,
                                                 "cRemoveExternalElementsAssHorAdditional",
                                                 Localization.GetString("cRemoveExternalElementsAssHorAdditional"),
                                                 Localization.GetString("cRemoveExternalElementsAssHorAdditionalTooltip"));
