@@ -451,14 +451,14 @@ namespace EltaTo.GeometryAnalyzer.Models
         {
             try
             {
-                var tstLine = LineUtils.NewLineUnbound(startPoint, direction);
+                var directionLine = LineUtils.NewLineUnbound(startPoint, direction);
 
-                var tstP = startPoint + direction * 1000000;
+                var referencePoint = startPoint + direction * 1000000;
 
                 if (t == null)
-                    faces = faces.OrderBy(x => ProjectionUtils.GetPointProjected(tstLine as Curve, x.F.GetFaceCenter(null)).DistanceTo(tstP)).ToList();
+                    faces = faces.OrderBy(x => ProjectionUtils.GetPointProjected(directionLine as Curve, x.F.GetFaceCenter(null)).DistanceTo(referencePoint)).ToList();
                 else
-                    faces = faces.OrderBy(x => ProjectionUtils.GetPointProjected(tstLine as Curve, t.OfPoint(x.F.GetFaceCenter(null))).DistanceTo(tstP)).ToList();
+                    faces = faces.OrderBy(x => ProjectionUtils.GetPointProjected(directionLine as Curve, t.OfPoint(x.F.GetFaceCenter(null))).DistanceTo(referencePoint)).ToList();
             }
             catch
             {
@@ -475,14 +475,14 @@ namespace EltaTo.GeometryAnalyzer.Models
         {
             try
             {
-                var tstLine = LineUtils.NewLineUnbound(startPoint, direction);
+                var directionLine = LineUtils.NewLineUnbound(startPoint, direction);
 
-                var tstP = startPoint + direction.Negate() * 1000000;
+                var referencePoint = startPoint + direction.Negate() * 1000000;
 
                 if (t == null)
-                    faces = faces.OrderBy(x => ProjectionUtils.GetPointProjected(tstLine as Curve, x.F.GetFaceCenter(null)).DistanceTo(tstP)).ToList();
+                    faces = faces.OrderBy(x => ProjectionUtils.GetPointProjected(directionLine as Curve, x.F.GetFaceCenter(null)).DistanceTo(referencePoint)).ToList();
                 else
-                    faces = faces.OrderBy(x => ProjectionUtils.GetPointProjected(tstLine as Curve, t.OfPoint(x.F.GetFaceCenter(null))).DistanceTo(tstP)).ToList();
+                    faces = faces.OrderBy(x => ProjectionUtils.GetPointProjected(directionLine as Curve, t.OfPoint(x.F.GetFaceCenter(null))).DistanceTo(referencePoint)).ToList();
             }
             catch
             {
