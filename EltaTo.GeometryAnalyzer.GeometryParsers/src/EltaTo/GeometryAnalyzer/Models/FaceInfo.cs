@@ -456,9 +456,9 @@ namespace EltaTo.GeometryAnalyzer.Models
                 var referencePoint = startPoint + direction * 1000000;
 
                 if (t == null)
-                    faces = faces.OrderBy(x => ProjectionUtils.GetPointProjected(directionLine as Curve, x.F.GetFaceCenter(null)).DistanceTo(referencePoint)).ToList();
+                    faces = faces.OrderBy(x => ProjectionUtils.GetPointProjected(directionLine, x.F.GetFaceCenter(null)).DistanceTo(referencePoint)).ToList();
                 else
-                    faces = faces.OrderBy(x => ProjectionUtils.GetPointProjected(directionLine as Curve, t.OfPoint(x.F.GetFaceCenter(null))).DistanceTo(referencePoint)).ToList();
+                    faces = faces.OrderBy(x => ProjectionUtils.GetPointProjected(directionLine, t.OfPoint(x.F.GetFaceCenter(null))).DistanceTo(referencePoint)).ToList();
             }
             catch
             {
@@ -480,9 +480,9 @@ namespace EltaTo.GeometryAnalyzer.Models
                 var referencePoint = startPoint + direction.Negate() * 1000000;
 
                 if (t == null)
-                    faces = faces.OrderBy(x => ProjectionUtils.GetPointProjected(directionLine as Curve, x.F.GetFaceCenter(null)).DistanceTo(referencePoint)).ToList();
+                    faces = faces.OrderBy(x => ProjectionUtils.GetPointProjected(directionLine, x.F.GetFaceCenter(null)).DistanceTo(referencePoint)).ToList();
                 else
-                    faces = faces.OrderBy(x => ProjectionUtils.GetPointProjected(directionLine as Curve, t.OfPoint(x.F.GetFaceCenter(null))).DistanceTo(referencePoint)).ToList();
+                    faces = faces.OrderBy(x => ProjectionUtils.GetPointProjected(directionLine, t.OfPoint(x.F.GetFaceCenter(null))).DistanceTo(referencePoint)).ToList();
             }
             catch
             {
