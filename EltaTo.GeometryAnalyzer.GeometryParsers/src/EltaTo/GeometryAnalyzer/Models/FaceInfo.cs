@@ -411,11 +411,10 @@ namespace EltaTo.GeometryAnalyzer.Models
                 if (t != null)
                     searchDirection = t.Inverse.OfVector(searchDirection);
 
-                var searchDirectionTMP = searchDirection;
-                var searchDirectionNegate = searchDirectionTMP.Negate();
+                var searchDirectionNegate = searchDirection.Negate();
                 // Each normal is read through GetNormal(t, false), the same call
                 // FindFacesByDirection uses.
-                foundFaces = allFaces.FindAll(x => x.F.GetNormal(t, false).IsAlmostEqualTo(searchDirectionTMP) || x.F.GetNormal(t, false).IsAlmostEqualTo(searchDirectionNegate));
+                foundFaces = allFaces.FindAll(x => x.F.GetNormal(t, false).IsAlmostEqualTo(searchDirection) || x.F.GetNormal(t, false).IsAlmostEqualTo(searchDirectionNegate));
             }
             catch
             {
