@@ -429,11 +429,11 @@ namespace EltaTo.GeometryAnalyzer.Models
 
             try
             {
-                var searchDirectionTMP = searchDirection;
+                var localSearchDirection = searchDirection;
                 if (t != null)
-                    searchDirectionTMP = t.Inverse.OfVector(searchDirectionTMP);
+                    localSearchDirection = t.Inverse.OfVector(localSearchDirection);
 
-                foundFaces = allFaces.FindAll(x => x.F.GetNormal(t, false).IsAlmostEqualTo(searchDirectionTMP));
+                foundFaces = allFaces.FindAll(x => x.F.GetNormal(t, false).IsAlmostEqualTo(localSearchDirection));
             }
             catch
             {
