@@ -682,8 +682,7 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Config
       try
       {
         // Shows the tolerance in the document's display units; requires SetData first.
-        var testConvert = MyUnit.ConvertLengthFromApiToVisibleStringValue(Toleration, _docH.Doc, true);
-        smParameterCollector.tbTolerance.Text = testConvert;
+        smParameterCollector.tbTolerance.Text = MyUnit.ConvertLengthFromApiToVisibleStringValue(Toleration, _docH.Doc, true);
       }
       catch (Exception)
       {
