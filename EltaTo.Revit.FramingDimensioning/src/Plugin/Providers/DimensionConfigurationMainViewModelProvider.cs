@@ -20,14 +20,14 @@ public class DimensionConfigurationMainViewModelProvider : IProvider<DimensionCo
     {
         // A fresh rule is created only to read its default Name, which the view model uses as the
         // key of the rule it edits.
-        var tempRuleModel = new ElementMeasureRule();
+        var defaultRule = new ElementMeasureRule();
 
         return new(
             new(_provider.EventAggregator, _provider.DimensionTypeRepository),
             _provider.ElementMeasureConfigRepository,
             _provider.ElementMeasureConfigProvider,
             _provider.EventAggregator,
-            tempRuleModel.Name
+            defaultRule.Name
             )
         {
             DocHolder = new(new (_provider.DocumentProvider.Provide().Application), false, true)
