@@ -17,8 +17,8 @@ public class ElementMeasureRuleByConfigProvider : IProvider<ElementMeasureRule>
         this._repository = repository;
         // The rule name is taken from a new rule's default Name once, so every Provide call looks
         // up the same key.
-        var tempRuleModel = new ElementMeasureRule();
-        this._ruleName = tempRuleModel.Name;
+        var defaultRule = new ElementMeasureRule();
+        this._ruleName = defaultRule.Name;
     }
 
     public ElementMeasureRule Provide()
