@@ -99,7 +99,7 @@ namespace EltaTo.RoofSplit
 
             // Opens the transaction group and its transaction. The transaction is then published
             // globally so that element-insertion helpers write into the same transaction.
-            var statusTemp = EltaTo.Revit.FramingExtensions4D.Classes.StartUp.FramingStartupUtils.InitAndStartTransaction(_uidoc, ref _transactionGroup, ref _transaction, TransactionName, action, CurrentComponent.Component.DisplayName);
+            EltaTo.Revit.FramingExtensions4D.Classes.StartUp.FramingStartupUtils.InitAndStartTransaction(_uidoc, ref _transactionGroup, ref _transaction, TransactionName, action, CurrentComponent.Component.DisplayName);
             EltaTo.Revit.Extentions.InsertElements.GlobalTransaction.Transaction = _transaction;
             try
             {
