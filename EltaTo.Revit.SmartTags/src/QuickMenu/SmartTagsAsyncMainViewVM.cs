@@ -66,8 +66,6 @@ public class SmartTagsAsyncMainViewVM : IMovableMenuViewMainVM, IDisposable
     /// </summary>
     IEnumerable<TaskAction> IMovableMenuViewMainVM.CreateTaskActions()
     {
-        var st = new DeleteTagsInView();
-
         yield return new TaskAction(
             uiApp =>
             {
