@@ -247,8 +247,7 @@ namespace EltaTo.Revit.SmartTags.TreeView
             }
             TaggingConfiguration.RemoveHostedPointBasedDetailsTaggingRule(taggingConfigs);
 
-            var pcg =  taggingConfigs.Select(m => new TaggingConfigurationWrapper(m));
-            _taggingConfigurations = new ObservableCollection<TaggingConfigurationWrapper>(pcg);
+            _taggingConfigurations = new ObservableCollection<TaggingConfigurationWrapper>(taggingConfigs.Select(m => new TaggingConfigurationWrapper(m)));
 
             // When the repository is empty, a default configuration is created and saved, so the
             // list always has at least one entry.
