@@ -273,25 +273,25 @@ namespace EltaTo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
         /// </summary>
         public List<string> FormatFamilyNameList()
         {
-            var d = new List<string>();
+            var familyNames = new List<string>();
             if (_familyIdHash != null)
             {
                 Document doc = _uiApp.ActiveUIDocument.Document;
-                foreach (var idd in _familyIdHash)
+                foreach (var familyId in _familyIdHash)
                 {
-                    if (idd != null)
+                    if (familyId != null)
                     {
-                        Element elm = CollectorUtils.GetElement(doc, idd);
+                        Element elm = CollectorUtils.GetElement(doc, familyId);
                         if (elm != null)
                             if (elm is Family)
                             {
                                 Family family = elm as Family;
-                                d.Add(family.Name);
+                                familyNames.Add(family.Name);
                             }
                     }
                 }
             }
-            return d;
+            return familyNames;
 
         }
         /// <summary>
