@@ -300,7 +300,7 @@ namespace EltaTo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
         /// </summary>
         private HashSet<ElementId> GetAssembliesForReplace(ElementId categoryId)
         {
-            var d = new HashSet<ElementId>();
+            var familyIds = new HashSet<ElementId>();
             {
                 var listOfSymbols = new FilteredElementCollector(_uiApp.ActiveUIDocument.Document).
             OfCategory(BuiltInCategory.OST_Windows).WhereElementIsElementType().ToElements();
@@ -325,18 +325,18 @@ namespace EltaTo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
                                     var pAssemblySymbolW = ParameterUtilsAc.GetParameter(assemblySymbol, BuiltInParameter.FAMILY_WIDTH_PARAM);
                                     var pAssemblySymbolH = ParameterUtilsAc.GetParameter(assemblySymbol, BuiltInParameter.FAMILY_HEIGHT_PARAM);
 
-                                    var wAFparameter = pAssemblySymbolW?.AsDouble() ?? 0;
-                                    var hAFparameter = pAssemblySymbolH?.AsDouble() ?? 0;
+                                    var symbolWidth = pAssemblySymbolW?.AsDouble() ?? 0;
+                                    var symbolHeight = pAssemblySymbolH?.AsDouble() ?? 0;
                                     // Skips types whose width and height are both near zero (under
                                     // 0.0001). A type with only one of them non-zero still passes.
-                                    if (!((Math.Abs(wAFparameter) < 0.0001) && (Math.Abs(hAFparameter) < 0.0001)))
+                                    if (!((Math.Abs(symbolWidth) < 0.0001) && (Math.Abs(symbolHeight) < 0.0001)))
                                     {
                                         // Both parameters must exist. A missing one counted as 0
                                         // above, but the type is still dropped here.
                                         if ((pAssemblySymbolW != null) && (pAssemblySymbolH != null))
                                         {
                                             {
-                                                d.Add(assemblyFamily.Id);
+                                                familyIds.Add(assemblyFamily.Id);
                                             }
                                         }
                                     }
@@ -346,7 +346,7 @@ namespace EltaTo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
                         }
                 }
             }
-            return d;
+            return familyIds;
         }
 
         protected override void Dispose(bool disposing)
