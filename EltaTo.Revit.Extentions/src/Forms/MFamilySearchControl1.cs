@@ -210,7 +210,7 @@ namespace EltaTo.Revit.Extentions.Forms
         /// <returns>The list of family names</returns>
         public List<string> FormatFamilyNameList()
         {
-            var newList = new List<string>();
+            var familyNames = new List<string>();
 
             if (_familyIdHash is not null)
             {
@@ -218,16 +218,16 @@ namespace EltaTo.Revit.Extentions.Forms
                 // refer to the same document for ids to resolve.
                 Document doc = _uiApp.ActiveUIDocument.Document;
 
-                foreach (var line in _familyIdHash)            
+                foreach (var familyId in _familyIdHash)            
                 {
-                    if (line != null)
+                    if (familyId != null)
                     {
-                        var element = CollectorUtils.GetElement(doc, line);
+                        var element = CollectorUtils.GetElement(doc, familyId);
 
                         if (element != null && element is Family)
                         {
                             Family family = element as Family;
-                            newList.Add(family.Name);
+                            familyNames.Add(family.Name);
                         }
                     }
 
@@ -235,7 +235,7 @@ namespace EltaTo.Revit.Extentions.Forms
             }
             
 
-            return newList;
+            return familyNames;
         }
         /// <summary>
         /// Collects ids of window families that have at least one type with a width or height
