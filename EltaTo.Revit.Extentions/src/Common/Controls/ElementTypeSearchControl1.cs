@@ -302,14 +302,14 @@ namespace EltaTo.Revit.Extentions.Common.Controls
         {
             HashSet<ElementId> assemblies = new HashSet<ElementId>();
 
-            IList<Element> elements2 = new FilteredElementCollector(_uiApp.ActiveUIDocument.Document)
+            IList<Element> windowTypes = new FilteredElementCollector(_uiApp.ActiveUIDocument.Document)
               .OfCategory(BuiltInCategory.OST_Windows)
               .WhereElementIsElementType()
               .ToElements();
 
             Dictionary<ElementId, Family> usedFamilies = new Dictionary<ElementId, Family>();
 
-            foreach (Element elem in elements2)
+            foreach (Element elem in windowTypes)
             {
                 if (elem != null && elem is FamilySymbol)
                 {
