@@ -515,21 +515,21 @@ namespace EltaTo.Revit.Extentions.VB
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                TreeViewEventHandler value1 = tvFilterData_AfterSelect;
-                TreeViewCancelEventHandler value2 = tvFilterData_BeforeExpand;
+                TreeViewEventHandler afterSelectHandler = tvFilterData_AfterSelect;
+                TreeViewCancelEventHandler beforeExpandHandler = tvFilterData_BeforeExpand;
                 var oldTv = _tvFilterData;
                 if (oldTv != null)
                 {
-                    oldTv.AfterSelect -= value1;
-                    oldTv.BeforeExpand -= value2;
+                    oldTv.AfterSelect -= afterSelectHandler;
+                    oldTv.BeforeExpand -= beforeExpandHandler;
                 }
 
                 _tvFilterData = value;
                 var newTv = _tvFilterData;
                 if (newTv != null)
                 {
-                    newTv.AfterSelect += value1;
-                    newTv.BeforeExpand += value2;
+                    newTv.AfterSelect += afterSelectHandler;
+                    newTv.BeforeExpand += beforeExpandHandler;
                 }
             }
         }
@@ -540,18 +540,18 @@ namespace EltaTo.Revit.Extentions.VB
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                CancelEventHandler value1 = cmFilter_Opening;
+                CancelEventHandler openingHandler = cmFilter_Opening;
                 ContextMenuStrip oldMenu = _cmFilter;
                 if (oldMenu != null)
                 {
-                    oldMenu.Opening -= value1;
+                    oldMenu.Opening -= openingHandler;
                 }
 
                 _cmFilter = value;
                 ContextMenuStrip newMenu = _cmFilter;
                 if (newMenu != null)
                 {
-                    newMenu.Opening += value1;
+                    newMenu.Opening += openingHandler;
                 }
             }
         }
@@ -562,18 +562,18 @@ namespace EltaTo.Revit.Extentions.VB
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                EventHandler value1 = FilterBySelectedDataToolStripMenuItem_Click;
+                EventHandler clickHandler = FilterBySelectedDataToolStripMenuItem_Click;
                 ToolStripMenuItem oldItem = _miFilterBySelectedData;
                 if (oldItem != null)
                 {
-                    oldItem.Click -= value1;
+                    oldItem.Click -= clickHandler;
                 }
 
                 _miFilterBySelectedData = value;
                 ToolStripMenuItem newItem = _miFilterBySelectedData;
                 if (newItem != null)
                 {
-                    newItem.Click += value1;
+                    newItem.Click += clickHandler;
                 }
             }
         }
@@ -584,18 +584,18 @@ namespace EltaTo.Revit.Extentions.VB
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                EventHandler value1 = DistinctFilterToolStripMenuItem_Click;
+                EventHandler clickHandler = DistinctFilterToolStripMenuItem_Click;
                 ToolStripMenuItem oldItem = _miDistinctFilter;
                 if (oldItem != null)
                 {
-                    oldItem.Click -= value1;
+                    oldItem.Click -= clickHandler;
                 }
 
                 _miDistinctFilter = value;
                 ToolStripMenuItem newItem = _miDistinctFilter;
                 if (newItem != null)
                 {
-                    newItem.Click += value1;
+                    newItem.Click += clickHandler;
                 }
             }
         }
@@ -606,18 +606,18 @@ namespace EltaTo.Revit.Extentions.VB
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                EventHandler value1 = btAdjustView_Click;
+                EventHandler clickHandler = btAdjustView_Click;
                 Button oldBtn = _buttonAdjustView;
                 if (oldBtn != null)
                 {
-                    oldBtn.Click -= value1;
+                    oldBtn.Click -= clickHandler;
                 }
 
                 _buttonAdjustView = value;
                 Button newBtn = _buttonAdjustView;
                 if (newBtn != null)
                 {
-                    newBtn.Click += value1;
+                    newBtn.Click += clickHandler;
                 }
             }
         }
@@ -628,18 +628,18 @@ namespace EltaTo.Revit.Extentions.VB
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                EventHandler value1 = btElementFilter_Click;
+                EventHandler clickHandler = btElementFilter_Click;
                 Button oldBtn = _buttonSelectCategory;
                 if (oldBtn != null)
                 {
-                    oldBtn.Click -= value1;
+                    oldBtn.Click -= clickHandler;
                 }
 
                 _buttonSelectCategory = value;
                 Button newBtn = _buttonSelectCategory;
                 if (newBtn != null)
                 {
-                    newBtn.Click += value1;
+                    newBtn.Click += clickHandler;
                 }
             }
         }
@@ -664,18 +664,18 @@ namespace EltaTo.Revit.Extentions.VB
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                EventHandler value1 = miArrayFields_Click;
+                EventHandler clickHandler = miArrayFields_Click;
                 ToolStripMenuItem oldItem = _miArrayFields;
                 if (oldItem != null)
                 {
-                    oldItem.Click -= value1;
+                    oldItem.Click -= clickHandler;
                 }
 
                 _miArrayFields = value;
                 ToolStripMenuItem newItem = _miArrayFields;
                 if (newItem != null)
                 {
-                    newItem.Click += value1;
+                    newItem.Click += clickHandler;
                 }
             }
         }
@@ -686,18 +686,18 @@ namespace EltaTo.Revit.Extentions.VB
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                EventHandler value1 = miArrayTable_Click;
+                EventHandler clickHandler = miArrayTable_Click;
                 ToolStripMenuItem oldItem = _ArrayTableToolStripMenuItem;
                 if (oldItem != null)
                 {
-                    oldItem.Click -= value1;
+                    oldItem.Click -= clickHandler;
                 }
 
                 _ArrayTableToolStripMenuItem = value;
                 ToolStripMenuItem newItem = _ArrayTableToolStripMenuItem;
                 if (newItem != null)
                 {
-                    newItem.Click += value1;
+                    newItem.Click += clickHandler;
                 }
             }
         }
@@ -708,18 +708,18 @@ namespace EltaTo.Revit.Extentions.VB
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                EventHandler value1 = miArrayTableFiltered_Click;
+                EventHandler clickHandler = miArrayTableFiltered_Click;
                 ToolStripMenuItem oldItem = _miArrayTableFiltered;
                 if (oldItem != null)
                 {
-                    oldItem.Click -= value1;
+                    oldItem.Click -= clickHandler;
                 }
 
                 _miArrayTableFiltered = value;
                 ToolStripMenuItem newItem = _miArrayTableFiltered;
                 if (newItem != null)
                 {
-                    newItem.Click += value1;
+                    newItem.Click += clickHandler;
                 }
             }
         }
@@ -730,18 +730,18 @@ namespace EltaTo.Revit.Extentions.VB
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                EventHandler value1 = miArrayFromForm_Click;
+                EventHandler clickHandler = miArrayFromForm_Click;
                 ToolStripMenuItem oldItem = _miArrayFromForm;
                 if (oldItem != null)
                 {
-                    oldItem.Click -= value1;
+                    oldItem.Click -= clickHandler;
                 }
 
                 _miArrayFromForm = value;
                 ToolStripMenuItem newItem = _miArrayFromForm;
                 if (newItem != null)
                 {
-                    newItem.Click += value1;
+                    newItem.Click += clickHandler;
                 }
             }
         }
@@ -752,18 +752,18 @@ namespace EltaTo.Revit.Extentions.VB
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                EventHandler value1 = btUpdateLegend_Click;
+                EventHandler clickHandler = btUpdateLegend_Click;
                 Button oldBtn = _buttonUpdateLegend;
                 if (oldBtn != null)
                 {
-                    oldBtn.Click -= value1;
+                    oldBtn.Click -= clickHandler;
                 }
 
                 _buttonUpdateLegend = value;
                 Button newBtn = _buttonUpdateLegend;
                 if (newBtn != null)
                 {
-                    newBtn.Click += value1;
+                    newBtn.Click += clickHandler;
                 }
             }
         }
@@ -774,18 +774,18 @@ namespace EltaTo.Revit.Extentions.VB
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                EventHandler value1 = btExport2Excel_Click;
+                EventHandler clickHandler = btExport2Excel_Click;
                 Button oldBtn = _buttonExport2Excel;
                 if (oldBtn != null)
                 {
-                    oldBtn.Click -= value1;
+                    oldBtn.Click -= clickHandler;
                 }
 
                 _buttonExport2Excel = value;
                 Button newBtn = _buttonExport2Excel;
                 if (newBtn != null)
                 {
-                    newBtn.Click += value1;
+                    newBtn.Click += clickHandler;
                 }
             }
         }
@@ -796,33 +796,33 @@ namespace EltaTo.Revit.Extentions.VB
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                DataGridViewCellEventHandler value1 = dgData_CellDoubleClick;
-                DataGridViewRowsAddedEventHandler value2 = dgData_RowsAdded;
-                DataGridViewRowsRemovedEventHandler value3 = dgData_RowsRemoved;
-                DataGridViewColumnEventHandler value4 = dgData_ColumnAdded;
-                DataGridViewCellEventHandler value5 = dgData_CellContentClick;
-                EventHandler value6 = dgData_SelectionChanged;
+                DataGridViewCellEventHandler cellDoubleClickHandler = dgData_CellDoubleClick;
+                DataGridViewRowsAddedEventHandler rowsAddedHandler = dgData_RowsAdded;
+                DataGridViewRowsRemovedEventHandler rowsRemovedHandler = dgData_RowsRemoved;
+                DataGridViewColumnEventHandler columnAddedHandler = dgData_ColumnAdded;
+                DataGridViewCellEventHandler cellContentClickHandler = dgData_CellContentClick;
+                EventHandler selectionChangedHandler = dgData_SelectionChanged;
                 var oldGrid = _dgData;
                 if (oldGrid != null)
                 {
-                    oldGrid.CellDoubleClick -= value1;
-                    oldGrid.RowsAdded -= value2;
-                    oldGrid.RowsRemoved -= value3;
-                    oldGrid.ColumnAdded -= value4;
-                    oldGrid.CellContentClick -= value5;
-                    oldGrid.SelectionChanged -= value6;
+                    oldGrid.CellDoubleClick -= cellDoubleClickHandler;
+                    oldGrid.RowsAdded -= rowsAddedHandler;
+                    oldGrid.RowsRemoved -= rowsRemovedHandler;
+                    oldGrid.ColumnAdded -= columnAddedHandler;
+                    oldGrid.CellContentClick -= cellContentClickHandler;
+                    oldGrid.SelectionChanged -= selectionChangedHandler;
                 }
 
                 _dgData = value;
                 var newGrid = _dgData;
                 if (newGrid != null)
                 {
-                    newGrid.CellDoubleClick += value1;
-                    newGrid.RowsAdded += value2;
-                    newGrid.RowsRemoved += value3;
-                    newGrid.ColumnAdded += value4;
-                    newGrid.CellContentClick += value5;
-                    newGrid.SelectionChanged += value6;
+                    newGrid.CellDoubleClick += cellDoubleClickHandler;
+                    newGrid.RowsAdded += rowsAddedHandler;
+                    newGrid.RowsRemoved += rowsRemovedHandler;
+                    newGrid.ColumnAdded += columnAddedHandler;
+                    newGrid.CellContentClick += cellContentClickHandler;
+                    newGrid.SelectionChanged += selectionChangedHandler;
                 }
             }
         }
@@ -833,18 +833,18 @@ namespace EltaTo.Revit.Extentions.VB
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                EventHandler value1 = RemoveFilterToolStripMenuItem_Click;
+                EventHandler clickHandler = RemoveFilterToolStripMenuItem_Click;
                 ToolStripMenuItem oldItem = _miRemoveFilter;
                 if (oldItem != null)
                 {
-                    oldItem.Click -= value1;
+                    oldItem.Click -= clickHandler;
                 }
 
                 _miRemoveFilter = value;
                 ToolStripMenuItem newItem = _miRemoveFilter;
                 if (newItem != null)
                 {
-                    newItem.Click += value1;
+                    newItem.Click += clickHandler;
                 }
             }
         }
@@ -855,18 +855,18 @@ namespace EltaTo.Revit.Extentions.VB
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                EventHandler value1 = btConfigureGrouping_Click;
+                EventHandler clickHandler = btConfigureGrouping_Click;
                 Button oldBtn = _buttonConfigureGrouping;
                 if (oldBtn != null)
                 {
-                    oldBtn.Click -= value1;
+                    oldBtn.Click -= clickHandler;
                 }
 
                 _buttonConfigureGrouping = value;
                 Button newBtn = _buttonConfigureGrouping;
                 if (newBtn != null)
                 {
-                    newBtn.Click += value1;
+                    newBtn.Click += clickHandler;
                 }
             }
         }
@@ -877,18 +877,18 @@ namespace EltaTo.Revit.Extentions.VB
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                EventHandler value1 = btCancel_Click;
+                EventHandler clickHandler = btCancel_Click;
                 Button oldBtn = _buttonOK;
                 if (oldBtn != null)
                 {
-                    oldBtn.Click -= value1;
+                    oldBtn.Click -= clickHandler;
                 }
 
                 _buttonOK = value;
                 Button newBtn = _buttonOK;
                 if (newBtn != null)
                 {
-                    newBtn.Click += value1;
+                    newBtn.Click += clickHandler;
                 }
             }
         }
@@ -899,18 +899,18 @@ namespace EltaTo.Revit.Extentions.VB
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                EventHandler value1 = miSelectElements_Click;
+                EventHandler clickHandler = miSelectElements_Click;
                 ToolStripMenuItem oldItem = _miSelectElements;
                 if (oldItem != null)
                 {
-                    oldItem.Click -= value1;
+                    oldItem.Click -= clickHandler;
                 }
 
                 _miSelectElements = value;
                 ToolStripMenuItem newItem = _miSelectElements;
                 if (newItem != null)
                 {
-                    newItem.Click += value1;
+                    newItem.Click += clickHandler;
                 }
             }
         }
@@ -921,18 +921,18 @@ namespace EltaTo.Revit.Extentions.VB
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                EventHandler value1 = miShowSelectedElements_Click;
+                EventHandler clickHandler = miShowSelectedElements_Click;
                 ToolStripMenuItem oldItem = _miShowSelectedElements;
                 if (oldItem != null)
                 {
-                    oldItem.Click -= value1;
+                    oldItem.Click -= clickHandler;
                 }
 
                 _miShowSelectedElements = value;
                 ToolStripMenuItem newItem = _miShowSelectedElements;
                 if (newItem != null)
                 {
-                    newItem.Click += value1;
+                    newItem.Click += clickHandler;
                 }
             }
         }
@@ -943,18 +943,18 @@ namespace EltaTo.Revit.Extentions.VB
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                EventHandler value1 = miIsolateSelected_Click;
+                EventHandler clickHandler = miIsolateSelected_Click;
                 ToolStripMenuItem oldItem = _miIsolateSelected;
                 if (oldItem != null)
                 {
-                    oldItem.Click -= value1;
+                    oldItem.Click -= clickHandler;
                 }
 
                 _miIsolateSelected = value;
                 ToolStripMenuItem newItem = _miIsolateSelected;
                 if (newItem != null)
                 {
-                    newItem.Click += value1;
+                    newItem.Click += clickHandler;
                 }
             }
         }
@@ -965,18 +965,18 @@ namespace EltaTo.Revit.Extentions.VB
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                EventHandler value1 = miUnhideElements_Click;
+                EventHandler clickHandler = miUnhideElements_Click;
                 ToolStripMenuItem oldItem = _miUnhideElements;
                 if (oldItem != null)
                 {
-                    oldItem.Click -= value1;
+                    oldItem.Click -= clickHandler;
                 }
 
                 _miUnhideElements = value;
                 ToolStripMenuItem newItem = _miUnhideElements;
                 if (newItem != null)
                 {
-                    newItem.Click += value1;
+                    newItem.Click += clickHandler;
                 }
             }
         }
@@ -987,18 +987,18 @@ namespace EltaTo.Revit.Extentions.VB
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                EventHandler value1 = miSelectColumn_Click;
+                EventHandler clickHandler = miSelectColumn_Click;
                 ToolStripMenuItem oldItem = _miSelectColumn;
                 if (oldItem != null)
                 {
-                    oldItem.Click -= value1;
+                    oldItem.Click -= clickHandler;
                 }
 
                 _miSelectColumn = value;
                 ToolStripMenuItem newItem = _miSelectColumn;
                 if (newItem != null)
                 {
-                    newItem.Click += value1;
+                    newItem.Click += clickHandler;
                 }
             }
         }
@@ -1065,18 +1065,18 @@ namespace EltaTo.Revit.Extentions.VB
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                EventHandler value1 = miRefreshView_Click;
+                EventHandler clickHandler = miRefreshView_Click;
                 ToolStripMenuItem oldItem = _miRefreshView;
                 if (oldItem != null)
                 {
-                    oldItem.Click -= value1;
+                    oldItem.Click -= clickHandler;
                 }
 
                 _miRefreshView = value;
                 ToolStripMenuItem newItem = _miRefreshView;
                 if (newItem != null)
                 {
-                    newItem.Click += value1;
+                    newItem.Click += clickHandler;
                 }
             }
         }
@@ -1087,18 +1087,18 @@ namespace EltaTo.Revit.Extentions.VB
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                EventHandler value1 = btDrawTable_Click;
+                EventHandler clickHandler = btDrawTable_Click;
                 Button oldBtn = _buttonDrawTable;
                 if (oldBtn != null)
                 {
-                    oldBtn.Click -= value1;
+                    oldBtn.Click -= clickHandler;
                 }
 
                 _buttonDrawTable = value;
                 Button newBtn = _buttonDrawTable;
                 if (newBtn != null)
                 {
-                    newBtn.Click += value1;
+                    newBtn.Click += clickHandler;
                 }
             }
         }
