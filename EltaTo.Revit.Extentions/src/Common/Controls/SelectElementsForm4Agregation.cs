@@ -98,18 +98,18 @@ namespace EltaTo.Revit.Extentions.Common.Controls
 
             foreach (int ind in selectedIndexes)
             {
-                DataRow row1 = selected.Rows[ind];
+                DataRow movedRow = selected.Rows[ind];
                 // A fresh row gets a copy of every column value, including the ParameterInfo
                 // reference, so nothing is lost when the old row is deleted.
-                DataRow row2 = selected.NewRow();
-                foreach (DataColumn column in row1.Table.Columns)
+                DataRow rowCopy = selected.NewRow();
+                foreach (DataColumn column in movedRow.Table.Columns)
                 {
-                    row2[column.ColumnName] = row1[column.ColumnName];
+                    rowCopy[column.ColumnName] = movedRow[column.ColumnName];
                 }
-                row1.Delete();
-                // Once row1 is deleted, its lower neighbour slides up to ind, so inserting at ind
+                movedRow.Delete();
+                // Once movedRow is deleted, its lower neighbour slides up to ind, so inserting at ind
                 // + 1 puts the copy below it. For example, moving row 3 puts it at 4.
-                selected.Rows.InsertAt(row2, ind + 1);
+                selected.Rows.InsertAt(rowCopy, ind + 1);
             }
             dgSelected.ClearSelection();
             foreach (int ind in selectedIndexes)
@@ -152,16 +152,16 @@ namespace EltaTo.Revit.Extentions.Common.Controls
 
             foreach (int ind in selectedIndexes)
             {
-                DataRow row1 = selected.Rows[ind];
-                DataRow row2 = selected.NewRow();
-                foreach (DataColumn column in row1.Table.Columns)
+                DataRow movedRow = selected.Rows[ind];
+                DataRow rowCopy = selected.NewRow();
+                foreach (DataColumn column in movedRow.Table.Columns)
                 {
-                    row2[column.ColumnName] = row1[column.ColumnName];
+                    rowCopy[column.ColumnName] = movedRow[column.ColumnName];
                 }
-                row1.Delete();
-                // Once row1 is deleted, inserting at ind - 1 puts the copy above its former upper
+                movedRow.Delete();
+                // Once movedRow is deleted, inserting at ind - 1 puts the copy above its former upper
                 // neighbour.
-                selected.Rows.InsertAt(row2, ind - 1);
+                selected.Rows.InsertAt(rowCopy, ind - 1);
             }
             dgSelected.ClearSelection();
             foreach (int ind in selectedIndexes)
