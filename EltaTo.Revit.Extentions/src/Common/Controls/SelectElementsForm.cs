@@ -215,7 +215,7 @@ namespace EltaTo.Revit.Extentions.Common.Controls
 
             foreach (ParameterInfo param in parameters)
             {
-                bool found = true;
+                bool isAvailable = true;
 
                 if (selectedParameters != null)
                 {
@@ -223,13 +223,13 @@ namespace EltaTo.Revit.Extentions.Common.Controls
                     {
                         if (param1.Name == param.Name)
                         {
-                            found = false;
+                            isAvailable = false;
                             break;
                         }
                     }
                 }
 
-                if (found)
+                if (isAvailable)
                 {
                     //Добавление parameterInfo с разбиением на Row
                     DataRow availableRow = available.NewRow();
