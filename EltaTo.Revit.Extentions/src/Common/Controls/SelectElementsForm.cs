@@ -219,9 +219,9 @@ namespace EltaTo.Revit.Extentions.Common.Controls
 
                 if (selectedParameters != null)
                 {
-                    foreach (ParameterInfo param1 in selectedParameters)
+                    foreach (ParameterInfo selectedParameter in selectedParameters)
                     {
-                        if (param1.Name == param.Name)
+                        if (selectedParameter.Name == param.Name)
                         {
                             isAvailable = false;
                             break;
