@@ -1167,16 +1167,16 @@ namespace EltaTo.Revit.Extentions.BIDGUI.BidDataFormInfoPersistance
             GetFilter(out filter, out filterSelected);
             foreach (string paramName in filterSelected.Fields)
             {
-                bool fCanksdelete = false;
+                bool matchesParameter = false;
                 foreach (ParameterInfo param in SelectedParameters)
                 {
                     if (param.Name == paramName)
                     {
-                        fCanksdelete = true;
+                        matchesParameter = true;
                         break;
                     }
                 }
-                if (!fCanksdelete)
+                if (!matchesParameter)
                 {
                     deletingParams.Add(paramName);
                 }
