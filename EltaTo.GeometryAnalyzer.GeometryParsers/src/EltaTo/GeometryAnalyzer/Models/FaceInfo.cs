@@ -1092,7 +1092,7 @@ namespace EltaTo.GeometryAnalyzer.Models
             var cp1 = faceI.F.GetNotTransformedOrigin();
 
             //find where is right of 2nd normal when we are walking along curve
-            TriState v11 = VectorUtils.isOnTheLeft(null, startPoint, direction, new XYZ(0, 0, 1), startPoint + n1);
+            TriState firstNormalSide = VectorUtils.isOnTheLeft(null, startPoint, direction, new XYZ(0, 0, 1), startPoint + n1);
 
 
             //2nd face
@@ -1100,20 +1100,20 @@ namespace EltaTo.GeometryAnalyzer.Models
             var cp2 = connectedFI.F.GetNotTransformedOrigin();
 
             //find where is right of 2nd normal when we are walking along curve
-            TriState v22 = VectorUtils.isOnTheLeft(null, startPoint, direction, new XYZ(0, 0, 1), startPoint + n2);
+            TriState secondNormalSide = VectorUtils.isOnTheLeft(null, startPoint, direction, new XYZ(0, 0, 1), startPoint + n2);
 
 
             // The outputs are set only when the normals point to opposite sides; if both say the
             // same side or either is undetermined, leftFace and rightFace keep the values passed
             // in.
-            if (v11 == TriState.True && v22 == TriState.False)
+            if (firstNormalSide == TriState.True && secondNormalSide == TriState.False)
             {
                 leftFace = faceI;
                 rightFace = connectedFI;
             }
             else
             {
-                if (v11 == TriState.False && v22 == TriState.True)
+                if (firstNormalSide == TriState.False && secondNormalSide == TriState.True)
                 {
                     leftFace = connectedFI;
                     rightFace = faceI;
@@ -1519,7 +1519,7 @@ namespace EltaTo.GeometryAnalyzer.Models
                     // exactly one group.
                     if (!groupedFaces.Any(g => g.Any(gf => gf.GUID == fi.GUID)))
                     {
-                        List<FaceInfo> tmpGroup = new() { fi };
+                        List<FaceInfo> faceGroup = new() { fi };
 
                         for (int i = 0; i < faces.Count; i++)
                         {
@@ -1527,13 +1527,13 @@ namespace EltaTo.GeometryAnalyzer.Models
 
                             if (fi.GUID != fi1.GUID)
                             {
-                                if (!tmpGroup.Any(gf => gf.GUID == fi1.GUID))
+                                if (!faceGroup.Any(gf => gf.GUID == fi1.GUID))
                                 {
-                                    bool t1 = tmpGroup.Any(gf => IsConnectedToFaceFullyOrPartially(gf, fi1));
+                                    bool isConnectedToGroup = faceGroup.Any(gf => IsConnectedToFaceFullyOrPartially(gf, fi1));
 
-                                    if (t1)
+                                    if (isConnectedToGroup)
                                     {
-                                        tmpGroup.Add(fi1);
+                                        faceGroup.Add(fi1);
                                         //go back to stsrt of the loop
                                         i = -1;
                                     }
@@ -1541,7 +1541,7 @@ namespace EltaTo.GeometryAnalyzer.Models
                             }
                         }
 
-                        groupedFaces.Add(tmpGroup);
+                        groupedFaces.Add(faceGroup);
                     }
                 }
             }
@@ -1606,10 +1606,10 @@ namespace EltaTo.GeometryAnalyzer.Models
                         foreach (JoinedFacesInfo jfi in fi.JoinedFaces)
                         {
                             //check if on each face - all faces are connected to each other
-                            bool t1 = faces.All(f => f.JoinedFaces.Any(j => j.JoinedFace.GUID == jfi.JoinedFace.GUID));
-                            bool t2 = !commonFaces.Any(cf => cf.GUID == jfi.JoinedFace.GUID);
+                            bool isJoinedToAllFaces = faces.All(f => f.JoinedFaces.Any(j => j.JoinedFace.GUID == jfi.JoinedFace.GUID));
+                            bool isNewCommonFace = !commonFaces.Any(cf => cf.GUID == jfi.JoinedFace.GUID);
 
-                            if (t1 && t2)
+                            if (isJoinedToAllFaces && isNewCommonFace)
                                 commonFaces.Add(jfi.JoinedFace);
                         }
                     }
