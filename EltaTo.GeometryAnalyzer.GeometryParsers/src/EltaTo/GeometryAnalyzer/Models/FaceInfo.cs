@@ -1673,7 +1673,7 @@ namespace EltaTo.GeometryAnalyzer.Models
                     {
                         if (!groupedFaces.Any(g => g.Any(gf => gf.GUID == fi.GUID)))
                         {
-                            List<FaceInfo> tmpGroup = new() { fi };
+                            List<FaceInfo> faceGroup = new() { fi };
 
                             foreach (FaceInfo fi1 in faces)
                             {
@@ -1682,19 +1682,19 @@ namespace EltaTo.GeometryAnalyzer.Models
                                     // Faces already in an earlier group are not taken again, so
                                     // groups stay disjoint.
                                     if (!groupedFaces.Any(g => g.Any(gf => gf.GUID == fi1.GUID)))
-                                        if (!tmpGroup.Any(gf => gf.GUID == fi1.GUID))
+                                        if (!faceGroup.Any(gf => gf.GUID == fi1.GUID))
                                         {
                                             //is coincided
                                             if ((mainCF.CylindricalFaceAxis().IsOnCurve((fi1.F as CylindricalFace).Origin, 0.001)) &&
                                                  mainCF.CylindricalFaceRadius().IsDoubleEqual((fi1.F as CylindricalFace).CylindricalFaceRadius()))
                                             {
-                                                tmpGroup.Add(fi1);
+                                                faceGroup.Add(fi1);
                                             }
                                         }
                                 }
                             }
 
-                            groupedFaces.Add(tmpGroup);
+                            groupedFaces.Add(faceGroup);
                         }
                     }
                 }
