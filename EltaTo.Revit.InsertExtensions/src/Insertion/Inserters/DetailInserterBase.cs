@@ -43,7 +43,7 @@ namespace EltaTo.Revit.InsertExtensions.Insertion.Inserters
         /// Current rule, assigned by SetRule; InsertDetails calls SetRule before any layout, so the
         /// InsertDetail overloads expect it to be set.
         /// </summary>
-        protected SDRule gk;
+        protected SDRule _currentRule;
         protected FamilySymbol _familySymbol;
         protected Document _doc;
 
@@ -123,7 +123,7 @@ namespace EltaTo.Revit.InsertExtensions.Insertion.Inserters
                 }
             }
 
-            // Must run first: it sets gk and activates the family symbol that every later step
+            // Must run first: it sets _currentRule and activates the family symbol that every later step
             // reads.
             SetRule(rule);
 
@@ -213,7 +213,7 @@ namespace EltaTo.Revit.InsertExtensions.Insertion.Inserters
         /// </summary>
         public IEnumerable<PointDetailInsertion> InsertDetail(IEnumerable<PointDetailInsertion> detailInsertions)
         {
-            return InsertDetail(detailInsertions, gk.XAxis.Location);
+            return InsertDetail(detailInsertions, _currentRule.XAxis.Location);
         }
         /// <summary>
         /// Lazy iterator: nothing is inserted until the result is enumerated. Callers here
@@ -227,7 +227,7 @@ namespace EltaTo.Revit.InsertExtensions.Insertion.Inserters
 
             // Split rules cut the MEP curve at the layout points and insert fittings; face
             // searching is not used, so a dummy unit line along Z is stored as the searching line.
-            if (gk.IsSplitRule)
+            if (_currentRule.IsSplitRule)
             {
                 //If we want to use split rule. We need only points for split and leginth and width element instances. So we do don’t depend on elementHost.FaceSearchingDirection.
                 var splitter = new MepSplitter(_doc, _familySymbol);
@@ -239,10 +239,10 @@ namespace EltaTo.Revit.InsertExtensions.Insertion.Inserters
 
                 foreach (FamilyInstance connectorElements in detailInstance)
                 {
-                    var detailPoint = new PointDetailInsertion(connectorElements.GetLocationPointPoint(), gk.ConnTypeSettings.DoNotPlaceDetailInPointIfAnotherDetailExists);
+                    var detailPoint = new PointDetailInsertion(connectorElements.GetLocationPointPoint(), _currentRule.ConnTypeSettings.DoNotPlaceDetailInPointIfAnotherDetailExists);
                     detailPoint.SetInsertedDetail(
                         connectorElements,
-                        _elementHostBase as ElementHost, gk, 
+                        _elementHostBase as ElementHost, _currentRule, 
                         connectorElements.GetLocationPointPoint(),
                         faceSearchingLine: LineUtils.NewLineBound(XYZ.Zero, XYZ.Zero + XYZ.BasisZ * 1));
 
@@ -262,7 +262,7 @@ namespace EltaTo.Revit.InsertExtensions.Insertion.Inserters
                 foreach (PointDetailInsertion detailInsertion in detailInsertions)
                 {
                     // ReverseBeam forces top-by-project for every point.
-                    bool topByProject = gk.DetailSettings.ReverseBeam || detailInsertion.TopByProject;
+                    bool topByProject = _currentRule.DetailSettings.ReverseBeam || detailInsertion.TopByProject;
 
                     // Get faceSearchingDirection from PointDetailInsertion OR ElementHost
                     IEnumerable<XYZ> faceSearchingDirections = _elementHostBase.GetFaceSearchingDirections(
@@ -273,11 +273,11 @@ namespace EltaTo.Revit.InsertExtensions.Insertion.Inserters
                     // Fix for searching direction by connection direction for special cases
                     if(detailInsertion.ConnectedElementDirectionFromConnection != null 
                         && _elementHostBase is StructuralFramingHost
-                        && (gk.IsSideRule() || gk.IsHeightRule()))
+                        && (_currentRule.IsSideRule() || _currentRule.IsHeightRule()))
                     {
                         if(detailInsertion.SearchingDirection.HasValue)
                         {
-                            faceSearchingDirections = _elementHostBase.GetFaceSearchingDirections(detailInsertion.SearchingDirection.Value, gk).ToList();
+                            faceSearchingDirections = _elementHostBase.GetFaceSearchingDirections(detailInsertion.SearchingDirection.Value, _currentRule).ToList();
                         }
 
                         List<XYZ> list = new List<XYZ>();
@@ -310,7 +310,7 @@ namespace EltaTo.Revit.InsertExtensions.Insertion.Inserters
                     }
                     else if (detailInsertion.SearchingDirection != null)
                     {
-                        faceSearchingDirections = _elementHostBase.GetFaceSearchingDirections(((Location)detailInsertion.SearchingDirection), gk).ToList();
+                        faceSearchingDirections = _elementHostBase.GetFaceSearchingDirections(((Location)detailInsertion.SearchingDirection), _currentRule).ToList();
                     }
 
                     // Logic for finding inserton point
@@ -324,7 +324,7 @@ namespace EltaTo.Revit.InsertExtensions.Insertion.Inserters
                             {
                                 if (!colectionInsertions.ContainsKey(faceSearchingDirection))
                                 {
-                                    colectionInsertions.Add(faceSearchingDirection, new HostInsertInfo(_elementHostBase, gk, faceSearchingDirection));
+                                    colectionInsertions.Add(faceSearchingDirection, new HostInsertInfo(_elementHostBase, _currentRule, faceSearchingDirection));
                                 }
                                 colectionInsertions[faceSearchingDirection].InsertInfos.Add(insertInfo);
                             }
@@ -369,7 +369,7 @@ namespace EltaTo.Revit.InsertExtensions.Insertion.Inserters
                 try
                 {
                     // A failed connection is ignored; the detail is still returned.
-                    insert.ConnectToElements(insertedHost, gk.ConnTypeSettings, gk.DetailSettings.GeometryCutJoinType == GeometryCutJoinType.ByDetailgeometry, gk);
+                    insert.ConnectToElements(insertedHost, _currentRule.ConnTypeSettings, _currentRule.DetailSettings.GeometryCutJoinType == GeometryCutJoinType.ByDetailgeometry, _currentRule);
                 }
                 catch 
                 {
@@ -387,7 +387,7 @@ namespace EltaTo.Revit.InsertExtensions.Insertion.Inserters
             List<LineDetailInsertion> insertions = new List<LineDetailInsertion>();
        
             // One set of directions is computed from the rule and shared by every line.
-            IEnumerable<XYZ> faceSearchingDirections = _elementHostBase.GetFaceSearchingDirections(gk.XAxis.Location, gk);        
+            IEnumerable<XYZ> faceSearchingDirections = _elementHostBase.GetFaceSearchingDirections(_currentRule.XAxis.Location, _currentRule);        
             foreach (var line in lines)
             {
                 insertions.AddRange(InsertDetail(line, _familySymbol, faceSearchingDirections));
@@ -405,11 +405,11 @@ namespace EltaTo.Revit.InsertExtensions.Insertion.Inserters
                 throw new ArgumentNullException(nameof(rule), "rule cannot be null");
             }
 
-            gk = rule;
+            _currentRule = rule;
             // A missing or non-symbol element (a fabrication part type) gives null here, and there
             // is nothing to activate.
             _familySymbol =
-                _doc.GetElement(gk.DetailSettings.FamilySymbolId) as FamilySymbol;
+                _doc.GetElement(_currentRule.DetailSettings.FamilySymbolId) as FamilySymbol;
             _familySymbol.ActivateSymbolIfNeeded();
         }
 
@@ -418,16 +418,16 @@ namespace EltaTo.Revit.InsertExtensions.Insertion.Inserters
         /// </summary>
         public Line GetLayoutLine()
         {
-            if (gk.IsSidePointRule()
-                || gk.IsHeightPointRule()
-                || gk.IsHorizontalSideLineRule()
-                || gk.IsHeightLineRule())
+            if (_currentRule.IsSidePointRule()
+                || _currentRule.IsHeightPointRule()
+                || _currentRule.IsHorizontalSideLineRule()
+                || _currentRule.IsHeightLineRule())
             {
                 return _elementHostBase.LengthCurve;
             }
-            else if (gk.IsEndPointRule()
-                || gk.IsVerticalSideLineRule()
-                || gk.IsEndLineRule())
+            else if (_currentRule.IsEndPointRule()
+                || _currentRule.IsVerticalSideLineRule()
+                || _currentRule.IsEndLineRule())
             {
                 return _elementHostBase.HeightCurve;
             }
@@ -440,22 +440,22 @@ namespace EltaTo.Revit.InsertExtensions.Insertion.Inserters
             // With ReverseBeam the array line is the host defining line parallel, in either sense,
             // to the project direction for the rule; if none matches, the default curves below are
             // used.
-            if (gk.DetailSettings.ReverseBeam)
+            if (_currentRule.DetailSettings.ReverseBeam)
             {
                 XYZ tempDirection = null;
-                if (gk.IsSidePointRule()
-                || gk.IsHorizontalSideLineRule())
+                if (_currentRule.IsSidePointRule()
+                || _currentRule.IsHorizontalSideLineRule())
                 {
                     tempDirection = _elementHostBase.GetDirectionByProject(Location.BeamSideY);
                 }
-                if (gk.IsEndPointRule()
-                || gk.IsHeightPointRule()
-                || gk.IsHeightLineRule()
-                || gk.IsEndLineRule())
+                if (_currentRule.IsEndPointRule()
+                || _currentRule.IsHeightPointRule()
+                || _currentRule.IsHeightLineRule()
+                || _currentRule.IsEndLineRule())
                 {
                     tempDirection = _elementHostBase.GetDirectionByProject(Location.BeamHeightZ);
                 }
-                if (gk.IsVerticalSideLineRule())
+                if (_currentRule.IsVerticalSideLineRule())
                 {
                     tempDirection = _elementHostBase.GetDirectionByProject(Location.BeamLengthX);
                 }
@@ -470,19 +470,19 @@ namespace EltaTo.Revit.InsertExtensions.Insertion.Inserters
                 }
             }
 
-            if (gk.IsSidePointRule()
-                || gk.IsHorizontalSideLineRule())
+            if (_currentRule.IsSidePointRule()
+                || _currentRule.IsHorizontalSideLineRule())
             {
                 return _elementHostBase.HeightCurve;
             }
-            else if (gk.IsEndPointRule()
-                || gk.IsHeightPointRule()
-                || gk.IsHeightLineRule()
-                || gk.IsEndLineRule())
+            else if (_currentRule.IsEndPointRule()
+                || _currentRule.IsHeightPointRule()
+                || _currentRule.IsHeightLineRule()
+                || _currentRule.IsEndLineRule())
             {
                 return _elementHostBase.WidthCurve;
             }
-            else if (gk.IsVerticalSideLineRule())
+            else if (_currentRule.IsVerticalSideLineRule())
             {
                 return _elementHostBase.LengthCurve;
             }
@@ -534,7 +534,7 @@ namespace EltaTo.Revit.InsertExtensions.Insertion.Inserters
             Line faceSearchingLineSecond = faceSearchingLine;
             // ReverseBeam rebuilds the searching line from the hit point along the normal of the
             // side plane through the second half of the original line.
-            if (gk.DetailSettings.ReverseBeam)
+            if (_currentRule.DetailSettings.ReverseBeam)
             {
                 var plane = _elementHostBase.GetSidePlane(Line.CreateBound(faceSearchingLine.GetCenter(), faceSearchingLine.GetEndPoint(1)));
                 faceSearchingLineSecond = _elementHostBase.GetFaceSearchingLine(insertionLocation, plane.Normal); //new face searhcing line with new direction
@@ -577,11 +577,11 @@ namespace EltaTo.Revit.InsertExtensions.Insertion.Inserters
             // way.
             var faceRefeDir = insertedHost.GetReferenceDirection(
                 insertInfo.FaceSearchingLine.Direction,
-                gk.XAxis.Location,
+                _currentRule.XAxis.Location,
                 insertInfo.Insertion.PlaceOnHostSideValidator,
-                gk.DetailSettings.ReverseBeam);
+                _currentRule.DetailSettings.ReverseBeam);
 
-            if (gk.DetailSettings.ReverseBeam) // Need for Top rotateing
+            if (_currentRule.DetailSettings.ReverseBeam) // Need for Top rotateing
             {
                 faceRefeDir = -faceRefeDir;
             }
@@ -630,7 +630,7 @@ namespace EltaTo.Revit.InsertExtensions.Insertion.Inserters
             if (familyInstance != null)
             {
                 var flipper = new AdditionalFliperOnLTAndButtAndOtherConnections();
-                flipper.FlipRotateIfNeeded(gk, familyInstance, insertInfo, insertedHost);
+                flipper.FlipRotateIfNeeded(_currentRule, familyInstance, insertInfo, insertedHost);
 
                 // Regenerates first so hand and facing orientations are current, then rotates
                 // about the location point until the hand orientation matches the reference
@@ -664,7 +664,7 @@ namespace EltaTo.Revit.InsertExtensions.Insertion.Inserters
                 info.SetInsertedDetail(
                     familyInstance,
                     insertedHost,
-                    gk,
+                    _currentRule,
                     insertInfo.InsertLocation,
                     insertInfo.InsertFace?.Face,
                     insertInfo.FaceSearchingLine,
@@ -712,7 +712,7 @@ namespace EltaTo.Revit.InsertExtensions.Insertion.Inserters
                 info.SetInsertedDetail(
                     familyInstance,
                     insertedHost,
-                    gk,
+                    _currentRule,
                     insertionLine,
                     insertFace?.Face,
                     faceSearchingLine
