@@ -442,30 +442,30 @@ namespace EltaTo.Revit.InsertExtensions.Insertion.Inserters
             // used.
             if (_currentRule.DetailSettings.ReverseBeam)
             {
-                XYZ tempDirection = null;
+                XYZ projectDirection = null;
                 if (_currentRule.IsSidePointRule()
                 || _currentRule.IsHorizontalSideLineRule())
                 {
-                    tempDirection = _elementHostBase.GetDirectionByProject(Location.BeamSideY);
+                    projectDirection = _elementHostBase.GetDirectionByProject(Location.BeamSideY);
                 }
                 if (_currentRule.IsEndPointRule()
                 || _currentRule.IsHeightPointRule()
                 || _currentRule.IsHeightLineRule()
                 || _currentRule.IsEndLineRule())
                 {
-                    tempDirection = _elementHostBase.GetDirectionByProject(Location.BeamHeightZ);
+                    projectDirection = _elementHostBase.GetDirectionByProject(Location.BeamHeightZ);
                 }
                 if (_currentRule.IsVerticalSideLineRule())
                 {
-                    tempDirection = _elementHostBase.GetDirectionByProject(Location.BeamLengthX);
+                    projectDirection = _elementHostBase.GetDirectionByProject(Location.BeamLengthX);
                 }
 
-                if (tempDirection != null)
+                if (projectDirection != null)
                 {
-                    Line tempLine = _elementHostBase.GetDefiningLines()?.FirstOrDefault(x => x.Direction.IsVectorsEqualAnySide(tempDirection));
-                    if (tempLine != null)
+                    Line definingLine = _elementHostBase.GetDefiningLines()?.FirstOrDefault(x => x.Direction.IsVectorsEqualAnySide(projectDirection));
+                    if (definingLine != null)
                     {
-                        return tempLine;
+                        return definingLine;
                     }
                 }
             }
