@@ -22,7 +22,7 @@ namespace EltaTo.Revit.Extentions.UniformatClasificationReader.Forms
         public Dictionary<int, Autodesk.Revit.DB.Category> OpenedFileCategories = new Dictionary<int, Autodesk.Revit.DB.Category>();
         private List<UniformatEntry> uniformatEntries = new List<UniformatEntry>();
         private List<string> lines = new List<string>();
-        private int i = 1;
+        private int _nextLineIndex = 1;
         private string _fileName;
         public Dictionary<int, string> LevelNameDic = new Dictionary<int, string>();
         private DataTable _dt;
@@ -92,7 +92,7 @@ namespace EltaTo.Revit.Extentions.UniformatClasificationReader.Forms
 
         private void ReadKeyNotes(string path)
         {
-            i = 1;
+            _nextLineIndex = 1;
             // The file is read only while lines is empty, so calling this again rebuilds the tree
             // and table from the cached lines without touching the file.
             if (lines == null || (lines != null && lines.Count == 0))
@@ -277,17 +277,17 @@ namespace EltaTo.Revit.Extentions.UniformatClasificationReader.Forms
             }
         }
         /// <summary>
-        /// Depth-first walk over lines, with the shared field i as the cursor for the next unread
-        /// line. Each recursive call advances i, so on return the loop jumps index to i to skip
+        /// Depth-first walk over lines, with the shared field _nextLineIndex as the cursor for the next unread
+        /// line. Each recursive call advances _nextLineIndex, so on return the loop jumps index to _nextLineIndex to skip
         /// lines the deeper calls already consumed.
         /// </summary>
         private void ReadLines(UniformatEntry entry, int level)
         {
-            for (int index = i; index < lines.Count; index++)
+            for (int index = _nextLineIndex; index < lines.Count; index++)
             {
-                if (i != index)
+                if (_nextLineIndex != index)
                 {
-                    index = i;
+                    index = _nextLineIndex;
                 }
                 if (index < lines.Count)
                 {
@@ -360,7 +360,7 @@ namespace EltaTo.Revit.Extentions.UniformatClasificationReader.Forms
                         }
                         _dt.Rows.Add(dr);
                         entry.Childs.Add(child);
-                        i++;
+                        _nextLineIndex++;
                         ReadLines(child, levelParse);
                         #endregion
                     }
@@ -395,7 +395,7 @@ namespace EltaTo.Revit.Extentions.UniformatClasificationReader.Forms
                         }
                         _dt.Rows.Add(dr);
 
-                        i++;
+                        _nextLineIndex++;
                         ReadLines(child, levelParse);
                         #endregion
                     }
