@@ -205,7 +205,7 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortGrids
 
             // The warning appears at most once per run, however many final names fail; grids that
             // failed keep their temporary quoted names.
-            bool eePringted = false;
+            bool warningShown = false;
             foreach (DataRow row in dtGridData.Rows)
             {
                 if ((row["NewName"] != DBNull.Value))
@@ -218,7 +218,7 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortGrids
                     }
                     catch (Exception ex)
                     {
-                        if (!eePringted)
+                        if (!warningShown)
                         {
                             string errors = Ac.Mui.Localization.GetString("messageUnableChangeGridNames");
                             string reason = Ac.Mui.Localization.GetString("messageNamesUseOtherGrids");
@@ -227,7 +227,7 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortGrids
 
                             MessageBoxUtilities.ShowMessage1(errors + "\r\n" + reason + "\r\n" + solution, MessageBoxIcon.Warning, true, false);
 
-                            eePringted = true;
+                            warningShown = true;
                         }
                     }
                 }
