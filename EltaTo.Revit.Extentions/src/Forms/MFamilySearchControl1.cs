@@ -263,12 +263,12 @@ namespace EltaTo.Revit.Extentions.Forms
                         {
                             var WidthF = ParameterUtilsAc.GetParameter(familySymbol, BuiltInParameter.GENERIC_WIDTH);
                             var HighF = ParameterUtilsAc.GetParameter(familySymbol, BuiltInParameter.GENERIC_HEIGHT);
-                            double ssWidth = WidthF?.AsDouble() ?? 0;
-                            double ssHigh = HighF?.AsDouble() ?? 0;
+                            double typeWidth = WidthF?.AsDouble() ?? 0;
+                            double typeHeight = HighF?.AsDouble() ?? 0;
                             // A missing width or height counts as 0 here. A type is skipped only
                             // when both are within 0.0001 of zero, e.g. width 0 and height 3.5
                             // passes this test.
-                            if (Math.Abs(ssWidth) <0.0001 && Math.Abs(ssHigh)<0.0001)
+                            if (Math.Abs(typeWidth) <0.0001 && Math.Abs(typeHeight)<0.0001)
                             { }
                             else
                             {
