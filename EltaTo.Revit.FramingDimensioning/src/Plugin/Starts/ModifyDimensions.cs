@@ -87,10 +87,10 @@ namespace EltaTo.Revit.FramingDimensioning.Plugin.Starts
             }
             // The selection view is limited to the single configuration the group was created
             // with, looked up by name.
-            var repoX = new OneItemRepository<MeasureConfiguration>(repo,dg.ConfigName);
+            var singleConfigRepository = new OneItemRepository<MeasureConfiguration>(repo,dg.ConfigName);
             // A group can reference a configuration that no longer exists. In that case the
             // command is cancelled, not failed.
-            if (!repoX.Get(dg.ConfigName).HasValue)
+            if (!singleConfigRepository.Get(dg.ConfigName).HasValue)
             {
                 messenger.ShowMessage(Localization.GetString("messageConfigNotFound"), Localization.GetString("captionNotFound"));
 
@@ -106,7 +106,7 @@ namespace EltaTo.Revit.FramingDimensioning.Plugin.Starts
 
             mainViewModelProvider.SetupModifyDimensions();
             var viewModel = mainViewModelProvider.Provide();
-            viewModel.ConfigurationSelectionViewModel.ChangeRepository(repoX);
+            viewModel.ConfigurationSelectionViewModel.ChangeRepository(singleConfigRepository);
             // The update runs later from the view, through the task executor, not during Start.
             var updateAction = ModifyDimensionsAction(uiApp, itemsProvider, dimGroupRepo, messenger, element, viewModel);
             viewModel.SetupModifyDimensions(updateAction);
