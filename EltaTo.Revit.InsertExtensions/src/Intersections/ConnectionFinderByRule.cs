@@ -184,7 +184,7 @@ namespace EltaTo.Revit.InsertExtensions.Intersections
                     return GetConnectedElements(_lConnectionEnd, ConnectionDirection.StEnd);
                 case ConnectionDirection.EnclosedLRBt:
 
-                    var leConnsList = GetConnectedElements(_lConnection, ConnectionDirection.LRBt);
+                    var lConnections = GetConnectedElements(_lConnection, ConnectionDirection.LRBt);
                     // An enclosed end is one with L joints to one or two distinct elements, and
                     // with end joints to exactly one distinct element.
                     var nLConnsPerEnd = new int[] { 1, 2 };
@@ -199,7 +199,7 @@ namespace EltaTo.Revit.InsertExtensions.Intersections
                         .Select(g => g.First());
 
                     //Filter only one connection from just one end connection.
-                    var enclosedConnectionData = leConnsList
+                    var enclosedConnectionData = lConnections
                         .GroupBy(x => x.ConnectedEndIndex)
                         .Where(g => nLConnsPerEnd.Contains(g.Select(x => x.ConnectToElementId).Distinct().Count()))
                         .Select(g => g.First());
@@ -216,7 +216,7 @@ namespace EltaTo.Revit.InsertExtensions.Intersections
                     return connections;
                 case ConnectionDirection.EnclosedStStart:
                     {
-                        var stconns = GetConnectedElements(_lConnectionStart, ConnectionDirection.LRBt);
+                        var startLConnections = GetConnectedElements(_lConnectionStart, ConnectionDirection.LRBt);
                         // An enclosed start needs both an end joint and an L joint at the start;
                         // if either is missing, the result is empty.
                         if (GetConnectionEnds(
@@ -225,25 +225,25 @@ namespace EltaTo.Revit.InsertExtensions.Intersections
                                 _lConnection :
                                 _emptyConnection,
                                 true).Any() &&
-                            stconns.Any())
+                            startLConnections.Any())
                         {
-                            return stconns;
+                            return startLConnections;
                         }
 
                         return new List<ConnectionData>();
                     }
                 case ConnectionDirection.EnclosedStEnd:
                     {
-                        var stconns = GetConnectedElements(_lConnectionEnd, ConnectionDirection.LRBt);
+                        var endLConnections = GetConnectedElements(_lConnectionEnd, ConnectionDirection.LRBt);
                         if (GetConnectionEnds(
                                 _endConnectionEnd,
                                 _rule.IsSidePointRule() ?
                                 _lConnection :
                                 _emptyConnection,
                                 true).Any() &&
-                            stconns.Any())
+                            endLConnections.Any())
                         {
-                            return stconns;
+                            return endLConnections;
                         }
 
                         return new List<ConnectionData>();
