@@ -521,11 +521,11 @@ namespace EltaTo.Revit.Extentions.IFC
                             .ToList()[0].item;
                             Plane pl0 = NewPlane(facingVector, longestLine.Point0);
                             Plane pl1 = NewPlane(facingVector.Negate(), longestLine.Point1);
-                            var lp = lines.Select(item => new { item, dist = item.GetDistance(3) }).Where(a => a.dist == distances[0]).Select(a => a.item).ToList();
+                            var linesOfFirstDistance = lines.Select(item => new { item, dist = item.GetDistance(3) }).Where(a => a.dist == distances[0]).Select(a => a.item).ToList();
 
-                            thickness0 = lp[0].GetDistance(-1);
+                            thickness0 = linesOfFirstDistance[0].GetDistance(-1);
                             thickness1 = thickness0;
-                            foreach (var item in lp)
+                            foreach (var item in linesOfFirstDistance)
                             {
                                 XYZ prj00 = PointProjectionOnPlane(pl0, item.Point0);
                                 XYZ prj01 = PointProjectionOnPlane(pl0, item.Point1);
