@@ -105,10 +105,10 @@ namespace EltaTo.Revit.Extentions.Forms
         /// </summary>
         private bool CompareType(string searchS, string fromS, bool isDouble, string condition)
         {
-            bool ReturnValue = false;
-            double wp = 0;
+            bool matches = false;
+            double searchValue = 0;
             bool searchIsDouble = false;
-            double searchFamilyIsDouble = 0;
+            double familyValue = 0;
             if (isDouble)
             {
                 if (searchS.Contains('.'))
@@ -136,11 +136,11 @@ namespace EltaTo.Revit.Extentions.Forms
             // If either parse fails its value stays 0, so numeric equals then compares against 0.
             if (isDouble)
             {
-                if (double.TryParse(searchS, out wp))
+                if (double.TryParse(searchS, out searchValue))
                 {
                     searchIsDouble = true;
                 }
-                if (double.TryParse(fromS, out searchFamilyIsDouble))
+                if (double.TryParse(fromS, out familyValue))
                 {
                     if (searchIsDouble)
                     {
@@ -154,16 +154,16 @@ namespace EltaTo.Revit.Extentions.Forms
                 {
                     if (fromS == searchS)
                     {
-                        ReturnValue = true;
+                        matches = true;
                     }
                 }
                 else
                 {
                     // Numeric equality allows a tolerance of 0.001: 2.0005 equals 2, while
                     // not-equals below uses exact comparison.
-                    if (Math.Abs(searchFamilyIsDouble - wp) <= 0.001)
+                    if (Math.Abs(familyValue - searchValue) <= 0.001)
                     {
-                        ReturnValue = true;
+                        matches = true;
                     }
                 }
             }
@@ -173,14 +173,14 @@ namespace EltaTo.Revit.Extentions.Forms
                 {
                     if (fromS != searchS)
                     {
-                        ReturnValue = true;
+                        matches = true;
                     }
                 }
                 else
                 {
-                    if (searchFamilyIsDouble != wp)
+                    if (familyValue != searchValue)
                     {
-                        ReturnValue = true;
+                        matches = true;
                     }
                 }
             }
@@ -192,7 +192,7 @@ namespace EltaTo.Revit.Extentions.Forms
                     // locales.
                     if ((fromS.ToLower()).Contains(searchS.ToLower()))
                     {
-                        ReturnValue = true;
+                        matches = true;
                     }
                 }
             }
@@ -201,39 +201,39 @@ namespace EltaTo.Revit.Extentions.Forms
                 // Numeric mode returns false for every containment and prefix or suffix rule.
                 if (isDouble == false && !(fromS.ToLower()).Contains(searchS.ToLower()))
                 {
-                    ReturnValue = true;
+                    matches = true;
                 }
             }
             if (condition == Ac.Mui.Localization.GetString("comboBoxItemSearchBeginsWith"))
             {
                 if (isDouble == false && (fromS.ToLower()).StartsWith(searchS.ToLower()))
                 {
-                    ReturnValue = true;
+                    matches = true;
                 }
             }
             if (condition == Ac.Mui.Localization.GetString("comboBoxItemSearchDoesNotBeginWith"))
             {
                 if (isDouble == false && !(fromS.ToLower()).StartsWith(searchS.ToLower()))
                 {
-                    ReturnValue = true;
+                    matches = true;
                 }
             }
             if (condition == Ac.Mui.Localization.GetString("comboBoxItemSearchEndsWith"))
             {
                 if (isDouble == false && (fromS.ToLower()).EndsWith(searchS.ToLower()))
                 {
-                    ReturnValue = true;
+                    matches = true;
                 }
             }
             if (condition == Ac.Mui.Localization.GetString("comboBoxItemSearchDoesNotEndWith"))
             {
                 if (isDouble == false && !(fromS.ToLower()).EndsWith(searchS.ToLower()))
                 {
-                    ReturnValue = true;
+                    matches = true;
                 }
             }
 
-            return ReturnValue;
+            return matches;
         }
     }
 }
