@@ -48,13 +48,13 @@ namespace EltaTo.Revit.Extentions.Forms
             string SearchByFamilyName = Ac.Mui.Localization.GetString("comboBoxItemSearchControlSearchFamilyTypeName");
 
             // Ids that do not resolve to a Family are skipped silently.
-            foreach (var line in Families)
+            foreach (var familyId in Families)
             {
-                if (line != null)
+                if (familyId != null)
                 {
                     if (SearchSettings.SearchType == SearchByName)
                     {
-                        var element = CollectorUtils.GetElement(doc, line);
+                        var element = CollectorUtils.GetElement(doc, familyId);
 
                         if (element != null)
                         {
@@ -63,14 +63,14 @@ namespace EltaTo.Revit.Extentions.Forms
                                 Family family = element as Family;
                                 if (CompareType(SearchSettings.SearchText, family.Name, false, SearchSettings.SearchCondition))
                                 {
-                                    FoundFamilies.Add(line);                                    
+                                    FoundFamilies.Add(familyId);                                    
                                 }
                             }
                         }
                     }
                     else if (SearchSettings.SearchType == SearchByFamilyName)
                     {
-                        var element = CollectorUtils.GetElement(doc, line);
+                        var element = CollectorUtils.GetElement(doc, familyId);
 
                         if (element != null)
                         {
