@@ -45,7 +45,7 @@ namespace EltaTo.Revit.Extentions.Forms
         public HashSet<ElementId> Search()
         {
             string SearchByName = Ac.Mui.Localization.GetString("comboBoxItemSearchControlSearchFamilyName");
-            string SearchByFamilyName = Ac.Mui.Localization.GetString("comboBoxItemSearchControlSearchFamilyTypeName");
+            string SearchByTypeName = Ac.Mui.Localization.GetString("comboBoxItemSearchControlSearchFamilyTypeName");
 
             // Ids that do not resolve to a Family are skipped silently.
             foreach (var familyId in Families)
@@ -68,7 +68,7 @@ namespace EltaTo.Revit.Extentions.Forms
                             }
                         }
                     }
-                    else if (SearchSettings.SearchType == SearchByFamilyName)
+                    else if (SearchSettings.SearchType == SearchByTypeName)
                     {
                         var element = CollectorUtils.GetElement(doc, familyId);
 
