@@ -132,16 +132,16 @@ namespace EltaTo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes
             {
                 foreach (var mo in endCuts)
                 {
-                    var lo = result.FirstOrDefault(x => mo.Angle.IsDoublesEqual(x.Key));
+                    var matchingGroup = result.FirstOrDefault(x => mo.Angle.IsDoublesEqual(x.Key));
                     // FirstOrDefault on a dictionary yields a default pair with a null Value when
                     // nothing matches, which marks a new group.
-                    if (lo.Value == null)
+                    if (matchingGroup.Value == null)
                     {
                         result.Add(mo.Angle, new List<MachineOperation>() { mo });
                     }
                     else
                     {
-                        lo.Value.Add(mo);
+                        matchingGroup.Value.Add(mo);
                     }
                 }
             }
@@ -157,14 +157,14 @@ namespace EltaTo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes
             {
                 foreach (var mo in endCuts)
                 {
-                    var lo = result.FirstOrDefault(x => mo.Bevel.IsDoublesEqual(x.Key));
-                    if (lo.Value == null)
+                    var matchingGroup = result.FirstOrDefault(x => mo.Bevel.IsDoublesEqual(x.Key));
+                    if (matchingGroup.Value == null)
                     {
                         result.Add(mo.Bevel, new List<MachineOperation>() { mo });
                     }
                     else
                     {
-                        lo.Value.Add(mo);
+                        matchingGroup.Value.Add(mo);
                     }
                 }
             }
