@@ -63,9 +63,9 @@ namespace EltaTo.Revit.Extentions.Forms
             set => _filterAssemblys = value;
         }
 
-        public void SetuiApp(UIApplication cd)
+        public void SetuiApp(UIApplication uiApp)
         {
-            _uiApp = cd;
+            _uiApp = uiApp;
         }
 
         public void SetDocument(Document doc)

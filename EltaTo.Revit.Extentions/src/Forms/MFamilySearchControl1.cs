@@ -66,7 +66,7 @@ namespace EltaTo.Revit.Extentions.Forms
         UIApplication _uiApp;
         Document _document;
 
-        public void SetuiApp(UIApplication cd) => _uiApp = cd;
+        public void SetuiApp(UIApplication uiApp) => _uiApp = uiApp;
 
         public void SetDocument(Document doc) => _document = doc;
 

@@ -99,9 +99,9 @@ namespace EltaTo.Revit.Extentions.Common.Controls
             comboBoxSearchType.SelectedItem = Localization.GetString("comboBoxItemSearchControlSearchFamilyName");
         }
 
-        public void SetuiApp(UIApplication cd)
+        public void SetuiApp(UIApplication uiApp)
         {
-            _uiApp = cd;
+            _uiApp = uiApp;
         }
 
         public void SetFamilyIdHash(HashSet<ElementId> fh)

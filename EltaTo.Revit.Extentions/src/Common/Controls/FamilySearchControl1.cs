@@ -66,9 +66,9 @@ namespace EltaTo.Revit.Extentions.Common.Controls
         /// Must be called before any search or name listing, since both read the active document
         /// through this field.
         /// </summary>
-        public void SetuiApp(UIApplication cd)
+        public void SetuiApp(UIApplication uiApp)
         {
-            _uiApp = cd;
+            _uiApp = uiApp;
         }
 
 

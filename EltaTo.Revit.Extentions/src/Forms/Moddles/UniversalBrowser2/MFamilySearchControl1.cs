@@ -127,9 +127,9 @@ namespace EltaTo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
 
         }
 
-        public void SetuiApp(UIApplication cd)
+        public void SetuiApp(UIApplication uiApp)
         {
-            _uiApp = cd;
+            _uiApp = uiApp;
         }
         public void SetDocument(Document doc)
         {
