@@ -73,9 +73,9 @@ namespace EltaTo.Revit.Extentions.Forms
             _document = doc;
         }
 
-        public void SetFamilyIdHash(HashSet<ElementId> fh)
+        public void SetFamilyIdHash(HashSet<ElementId> familyIdHash)
         {
-            _familyIdHash = fh;
+            _familyIdHash = familyIdHash;
         }
 
         private ElementId _assemblyCategoryId;

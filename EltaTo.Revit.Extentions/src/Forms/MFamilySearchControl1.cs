@@ -70,7 +70,7 @@ namespace EltaTo.Revit.Extentions.Forms
 
         public void SetDocument(Document doc) => _document = doc;
 
-        public void SetFamilyIdHash(HashSet<ElementId> fh) => _familyIdHash = fh;
+        public void SetFamilyIdHash(HashSet<ElementId> familyIdHash) => _familyIdHash = familyIdHash;
 
         ElementId _assemblyCategoryId;
         public void SetAssemblyCategoryId(ElementId categoryId) { _assemblyCategoryId = categoryId; }

@@ -104,9 +104,9 @@ namespace EltaTo.Revit.Extentions.Common.Controls
             _uiApp = uiApp;
         }
 
-        public void SetFamilyIdHash(HashSet<ElementId> fh)
+        public void SetFamilyIdHash(HashSet<ElementId> familyIdHash)
         {
-            _familyIdHash = fh;
+            _familyIdHash = familyIdHash;
         }
         public void SetAssemblyCategoryId(ElementId categoryId)
         {

@@ -135,9 +135,9 @@ namespace EltaTo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
         {
             _document = doc;
         }
-        public void SetFamilyIdHash(HashSet<ElementId> fh)
+        public void SetFamilyIdHash(HashSet<ElementId> familyIdHash)
         {
-            _familyIdHash = fh;
+            _familyIdHash = familyIdHash;
         }
         public void SetAssemblyCategoryId(ElementId categoryId)
         {
