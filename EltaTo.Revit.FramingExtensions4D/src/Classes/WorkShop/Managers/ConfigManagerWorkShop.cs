@@ -156,7 +156,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers
         /// Any failure is swallowed: an error from the outer steps stops the remaining setup for
         /// all items, while the inner catch only skips wiring for one item.
         /// </summary>
-        public static void InitDimensionTypes(List<SmartAssembliesSettingsVM> aa, Document doc)
+        public static void InitDimensionTypes(List<SmartAssembliesSettingsVM> configurations, Document doc)
         {
             try
             {
@@ -166,17 +166,17 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers
 
                 List<DisplayModel<ConfigurationNameAndGuid>> smartDimensionsTemplates = SmartDimensionsInSmartAssembliesConfigurationRepository.LoadAvailableConfigurations();
 
-                aa.ForEach(x => { x.DimesnionPrioritys.DimensionTextNoteType.SetAllTemplates<TextNoteType>(doc, tnt); });
-                aa.ForEach(x => { x.CommonDimensionType.SetAllTemplates<DimensionType>(doc, dts); });                
-                aa.ForEach(x => { x.TotalDimensionType.SetAllTemplates<DimensionType>(doc, dts); });//total dimension type 
+                configurations.ForEach(x => { x.DimesnionPrioritys.DimensionTextNoteType.SetAllTemplates<TextNoteType>(doc, tnt); });
+                configurations.ForEach(x => { x.CommonDimensionType.SetAllTemplates<DimensionType>(doc, dts); });                
+                configurations.ForEach(x => { x.TotalDimensionType.SetAllTemplates<DimensionType>(doc, dts); });//total dimension type 
                 // Find returns null when an item has no total dimension priority, and the
                 // resulting exception stops setup for every item.
-                aa.ForEach(x => { x.DimesnionPrioritys.Priority.Find(y => y.Item == DimensionableItemType.TotalDimenison).IsEnabled = false; });
-                aa.ForEach(x => { x.SmartDimensionSettings.SetAllTemplates(smartDimensionsTemplates); });
+                configurations.ForEach(x => { x.DimesnionPrioritys.Priority.Find(y => y.Item == DimensionableItemType.TotalDimenison).IsEnabled = false; });
+                configurations.ForEach(x => { x.SmartDimensionSettings.SetAllTemplates(smartDimensionsTemplates); });
 
                 // Links the smart dimension combo box and the priority list in both directions,
                 // then runs the change handler once so the current choice is applied right away.
-                aa.ForEach(x =>
+                configurations.ForEach(x =>
                 {
                     try
                     {
@@ -199,22 +199,22 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers
                 var currentConfig = CbConfigs.SelectedItem as SmartAssembliesSettingsVM;
                 if (currentConfig != null)
                 {
-                    var ww = new GetValue(false);
-                    ww.Title = Window.TreeConfigSaveAsMenuItem.Content.ToString();
-                    ww.labelValue.Content = Ac.Mui.Localization.GetString("messageEnterDimRule");
+                    var nameDialog = new GetValue(false);
+                    nameDialog.Title = Window.TreeConfigSaveAsMenuItem.Content.ToString();
+                    nameDialog.labelValue.Content = Ac.Mui.Localization.GetString("messageEnterDimRule");
 
                     // configNameNew is still null here, so the first branch always runs and the
                     // proposed name is the current name with " 2" appended.
-                    if (configNameNew != "Select Configuration") ww.tbValue.Text = currentConfig.ConfigurationName + " 2";
+                    if (configNameNew != "Select Configuration") nameDialog.tbValue.Text = currentConfig.ConfigurationName + " 2";
                     else
-                        ww.tbValue.Text = "Framing Configuration";
-                    ww.Owner = Window;
-                    ww.WindowStartupLocation = WindowStartupLocation.CenterOwner;
+                        nameDialog.tbValue.Text = "Framing Configuration";
+                    nameDialog.Owner = Window;
+                    nameDialog.WindowStartupLocation = WindowStartupLocation.CenterOwner;
 
-                    var res = ww.ShowDialog();
+                    var res = nameDialog.ShowDialog();
                     if (res.HasValue && res.Value)
                     {
-                        configNameNew = ww.tbValue.Text;
+                        configNameNew = nameDialog.tbValue.Text;
 
 
                         if (FileNameUtils.IsFileNameValid(configNameNew, true))
@@ -230,13 +230,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers
                                 // then gives the copy a fresh GUID and clears the predefined flag,
                                 // so the copy is user-owned and separate from its source.
                                 currentConfig.Persist(configNameNew);
-                                SmartAssembliesSettingsVM cc = SmartAssembliesSettingsVM.Get(configNameNew);
-                                if (cc != null)
+                                SmartAssembliesSettingsVM savedCopy = SmartAssembliesSettingsVM.Get(configNameNew);
+                                if (savedCopy != null)
                                 {
-                                    cc.ConfigurationName = configNameNew;
-                                    cc.GUID = Guid.NewGuid().ToString();
-                                    cc.IsPedefinedConfig = false;
-                                    cc.Persist("");
+                                    savedCopy.ConfigurationName = configNameNew;
+                                    savedCopy.GUID = Guid.NewGuid().ToString();
+                                    savedCopy.IsPedefinedConfig = false;
+                                    savedCopy.Persist("");
                                 }
 
                                 // Reload selects the configuration named here, so the new copy
