@@ -275,19 +275,19 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers
             if (currentConfig != null)
             {
                 string configNameNew = null;
-                var ww = new GetValue(false);
-                ww.Title = Window.TreeConfigRenameMenuItem.Content.ToString();
-                ww.labelValue.Content = Ac.Mui.Localization.GetString("messageEnterDimRule");
+                var nameDialog = new GetValue(false);
+                nameDialog.Title = Window.TreeConfigRenameMenuItem.Content.ToString();
+                nameDialog.labelValue.Content = Ac.Mui.Localization.GetString("messageEnterDimRule");
 
-                ww.tbValue.Text = currentConfig.ConfigurationName + " 2";
-                ww.Owner = Window;
-                ww.WindowStartupLocation = WindowStartupLocation.CenterOwner;
+                nameDialog.tbValue.Text = currentConfig.ConfigurationName + " 2";
+                nameDialog.Owner = Window;
+                nameDialog.WindowStartupLocation = WindowStartupLocation.CenterOwner;
                 // Existing names are reserved, so a rename cannot reuse a stored name.
-                ww.ReservedNames = _repository.Configurations.Select(x => x.Item.ConfigurationName).ToList();
-                var res = ww.ShowDialog();
+                nameDialog.ReservedNames = _repository.Configurations.Select(x => x.Item.ConfigurationName).ToList();
+                var res = nameDialog.ShowDialog();
                 if (res.HasValue && res.Value)
                 {
-                    configNameNew = ww.tbValue.Text;
+                    configNameNew = nameDialog.tbValue.Text;
 
 
                     if (FileNameUtils.IsFileNameValid(configNameNew, true))
