@@ -111,36 +111,36 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Split.StudSplit
                     {
                         // calculate Offset
                         double offsetToAdd = 0;
-                        var sss = studSegment.ProfileCurve.GetAllBeams(_doc).FirstOrDefault();
-                        if (sss != null)
+                        var segmentBeam = studSegment.ProfileCurve.GetAllBeams(_doc).FirstOrDefault();
+                        if (segmentBeam != null)
                         {
-                            var origStudBasePoint= GetMeasureBasePointInner(sss, _frame, out var __, splitSettings.ArrayDirection);
+                            var origStudBasePoint= GetMeasureBasePointInner(segmentBeam, _frame, out var __, splitSettings.ArrayDirection);
 
                             try
                             {
                                 var hor = _frame.VerticalFreeNoggingManager.Noggings2.Find(x => x.UID == studSplitInstance.GetOriginalSegmentUid());
                                 if (hor != null)
                                 {
-                                    var v = VerticalFreeNoggingsFromHorSplitter.GetVerticalOriginalSegmentFromSplitedStudSegemt(_frame, _doc, hor, out var tmpTag2);
+                                    var v = VerticalFreeNoggingsFromHorSplitter.GetVerticalOriginalSegmentFromSplitedStudSegemt(_frame, _doc, hor, out var originalBeamNumber);
                                     if (v != null)
                                     {
-                                        var st = v.ProfileCurve.GetAllBeams(_doc).FirstOrDefault();
-                                        if (st != null)
+                                        var realOriginalStudBeam = v.ProfileCurve.GetAllBeams(_doc).FirstOrDefault();
+                                        if (realOriginalStudBeam != null)
                                         {
                                             // update settings from the real original stud
                                             studSplitInstance.SetOriginalSegmentUid(v.UID);
-                                            studSplitInstance.SetOriginalBeamNumberInOriginalSegment(tmpTag2);
+                                            studSplitInstance.SetOriginalBeamNumberInOriginalSegment(originalBeamNumber);
 
                                             studSegment = v;
                                             
-                                            var o= GetMeasureBasePointInner(st, _frame, out __, splitSettings.ArrayDirection);
-                                            offsetToAdd = PointUtils.GetDistanceInVerctorWithSign(o, origStudBasePoint, _frame.CommonWallFrameInfo.FrameV.BottomToTop);
+                                            var realOriginalBasePoint= GetMeasureBasePointInner(realOriginalStudBeam, _frame, out __, splitSettings.ArrayDirection);
+                                            offsetToAdd = PointUtils.GetDistanceInVerctorWithSign(realOriginalBasePoint, origStudBasePoint, _frame.CommonWallFrameInfo.FrameV.BottomToTop);
                                             // When measuring from the top, the distance is taken
                                             // along the downward direction so the sign matches the
                                             // measure direction.
                                             if (ArrayFromTopBottomUtils.IsFromTop(splitSettings.ArrayDirection))
                                             {
-                                                offsetToAdd = PointUtils.GetDistanceInVerctorWithSign(o, origStudBasePoint, _frame.CommonWallFrameInfo.FrameV.BottomToTop.Negate());
+                                                offsetToAdd = PointUtils.GetDistanceInVerctorWithSign(realOriginalBasePoint, origStudBasePoint, _frame.CommonWallFrameInfo.FrameV.BottomToTop.Negate());
                                             }
 
                                         }
