@@ -154,10 +154,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags.TagOverlap
                 var dProj = (dMinnX * cos * sin - sin * sin * dOnX) / (cos * cos - sin * sin);
                 // sin is zero for a view that faces along X, and this gives NaN or infinity.
                 var dAdj = cos * dProj / sin;
-                var dd = dMinnX - dAdj;
-                var dddd = dOnX - dProj;
+                var dRestMinnX = dMinnX - dAdj;
+                var dRestOnX = dOnX - dProj;
 
-                var d2Rev = Math.Sqrt(dd * dd + dddd * dddd);
+                var d2Rev = Math.Sqrt(dRestMinnX * dRestMinnX + dRestOnX * dRestOnX);
                 var d1Rev = Math.Sqrt(dProj * dProj + dAdj * dAdj);
 
                 if (IsInvalid(d1Rev) || IsInvalid(d2Rev))
