@@ -36,10 +36,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Parts.OffsetSplit
             {
                 if (part != null)
                 {
-                    // bb is the part's profile bounds along the frame's bottom-to-top and
+                    // profileBounds is the part's profile bounds along the frame's bottom-to-top and
                     // left-to-right directions. The offsets below are measured inward from these
                     // bounds.
-                    var bb = FourBoundingPlanesExtensions.GetFromPointsByDirection(CurveUtils.GetEndPoints(PartAnalyzer.GetPartProfile(part, _fv, out var profiles), true), _fv.BottomToTop, _fv.LeftToRight);
+                    var profileBounds = FourBoundingPlanesExtensions.GetFromPointsByDirection(CurveUtils.GetEndPoints(PartAnalyzer.GetPartProfile(part, _fv, out var profiles), true), _fv.BottomToTop, _fv.LeftToRight);
                     var splittingCurves = new List<SplittingCurve>();
                     var thicknessTopoffset = sheathingLayout.TopSplitOffOffset;
                     var thicknessbottomoffset = sheathingLayout.BottomSplitOffOffset;
@@ -50,10 +50,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Parts.OffsetSplit
                     {
                         // The top cut lies thicknessTopoffset below the top bound. For example, a
                         // top at 10 with offset 0.5 gives a cut at 9.5.
-                        var topPart = bb.Height.Plane2.Origin + _fv.BottomToTop.Negate() * thicknessTopoffset;
-                        var topc = bb.Width.GetLineBetweenBounds(topPart, true);
-                        var bottomPart = bb.Height.Plane1.Origin + _fv.BottomToTop * thicknessbottomoffset;
-                        var bottomc = bb.Width.GetLineBetweenBounds(bottomPart, true);
+                        var topCutPoint = profileBounds.Height.Plane2.Origin + _fv.BottomToTop.Negate() * thicknessTopoffset;
+                        var topc = profileBounds.Width.GetLineBetweenBounds(topCutPoint, true);
+                        var bottomCutPoint = profileBounds.Height.Plane1.Origin + _fv.BottomToTop * thicknessbottomoffset;
+                        var bottomc = profileBounds.Width.GetLineBetweenBounds(bottomCutPoint, true);
 
                         splittingCurves.Add(new SplittingCurve(topc, string.Empty, false, false, null));
                         splittingCurves.Add(new SplittingCurve(bottomc, string.Empty, false, false, null));
@@ -63,8 +63,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Parts.OffsetSplit
                         // their outer side are the ones cut off.
                         result = GetMainPartAfterSplitOff(PartUtilities.GetAllParts(part), new List<Plane>
                         {
-                            Plane.CreateByNormalAndOrigin(_fv.BottomToTop, topPart),
-                            Plane.CreateByNormalAndOrigin(_fv.BottomToTop.Negate(), bottomPart)
+                            Plane.CreateByNormalAndOrigin(_fv.BottomToTop, topCutPoint),
+                            Plane.CreateByNormalAndOrigin(_fv.BottomToTop.Negate(), bottomCutPoint)
                         }, out effectedParts);
                         // Cut-off pieces are hidden unless the layout asks to keep them.
                         if (!sheathingLayout.DoNotExcludeSplitOffParts)
