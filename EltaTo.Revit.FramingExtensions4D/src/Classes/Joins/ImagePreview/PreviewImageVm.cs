@@ -657,19 +657,19 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.ImagePreview
         {
             // An empty suffix still leaves the trailing "_" in the key. The table entries without
             // a trimmer type are written to expect that.
-            string tt="";
+            string trimmerType="";
 
             // The trimmer suffix is added only for TrimmerStud with a non-null item list. Every
             // other stud type ends its key with a bare trailing underscore.
             if (items != null && studType == StudType.TrimmerStud)
             {
                 // This prefers the item the UI marks as selected and otherwise falls back to the
-                // first item. An empty collection gives null here, and tt then stays empty.
+                // first item. An empty collection gives null here, and trimmerType then stays empty.
                 var selectedItem = items.FirstOrDefault(x => x.JoinItemDefinition.IsSelectedInUI) ?? items.FirstOrDefault();
 
                 if (selectedItem != null)
                 {
-                    tt = selectedItem.JoinItemDefinition.TrimmerData.TrimmerType.ToString();
+                    trimmerType = selectedItem.JoinItemDefinition.TrimmerData.TrimmerType.ToString();
                 }
 
             }
@@ -719,7 +719,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.ImagePreview
             // For example, Wood, TrimmerStud, "Window", F and "BottomFrameToTopFrame" give
             // "Wood_TrimmerStud_Window_F_BottomFrameToTopFrame". Wood, BottomStud, "", T and ""
             // give "Wood_BottomStud__T_", with a double underscore where the view tag is empty.
-            string key = frameType + "_" + studType + "_" + viewTag + "_" + type + "_"+tt;
+            string key = frameType + "_" + studType + "_" + viewTag + "_" + type + "_"+trimmerType;
 
             // -- get file name
             if (_filePaths?.ContainsKey(key) == true)
