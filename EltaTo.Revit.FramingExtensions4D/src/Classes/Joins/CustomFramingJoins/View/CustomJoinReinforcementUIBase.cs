@@ -164,9 +164,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.View
             Point defaultItemsTopLeftPoint, BeamItemOnGrid item, CustomJoinVm join)
         {
             var tg = new TransformGroup();
-            var tt = new TranslateTransform(currentItemTopLeft.X - defaultItemsTopLeftPoint.X,
+            var placeTransform = new TranslateTransform(currentItemTopLeft.X - defaultItemsTopLeftPoint.X,
                 currentItemTopLeft.Y - defaultItemsTopLeftPoint.Y);
-            tg.Children.Add(tt);
+            tg.Children.Add(placeTransform);
             var rt = GetRotateTransfrom(currentItemTopLeft, item, join.Identity);
             tg.Children.Add(rt);
             if (join.IsWallReinforcementEnviroment)
@@ -223,8 +223,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.View
                         {
                             // Before squashing, these positions shift down a full item height so
                             // the half-height shape sits at the far side.
-                            var tt2 = new TranslateTransform(0, item.Height);
-                            tg.Children.Add(tt2);
+                            var farSideShift = new TranslateTransform(0, item.Height);
+                            tg.Children.Add(farSideShift);
                             var st = new ScaleTransform(1, 0.5, currentItemTopLeft.X, currentItemTopLeft.Y);
                             tg.Children.Add(st);
                         }
