@@ -47,7 +47,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.View
             }
             // Fixed reference corner of each item's own shape; every render transform translates
             // by the offset from this point.
-            var spase = new Point(10d, 10d);
+            var defaultItemsTopLeftPoint = new Point(10d, 10d);
             var spacedLeftTop = _previewData.CanvasTopLeft;
             var groupLeftTop = _previewData.CanvasTopLeft;
             var withPrevious = _previewData.CanvasTopLeft;
@@ -84,7 +84,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.View
                     defLeftTop = _previewData.GetItemsTopLeftPoint(item, 
                         defLeftTop, items, j, dInfo);
                     cdc.OnYTranslationCalculated(item, ref defLeftTop);
-                    item.Round.RenderTransform = GetRenderTransform(defLeftTop, spase, item, join);
+                    item.Round.RenderTransform = GetRenderTransform(defLeftTop, defaultItemsTopLeftPoint, item, join);
                     canvas.Children.Add(item.Round);
                     cdc.OnNewGroupEnd(item, defLeftTop);
                     // After a group's last item the next start returns to the canvas top row; the
@@ -127,7 +127,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.View
                     defLeftTop = _previewData.GetItemsTopLeftPoint(item, 
                         defLeftTop, items, j, dInfo);
                     cdc.OnYTranslationCalculated(item, ref defLeftTop);
-                    item.Poly.RenderTransform = GetRenderTransform(defLeftTop, spase, item, join);
+                    item.Poly.RenderTransform = GetRenderTransform(defLeftTop, defaultItemsTopLeftPoint, item, join);
                     canvas.Children.Add(item.Poly);
                     cdc.OnNewGroupEnd(item, defLeftTop);
 
