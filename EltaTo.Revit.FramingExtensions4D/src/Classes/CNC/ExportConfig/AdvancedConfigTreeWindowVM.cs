@@ -72,13 +72,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
                 var tabs = new ObservableCollectionEx<ITreeViewTabProvider>();
                 if (_advancedExportSettingsVisibilitySettings.ElementIdNameConfigTabVisibleWup)
                 {
-                    var test = new Tabs.Cnc.ElementNamingConfigTab
+                    var elementNamingTab = new Tabs.Cnc.ElementNamingConfigTab
                     {
                         TabOutterImageVisible = false,
                         GroupBoxDisplayName = null,
                         Data = _sas.ElementIdNameSettings,
                     };
-                    tabs.Add(test);
+                    tabs.Add(elementNamingTab);
                 }
                 if (_advancedExportSettingsVisibilitySettings.PanelsUserAttributesTabVisible)
                 {
