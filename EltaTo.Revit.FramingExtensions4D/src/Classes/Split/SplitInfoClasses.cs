@@ -197,12 +197,12 @@ public class SegmentSplitInfo
     public bool GetSettingBool(string key)
     {
         bool result = false;
-        object tmp;
+        object value;
         try
         {
-            if (Settings != null && Settings.TryGetValue(key, out tmp))
+            if (Settings != null && Settings.TryGetValue(key, out value))
             {
-                result = (bool)(tmp);
+                result = (bool)(value);
             }
         }
         catch { }
