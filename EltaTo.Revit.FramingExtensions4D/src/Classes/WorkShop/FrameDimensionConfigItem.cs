@@ -271,15 +271,15 @@ public class FrameDimensionConfigItem
             // default type, then deleted.
             if (dtSimple == null)
             {
-                Dimension? tmp = null;
+                Dimension? temporaryDimension = null;
                 SubTransaction subTransaction = new SubTransaction(doc);
                 try
                 {
                     subTransaction.Start();
-                    tmp = doc.Create.NewDimension(view, dimLine, ra);
-                    if (tmp != null)
+                    temporaryDimension = doc.Create.NewDimension(view, dimLine, ra);
+                    if (temporaryDimension != null)
                     {
-                        dtSimple = tmp.DimensionType;
+                        dtSimple = temporaryDimension.DimensionType;
                     }
                 }
                 catch
@@ -298,9 +298,9 @@ public class FrameDimensionConfigItem
                     }
                 }
 
-                if (tmp != null)
+                if (temporaryDimension != null)
                 {
-                    DocumentUtils.DeleteElement(tmp);
+                    DocumentUtils.DeleteElement(temporaryDimension);
                 }
             }
 
