@@ -161,8 +161,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop
         {
             try
             {
-                var temp = CollectorUtils.GetElement(doc, SheetTemplateId) as ViewSheet;
-                if (temp != null) return temp;
+                var sheetTemplate = CollectorUtils.GetElement(doc, SheetTemplateId) as ViewSheet;
+                if (sheetTemplate != null) return sheetTemplate;
                 else
                 {
                     // Falls back to matching by sheet number when the stored id no longer
