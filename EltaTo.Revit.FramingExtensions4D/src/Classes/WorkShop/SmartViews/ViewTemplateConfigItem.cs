@@ -317,10 +317,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews
                 //search by name in project
                 if (!string.IsNullOrWhiteSpace(ViewTemplateName))
                 {
-                    var temp = AllViewTemplates.Find(x => x.Name == ViewTemplateName);
-                    if (temp != null)
+                    var templateByName = AllViewTemplates.Find(x => x.Name == ViewTemplateName);
+                    if (templateByName != null)
                     {
-                        vT = CollectorUtils.GetElement(doc, temp.ElementID);
+                        vT = CollectorUtils.GetElement(doc, templateByName.ElementID);
                         return vT;
                     }
                 }
