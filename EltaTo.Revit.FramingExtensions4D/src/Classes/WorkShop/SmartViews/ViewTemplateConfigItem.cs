@@ -303,7 +303,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews
         /// </summary>
         public Element GetTemplate(Autodesk.Revit.DB.Document doc)
         {
-            Element vT;
             try
             {
                 Autodesk.Revit.DB.ViewSchedule viewTemplate = CollectorUtils.GetElement(doc, ViewTemplateId) as Autodesk.Revit.DB.ViewSchedule;
@@ -320,8 +319,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews
                     var templateByName = AllViewTemplates.Find(x => x.Name == ViewTemplateName);
                     if (templateByName != null)
                     {
-                        vT = CollectorUtils.GetElement(doc, templateByName.ElementID);
-                        return vT;
+                        return CollectorUtils.GetElement(doc, templateByName.ElementID);
                     }
                 }
             }
