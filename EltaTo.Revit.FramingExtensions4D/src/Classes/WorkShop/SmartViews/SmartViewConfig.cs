@@ -390,7 +390,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews
         {
             try
             {
-                SmartViewConfig sv2=null;
+                SmartViewConfig loadedConfig=null;
 
                 if (ASSEMBLY_VIEW_CONFIGS_SPARATE_FOR_METRIC_IMPERIAL)
                 {
@@ -401,16 +401,16 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews
                         pth = ApplicationData.GetApplicationDataAndToolFolder() + $@"\Imperial\{_configFileName}";
                     }
 
-                    sv2 = ApplicationData.DeserializeXml(typeof(SmartViewConfig), pth) as SmartViewConfig;
+                    loadedConfig = ApplicationData.DeserializeXml(typeof(SmartViewConfig), pth) as SmartViewConfig;
 
                     // If there is no user file, the library copy is loaded instead.
-                    if (sv2 == null)
+                    if (loadedConfig == null)
                     {
                         try
                         {
                             pth = ConfigAppDomain.GetValue("PelreLiaRevitBidExtentionsG51.4MG.LibraryPathFull",
                                                        "") + $@"\{_configFileName}";
-                            sv2 = ApplicationData.DeserializeXml(typeof(SmartViewConfig), pth) as SmartViewConfig;
+                            loadedConfig = ApplicationData.DeserializeXml(typeof(SmartViewConfig), pth) as SmartViewConfig;
                         }
                         catch 
                         { 
@@ -419,17 +419,17 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews
                 }
                 else
                 {
-                    sv2 = ApplicationData.DeserializeXml(typeof(SmartViewConfig), _configFileName) as SmartViewConfig;
+                    loadedConfig = ApplicationData.DeserializeXml(typeof(SmartViewConfig), _configFileName) as SmartViewConfig;
                                      
 
                     // In shared mode the fallback always reads the Metric library copy.
-                    if (sv2 == null)
+                    if (loadedConfig == null)
                     {
                         try
                         {
                             var pth = ConfigAppDomain.GetValue("PelreLiaRevitBidExtentionsG51.4MG.LibraryPath",
                                                        "") + @"Metric\AssemblyViewsConfig.xml";
-                            sv2 = ApplicationData.DeserializeXml(typeof(SmartViewConfig), pth) as SmartViewConfig;
+                            loadedConfig = ApplicationData.DeserializeXml(typeof(SmartViewConfig), pth) as SmartViewConfig;
                         }
                         catch 
                         { 
@@ -439,18 +439,18 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews
                 // A loaded config gets the document set, is post-processed and gets templates
                 // filled. Any failure or missing file falls through to the built-in defaults
                 // below.
-                if (sv2 != null)
+                if (loadedConfig != null)
                 {
                     try
                     {
-                        sv2.AssemblyViewConfigItems.ForEachExt(x => x.SetDoc(doc));
+                        loadedConfig.AssemblyViewConfigItems.ForEachExt(x => x.SetDoc(doc));
                     }
                     catch
                     {
                     }
-                    PostGet(sv2, doc);
-                    sv2.SetAllViewTemplates(doc);
-                    return sv2;
+                    PostGet(loadedConfig, doc);
+                    loadedConfig.SetAllViewTemplates(doc);
+                    return loadedConfig;
                 }
 
             }
@@ -460,11 +460,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews
 
 
             // Defaults go through the same post-processing and template fill as a loaded file.
-            var a = new SmartViewConfig();
-            a.InitDefault(doc);
-            PostGet(a, doc);
-            a.SetAllViewTemplates(doc);
-            return a;
+            var defaultConfig = new SmartViewConfig();
+            defaultConfig.InitDefault(doc);
+            PostGet(defaultConfig, doc);
+            defaultConfig.SetAllViewTemplates(doc);
+            return defaultConfig;
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
