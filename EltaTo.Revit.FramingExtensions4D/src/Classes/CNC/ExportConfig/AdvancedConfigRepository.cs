@@ -151,7 +151,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
 
         public List<AdvancedConfigVM> GetConfigBaseInfo()
         {
-            List<AdvancedConfigVM> fd = new List<AdvancedConfigVM>();
+            List<AdvancedConfigVM> configurations = new List<AdvancedConfigVM>();
             try
             {
                 foreach (var item in Configurations)
@@ -161,7 +161,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
                         // Items are completed in place, so the cached objects change as a side
                         // effect of listing them.
                         item.Item.AddMissingConfigItems();
-                        fd.Add(item.Item);
+                        configurations.Add(item.Item);
                     }
                 }
             }
@@ -169,12 +169,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
             {
             }
 
-            return fd;
+            return configurations;
         }
 
         public List<AdvancedConfigVM> GetConfigBaseInfoWithoutDefault()
         {
-            List<AdvancedConfigVM> fd = new List<AdvancedConfigVM>();
+            List<AdvancedConfigVM> configurations = new List<AdvancedConfigVM>();
             try
             {
                 foreach (var item in Configurations)
@@ -183,7 +183,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
                     // unlike GetConfigBaseInfo, items are not completed.
                     if (item != null && item.Item != null && item.Item.ConfigurationName != "-- Select Configuration --")
                     {
-                        fd.Add(item.Item);
+                        configurations.Add(item.Item);
                     }
                 }
             }
@@ -191,7 +191,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
             {
             }
 
-            return fd;
+            return configurations;
         }
 
         /// <summary>
