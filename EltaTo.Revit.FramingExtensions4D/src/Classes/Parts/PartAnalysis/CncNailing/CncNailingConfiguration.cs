@@ -524,14 +524,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.CncNailing
   private void InitTabs()
   {
     //General
-    var cfper = new Forms.PartConfiguration.VM.Tabs.Cnc.CncNailingTab();
+    var cncNailingTab = new Forms.PartConfiguration.VM.Tabs.Cnc.CncNailingTab();
     // The tab and the tree node share the same CncNailingSettings instance, so edits in the tab
     // change the configuration that is later persisted.
-    cfper.Data = this._sas.CncNailingSettings;
+    cncNailingTab.Data = this._sas.CncNailingSettings;
 
     string captionSheathingPropertiesNode = Ac.Mui.Localization.GetString("globalCaptionSheathingCncNailing");
     var collectionSheathingPropertiesNode = new ObservableCollectionEx<ITreeViewTabProvider>();
-    collectionSheathingPropertiesNode.Add(cfper);
+    collectionSheathingPropertiesNode.Add(cncNailingTab);
     var tvnodePropertiesNode = new TreeViewNodeProvider(
                     captionSheathingPropertiesNode, collectionSheathingPropertiesNode, "SheathingCncNailing")
     {
