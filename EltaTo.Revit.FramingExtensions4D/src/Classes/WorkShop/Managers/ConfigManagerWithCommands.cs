@@ -624,10 +624,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers
                 // Title block data is copied only when both items are sheets.
                 if (newItem is AssemblyViewSheetConfigItem && item is AssemblyViewSheetConfigItem)
                 {
-                    AssemblyViewSheetConfigItem itemt = item as AssemblyViewSheetConfigItem;
-                    (newItem as AssemblyViewSheetConfigItem).TitleBlockID = itemt.TitleBlockID;
-                    (newItem as AssemblyViewSheetConfigItem).TitleBlockName = itemt.TitleBlockName;
-                    (newItem as AssemblyViewSheetConfigItem).TitleBlockUID = itemt.TitleBlockUID;
+                    AssemblyViewSheetConfigItem sheetItem = item as AssemblyViewSheetConfigItem;
+                    (newItem as AssemblyViewSheetConfigItem).TitleBlockID = sheetItem.TitleBlockID;
+                    (newItem as AssemblyViewSheetConfigItem).TitleBlockName = sheetItem.TitleBlockName;
+                    (newItem as AssemblyViewSheetConfigItem).TitleBlockUID = sheetItem.TitleBlockUID;
                 }
             }
             catch
