@@ -215,17 +215,17 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.CncNailing
             {
                 _repository.ReLoad();
 
-                var lstc = _repository.GetConfigBaseInfo();
+                var configurations = _repository.GetConfigBaseInfo();
                 // Unlike the constructor, this placeholder is only shown and not written to disk.
                 if (_repository.Configurations.Count() == 0)
                 {
                     CncNailingConfigurationVM x = new CncNailingConfigurationVM();
                     x.ConfigurationName = "-- Select Configuration --";
-                    lstc.Add(x);
+                    configurations.Add(x);
                 }
 
                 _refresh = refreshForm;
-                CbConfigs.ItemsSource = lstc;
+                CbConfigs.ItemsSource = configurations;
                 _refresh = true;
                 CbConfigs.DisplayMemberPath = "ConfigurationName";
 
@@ -233,7 +233,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.CncNailing
                 {
                     if (!string.IsNullOrWhiteSpace(DefaultConfigName))
                     {
-                        var c = lstc.Find(x => x.ConfigurationName == DefaultConfigName);
+                        var c = configurations.Find(x => x.ConfigurationName == DefaultConfigName);
                         if (c != null)
                         {
                             _refresh = refreshForm;
