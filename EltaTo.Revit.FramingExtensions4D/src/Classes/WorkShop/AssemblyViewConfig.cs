@@ -930,7 +930,7 @@ public class AssemblyViewConfig : IRuleParameterExtendedProvider, INotifyPropert
                     x.IsDuplicateSheetNameConfigItem = false;
                 });
 
-                var grps = AssemblyViewConfigItems
+                var viewTypeGroups = AssemblyViewConfigItems
                     .Where(item => item.IsCreateViewOrCreateFreeView())
                     .Where(item => item.AssemblieViewType != RevitAssemblyViewType.Invalid && item.AssemblieViewType != RevitAssemblyViewType.Legend)
                     .GroupBy(item => item.AssemblieViewType)
@@ -938,9 +938,9 @@ public class AssemblyViewConfig : IRuleParameterExtendedProvider, INotifyPropert
 
                 var onlySheet = false;
                 var alDuplicatedConfigs = new List<List<AssemblyViewConfigItem>>();
-                foreach (var grpp in grps)
+                foreach (var viewTypeGroup in viewTypeGroups)
                 {
-                    foreach (var item in grpp)
+                    foreach (var item in viewTypeGroup)
                     {
                         var equalItems = assemblyViewConfigItemsClone.FindAll(x => equalityComparer(item, x, doc));
                         if (equalItems.Count > 1)
@@ -975,7 +975,7 @@ public class AssemblyViewConfig : IRuleParameterExtendedProvider, INotifyPropert
                                 }
                             // Renumbering may resolve the clash, so equality is recomputed. The
                             // items are flagged only if they still compare equal afterwards.
-                            FixEqualViewConfigItems(equalItems, grpp.ToList());
+                            FixEqualViewConfigItems(equalItems, viewTypeGroup.ToList());
                             equalItems = assemblyViewConfigItemsClone.FindAll(x => equalityComparer(item, x, doc));
                             if (equalItems.Count > 1)
                             {
