@@ -62,10 +62,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.TrimExtend
         private void Traverse(ConnectedElementsNode<EndPointAndElement<Element>> node, int endPoint)
         {
             var locationCurve = node.NodeData.Element.GetLocationCurveCurve();
-            var neaers = _nearDetector.GetElementsNearEnd(locationCurve.GetEndPoint(endPoint), _startElement.Document, node.NodeData.Element.Id);
-            foreach (var neaer in neaers)
+            var nearElements = _nearDetector.GetElementsNearEnd(locationCurve.GetEndPoint(endPoint), _startElement.Document, node.NodeData.Element.Id);
+            foreach (var nearElement in nearElements)
             {
-                var connectionData = CurveConnectionUtils.GetCurvesConnectionData(locationCurve, neaer.GetLocationCurveCurve(), _tolerance);
+                var connectionData = CurveConnectionUtils.GetCurvesConnectionData(locationCurve, nearElement.GetLocationCurveCurve(), _tolerance);
                 // A neighbour counts only when it touches at the end being walked from, so
                 // contacts at the other end are left for that end's walk.
                 if (connectionData.IsConnected && connectionData.ConnectionInfo.FirstCurveEndPointInConnection == endPoint)
@@ -73,7 +73,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.TrimExtend
                     var childNode = new ConnectedElementsNode<EndPointAndElement<Element>>()
                     {
                         Parent = node,
-                        NodeData = new EndPointAndElement<Element>(connectionData.ConnectionInfo.SecondCurveEndPointInConnection, neaer)
+                        NodeData = new EndPointAndElement<Element>(connectionData.ConnectionInfo.SecondCurveEndPointInConnection, nearElement)
                     };
                     var added = AddChild(node, childNode);
                     if (!added)
