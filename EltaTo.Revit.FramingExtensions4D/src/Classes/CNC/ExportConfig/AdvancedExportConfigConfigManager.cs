@@ -124,25 +124,25 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
                 if (CurCfg != null)
                 {
 
-                    GetValue g = new GetValue(false);
-                    g.Title = Window.TreeConfigSaveAsMenuItem.Content.ToString();
-                    g.labelValue.Content = Ac.Mui.Localization.GetString("messageEnterConfigurationName");
+                    GetValue nameDialog = new GetValue(false);
+                    nameDialog.Title = Window.TreeConfigSaveAsMenuItem.Content.ToString();
+                    nameDialog.labelValue.Content = Ac.Mui.Localization.GetString("messageEnterConfigurationName");
                     // When the placeholder is selected, a neutral suggestion is offered instead of
                     // its name.
                     if (CurCfg.ConfigurationName != "-- Select Configuration --")
                     {
-                        g.tbValue.Text = CurCfg.ConfigurationName;
+                        nameDialog.tbValue.Text = CurCfg.ConfigurationName;
                     }
                     else
                     {
-                        g.tbValue.Text = "Advanced Configuration";
+                        nameDialog.tbValue.Text = "Advanced Configuration";
                     }
-                    g.Owner = Window;
-                    g.WindowStartupLocation = WindowStartupLocation.CenterOwner;
-                    var gRes = g.ShowDialog();
-                    if (gRes.HasValue && gRes.Value)
+                    nameDialog.Owner = Window;
+                    nameDialog.WindowStartupLocation = WindowStartupLocation.CenterOwner;
+                    var dialogResult = nameDialog.ShowDialog();
+                    if (dialogResult.HasValue && dialogResult.Value)
                     {
-                        newName = g.tbValue.Text;
+                        newName = nameDialog.tbValue.Text;
                         // The placeholder name is refused as well as invalid file names. Otherwise
                         // the real preset and the placeholder could not be told apart by name.
                         if (EltaTo.Revit.Extentions.Utilities.FileNameUtils.IsFileNameValid(newName, true) && newName != "-- Select Configuration --")
@@ -183,17 +183,17 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
             if (CurCfg != null)
             {
                 string newName = null;
-                GetValue g = new GetValue(false);
-                g.Title = Window.TreeConfigRenameMenuItem.Content.ToString();
-                g.labelValue.Content = Ac.Mui.Localization.GetString("messageEnterConfigurationName");
-                g.tbValue.Text = CurCfg.ConfigurationName;
-                g.Owner = Window;
-                g.WindowStartupLocation = WindowStartupLocation.CenterOwner;
-                g.ReservedNames = _repository.Configurations?.Select(x => x.Item.ConfigurationName).Where(x => x != CurCfg.ConfigurationName).ToList();
-                var gRes = g.ShowDialog();
-                if (gRes.HasValue && gRes.Value)
+                GetValue nameDialog = new GetValue(false);
+                nameDialog.Title = Window.TreeConfigRenameMenuItem.Content.ToString();
+                nameDialog.labelValue.Content = Ac.Mui.Localization.GetString("messageEnterConfigurationName");
+                nameDialog.tbValue.Text = CurCfg.ConfigurationName;
+                nameDialog.Owner = Window;
+                nameDialog.WindowStartupLocation = WindowStartupLocation.CenterOwner;
+                nameDialog.ReservedNames = _repository.Configurations?.Select(x => x.Item.ConfigurationName).Where(x => x != CurCfg.ConfigurationName).ToList();
+                var dialogResult = nameDialog.ShowDialog();
+                if (dialogResult.HasValue && dialogResult.Value)
                 {
-                    newName = g.tbValue.Text;
+                    newName = nameDialog.tbValue.Text;
                     if (EltaTo.Revit.Extentions.Utilities.FileNameUtils.IsFileNameValid(newName, true))
                     {
                         // The preset is deleted first and only then persisted under the new name.
