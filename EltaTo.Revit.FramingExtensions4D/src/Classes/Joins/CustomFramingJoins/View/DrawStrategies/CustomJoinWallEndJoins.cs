@@ -97,7 +97,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.View
             // All branches draw at half size; the negative X scale mirrors right-to-left
             // placement, and the 600 shift brings the mirrored drawing back into view.
             double scale = 0.5;
-            var tw = new TransformGroup() as TransformGroup;
+            var tw = new TransformGroup();
             tw.Children.Add(new ScaleTransform(scale, scale));
 
 
