@@ -97,33 +97,33 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.View
             // All branches draw at half size; the negative X scale mirrors right-to-left
             // placement, and the 600 shift brings the mirrored drawing back into view.
             double scale = 0.5;
-            var tw = new TransformGroup();
-            tw.Children.Add(new ScaleTransform(scale, scale));
+            var canvasTransform = new TransformGroup();
+            canvasTransform.Children.Add(new ScaleTransform(scale, scale));
 
 
             if (identity.IsPlacementFromRightToLeft())
             {
-                var t1 = new TransformGroup();
-                t1.Children.Add(new ScaleTransform(-scale, scale));
+                var mirroredTransform = new TransformGroup();
+                mirroredTransform.Children.Add(new ScaleTransform(-scale, scale));
                 // Floor and roof previews sit lower, with a Y offset of 205 instead of 55.
                 if (GLOBAL_STATE.IsFloorRoof())
                 {
-                    t1.Children.Add(new TranslateTransform(600, 205));
+                    mirroredTransform.Children.Add(new TranslateTransform(600, 205));
                 }
                 else
                 {
-                    t1.Children.Add(new TranslateTransform(600,  55));
+                    mirroredTransform.Children.Add(new TranslateTransform(600,  55));
                 }
 
-                tw = t1;
+                canvasTransform = mirroredTransform;
             }
             else if (GLOBAL_STATE.IsFloorRoof())
             {
-                tw.Children.Add(new TranslateTransform(0, 205 ));
+                canvasTransform.Children.Add(new TranslateTransform(0, 205 ));
             }
             else
             {
-                tw.Children.Add(new TranslateTransform(0, 55));
+                canvasTransform.Children.Add(new TranslateTransform(0, 55));
             }
 
 
@@ -140,22 +140,22 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.View
             // earlier floor/roof offsets are therefore overwritten.
             if (GLOBAL_STATE.IsFloorRoof())
             {
-                var f1 = new TransformGroup();
+                var floorRoofTransform = new TransformGroup();
                 if (identity.IsPlacementFromRightToLeft())
                 {
-                    f1.Children.Add(new ScaleTransform(-scale, -scale));
-                    f1.Children.Add(new TranslateTransform(600, 205));
+                    floorRoofTransform.Children.Add(new ScaleTransform(-scale, -scale));
+                    floorRoofTransform.Children.Add(new TranslateTransform(600, 205));
                 }
                 else
                 {
-                    f1.Children.Add(new ScaleTransform(scale, -scale));
-                    f1.Children.Add(new TranslateTransform(0, 205));
+                    floorRoofTransform.Children.Add(new ScaleTransform(scale, -scale));
+                    floorRoofTransform.Children.Add(new TranslateTransform(0, 205));
 
                 }
-                tw = f1;
+                canvasTransform = floorRoofTransform;
             }
 
-            canvas.RenderTransform = tw;
+            canvas.RenderTransform = canvasTransform;
         }
 
         protected void AddTextH(Point point, string text, Color color, int fontSize)
