@@ -48,10 +48,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.CncNailing
             // "SelectConfiguration" so the combo box always has an entry.
             if (_repository.Configurations.Count() == 0)
             {
-                CncNailingConfigurationVM x = new CncNailingConfigurationVM();
-                x.ConfigurationName = "-- Select Configuration --";
-                x.Persist("SelectConfiguration");
-                lst.Add(x);
+                CncNailingConfigurationVM placeholder = new CncNailingConfigurationVM();
+                placeholder.ConfigurationName = "-- Select Configuration --";
+                placeholder.Persist("SelectConfiguration");
+                lst.Add(placeholder);
             }
 
             CbConfigs.ItemsSource = lst;
@@ -219,9 +219,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.CncNailing
                 // Unlike the constructor, this placeholder is only shown and not written to disk.
                 if (_repository.Configurations.Count() == 0)
                 {
-                    CncNailingConfigurationVM x = new CncNailingConfigurationVM();
-                    x.ConfigurationName = "-- Select Configuration --";
-                    configurations.Add(x);
+                    CncNailingConfigurationVM placeholder = new CncNailingConfigurationVM();
+                    placeholder.ConfigurationName = "-- Select Configuration --";
+                    configurations.Add(placeholder);
                 }
 
                 _refresh = refreshForm;
