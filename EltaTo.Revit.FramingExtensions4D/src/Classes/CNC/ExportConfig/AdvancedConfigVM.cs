@@ -173,7 +173,7 @@ public class AdvancedConfigVM: INotifyPropertyChanged, IXmlConfiguration
             if (idx < 0)
                 continue;
 
-            var x = config.ConfigItems[idx];
+            var obsoleteItem = config.ConfigItems[idx];
             config.ConfigItems.RemoveAt(idx);
             foreach (var newType in obsoleteAndNewTypes.Value)
             {
@@ -182,13 +182,13 @@ public class AdvancedConfigVM: INotifyPropertyChanged, IXmlConfiguration
                 config.ConfigItems.Insert(idx,
                     new SidingTrimmingConfigItem()
                     {
-                        CommandCode = x.CommandCode,
-                        ControlCode = x.ControlCode,
+                        CommandCode = obsoleteItem.CommandCode,
+                        ControlCode = obsoleteItem.ControlCode,
                         CutDirection = SidingTrimmingCutDirection.BottomToTop,
-                        CutEndOffset = x.CutEndOffset,
-                        CutStartOffset = x.CutStartOffset,
-                        Perform = x.Perform,
-                        TiltAngle = x.TiltAngle,
+                        CutEndOffset = obsoleteItem.CutEndOffset,
+                        CutStartOffset = obsoleteItem.CutStartOffset,
+                        Perform = obsoleteItem.Perform,
+                        TiltAngle = obsoleteItem.TiltAngle,
                         TrimmingType = newType
                     });
             }
