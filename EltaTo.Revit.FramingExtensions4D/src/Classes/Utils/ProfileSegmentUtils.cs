@@ -514,14 +514,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
                 // positive value lengthens that end and a negative one shortens it. For an end 0.5
                 // beyond the plane the value becomes -0.5, and for an end 0.5 short of it the
                 // value stays 0.5.
-                var arsGcurveLSE = new double[] { curvesEPoints[0].DistanceTo(lineStartPoint), curvesEPoints[1].DistanceTo(lineEndPoint) };
+                var endLengthenings = new double[] { curvesEPoints[0].DistanceTo(lineStartPoint), curvesEPoints[1].DistanceTo(lineEndPoint) };
                 // The tangent at parameter 0 points into the arc. The start only grows when the
                 // new point lies against that tangent, so the check uses the negated direction.
                 XYZ dir = curve.ComputeDerivatives(0, true).BasisX.Normalize();
                 var isDirSame = VectorUtils.IsVectorPointingToSide(VectorUtils.GetVector(curvesEPoints[0], lineStartPoint), dir.Negate());
                 if (!isDirSame)
                 {
-                    arsGcurveLSE[0] = -arsGcurveLSE[0];
+                    endLengthenings[0] = -endLengthenings[0];
                 }
                 // At the end the tangent points outward, so the new point must lie along it, not
                 // against it, for the end to lengthen.
@@ -529,9 +529,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
                 isDirSame = VectorUtils.IsVectorPointingToSide(VectorUtils.GetVector(curvesEPoints[1], lineEndPoint), dir);
                 if (!isDirSame)
                 {
-                    arsGcurveLSE[1] = -arsGcurveLSE[1];
+                    endLengthenings[1] = -endLengthenings[1];
                 }
-                segment.ProfileCurve.SetCurve(CurveUtils.LenthenCurve(curve, arsGcurveLSE[0], arsGcurveLSE[1]));
+                segment.ProfileCurve.SetCurve(CurveUtils.LenthenCurve(curve, endLengthenings[0], endLengthenings[1]));
             }
             else
             {
