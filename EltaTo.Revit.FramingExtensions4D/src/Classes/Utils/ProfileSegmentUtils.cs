@@ -599,9 +599,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
                 // Unbound is applied to a clone because the arc itself is still needed bound by
                 // the caller. Making it unbound lets an intersection beyond the current span be
                 // found when lengthening.
-                var curveTemp = curve.Clone();
-                curveTemp.MakeUnbound();
-                lineStartOnPlane = IntersectionUtils.CurvePlaneIntersection(curveTemp, startPlane, lineStartPoint, false);
+                var unboundCurve = curve.Clone();
+                unboundCurve.MakeUnbound();
+                lineStartOnPlane = IntersectionUtils.CurvePlaneIntersection(unboundCurve, startPlane, lineStartPoint, false);
             }
 
             if (!isArc)
@@ -620,9 +620,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
             }
             else
             {
-                var curveTemp = curve.Clone();
-                curveTemp.MakeUnbound();
-                lineEndOnPlane = IntersectionUtils.CurvePlaneIntersection(curveTemp, startPlane, lineEndPoint, false);
+                var unboundCurve = curve.Clone();
+                unboundCurve.MakeUnbound();
+                lineEndOnPlane = IntersectionUtils.CurvePlaneIntersection(unboundCurve, startPlane, lineEndPoint, false);
             }
         }
         /// <summary>
