@@ -33,10 +33,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.TrimExtend
             // A small epsilon widens the search box so that curves ending exactly on the box face
             // are still found.
             var t = _tolerance + .000001;
-            var filterxz = new BoundingBoxIntersectsFilter(new Outline(location + new XYZ(-t, -t, -t), location + new XYZ(t, t, t)));
+            var searchBoxFilter = new BoundingBoxIntersectsFilter(new Outline(location + new XYZ(-t, -t, -t), location + new XYZ(t, t, t)));
             return new FilteredElementCollector(doc)
                 .OfCategory(_bic)
-                .WherePasses(filterxz)
+                .WherePasses(searchBoxFilter)
                 .WhereElementIsCurveDriven()
                 .Excluding(new List<ElementId>() { exclude })
                 .Where(_filter);
