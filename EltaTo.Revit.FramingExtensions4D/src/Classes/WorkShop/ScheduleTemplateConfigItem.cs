@@ -160,9 +160,9 @@ public class ScheduleTemplateConfigItem : INotifyPropertyChanged
     {
         try
         {
-            if (CollectorUtils.GetElement(doc, SheetTemplateId) is ViewSchedule fvrepl)
+            if (CollectorUtils.GetElement(doc, SheetTemplateId) is ViewSchedule scheduleTemplate)
             {
-                SetElementData(fvrepl);
+                SetElementData(scheduleTemplate);
             }
             else if (SheetTemplateId == ElementId.InvalidElementId)
             {
@@ -175,11 +175,11 @@ public class ScheduleTemplateConfigItem : INotifyPropertyChanged
         }
     }
 
-    private void SetElementData(ViewSchedule fsReal)
+    private void SetElementData(ViewSchedule scheduleTemplate)
     {
-        SheetTemplateUID = fsReal.UniqueId;
-        SheetTemplateName = fsReal.Name;
-        _sheetTemplateID = fsReal.Id.IntOrLong();
+        SheetTemplateUID = scheduleTemplate.UniqueId;
+        SheetTemplateName = scheduleTemplate.Name;
+        _sheetTemplateID = scheduleTemplate.Id.IntOrLong();
     }
 
     [XmlIgnore]
@@ -197,24 +197,24 @@ public class ScheduleTemplateConfigItem : INotifyPropertyChanged
     {
         try
         {
-            if (CollectorUtils.GetElement(doc, SheetTemplateUID) is ViewSchedule exinst)
+            if (CollectorUtils.GetElement(doc, SheetTemplateUID) is ViewSchedule scheduleTemplate)
             {
-                return exinst;
+                return scheduleTemplate;
             }
 
             if (!string.IsNullOrWhiteSpace(SheetTemplateName) && !CollectionUtils.IsNullOrEmptyIList(AllTemplates))
             {
-                ElementAndIdAndName? exsched = AllTemplates.Find((x) => x.Name == SheetTemplateName);
-                if (exsched != null)
+                ElementAndIdAndName? templateByName = AllTemplates.Find((x) => x.Name == SheetTemplateName);
+                if (templateByName != null)
                 {
-                    return CollectorUtils.GetElement(doc, exsched.ElementID) as ViewSchedule;
+                    return CollectorUtils.GetElement(doc, templateByName.ElementID) as ViewSchedule;
                 }
             }
 
-            exinst = CollectorUtils.GetElement(doc, SheetTemplateId) as ViewSchedule;
-            if (exinst != null)
+            scheduleTemplate = CollectorUtils.GetElement(doc, SheetTemplateId) as ViewSchedule;
+            if (scheduleTemplate != null)
             {
-                return exinst;
+                return scheduleTemplate;
             }
         }
         catch
