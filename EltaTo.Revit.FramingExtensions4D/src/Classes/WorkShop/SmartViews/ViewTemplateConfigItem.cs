@@ -151,12 +151,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews
             catch { }
         }
 
-        private void SetDataFromElement(View fsReal)
+        private void SetDataFromElement(View viewTemplate)
         {
-            //set data members to fs real
-            ViewTemplateUID = fsReal.UniqueId;
-            ViewTemplateID = fsReal.Id.IntOrLong();
-            ViewTemplateName = fsReal.Name;
+            //set data members to the view template
+            ViewTemplateUID = viewTemplate.UniqueId;
+            ViewTemplateID = viewTemplate.Id.IntOrLong();
+            ViewTemplateName = viewTemplate.Name;
         }
         [XmlIgnore]
         public List<ElementAndIdAndName> AllViewTemplates
