@@ -122,12 +122,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Library
                                  _doc.GetElement(family.GetFamilySymbolIds().FirstOrDefault()) as FamilySymbol;
                              if (fsymbol != null)
                              {
-                                 foreach (var kvPair2 in kvPair.Value)
+                                 foreach (var typeNameAndSize in kvPair.Value)
                                  {
-                                     var typeName = kvPair2.Key;
+                                     var typeName = typeNameAndSize.Key;
                                      ProgressUtilities.SetStatus(string.Format(Localization.GetString("globalCaptionBuildingFamilyType"), familyName, typeName));
                                      if (
-                                         FramingSymbolUtils.CreateNewType(fsymbol, kvPair2.Value.Width, kvPair2.Value.Depth, kvPair2.Key) !=
+                                         FramingSymbolUtils.CreateNewType(fsymbol, typeNameAndSize.Value.Width, typeNameAndSize.Value.Depth, typeNameAndSize.Key) !=
                                          null)
                                      {
                                          // Only types for which CreateNewType returns a value are
