@@ -236,22 +236,22 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags.TagOverlap
             bool forceSearchLoop = false, Outline myTagOutline = null)
         {
             // To handle down direction, we need to invert the search
-            int multiply = 1;
-            // Step grows as dbl times this counter: with dbl 0.01 it goes 0.01, 0.02, 0.03 and so
-            // on.
-            int whileMultyIt = 1;
+            int stepSign = 1;
+            // Step grows as stepUnit times this counter: with stepUnit 0.01 it goes 0.01, 0.02,
+            // 0.03 and so on.
+            int stepCounter = 1;
 
-            double dbl = 0.01; //Step will be step of direction vector
+            double stepUnit = 0.01; //Step will be step of direction vector
             // The diagonal direction uses a coarser 0.5 step and a radial search.
             if (direction.IsAlmostEqualTo(view.UpDirection + view.RightDirection))
             {
                 //Top right tag
-                dbl = 0.5; //Step will be gap between tag and element
+                stepUnit = 0.5; //Step will be gap between tag and element
             }
 
             double maxStep = 10;
 
-            double step = dbl;
+            double step = stepUnit;
 
             Outline tagOutline;
             var bbox = tag.get_BoundingBox(view);
@@ -316,7 +316,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags.TagOverlap
                 {
                     // The sign changes on each pass, so the search goes to alternate sides: 0.01,
                     // -0.02, 0.03, and so on. The loop still stops once step exceeds maxStep.
-                    multiply *= -1;
+                    stepSign *= -1;
                 }
 
                 // The outline starts fresh on each pass, so each step is measured from the
@@ -377,7 +377,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags.TagOverlap
                     if (!intersect) return direction * step;
                 }
 
-                step = multiply * dbl * (++whileMultyIt);
+                step = stepSign * stepUnit * (++stepCounter);
             }
 
             return XYZ.Zero;
