@@ -51,7 +51,7 @@ public class LoadMissingTypesFromLibraryService : RfaFilesInDirectories
     /// with false.
     /// </summary>
     internal bool Load(CommonTypeInfoBase typeInfo) => Load(typeInfo?.TypeFamilyName);
-    internal bool Load(OriginalTypeInfoNotFoundInCurrentProject typeInfo3) => Load(typeInfo3?.TypeFamilyName);
+    internal bool Load(OriginalTypeInfoNotFoundInCurrentProject typeInfo) => Load(typeInfo?.TypeFamilyName);
 
     public bool Load(SerializedType typeInfo) => Load(typeInfo?.TypeFamilyName);
 
