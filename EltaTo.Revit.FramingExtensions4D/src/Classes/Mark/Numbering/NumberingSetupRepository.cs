@@ -158,11 +158,11 @@ public class NumberingSetupRepository : GenericRepository<NumberingSetupConfigur
 			{
 				if (deserialized?.Item?.SortAndNumbering?.Items?.Find((MultiSelectSortNumberItemModel x) => x.Item == SortAndNumberingType.SortStrFramingById)?.IsSelected ?? false)
 				{
-					PersistableConfigurationSelectItemModel persistableConfigurationSelectItemModel = deserialized.Item.SortStrFamings.Items.FirstOrDefault((PersistableConfigurationSelectItemModel x) => !x.IsSelected && x.Item?.Id == "-1");
-					if (persistableConfigurationSelectItemModel != null)
+					PersistableConfigurationSelectItemModel emptySlot = deserialized.Item.SortStrFamings.Items.FirstOrDefault((PersistableConfigurationSelectItemModel x) => !x.IsSelected && x.Item?.Id == "-1");
+					if (emptySlot != null)
 					{
-						persistableConfigurationSelectItemModel.IsSelected = true;
-						persistableConfigurationSelectItemModel.Item = new DisplayModel("abe77aad-2476-403a-b8d7-c8371bbed898", "FM SortMark - by Frame Host &amp; Member Mark and Element ID");
+						emptySlot.IsSelected = true;
+						emptySlot.Item = new DisplayModel("abe77aad-2476-403a-b8d7-c8371bbed898", "FM SortMark - by Frame Host &amp; Member Mark and Element ID");
 					}
 				}
 				deserialized?.Item?.SortAndNumbering?.Items?.RemoveAll((MultiSelectSortNumberItemModel x) => x.Item == SortAndNumberingType.SortStrFramingById);
@@ -171,11 +171,11 @@ public class NumberingSetupRepository : GenericRepository<NumberingSetupConfigur
 			{
 				if (deserialized?.Item?.SortAndNumbering?.Items?.Find((MultiSelectSortNumberItemModel x) => x.Item == SortAndNumberingType.SortStrFramingByWallMark)?.IsSelected ?? false)
 				{
-					PersistableConfigurationSelectItemModel persistableConfigurationSelectItemModel2 = deserialized.Item.SortStrFamings.Items.FirstOrDefault((PersistableConfigurationSelectItemModel x) => !x.IsSelected && x.Item?.Id == "-1");
-					if (persistableConfigurationSelectItemModel2 != null)
+					PersistableConfigurationSelectItemModel emptySlot = deserialized.Item.SortStrFamings.Items.FirstOrDefault((PersistableConfigurationSelectItemModel x) => !x.IsSelected && x.Item?.Id == "-1");
+					if (emptySlot != null)
 					{
-						persistableConfigurationSelectItemModel2.IsSelected = true;
-						persistableConfigurationSelectItemModel2.Item = new DisplayModel("b624594d-3419-4c64-85bd-59103b6002b0", "FM SortMark - by Frame Host and Member Mark");
+						emptySlot.IsSelected = true;
+						emptySlot.Item = new DisplayModel("b624594d-3419-4c64-85bd-59103b6002b0", "FM SortMark - by Frame Host and Member Mark");
 					}
 				}
 				deserialized?.Item?.SortAndNumbering?.Items?.RemoveAll((MultiSelectSortNumberItemModel x) => x.Item == SortAndNumberingType.SortStrFramingByWallMark);
@@ -184,11 +184,11 @@ public class NumberingSetupRepository : GenericRepository<NumberingSetupConfigur
 			{
 				if (deserialized?.Item?.SortAndNumbering?.Items?.Find((MultiSelectSortNumberItemModel x) => x.Item == SortAndNumberingType.SortStrFramingByAssemblyName)?.IsSelected ?? false)
 				{
-					PersistableConfigurationSelectItemModel persistableConfigurationSelectItemModel3 = deserialized.Item.SortStrFamings.Items.FirstOrDefault((PersistableConfigurationSelectItemModel x) => !x.IsSelected && x.Item?.Id == "-1");
-					if (persistableConfigurationSelectItemModel3 != null)
+					PersistableConfigurationSelectItemModel emptySlot = deserialized.Item.SortStrFamings.Items.FirstOrDefault((PersistableConfigurationSelectItemModel x) => !x.IsSelected && x.Item?.Id == "-1");
+					if (emptySlot != null)
 					{
-						persistableConfigurationSelectItemModel3.IsSelected = true;
-						persistableConfigurationSelectItemModel3.Item = new DisplayModel("147cfc29-9b46-4c4e-83a7-605d4aeeb789", "FM SortMark - by Assembly Name and Member Mark");
+						emptySlot.IsSelected = true;
+						emptySlot.Item = new DisplayModel("147cfc29-9b46-4c4e-83a7-605d4aeeb789", "FM SortMark - by Assembly Name and Member Mark");
 					}
 				}
 				deserialized?.Item?.SortAndNumbering?.Items?.RemoveAll((MultiSelectSortNumberItemModel x) => x.Item == SortAndNumberingType.SortStrFramingByAssemblyName);
@@ -198,11 +198,11 @@ public class NumberingSetupRepository : GenericRepository<NumberingSetupConfigur
 				if (deserialized?.Item?.SortAndNumbering?.Items?.Find((MultiSelectSortNumberItemModel x) => x.Item == SortAndNumberingType.SortStrConnectionsByMark)?.IsSelected ?? false)
 				{
 					// The connection option migrates into SortStrConnections, not SortStrFamings.
-					PersistableConfigurationSelectItemModel persistableConfigurationSelectItemModel4 = deserialized.Item.SortStrConnections.Items.FirstOrDefault((PersistableConfigurationSelectItemModel x) => !x.IsSelected && x.Item?.Id == "-1");
-					if (persistableConfigurationSelectItemModel4 != null)
+					PersistableConfigurationSelectItemModel emptySlot = deserialized.Item.SortStrConnections.Items.FirstOrDefault((PersistableConfigurationSelectItemModel x) => !x.IsSelected && x.Item?.Id == "-1");
+					if (emptySlot != null)
 					{
-						persistableConfigurationSelectItemModel4.IsSelected = true;
-						persistableConfigurationSelectItemModel4.Item = new DisplayModel("674dd494-36e0-4537-aeae-f8e1e527ae26", "FM SortMark - by Host and Connection Mark &amp; Type");
+						emptySlot.IsSelected = true;
+						emptySlot.Item = new DisplayModel("674dd494-36e0-4537-aeae-f8e1e527ae26", "FM SortMark - by Host and Connection Mark &amp; Type");
 					}
 				}
 				deserialized?.Item?.SortAndNumbering?.Items?.RemoveAll((MultiSelectSortNumberItemModel x) => x.Item == SortAndNumberingType.SortStrConnectionsByMark);
