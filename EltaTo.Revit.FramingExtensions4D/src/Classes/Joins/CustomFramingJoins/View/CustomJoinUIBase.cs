@@ -147,8 +147,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.View
                     }
                     else
                     {
-                        Transform trans11 = new TranslateTransform(0, item.Height);
-                        result.Children.Add(trans11);
+                        Transform heightShift = new TranslateTransform(0, item.Height);
+                        result.Children.Add(heightShift);
 
                         var scale = new ScaleTransform(1, 0.5, currentItemTopLeft.X, currentItemTopLeft.Y);
                         result.Children.Add(scale);
@@ -164,8 +164,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.View
                     // half-height band above the anchor.
                     if (item.RotatedPosition.IsInternalOutsideForDrawReasons() && (!identity.ConnectionType.IsInternalLJoins() || item.RotatedPosition == JoinItemRotatedPositionType.OutsideNearConnectedWall) || identity.ConnectionType.IsInternalLJoins() && item.RotatedPosition.IsExternalOutsideForDrawReasons() && item.RotatedPosition != JoinItemRotatedPositionType.OppositeSideOfConnectedWall)
                     {
-                        Transform trans11 = new TranslateTransform(0, -item.Height);
-                        result.Children.Add(trans11);
+                        Transform heightShift = new TranslateTransform(0, -item.Height);
+                        result.Children.Add(heightShift);
 
                         var scale = new ScaleTransform(1, 0.5, currentItemTopLeft.X, currentItemTopLeft.Y);
                         result.Children.Add(scale);
