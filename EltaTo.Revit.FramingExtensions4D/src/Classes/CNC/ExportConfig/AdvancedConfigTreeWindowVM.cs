@@ -230,12 +230,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
                     GroupBoxDisplayName = null,
                     Data = _sas.MembraneNailingSettings,
                 };
-                var tempTabNode = Ac.Mui.Localization.GetString("globalCaptionMembraneNailingConfig", "Membrane Nailing");
+                var nodeCaption = Ac.Mui.Localization.GetString("globalCaptionMembraneNailingConfig", "Membrane Nailing");
                 var tabs = new ObservableCollectionEx<ITreeViewTabProvider>
                 {
                     membraneNailingModel
                 };
-                var tabProvider = new TreeViewNodeProvider(tempTabNode, tabs, "MembraneNailingConfig")
+                var tabProvider = new TreeViewNodeProvider(nodeCaption, tabs, "MembraneNailingConfig")
                 {
                     VisibilitySettings = _advancedExportSettingsVisibilitySettings,
                     ImageResourceName = TreeImagesBasePath + @"MembraneNailingTree.png",
@@ -266,12 +266,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
                 model.TabOutterImageVisible = false;
                 model.GroupBoxDisplayName = null;
                 model.Data = _sas.SheatingInteriorNailingSettings;
-                var tempTabNode = Ac.Mui.Localization.GetString("globalCaptionInteriorSheathingNailingStapling", "Interior Sheating Nailing/Stapling");
+                var nodeCaption = Ac.Mui.Localization.GetString("globalCaptionInteriorSheathingNailingStapling", "Interior Sheating Nailing/Stapling");
                 var tabs = new ObservableCollectionEx<ITreeViewTabProvider>
                 {
                     model
                 };
-                var tabProvider = new TreeViewNodeProvider(tempTabNode, tabs, "InteriorSheatingNailing")
+                var tabProvider = new TreeViewNodeProvider(nodeCaption, tabs, "InteriorSheatingNailing")
                 {
                     VisibilitySettings = _advancedExportSettingsVisibilitySettings,
                     ImageResourceName = TreeImagesBasePath + @"SheathingLayoutTree.png",
@@ -295,12 +295,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
                 model.TabOutterImageVisible = false;
                 model.GroupBoxDisplayName = null;
                 model.Data = _sas.SheatingExteriorNailingSettings;
-                var tempTabNode = Ac.Mui.Localization.GetString("globalCaptionExteriorSheathingNailingStapling", "Exterior Sheating Nailing/Stapling");
+                var nodeCaption = Ac.Mui.Localization.GetString("globalCaptionExteriorSheathingNailingStapling", "Exterior Sheating Nailing/Stapling");
                 var tabs = new ObservableCollectionEx<ITreeViewTabProvider>
                 {
                     model
                 };
-                var tabProvider = new TreeViewNodeProvider(tempTabNode, tabs, "ExteriorSheatingNailing")
+                var tabProvider = new TreeViewNodeProvider(nodeCaption, tabs, "ExteriorSheatingNailing")
                 {
                     VisibilitySettings = _advancedExportSettingsVisibilitySettings,
                     ImageResourceName = TreeImagesBasePath + @"SheathingLayoutTree.png",
@@ -317,13 +317,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
                 // tab and the settings object use the same instance.
                 _sas.SheathingNestingConfigVm = SheathingNestingConfigViewModel.Create(_sas.SheathingNestingConfigSettings, _advancedExportSettingsFiltersVms.SheathingNestingByMaterialParameters);
                 nestingConfig.Data = _sas.SheathingNestingConfigVm;
-                var tempTabNode = Ac.Mui.Localization.GetString("globalCaptionSheathingNesting", "Sheathing Nesting");
+                var nodeCaption = Ac.Mui.Localization.GetString("globalCaptionSheathingNesting", "Sheathing Nesting");
                 var tabs = new ObservableCollectionEx<ITreeViewTabProvider>
                 {
                     nestingConfig
                 };
                 // This node uses the same tag as the exterior sheathing nailing node.
-                var tabProvider = new TreeViewNodeProvider(tempTabNode, tabs, "ExteriorSheatingNailing")
+                var tabProvider = new TreeViewNodeProvider(nodeCaption, tabs, "ExteriorSheatingNailing")
                 {
                     VisibilitySettings = _advancedExportSettingsVisibilitySettings,
                     ImageResourceName = TreeImagesBasePath + @"SheathingLayoutTree.png",
@@ -349,12 +349,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
                 model.TabOutterImageVisible = false;
                 model.GroupBoxDisplayName = null;
                 model.Data = _sas.NailersMarkingSettings;
-                var tempTabNode = Ac.Mui.Localization.GetString("globalCaptionNailersMarkingConfig", "Position Marking");
+                var nodeCaption = Ac.Mui.Localization.GetString("globalCaptionNailersMarkingConfig", "Position Marking");
                 var tabs = new ObservableCollectionEx<ITreeViewTabProvider>
                 {
                     model
                 };
-                var tabProvider = new TreeViewNodeProvider(tempTabNode, tabs, "NailersMarkingConfig")
+                var tabProvider = new TreeViewNodeProvider(nodeCaption, tabs, "NailersMarkingConfig")
                 {
                     VisibilitySettings = _advancedExportSettingsVisibilitySettings,
                     ImageResourceName = TreeImagesBasePath + @"NailersMarkingTree.png",
@@ -368,12 +368,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
                 model.TabOutterImageVisible = false;
                 model.GroupBoxDisplayName = null;
                 model.Data = _sas.SidingTrimmingSettings;
-                var tempTabNode = Ac.Mui.Localization.GetString("globalCaptionSidingTrimmingConfig", "Siding Trimming");
+                var nodeCaption = Ac.Mui.Localization.GetString("globalCaptionSidingTrimmingConfig", "Siding Trimming");
                 var tabs = new ObservableCollectionEx<ITreeViewTabProvider>
                 {
                     model
                 };
-                var tabProvider = new TreeViewNodeProvider(tempTabNode, tabs, "SidingTrimmingConfig")
+                var tabProvider = new TreeViewNodeProvider(nodeCaption, tabs, "SidingTrimmingConfig")
                 {
                     VisibilitySettings = _advancedExportSettingsVisibilitySettings,
                     ImageResourceName = TreeImagesBasePath + @"SidingTrimmingTree.png",
@@ -429,13 +429,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
                   .SetBaseImageName("SidingTrimming_Tab")
                   .SetDataContext(_sas.SidingBlockedArea)
                   .Build();
-                var tempTabNode = Ac.Mui.Localization.GetString("globalCaptionBlockedArea", "Blocked Area");
+                var nodeCaption = Ac.Mui.Localization.GetString("globalCaptionBlockedArea", "Blocked Area");
                 var tabs = new ObservableCollectionEx<ITreeViewTabProvider>
                 {
                     sheethingBlockedAreaTab,
                     sidingBlockedAreaTab,
                 };
-                var tabProvider = new TreeViewNodeProvider(tempTabNode, tabs, "BlockedAreaConfigTreeNode")
+                var tabProvider = new TreeViewNodeProvider(nodeCaption, tabs, "BlockedAreaConfigTreeNode")
                 {
                     VisibilitySettings = _advancedExportSettingsVisibilitySettings,
                     ImageResourceName = TreeImagesBasePath + @"OpeningTrimmingTree.png",
