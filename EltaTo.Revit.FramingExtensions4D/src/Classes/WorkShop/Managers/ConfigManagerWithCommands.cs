@@ -297,12 +297,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers
                     AssemblyViewConfigItem itemSelected = c.AssemblyViewsConfig.AssemblyViewConfigItems.Find(x => x.IsSelected);
                     string dimensioningTemplateName = "";
                     int index = -1;
-                    List<SmartAssembliesSettingsVM> tempConfigs = _configurationInstance?.DimensionConfigurations;
+                    List<SmartAssembliesSettingsVM> dimensionConfigs = _configurationInstance?.DimensionConfigurations;
                     if (itemSelected != null)
                     {
-                        if (tempConfigs != null && tempConfigs.Count > 0)
+                        if (dimensionConfigs != null && dimensionConfigs.Count > 0)
                         {
-                            index = tempConfigs.FindIndex(dc => dc.GUID == itemSelected.DimensioningTemplate.DimensioningGUID.GUID);
+                            index = dimensionConfigs.FindIndex(dc => dc.GUID == itemSelected.DimensioningTemplate.DimensioningGUID.GUID);
                         }
                         else
                         {
@@ -321,7 +321,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers
                     }
 
                     bool? result;
-                    if (tempConfigs != null && tempConfigs.Count > 0)
+                    if (dimensionConfigs != null && dimensionConfigs.Count > 0)
                     {
                         // The window edits copies, so cancelling leaves the stored configurations
                         // untouched. The originals are replaced only on a true result.
@@ -378,9 +378,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers
         private List<SmartAssembliesSettingsVM> CopyDimensioningConfigs()
         {
             List<SmartAssembliesSettingsVM> result = new List<SmartAssembliesSettingsVM>();
-            foreach (SmartAssembliesSettingsVM tempConfig in _configurationInstance.DimensionConfigurations)
+            foreach (SmartAssembliesSettingsVM dimensionConfig in _configurationInstance.DimensionConfigurations)
             {
-                result.Add(tempConfig.GetCopy());
+                result.Add(dimensionConfig.GetCopy());
             }
 
             return result;
