@@ -1209,11 +1209,11 @@ public class AssemblyViewConfig : IRuleParameterExtendedProvider, INotifyPropert
         foreach (var item in AssemblyViewConfigItems.Where(v => v.IsViewDimensionable()))
         {
             var id = item.DimensioningTemplate.DimensioningGUID;
-            var tempDimensionConfig = dimensionConfigs.FirstOrDefault(dc => dc.GUID == id.GUID);
+            var dimensionConfig = dimensionConfigs.FirstOrDefault(dc => dc.GUID == id.GUID);
 
-            if (tempDimensionConfig != null)
-                if (ls.All(dc => dc != tempDimensionConfig))
-                    ls.Add(tempDimensionConfig);
+            if (dimensionConfig != null)
+                if (ls.All(dc => dc != dimensionConfig))
+                    ls.Add(dimensionConfig);
         }
 
         return ls;
