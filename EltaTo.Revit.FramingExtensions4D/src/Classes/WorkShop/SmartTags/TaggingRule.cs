@@ -134,16 +134,16 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags
                         // A GUID of "-1" marks the "None" entry inserted by
                         // TaggingRuleTagTypesList, so the first detail with a real tag family is
                         // used here.
-                        TaggingDetails detailTemp =
+                        TaggingDetails detailWithTagFamily =
                                 TaggingDetails.FirstOrDefault(x => x.TaggingTemplate.TaggingGUID.GUID != "-1");
 
-                        if (detailTemp != null)
+                        if (detailWithTagFamily != null)
                         {
                             //Get tag family using Guid
                             FamilySymbol tagFamilySymbol =
                                     IndependentTagUtils.FindTagFamilySymbol(new Dictionary<string, FamilySymbol>(),
-                                        GLOBAL_SETTINGS.DocumentStatic, detailTemp.TaggingTemplate.TaggingGUID.GUID,
-                                        detailTemp.TaggingTemplate.TaggingGUID.Name);
+                                        GLOBAL_SETTINGS.DocumentStatic, detailWithTagFamily.TaggingTemplate.TaggingGUID.GUID,
+                                        detailWithTagFamily.TaggingTemplate.TaggingGUID.Name);
 
                             // The tag family's category is a tag category such as OST_DoorTags. It
                             // is matched against the values of the pair table and mapped back to
