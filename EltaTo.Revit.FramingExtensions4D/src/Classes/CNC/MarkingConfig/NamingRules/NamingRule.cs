@@ -335,11 +335,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig.NamingRules
                 INamingItem selected = RuleItems.First(x => x.IsSelectedSelected == true);
                 if (selected != null)
                 {
-                    int index_ = RuleItems.IndexOf(selected);
-                    int newIndex = index_++;
+                    int index = RuleItems.IndexOf(selected);
+                    int newIndex = index++;
                     INamingItem newSelected = RuleItems[newIndex];
-                    RuleItems[newIndex] = RuleItems[index_];
-                    RuleItems[index_] = newSelected;
+                    RuleItems[newIndex] = RuleItems[index];
+                    RuleItems[index] = newSelected;
                     // The reordered items are copied into a new collection and assigned through
                     // the setter, which also re-runs synchronization with the available list.
                     TrulyObservableCollection<INamingItem> ruleItems = new TrulyObservableCollection<INamingItem>();
@@ -366,11 +366,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig.NamingRules
                 INamingItem selected = RuleItems.First(x => x.IsSelectedSelected == true);
                 if (selected != null)
                 {
-                    int index_ = RuleItems.IndexOf(selected);
-                    int newIndex = index_--;
+                    int index = RuleItems.IndexOf(selected);
+                    int newIndex = index--;
                     INamingItem newSelected = RuleItems[newIndex];
-                    RuleItems[newIndex] = RuleItems[index_];
-                    RuleItems[index_] = newSelected;
+                    RuleItems[newIndex] = RuleItems[index];
+                    RuleItems[index] = newSelected;
                     TrulyObservableCollection<INamingItem> ruleItems = new TrulyObservableCollection<INamingItem>();
                     foreach (INamingItem item in RuleItems)
                     {
