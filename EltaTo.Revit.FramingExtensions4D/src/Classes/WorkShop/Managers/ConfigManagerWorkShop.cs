@@ -74,9 +74,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers
                 {
                     // First throws when nothing matches, and the empty catch then leaves the
                     // default active; the null check below never sees a missing match.
-                    var sAssignSetting = _repository.Configurations.First(x => x.Item.ConfigurationName == activateConfiguration);
-                    if (sAssignSetting != null)
-                        activeConf = sAssignSetting;
+                    var requestedConfiguration = _repository.Configurations.First(x => x.Item.ConfigurationName == activateConfiguration);
+                    if (requestedConfiguration != null)
+                        activeConf = requestedConfiguration;
                 }
                 catch { }
             }
