@@ -188,12 +188,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop
             AllTemplates = GetAllSheetTemplates(doc, addNoTemplate);
             try
             {
-                var temp = GetTemplate(doc);
-                if (temp != null)
+                var sheetTemplate = GetTemplate(doc);
+                if (sheetTemplate != null)
                 {
                     // Storing the id again brings it up to date when the sheet was found only by
                     // number.
-                    SheetTemplateId = temp.Id;
+                    SheetTemplateId = sheetTemplate.Id;
                 }
             }
             catch { }
