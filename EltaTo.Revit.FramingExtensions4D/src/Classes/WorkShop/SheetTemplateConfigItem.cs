@@ -207,30 +207,30 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop
         private static List<ElementAndIdAndName> GetAllSheetTemplatesInner(Document doc, bool addNoTemplate = true)
         {
             var views = doc.GetElementsOfClass(typeof(ViewSheet));
-            List<ViewSheet> temps = new List<ViewSheet>();
+            List<ViewSheet> sheets = new List<ViewSheet>();
             if (views != null && views.Count > 0)
             {
-                try { temps = views.Cast<ViewSheet>().ToList(); }
+                try { sheets = views.Cast<ViewSheet>().ToList(); }
                 catch { }
             }
 
-            var allSchedules = new List<ElementAndIdAndName>();
-            if (temps.Count > 0)
+            var allSheets = new List<ElementAndIdAndName>();
+            if (sheets.Count > 0)
             {
-                foreach (var temp in temps)
+                foreach (var sheet in sheets)
                 {
                     if (!ONLY_TEMPLATE_SHEETS)
                     {
-                        if (AssemblyViewConfigItem.GetViewType(temp) == RevitAssemblyViewType.Sheet)
+                        if (AssemblyViewConfigItem.GetViewType(sheet) == RevitAssemblyViewType.Sheet)
                         {
-                            allSchedules.Add(new ElementAndIdAndName(temp));
+                            allSheets.Add(new ElementAndIdAndName(sheet));
                         }
                     }
                     else
                     {
                         // In template-only mode a sheet is listed only when it belongs to an
                         // assembly whose extended data has a non-blank configuration name.
-                        var assembly = temp.GetAssemblyInstance();
+                        var assembly = sheet.GetAssemblyInstance();
                         if (assembly != null)
                         {
                             var _extendedAssemblyData = ExtendedData.AssemblyInfo.Get(assembly);
@@ -238,11 +238,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop
                             {
                                 if (!string.IsNullOrWhiteSpace(_extendedAssemblyData.ConfigurationName))
                                 {
-                                    var item = new ElementAndIdAndName(temp);
+                                    var item = new ElementAndIdAndName(sheet);
                                     item.AditionalData = _extendedAssemblyData.ConfigurationName;
                                     item.AssemblyName= assembly.Name;
 
-                                    allSchedules.Add(item);
+                                    allSheets.Add(item);
                                 }
                             }
                         }
@@ -257,12 +257,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop
             {
                 // The "no template" entry uses InvalidElementId and is sorted among the real
                 // sheets by its display name.
-                allSchedules.Add(new ElementAndIdAndName(null, ElementId.InvalidElementId, Localization.GetString("globalCaptionNoTemplate", "-- No Template --")));
+                allSheets.Add(new ElementAndIdAndName(null, ElementId.InvalidElementId, Localization.GetString("globalCaptionNoTemplate", "-- No Template --")));
             }
 
 
-            allSchedules = allSchedules.OrderBy(x => x.DisplayName).ToList();
-            return allSchedules;
+            allSheets = allSheets.OrderBy(x => x.DisplayName).ToList();
+            return allSheets;
 
         }
 
