@@ -233,13 +233,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop
                         var assembly = sheet.GetAssemblyInstance();
                         if (assembly != null)
                         {
-                            var _extendedAssemblyData = ExtendedData.AssemblyInfo.Get(assembly);
-                            if (_extendedAssemblyData != null)
+                            var extendedAssemblyData = ExtendedData.AssemblyInfo.Get(assembly);
+                            if (extendedAssemblyData != null)
                             {
-                                if (!string.IsNullOrWhiteSpace(_extendedAssemblyData.ConfigurationName))
+                                if (!string.IsNullOrWhiteSpace(extendedAssemblyData.ConfigurationName))
                                 {
                                     var item = new ElementAndIdAndName(sheet);
-                                    item.AditionalData = _extendedAssemblyData.ConfigurationName;
+                                    item.AditionalData = extendedAssemblyData.ConfigurationName;
                                     item.AssemblyName= assembly.Name;
 
                                     allSheets.Add(item);
