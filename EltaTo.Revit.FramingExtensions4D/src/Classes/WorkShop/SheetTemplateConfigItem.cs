@@ -261,8 +261,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop
             }
 
 
-            allSheets = allSheets.OrderBy(x => x.DisplayName).ToList();
-            return allSheets;
+            return allSheets.OrderBy(x => x.DisplayName).ToList();
 
         }
 
