@@ -242,8 +242,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
                 flipHappened = rotate180;
             }
 
-            flipHappened = Flip(beam, item, flipHappened, false);
-            return flipHappened;
+            return Flip(beam, item, flipHappened, false);
         }
 
         public static bool RotateOpeningVertical(WallFramingManager frameManager, FamilyInstance beam,
@@ -259,8 +258,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
                 // realRotatePerformed tells Flip that an earlier flip already happened, so Flip
                 // will not undo it. The value returned by Flip is the one returned here.
                 var flip = CommonTypeInfoBase.RotateByRightSideRotateType( frameManager.Frame, beam, side, item.Rotate180, out realRotatePerformed);
-                flip = Flip(beam, item, flip , realRotatePerformed);
-                return flip;
+                return Flip(beam, item, flip , realRotatePerformed);
             }
         }
 
