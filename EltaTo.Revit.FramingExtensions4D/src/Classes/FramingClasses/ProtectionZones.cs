@@ -61,8 +61,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.FramingClasses
               Line lineRight= insertLine.MoveLine(leftToRightDirection * offset);
               Line lineLeft = insertLine.MoveLine(leftToRightDirection.Negate() * offset);
 
-              separateIntersectedBoxes = _kingsAndTrimmersSeparately.FindAll(a=> a.IsIntersecting(insertLine) || a.IsIntersecting(lineRight) || a.IsIntersecting(lineLeft));
-              return separateIntersectedBoxes;
+              return _kingsAndTrimmersSeparately.FindAll(a=> a.IsIntersecting(insertLine) || a.IsIntersecting(lineRight) || a.IsIntersecting(lineLeft));
            }
 
            return separateIntersectedBoxes;
