@@ -176,7 +176,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportReport
             }
             catch
             { }
-            ListView lst = lst1;
             Label lbl = new Label();
             lbl.Content = this.Title;
             lbl.HorizontalContentAlignment = HorizontalAlignment.Center;
@@ -203,7 +202,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportReport
             stckPan.Children.Add(lbl);
             stckPan.Children.Add(lblDesc);
             stckPan.Children.Add(lblRelWarn);
-            stckPan.Children.Add(lst);
+            stckPan.Children.Add(lst1);
             page.Children.Add(stckPan);
             (pageContent as IAddChild).AddChild(page);
             doc.Pages.Add(pageContent);
