@@ -168,11 +168,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportReport
             var page = new FixedPage();
             // Round-trips the list through XAML to get a detached copy that can sit on a
             // FixedPage; the live ListView already has a parent and cannot be added twice.
-            ListView lst1 = (ListView)XamlReader.Parse(XamlWriter.Save(this.ListViewLogItems));
-            lst1.UpdateLayout();
+            ListView detachedList = (ListView)XamlReader.Parse(XamlWriter.Save(this.ListViewLogItems));
+            detachedList.UpdateLayout();
             try
             {
-                ((GridView)lst1.View).Columns[1].Width = ((GridView)ListViewLogItems.View).Columns[1].ActualWidth;
+                ((GridView)detachedList.View).Columns[1].Width = ((GridView)ListViewLogItems.View).Columns[1].ActualWidth;
             }
             catch
             { }
@@ -202,7 +202,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportReport
             stckPan.Children.Add(lbl);
             stckPan.Children.Add(lblDesc);
             stckPan.Children.Add(lblRelWarn);
-            stckPan.Children.Add(lst1);
+            stckPan.Children.Add(detachedList);
             page.Children.Add(stckPan);
             (pageContent as IAddChild).AddChild(page);
             doc.Pages.Add(pageContent);
