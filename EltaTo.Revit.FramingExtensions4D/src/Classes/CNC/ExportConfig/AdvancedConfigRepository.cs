@@ -111,33 +111,33 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
                 var allFromDisk = GetConfigBaseInfo();
                 if (!allFromDisk.IsNullOrEmptyIList())
                 {
-                    AdvancedConfigVM d = null;
+                    AdvancedConfigVM defaultConfig = null;
 
                     // Order of choice: the explicit name, then the name from the default file,
                     // then the first loaded entry.
                     if (!string.IsNullOrWhiteSpace(defaultConfigName))
                     {
-                        d = allFromDisk.Find(x => x.ConfigurationName == defaultConfigName);
+                        defaultConfig = allFromDisk.Find(x => x.ConfigurationName == defaultConfigName);
                     }
 
-                    if (d == null)
+                    if (defaultConfig == null)
                     {//the name in file with name:"_Default_Configuration.xml"
-                        d = allFromDisk.Find(x => x.ConfigurationName == _defaultConfigInfo.ConfigurationName);
+                        defaultConfig = allFromDisk.Find(x => x.ConfigurationName == _defaultConfigInfo.ConfigurationName);
                     }
 
-                    if (d != null)
+                    if (defaultConfig != null)
                     {
-                        d.AddMissingConfigItems();
-                        return d;
+                        defaultConfig.AddMissingConfigItems();
+                        return defaultConfig;
                     }
 
                     // First() cannot throw here because the list was checked non-empty above; this
                     // re-reads Configurations.
-                    d = GetConfigBaseInfo().First();
-                    if (d != null)
+                    defaultConfig = GetConfigBaseInfo().First();
+                    if (defaultConfig != null)
                     {
-                        d.AddMissingConfigItems();
-                        return d;
+                        defaultConfig.AddMissingConfigItems();
+                        return defaultConfig;
                     }
                 }
             }
