@@ -53,10 +53,10 @@ public class StartEndAngleIntersectionCalculator
                 var verticals = _totalWallFrame.GetVerticalLinesAndBeams(_doc, optionalSettings: verticalSettings);
 
 
-                foreach (var gg in verticals)
+                foreach (var vertical in verticals)
                 {
-                    var verticalStart = gg.SegmentLine.GetEndPoint(0);
-                    var verticalEnd = gg.SegmentLine.GetEndPoint(1);
+                    var verticalStart = vertical.SegmentLine.GetEndPoint(0);
+                    var verticalEnd = vertical.SegmentLine.GetEndPoint(1);
 
                     // An end counts as joined when the end point lies on a horizontal segment
                     // line.
@@ -77,7 +77,7 @@ public class StartEndAngleIntersectionCalculator
                             // on the beam is left as it is.
                             if (slopeValue.HasValue)
                             {
-                                BeamCreator.SetSlopeAngleStart(gg.SegmentBeam, slopeValue.Value);
+                                BeamCreator.SetSlopeAngleStart(vertical.SegmentBeam, slopeValue.Value);
                             }
                         }
                     }
@@ -88,7 +88,7 @@ public class StartEndAngleIntersectionCalculator
                         double? slopeValue = GetSlopevalueFromJoiningElementV2(joinsToHor, frameHostSlope);
                         if (slopeValue.HasValue)
                         {
-                            BeamCreator.SetSlopeAngleEnd(gg.SegmentBeam, slopeValue.Value);
+                            BeamCreator.SetSlopeAngleEnd(vertical.SegmentBeam, slopeValue.Value);
                         }
                     }
                 }
