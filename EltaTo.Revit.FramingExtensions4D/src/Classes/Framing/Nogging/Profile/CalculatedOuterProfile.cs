@@ -300,14 +300,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile
 
 			try
 			{
-				var tmp = new List<Tuple<XYZ, CurveAndSegmentInfo>>();
+				var intersectionsWithPoints = new List<Tuple<XYZ, CurveAndSegmentInfo>>();
 
 				foreach (var seg in _side)
 				{
 					var intersectPoint = seg.C.GetIntersectPointFirst(intersectionCurve);
 					if (intersectPoint != null)
 					{
-						tmp.Add(new Tuple<XYZ, CurveAndSegmentInfo>(intersectPoint,
+						intersectionsWithPoints.Add(new Tuple<XYZ, CurveAndSegmentInfo>(intersectPoint,
 							new CurveAndSegmentInfo(seg, new SegmentInfo(seg.Seg, null), intersectPoint,seg.ElementUsedToGenerateCurve,null,null)));
 					}
 				}
@@ -320,7 +320,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile
 					var intersectPoint = seg.C.GetIntersectPointFirst(intersectionCurve);
 					if (intersectPoint != null)
 					{
-						tmp.Add(new Tuple<XYZ, CurveAndSegmentInfo>(intersectPoint,
+						intersectionsWithPoints.Add(new Tuple<XYZ, CurveAndSegmentInfo>(intersectPoint,
 							new CurveAndSegmentInfo(seg, new SegmentInfo(seg.Seg.ProfileCurve, seg.Seg.UID, seg.Seg.TMP_TAG), intersectPoint,seg.ElementUsedToGenerateCurve,null,null)));
 					}
 				}
@@ -334,7 +334,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile
 
 					if (intersectPoint != null)
 					{
-						tmp.Add(new Tuple<XYZ, CurveAndSegmentInfo>(intersectPoint,
+						intersectionsWithPoints.Add(new Tuple<XYZ, CurveAndSegmentInfo>(intersectPoint,
 							new CurveAndSegmentInfo(seg, new SegmentInfo(seg.Seg.ProfileCurve, seg.Seg.UID, seg.Seg.TMP_TAG), intersectPoint,seg.ElementUsedToGenerateCurve,null,null)));
 				
 					}
@@ -348,7 +348,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile
 
 						if (intersection != null)
 						{
-							tmp.Add(new Tuple<XYZ, CurveAndSegmentInfo>(intersection,
+							intersectionsWithPoints.Add(new Tuple<XYZ, CurveAndSegmentInfo>(intersection,
 								new CurveAndSegmentInfo(seg, new SegmentInfo(seg.Seg, seg.Tag), intersection,seg.ElementUsedToGenerateCurve,seg.OpeningUid,seg.JoinedOpeningUid)));
 						}
 					}
@@ -359,7 +359,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile
 				var xyzDirComparer =
 					new TupleXYZCurveAndSegmentInfoByDirectionComparer(sortDir, _doc);
 
-				tmp.Sort(xyzDirComparer);
+				intersectionsWithPoints.Sort(xyzDirComparer);
 
 				// On curved frames, a second sort along the arc replaces the straight-direction
 				// order.
@@ -368,10 +368,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile
 					var xyzDirComparer2 =
 						new TupleXYZCurveAndSegmentInfoByArcComparer(datumPlane.CurrentArc, sortDir, _doc);
 
-					tmp.Sort(xyzDirComparer2);
+					intersectionsWithPoints.Sort(xyzDirComparer2);
 				}
 
-				all = tmp.Select(x => x.Item2).ToList();
+				all = intersectionsWithPoints.Select(x => x.Item2).ToList();
 
 			}
 			catch
