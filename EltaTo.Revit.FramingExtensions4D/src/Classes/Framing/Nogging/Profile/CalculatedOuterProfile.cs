@@ -767,17 +767,17 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile
 
 							var curve = headerBeam.GetLocationCurveCurve();
 
-							var tmi =
+							var headerCollected =
 								new Tuple<CurveAndFrameOpeningSegment, List<Tuple<XYZ,
 									CurveAndVerticalSegment>>>(
 									new CurveAndFrameOpeningSegment(curve, open, headerBeam),
 									new List<Tuple<XYZ, CurveAndVerticalSegment>>());
-							all.Add(tmi);
+							all.Add(headerCollected);
 
-							GetVerticalIntersections(curve, tmi.Item2, getMostTopBeam,
+							GetVerticalIntersections(curve, headerCollected.Item2, getMostTopBeam,
 								lengthenBiggerDistance);
 
-							tmi.Item2.Sort(xyzDirComparer);
+							headerCollected.Item2.Sort(xyzDirComparer);
 						}
 					}
 					catch
