@@ -802,7 +802,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile
 				bool getMostTopBeam=true,
 				bool lengthenBiggerDistance=false)
 		{
-			var tmpLivingUpper =
+			var headerIntersections =
 				new List<Tuple<FamilyInstance,
                     List<Tuple<XYZ, CurveAndVerticalSegment>>>>();
 			try
@@ -835,7 +835,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile
 									? oc.GetLastHeaderBeam(doc, true)
 									: oc.GetFirstHeaderBeam(doc);
 
-							GetHeaderIntersections(getMostTopBeam, header, tmpLivingUpper, xyzDirComparer, lengthenBiggerDistance);
+							GetHeaderIntersections(getMostTopBeam, header, headerIntersections, xyzDirComparer, lengthenBiggerDistance);
 							continue;
 						}
 
@@ -843,7 +843,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile
 							getMostTopBeam
 								? oc.GetLastHeaderBeam(doc, true)
 								: oc.GetFirstHeaderBeam(doc);
-						GetHeaderIntersections(getMostTopBeam, f, tmpLivingUpper, xyzDirComparer, lengthenBiggerDistance);
+						GetHeaderIntersections(getMostTopBeam, f, headerIntersections, xyzDirComparer, lengthenBiggerDistance);
 					}
 					catch
 					{
@@ -857,18 +857,18 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile
 				// ignored
 			}
 
-			return tmpLivingUpper;
+			return headerIntersections;
 		}
 
 		private void GetHeaderIntersections(bool getMostTopBeam,
 			FamilyInstance headerBeam,
-			List<Tuple<FamilyInstance, List<Tuple<XYZ, CurveAndVerticalSegment>>>> tmp,
+			List<Tuple<FamilyInstance, List<Tuple<XYZ, CurveAndVerticalSegment>>>> headerIntersections,
 			TupleXYZVerticalCurveAndSegmentInfoByDirectionComparer xyzDirComparer, bool lengthenBiggerDistance = false)
 		{
 			var item = new Tuple<FamilyInstance, List<Tuple<XYZ, CurveAndVerticalSegment>>>(headerBeam,
                 new List<Tuple<XYZ, CurveAndVerticalSegment>>());
 
-			tmp.Add(item);
+			headerIntersections.Add(item);
 
 			var curve = headerBeam.GetLocationCurveCurve();
 
