@@ -129,14 +129,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
         {
             try
             {
-                foreach (var cc in LeftTrimmersVm.RuleParameters.Where(x => x.Name.StartsWith(LeftTrimmersVm.GroupName + "ruleBeamType")))
-                    cc.ValueString = cc.ValueString;
+                foreach (var beamTypeParameter in LeftTrimmersVm.RuleParameters.Where(x => x.Name.StartsWith(LeftTrimmersVm.GroupName + "ruleBeamType")))
+                    beamTypeParameter.ValueString = beamTypeParameter.ValueString;
             } catch { }
             // A failure on the left side does not stop the right side from being processed.
             try
             {
-                foreach (var cc in RightTrimmersVm.RuleParameters.Where(x => x.Name.StartsWith(RightTrimmersVm.GroupName + "ruleBeamType")))
-                    cc.ValueString = cc.ValueString;
+                foreach (var beamTypeParameter in RightTrimmersVm.RuleParameters.Where(x => x.Name.StartsWith(RightTrimmersVm.GroupName + "ruleBeamType")))
+                    beamTypeParameter.ValueString = beamTypeParameter.ValueString;
             } catch { }
         }
     }
