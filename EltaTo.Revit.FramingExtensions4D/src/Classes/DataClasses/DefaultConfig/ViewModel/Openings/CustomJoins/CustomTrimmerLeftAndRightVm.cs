@@ -60,10 +60,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
         private void TrimmersAreSymetricalChanged(object sender, PropertyChangedEventArgs propertyChangedEventArgs)
         {
             var rp = sender as RuleParameterExtended;
-            var thand = rp?.GetValueBoolean();
+            var areSymmetrical = rp?.GetValueBoolean();
             // Does nothing when the sender is not a RuleParameterExtended or it has no boolean
             // value.
-            if (thand != null) Sync(thand.Value);
+            if (areSymmetrical != null) Sync(areSymmetrical.Value);
         }
 
         public void CreateRuleParameters(Document doc, BeamTypesCahce beamCache, ConfigurationType ct, StructuralMaterialType mt,
