@@ -32,7 +32,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 {
     public class RotatableConnectionBaseVM : ComponentWithTypeVM
     {
-        protected RotatableConnectionBase dro;
+        protected RotatableConnectionBase _rotatableConnection;
         private readonly ObservableCollectionEx<RuleParameterExtended> _splitParameters=[];
         private readonly ObservableCollectionEx<RuleParameterExtended> _bridgingParameters = [];
         private readonly ObservableCollectionEx<RuleParameterExtended> _frameEndOffsetParameters = [];
@@ -66,7 +66,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
             _mt = mt;
 
             Init(doc, beamCache, ct);
-            dro = connectionConfig;
+            _rotatableConnection = connectionConfig;
 
             RuleParameters.IsSymbolicPreviewVisible = false;
         }
@@ -75,7 +75,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
         /// Builds the whole panel for one join: the end connection group with link and build
         /// options, then plate split, then general frame end options, and last the custom join
         /// editor. Any exception quietly stops the build part way, so the panel can show only some
-        /// groups. Init must run first so that dro, the document and the stored settings are set.
+        /// groups. Init must run first so that the connection, the document and the stored settings are set.
         /// </summary>
         public void CreateLinkToWallRuleParameters(DefaultFrameInfo defaultFrameInfo = null, bool isVJoin = false,
             bool isTJoin = false)
@@ -93,12 +93,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                 // binds tighter than &&. All three rows therefore show only for V joins where link
                 // to wall is allowed, and the link row also needs a wall host.
                 _sideStudOffsetParameters.Add(RuleParameterExtended.CreateBooleanParameter(linkToWalllGroupname + "ruleLinkToWall",
-                    Localization.GetString("globalCaptionLinkToWall"), dro.LinkToWall, linkToWallIsVisible && GLOBAL_STATE.IsWall() & isVJoin ,
+                    Localization.GetString("globalCaptionLinkToWall"), _rotatableConnection.LinkToWall, linkToWallIsVisible && GLOBAL_STATE.IsWall() & isVJoin ,
                     linkToWalllGroupname));
                 _sideStudOffsetParameters.Add(RuleParameterExtended.CreateBooleanParameter(linkToWalllGroupname + "ruleBuildInPlace",
-                    Localization.GetString("labelBuildInPlace"), dro.BuildInPlace, linkToWallIsVisible & isVJoin, linkToWalllGroupname));
+                    Localization.GetString("labelBuildInPlace"), _rotatableConnection.BuildInPlace, linkToWallIsVisible & isVJoin, linkToWalllGroupname));
                 _sideStudOffsetParameters.Add(RuleParameterExtended.CreateIntParameter(linkToWalllGroupname + "ruleNumberOfElementsLinkOrBuild",
-                    Localization.GetString("globalCaptionTop_Plate_N"), dro.NumberOfElementsInLinkOrBuild, linkToWallIsVisible & isVJoin));
+                    Localization.GetString("globalCaptionTop_Plate_N"), _rotatableConnection.NumberOfElementsInLinkOrBuild, linkToWallIsVisible & isVJoin));
 
                 // The split rows are made before the frame end group, so the plate split group is
                 // placed above General in RuleParameters.
@@ -113,7 +113,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                     Name = "IntersectionResolveType",
                     Caption = FramingLocalizationUtils.GetString("globalMessageElIntersectsBoxResolveType", ""),
                     ValueString = Enum.GetName(typeof(ElementIntersectsBoundingBoxResolveType),
-                        dro.MiscFrameEndSettings.IntersectionResolveType),
+                        _rotatableConnection.MiscFrameEndSettings.IntersectionResolveType),
                     ToolTipDescription = "EnumDataTemplateHalfWidth"
                 };
                 inationsectionResParam.SetDataType(typeof(string));
@@ -207,7 +207,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                 }
 
 
-                var topAndBottomParameter = new TopAndBottomPlateSplitShortenVm(dro, defaultFrameInfo, _eventAggregator)
+                var topAndBottomParameter = new TopAndBottomPlateSplitShortenVm(_rotatableConnection, defaultFrameInfo, _eventAggregator)
                     .CreateSplitParameters(isVJoin, isTJoin, customJoinType, connectionType);
                 // The plate editor is hidden for T joins, so only one of the two split editors is
                 // ever visible.
@@ -222,7 +222,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                 // top plate split entry. If there is no entry, FirstOrDefault returns null, the
                 // catch below fires and no lengthen row is created.
                 var lengthenDistanceParameter = RuleParameterExtended.CreateLength(_document, parentGroupName + "rpLengthenTopBottomPlate",
-                    FramingLocalizationUtils.GetString("globalCaptionLengthenTopBottomPlate", ""), dro.PlatesSplitInfo.TopPlate.PlateSplitData.FirstOrDefault().LengthenDistance,
+                    FramingLocalizationUtils.GetString("globalCaptionLengthenTopBottomPlate", ""), _rotatableConnection.PlatesSplitInfo.TopPlate.PlateSplitData.FirstOrDefault().LengthenDistance,
                     "", true, false, GroupName);
                 lengthenDistanceParameter.IsVisible = isTJoin;
                 lengthenDistanceParameter.ValidationCallback = new WeakFunc<Document, RuleParameterExtended, string>(Validator.ValidateDouble);
@@ -263,7 +263,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
             _bridgingParameters.Add(
                 RuleParameterExtended.CreateBooleanParameter("ruleConnectNoggingToExternalFrameEndStud",
                     Localization.GetString("globalCaptionConnectNogingToExternalWallEndStud"),
-                    dro.MiscFrameEndSettings.ConnectNoggingToExternalFrameEndStud, !isTJoin, null));
+                    _rotatableConnection.MiscFrameEndSettings.ConnectNoggingToExternalFrameEndStud, !isTJoin, null));
         }
 
         /// <summary>
@@ -279,7 +279,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                     var parentGroupName = GroupName + "Split";
                     try
                     {
-                        dro.PlatesSplitInfo.TopPlate.PlateSplitData.FirstOrDefault().LengthenDistance = _splitParameters.UpdateDoubleLength(parentGroupName + "rpLengthenTopBottomPlate", _document, dro.PlatesSplitInfo.TopPlate.PlateSplitData.FirstOrDefault().LengthenDistance);
+                        _rotatableConnection.PlatesSplitInfo.TopPlate.PlateSplitData.FirstOrDefault().LengthenDistance = _splitParameters.UpdateDoubleLength(parentGroupName + "rpLengthenTopBottomPlate", _document, _rotatableConnection.PlatesSplitInfo.TopPlate.PlateSplitData.FirstOrDefault().LengthenDistance);
                     }
                     catch
                     {
@@ -295,13 +295,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
         {
             try
             {
-                dro.MiscFrameEndSettings.ConnectNoggingToExternalFrameEndStud =
+                _rotatableConnection.MiscFrameEndSettings.ConnectNoggingToExternalFrameEndStud =
                     _bridgingParameters.UpdateBoolean("ruleConnectNoggingToExternalFrameEndStud",
-                        dro.MiscFrameEndSettings.ConnectNoggingToExternalFrameEndStud);
-                dro.MiscFrameEndSettings.IntersectionResolveType =
+                        _rotatableConnection.MiscFrameEndSettings.ConnectNoggingToExternalFrameEndStud);
+                _rotatableConnection.MiscFrameEndSettings.IntersectionResolveType =
                     _bridgingParameters.UpdateEnum(
                         "IntersectionResolveType",
-                        dro.MiscFrameEndSettings.IntersectionResolveType
+                        _rotatableConnection.MiscFrameEndSettings.IntersectionResolveType
                     );
             }
             catch
@@ -320,7 +320,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
         }
 
         /// <summary>
-        /// Copies the panel back into dro. If the link-to-wall rows are missing, the throw also
+        /// Copies the panel back into _rotatableConnection. If the link-to-wall rows are missing, the throw also
         /// skips the T-join split update. The General group and custom join items are still
         /// updated, because those calls sit outside the try.
         /// </summary>
@@ -329,9 +329,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
             try
             {
                 var linkToWalllGroupname = GroupName + "linkToWall";
-                dro.LinkToWall = _sideStudOffsetParameters.First(x => x.Name == linkToWalllGroupname + "ruleLinkToWall").GetValueBoolean();
-                dro.BuildInPlace = _sideStudOffsetParameters.First(x => x.Name == linkToWalllGroupname + "ruleBuildInPlace").GetValueBoolean();
-                dro.NumberOfElementsInLinkOrBuild = _sideStudOffsetParameters.First(x => x.Name == linkToWalllGroupname + "ruleNumberOfElementsLinkOrBuild").GetValueInteger(dro.NumberOfElementsInLinkOrBuild);
+                _rotatableConnection.LinkToWall = _sideStudOffsetParameters.First(x => x.Name == linkToWalllGroupname + "ruleLinkToWall").GetValueBoolean();
+                _rotatableConnection.BuildInPlace = _sideStudOffsetParameters.First(x => x.Name == linkToWalllGroupname + "ruleBuildInPlace").GetValueBoolean();
+                _rotatableConnection.NumberOfElementsInLinkOrBuild = _sideStudOffsetParameters.First(x => x.Name == linkToWalllGroupname + "ruleNumberOfElementsLinkOrBuild").GetValueInteger(_rotatableConnection.NumberOfElementsInLinkOrBuild);
 
                 UpdateSplitParameters();
             }
@@ -402,7 +402,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                 // The main and second offsets must be zero or more. The bisecting offset uses
                 // ValidateDouble and so may be negative.
                 var param1 = RuleParameterExtended.CreateLength(_document, GroupName + "ruleSideStudOffset",
-                    sideStudOffsetCaption, dro.SideStudOffset, "", true, false, GroupName);
+                    sideStudOffsetCaption, _rotatableConnection.SideStudOffset, "", true, false, GroupName);
                 param1.ValidationCallback =
                     new WeakFunc<Document, RuleParameterExtended, string>(Validator.ValidateDoubleValuePossitive);
              
@@ -419,7 +419,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                     Group = GroupName,
                     Name = GroupName + "ruleRecalculateSideStudOffsetByConnectionAngle",
                     Caption = Localization.GetString("globalCaptionRecalculateSideStudOffsetByConnectionAngle"),
-                    ValueString = Convert.ToString(dro.RecalculateSideStudOffsetByConnectionAngle)
+                    ValueString = Convert.ToString(_rotatableConnection.RecalculateSideStudOffsetByConnectionAngle)
                 };
                 param2.SetDataType(typeof(bool));
                 _sideStudOffsetParameters.Add(param2);
@@ -431,7 +431,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
             try
             {
                 var param1 = RuleParameterExtended.CreateLength(_document, GroupName + "rpSideStudOffsetBisecting",
-                    sideStudOffsetCaption, dro.SideStudOffsetBisecting, "", true, false, GroupName);
+                    sideStudOffsetCaption, _rotatableConnection.SideStudOffsetBisecting, "", true, false, GroupName);
                 param1.ValidationCallback =
                     new WeakFunc<Document, RuleParameterExtended, string>(Validator.ValidateDouble);
 
@@ -448,7 +448,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                     Group = GroupName,
                     Name = GroupName + "ruleRecalculateSideStudOffsetByBisectingAngle",
                     Caption = Localization.GetString("globalCaptionRecalculateSideStudOffsetByBisectingAngle"),
-                    ValueString = Convert.ToString(dro.RecalculateeSideStudEndOffsetByBisectionAngle)
+                    ValueString = Convert.ToString(_rotatableConnection.RecalculateeSideStudEndOffsetByBisectionAngle)
                 };
                 param2.SetDataType(typeof(bool));
                 _sideStudOffsetParameters.Add(param2);
@@ -462,7 +462,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
             {
                 var param1 = RuleParameterExtended.CreateLength(
                     _document, GroupName + "ruleSideStudOffsetSecond", sideToSideStudOffsetSecondCaption,
-                    dro.SideStudOffsetSecond, "", true, false, GroupName);
+                    _rotatableConnection.SideStudOffsetSecond, "", true, false, GroupName);
                 param1.ValidationCallback =
                     new WeakFunc<Document, RuleParameterExtended, string>(Validator.ValidateDoubleValuePossitive);
                 _sideStudOffsetParameters.Add(param1);
@@ -478,7 +478,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                     Group = GroupName,
                     Name = GroupName + "ruleRecalculateSideStudOffsetSecondByConnectionAngle",
                     Caption = Localization.GetString("globalCaptionRecalculateSideStudOffsetByConnectionAngle"),
-                    ValueString = Convert.ToString(dro.RecalculateSideStudOffsetSecondByConnectionAngle)
+                    ValueString = Convert.ToString(_rotatableConnection.RecalculateSideStudOffsetSecondByConnectionAngle)
                 };
                 param2.SetDataType(typeof(bool));
                 _sideStudOffsetParameters.Add(param2);
@@ -490,7 +490,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
             try
             {
                 var param1 = RuleParameterExtended.CreateLength(_document, GroupName + "ruleSideStudOffsetSecondBisecting",
-                    sideToSideStudOffsetSecondCaption, dro.SideStudOffsetSecondBisecting, "", true, false, GroupName);
+                    sideToSideStudOffsetSecondCaption, _rotatableConnection.SideStudOffsetSecondBisecting, "", true, false, GroupName);
                 param1.ValidationCallback =
                     new WeakFunc<Document, RuleParameterExtended, string>(Validator.ValidateDoubleValuePossitive);
                 _sideStudOffsetParameters.Add(param1);
@@ -506,7 +506,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                     Group = GroupName,
                     Name = GroupName + "ruleRecalculateSideStudOffsetByBisectingAngleSecond",
                     Caption = Localization.GetString("globalCaptionRecalculateSideStudOffsetByBisectingAngle"),
-                    ValueString = Convert.ToString(dro.RecalculateeSideStudEndOffsetSecondByBisectionAngle)
+                    ValueString = Convert.ToString(_rotatableConnection.RecalculateeSideStudEndOffsetSecondByBisectionAngle)
                 };
                 param2.SetDataType(typeof(bool));
                 _sideStudOffsetParameters.Add(param2);
@@ -674,9 +674,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
         {
             try
             {
-                dro.SideStudOffset = _sideStudOffsetParameters
+                _rotatableConnection.SideStudOffset = _sideStudOffsetParameters
                     .First(x => x.Name == GroupName + "ruleSideStudOffset")
-                    .GetLenghtValueDoubleFromDoubleOfFractional(_document, dro.SideStudOffset);
+                    .GetLenghtValueDoubleFromDoubleOfFractional(_document, _rotatableConnection.SideStudOffset);
             }
             catch
             {
@@ -684,10 +684,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 
             try
             {
-                dro.SideStudOffsetBisecting =
+                _rotatableConnection.SideStudOffsetBisecting =
                         _sideStudOffsetParameters
                             .First(x => x.Name == GroupName + "rpSideStudOffsetBisecting")
-                            .GetLenghtValueDoubleFromDoubleOfFractional(_document, dro.SideStudOffsetBisecting);
+                            .GetLenghtValueDoubleFromDoubleOfFractional(_document, _rotatableConnection.SideStudOffsetBisecting);
             }
             catch
             {
@@ -695,7 +695,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 
             try
             {
-                dro.RecalculateSideStudOffsetByConnectionAngle =
+                _rotatableConnection.RecalculateSideStudOffsetByConnectionAngle =
                         _sideStudOffsetParameters
                             .First(x => x.Name == GroupName + "ruleRecalculateSideStudOffsetByConnectionAngle")
                             .GetValueBoolean();
@@ -706,7 +706,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 
             try
             {
-                dro.RecalculateeSideStudEndOffsetByBisectionAngle =
+                _rotatableConnection.RecalculateeSideStudEndOffsetByBisectionAngle =
                         _sideStudOffsetParameters
                             .First(x => x.Name == GroupName + "ruleRecalculateSideStudOffsetByBisectingAngle")
                             .GetValueBoolean();
@@ -717,11 +717,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 
             try
             {
-                // The fallback passed here is dro.SideStudOffset, not SideStudOffsetSecond.
-                dro.SideStudOffsetSecond =
+                // The fallback passed here is _rotatableConnection.SideStudOffset, not SideStudOffsetSecond.
+                _rotatableConnection.SideStudOffsetSecond =
                         _sideStudOffsetParameters
                             .First(x => x.Name == GroupName + "ruleSideStudOffsetSecond")
-                            .GetLenghtValueDoubleFromDoubleOfFractional(_document, dro.SideStudOffset);
+                            .GetLenghtValueDoubleFromDoubleOfFractional(_document, _rotatableConnection.SideStudOffset);
             }
             catch
             {
@@ -729,7 +729,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 
             try
             {
-                dro.RecalculateSideStudOffsetSecondByConnectionAngle =
+                _rotatableConnection.RecalculateSideStudOffsetSecondByConnectionAngle =
                         _sideStudOffsetParameters
                             .First(x => x.Name == GroupName + "ruleRecalculateSideStudOffsetSecondByConnectionAngle")
                             .GetValueBoolean();
@@ -740,10 +740,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 
             try
             {
-                dro.SideStudOffsetSecondBisecting =
+                _rotatableConnection.SideStudOffsetSecondBisecting =
                         _sideStudOffsetParameters
                             .First(x => x.Name == GroupName + "ruleSideStudOffsetSecondBisecting")
-                            .GetLenghtValueDoubleFromDoubleOfFractional(_document, dro.SideStudOffsetSecondBisecting);
+                            .GetLenghtValueDoubleFromDoubleOfFractional(_document, _rotatableConnection.SideStudOffsetSecondBisecting);
             }
             catch
             {
@@ -751,7 +751,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 
             try
             {
-                dro.RecalculateeSideStudEndOffsetSecondByBisectionAngle =
+                _rotatableConnection.RecalculateeSideStudEndOffsetSecondByBisectionAngle =
                         _sideStudOffsetParameters
                             .First(x => x.Name == GroupName + "ruleRecalculateSideStudOffsetByBisectingAngleSecond")
                             .GetValueBoolean();
@@ -771,7 +771,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
             try
             {
                 var param1 = RuleParameterExtended.CreateLength(_document, GroupName + "ruleBlockLength",
-                    Localization.GetString("globalCaptionBlockLength"), dro.BlockLength, "",
+                    Localization.GetString("globalCaptionBlockLength"), _rotatableConnection.BlockLength, "",
                     true, false, GroupName);
                 param1.IsVisible = jti.IsBlockingLength;
                 param1.ValidationCallback =
@@ -785,7 +785,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
             try
             {
                 var param1 = RuleParameterExtended.CreateLength(_document, GroupName + "ruleSideBlockSpacing",
-                    Localization.GetString("globalCaptionBlockSpacing"), dro.BlockMaxSpacing, "", true, false, GroupName);
+                    Localization.GetString("globalCaptionBlockSpacing"), _rotatableConnection.BlockMaxSpacing, "", true, false, GroupName);
                 param1.IsVisible = jti.IsBlocking;
                 param1.ValidationCallback =
                     new WeakFunc<Document, RuleParameterExtended, string>(Validator.ValidateDoubleValuePossitive);
@@ -803,7 +803,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                     Group = GroupName,
                     Name = GroupName + "ruleBlockBottomOffset",
                     Caption = Localization.GetString("globalCaptionBlockBottomOffset"),
-                    ValueString = Convert.ToString(dro.BlockBottomOffset)
+                    ValueString = Convert.ToString(_rotatableConnection.BlockBottomOffset)
                 };
                 // For an L join that has no blocking offset row, the bottom offset is forced to
                 // true. The row is hidden, so the user cannot change it.
@@ -854,9 +854,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
         {
             try
             {
-                dro.BlockLength = RuleParameters
+                _rotatableConnection.BlockLength = RuleParameters
                     .First(x => x.Name == GroupName + "ruleBlockLength")
-                    .GetLenghtValueDoubleFromDoubleOfFractional(_document, dro.BlockLength);
+                    .GetLenghtValueDoubleFromDoubleOfFractional(_document, _rotatableConnection.BlockLength);
             }
             catch
             {
@@ -864,10 +864,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 
             try
             {
-                dro.BlockMaxSpacing =
+                _rotatableConnection.BlockMaxSpacing =
                         RuleParameters
                             .First(x => x.Name == GroupName + "ruleSideBlockSpacing")
-                            .GetLenghtValueDoubleFromDoubleOfFractional(_document, dro.BlockMaxSpacing);
+                            .GetLenghtValueDoubleFromDoubleOfFractional(_document, _rotatableConnection.BlockMaxSpacing);
             }
             catch
             {
@@ -875,7 +875,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 
             try
             {
-                dro.BlockBottomOffset = RuleParameters
+                _rotatableConnection.BlockBottomOffset = RuleParameters
                     .First(x => x.Name == GroupName + "ruleBlockBottomOffset")
                     .GetValueBoolean();
             }
@@ -904,7 +904,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 
 
                 var param1 = RuleParameterExtended.CreateBooleanParameter(GroupName + "AddCoreThicknessToFrameHostEndOffset",
-                    Localization.GetString("globalCaptionAddCoreThicknessToFrameHostOffset"), dro.AddCoreThicknessToFrameHostEndOffset,
+                    Localization.GetString("globalCaptionAddCoreThicknessToFrameHostOffset"), _rotatableConnection.AddCoreThicknessToFrameHostEndOffset,
                     true);
                 // The core thickness flag shows only for butt L joins outside the main frame, and
                 // only when the tree is forced open.
@@ -914,7 +914,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                 _frameEndOffsetParameters.Add(param1);
 
                 var param2 = RuleParameterExtended.CreateLength(_document, GroupName + "rpFrameHostEndOffset",
-                    Localization.GetString("globalCaptionFrameHostEndOffset"), -dro.FrameHostEndOffset, "", true, false,
+                    Localization.GetString("globalCaptionFrameHostEndOffset"), -_rotatableConnection.FrameHostEndOffset, "", true, false,
                     GroupName);
                 param2.ValidationCallback =
                     new WeakFunc<Document, RuleParameterExtended, string>(Validator.ValidateDouble);
@@ -926,13 +926,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                     Group = GroupName,
                     Name = GroupName + "ruleRecalculateFrameHostEndOffsetByConnectionAngle",
                     Caption = Localization.GetString("globalCaptionRecalculateFrameHostEndOffsetByConnectionAngle"),
-                    ValueString = Convert.ToString(dro.RecalculateEndOffsetByConnectionAngle)
+                    ValueString = Convert.ToString(_rotatableConnection.RecalculateEndOffsetByConnectionAngle)
                 };
                 param3.SetDataType(typeof(bool));
                 _frameEndOffsetParameters.Add(param3);
 
                 var param4 = RuleParameterExtended.CreateLength(_document, GroupName + "rpFrameHostEndOffsetSecond",
-                    Localization.GetString("globalCaptionFrameHostEndOffsetSecondary"), -dro.FrameHostEndOffsetSecond, "", true, false, GroupName);
+                    Localization.GetString("globalCaptionFrameHostEndOffsetSecondary"), -_rotatableConnection.FrameHostEndOffsetSecond, "", true, false, GroupName);
                 param4.IsVisible = recalculateByConnectionAngleIsVisible || GLOBAL_SETTINGS.OPEN_ALL_TREE;
                 param4.ValidationCallback =
                     new WeakFunc<Document, RuleParameterExtended, string>(Validator.ValidateDouble);
@@ -944,7 +944,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                     Group = GroupName,
                     Name = GroupName + "ruleRecalculateFrameHostEndOffsetByBisectingAngle",
                     Caption = Localization.GetString("globalCaptionRecalculateFrameHostEndOffsetByBisectionAngle"),
-                    ValueString = Convert.ToString(dro.RecalculateEndOffsetByBisectionAngle)
+                    ValueString = Convert.ToString(_rotatableConnection.RecalculateEndOffsetByBisectionAngle)
                 };
                 param5.SetDataType(typeof(bool));
                 _frameEndOffsetParameters.Add(param5);
@@ -956,7 +956,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                     Group = GroupName,
                     Name = GroupName + "ruleRecalculateFrameHostEndOffsetByMainFrameStud",
                     Caption = Localization.GetString("globalCaptionRecalculateFrameHostEndOffsetByMainFrameStud"),
-                    ValueString = Convert.ToString(dro.RecalculateFrameEndOffsetByMainFrame)
+                    ValueString = Convert.ToString(_rotatableConnection.RecalculateFrameEndOffsetByMainFrame)
                 };
                 param6.SetDataType(typeof(bool));
                 _frameEndOffsetParameters.Add(param6);
@@ -970,7 +970,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
         {
             try
             {
-                dro.AddCoreThicknessToFrameHostEndOffset =
+                _rotatableConnection.AddCoreThicknessToFrameHostEndOffset =
                                     _frameEndOffsetParameters.FindParameter(
                                         GroupName + "AddCoreThicknessToFrameHostEndOffset")
                         .GetValueBoolean();
@@ -981,10 +981,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 
             try
             {
-                dro.FrameHostEndOffset = -
+                _rotatableConnection.FrameHostEndOffset = -
                         _frameEndOffsetParameters
                             .First(x => x.Name == GroupName + "rpFrameHostEndOffset")
-                            .GetLenghtValueDoubleFromDoubleOfFractional(_document, -dro.FrameHostEndOffset);
+                            .GetLenghtValueDoubleFromDoubleOfFractional(_document, -_rotatableConnection.FrameHostEndOffset);
             }
             catch
             {
@@ -992,10 +992,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 
             try
             {
-                dro.FrameHostEndOffsetSecond = -
+                _rotatableConnection.FrameHostEndOffsetSecond = -
                         _frameEndOffsetParameters
                             .First(x => x.Name == GroupName + "rpFrameHostEndOffsetSecond")
-                            .GetLenghtValueDoubleFromDoubleOfFractional(_document, -dro.FrameHostEndOffsetSecond);
+                            .GetLenghtValueDoubleFromDoubleOfFractional(_document, -_rotatableConnection.FrameHostEndOffsetSecond);
             }
             catch
             {
@@ -1003,7 +1003,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 
             try
             {
-                dro.RecalculateFrameEndOffsetByMainFrame =
+                _rotatableConnection.RecalculateFrameEndOffsetByMainFrame =
                                         _frameEndOffsetParameters
                 .First(x => x.Name == GroupName + "ruleRecalculateFrameHostEndOffsetByMainFrameStud")
                 .GetValueBoolean();
@@ -1014,7 +1014,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 
             try
             {
-                dro.RecalculateEndOffsetByConnectionAngle =
+                _rotatableConnection.RecalculateEndOffsetByConnectionAngle =
                                         _frameEndOffsetParameters
                 .First(x => x.Name == GroupName + "ruleRecalculateFrameHostEndOffsetByConnectionAngle")
                 .GetValueBoolean();
@@ -1025,7 +1025,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 
             try
             {
-                dro.RecalculateEndOffsetByBisectionAngle =
+                _rotatableConnection.RecalculateEndOffsetByBisectionAngle =
                                         _frameEndOffsetParameters
                 .First(x => x.Name == GroupName + "ruleRecalculateFrameHostEndOffsetByBisectingAngle")
                 .GetValueBoolean();
@@ -1208,8 +1208,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
         {
             var param = new RuleParameterExtended();
 
-            dro.CustomConnection.UiData.Identity = new CustomJoinTypeIdentity(_endJoinType, _extendEndsEnabled, ct);
-            dro.CustomConnection.Definition.Identity = new CustomJoinTypeIdentity(_endJoinType, _extendEndsEnabled, ct);
+            _rotatableConnection.CustomConnection.UiData.Identity = new CustomJoinTypeIdentity(_endJoinType, _extendEndsEnabled, ct);
+            _rotatableConnection.CustomConnection.Definition.Identity = new CustomJoinTypeIdentity(_endJoinType, _extendEndsEnabled, ct);
 
             param.ComboBoxRevitVMDataContext = new CommonControls.UI.ItemsSelection.ComboBoxRevitVM();
             DefaultSettingsUtilities.FillBeamTypesWithFamilySymbols(_document, _typesFilter,
@@ -1219,54 +1219,54 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                 ct, GLOBAL_STATE.GetFamilyStrictByFiltervalue(ct, false),
                 false, false);
 
-            dro.CustomConnection.ComboBoxRevitVMDataContext = param.ComboBoxRevitVMDataContext;
+            _rotatableConnection.CustomConnection.ComboBoxRevitVMDataContext = param.ComboBoxRevitVMDataContext;
 
-            if (string.IsNullOrWhiteSpace(dro.CustomConnection.Definition.ConfigurationName))
+            if (string.IsNullOrWhiteSpace(_rotatableConnection.CustomConnection.Definition.ConfigurationName))
             {
-                dro.CustomConnection.Definition =
-                    CustomConnectionToConnectionWithTypesConverter.ConvertToWithTypes(CustomJoinVmRepository.GetDefaultConfigThenEmpty(new CustomJoinTypeIdentity(_endJoinType, _extendEndsEnabled, ct)), dro.CustomConnection.Definition);
+                _rotatableConnection.CustomConnection.Definition =
+                    CustomConnectionToConnectionWithTypesConverter.ConvertToWithTypes(CustomJoinVmRepository.GetDefaultConfigThenEmpty(new CustomJoinTypeIdentity(_endJoinType, _extendEndsEnabled, ct)), _rotatableConnection.CustomConnection.Definition);
             }
 
             // The condition comes down to: this is an instance, or the definition has items. A "--
             // Select --" entry with GUID -1 is then put at the top of the configuration list.
-            if (_isInstanceConfiguration || !_isInstanceConfiguration && dro.CustomConnection.Definition.Items.Count > 0)
+            if (_isInstanceConfiguration || !_isInstanceConfiguration && _rotatableConnection.CustomConnection.Definition.Items.Count > 0)
             {
-                var empty = CustomConnectionToConnectionWithTypesConverter.ConvertToWithTypes(dro.CustomConnection.Definition, dro.CustomConnection.Definition, dro.CustomConnection);
+                var empty = CustomConnectionToConnectionWithTypesConverter.ConvertToWithTypes(_rotatableConnection.CustomConnection.Definition, _rotatableConnection.CustomConnection.Definition, _rotatableConnection.CustomConnection);
 
                 empty.ConfigurationName = Localization.GetString("listItemSelect", "-- Select --");
                 empty.GUID = "-1";
                 empty.IsConfigurationTypesValid = true;
-                dro.CustomConnection.UiData.AllAvailableConfigurations.Insert(0, empty);
+                _rotatableConnection.CustomConnection.UiData.AllAvailableConfigurations.Insert(0, empty);
             }
 
             // This throws a NullReferenceException if any item has no TypeDefinition, and the rest
             // of the editor set-up is then skipped.
-            dro.CustomConnection.Definition.Items.ForEachExt(x => x.TypeDefinition._doc = _document);
+            _rotatableConnection.CustomConnection.Definition.Items.ForEachExt(x => x.TypeDefinition._doc = _document);
 
-            dro.CustomConnection.Definition.Items
+            _rotatableConnection.CustomConnection.Definition.Items
                 .Where(x => x.JoinItemDefinition?.TypeDefinition != null).ForEachExt(x =>
                 x.JoinItemDefinition.TypeDefinition._doc = _document);
 
-            dro.CustomConnection.Definition.Items.ForEachExt(x =>
+            _rotatableConnection.CustomConnection.Definition.Items.ForEachExt(x =>
                 x.ComboBoxRevitVMDataContext =
-                new CommonControls.UI.ItemsSelection.ComboBoxRevitVM(dro.CustomConnection.ComboBoxRevitVMDataContext.Items, x.TypeDefinition.TypeUID));
+                new CommonControls.UI.ItemsSelection.ComboBoxRevitVM(_rotatableConnection.CustomConnection.ComboBoxRevitVMDataContext.Items, x.TypeDefinition.TypeUID));
 
-            dro.CustomConnection.UiData.PreviewData = new CustomJoinVm()
+            _rotatableConnection.CustomConnection.UiData.PreviewData = new CustomJoinVm()
             {
                 Items = new ObservableCollectionEx<ItemInJoinVm>
-                    (dro.CustomConnection.Definition.Items.Select(x => x.JoinItemDefinition))
+                    (_rotatableConnection.CustomConnection.Definition.Items.Select(x => x.JoinItemDefinition))
             };
 
-            dro.CustomConnection.Definition.RaiseConfigurationListChangedEvent = new WeakAction(() =>
+            _rotatableConnection.CustomConnection.Definition.RaiseConfigurationListChangedEvent = new WeakAction(() =>
             {
-                dro.CustomConnection.UiData.OnPropertyChanged("AllAvailableConfigurations");
+                _rotatableConnection.CustomConnection.UiData.OnPropertyChanged("AllAvailableConfigurations");
             }, isStaticOrAnonymousMethod: false); //intentionly mehod should not be static
-            dro.CustomConnection.Definition._eventAggregator = _eventAggregator;
+            _rotatableConnection.CustomConnection.Definition._eventAggregator = _eventAggregator;
 
             param = new RuleParameterExtended()
             {
                 Name = "customJoinRuleParameter",
-                ValueObject = dro.CustomConnection
+                ValueObject = _rotatableConnection.CustomConnection
             };
 
             RuleParameters.Add(param);
@@ -1280,7 +1280,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
         {
             try
             {
-                foreach (var jtt in dro.CustomConnection.Definition.Items)
+                foreach (var jtt in _rotatableConnection.CustomConnection.Definition.Items)
                 {
                     jtt.TypeDefinition.UpdateTypeInfo(_document);
                     jtt.TypeDefinition.IsDepthDefinedByExternalSources = jtt.JoinItemDefinition.DepthByLayer;
