@@ -17,15 +17,15 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs
     /// </summary>
     public class VerticalCustomElementUpdaterBase
     {
-        protected readonly WallFramingManager duq;
+        protected readonly WallFramingManager _frameManager;
         protected readonly CustomConnectionBase dur;
         protected readonly Document _doc;
         private RotateBySlopeAndPushToSideReCalculator _topBottomRotateBySlopeCalculator;
         public VerticalCustomElementUpdaterBase(WallFramingManager frameManager, CustomConnectionBase block)
         {
-            duq = frameManager;
+            _frameManager = frameManager;
             dur = block;
-            _doc = duq.FrameHost.Document;
+            _doc = _frameManager.FrameHost.Document;
             _topBottomRotateBySlopeCalculator = new RotateBySlopeAndPushToSideReCalculator(frameManager);
         }
         public void UpdateVertical(VerticalFrameSegment segment)
@@ -66,7 +66,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs
                     // position before any user move is applied.
                     IInsertLineData lineTranslatedXYZ = segLine.Transform(Transform.CreateTranslation(item.TranslationFromZeroXAxis));
 
-                    lineTranslatedXYZ.InsertLine = MoveStudService.MoveStudLineIfHasSettings(lineTranslatedXYZ.InsertLine, fb, duq.Frame.CommonWallFrameInfo.FrameV.LeftToRight);
+                    lineTranslatedXYZ.InsertLine = MoveStudService.MoveStudLineIfHasSettings(lineTranslatedXYZ.InsertLine, fb, _frameManager.Frame.CommonWallFrameInfo.FrameV.LeftToRight);
                     // The out segments found here are what the slope recalculation and
                     // UpdateParameters use for the top and bottom ends.
                     lineTranslatedXYZ = GetInsertLine(segment, lineTranslatedXYZ, out ProfileSegment joinsToTopSegment, out ProfileSegment joinsToBottomSegment);
@@ -136,9 +136,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs
             XYZ topPic = XYZ.Zero;
             double topLength = 0;
 
-            var analyzer = new CustomJoinAnalyzer(dur, duq.Frame.GetCurrentLayerWidth(), doc);
+            var analyzer = new CustomJoinAnalyzer(dur, _frameManager.Frame.GetCurrentLayerWidth(), doc);
             // The frame normal is passed twice, for both direction arguments.
-            return analyzer.AnalyzeT(topPic, duq.FrameHost.Fv.LeftToRight, duq.FrameHost.Fv.Normal, duq.FrameHost.Fv.Normal, topLength);
+            return analyzer.AnalyzeT(topPic, _frameManager.FrameHost.Fv.LeftToRight, _frameManager.FrameHost.Fv.Normal, _frameManager.FrameHost.Fv.Normal, topLength);
         }
         protected virtual bool IsAllowedToPlace(ref IInsertLineData insertLine, FamilySymbol fs)
         {
@@ -180,7 +180,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs
                                           insertLine.InsertLine,
                                           item.Symbol.Symbol,
                                           verticalSegment.ProfileCurve.FramingBeamsMngr,
-                                          duq.Frame.CommonWallFrameInfo.ToolsSettings.DissallowJoins.Value);
+                                          _frameManager.Frame.CommonWallFrameInfo.ToolsSettings.DissallowJoins.Value);
         }
     }
 }
