@@ -18,13 +18,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs
     public class VerticalCustomElementUpdaterBase
     {
         protected readonly WallFramingManager _frameManager;
-        protected readonly CustomConnectionBase dur;
+        protected readonly CustomConnectionBase _customConnection;
         protected readonly Document _doc;
         private RotateBySlopeAndPushToSideReCalculator _topBottomRotateBySlopeCalculator;
         public VerticalCustomElementUpdaterBase(WallFramingManager frameManager, CustomConnectionBase block)
         {
             _frameManager = frameManager;
-            dur = block;
+            _customConnection = block;
             _doc = _frameManager.FrameHost.Document;
             _topBottomRotateBySlopeCalculator = new RotateBySlopeAndPushToSideReCalculator(frameManager);
         }
@@ -37,7 +37,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs
 
                 // Resizes the segment's beam list to the joint's total beam count, so the loop
                 // below can index FramingBeams by position.
-                UtilsWallPlus.RemoveAddSegmentFramingBeams(segment.ProfileCurve, dur.Definition.GetTotalBeamCount(), _doc);
+                UtilsWallPlus.RemoveAddSegmentFramingBeams(segment.ProfileCurve, _customConnection.Definition.GetTotalBeamCount(), _doc);
 
                 // The items are matched to FramingBeams by position, so item i always writes to
                 // slot i; the order of the analyzer output must stay stable between updates.
@@ -117,7 +117,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs
 
                 // Runs only when the loop finishes; any exception above skips it because the empty
                 // catch swallows everything.
-                CustomJoinUpdaterUtils.SetBuildInPlaceParameter(segment, _doc, dur);
+                CustomJoinUpdaterUtils.SetBuildInPlaceParameter(segment, _doc, _customConnection);
 
             }
             catch { }
@@ -136,7 +136,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs
             XYZ topPic = XYZ.Zero;
             double topLength = 0;
 
-            var analyzer = new CustomJoinAnalyzer(dur, _frameManager.Frame.GetCurrentLayerWidth(), doc);
+            var analyzer = new CustomJoinAnalyzer(_customConnection, _frameManager.Frame.GetCurrentLayerWidth(), doc);
             // The frame normal is passed twice, for both direction arguments.
             return analyzer.AnalyzeT(topPic, _frameManager.FrameHost.Fv.LeftToRight, _frameManager.FrameHost.Fv.Normal, _frameManager.FrameHost.Fv.Normal, topLength);
         }
