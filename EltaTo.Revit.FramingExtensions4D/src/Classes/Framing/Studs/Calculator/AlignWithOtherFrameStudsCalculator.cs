@@ -26,23 +26,23 @@ public class AlignWithOtherFrameStudsCalculator : BySpacingStudCalculator, IStud
     {
         leftVerticalSegmentGroup = new VerticalFrameSegmentGroup(FrameSide.Left, 0);
         rightVerticalSegmentGroup = new VerticalFrameSegmentGroup(FrameSide.Right, 0);
-        if (!dus.Frame.DefaultFrameInfo.DefaultVerticalStudsInfo.AddStuds)
+        if (!_frameManager.Frame.DefaultFrameInfo.DefaultVerticalStudsInfo.AddStuds)
             return;
 
-        var leftOrigin = TotalFrameUtils.GetLeftRightOrigin(dus, FrameSide.Left);
-        var rightOrigin = TotalFrameUtils.GetLeftRightOrigin(dus, FrameSide.Right);
+        var leftOrigin = TotalFrameUtils.GetLeftRightOrigin(_frameManager, FrameSide.Left);
+        var rightOrigin = TotalFrameUtils.GetLeftRightOrigin(_frameManager, FrameSide.Right);
         if (leftOrigin == null || rightOrigin == null)
             return;
 
-        var frameDir = dus.FrameHost.Fv.LeftToRight;
-        var bottomToTop = dus.Frame.CommonWallFrameInfo.FrameV.BottomToTop;
+        var frameDir = _frameManager.FrameHost.Fv.LeftToRight;
+        var bottomToTop = _frameManager.Frame.CommonWallFrameInfo.FrameV.BottomToTop;
         var start = leftOrigin.DotProduct(frameDir);
         var end = rightOrigin.DotProduct(frameDir);
         // The other frame's studs are taken on this frame's plane, from left to right, each place
         // once.
         List<XYZ> places = _otherFrame.GetStudSegments(false)
             .Where(x => x?.ProfileCurve?.Curve != null)
-            .Select(x => dus.DatumPlane.PointProjectionOnPlane(x.ProfileCurve.GetStartPoint()))
+            .Select(x => _frameManager.DatumPlane.PointProjectionOnPlane(x.ProfileCurve.GetStartPoint()))
             .Where(x => x.DotProduct(frameDir).IsMoreAndNotEqual(start) && x.DotProduct(frameDir).IsLessAndNotEqual(end))
             .OrderBy(x => x.DotProduct(frameDir))
             .ToList();

@@ -18,11 +18,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs.Calculator;
 /// </summary>
 public class BySpacingStudCalculator : IStudsCalculator
 {
-    protected readonly WallFramingManager dus;
+    protected readonly WallFramingManager _frameManager;
 
     public BySpacingStudCalculator(WallFramingManager frameManager)
     {
-        dus = frameManager;
+        _frameManager = frameManager;
     }
 
     public void GetLeftRightStudGroups(out VerticalFrameSegmentGroup leftVerticalSegmentGroup,
@@ -30,23 +30,23 @@ public class BySpacingStudCalculator : IStudsCalculator
     {
         leftVerticalSegmentGroup = new VerticalFrameSegmentGroup(FrameSide.Left, 0);
         rightVerticalSegmentGroup = new VerticalFrameSegmentGroup(FrameSide.Right, 0);
-        if (!dus.Frame.DefaultFrameInfo.DefaultVerticalStudsInfo.AddStuds)
+        if (!_frameManager.Frame.DefaultFrameInfo.DefaultVerticalStudsInfo.AddStuds)
             return;
 
-        var leftOrigin = TotalFrameUtils.GetLeftRightOrigin(dus, FrameSide.Left);
-        var rightOrigin = TotalFrameUtils.GetLeftRightOrigin(dus, FrameSide.Right);
-        var info = dus.Frame.CommonWallFrameInfo;
+        var leftOrigin = TotalFrameUtils.GetLeftRightOrigin(_frameManager, FrameSide.Left);
+        var rightOrigin = TotalFrameUtils.GetLeftRightOrigin(_frameManager, FrameSide.Right);
+        var info = _frameManager.Frame.CommonWallFrameInfo;
         var spacing = info.Spacing;
         if (leftOrigin == null || rightOrigin == null || !spacing.IsMoreAndNotEqual(0))
             return;
 
-        var frameDir = dus.FrameHost.Fv.LeftToRight;
+        var frameDir = _frameManager.FrameHost.Fv.LeftToRight;
         var length = PointUtils.GetDistance(leftOrigin, rightOrigin, frameDir);
         var first = info.DGL1.IsMoreAndNotEqual(0) ? info.DGL1 : spacing;
         var firstFromRight = info.DGR1.IsMoreAndNotEqual(0) ? info.DGR1 : spacing;
         // A stud's members are laid to the right of its place, so the places of the studs laid
         // from the right end stand a stud's width further left, to stand as the left ones mirrored.
-        var width = new BlockAnalyzer(dus.Frame.DefaultFrameInfo.DefaultVerticalStudsInfo.Block, dus.Frame, dus.FrameHost.Document).GetBlockWidth(true);
+        var width = new BlockAnalyzer(_frameManager.Frame.DefaultFrameInfo.DefaultVerticalStudsInfo.Block, _frameManager.Frame, _frameManager.FrameHost.Document).GetBlockWidth(true);
         var rightPlacesOrigin = rightOrigin - frameDir * width;
         switch (info.StudSpacingType)
         {
@@ -112,9 +112,9 @@ public class BySpacingStudCalculator : IStudsCalculator
     /// </summary>
     private VerticalFrameSegment CreateSegmentAt(XYZ point, int number, FrameSide side)
     {
-        var bottomToTop = dus.Frame.CommonWallFrameInfo.FrameV.BottomToTop;
-        var plane = dus.DatumPlane;
-        var intersectManager = new IntersectManager(dus.FrameHostProfile.Profile, plane);
+        var bottomToTop = _frameManager.Frame.CommonWallFrameInfo.FrameV.BottomToTop;
+        var plane = _frameManager.DatumPlane;
+        var intersectManager = new IntersectManager(_frameManager.FrameHostProfile.Profile, plane);
         var crossings = intersectManager.Intersect(LineUtils.NewLineUnbound(plane.PointProjectionOnPlane(point), bottomToTop));
         if (crossings == null || crossings.Count < 2)
             return null;
@@ -122,7 +122,7 @@ public class BySpacingStudCalculator : IStudsCalculator
         crossings.Sort(new XYZ_ByDirectionComparer(bottomToTop));
         List<XYZ> points = plane.PushPointsOnPlane(crossings);
         var segment = new VerticalFrameSegment(LineUtils.NewLineBound(points.First(), points.Last()), number, side);
-        var segmentConnector = ConnectsToTopBottomProfileHelper.GetFromFrame(dus.Frame, 0);
+        var segmentConnector = ConnectsToTopBottomProfileHelper.GetFromFrame(_frameManager.Frame, 0);
         segment.TopUID = segmentConnector.GetConnectedTopSegmentUid(points.Last());
         segment.BottomUID = segmentConnector.GetConnectedBottomSegmentUid(points.First());
         return segment;

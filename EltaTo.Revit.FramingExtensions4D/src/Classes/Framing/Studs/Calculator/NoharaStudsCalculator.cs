@@ -39,10 +39,10 @@ public class NoharaStudsCalculator : BySpacingStudCalculator, IStudsCalculator
     public new void GetLeftRightStudGroups(out VerticalFrameSegmentGroup leftVerticalSegmentGroup,
         out VerticalFrameSegmentGroup rightVerticalSegmentGroup)
     {
-        var frameDir = dus.FrameHost.Fv.LeftToRight;
-        var leftOrigin = TotalFrameUtils.GetLeftRightOrigin(dus, FrameSide.Left);
-        var rightOrigin = TotalFrameUtils.GetLeftRightOrigin(dus, FrameSide.Right);
-        var spacing = dus.Frame.CommonWallFrameInfo.Spacing;
+        var frameDir = _frameManager.FrameHost.Fv.LeftToRight;
+        var leftOrigin = TotalFrameUtils.GetLeftRightOrigin(_frameManager, FrameSide.Left);
+        var rightOrigin = TotalFrameUtils.GetLeftRightOrigin(_frameManager, FrameSide.Right);
+        var spacing = _frameManager.Frame.CommonWallFrameInfo.Spacing;
         var openings = GetOpeningBounds();
         if (!openings.Any() || leftOrigin == null || rightOrigin == null || !spacing.IsMoreAndNotEqual(0))
         {
@@ -52,7 +52,7 @@ public class NoharaStudsCalculator : BySpacingStudCalculator, IStudsCalculator
 
         leftVerticalSegmentGroup = new VerticalFrameSegmentGroup(FrameSide.Left, 0);
         rightVerticalSegmentGroup = new VerticalFrameSegmentGroup(FrameSide.Right, 0);
-        if (!dus.Frame.DefaultFrameInfo.DefaultVerticalStudsInfo.AddStuds)
+        if (!_frameManager.Frame.DefaultFrameInfo.DefaultVerticalStudsInfo.AddStuds)
             return;
 
         var end = rightOrigin.DotProduct(frameDir);
@@ -87,12 +87,12 @@ public class NoharaStudsCalculator : BySpacingStudCalculator, IStudsCalculator
     /// </summary>
     private List<OpeningSideBounds> GetOpeningBounds()
     {
-        var doc = dus.FrameHost.Document;
-        var sideProvider = new HorizontalOpeningBoundsProvider(dus.Frame, doc,
-            StudsBetweenOpeningOptions.Get(dus.Frame) ?? new StudsBetweenOpeningOptions());
-        var crippleProvider = new HorizontalOpeningBoundsByTopCrippleZoneProvider(dus.Frame, doc);
+        var doc = _frameManager.FrameHost.Document;
+        var sideProvider = new HorizontalOpeningBoundsProvider(_frameManager.Frame, doc,
+            StudsBetweenOpeningOptions.Get(_frameManager.Frame) ?? new StudsBetweenOpeningOptions());
+        var crippleProvider = new HorizontalOpeningBoundsByTopCrippleZoneProvider(_frameManager.Frame, doc);
         var bounds = new List<OpeningSideBounds>();
-        foreach (var fOpening in dus.Frame.FrameOpenings)
+        foreach (var fOpening in _frameManager.Frame.FrameOpenings)
         {
             var sides = sideProvider.GetOpeningBound(fOpening);
             if (sides?.Plane1 == null || sides.Plane2 == null)
@@ -122,7 +122,7 @@ public class NoharaStudsCalculator : BySpacingStudCalculator, IStudsCalculator
     private double? AddStuds(VerticalFrameSegmentGroup group, double gridOrigin, double side, double limit, int direction,
         double spacing, XYZ origin, XYZ frameDir)
     {
-        var bottomToTop = dus.Frame.CommonWallFrameInfo.FrameV.BottomToTop;
+        var bottomToTop = _frameManager.Frame.CommonWallFrameInfo.FrameV.BottomToTop;
         double? last = null;
         for (var position = gridOrigin + direction * spacing;
              direction > 0 ? position.IsLessAndNotEqual(limit) : position.IsMoreAndNotEqual(limit);
@@ -131,7 +131,7 @@ public class NoharaStudsCalculator : BySpacingStudCalculator, IStudsCalculator
             if (!(direction * (position - side)).IsMoreAndNotEqual(0))
                 continue;
 
-            var place = dus.DatumPlane.PointProjectionOnPlane(origin + frameDir * position);
+            var place = _frameManager.DatumPlane.PointProjectionOnPlane(origin + frameDir * position);
             var line = Line.CreateBound(place, place + bottomToTop);
             if (line.IsLineIntersectingBoxes(_frameBoxes.GapBoxes, true))
                 continue;

@@ -24,12 +24,12 @@ public class BetweenOpeningsStudsCalculator : BySpacingStudCalculator, IStudsCal
     public new void GetLeftRightStudGroups(out VerticalFrameSegmentGroup leftVerticalSegmentGroup,
         out VerticalFrameSegmentGroup rightVerticalSegmentGroup)
     {
-        var frameDir = dus.FrameHost.Fv.LeftToRight;
-        var bounds = new HorizontalOpeningBoundsProvider(dus.Frame, dus.FrameHost.Document,
-            StudsBetweenOpeningOptions.Get(dus.Frame) ?? new StudsBetweenOpeningOptions()).GetOpeningPlanes();
-        var leftOrigin = TotalFrameUtils.GetLeftRightOrigin(dus, FrameSide.Left);
-        var rightOrigin = TotalFrameUtils.GetLeftRightOrigin(dus, FrameSide.Right);
-        var spacing = dus.Frame.CommonWallFrameInfo.Spacing;
+        var frameDir = _frameManager.FrameHost.Fv.LeftToRight;
+        var bounds = new HorizontalOpeningBoundsProvider(_frameManager.Frame, _frameManager.FrameHost.Document,
+            StudsBetweenOpeningOptions.Get(_frameManager.Frame) ?? new StudsBetweenOpeningOptions()).GetOpeningPlanes();
+        var leftOrigin = TotalFrameUtils.GetLeftRightOrigin(_frameManager, FrameSide.Left);
+        var rightOrigin = TotalFrameUtils.GetLeftRightOrigin(_frameManager, FrameSide.Right);
+        var spacing = _frameManager.Frame.CommonWallFrameInfo.Spacing;
         if (!bounds.Any() || leftOrigin == null || rightOrigin == null || !spacing.IsMoreAndNotEqual(0))
         {
             base.GetLeftRightStudGroups(out leftVerticalSegmentGroup, out rightVerticalSegmentGroup);
@@ -38,7 +38,7 @@ public class BetweenOpeningsStudsCalculator : BySpacingStudCalculator, IStudsCal
 
         leftVerticalSegmentGroup = new VerticalFrameSegmentGroup(FrameSide.Left, 0);
         rightVerticalSegmentGroup = new VerticalFrameSegmentGroup(FrameSide.Right, 0);
-        if (!dus.Frame.DefaultFrameInfo.DefaultVerticalStudsInfo.AddStuds)
+        if (!_frameManager.Frame.DefaultFrameInfo.DefaultVerticalStudsInfo.AddStuds)
             return;
 
         var start = leftOrigin.DotProduct(frameDir);
@@ -66,13 +66,13 @@ public class BetweenOpeningsStudsCalculator : BySpacingStudCalculator, IStudsCal
     private void AddStudsBetween(VerticalFrameSegmentGroup group, double from, double limit, int direction, double spacing,
         XYZ leftOrigin, XYZ frameDir)
     {
-        var bottomToTop = dus.Frame.CommonWallFrameInfo.FrameV.BottomToTop;
+        var bottomToTop = _frameManager.Frame.CommonWallFrameInfo.FrameV.BottomToTop;
         var origin = leftOrigin - frameDir * leftOrigin.DotProduct(frameDir);
         for (var position = from + direction * spacing;
              direction > 0 ? position.IsLessAndNotEqual(limit) : position.IsMoreAndNotEqual(limit);
              position += direction * spacing)
         {
-            var place = dus.DatumPlane.PointProjectionOnPlane(origin + frameDir * position);
+            var place = _frameManager.DatumPlane.PointProjectionOnPlane(origin + frameDir * position);
             AddNewSegment(Line.CreateBound(place, place + bottomToTop), group, group.Side);
         }
     }

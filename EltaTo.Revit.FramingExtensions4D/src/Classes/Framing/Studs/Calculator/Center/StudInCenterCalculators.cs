@@ -29,13 +29,13 @@ public class LastCenteredCalculator : FirstLastCenteredCalculatorBase, IStudsCal
         // is left unchanged.
         if (totalGroup.Count > 1)
         {
-            var oV = dus.FrameHost.Fv;
+            var oV = _frameManager.FrameHost.Fv;
             XYZ frameDir = oV.LeftToRight;
             // After sorting left to right, the last element is the rightmost stud.
-            totalGroup.Sort(new VerticalFrameSegmentByDirectionComparer(frameDir, dus.FrameHost.Document));
+            totalGroup.Sort(new VerticalFrameSegmentByDirectionComparer(frameDir, _frameManager.FrameHost.Document));
             var lastSegment = totalGroup[totalGroup.Count - 1];
             XYZ rightOrigin =
-                TotalFrameUtils.GetLeftRightOrigin(dus, FrameSide.Right);
+                TotalFrameUtils.GetLeftRightOrigin(_frameManager, FrameSide.Right);
             double frameEndRightToStudCenterDistance =
                 Geometry.PointUtils.GetDistance(
                     lastSegment.ProfileCurve.GetStartPoint(), rightOrigin, frameDir);
@@ -49,7 +49,7 @@ public class LastCenteredCalculator : FirstLastCenteredCalculatorBase, IStudsCal
                 Geometry.PointUtils.GetDistance(
                     nextToLastSegment.ProfileCurve.GetStartPoint(),
                     rightOrigin, frameDir) / 2;
-            var spacing = dus.Frame.CommonWallFrameInfo.Spacing;
+            var spacing = _frameManager.Frame.CommonWallFrameInfo.Spacing;
 
             XYZ newPosition = null;
             // When the last stud is more than one spacing from the right end, a new stud is added
@@ -121,23 +121,23 @@ public class FirstLastCenteredCalculatorBase : BySpacingStudCalculator
     {
         double frameEndBeamWidthOffset = 0;
         EndFrameSegment endSegment =
-            dus.Frame.GetSideSegment(side);
+            _frameManager.Frame.GetSideSegment(side);
         if (endSegment.ConnectionConfig.CustomConnection.HasDefinedBeams())
         {
             frameEndBeamWidthOffset =
                 endSegment.ConnectionConfig.CustomConnection.Definition.GetFirstItemSideWidth(
-                    dus.FrameHost.Document,
-                    dus.Frame.GetCurrentLayerWidth()) / 2;
+                    _frameManager.FrameHost.Document,
+                    _frameManager.Frame.GetCurrentLayerWidth()) / 2;
         }
         else
         {
             // Despite its name, this variable holds the cut-out opening on whichever side is
             // requested.
             var rightOpening =
-                dus.Frame.FrameOpenings.FirstOrDefault(
+                _frameManager.Frame.FrameOpenings.FirstOrDefault(
                     x => x.OpeningInfo.IsSideCutOutOpening(side, false));
             if (rightOpening != null)
-                frameEndBeamWidthOffset = Utils.FramingBeamUtils.GetB(Update.Openings.SideCutOutOpening.SideCutOutOpeningManager.GetFamilySymbolOnFrameSide(rightOpening, dus.FrameHost.Document, dus.Frame)) / 2;
+                frameEndBeamWidthOffset = Utils.FramingBeamUtils.GetB(Update.Openings.SideCutOutOpening.SideCutOutOpeningManager.GetFamilySymbolOnFrameSide(rightOpening, _frameManager.FrameHost.Document, _frameManager.Frame)) / 2;
         }
 
         return frameEndBeamWidthOffset;
@@ -165,14 +165,14 @@ public class FirstCenteredCalculator :
 
         if (totalGroup.Count > 1)
         {
-            var oV = dus.FrameHost.Fv;
+            var oV = _frameManager.FrameHost.Fv;
             // Reversing the direction lets the same sort-and-take-last logic pick the leftmost
             // stud.
             var frameDir = oV.LeftToRight.Negate();
-            totalGroup.Sort(new VerticalFrameSegmentByDirectionComparer(frameDir, dus.FrameHost.Document));
+            totalGroup.Sort(new VerticalFrameSegmentByDirectionComparer(frameDir, _frameManager.FrameHost.Document));
             var firstSegment = totalGroup[totalGroup.Count - 1];
             var leftOrigin =
-                TotalFrameUtils.GetLeftRightOrigin(dus, FrameSide.Left);
+                TotalFrameUtils.GetLeftRightOrigin(_frameManager, FrameSide.Left);
             var frameEndLeftToStudCenterDistance =
                 Geometry.PointUtils.GetDistance(
                     firstSegment.ProfileCurve.GetStartPoint(), leftOrigin, frameDir );
@@ -184,7 +184,7 @@ public class FirstCenteredCalculator :
                 Geometry.PointUtils.GetDistance(
                     preNextToFirstSegment.ProfileCurve.GetStartPoint(),
                     leftOrigin, frameDir ) / 2;
-            var spacing = dus.Frame.CommonWallFrameInfo.Spacing;
+            var spacing = _frameManager.Frame.CommonWallFrameInfo.Spacing;
 
             XYZ newPosition = null;
             var alignStudLeft =
@@ -241,7 +241,7 @@ public class SpacingInCenterCalculator : StudInCenterCalculator
 
     protected override XYZ GetCenterPoint()
     {
-        return base.GetCenterPoint() + dus.FrameHost.Fv.LeftToRight.Negate() * dus.Frame.CommonWallFrameInfo.SPLM / 2;
+        return base.GetCenterPoint() + _frameManager.FrameHost.Fv.LeftToRight.Negate() * _frameManager.Frame.CommonWallFrameInfo.SPLM / 2;
     }
 
     protected override DataClasses.DefaultConfig.Config.SpacingType GetExplicitSpacingType()
@@ -266,18 +266,18 @@ public class StudInCenterCalculator : BySpacingStudCalculator, IStudsCalculator
         // Empty groups are returned when stud adding is off.
         leftVerticalSegmentGroup = new VerticalFrameSegmentGroup(FrameSide.Left, 0);
         rightVerticalSegmentGroup = new VerticalFrameSegmentGroup(FrameSide.Right, 0);
-        if (!dus.Frame.DefaultFrameInfo.DefaultVerticalStudsInfo.AddStuds)
+        if (!_frameManager.Frame.DefaultFrameInfo.DefaultVerticalStudsInfo.AddStuds)
             return;
 
         // The setting is turned off temporarily while the start spacing is computed, and then
         // restored. This only holds if SetStartSpacingSuchThatStudWouldBePlacedInCenter does not
         // throw, and that method catches all exceptions.
         var allowFirstLastSpacingBiggerThenStudSpacing =
-            dus.Frame.CommonWallFrameInfo.ToolsSettings.AllowFirstLastSpacingBiggerThenStudSpacing;
-        dus.Frame.CommonWallFrameInfo.ToolsSettings.AllowFirstLastSpacingBiggerThenStudSpacing =
+            _frameManager.Frame.CommonWallFrameInfo.ToolsSettings.AllowFirstLastSpacingBiggerThenStudSpacing;
+        _frameManager.Frame.CommonWallFrameInfo.ToolsSettings.AllowFirstLastSpacingBiggerThenStudSpacing =
             false;
         SetStartSpacingSuchThatStudWouldBePlacedInCenter();
-        dus.Frame.CommonWallFrameInfo.ToolsSettings.AllowFirstLastSpacingBiggerThenStudSpacing =
+        _frameManager.Frame.CommonWallFrameInfo.ToolsSettings.AllowFirstLastSpacingBiggerThenStudSpacing =
             allowFirstLastSpacingBiggerThenStudSpacing;
         // Must run after the start spacing is set, so the base layout picks up the centred start.
         base.GetLeftRightStudGroups(out leftVerticalSegmentGroup, out rightVerticalSegmentGroup);
@@ -292,10 +292,10 @@ public class StudInCenterCalculator : BySpacingStudCalculator, IStudsCalculator
             // Line through the centre along the frame normal; the length of 10 only has to give it
             // a direction.
             var centerLine = Geometry.LineUtils.NewLineBound(frameCenter,
-                frameCenter + dus.FramesVectors.Normal * 10);
+                frameCenter + _frameManager.FramesVectors.Normal * 10);
             var spacingType = GetExplicitSpacingType();
-            FrameAllignUtils.UpdateStudAllignement(null, dus.FrameHost.Document, dus.Frame,
-                null, "", dus, dus.FrameHostProfile.ProfilePlane, centerLine, null, spacingType);
+            FrameAllignUtils.UpdateStudAllignement(null, _frameManager.FrameHost.Document, _frameManager.Frame,
+                null, "", _frameManager, _frameManager.FrameHostProfile.ProfilePlane, centerLine, null, spacingType);
         }
         catch
         {
@@ -305,7 +305,7 @@ public class StudInCenterCalculator : BySpacingStudCalculator, IStudsCalculator
 
     protected virtual XYZ GetCenterPoint()
     {
-        return TotalFrameUtils.GetFrameCenter(dus);
+        return TotalFrameUtils.GetFrameCenter(_frameManager);
     }
 
 
