@@ -33,7 +33,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlate
         {
             try
             {
-                bool bottomRotateBySlope = dwi.IsBottomRotateBySlope();
+                bool bottomRotateBySlope = _totalFrame.IsBottomRotateBySlope();
                 var segs = GetSegmentsInSequence(leftSegments, rightSegments);
                 // Adjacent segment ends are mitred first so the plate-type miter and ridge miter
                 // work on the ordered sequence.
@@ -43,14 +43,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlate
                 {
                     // Opening profiles skip the plate-type miter and only get the ridge miter
                     // below.
-                    PlateMiterFactory.Create(dwi, _doc, plateType).Miter(segs, bottomRotateBySlope);
+                    PlateMiterFactory.Create(_totalFrame, _doc, plateType).Miter(segs, bottomRotateBySlope);
                 }
 
                 // Opening profiles always get the ridge miter even when bottom corner ridges are
                 // off in the settings.
-                if (dwi.GetDefaultFrameInfo().RidgeSettings.IsBottomCornerRidges() || _isOpeningProfile)
+                if (_totalFrame.GetDefaultFrameInfo().RidgeSettings.IsBottomCornerRidges() || _isOpeningProfile)
                 {
-                    var ridgeBlock = dwi.DefaultFrameInfo.RidgeSettings.SteppedBottomPlateRidge;
+                    var ridgeBlock = _totalFrame.DefaultFrameInfo.RidgeSettings.SteppedBottomPlateRidge;
                     if (_isOpeningProfile && _externalRidgeBlock != null)
                     {
                         ridgeBlock = _externalRidgeBlock;
@@ -58,11 +58,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlate
 
                     if (_isSillFrame)
                     {
-                        new MiterToSteppedRidge(dwi, ridgeBlock, _doc, StudType.TopStud).FillPlanesHorInPerpendicularToRidge(segs, bottomRotateBySlope);
+                        new MiterToSteppedRidge(_totalFrame, ridgeBlock, _doc, StudType.TopStud).FillPlanesHorInPerpendicularToRidge(segs, bottomRotateBySlope);
                     }
                     else
                     {
-                        new MiterToSteppedRidge(dwi, ridgeBlock, _doc, StudType.BottomStud).FillPlanesHorInPerpendicularToRidge(segs, bottomRotateBySlope);
+                        new MiterToSteppedRidge(_totalFrame, ridgeBlock, _doc, StudType.BottomStud).FillPlanesHorInPerpendicularToRidge(segs, bottomRotateBySlope);
                     }
                 }
             }

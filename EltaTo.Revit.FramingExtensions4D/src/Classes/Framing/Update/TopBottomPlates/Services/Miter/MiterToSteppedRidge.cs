@@ -48,7 +48,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlate
         {
             try
             {
-                XYZ profileV = dwi.CommonWallFrameInfo.FrameV.BottomToTop;
+                XYZ profileV = _totalFrame.CommonWallFrameInfo.FrameV.BottomToTop;
 
                 for (int i = 0; i < segments.Count - 1; i++)
                 {
@@ -113,7 +113,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlate
             connectedRidgeElementFlange = 0;
             double settingValue = 0;
 
-            XYZ frameH = dwi.CommonWallFrameInfo.FrameV.LeftToRight;
+            XYZ frameH = _totalFrame.CommonWallFrameInfo.FrameV.LeftToRight;
             XYZ profileEndPoint = GetProfileEndPointOrigin(segment, miterSide);
 
             try
@@ -184,7 +184,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlate
         {
             try
             {
-                int plateElementCount = PlateSegmentSeparateBlock.GetSegmentPlateSetting(segment, dwi, _plateType).Block.Definition.GetTotalBeamCount();
+                int plateElementCount = PlateSegmentSeparateBlock.GetSegmentPlateSetting(segment, _totalFrame, _plateType).Block.Definition.GetTotalBeamCount();
 
                 if (isHorProfileConnectingToVertRidgeOnHigerRidgePoint)
                 {
@@ -285,7 +285,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlate
                 }
 
                 if (item != null)
-                    value = item.GetItemSideWidth(_doc, dwi.GetCurrentLayerWidth());
+                    value = item.GetItemSideWidth(_doc, _totalFrame.GetCurrentLayerWidth());
             }
             catch
             {

@@ -15,11 +15,11 @@ using EltaTo.Revit.FramingExtensions4D.Frame;
 
 public class PlatesEndPointMiterBase
 {
-    protected readonly TotalFrame dwi;
+    protected readonly TotalFrame _totalFrame;
 
     protected PlatesEndPointMiterBase( TotalFrame frame )
     {
-        this.dwi = frame;
+        this._totalFrame = frame;
     }
 
     
@@ -32,20 +32,20 @@ public class PlatesEndPointMiterBase
     {
         try
         {
-            var vSort = dwi.CommonWallFrameInfo.FrameV.BottomToTop;
-            var hSort = dwi.CommonWallFrameInfo.FrameV.LeftToRight;
+            var vSort = _totalFrame.CommonWallFrameInfo.FrameV.BottomToTop;
+            var hSort = _totalFrame.CommonWallFrameInfo.FrameV.LeftToRight;
 
             for ( var i = 0; i < segments.Count - 1; i++ )
             {
                 // Mean of the two pitches, e.g. 0 and 0.6 rad gives a 0.3 rad cut, so both plates
                 // meet on the same bisecting plane.
-                var angle = ( segments[ i ].GetRealPitch( dwi.IsRotateBySlope( segments[ i ], fallbackRotateBySlope ), vSort ) + segments[ i + 1 ].GetRealPitch( dwi.IsRotateBySlope( segments[ i + 1 ], fallbackRotateBySlope ), vSort ) ) / 2;
-                var normal = dwi.CommonWallFrameInfo.FrameV.Normal;
+                var angle = ( segments[ i ].GetRealPitch( _totalFrame.IsRotateBySlope( segments[ i ], fallbackRotateBySlope ), vSort ) + segments[ i + 1 ].GetRealPitch( _totalFrame.IsRotateBySlope( segments[ i + 1 ], fallbackRotateBySlope ), vSort ) ) / 2;
+                var normal = _totalFrame.CommonWallFrameInfo.FrameV.Normal;
                 // When neither segment rotates by slope, the frame axes are flattened to the
                 // horizontal and the rotation axis becomes world Z. This flattening carries over
                 // to all later pairs because vSort and hSort are reassigned.
-                if ( !dwi.IsRotateBySlope( segments[ i ], fallbackRotateBySlope ) &&
-                     ! dwi.IsRotateBySlope( segments[ i + 1 ], fallbackRotateBySlope ) )
+                if ( !_totalFrame.IsRotateBySlope( segments[ i ], fallbackRotateBySlope ) &&
+                     ! _totalFrame.IsRotateBySlope( segments[ i + 1 ], fallbackRotateBySlope ) )
                 {
                     vSort = vSort.GetXYZWithZ( 0 ).Normalize();
                     hSort = hSort.GetXYZWithZ( 0 ).Normalize();
@@ -65,12 +65,12 @@ public class PlatesEndPointMiterBase
             var firstProfileSegment = segments.FirstOrDefault();
             if ( firstProfileSegment != null )
             {
-                firstProfileSegment.LeftLengthen = Set( firstProfileSegment.LeftLengthen, new EndLengthen( dwi.CommonWallFrameInfo.FrameV.LeftToRight, firstProfileSegment.ProfileCurve.GetStartPoint(), EndLengthenType.AutoCalculatedFromProfile ) );
+                firstProfileSegment.LeftLengthen = Set( firstProfileSegment.LeftLengthen, new EndLengthen( _totalFrame.CommonWallFrameInfo.FrameV.LeftToRight, firstProfileSegment.ProfileCurve.GetStartPoint(), EndLengthenType.AutoCalculatedFromProfile ) );
             }
             var lastProfileSegment = segments.LastOrDefault();
             if ( lastProfileSegment != null )
             {
-                lastProfileSegment.RightLengthen = Set( lastProfileSegment.RightLengthen, new EndLengthen( dwi.CommonWallFrameInfo.FrameV.LeftToRight, lastProfileSegment.ProfileCurve.GetEndPoint(), EndLengthenType.AutoCalculatedFromProfile ) );
+                lastProfileSegment.RightLengthen = Set( lastProfileSegment.RightLengthen, new EndLengthen( _totalFrame.CommonWallFrameInfo.FrameV.LeftToRight, lastProfileSegment.ProfileCurve.GetEndPoint(), EndLengthenType.AutoCalculatedFromProfile ) );
             }
         }
         catch

@@ -24,14 +24,14 @@ public class TopPlateEndPointsMiter : PlatesEndPointMiterBase
     {
         try
         {
-            var fallbackRotateBySlope = dwi.IsTopRotateBySlope();
+            var fallbackRotateBySlope = _totalFrame.IsTopRotateBySlope();
 
             var segments = GetSegmentsInSequence( leftSegments, rightSegments );
             this.EndPointToEndPointMiter( segments, fallbackRotateBySlope );
-            PlateMiterFactory.Create( dwi, _doc, plateType ).Miter( segments, fallbackRotateBySlope );
-            if ( dwi.GetDefaultFrameInfo().RidgeSettings.IsTopCornerRidges() )
+            PlateMiterFactory.Create( _totalFrame, _doc, plateType ).Miter( segments, fallbackRotateBySlope );
+            if ( _totalFrame.GetDefaultFrameInfo().RidgeSettings.IsTopCornerRidges() )
             {
-                new MiterToSteppedRidge( dwi, dwi.DefaultFrameInfo.RidgeSettings.SteppedTopPlateRidge,
+                new MiterToSteppedRidge( _totalFrame, _totalFrame.DefaultFrameInfo.RidgeSettings.SteppedTopPlateRidge,
                     _doc, StudType.TopStud ).FillPlanesHorInPerpendicularToRidge( segments, fallbackRotateBySlope );
             }
         }
