@@ -27,7 +27,7 @@ public partial class RidgeUpdaterBase
     protected readonly TotalFrame _frame;
     protected readonly Level _frameLevel;
     protected readonly FramingHost _frameHost;
-    protected readonly List<OrientedXYZBox> dws;
+    protected readonly List<OrientedXYZBox> _openingBoxes;
 
     #endregion
 
@@ -36,7 +36,7 @@ public partial class RidgeUpdaterBase
     public RidgeUpdaterBase(WallFramingManager frameManager, List<OrientedXYZBox> openingBoxes)
     {
         _frameManager = frameManager;
-        dws = openingBoxes;
+        _openingBoxes = openingBoxes;
         _doc = _frameManager.FrameHost.Document;
         _currentLayerWidth = frameManager.Frame.GetCurrentLayerWidth();
         _fv = frameManager.FrameHost.Fv;
