@@ -119,11 +119,11 @@ public partial class RidgeUpdaterBase
                         var tp = (leftTopSegment ?? rightTopSegment);
                         if (tp != null)
                         {
-                            var bm = tp.ProfileCurve.GetVector();
-                            var aj = _fv.BottomToTop;
+                            var segmentVector = tp.ProfileCurve.GetVector();
+                            var bottomToTop = _fv.BottomToTop;
                             // A segment running along BottomToTop (either way) is treated as part
                             // of the line itself, so matching or nearest endpoints decide the end.
-                            var isPartOfLcTopPl = bm.IsVectorsEqualAnySide(aj);
+                            var isPartOfLcTopPl = segmentVector.IsVectorsEqualAnySide(bottomToTop);
                             if (isPartOfLcTopPl)
                             {
                                 // The end of lcTopSegment is checked first, so if both ends touch
@@ -276,9 +276,9 @@ public partial class RidgeUpdaterBase
                         var tp = (leftBottomSegment ?? rightBottomSegment);
                         if (tp != null)
                         {
-                            var bm = tp.ProfileCurve.GetVector();
-                            var aj = _fv.BottomToTop;
-                            var isPartOfLcTopPl = bm.IsVectorsEqualAnySide(aj);
+                            var segmentVector = tp.ProfileCurve.GetVector();
+                            var bottomToTop = _fv.BottomToTop;
+                            var isPartOfLcTopPl = segmentVector.IsVectorsEqualAnySide(bottomToTop);
                             if (isPartOfLcTopPl)
                             {
                                 if (lcTopSegment.GetEndPoint(1)
