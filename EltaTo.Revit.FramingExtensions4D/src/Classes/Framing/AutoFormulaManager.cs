@@ -31,7 +31,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
         protected double Slope_Angle_Start;
         protected double Slope_Angle_End;
         protected double Length_Extension;
-        protected double dun;
+        protected double Member_Width;
         protected double Side_Offset;
         protected double tf;
         protected double H_D;
@@ -78,27 +78,27 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
             // Beyond 45 the doubled-angle form plus tf applies. Below 45 the correction applies
             // only when the FM sign and the start angle sign differ, e.g. FM_End set (fm = 1) with
             // a negative Slope_Angle_Start.
-            return -Iif(or(Butt_Connection, Left, not(TopAndBottomPlate)), 0, Iif((abs(Slope_Angle_Start) > _45), (dun / 2 - tf) * tan(abs(_90 + 2 * Slope_Angle_Start)) + tf, Iif(or(and((fm > 0), (Slope_Angle_Start < 0)), and((fm < 0), (Slope_Angle_Start > 0))), Iif((fm > 0), 1, 1) * tan(abs(Slope_Angle_Start)) * ((dun / 2) - tf), 0)));
+            return -Iif(or(Butt_Connection, Left, not(TopAndBottomPlate)), 0, Iif((abs(Slope_Angle_Start) > _45), (Member_Width / 2 - tf) * tan(abs(_90 + 2 * Slope_Angle_Start)) + tf, Iif(or(and((fm > 0), (Slope_Angle_Start < 0)), and((fm < 0), (Slope_Angle_Start > 0))), Iif((fm > 0), 1, 1) * tan(abs(Slope_Angle_Start)) * ((Member_Width / 2) - tf), 0)));
         }
         public double CalculateAdd_Sh_End()
         {
             double fm = FM();
             // Mirrors the start version, but at this end the correction applies when fm and
             // Slope_Angle_End have the same sign.
-            return - Iif(or(Butt_Connection, Right, not(TopAndBottomPlate)), 0, Iif(abs(Slope_Angle_End) > _45, (dun / 2 - tf) * tan(abs(_90 + 2 * Slope_Angle_End)) + tf, Iif(or(and(fm > 0, Slope_Angle_End > 0), and(fm < 0, Slope_Angle_End < 0)), Iif(fm > 0, 1, 1) * tan(abs(Slope_Angle_End)) * (dun / 2 - tf), 0)));
+            return - Iif(or(Butt_Connection, Right, not(TopAndBottomPlate)), 0, Iif(abs(Slope_Angle_End) > _45, (Member_Width / 2 - tf) * tan(abs(_90 + 2 * Slope_Angle_End)) + tf, Iif(or(and(fm > 0, Slope_Angle_End > 0), and(fm < 0, Slope_Angle_End < 0)), Iif(fm > 0, 1, 1) * tan(abs(Slope_Angle_End)) * (Member_Width / 2 - tf), 0)));
         }
         public double Add_Sloped_Start()
         {
             // The zero-angle guard comes first, so the 1/sin and 1/tan terms are only evaluated
             // for a nonzero Slope_Angle_Start. Top/bottom plates get a value only at the Left end,
             // and End_Extension suppresses the term entirely.
-            return - Iif(or(IsZero(Slope_Angle_Start), and(TopAndBottomPlate, not(Left)), End_Extension), 0, (Iif(Butt_Connection, -Start_Cut_Offset, Start__Extension) * Iif(IsZero(Slope), 1 / sin(abs(Slope_Angle_Start)), 1 / cos(Slope_Angle_Start))) - Iif(and(IsZero(Slope), not(TopAndBottomPlate)), dun / 2 / tan(abs(Slope_Angle_Start)), Iif(TopAndBottomPlate, dun / 2 / tan(abs(_90 - abs(Slope_Angle_Start))), 0)) + Iif(not(TopAndBottomPlate), GetEndGap(isStart: true) - GetEndGap(isStart: true) / sin(abs(Slope_Angle_Start)), 0));
+            return - Iif(or(IsZero(Slope_Angle_Start), and(TopAndBottomPlate, not(Left)), End_Extension), 0, (Iif(Butt_Connection, -Start_Cut_Offset, Start__Extension) * Iif(IsZero(Slope), 1 / sin(abs(Slope_Angle_Start)), 1 / cos(Slope_Angle_Start))) - Iif(and(IsZero(Slope), not(TopAndBottomPlate)), Member_Width / 2 / tan(abs(Slope_Angle_Start)), Iif(TopAndBottomPlate, Member_Width / 2 / tan(abs(_90 - abs(Slope_Angle_Start))), 0)) + Iif(not(TopAndBottomPlate), GetEndGap(isStart: true) - GetEndGap(isStart: true) / sin(abs(Slope_Angle_Start)), 0));
         }
         public double Add_Sloped_End()
         {
             // End counterpart of Add_Sloped_Start. Top/bottom plates contribute only at the Right
             // end.
-            return - Iif(or(IsZero(Slope_Angle_End), and(TopAndBottomPlate, not(Right)), End_Extension), 0, (Iif(Butt_Connection, -End_Cut_Offset, End__Extension) * Iif(IsZero(Slope), 1 / sin(abs(Slope_Angle_End)), 1 / cos(Slope_Angle_End))) - Iif(and(IsZero(Slope), not(TopAndBottomPlate)), dun / 2 / tan(abs(Slope_Angle_End)), Iif(TopAndBottomPlate, dun / 2 / tan(abs(_90 - abs(Slope_Angle_End))), 0)) + Iif(not(TopAndBottomPlate), GetEndGap(isStart: false) - GetEndGap(isStart: false) / sin(abs(Slope_Angle_End)), 0));
+            return - Iif(or(IsZero(Slope_Angle_End), and(TopAndBottomPlate, not(Right)), End_Extension), 0, (Iif(Butt_Connection, -End_Cut_Offset, End__Extension) * Iif(IsZero(Slope), 1 / sin(abs(Slope_Angle_End)), 1 / cos(Slope_Angle_End))) - Iif(and(IsZero(Slope), not(TopAndBottomPlate)), Member_Width / 2 / tan(abs(Slope_Angle_End)), Iif(TopAndBottomPlate, Member_Width / 2 / tan(abs(_90 - abs(Slope_Angle_End))), 0)) + Iif(not(TopAndBottomPlate), GetEndGap(isStart: false) - GetEndGap(isStart: false) / sin(abs(Slope_Angle_End)), 0));
         }
         private double GetEndGap(bool isStart)
         {
@@ -156,12 +156,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
             double ee_Start = CalculateEe_Start();
             double a_Start = A_Start();
             // Top/bottom plates at the Left end use half the Start_Flange instead of the start
-            // offset when the flange is wider than ten times the member width dun. The result is
+            // offset when the flange is wider than ten times Member_Width. The result is
             // projected by cos(Slope), and LengthenStart is added. Other plates lengthen only when
             // their end angle equals Slope. Non-plates take the extension length when
             // End_Extension is set; otherwise they use the gap-corrected offset over sin(A_Start).
-            // When A_Start is zero, the divisor falls back to 1 and the dun/2 term drops out.
-            return Iif(TopAndBottomPlate, Iif(Left, Iif(IsEqual(Slope_Angle_Start, Slope), Iif(Start_Flange > 10 * dun, Start_Flange / 2, Start_Offset - Iif(or(Header, Sill), GetEndGap(isStart: true), 0)) / cos(Slope) + LengthenStart / cos(Slope), 0), Iif(IsEqual(Slope_Angle_Start, Slope), Iif(Butt_Connection, -Start_Cut_Offset, Start__Extension) / cos(Slope), 0)), Iif(End_Extension, Iif(or(not(IsZero(Slope)), not(IsZero(Slope_Angle_Start))), Length_Extension_on_Slope, Length_Extension), ((Iif(Butt_Connection, Iif(IsZero(Slope_Angle_Start), -Start_Cut_Offset, 0), Iif(IsZero(Slope_Angle_Start), Start__Extension, 0)) - GetEndGap(isStart: true)) / Iif(IsZero(a_Start), 1, sin(abs(a_Start))) - Iif(IsZero(a_Start), 0, dun / 2 / tan(abs(a_Start)))))) + ee_Start;
+            // When A_Start is zero, the divisor falls back to 1 and the Member_Width/2 term drops out.
+            return Iif(TopAndBottomPlate, Iif(Left, Iif(IsEqual(Slope_Angle_Start, Slope), Iif(Start_Flange > 10 * Member_Width, Start_Flange / 2, Start_Offset - Iif(or(Header, Sill), GetEndGap(isStart: true), 0)) / cos(Slope) + LengthenStart / cos(Slope), 0), Iif(IsEqual(Slope_Angle_Start, Slope), Iif(Butt_Connection, -Start_Cut_Offset, Start__Extension) / cos(Slope), 0)), Iif(End_Extension, Iif(or(not(IsZero(Slope)), not(IsZero(Slope_Angle_Start))), Length_Extension_on_Slope, Length_Extension), ((Iif(Butt_Connection, Iif(IsZero(Slope_Angle_Start), -Start_Cut_Offset, 0), Iif(IsZero(Slope_Angle_Start), Start__Extension, 0)) - GetEndGap(isStart: true)) / Iif(IsZero(a_Start), 1, sin(abs(a_Start))) - Iif(IsZero(a_Start), 0, Member_Width / 2 / tan(abs(a_Start)))))) + ee_Start;
         }
         public virtual double Lengthen_End()
         {
@@ -169,7 +169,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
             double a_End = A_End();
             // End counterpart of Lengthen_Start, using the Right flag, End_Flange, End_Offset and
             // LengthenEnd.
-            return Iif(TopAndBottomPlate, Iif(Right, Iif(IsEqual(Slope_Angle_End, Slope), Iif(End_Flange > 10 * dun, End_Flange / 2, End_Offset - Iif(or(Header, Sill), GetEndGap(isStart: false), 0)) / cos(Slope) + LengthenEnd / cos(Slope), 0), Iif(IsEqual(Slope_Angle_End, Slope), Iif(Butt_Connection, -End_Cut_Offset, End__Extension) / cos(Slope), 0)), Iif(End_Extension, Iif(or(not(IsZero(Slope)), not(IsZero(Slope_Angle_End))), Length_Extension_on_Slope, Length_Extension), ((Iif(Butt_Connection, Iif(IsZero(Slope_Angle_End), -End_Cut_Offset, 0), Iif(IsZero(Slope_Angle_End), End__Extension, 0)) - GetEndGap(isStart: false)) / Iif(IsZero(a_End), 1, sin(abs(a_End))) - Iif(IsZero(a_End), 0, dun / 2 / tan(abs(a_End)))))) + ee_End;
+            return Iif(TopAndBottomPlate, Iif(Right, Iif(IsEqual(Slope_Angle_End, Slope), Iif(End_Flange > 10 * Member_Width, End_Flange / 2, End_Offset - Iif(or(Header, Sill), GetEndGap(isStart: false), 0)) / cos(Slope) + LengthenEnd / cos(Slope), 0), Iif(IsEqual(Slope_Angle_End, Slope), Iif(Butt_Connection, -End_Cut_Offset, End__Extension) / cos(Slope), 0)), Iif(End_Extension, Iif(or(not(IsZero(Slope)), not(IsZero(Slope_Angle_End))), Length_Extension_on_Slope, Length_Extension), ((Iif(Butt_Connection, Iif(IsZero(Slope_Angle_End), -End_Cut_Offset, 0), Iif(IsZero(Slope_Angle_End), End__Extension, 0)) - GetEndGap(isStart: false)) / Iif(IsZero(a_End), 1, sin(abs(a_End))) - Iif(IsZero(a_End), 0, Member_Width / 2 / tan(abs(a_End)))))) + ee_End;
         }
         public virtual double Sh_Start()
         {
@@ -179,7 +179,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
             // When the start angle equals Slope at the Left end, the cut depth is half the width
             // plus the side offset, times tan of the angle. Otherwise the side offset is signed by
             // fm and by the sign of the start angle.
-            return Iif(and(Left, IsEqual(Slope, Slope_Angle_Start)), (dun / 2 + Iif(Slope > 0, 1, 1) * Side_Offset) * tan(abs(Slope_Angle_Start)), add_Sloped_Start + Iif(Slope_Angle_Start > 0, fm * 1, fm * -1) * Side_Offset * tan(abs(Slope_Angle_Start))) + 1 * add_Sh_Start;
+            return Iif(and(Left, IsEqual(Slope, Slope_Angle_Start)), (Member_Width / 2 + Iif(Slope > 0, 1, 1) * Side_Offset) * tan(abs(Slope_Angle_Start)), add_Sloped_Start + Iif(Slope_Angle_Start > 0, fm * 1, fm * -1) * Side_Offset * tan(abs(Slope_Angle_Start))) + 1 * add_Sh_Start;
         }
         public virtual double Sh_End()
         {
@@ -188,7 +188,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
             var add_Sloped_End = Add_Sloped_End();
             // The fm sign is reversed relative to Sh_Start, so a positive end angle subtracts the
             // side-offset share.
-            return Iif(and(Right, IsEqual(Slope, Slope_Angle_End)), (dun / 2 + Iif(Slope > 0, 1, 1) * Side_Offset) * tan(abs(Slope_Angle_End)), add_Sloped_End + Iif(Slope_Angle_End > 0, fm * -1, fm * 1) * Side_Offset * tan(abs(Slope_Angle_End))) + 1 * add_Sh_End;
+            return Iif(and(Right, IsEqual(Slope, Slope_Angle_End)), (Member_Width / 2 + Iif(Slope > 0, 1, 1) * Side_Offset) * tan(abs(Slope_Angle_End)), add_Sloped_End + Iif(Slope_Angle_End > 0, fm * -1, fm * 1) * Side_Offset * tan(abs(Slope_Angle_End))) + 1 * add_Sh_End;
         }
         internal void CalculatePlate(Element beam, CalculateFormulasForEnds calculateEnds = CalculateFormulasForEnds.Both)
         {
@@ -338,19 +338,19 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
                 Slope_Angle_End = beam.GetParameterValueInstaceOrTypeDoubleNotNulable("Slope_Angle_End");
                 Length_Extension = beam.GetParameterValueInstaceOrTypeDoubleNotNulable("Length Extension");
 
-                // dun is the member width: b_True, or the section B when that is zero. Rotated
+                // Member_Width is b_True, or the section B when that is zero. Rotated
                 // members use h_True, or the section H, instead.
-                dun = beam.GetParameterValueInstaceOrTypeDoubleNotNulable("b_True");
-                if (dun.IsZero())
+                Member_Width = beam.GetParameterValueInstaceOrTypeDoubleNotNulable("b_True");
+                if (Member_Width.IsZero())
                 {
-                    dun = beam.GetB();
+                    Member_Width = beam.GetB();
                 }
                 if (beam.GetParameterValueAsBooleanNotNullable("Rotated"))
                 {
-                    dun = beam.GetParameterValueInstaceOrTypeDoubleNotNulable("h_True");
-                    if (dun.IsZero())
+                    Member_Width = beam.GetParameterValueInstaceOrTypeDoubleNotNulable("h_True");
+                    if (Member_Width.IsZero())
                     {
-                        dun = beam.GetH();
+                        Member_Width = beam.GetH();
                     }
                 }
 
@@ -420,14 +420,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
             var a_Start = Stud_A_Start();
             // With End_Extension on and no butt joint, the cut depth is zero. The side offset is
             // sign-flipped when Fliped is set.
-            return Iif(or(not(End_Extension), Butt_Connection), dun / 2 * tan(abs(a_Start)) + Iif(Fliped, -1, 1) * Side_Offset * tan(a_Start), 0);
+            return Iif(or(not(End_Extension), Butt_Connection), Member_Width / 2 * tan(abs(a_Start)) + Iif(Fliped, -1, 1) * Side_Offset * tan(a_Start), 0);
         }
         public double Stud_Sh_End()
         {
             Stud_B_End();
             var a_End = Stud_A_End();
             // The side offset is subtracted here, the opposite sign to the start.
-            return Iif(or(not(End_Extension), Butt_Connection), dun / 2 * tan(abs(a_End)) - Iif(Fliped, -1, 1) * Side_Offset * tan(a_End), 0);
+            return Iif(or(not(End_Extension), Butt_Connection), Member_Width / 2 * tan(abs(a_End)) - Iif(Fliped, -1, 1) * Side_Offset * tan(a_End), 0);
         }
         public double Stud_Lengthen_Start()
         {
