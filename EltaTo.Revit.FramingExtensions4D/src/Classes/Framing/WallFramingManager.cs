@@ -1731,9 +1731,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
 		{
 			if (bottomSegment != null && topSegment != null)
 			{
-				PlateInsertLineType twa = PlateInsertLineType.LastConnectableBeamCenter;
-				Curve topInsertCurve = new TopProfileInsertLineCalculator(frameManager, 0).GetTopInsertCurve(topSegment, twa);
-				Curve bottomLine = new BottomProfileInsertLineCalculator(frameManager, 0).GetBottomSegmentInsertCurve2(bottomSegment, twa);
+				PlateInsertLineType insertLineType = PlateInsertLineType.LastConnectableBeamCenter;
+				Curve topInsertCurve = new TopProfileInsertLineCalculator(frameManager, 0).GetTopInsertCurve(topSegment, insertLineType);
+				Curve bottomLine = new BottomProfileInsertLineCalculator(frameManager, 0).GetBottomSegmentInsertCurve2(bottomSegment, insertLineType);
 
 				if (topInsertCurve != null && bottomLine != null)
 				{
@@ -1813,9 +1813,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
 		{
 			if (topSegment != null)
 			{
-				PlateInsertLineType twa = PlateInsertLineType.LastConnectableBeamCenter;
-				Curve topLine = new TopProfileInsertLineCalculator(frameManager, 0).GetTopInsertCurve(topSegment, twa);
-				Curve bottomLine = new BottomProfileInsertLineCalculator(frameManager, 0).GetBottomSegmentInsertCurve2(bottomSegment, twa);
+				PlateInsertLineType insertLineType = PlateInsertLineType.LastConnectableBeamCenter;
+				Curve topLine = new TopProfileInsertLineCalculator(frameManager, 0).GetTopInsertCurve(topSegment, insertLineType);
+				Curve bottomLine = new BottomProfileInsertLineCalculator(frameManager, 0).GetBottomSegmentInsertCurve2(bottomSegment, insertLineType);
 				if (topLine != null && bottomLine != null)
 				{
 					XYZ triangleP = IntersectionUtils.GetCurvesIntersectionPoint(CurveUtils.MakeUnbound(topLine), CurveUtils.MakeUnbound(bottomLine), null);
