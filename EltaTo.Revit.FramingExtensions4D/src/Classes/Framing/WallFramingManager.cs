@@ -1874,12 +1874,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
 
 								// The uncut bottom segment at the same plane is trimmed too, so
 								// cut and uncut plates end together.
-								BottomProfileSegment tmpBottom = ProfileSegmentUtils.GetUnsiplitedSegmentClosestToPlaneCheckIfItTouchesThatPlane<ProfileSegment>(
+								BottomProfileSegment uncutBottom = ProfileSegmentUtils.GetUnsiplitedSegmentClosestToPlaneCheckIfItTouchesThatPlane<ProfileSegment>(
 									 startPlane, neededBottom.GetBottomPlateUnCutSegments(), bottom) as BottomProfileSegment;
-								if (tmpBottom != null)
+								if (uncutBottom != null)
 								{
 									ProfileSegmentUtils.ShortenLengthenSegmentToPlaneSegmentRemainsInFrame(
-										 startPlane, tmpBottom, false);
+										 startPlane, uncutBottom, false);
 								}
 							}
 							else if (!WallJoinTypeUtils.IsVJoin(result.JoinType))
@@ -1918,12 +1918,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
 							{
 								ProfileSegmentUtils.ShortenLengthenSegmentToPlaneSegmentRemainsInFrame(
 									 startPlane, bottom, false);
-								BottomProfileSegment tmpBottom = ProfileSegmentUtils.GetUnsiplitedSegmentClosestToPlaneCheckIfItTouchesThatPlane<ProfileSegment>(
+								BottomProfileSegment uncutBottom = ProfileSegmentUtils.GetUnsiplitedSegmentClosestToPlaneCheckIfItTouchesThatPlane<ProfileSegment>(
 									 startPlane, neededBottom.GetBottomPlateUnCutSegments(), bottom) as BottomProfileSegment;
-								if (tmpBottom != null)
+								if (uncutBottom != null)
 								{
 									ProfileSegmentUtils.ShortenLengthenSegmentToPlaneSegmentRemainsInFrame(
-										 startPlane, tmpBottom, false);
+										 startPlane, uncutBottom, false);
 								}
 							}
 							else if (!WallJoinTypeUtils.IsVJoin(es.JoinType))
