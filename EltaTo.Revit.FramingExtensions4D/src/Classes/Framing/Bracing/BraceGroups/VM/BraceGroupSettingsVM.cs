@@ -425,20 +425,20 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing.BraceGroups.V
         {
             try
             {
-                string hrm = "HorizontalTypeVm";
-                SetReadOnlyFlag(hrm + "ruleBeamType", !addHorizontals);
-                SetReadOnlyFlag(hrm + "ruleDepthByCore", !addHorizontals);
+                string horizontalGroupName = "HorizontalTypeVm";
+                SetReadOnlyFlag(horizontalGroupName + "ruleBeamType", !addHorizontals);
+                SetReadOnlyFlag(horizontalGroupName + "ruleDepthByCore", !addHorizontals);
                 // The rotate parameters are matched by Group and Name rather than by a prefixed
                 // name.
-                SetReadOnlyFlag(hrm, "ruleRotate90", !addHorizontals);
-                SetReadOnlyFlag(hrm, "ruleRotate180", !addHorizontals);
+                SetReadOnlyFlag(horizontalGroupName, "ruleRotate90", !addHorizontals);
+                SetReadOnlyFlag(horizontalGroupName, "ruleRotate180", !addHorizontals);
 
                 SetReadOnlyFlag("addEverySecondHorizontalRule", !addHorizontals);
                 SetReadOnlyFlag("EverySecondHorizontalStartsFromEvenNumber", !addHorizontals);
                 SetReadOnlyFlag("addHorizontalAsInvisibleRule", !addHorizontals);
 
                 // Matched with a null group and the full prefixed name.
-                SetReadOnlyFlag(null, hrm + "rpExtendEnds", !addHorizontals);
+                SetReadOnlyFlag(null, horizontalGroupName + "rpExtendEnds", !addHorizontals);
             }
             catch { }
         }
