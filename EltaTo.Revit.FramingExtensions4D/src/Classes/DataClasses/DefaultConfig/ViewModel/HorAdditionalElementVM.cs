@@ -179,11 +179,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
             _ruleParameters.Add(RuleParameterExtended.CreateBooleanParameter("rotateBySlope",
                 Ac.Mui.Localization.GetString("globalCaptionRotateBySlope"), _noggingSettings.RotateBySlope,
                 GLOBAL_STATE.FRAME_HOST_TYPE != FrameHostType.StandardDoor || GLOBAL_SETTINGS.OPEN_ALL_TREE));
-            // r02 is kept in a variable so the handler can be run once for it at the very end.
-            var r02 = RuleParameterExtended.CreateBooleanParameter("ruleUseShortNoggings",
+            // useShortNoggingsRule is kept in a variable so the handler can be run once for it at the very end.
+            var useShortNoggingsRule = RuleParameterExtended.CreateBooleanParameter("ruleUseShortNoggings",
                 Ac.Mui.Localization.GetString("globalCaptionUseShortNoggings"),
                 _noggingSettings.UseShortNoggings, false);
-            _ruleParameters.Add(r02);
+            _ruleParameters.Add(useShortNoggingsRule);
             _ruleParameters.Add(NoggingInfoVM.CreateUseShortNoggings(_noggingSettings.BayType));
 
 
@@ -330,7 +330,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 
             // The handler is run once for the short noggings rule so the base handler applies its
             // dependent states for the initial value.
-            this.PropertyChangedMy(r02, null);
+            this.PropertyChangedMy(useShortNoggingsRule, null);
         }
 
         /// <summary>
