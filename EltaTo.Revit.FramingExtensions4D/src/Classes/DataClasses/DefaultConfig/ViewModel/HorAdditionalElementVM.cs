@@ -97,7 +97,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
         /// <summary>
         /// showReason must be set before this call. It is copied into _showReason, and it decides
         /// whether the number and delete rules are added. Order matters here: the inserts further
-        /// down find their position by the names of array rules, so they must run after g1 is
+        /// down find their position by the names of array rules, so they must run after arrayRules is
         /// added.
         /// </summary>
         public void CreateRuleParameters(Document doc, BeamTypesCahce beamCache, StructuralMaterialType mt)
@@ -189,9 +189,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 
             // The array rules come back as one group, and the number rule is added into this group
             // later, not to the top-level list.
-            var g1 = _noggingSettings.Array1.CreateRuleParameters(StudsType, _noggingSettings.RotateBySlope, doc,
+            var arrayRules = _noggingSettings.Array1.CreateRuleParameters(StudsType, _noggingSettings.RotateBySlope, doc,
                 groupNamePrefix, ct);
-            _ruleParameters.Add(g1);
+            _ruleParameters.Add(arrayRules);
 
 
             try
@@ -307,7 +307,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                         rule_number.Caption = Ac.Mui.Localization.GetString("globalCaptionNumberOfRows");
                     }
                     rule_number.SetDataType(typeof(int));
-                    g1.Add(rule_number);
+                    arrayRules.Add(rule_number);
                 }
                 catch
                 {
