@@ -317,15 +317,15 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
             // Deleting the group is offered only when an existing instance is being modified.
             if (_createData != null && showReason == FormShowReason.ModifyInstanceConfiguration)
             {
-                var osfeRule = new RuleParameterExtended()
+                var deleteGroupRule = new RuleParameterExtended()
                 {
                     Name = "deledeGroupRule",
                     Caption = Ac.Mui.Localization.GetString("buttonDelete"),
                     ValueString = Convert.ToString(_createData.DeleteGroup)
                 };
-                osfeRule.SetDataType(typeof(bool));
+                deleteGroupRule.SetDataType(typeof(bool));
 
-                _ruleParameters.Add(osfeRule);
+                _ruleParameters.Add(deleteGroupRule);
             }
 
             // The handler is run once for the short noggings rule so the base handler applies its
