@@ -232,11 +232,11 @@ public class TJoinsVmManager : SimpleModelWrapper<TConnectionConfiguration>
 
     public RuleParameterProviderBase GetTabs()
     {
-        PlatesDoubleTab rph = new PlatesDoubleTab(StudType.TJoinStud) { DisplayName = FramingLocalizationUtils.GetString("globalCaptionTConnection") };
+        PlatesDoubleTab tConnectionTab = new PlatesDoubleTab(StudType.TJoinStud) { DisplayName = FramingLocalizationUtils.GetString("globalCaptionTConnection") };
         // The whole tab collection is handed over as one parameter value, with the "TabsInTab"
         // marker as its tooltip description.
-        rph.RuleParameters.Add(new RuleParameterExtended() { ValueObject = ViewModels, ToolTipDescription = "TabsInTab" });
-        return rph;
+        tConnectionTab.RuleParameters.Add(new RuleParameterExtended() { ValueObject = ViewModels, ToolTipDescription = "TabsInTab" });
+        return tConnectionTab;
     }
 
     public void ExecuteOnRuleParameters(Action<ObservableCollectionEx<RuleParameterExtended>> actionToExecute)
