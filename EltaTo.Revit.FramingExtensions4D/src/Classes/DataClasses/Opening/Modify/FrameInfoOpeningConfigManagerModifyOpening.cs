@@ -69,12 +69,12 @@ public class FrameInfoOpeningConfigManagerModifyOpening : XMConfigurationManager
 		// are replaced by this single save item.
 		Window.MoreOptionsMenuMain.Items.Clear();
 
-		MoreOptionsMenuItem mi3 = new MoreOptionsMenuItem
+		MoreOptionsMenuItem saveOpeningConfigItem = new MoreOptionsMenuItem
 		{
 			Content = Ac.Mui.Localization.GetString("labelSaveOpeningConfig", "Save Opening Configuration"),
 		};
 
-		mi3.Click += (sender, args) =>
+		saveOpeningConfigItem.Click += (sender, args) =>
 		{
 			// The order matters: the form's edits are persisted first, then applied to the
 			// opening, and then written back from the frame.
@@ -83,7 +83,7 @@ public class FrameInfoOpeningConfigManagerModifyOpening : XMConfigurationManager
 			MultiHostMiscServices.SaveOpeningConfigFromFrame(_frame, _frameOpening);
 		};
 
-		Window.MoreOptionsMenuMain.Items.Add(mi3);
+		Window.MoreOptionsMenuMain.Items.Add(saveOpeningConfigItem);
 	}
 
 	/// <summary>
