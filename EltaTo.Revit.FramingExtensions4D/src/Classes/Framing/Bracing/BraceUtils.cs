@@ -205,10 +205,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing
 
                             // Both segment lookups write to the same stud-type variable. After
                             // these lines it holds the end member's type.
-                            var lbrt = frame.FindAnySegmentByBeamUid(startStud.UniqueId, out studType);
-                            var leftStartToRightStartMiddleEnd = frame.FindAnySegmentByBeamUid(endStud.UniqueId, out studType);
-                            var startLBRT = new LineBeamAndSegmentUID(curveStartOriginal as Line, lbrt, startStud);
-                            var endVerticalStudLT = new LineBeamAndSegmentUID(curveEndOriginal as Line, leftStartToRightStartMiddleEnd, endStud);
+                            var startStudSegment = frame.FindAnySegmentByBeamUid(startStud.UniqueId, out studType);
+                            var endStudSegment = frame.FindAnySegmentByBeamUid(endStud.UniqueId, out studType);
+                            var startLBRT = new LineBeamAndSegmentUID(curveStartOriginal as Line, startStudSegment, startStud);
+                            var endVerticalStudLT = new LineBeamAndSegmentUID(curveEndOriginal as Line, endStudSegment, endStud);
 
                             // The start end looks outward against the left-to-right direction and
                             // the end end looks along it. Each end searches away from the brace
