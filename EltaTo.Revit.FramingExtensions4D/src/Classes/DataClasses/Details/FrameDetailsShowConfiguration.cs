@@ -17,7 +17,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Details
     {
         public static Result ShowConfigurationWindow(Document doc, string title)
         {
-            return ShowConfigurationWindow(doc, title, out var trb);
+            return ShowConfigurationWindow(doc, title, out _);
         }
         
         /// <summary>
