@@ -63,7 +63,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Modify
             _form.HideTreeViewAndSetFirstSelected();
             _form.HideMaterialClass();
             _form.HideConfigurationButtons();
-            var mw = "";
+            var title = "";
 
             _form.Width = 1420;
             _form.Height = 980;
@@ -104,7 +104,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Modify
             // Must run after the instance config is fully built, because InitFrom hands it to the
             // manager and reads its OpeningType.
             InitFrom(_frame, _doc, _beamTypesCahce);
-            _form.SetTitle(mw, _doc, _frame, _fOpening);
+            _form.SetTitle(title, _doc, _frame, _fOpening);
 
             ConfigurabelWindowSettingsAutomatic.BindWindowSettingsToFile(_form, "ModifyOpeningnWindowSettings.xml");
 
