@@ -58,7 +58,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.JoinedOpe
             _form.HideTreeViewAndSetFirstSelected();
             _form.HideMaterialClass();
             _form.HideConfigurationButtons();
-            var mw = "";
+            var title = "";
 
 
             _form.Width = 810;
@@ -80,7 +80,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.JoinedOpe
 
 
             InitFrom(_doc, _beamTypesCahce, joinedOpeningConfig.JoinType);
-            _form.SetTitle(mw, _doc, _frame, null);
+            _form.SetTitle(title, _doc, _frame, null);
 
 
 
