@@ -176,9 +176,9 @@ public class ConfigurationRanges : INotifyPropertyChanged
     {
         try
         {
-            var ed = (parameters as object[]);
-            var doc = ed[0] as Document;
-            var mtype = (StructuralMaterialType)ed[1];
+            var parameterArray = (parameters as object[]);
+            var doc = parameterArray[0] as Document;
+            var mtype = (StructuralMaterialType)parameterArray[1];
             string selectedConfigName = "";
             try
             {
@@ -196,21 +196,21 @@ public class ConfigurationRanges : INotifyPropertyChanged
             var fccmtv = new EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Validation.FrameCongihurationMissingTypesValidator(confWindow, doc, CloseParentFormAction);
 
 
-            BearingType bearing = (BearingType)Enum.Parse(typeof(BearingType), ed[4].ToString());
+            BearingType bearing = (BearingType)Enum.Parse(typeof(BearingType), parameterArray[4].ToString());
             var ctT = EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config.ConfigurationType.Wood;
             // Wood is kept as the default when index 5 does not parse as a configuration type.
             try
             {
-                ctT = (EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config.ConfigurationType)Enum.Parse(typeof(EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config.ConfigurationType), ed[5].ToString());
+                ctT = (EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config.ConfigurationType)Enum.Parse(typeof(EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config.ConfigurationType), parameterArray[5].ToString());
             }
             catch { }
             CT = ctT;
-            string selectedConfName = ed[6].ToString();
+            string selectedConfName = parameterArray[6].ToString();
             FrameConfigurationInfo frameInfo = null;
 
-            if (ed.Length > 7 && ed[7] is FrameConfigurationInfo)
+            if (parameterArray.Length > 7 && parameterArray[7] is FrameConfigurationInfo)
             {
-                frameInfo = ed[7] as FrameConfigurationInfo;
+                frameInfo = parameterArray[7] as FrameConfigurationInfo;
             }
 
 
@@ -227,7 +227,7 @@ public class ConfigurationRanges : INotifyPropertyChanged
             }
 
 
-            string st = (ed[2] as string) + ". " + ed[3]?.ToString();
+            string st = (parameterArray[2] as string) + ". " + parameterArray[3]?.ToString();
             confWindow.SetTitle(st, null, null, null);
             confWindow.Width = 810;
             confWindow.Height = 750;
@@ -266,9 +266,9 @@ public class ConfigurationRanges : INotifyPropertyChanged
     {
         try
         {
-            var ed = (parameters as object[]);
-            var doc = ed[0] as Document;
-            BearingType bearing = (BearingType)Enum.Parse(typeof(BearingType), ed[1].ToString());
+            var parameterArray = (parameters as object[]);
+            var doc = parameterArray[0] as Document;
+            BearingType bearing = (BearingType)Enum.Parse(typeof(BearingType), parameterArray[1].ToString());
 
             var du = doc?.DisplayUnitSystem;
 
