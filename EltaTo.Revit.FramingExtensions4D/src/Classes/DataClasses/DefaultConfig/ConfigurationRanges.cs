@@ -193,7 +193,7 @@ public class ConfigurationRanges : INotifyPropertyChanged
             catch { }
 
             var confWindow = new MainWindow(GLOBAL_STATE.FRAME_HOST_TYPE);
-            var fccmtv = new EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Validation.FrameCongihurationMissingTypesValidator(confWindow, doc, CloseParentFormAction);
+            var missingTypesValidator = new EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Validation.FrameCongihurationMissingTypesValidator(confWindow, doc, CloseParentFormAction);
 
 
             BearingType bearing = (BearingType)Enum.Parse(typeof(BearingType), parameterArray[4].ToString());
