@@ -197,14 +197,14 @@ public class ConfigurationRanges : INotifyPropertyChanged
 
 
             BearingType bearing = (BearingType)Enum.Parse(typeof(BearingType), parameterArray[4].ToString());
-            var ctT = EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config.ConfigurationType.Wood;
+            var configType = EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config.ConfigurationType.Wood;
             // Wood is kept as the default when index 5 does not parse as a configuration type.
             try
             {
-                ctT = (EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config.ConfigurationType)Enum.Parse(typeof(EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config.ConfigurationType), parameterArray[5].ToString());
+                configType = (EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config.ConfigurationType)Enum.Parse(typeof(EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config.ConfigurationType), parameterArray[5].ToString());
             }
             catch { }
-            CT = ctT;
+            CT = configType;
             string selectedConfName = parameterArray[6].ToString();
             FrameConfigurationInfo frameInfo = null;
 
