@@ -227,8 +227,8 @@ public class ConfigurationRanges : INotifyPropertyChanged
             }
 
 
-            string st = (parameterArray[2] as string) + ". " + parameterArray[3]?.ToString();
-            confWindow.SetTitle(st, null, null, null);
+            string title = (parameterArray[2] as string) + ". " + parameterArray[3]?.ToString();
+            confWindow.SetTitle(title, null, null, null);
             confWindow.Width = 810;
             confWindow.Height = 750;
             confWindow.HideTreeView();
