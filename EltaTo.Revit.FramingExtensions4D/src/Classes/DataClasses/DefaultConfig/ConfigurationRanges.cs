@@ -270,7 +270,7 @@ public class ConfigurationRanges : INotifyPropertyChanged
             var doc = parameterArray[0] as Document;
             BearingType bearing = (BearingType)Enum.Parse(typeof(BearingType), parameterArray[1].ToString());
 
-            var du = doc?.DisplayUnitSystem;
+            var displayUnitSystem = doc?.DisplayUnitSystem;
 
             if (Ranges == null)
             {
