@@ -217,12 +217,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
                 {
                     // Only the right end of the first pair is closed here. If either output is
                     // null, the curves are left unchanged.
-                    WallFramingManager.CloseTwoLines(top2, bottom2, out var toptL, out var toptB, firstOnRight: false,
+                    WallFramingManager.CloseTwoLines(top2, bottom2, out var closedTop, out var closedBottom, firstOnRight: false,
                         onRight: true);
-                    if ( toptL != null && toptB != null )
+                    if ( closedTop != null && closedBottom != null )
                     {
-                        frameHostProfileCurveModel.TopCurves[0] = toptL;
-                        frameHostProfileCurveModel.BottomCurves[0] = toptB;
+                        frameHostProfileCurveModel.TopCurves[0] = closedTop;
+                        frameHostProfileCurveModel.BottomCurves[0] = closedBottom;
                     }
                 }
             }
@@ -266,12 +266,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
                 {
                     // This mirrors the left-side case: only the left end of the last pair is
                     // closed.
-                    WallFramingManager.CloseTwoLines(top2, bottom2, out var toptL, out var toptB, firstOnRight: true,
+                    WallFramingManager.CloseTwoLines(top2, bottom2, out var closedTop, out var closedBottom, firstOnRight: true,
                         onRight: false);
-                    if ( toptL != null && toptB != null )
+                    if ( closedTop != null && closedBottom != null )
                     {
-                        frameHostProfileCurveModel.TopCurves[frameHostProfileCurveModel.TopCurves.Count - 1] = toptL;
-                        frameHostProfileCurveModel.BottomCurves[frameHostProfileCurveModel.BottomCurves.Count - 1] = toptB;
+                        frameHostProfileCurveModel.TopCurves[frameHostProfileCurveModel.TopCurves.Count - 1] = closedTop;
+                        frameHostProfileCurveModel.BottomCurves[frameHostProfileCurveModel.BottomCurves.Count - 1] = closedBottom;
                     }
                 }
             }
