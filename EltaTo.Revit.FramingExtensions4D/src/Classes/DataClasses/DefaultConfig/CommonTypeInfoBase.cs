@@ -760,8 +760,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
                     {
                         if (RegenerateDocumentBeforeAfterRotate)
                         {
-                            var d1 = fi.Document;
-                            DocumentRefreshUtils.RegenerateDocument(d1);
+                            DocumentRefreshUtils.RegenerateDocument(fi.Document);
                         }
 
                         // The angle is measured in the XY plane around BasisZ, from the facing
@@ -819,8 +818,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
             ElementTransformUtils.RotateElement(fi.Document, fi.Id, line, angle);
             if (RegenerateDocumentBeforeAfterRotate)
             {
-                var d1 = fi.Document;
-                DocumentRefreshUtils.RegenerateDocument(d1);
+                DocumentRefreshUtils.RegenerateDocument(fi.Document);
             }
         }
 
@@ -863,8 +861,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
                 ElementTransformUtils.RotateElement(fi.Document, fi.Id, line, angle);
                 if (RegenerateDocumentBeforeAfterRotate)
                 {
-                    var d1 = fi.Document;
-                    DocumentRefreshUtils.RegenerateDocument(d1);
+                    DocumentRefreshUtils.RegenerateDocument(fi.Document);
                 }
             }
             catch
@@ -880,8 +877,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
             {
                 if (RegenerateDocumentBeforeAfterRotate)
                 {
-                    var d1 = fi.Document;
-                    DocumentRefreshUtils.RegenerateDocument(d1);
+                    DocumentRefreshUtils.RegenerateDocument(fi.Document);
                 }
 
                 // The angle is measured around the member's own drawing direction, so it is a roll
@@ -927,8 +923,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
                 FramingParameterUtils.SetParameterValue(fi, "Cross_Section Rotation", angle);
                 if (RegenerateDocumentBeforeAfterRotate)
                 {
-                    var d1 = fi.Document;
-                    DocumentRefreshUtils.RegenerateDocument(d1);
+                    DocumentRefreshUtils.RegenerateDocument(fi.Document);
                 }
             }
             catch
@@ -945,8 +940,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
             {
                 if (RegenerateDocumentBeforeAfterRotate)
                 {
-                    var d1 = fi.Document;
-                    DocumentRefreshUtils.RegenerateDocument(d1);
+                    DocumentRefreshUtils.RegenerateDocument(fi.Document);
                 }
 
                 double angle;
@@ -976,8 +970,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
                     BeamCreator.SetSectionRotationParameter(fi, angle, settings);
                     if (RegenerateDocumentBeforeAfterRotate)
                     {
-                        var d1 = fi.Document;
-                        DocumentRefreshUtils.RegenerateDocument(d1);
+                        DocumentRefreshUtils.RegenerateDocument(fi.Document);
                     }
                 }
             }
