@@ -96,11 +96,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
             // The block view model owns the rule parameter list. RuleParameters is the same
             // collection instance, so later additions here, such as the pick button, appear in the
             // block's list too.
-            _temp = new AdditionalVerticalElementBlockVm(_base, additionalElementType, studTypeTmp, AllowMove: true,
+            _blockVm = new AdditionalVerticalElementBlockVm(_base, additionalElementType, studTypeTmp, AllowMove: true,
                 AllowAllTypesMove: true, _typesFilter, _doc, null, false, eventAggregator);
 
-            _temp.CreateCustomJoinRuleParameters(beamCache, ct, mt, false);
-            RuleParameters = _temp.RuleParameters;
+            _blockVm.CreateCustomJoinRuleParameters(beamCache, ct, mt, false);
+            RuleParameters = _blockVm.RuleParameters;
 
             // The pick-element button's command has an empty body and can always execute; the
             // button only appears in the list when the caller asks for it.
@@ -263,7 +263,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
         /// </summary>
         public void UpdateFromRuleParameters(Document doc, bool updateParams = false)
         {
-            _temp?.UpdateCustomJoinParameters();
+            _blockVm?.UpdateCustomJoinParameters();
         }
 
         private InsertDirection GetDirectionFromSelected()
@@ -288,7 +288,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 
         [XmlIgnore]
         public PropertyChangedEventHandler PropertyChangedHandler;
-        private AdditionalVerticalElementBlockVm _temp;
+        private AdditionalVerticalElementBlockVm _blockVm;
         private ObservableCollectionEx<RuleParameterExtended> _ruleParameters;
 
         [XmlIgnore]
@@ -304,7 +304,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
             {
                 // The block view model sees every change first, including senders that are not
                 // rule parameters. The code below handles only RuleParameterExtended senders.
-                _temp?.PropertyChangedMy(sender, e);
+                _blockVm?.PropertyChangedMy(sender, e);
                 var ruleParameterExtended = sender as RuleParameterExtended;
                 if (ruleParameterExtended == null) return;
                
