@@ -90,13 +90,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
             }
             // Support-stud verticals use their own stud type; every other additional element type
             // falls back to the ordinary vertical additional stud.
-            StudType studTypeTmp = StudType.VerAdditionalElementStud;
+            StudType studType = StudType.VerAdditionalElementStud;
             if (additionalElementType == AdditionalElementType.SupportStudVertical)
-                studTypeTmp = StudType.VerAdditionalElementSupportStud;
+                studType = StudType.VerAdditionalElementSupportStud;
             // The block view model owns the rule parameter list. RuleParameters is the same
             // collection instance, so later additions here, such as the pick button, appear in the
             // block's list too.
-            _blockVm = new AdditionalVerticalElementBlockVm(_base, additionalElementType, studTypeTmp, AllowMove: true,
+            _blockVm = new AdditionalVerticalElementBlockVm(_base, additionalElementType, studType, AllowMove: true,
                 AllowAllTypesMove: true, _typesFilter, _doc, null, false, eventAggregator);
 
             _blockVm.CreateCustomJoinRuleParameters(beamCache, ct, mt, false);
