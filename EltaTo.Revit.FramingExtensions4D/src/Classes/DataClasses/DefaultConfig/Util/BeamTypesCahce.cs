@@ -321,8 +321,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Uti
                 // The lookup by id ignores the names and the types filter and leaves
                 // LastSeenTypesFilter untouched.
                 if (GLOBAL_SETTINGS.TEMPORARY_FIND_TYPES_BY_ID) {
-                    if (TypeUniqueIdToSymbolDataMapp.TryGetValue(mt, out Dictionary<string, FamilySymbolAndDimensions> tmpDict)
-                        && tmpDict.TryGetValue(typeUid, out FamilySymbolAndDimensions fsd)
+                    if (TypeUniqueIdToSymbolDataMapp.TryGetValue(mt, out Dictionary<string, FamilySymbolAndDimensions> symbolsByUid)
+                        && symbolsByUid.TryGetValue(typeUid, out FamilySymbolAndDimensions fsd)
                         ) {
                         result = fsd.Symbol;
                     }
