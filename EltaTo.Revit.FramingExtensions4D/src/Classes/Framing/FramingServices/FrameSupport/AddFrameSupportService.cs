@@ -48,8 +48,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Frame
                 if (familyInstance != null)
                 {
                     XYZ studClickedPoint;
-                    FamilyInstance testStud;
-                    var panel = WallStudSelectionManager.GetSingleFrameFromStud(_uiDoc, out testStud,
+                    FamilyInstance pickedStud;
+                    var panel = WallStudSelectionManager.GetSingleFrameFromStud(_uiDoc, out pickedStud,
                         out studClickedPoint, false,
                         FramingLocalizationUtils.GetString("messageSelectStudOrPlate"));
                     // Selection is cleared after each stud pick so the next prompt starts empty.
@@ -80,7 +80,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Frame
 
                         // Each pass adds one brace; a result other than Succeeded ends the loop
                         // without further prompts.
-                        while (frameSupportBraceCreator.Add(panel, familyInstance, clickedPoint, testStud,
+                        while (frameSupportBraceCreator.Add(panel, familyInstance, clickedPoint, pickedStud,
                                    studClickedPoint, _bracePossition, braceInfo, false) == Result.Succeeded)
                         {
                             // Regenerate so the new brace shows before the user picks the next
@@ -92,7 +92,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Frame
                                 break;
                             }
 
-                            panel = WallStudSelectionManager.GetSingleFrameFromStud(_uiDoc, out testStud,
+                            panel = WallStudSelectionManager.GetSingleFrameFromStud(_uiDoc, out pickedStud,
                                 out studClickedPoint, false,
                                 FramingLocalizationUtils.GetString("messageSelectStudOrPlate"));
                             SelectionUtils.ClearSelection(_uiDoc);
