@@ -68,14 +68,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Typ
 
                     // With no beam types cached, the default is built on an empty placeholder
                     // type.
-                    SerializedTypeByDepth tempType = new ();
+                    SerializedTypeByDepth placeholderType = new ();
                     if (type != null)
                     {
-                        tempType = new SerializedTypeByDepth(type);
+                        placeholderType = new SerializedTypeByDepth(type);
                     }
                  
                     // create default config
-                    FrameTypesOverrideSettings.CreateDefaultConfiguration(tempType).Persist();
+                    FrameTypesOverrideSettings.CreateDefaultConfiguration(placeholderType).Persist();
                     // Reload so the new default appears in Configurations.
                     ReLoad();
                 }
