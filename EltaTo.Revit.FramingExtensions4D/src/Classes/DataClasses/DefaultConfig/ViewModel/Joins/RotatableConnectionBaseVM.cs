@@ -1280,14 +1280,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
         {
             try
             {
-                foreach (var jtt in _rotatableConnection.CustomConnection.Definition.Items)
+                foreach (var joinItem in _rotatableConnection.CustomConnection.Definition.Items)
                 {
-                    jtt.TypeDefinition.UpdateTypeInfo(_document);
-                    jtt.TypeDefinition.IsDepthDefinedByExternalSources = jtt.JoinItemDefinition.DepthByLayer;
-                    if (jtt.JoinItemDefinition?.TypeDefinition != null)
+                    joinItem.TypeDefinition.UpdateTypeInfo(_document);
+                    joinItem.TypeDefinition.IsDepthDefinedByExternalSources = joinItem.JoinItemDefinition.DepthByLayer;
+                    if (joinItem.JoinItemDefinition?.TypeDefinition != null)
                     {
-                        jtt.JoinItemDefinition.TypeDefinition.UpdateTypeInfo(_document);
-                        jtt.JoinItemDefinition.TypeDefinition.IsDepthDefinedByExternalSources = jtt.JoinItemDefinition.DepthByLayer;
+                        joinItem.JoinItemDefinition.TypeDefinition.UpdateTypeInfo(_document);
+                        joinItem.JoinItemDefinition.TypeDefinition.IsDepthDefinedByExternalSources = joinItem.JoinItemDefinition.DepthByLayer;
                     }
                 }
             }
