@@ -401,12 +401,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
             {
                 // The main and second offsets must be zero or more. The bisecting offset uses
                 // ValidateDouble and so may be negative.
-                var param1 = RuleParameterExtended.CreateLength(_document, GroupName + "ruleSideStudOffset",
+                var offsetParameter = RuleParameterExtended.CreateLength(_document, GroupName + "ruleSideStudOffset",
                     sideStudOffsetCaption, _rotatableConnection.SideStudOffset, "", true, false, GroupName);
-                param1.ValidationCallback =
+                offsetParameter.ValidationCallback =
                     new WeakFunc<Document, RuleParameterExtended, string>(Validator.ValidateDoubleValuePossitive);
              
-                _sideStudOffsetParameters.Add(param1);
+                _sideStudOffsetParameters.Add(offsetParameter);
             }
             catch
             {
@@ -414,15 +414,15 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 
             try
             {
-                var param2 = new RuleParameterExtended()
+                var recalculateParameter = new RuleParameterExtended()
                 {
                     Group = GroupName,
                     Name = GroupName + "ruleRecalculateSideStudOffsetByConnectionAngle",
                     Caption = Localization.GetString("globalCaptionRecalculateSideStudOffsetByConnectionAngle"),
                     ValueString = Convert.ToString(_rotatableConnection.RecalculateSideStudOffsetByConnectionAngle)
                 };
-                param2.SetDataType(typeof(bool));
-                _sideStudOffsetParameters.Add(param2);
+                recalculateParameter.SetDataType(typeof(bool));
+                _sideStudOffsetParameters.Add(recalculateParameter);
             }
             catch
             {
@@ -430,12 +430,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 
             try
             {
-                var param1 = RuleParameterExtended.CreateLength(_document, GroupName + "rpSideStudOffsetBisecting",
+                var offsetParameter = RuleParameterExtended.CreateLength(_document, GroupName + "rpSideStudOffsetBisecting",
                     sideStudOffsetCaption, _rotatableConnection.SideStudOffsetBisecting, "", true, false, GroupName);
-                param1.ValidationCallback =
+                offsetParameter.ValidationCallback =
                     new WeakFunc<Document, RuleParameterExtended, string>(Validator.ValidateDouble);
 
-                _sideStudOffsetParameters.Add(param1);
+                _sideStudOffsetParameters.Add(offsetParameter);
             }
             catch
             {
@@ -443,15 +443,15 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 
             try
             {
-                var param2 = new RuleParameterExtended()
+                var recalculateParameter = new RuleParameterExtended()
                 {
                     Group = GroupName,
                     Name = GroupName + "ruleRecalculateSideStudOffsetByBisectingAngle",
                     Caption = Localization.GetString("globalCaptionRecalculateSideStudOffsetByBisectingAngle"),
                     ValueString = Convert.ToString(_rotatableConnection.RecalculateeSideStudEndOffsetByBisectionAngle)
                 };
-                param2.SetDataType(typeof(bool));
-                _sideStudOffsetParameters.Add(param2);
+                recalculateParameter.SetDataType(typeof(bool));
+                _sideStudOffsetParameters.Add(recalculateParameter);
             }
             catch
             {
@@ -460,12 +460,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 
             try
             {
-                var param1 = RuleParameterExtended.CreateLength(
+                var offsetParameter = RuleParameterExtended.CreateLength(
                     _document, GroupName + "ruleSideStudOffsetSecond", sideToSideStudOffsetSecondCaption,
                     _rotatableConnection.SideStudOffsetSecond, "", true, false, GroupName);
-                param1.ValidationCallback =
+                offsetParameter.ValidationCallback =
                     new WeakFunc<Document, RuleParameterExtended, string>(Validator.ValidateDoubleValuePossitive);
-                _sideStudOffsetParameters.Add(param1);
+                _sideStudOffsetParameters.Add(offsetParameter);
             }
             catch
             {
@@ -473,15 +473,15 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 
             try
             {
-                var param2 = new RuleParameterExtended()
+                var recalculateParameter = new RuleParameterExtended()
                 {
                     Group = GroupName,
                     Name = GroupName + "ruleRecalculateSideStudOffsetSecondByConnectionAngle",
                     Caption = Localization.GetString("globalCaptionRecalculateSideStudOffsetByConnectionAngle"),
                     ValueString = Convert.ToString(_rotatableConnection.RecalculateSideStudOffsetSecondByConnectionAngle)
                 };
-                param2.SetDataType(typeof(bool));
-                _sideStudOffsetParameters.Add(param2);
+                recalculateParameter.SetDataType(typeof(bool));
+                _sideStudOffsetParameters.Add(recalculateParameter);
             }
             catch
             {
@@ -489,11 +489,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 
             try
             {
-                var param1 = RuleParameterExtended.CreateLength(_document, GroupName + "ruleSideStudOffsetSecondBisecting",
+                var offsetParameter = RuleParameterExtended.CreateLength(_document, GroupName + "ruleSideStudOffsetSecondBisecting",
                     sideToSideStudOffsetSecondCaption, _rotatableConnection.SideStudOffsetSecondBisecting, "", true, false, GroupName);
-                param1.ValidationCallback =
+                offsetParameter.ValidationCallback =
                     new WeakFunc<Document, RuleParameterExtended, string>(Validator.ValidateDoubleValuePossitive);
-                _sideStudOffsetParameters.Add(param1);
+                _sideStudOffsetParameters.Add(offsetParameter);
             }
             catch
             {
@@ -501,15 +501,15 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 
             try
             {
-                var param2 = new RuleParameterExtended()
+                var recalculateParameter = new RuleParameterExtended()
                 {
                     Group = GroupName,
                     Name = GroupName + "ruleRecalculateSideStudOffsetByBisectingAngleSecond",
                     Caption = Localization.GetString("globalCaptionRecalculateSideStudOffsetByBisectingAngle"),
                     ValueString = Convert.ToString(_rotatableConnection.RecalculateeSideStudEndOffsetSecondByBisectionAngle)
                 };
-                param2.SetDataType(typeof(bool));
-                _sideStudOffsetParameters.Add(param2);
+                recalculateParameter.SetDataType(typeof(bool));
+                _sideStudOffsetParameters.Add(recalculateParameter);
             }
             catch
             {
