@@ -770,13 +770,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
         {
             try
             {
-                var param1 = RuleParameterExtended.CreateLength(_document, GroupName + "ruleBlockLength",
+                var blockLengthParameter = RuleParameterExtended.CreateLength(_document, GroupName + "ruleBlockLength",
                     Localization.GetString("globalCaptionBlockLength"), _rotatableConnection.BlockLength, "",
                     true, false, GroupName);
-                param1.IsVisible = jti.IsBlockingLength;
-                param1.ValidationCallback =
+                blockLengthParameter.IsVisible = jti.IsBlockingLength;
+                blockLengthParameter.ValidationCallback =
                     new WeakFunc<Document, RuleParameterExtended, string>(Validator.ValidateDoubleValuePossitive);
-                RuleParameters.Add(param1);
+                RuleParameters.Add(blockLengthParameter);
             }
             catch
             {
@@ -784,12 +784,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
 
             try
             {
-                var param1 = RuleParameterExtended.CreateLength(_document, GroupName + "ruleSideBlockSpacing",
+                var blockSpacingParameter = RuleParameterExtended.CreateLength(_document, GroupName + "ruleSideBlockSpacing",
                     Localization.GetString("globalCaptionBlockSpacing"), _rotatableConnection.BlockMaxSpacing, "", true, false, GroupName);
-                param1.IsVisible = jti.IsBlocking;
-                param1.ValidationCallback =
+                blockSpacingParameter.IsVisible = jti.IsBlocking;
+                blockSpacingParameter.ValidationCallback =
                     new WeakFunc<Document, RuleParameterExtended, string>(Validator.ValidateDoubleValuePossitive);
-                RuleParameters.Add(param1);
+                RuleParameters.Add(blockSpacingParameter);
             }
             catch
             {
