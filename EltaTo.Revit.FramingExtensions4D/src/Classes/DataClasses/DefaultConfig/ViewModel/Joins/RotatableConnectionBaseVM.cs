@@ -903,24 +903,24 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                 RuleParameters.Add(parametersGroup);
 
 
-                var param1 = RuleParameterExtended.CreateBooleanParameter(GroupName + "AddCoreThicknessToFrameHostEndOffset",
+                var addCoreThicknessParameter = RuleParameterExtended.CreateBooleanParameter(GroupName + "AddCoreThicknessToFrameHostEndOffset",
                     Localization.GetString("globalCaptionAddCoreThicknessToFrameHostOffset"), _rotatableConnection.AddCoreThicknessToFrameHostEndOffset,
                     true);
                 // The core thickness flag shows only for butt L joins outside the main frame, and
                 // only when the tree is forced open.
                 var visibility = _endJoinType.IsButtLJoin() && !_ct.IsMainFrame() && GLOBAL_SETTINGS.OPEN_ALL_TREE;
 
-                param1.IsVisible = visibility;
-                _frameEndOffsetParameters.Add(param1);
+                addCoreThicknessParameter.IsVisible = visibility;
+                _frameEndOffsetParameters.Add(addCoreThicknessParameter);
 
-                var param2 = RuleParameterExtended.CreateLength(_document, GroupName + "rpFrameHostEndOffset",
+                var endOffsetParameter = RuleParameterExtended.CreateLength(_document, GroupName + "rpFrameHostEndOffset",
                     Localization.GetString("globalCaptionFrameHostEndOffset"), -_rotatableConnection.FrameHostEndOffset, "", true, false,
                     GroupName);
-                param2.ValidationCallback =
+                endOffsetParameter.ValidationCallback =
                     new WeakFunc<Document, RuleParameterExtended, string>(Validator.ValidateDouble);
-                _frameEndOffsetParameters.Add(param2);
+                _frameEndOffsetParameters.Add(endOffsetParameter);
 
-                var param3 = new RuleParameterExtended()
+                var recalculateByConnectionAngleParameter = new RuleParameterExtended()
                 {
                     IsVisible = recalculateByConnectionAngleIsVisible || GLOBAL_SETTINGS.OPEN_ALL_TREE,
                     Group = GroupName,
@@ -928,17 +928,17 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                     Caption = Localization.GetString("globalCaptionRecalculateFrameHostEndOffsetByConnectionAngle"),
                     ValueString = Convert.ToString(_rotatableConnection.RecalculateEndOffsetByConnectionAngle)
                 };
-                param3.SetDataType(typeof(bool));
-                _frameEndOffsetParameters.Add(param3);
+                recalculateByConnectionAngleParameter.SetDataType(typeof(bool));
+                _frameEndOffsetParameters.Add(recalculateByConnectionAngleParameter);
 
-                var param4 = RuleParameterExtended.CreateLength(_document, GroupName + "rpFrameHostEndOffsetSecond",
+                var endOffsetSecondParameter = RuleParameterExtended.CreateLength(_document, GroupName + "rpFrameHostEndOffsetSecond",
                     Localization.GetString("globalCaptionFrameHostEndOffsetSecondary"), -_rotatableConnection.FrameHostEndOffsetSecond, "", true, false, GroupName);
-                param4.IsVisible = recalculateByConnectionAngleIsVisible || GLOBAL_SETTINGS.OPEN_ALL_TREE;
-                param4.ValidationCallback =
+                endOffsetSecondParameter.IsVisible = recalculateByConnectionAngleIsVisible || GLOBAL_SETTINGS.OPEN_ALL_TREE;
+                endOffsetSecondParameter.ValidationCallback =
                     new WeakFunc<Document, RuleParameterExtended, string>(Validator.ValidateDouble);
-                _frameEndOffsetParameters.Add(param4);
+                _frameEndOffsetParameters.Add(endOffsetSecondParameter);
 
-                var param5 = new RuleParameterExtended()
+                var recalculateByBisectingAngleParameter = new RuleParameterExtended()
                 {
                     IsVisible = recalculateByConnectionAngleIsVisible || GLOBAL_SETTINGS.OPEN_ALL_TREE,
                     Group = GroupName,
@@ -946,10 +946,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                     Caption = Localization.GetString("globalCaptionRecalculateFrameHostEndOffsetByBisectionAngle"),
                     ValueString = Convert.ToString(_rotatableConnection.RecalculateEndOffsetByBisectionAngle)
                 };
-                param5.SetDataType(typeof(bool));
-                _frameEndOffsetParameters.Add(param5);
+                recalculateByBisectingAngleParameter.SetDataType(typeof(bool));
+                _frameEndOffsetParameters.Add(recalculateByBisectingAngleParameter);
 
-                var param6 = new RuleParameterExtended()
+                var recalculateByMainFrameStudParameter = new RuleParameterExtended()
                 {
                     IsVisible = GLOBAL_SETTINGS.IsFrameEndSplitsEnabled(ct, _document) &&
                                 ct != ConfigurationType.NONE && GLOBAL_STATE.IsWall() || GLOBAL_SETTINGS.OPEN_ALL_TREE,
@@ -958,8 +958,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                     Caption = Localization.GetString("globalCaptionRecalculateFrameHostEndOffsetByMainFrameStud"),
                     ValueString = Convert.ToString(_rotatableConnection.RecalculateFrameEndOffsetByMainFrame)
                 };
-                param6.SetDataType(typeof(bool));
-                _frameEndOffsetParameters.Add(param6);
+                recalculateByMainFrameStudParameter.SetDataType(typeof(bool));
+                _frameEndOffsetParameters.Add(recalculateByMainFrameStudParameter);
             }
             catch
             {
