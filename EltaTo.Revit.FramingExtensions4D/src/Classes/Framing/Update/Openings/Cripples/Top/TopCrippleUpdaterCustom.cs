@@ -173,8 +173,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripp
 
                             // The X translation spreads the block items along the wall. Items are
                             // analyzed at the origin, so the translation is a relative offset.
-                            var nt = Transform.CreateTranslation(item.TranslationFromZeroXAxis);
-                            var move = baseInsertLine.Transform(nt) as CrippleInsertLineData;
+                            var xTranslation = Transform.CreateTranslation(item.TranslationFromZeroXAxis);
+                            var move = baseInsertLine.Transform(xTranslation) as CrippleInsertLineData;
 
                             // User move settings for this beam are applied before the
                             // intersections are recalculated.
@@ -186,7 +186,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripp
                             // this item's X translation, so each item finds its own top and bottom
                             // intersections. The joined segments are needed for the Y
                             // recalculation and for the parameters.
-                            move = GetInsertLine(verticalSegment, move, nt.OfPoint(beforeCalculateInsertLine),
+                            move = GetInsertLine(verticalSegment, move, xTranslation.OfPoint(beforeCalculateInsertLine),
                                 out joinsToTopSegment, out joinsToBottomSegment) as CrippleInsertLineData;
                             // With no valid line, the beam is removed and its slot is used up.
                             if (move == null)
