@@ -126,13 +126,13 @@ public class TopCrippleRidgeUpdaterCustom : StudCustomUpdater
                 beam.SetRotatedParametersSpecialCase180(item);
                 // Cripples crossed by this ridge stud are removed before its start is tied to the
                 // element below.
-                var f = new DeleteTopBottomCrippleIfIntersectsRidge();
-                f.Delete(beam);
+                var ridgeIntersectionDeleter = new DeleteTopBottomCrippleIfIntersectsRidge();
+                ridgeIntersectionDeleter.Delete(beam);
                 // Relies on GetInsertLine having stored a hit; if none was stored this throws and
                 // is swallowed, leaving the start data unset.
-                var f2 = _bottomIntersectCustom.Element as FamilyInstance;
-                beam.SetStartData(f2, true, true, true, false, false, true);
-                beam.SetBottomSlopeFromElementOnBottom(f2, _frameManager.Frame,
+                var elementBelow = _bottomIntersectCustom.Element as FamilyInstance;
+                beam.SetStartData(elementBelow, true, true, true, false, false, true);
+                beam.SetBottomSlopeFromElementOnBottom(elementBelow, _frameManager.Frame,
                     _frameManager.Frame.CommonWallFrameInfo.FrameV, reversed: false, customElementSlope: false);
             }
         }
