@@ -103,17 +103,17 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Con
                     cb.ItemsSource = Configs;
                     cb.DisplayMemberPath = "ConfigurationName";
 
-                    T co = null;
+                    T defaultConfiguration = null;
                     if (!string.IsNullOrWhiteSpace(DefaultConfig))
                     {
-                        co = Configs.Find(x => x.ConfigurationName == DefaultConfig);
+                        defaultConfiguration = Configs.Find(x => x.ConfigurationName == DefaultConfig);
                     }
 
-                    if (co != null && co.IsValid)
+                    if (defaultConfiguration != null && defaultConfiguration.IsValid)
                     {
                         try
                         {
-                            cb.SelectedItem = co;
+                            cb.SelectedItem = defaultConfiguration;
                         }
                         catch
                         {
