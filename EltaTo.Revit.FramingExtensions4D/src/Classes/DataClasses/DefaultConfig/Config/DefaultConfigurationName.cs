@@ -78,8 +78,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Con
             var cachedRepo = WallPlusConfigRepository.GetCachedConfigurationsRepository(false);
             if (isNameEmpty)
             {
-                var configNotJson = GetFrameConfiguration(cachedRepo);
-                return configNotJson;
+                return GetFrameConfiguration(cachedRepo);
             }
             var configFromFile = cachedRepo?.GetConfiguration(config.ConfigurationName);
             if (configFromFile != null) return configFromFile;
