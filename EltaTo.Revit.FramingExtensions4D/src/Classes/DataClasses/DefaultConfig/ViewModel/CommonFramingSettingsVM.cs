@@ -244,8 +244,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
         private string GetDescription(ConfigurationType confType)
         {
             var locEnum = new LocalizedEnum(typeof(ConfigurationType));
-            var multilanguageString = locEnum.GetMultilanguageString(confType);
-            return multilanguageString;
+            return locEnum.GetMultilanguageString(confType);
         }
 
         /// <summary>
