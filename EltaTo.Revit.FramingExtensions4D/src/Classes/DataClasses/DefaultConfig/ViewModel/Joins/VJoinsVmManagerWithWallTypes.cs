@@ -83,8 +83,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
             // index.
             ConfigsByWallType = new ObservableCollection<ConnectionConfigAndSelectedHostObjectTypeVm>(model.ConfigsByWallType.Select(x =>
             {
-                var value = new ConnectionConfigAndSelectedHostObjectTypeVm(x, _availableItemsRepository, eventAggregator);
-                return value;
+                return new ConnectionConfigAndSelectedHostObjectTypeVm(x, _availableItemsRepository, eventAggregator);
             }));
            // Subscribes before the tab view models are built, so selection changes raised while
            // they are created are already handled here.
