@@ -555,8 +555,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing
         public static FamilySymbol GetBraceSymbol(BracingInfo braceSettings, TotalFrame frame, FamilyInstance startStud, bool isStartHorizontal)
         {
             Document doc = startStud.Document;
-            var braceSym = braceSettings.GetFramingSymbol(doc, frame.LayerInfo.GetCurrentLayerWidth());
-            return braceSym; ;
+            return braceSettings.GetFramingSymbol(doc, frame.LayerInfo.GetCurrentLayerWidth());
         }
     }
 }
