@@ -112,8 +112,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins
         /// </summary>
         public static string GetCustomJoinFmModuleType(CustomConnectionBase customConnection)
         {
-            string joinType = customConnection.Definition.GetConfigurationNameForMarking();
-            return joinType;
+            return customConnection.Definition.GetConfigurationNameForMarking();
         }
 
         public static void SetPreassembledParameter<T>(T element, bool preassembled) where T : Element
