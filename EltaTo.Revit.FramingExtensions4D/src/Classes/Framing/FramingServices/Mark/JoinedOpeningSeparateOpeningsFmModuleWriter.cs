@@ -251,8 +251,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Mark 
     private List<FamilyInstance> GetKingsAndTrimmers(JoinedFrameOpening jOpening, int i) {
       // Unlike the other helpers this has no catch, so an exception here reaches Map's caller.
       var croppedOpening = jOpening.GetLeftRightTrimmersOrKingsOfSingleOpening(i, null, _doc, _frame);
-      var beams = croppedOpening.GetAll(_doc);
-      return beams;
+      return croppedOpening.GetAll(_doc);
     }
   }
 
