@@ -64,8 +64,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs.Services
             ISelectionFilter filteredSelectedHostObject = new FramedPartSelectionFilter(false);
             ISelectionFilter framedHostObjectFilter = new PartInHostObjectFilter();
 
-            var filter = new LogicalOrSelectionFilter(framesInHostObjectFilter, openingFilter, filteredSelectedHostObject, framedHostObjectFilter);
-            return filter;
+            return new LogicalOrSelectionFilter(framesInHostObjectFilter, openingFilter, filteredSelectedHostObject, framedHostObjectFilter);
         }
 
         public static Result PromptToRestoreSelectedDeletedStuds(UIDocument uiDoc, List<FrameHostAndStudsWithFrame> hostsAndStudsWithFrames = null)
