@@ -24,7 +24,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
         public static ConnectsToTopBottomProfileHelper GetFromFrame(TotalFrame frame, double lengthenDist)
         {
             var bottom = ConnectsToProfileHelper<BottomProfileSegment>.GetBottomFromFrame(frame);
-            bottom.SetTolerance(lengthenDist);
+            bottom.SetLengthenDistance(lengthenDist);
             return new ConnectsToTopBottomProfileHelper(
                 ConnectsToProfileHelper<TopProfileSegment>.GetTopFromFrame(frame, lengthenDist), bottom);
         }

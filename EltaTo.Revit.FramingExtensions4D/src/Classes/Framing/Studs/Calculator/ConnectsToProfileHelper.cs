@@ -22,16 +22,16 @@ public class ConnectsToProfileHelper<T> where T : ProfileSegment
         _left = left;
         _right = right;
         _bottomToTop = bottomToTop;
-        SetTolerance(lengthenDist);
+        SetLengthenDistance(lengthenDist);
     }
 
     /// <summary>
-    /// Despite the name, this sets the extension distance passed to FindJoinsToProfile, not a
+    /// Sets the extension distance passed to FindJoinsToProfile, not a
     /// matching tolerance. It can be changed between lookups on the same instance.
     /// </summary>
-    public void SetTolerance(double tolerance)
+    public void SetLengthenDistance(double lengthenDist)
     {
-        _lengthenDist = tolerance;
+        _lengthenDist = lengthenDist;
     }
     
     public string GetConnectedSegmentUid(XYZ point)
@@ -63,7 +63,7 @@ public class ConnectsToProfileHelper<T> where T : ProfileSegment
     
     
     /// <summary>
-    /// Takes no extension distance, so bottom lookups start at zero until SetTolerance is called.
+    /// Takes no extension distance, so bottom lookups start at zero until SetLengthenDistance is called.
     /// </summary>
     public static ConnectsToProfileHelper<BottomProfileSegment> GetBottomFromFrame(TotalFrame frame)
     {
