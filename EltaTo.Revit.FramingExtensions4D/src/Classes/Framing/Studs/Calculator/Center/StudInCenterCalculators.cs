@@ -131,13 +131,12 @@ public class FirstLastCenteredCalculatorBase : BySpacingStudCalculator
         }
         else
         {
-            // Despite its name, this variable holds the cut-out opening on whichever side is
-            // requested.
-            var rightOpening =
+            // The cut-out opening on whichever side is requested.
+            var sideCutOutOpening =
                 _frameManager.Frame.FrameOpenings.FirstOrDefault(
                     x => x.OpeningInfo.IsSideCutOutOpening(side, false));
-            if (rightOpening != null)
-                frameEndBeamWidthOffset = Utils.FramingBeamUtils.GetB(Update.Openings.SideCutOutOpening.SideCutOutOpeningManager.GetFamilySymbolOnFrameSide(rightOpening, _frameManager.FrameHost.Document, _frameManager.Frame)) / 2;
+            if (sideCutOutOpening != null)
+                frameEndBeamWidthOffset = Utils.FramingBeamUtils.GetB(Update.Openings.SideCutOutOpening.SideCutOutOpeningManager.GetFamilySymbolOnFrameSide(sideCutOutOpening, _frameManager.FrameHost.Document, _frameManager.Frame)) / 2;
         }
 
         return frameEndBeamWidthOffset;
