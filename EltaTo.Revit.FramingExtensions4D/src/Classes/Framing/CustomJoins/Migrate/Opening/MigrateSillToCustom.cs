@@ -36,14 +36,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins.Migrate.O
         /// </summary>
         public void Migrate(FrameOpening fOpening)
         {
-            //MigrateHeader
+            //MigrateSill
 
             try
             {
-                // A fresh instance is used because MigrateHeader calls Init with the opening's own
+                // A fresh instance is used because MigrateSill calls Init with the opening's own
                 // layered types, so this instance's _sillLayeredTypes is left untouched.
                 var migrate = new MigrateSillToCustom();
-                migrate.MigrateHeader(fOpening.OpeningSill, fOpening);
+                migrate.MigrateSill(fOpening.OpeningSill, fOpening);
             }
             catch
             {
@@ -106,10 +106,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins.Migrate.O
 			}
 		}
         /// <summary>
-        /// Despite its name, this converts the single opening's sill, storing the result in the
+        /// Converts the single opening's sill, storing the result in the
         /// opening settings.
         /// </summary>
-        public void MigrateHeader(OpeningSill sill, FrameOpening fOpening)
+        public void MigrateSill(OpeningSill sill, FrameOpening fOpening)
         {
 			try
 			{
