@@ -188,9 +188,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing.BraceGroups.V
             };
             // Every spacing type is offered. The stored key is the enum name, which UpdateEnum
             // parses back, so renaming an enum member breaks saved choices.
-            foreach (BraceGroupSpacingType value2 in Enum.GetValues(typeof(BraceGroupSpacingType)))
+            foreach (BraceGroupSpacingType spacingType in Enum.GetValues(typeof(BraceGroupSpacingType)))
             {
-                rp_rule_spacing_type.AddKeyValue(Enum.GetName(typeof(BraceGroupSpacingType), value2), BraceGroupSpacingTypeUtils.GetCaption(value2), "");
+                rp_rule_spacing_type.AddKeyValue(Enum.GetName(typeof(BraceGroupSpacingType), spacingType), BraceGroupSpacingTypeUtils.GetCaption(spacingType), "");
             }
             rp_rule_spacing_type.ValueString = Enum.GetName(typeof(BraceGroupSpacingType), _base.SpacingType);
             rp_rule_spacing_type.SetDataType(typeof(string));
@@ -231,10 +231,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing.BraceGroups.V
                 Name = "ruleCutStudsType",
                 Caption = FramingLocalizationUtils.GetString("globalCaptionBracing", ""),
             };
-            foreach (var value2 in Enum.GetValues(typeof(BridgingCutType)))
+            foreach (var cutType in Enum.GetValues(typeof(BridgingCutType)))
             {
-                ruleCutStudsType.AddKeyValue(Enum.GetName(typeof(BridgingCutType), value2), 
-                    BridgingCutTypeUtils.GetCutTypeCaption((BridgingCutType)value2, BridgingCutTypeSubTypes.BracingVertical));
+                ruleCutStudsType.AddKeyValue(Enum.GetName(typeof(BridgingCutType), cutType), 
+                    BridgingCutTypeUtils.GetCutTypeCaption((BridgingCutType)cutType, BridgingCutTypeSubTypes.BracingVertical));
             }
             ruleCutStudsType.ValueString = Enum.GetName(typeof(BridgingCutType), _base.CutStuds);
             ruleCutStudsType.SetDataType(typeof(string));
@@ -246,10 +246,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing.BraceGroups.V
                 Caption = FramingLocalizationUtils.GetString("globalCaptionLocationOnNoggingStud", ""),
             };
             // Uses the same BracingVertical caption subtype as the diagonal cut list.
-            foreach (var value2 in Enum.GetValues(typeof(BridgingCutType)))
+            foreach (var cutType in Enum.GetValues(typeof(BridgingCutType)))
             {
-                cutStudsTypeHorizontal.AddKeyValue(Enum.GetName(typeof(BridgingCutType), value2),
-                    BridgingCutTypeUtils.GetCutTypeCaption((BridgingCutType)value2, BridgingCutTypeSubTypes.BracingVertical));
+                cutStudsTypeHorizontal.AddKeyValue(Enum.GetName(typeof(BridgingCutType), cutType),
+                    BridgingCutTypeUtils.GetCutTypeCaption((BridgingCutType)cutType, BridgingCutTypeSubTypes.BracingVertical));
             }
             cutStudsTypeHorizontal.ValueString = Enum.GetName(typeof(BridgingCutType), _base.CutStudsHorizontal);
             cutStudsTypeHorizontal.SetDataType(typeof(string));
@@ -261,12 +261,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing.BraceGroups.V
                 Caption = FramingLocalizationUtils.GetString("globalCaptionFrameSide", ""),
 
             };
-            foreach (BraceAddPossiton value2 in Enum.GetValues(typeof(BraceAddPossiton)))
+            foreach (BraceAddPossiton addPosition in Enum.GetValues(typeof(BraceAddPossiton)))
             {
                 // Visibility is checked against VerAdditionalElementStud while the caption uses
                 // BracingGroupStud, so the offered positions follow the former's rules.
-                if (BraceAddPossitonUtils.IsValidForUserInterface(value2,  StudType.VerAdditionalElementStud))
-                    ruleAddToSide.AddKeyValue(Enum.GetName(typeof(BraceAddPossiton), value2), BraceAddPossitonUtils.GetCaption(value2,  StudType.BracingGroupStud), "");
+                if (BraceAddPossitonUtils.IsValidForUserInterface(addPosition,  StudType.VerAdditionalElementStud))
+                    ruleAddToSide.AddKeyValue(Enum.GetName(typeof(BraceAddPossiton), addPosition), BraceAddPossitonUtils.GetCaption(addPosition,  StudType.BracingGroupStud), "");
             }
             ruleAddToSide.ValueString = Enum.GetName(typeof(BraceAddPossiton), _base.AddToSide);
             ruleAddToSide.SetDataType(typeof(string));
