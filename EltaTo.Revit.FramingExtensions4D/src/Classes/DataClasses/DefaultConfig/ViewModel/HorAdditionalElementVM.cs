@@ -580,7 +580,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                         var rule = RuleParameters.FindParameter("numberRule");
                         if (rule != null)
                         {
-                            var rule2 = RuleParameters.FindParameter("ruleArrayInRows1");
+                            var arrayInRowsRule = RuleParameters.FindParameter("ruleArrayInRows1");
 
                             // rp is swapped for ruleRotate90, so the row check below uses Rotate90
                             // and ArrayInRows, the same pair used when the rule was created.
@@ -590,13 +590,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                             }
                             else
                             {
-                                rule2.ReadOnly = !AdditionalElementCreateData.IsRowSituation(rp.GetValueBoolean(), true);
+                                arrayInRowsRule.ReadOnly = !AdditionalElementCreateData.IsRowSituation(rp.GetValueBoolean(), true);
                             }
 
                             // In rows, the count means rows (1 to 500) and the spacing is locked.
                             // Otherwise it is a plain count (1 to 100) and the spacing is editable
                             // again.
-                            if (AdditionalElementCreateData.IsRowSituation(rp.GetValueBoolean(), rule2.GetValueBoolean()))
+                            if (AdditionalElementCreateData.IsRowSituation(rp.GetValueBoolean(), arrayInRowsRule.GetValueBoolean()))
                             {
                                 rule.Caption = Ac.Mui.Localization.GetString("globalCaptionNumberOfRows");
                                 rule.ToolTipDescription = "maximum500;minimum1";
