@@ -112,11 +112,11 @@ public class BottomProfileUpdater
 				uncutNodesProvider.UpdateUnCutNodes(neededBottomProfileModel, current, _isBottomPlate);
 
 				var curveRotator = new BottomProfileInsertLineCalculator(_frameManager, 0);
-				var updater2 = new PlateSplitUpdater(_frame, _studType,
+				var splitUpdater = new PlateSplitUpdater(_frame, _studType,
 					segment => (curveRotator.GetBottomSegmentInsertCurve2(
 						segment, PlateInsertLineType.FirstBeamBottom)));
 
-				updater2.AddTempFramingBeamsForSplit(neededBottomProfileModel, calledFromCreateFrame);
+				splitUpdater.AddTempFramingBeamsForSplit(neededBottomProfileModel, calledFromCreateFrame);
 
 				BottomProfileModelUtils.UpdateBottomProfileFromNeeded(current, neededBottomProfileModel, canChangeProfileNodes, recreated);
 
