@@ -246,7 +246,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM
                             oneTabConfiguration.SelectedTreeNodeIndex = CurrentShower.Form.listBox.SelectedIndex;
                             oneTabConfiguration = _currentShower.Form.NodeData as SmartDetailsConfiguration;
                         }
-                        var dd = (CurrentShower.Form.listBox.SelectedItem as TreeViewNodeProvider).TabsProvider;
 
                         // The tab control shows a fresh copy holding only visible tabs, so hiding
                         // a tab later does not update the open list.
@@ -279,7 +278,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM
                         {
                             oneTabConfiguration.SelectedTreeNodeIndex = CurrentShower.Form.listBox.SelectedIndex;
                         }
-                        var dd = (CurrentShower.Form.listBox.SelectedItem as TreeViewNodeProvider).TabsProvider;
 
                         CurrentShower.Form.tc.ItemsSource  = new System.Collections.ObjectModel.ObservableCollection<EltaTo.CommonControls.UI.TreeConfiguration.Classes.Interfaces.ITreeViewTabProvider>((CurrentShower.Form.listBox.SelectedItem as TreeViewNodeProvider).TabsProvider.Where(x=>x.IsVisible));
                         
