@@ -302,12 +302,12 @@ public static class SmartDetailsErrorLoger
     {
         try
         {
-            var dd = SmartDetailsErrorManager.CreateDataTableErrorMessages(elementsWithError, "Warning Message",
+            var errorMessagesTable = SmartDetailsErrorManager.CreateDataTableErrorMessages(elementsWithError, "Warning Message",
                 parentElement, currentRule);
             string message = Localization.GetString("warnSelectedDetail");
             // Builds the message from columns 0 and 3 of the first row, joined by spaces after the
             // localized prefix.
-            message += " " + dd.Rows[0][0].ToString() + " " + dd.Rows[0][3].ToString();
+            message += " " + errorMessagesTable.Rows[0][0].ToString() + " " + errorMessagesTable.Rows[0][3].ToString();
             var item = LogItems.Find(x =>
                 x.ConfigurationName == configurationName && x.RuleName == currentRule.RuleName &&
                 x.Message == message && parentElement.Id.IntOrLong() == x.ElementIdInteger);
