@@ -69,9 +69,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.MarkupExtensions
                     // With neither usable attribute, the enum member name becomes the caption.
                     if (attributes.Length == 0 || string.IsNullOrEmpty(attributes[0].Description))
                     {
-                       var test = enumValue.ToString();
-                       
-                       return test;
+                       return enumValue.ToString();
 
                     }
 
