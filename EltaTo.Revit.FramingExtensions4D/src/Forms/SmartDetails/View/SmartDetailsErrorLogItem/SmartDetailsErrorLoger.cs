@@ -72,7 +72,7 @@ public static class SmartDetailsErrorLoger
                 logItem.TypeOfLogItem == SDReportItemType.Error ||
                 logItem.TypeOfLogItem == SDReportItemType.MassCalculatingError))
         {
-            PrepareForReport2();
+            SortByViewName();
             SmartDetailsReport smartDetailsError =
                 new SmartDetailsReport("");
             smartDetailsError.Title = "MEP Hangers Report";
@@ -112,7 +112,7 @@ public static class SmartDetailsErrorLoger
     /// <summary>
     /// Sorts by view name only, without removing duplicates; items with no view sort as "All".
     /// </summary>
-    private static void PrepareForReport2()
+    private static void SortByViewName()
     {
         try
         {
@@ -130,7 +130,7 @@ public static class SmartDetailsErrorLoger
     /// </summary>
     public static bool ShowReport()
     {
-        PrepareForReport2();
+        SortByViewName();
         SmartDetailsReport smartDetailsError =
             new SmartDetailsReport("");
         smartDetailsError.Title = "MEP Hangers Report";
