@@ -59,30 +59,30 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
             {
                 // A DataContext of another type or no listBox selection (index -1) throws here,
                 // and the outer catch ends the click silently.
-                var del1 = (DataContext as ObservableCollectionEx<NameIRuleParameterProviderExtended>)[listBox.SelectedIndex];
-                var del1Index = listBox.SelectedIndex;
-                var del2Index = tc.SelectedIndex;
-                // The last remaining tab is never deleted. The check runs after del1 is read, so
+                var selectedCategory = (DataContext as ObservableCollectionEx<NameIRuleParameterProviderExtended>)[listBox.SelectedIndex];
+                var categoryIndex = listBox.SelectedIndex;
+                var tabIndex = tc.SelectedIndex;
+                // The last remaining tab is never deleted. The check runs after the category is read, so
                 // an invalid listBox selection still exits through the catch.
                 if(tc.Items.Count <=1)return;
-                if (del1.TAG == "Nogging")
+                if (selectedCategory.TAG == "Nogging")
                 {
                     if (WPF?.Frame != null)
                     {
                         try
                         {
                             // The noggings list, the manager list and the bindings are parallel
-                            // lists addressed by the same del2Index. All three must drop the same
+                            // lists addressed by the same tabIndex. All three must drop the same
                             // position or later tabs pair with the wrong manager.
-                            WPF.Frame.DefaultFrameInfo.NoggingsConfiguration.Noggings.RemoveAt(del2Index);
+                            WPF.Frame.DefaultFrameInfo.NoggingsConfiguration.Noggings.RemoveAt(tabIndex);
                             // The beams must be fetched from the manager and deleted from the
                             // project before the manager itself is removed on the next step.
-                            WPF.Frame.NoggingManagers.Managers[del2Index].
+                            WPF.Frame.NoggingManagers.Managers[tabIndex].
                                 GetAllBeams(ProjectDocument).
                                 DeleteElements(ProjectDocument);
-                            WPF.Frame.NoggingManagers.Managers.RemoveAt(del2Index);
-                            var bindings = del1.RuleParamProvider;
-                            bindings.RemoveAt(del2Index);
+                            WPF.Frame.NoggingManagers.Managers.RemoveAt(tabIndex);
+                            var bindings = selectedCategory.RuleParamProvider;
+                            bindings.RemoveAt(tabIndex);
                             // A new collection is assigned rather than the old one being edited,
                             // so tc rebinds to the shortened list.
                             tc.ItemsSource = new ObservableCollection<IRuleParameterExtendedProvider>(bindings);
@@ -95,7 +95,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
 
                             WPF.TreeInfo.SetTabNames(WPF.TreeTabs,
                                 GLOBAL_STATE.GetCurrentStructuralMaterialType());
-                            // Selection falls back to the first tab, because del2Index may now be
+                            // Selection falls back to the first tab, because tabIndex may now be
                             // past the end.
                             tc.SelectedIndex = 0;
                         }
@@ -108,29 +108,29 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
                         return;
                     }
                     // Without a frame, only the stored configuration changes and the whole UI is
-                    // rebuilt from it. tc.SelectedIndex still equals del2Index at this point.
+                    // rebuilt from it. tc.SelectedIndex still equals tabIndex at this point.
                     CurrentConfiguration.NoggingsConfiguration.Noggings.Remove(CurrentConfiguration.NoggingsConfiguration
                         .Noggings[tc.SelectedIndex]);
                     cbConfigs.SelectedItem = CurrentConfiguration;
                     ReloadConfigurationInUI();
                     // Restores the listBox selection that was captured before the reload.
-                    listBox.SelectedIndex = del1Index;
+                    listBox.SelectedIndex = categoryIndex;
                     tc.SelectedIndex = 0;
                 }
                
-                else if (del1.TAG == "VerticalNogging")
+                else if (selectedCategory.TAG == "VerticalNogging")
                 {
                     if (WPF?.Frame != null)
                     {
                         try
                         {
-                            WPF.Frame.DefaultFrameInfo.VerticalNoggingsConfiguration.Noggings.RemoveAt(del2Index);
-                            WPF.Frame.VerticalNoggingManagers.Managers[del2Index].
+                            WPF.Frame.DefaultFrameInfo.VerticalNoggingsConfiguration.Noggings.RemoveAt(tabIndex);
+                            WPF.Frame.VerticalNoggingManagers.Managers[tabIndex].
                                 GetAllBeams(ProjectDocument).
                                 DeleteElements(ProjectDocument);
-                            WPF.Frame.VerticalNoggingManagers.Managers.RemoveAt(del2Index);
-                            var bindings = del1.RuleParamProvider;
-                            bindings.RemoveAt(del2Index);
+                            WPF.Frame.VerticalNoggingManagers.Managers.RemoveAt(tabIndex);
+                            var bindings = selectedCategory.RuleParamProvider;
+                            bindings.RemoveAt(tabIndex);
                             tc.ItemsSource = new ObservableCollection<IRuleParameterExtendedProvider>(bindings);
                             int index = 0;
                             bindings.ForEachExt((x) => { ((NoggingInfoVM)x).Index = index++; });
@@ -151,18 +151,18 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
                         .Noggings[tc.SelectedIndex]);
                     cbConfigs.SelectedItem = CurrentConfiguration;
                     ReloadConfigurationInUI();
-                    listBox.SelectedIndex = del1Index;
+                    listBox.SelectedIndex = categoryIndex;
                     tc.SelectedIndex = 0;
                 }
-                else if (del1.TAG == "AdditionalDetails")
+                else if (selectedCategory.TAG == "AdditionalDetails")
                 {
                     try
                     {
                         // WPF is not null-checked here. A null value or a bad index ends in the
                         // inner catch, and the method then simply finishes.
-                        WPF.DetailsConfiguration.AdditionalDetails.AdditionalTabs.RemoveAt(del2Index);
-                        WPF.AdditionalDetailsManager.ViewModels.RemoveAt(del2Index);
-                        del1.RuleParamProvider.RemoveAt(del2Index);
+                        WPF.DetailsConfiguration.AdditionalDetails.AdditionalTabs.RemoveAt(tabIndex);
+                        WPF.AdditionalDetailsManager.ViewModels.RemoveAt(tabIndex);
+                        selectedCategory.RuleParamProvider.RemoveAt(tabIndex);
                         WPF.AdditionalDetailsManager.UpdateNames();
                         return;
                     }
@@ -172,43 +172,43 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
                     }
                     
                 }
-                else if (del1.TAG == "DetailsOnHorElements")
+                else if (selectedCategory.TAG == "DetailsOnHorElements")
                 {
                     // Tab 0 in these categories is never deletable. The configuration list has no
                     // entry for tab 0, so it is offset by one: deleting tab 3 removes
                     // configuration item 2 but view model and binding 3.
-                    if (del2Index != 0)
+                    if (tabIndex != 0)
                     {
-                        WPF.DetailsConfiguration.DetailsOnPlates.AdditionalTabs.RemoveAt(del2Index -1);
-                        WPF.DetailsOnPlateManager.ViewModels.RemoveAt(del2Index);
-                        del1.RuleParamProvider.RemoveAt(del2Index);
+                        WPF.DetailsConfiguration.DetailsOnPlates.AdditionalTabs.RemoveAt(tabIndex -1);
+                        WPF.DetailsOnPlateManager.ViewModels.RemoveAt(tabIndex);
+                        selectedCategory.RuleParamProvider.RemoveAt(tabIndex);
                         WPF.DetailsOnPlateManager.UpdateNames(Ac.Mui.Localization.GetString("tabVerticalHoles"));
                     }
                 }
-                else if (del1.TAG == "VerHoleElements")
+                else if (selectedCategory.TAG == "VerHoleElements")
                 {
-                    // Same offset rule as the plate details: configuration index is del2Index - 1,
-                    // while view model and binding use del2Index.
-                    if (del2Index != 0)
+                    // Same offset rule as the plate details: configuration index is tabIndex - 1,
+                    // while view model and binding use tabIndex.
+                    if (tabIndex != 0)
                     {
-                        WPF.DetailsConfiguration.HolesOnPlates.AdditionalTabs.RemoveAt(del2Index -1);
-                        WPF.HolesOnPlateManager.ViewModels.RemoveAt(del2Index);
-                        del1.RuleParamProvider.RemoveAt(del2Index);
+                        WPF.DetailsConfiguration.HolesOnPlates.AdditionalTabs.RemoveAt(tabIndex -1);
+                        WPF.HolesOnPlateManager.ViewModels.RemoveAt(tabIndex);
+                        selectedCategory.RuleParamProvider.RemoveAt(tabIndex);
                         WPF.HolesOnPlateManager.UpdateNames(Ac.Mui.Localization.GetString("tabVerticalHoles"));
                     }
                 }
-                else if (del1.TAG == "DetailsOnStud")
+                else if (selectedCategory.TAG == "DetailsOnStud")
                 {
                     // Same offset rule for stud details.
-                    if (del2Index != 0)
+                    if (tabIndex != 0)
                     {
-                        WPF.DetailsConfiguration.DetailsOnStud.AdditionalTabs.RemoveAt(del2Index   -1);
-                        WPF.DetailsOnStudManager.ViewModels.RemoveAt(del2Index);
-                        del1.RuleParamProvider.RemoveAt(del2Index);
+                        WPF.DetailsConfiguration.DetailsOnStud.AdditionalTabs.RemoveAt(tabIndex   -1);
+                        WPF.DetailsOnStudManager.ViewModels.RemoveAt(tabIndex);
+                        selectedCategory.RuleParamProvider.RemoveAt(tabIndex);
                         WPF.DetailsOnStudManager.UpdateNames();
                     }
                 }
-                else if (del1.TAG == "TConnection")
+                else if (selectedCategory.TAG == "TConnection")
                 {
                     // The position passed on comes from the first TabControl nested inside tc, not
                     // from tc itself. If no nested TabControl exists, nothing is removed.
@@ -216,7 +216,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
                     if (hierarchicalMainTabControl != null)
                         WPF.TJoinsManager.RemoveClicked(hierarchicalMainTabControl.SelectedIndex);
                 }
-                else if (del1.TAG == "VConnection" || del1.TAG == "LConnection")
+                else if (selectedCategory.TAG == "VConnection" || selectedCategory.TAG == "LConnection")
                 {
                     // Only a VmManagerDoubleTab selection carries a manager. Any other selection
                     // makes this click do nothing.
@@ -227,9 +227,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
                         {
                             // As with T connections, the nested TabControl's selection decides
                             // which entry the manager removes.
-                            var hierarchicalMainTabControl2 = ActivateSelectedFramingElementTabService.FindVisualChildren<System.Windows.Controls.TabControl>(tc).FirstOrDefault();
-                            if (hierarchicalMainTabControl2 != null)
-                                vmManager?.RemoveClicked(hierarchicalMainTabControl2.SelectedIndex);
+                            var hierarchicalMainTabControl = ActivateSelectedFramingElementTabService.FindVisualChildren<System.Windows.Controls.TabControl>(tc).FirstOrDefault();
+                            if (hierarchicalMainTabControl != null)
+                                vmManager?.RemoveClicked(hierarchicalMainTabControl.SelectedIndex);
                         }
 
                     }
