@@ -120,8 +120,8 @@ public partial class CollapsableAsyncMainView : Window
         if (buttonToCollapse != null)
         {
             var button = (Button) buttonToCollapse;
-            var ass    = button.Content as Wpf.Styles.Controls.XamlImage;
-            ass.SetResourceReference(ContentControl.TemplateProperty, "Icon_ArrowsRight");
+            var arrowImage = button.Content as Wpf.Styles.Controls.XamlImage;
+            arrowImage.SetResourceReference(ContentControl.TemplateProperty, "Icon_ArrowsRight");
         }
     }
 
@@ -140,15 +140,15 @@ public partial class CollapsableAsyncMainView : Window
         if (Width == _widthCollapsed)
         {
             Width = _widthOnStart;
-            var ass = button.Content as Wpf.Styles.Controls.XamlImage;
-            ass.SetResourceReference(ContentControl.TemplateProperty, "Icon_ArrowsLeft");
+            var arrowImage = button.Content as Wpf.Styles.Controls.XamlImage;
+            arrowImage.SetResourceReference(ContentControl.TemplateProperty, "Icon_ArrowsLeft");
             Title = _title;
         }
         else
         {
             Width = _widthCollapsed;
-            var ass = button.Content as Wpf.Styles.Controls.XamlImage;
-            ass.SetResourceReference(ContentControl.TemplateProperty, "Icon_ArrowsRight");
+            var arrowImage = button.Content as Wpf.Styles.Controls.XamlImage;
+            arrowImage.SetResourceReference(ContentControl.TemplateProperty, "Icon_ArrowsRight");
             Title = "";
         }
     }
