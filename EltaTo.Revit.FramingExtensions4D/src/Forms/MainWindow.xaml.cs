@@ -193,8 +193,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms {
                         // First throws when no assembly view is both creatable and dimensionable;
                         // the catch below swallows that, nothing is copied, and the change
                         // notification is still raised.
-                        var frst = ConfigManager.ASSEMBLY_VIEWS.First(x => x.IsCreateViewOrCreateFreeView() && x.IsViewDimensionable());
-                        if (frst != null)
+                        var firstDimensionableView = ConfigManager.ASSEMBLY_VIEWS.First(x => x.IsCreateViewOrCreateFreeView() && x.IsViewDimensionable());
+                        if (firstDimensionableView != null)
                         {
 
                             // The first matching view also receives its own GUID, so every
@@ -203,7 +203,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms {
                             {
                                 if (assembyConfigItem.IsCreateViewOrCreateFreeView() && assembyConfigItem.IsViewDimensionable())
                                 {
-                                    assembyConfigItem.DimensioningTemplate.DimensioningGUID.GUID = frst.DimensioningTemplate.DimensioningGUID.GUID;
+                                    assembyConfigItem.DimensioningTemplate.DimensioningGUID.GUID = firstDimensionableView.DimensioningTemplate.DimensioningGUID.GUID;
                                 }
                             }
 
