@@ -238,20 +238,20 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms {
                 {
                     // Any failure while reading the frame, host type or layer keeps whatever parts
                     // were already appended, and the title is still set below.
-                    var frames = frame.CommonWallFrameInfo.GetFrameHost();
-                    if (frames != null)
+                    var frameHost = frame.CommonWallFrameInfo.GetFrameHost();
+                    if (frameHost != null)
                     {
-                        var hostType = HostObjectUtilities.GetHostObjectType(frames.ParentHost);
+                        var hostType = HostObjectUtilities.GetHostObjectType(frameHost.ParentHost);
                         if (hostType != null)
                         {
-                            var tn = ParameterUtilsAc.GetParameterValueString(hostType, BuiltInParameter.ALL_MODEL_FAMILY_NAME);
-                            if (!string.IsNullOrWhiteSpace(tn))
+                            var familyName = ParameterUtilsAc.GetParameterValueString(hostType, BuiltInParameter.ALL_MODEL_FAMILY_NAME);
+                            if (!string.IsNullOrWhiteSpace(familyName))
                             {
                                 // Example: a title of "Wall" with family "Basic Wall", layer
                                 // function "Structure", configuration type "Wood" and initial
                                 // configuration "Default" becomes "Wall. Basic Wall. Layer:
                                 // Structure. Framing Configuration: Wood: Default".
-                                title = title + ". " + tn;
+                                title = title + ". " + familyName;
                             }
                         }
                     }
