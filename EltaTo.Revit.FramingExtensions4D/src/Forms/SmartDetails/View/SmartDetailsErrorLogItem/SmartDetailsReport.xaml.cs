@@ -49,9 +49,9 @@ public partial class SmartDetailsReport : Window
         ListView.ItemsSource = vm.LogItems;
         // Grouping is applied to the shared default view of the collection, so any other control
         // bound to vm.LogItems sees the same grouping.
-        var view1 = (CollectionView)CollectionViewSource.GetDefaultView(ListView.ItemsSource);
+        var view = (CollectionView)CollectionViewSource.GetDefaultView(ListView.ItemsSource);
         PropertyGroupDescription groupDescription = new PropertyGroupDescription(this.GroupingHeader);
-        view1.GroupDescriptions.Add(groupDescription);
+        view.GroupDescriptions.Add(groupDescription);
     }
 
     #region [Event Handelers]
