@@ -304,7 +304,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies
             {
                 // Null means the dialog was cancelled or failed, leaving the current path
                 // untouched.
-                string pathToFile = xxUtils.BrowseForFile(this.FullPath);
+                string pathToFile = RevitFileBrowser.BrowseForFile(this.FullPath);
                 if (pathToFile != null)
                 {
                     if (_validator != null)
@@ -339,7 +339,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies
         }
     }
 
-    public static class xxUtils
+    public static class RevitFileBrowser
     {
 
         /// <summary>
