@@ -584,9 +584,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
                             // Only the nogging lists support drag ordering of their tabs. Each
                             // manager turns it on for its own tag.
                             if (item.TAG == "Nogging")
-                                WPF?.StandartNoggingsManager?.EnableDisableDragDropOrdering222(tc, true);
+                                WPF?.StandartNoggingsManager?.EnableDisableDragDropOrderingWithRows(tc, true);
                             if (item.TAG == "VerticalNogging")
-                                WPF?.VerticalNoggingsManager?.EnableDisableDragDropOrdering222(tc, true);
+                                WPF?.VerticalNoggingsManager?.EnableDisableDragDropOrderingWithRows(tc, true);
                             // The ItemsSource is set again after drag ordering is turned on, so
                             // the tabs are rebuilt with that behaviour.
                             tc.ItemsSource = providers_;

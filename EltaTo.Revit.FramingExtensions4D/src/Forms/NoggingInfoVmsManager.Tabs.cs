@@ -185,7 +185,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
         /// Lets the nogging tabs of the tab control be dragged to another place among them, the
         /// rows following their tabs, or stops it.
         /// </summary>
-        public void EnableDisableDragDropOrdering222(TabControl tabControl, bool enable)
+        public void EnableDisableDragDropOrderingWithRows(TabControl tabControl, bool enable)
         {
             EnableDisableDragDropOrdering(tabControl, enable);
             if (tabControl != null)
