@@ -941,10 +941,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies
         }
         public TagSettingsVM(Document doc) : base()
         {
-            TestInit(doc);
+            InitTagCategoryItems(doc);
         }
 
-        private void TestInit(Document doc)
+        private void InitTagCategoryItems(Document doc)
         {
             // This always builds exactly two pairs, matching the two-item layout TagCategoryItems
             // expects, and both are filled from the same document lists.
