@@ -136,29 +136,29 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
 
                 if ((source is TabControl))
                 {
-                    var tc = (source as TabControl).SelectedValue;
+                    var selectedValue = (source as TabControl).SelectedValue;
 
-                    if (tc != null)
+                    if (selectedValue != null)
                     {
                         // The preview is hidden first and shown again only when the selected view
                         // model exposes a visible "ruleParG" parameter, so switching away from
                         // such a tab always hides it.
                         ImageTypePreviewVisible = false;
-                        if (tc is NoggingInfoVM)
+                        if (selectedValue is NoggingInfoVM)
                         {
                             try
                             {
-                                    var o =
-                                        tc as NoggingInfoVM;
+                                    var noggingInfo =
+                                        selectedValue as NoggingInfoVM;
                                     try
                                     {
-                                        var ruleOG = o.RuleParameters.FindParameter("ruleParG");
+                                        var ruleOG = noggingInfo.RuleParameters.FindParameter("ruleParG");
 
                                         if (ruleOG != null && ruleOG.IsVisible)
                                         {
                                                 ImageTypePreviewVisible = true;
 
-                                                WPF.SetTypePreviewImage(o.RuleParameters);
+                                                WPF.SetTypePreviewImage(noggingInfo.RuleParameters);
                                         }
                                     }
                                     catch { }
@@ -171,9 +171,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
 
                         // A tab item whose Tag is not a string throws on the cast, which the catch
                         // swallows, leaving the ranges as they were.
-                        if (tc is TabItem)
+                        if (selectedValue is TabItem)
                         {
-                            var item = tc as TabItem;
+                            var item = selectedValue as TabItem;
 
                             if (item.Tag != null)
                             {
