@@ -557,50 +557,50 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
             // 52.5. Posts stand at X = ±75. Sill and top plates sit at Z = 3.5 and 101.5.
             if (GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostType.WallFrame && drawWindow)
             {
-                var w = new BoxVisual3D();
-                w.Width = 0.5;
-                w.Height = 100 - _B / 2;
-                w.Length = _LENGTH;
-                w.Center = new Point3D(_currentCENTER.X, _currentCENTER.Y, _currentCENTER.Z / 2 + _B / 2);
-                w.Fill = Brushes.LightSkyBlue;
+                var glass = new BoxVisual3D();
+                glass.Width = 0.5;
+                glass.Height = 100 - _B / 2;
+                glass.Length = _LENGTH;
+                glass.Center = new Point3D(_currentCENTER.X, _currentCENTER.Y, _currentCENTER.Z / 2 + _B / 2);
+                glass.Fill = Brushes.LightSkyBlue;
 
-                beam3D.Add(w);
+                beam3D.Add(glass);
 
-                var p = new BoxVisual3D();
-                p.Width = 2;
-                p.Height = _originalCENTER.Z;
-                p.Length = 2;
-                p.Center = new Point3D(_currentCENTER.X + _LENGTH / 2, _currentCENTER.Y, _currentCENTER.Z / 2 + _B / 2);
-                p.Fill = Brushes.SaddleBrown;
+                var firstPost = new BoxVisual3D();
+                firstPost.Width = 2;
+                firstPost.Height = _originalCENTER.Z;
+                firstPost.Length = 2;
+                firstPost.Center = new Point3D(_currentCENTER.X + _LENGTH / 2, _currentCENTER.Y, _currentCENTER.Z / 2 + _B / 2);
+                firstPost.Fill = Brushes.SaddleBrown;
 
-                beam3D.Add(p);
+                beam3D.Add(firstPost);
 
-                var p2 = new BoxVisual3D();
-                p2.Width = 2;
-                p2.Height = _originalCENTER.Z;
-                p2.Length = 2;
-                p2.Center = new Point3D(_currentCENTER.X - _LENGTH / 2, _currentCENTER.Y, _currentCENTER.Z / 2 + _B / 2);
-                p2.Fill = Brushes.SaddleBrown;
+                var secondPost = new BoxVisual3D();
+                secondPost.Width = 2;
+                secondPost.Height = _originalCENTER.Z;
+                secondPost.Length = 2;
+                secondPost.Center = new Point3D(_currentCENTER.X - _LENGTH / 2, _currentCENTER.Y, _currentCENTER.Z / 2 + _B / 2);
+                secondPost.Fill = Brushes.SaddleBrown;
 
-                beam3D.Add(p2);
+                beam3D.Add(secondPost);
 
-                var b1 = new BoxVisual3D();
-                b1.Width = 2;
-                b1.Height = 2;
-                b1.Length = _LENGTH;
-                b1.Center = new Point3D(_currentCENTER.X, _currentCENTER.Y, _B/2 + 1);
-                b1.Fill = Brushes.SaddleBrown;
+                var sillPlate = new BoxVisual3D();
+                sillPlate.Width = 2;
+                sillPlate.Height = 2;
+                sillPlate.Length = _LENGTH;
+                sillPlate.Center = new Point3D(_currentCENTER.X, _currentCENTER.Y, _B/2 + 1);
+                sillPlate.Fill = Brushes.SaddleBrown;
 
-                beam3D.Add(b1);
+                beam3D.Add(sillPlate);
 
-                var b2 = new BoxVisual3D();
-                b2.Width = 2;
-                b2.Height = 2;
-                b2.Length = _LENGTH;
-                b2.Center = new Point3D(_currentCENTER.X, _currentCENTER.Y, _originalCENTER.Z + 1.5);
-                b2.Fill = Brushes.SaddleBrown;
+                var topPlate = new BoxVisual3D();
+                topPlate.Width = 2;
+                topPlate.Height = 2;
+                topPlate.Length = _LENGTH;
+                topPlate.Center = new Point3D(_currentCENTER.X, _currentCENTER.Y, _originalCENTER.Z + 1.5);
+                topPlate.Fill = Brushes.SaddleBrown;
 
-                beam3D.Add(b2);
+                beam3D.Add(topPlate);
             }
 
             try
