@@ -31,23 +31,23 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms {
             double clearStycModSilDist = 0.2;
             // The preview starts at height 115; the frame parts and headers are laid out relative
             // to this point.
-            System.Windows.Media.Media3D.Point3D point0 = new System.Windows.Media.Media3D.Point3D(0, 0, 115);
-            System.Windows.Media.Media3D.Point3D lastPoint = point0;
+            System.Windows.Media.Media3D.Point3D basePoint = new System.Windows.Media.Media3D.Point3D(0, 0, 115);
+            System.Windows.Media.Media3D.Point3D lastPoint = basePoint;
             // CONTENT_HOST
             if (EltaTo.Revit.FramingExtensions4D.GLOBAL_STATE.FRAME_HOST_TYPE == EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.FrameHostType.CONTENT_HOST) {
                 // Draw cc beams
-                HelixToolkit.Wpf.BoxVisual3D panel1 = new HelixToolkit.Wpf.BoxVisual3D();
-                panel1.Width = 0.5;
+                HelixToolkit.Wpf.BoxVisual3D panel = new HelixToolkit.Wpf.BoxVisual3D();
+                panel.Width = 0.5;
                 // The panel height is 115 - 5/2 = 112.5.
-                panel1.Height = point0.Z - headerDepth / 2.0;
-                panel1.Length = width;
+                panel.Height = basePoint.Z - headerDepth / 2.0;
+                panel.Length = width;
                 // The centre height is 115 + 115/2 + 2.5 = 175.
-                panel1.Center = new System.Windows.Media.Media3D.Point3D(lastPoint.X, lastPoint.Y, lastPoint.Z + lastPoint.Z / 2 + (headerDepth / 2));
-                panel1.Fill = System.Windows.Media.Brushes.LightSkyBlue;
-                vis.Add(panel1);
+                panel.Center = new System.Windows.Media.Media3D.Point3D(lastPoint.X, lastPoint.Y, lastPoint.Z + lastPoint.Z / 2 + (headerDepth / 2));
+                panel.Fill = System.Windows.Media.Brushes.LightSkyBlue;
+                vis.Add(panel);
                 HelixToolkit.Wpf.BoxVisual3D left = new HelixToolkit.Wpf.BoxVisual3D();
                 left.Width = 2;
-                left.Height = point0.Z;
+                left.Height = basePoint.Z;
                 left.Length = 2;
                 // The studs sit at X = ±75, the two ends of the 150 span.
                 left.Center = new System.Windows.Media.Media3D.Point3D(lastPoint.X + width / 2, lastPoint.Y, lastPoint.Z + lastPoint.Z / 2 + (headerDepth / 2));
@@ -55,7 +55,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms {
                 vis.Add(left);
                 HelixToolkit.Wpf.BoxVisual3D right = new HelixToolkit.Wpf.BoxVisual3D();
                 right.Width = 2;
-                right.Height = point0.Z;
+                right.Height = basePoint.Z;
                 right.Length = 2;
                 right.Center = new System.Windows.Media.Media3D.Point3D(lastPoint.X - width / 2, lastPoint.Y, lastPoint.Z + lastPoint.Z / 2 + (headerDepth / 2));
                 right.Fill = System.Windows.Media.Brushes.SaddleBrown;
