@@ -211,11 +211,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
             {
                 if (resObject != null)
                 {
-                    var bmp = resObject;
                     // The bitmap is encoded to PNG in memory because ImageSourceConverter builds a
                     // WPF ImageSource from a stream, not from a System.Drawing image.
                     System.IO.Stream bmpStream = new System.IO.MemoryStream();
-                    bmp.Save(bmpStream, System.Drawing.Imaging.ImageFormat.Png);
+                    resObject.Save(bmpStream, System.Drawing.Imaging.ImageFormat.Png);
                     ImageFromForm = new ImageSourceConverter().ConvertFrom(bmpStream) as ImageSource;
                     return true;
                 }
@@ -228,9 +227,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
                             resObject = (Image)resourceMan.GetObject(WPF.TreeInfo.OpeningFraming.PreviewResourceImage);
                             if (resObject != null)
                             {
-                                var bmp = resObject;
                                 System.IO.Stream bmpStream = new System.IO.MemoryStream();
-                                bmp.Save(bmpStream, ImageFormat.Png);
+                                resObject.Save(bmpStream, ImageFormat.Png);
                                 ImageFromForm = new ImageSourceConverter().ConvertFrom(bmpStream) as ImageSource;
                                 return true;
                             }
