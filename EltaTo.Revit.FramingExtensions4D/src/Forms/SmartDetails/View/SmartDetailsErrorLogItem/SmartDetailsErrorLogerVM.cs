@@ -18,7 +18,7 @@ public class SmartDetailsErrorLogerVM
     /// These starting values are replaced whenever LogItems is non-null, which is the case unless
     /// the static list was set to null.
     /// </summary>
-    private int totalPredefinedRules = 6;
+    private int totalElementCount = 6;
     private int warningCount = 3;
     private int okCount = 1;
 
@@ -57,9 +57,9 @@ public class SmartDetailsErrorLogerVM
                 }
             }
 
-            // Despite the name, this holds the number of distinct elements across all items, e.g.
+            // Holds the number of distinct elements across all items, e.g.
             // 5 elements with 2 failing give 5 total, 2 warnings and 3 ok.
-            TotalPredefinedRules = detailedInfoIds.Count;
+            TotalElementCount = detailedInfoIds.Count;
 
             detailedInfoIds = new List<long>();
             foreach (SmartDetailsErrorLogItem loggitem in collection)
@@ -72,7 +72,7 @@ public class SmartDetailsErrorLogerVM
 
             WarningCount = detailedInfoIds.Count;
 
-            OkCount = TotalPredefinedRules - WarningCount;
+            OkCount = TotalElementCount - WarningCount;
             // Success items are needed only for the counts above; removing them from the shared
             // list means a second view model would count fewer elements.
             LogItems.RemoveAll(x => x.TypeOfLogItem == SDReportItemType.SuccessfulyInserted);
@@ -106,16 +106,16 @@ public class SmartDetailsErrorLogerVM
         }
     }
 
-    public int TotalPredefinedRules
+    public int TotalElementCount
     {
         get
         {
-            return totalPredefinedRules;
+            return totalElementCount;
         }
 
         set
         {
-            totalPredefinedRules = value;
+            totalElementCount = value;
         }
     }
 
