@@ -36,10 +36,10 @@ public class SmartDetailsErrorLogerVM
                 }
             }
 
-            var li = LogItems.FirstOrDefault(x => string.IsNullOrWhiteSpace(x.GetProjectName()) == false);
-            if (li != null)
+            var itemWithProjectName = LogItems.FirstOrDefault(x => string.IsNullOrWhiteSpace(x.GetProjectName()) == false);
+            if (itemWithProjectName != null)
             {
-                ProjectName = li.GetProjectName();
+                ProjectName = itemWithProjectName.GetProjectName();
             }
 
             var logItems = SmartDetailsErrorLoger.LogItems;
@@ -47,13 +47,13 @@ public class SmartDetailsErrorLogerVM
             var collection = logItems.FindAll(x =>
                 x.TypeOfLogItem == SDReportItemType.Error
                 || x.TypeOfLogItem == SDReportItemType.MassCalculatingError);
-            foreach (SmartDetailsErrorLogItem loggitem in logItems)
+            foreach (SmartDetailsErrorLogItem logItem in logItems)
             {
                 // Find returns 0 when nothing matches, so the check treats an id of 0 as already
                 // present and never counts it; an id of -1 is counted.
-                if (detailedInfoIds.Find(x => x == loggitem.ElementIdInteger) == 0)
+                if (detailedInfoIds.Find(x => x == logItem.ElementIdInteger) == 0)
                 {
-                    detailedInfoIds.Add(loggitem.ElementIdInteger);
+                    detailedInfoIds.Add(logItem.ElementIdInteger);
                 }
             }
 
@@ -62,11 +62,11 @@ public class SmartDetailsErrorLogerVM
             TotalElementCount = detailedInfoIds.Count;
 
             detailedInfoIds = new List<long>();
-            foreach (SmartDetailsErrorLogItem loggitem in collection)
+            foreach (SmartDetailsErrorLogItem logItem in collection)
             {
-                if (detailedInfoIds.Find(x => x == loggitem.ElementIdInteger) == 0)
+                if (detailedInfoIds.Find(x => x == logItem.ElementIdInteger) == 0)
                 {
-                    detailedInfoIds.Add(loggitem.ElementIdInteger);
+                    detailedInfoIds.Add(logItem.ElementIdInteger);
                 }
             }
 
