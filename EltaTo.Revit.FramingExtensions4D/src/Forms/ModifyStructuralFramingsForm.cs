@@ -29,11 +29,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
             modForm.HideExportoExcelButton();
 
             BuiltInCategory bic = BuiltInCategory.OST_StructuralFraming;
-            var scfm = new SelectCategoryInh(uiApp, null) { PredefinedCategory = bic };
-            scfm.GetAllCategories();
+            var categorySelector = new SelectCategoryInh(uiApp, null) { PredefinedCategory = bic };
+            categorySelector.GetAllCategories();
 
 
-            var elementsInfo = scfm.Elements
+            var elementsInfo = categorySelector.Elements
                 .Select(e => new ElementInfoCS(e, true))
                 .ToList();
 
