@@ -126,39 +126,39 @@ public class ReplaceTypesInConfigurations : IReplaceTypesInConfigurations
             // Single openings are read first without a join type change; the join type is set only
             // for the joined repositories after them.
             OpeningConfData.BearingTypeOf = BearingType.NonBearing;
-            var repo = FrameInfoOpeningConfigRepository<FrameInfoOpeningConfig>
+            var nonBearingRepository = FrameInfoOpeningConfigRepository<FrameInfoOpeningConfig>
                 .GeRepository(FrameInfoOpeningConfig.GetPath(OpeningConfData), _studBlock);
-            CollectMissingTypesFromRepository(repo);
+            CollectMissingTypesFromRepository(nonBearingRepository);
 
             OpeningConfData.BearingTypeOf = BearingType.Bearing;
-            var repo1 = FrameInfoOpeningConfigRepository<FrameInfoOpeningConfig>
+            var bearingRepository = FrameInfoOpeningConfigRepository<FrameInfoOpeningConfig>
                 .GeRepository(FrameInfoOpeningConfig.GetPath(OpeningConfData), _studBlock);
-            CollectMissingTypesFromRepository(repo1);
+            CollectMissingTypesFromRepository(bearingRepository);
             //joined openings configs
             //doubleWindow
             OpeningConfData.BearingTypeOf = BearingType.Bearing;
             OpeningConfData.OpeningToOpeningJoinType = OpeningOpeningJoinType.WindowToWindow;
-            var repo2 = JoinedOpeningConfigRepository<JoinedOpeningConfig>
+            var bearingWindowToWindowRepository = JoinedOpeningConfigRepository<JoinedOpeningConfig>
                 .GetRepository(OpeningConfData, GLOBAL_STATE.GetCurrentStructuralMaterialType(), GLOBAL_SETTINGS.GlobalBeamsCache);
-            CollectMissingTypesFromRepository(repo2);
+            CollectMissingTypesFromRepository(bearingWindowToWindowRepository);
 
             OpeningConfData.BearingTypeOf = BearingType.NonBearing;
             OpeningConfData.OpeningToOpeningJoinType = OpeningOpeningJoinType.WindowToWindow;
-            var repo3 = JoinedOpeningConfigRepository<JoinedOpeningConfig>
+            var nonBearingWindowToWindowRepository = JoinedOpeningConfigRepository<JoinedOpeningConfig>
                 .GetRepository(OpeningConfData, GLOBAL_STATE.GetCurrentStructuralMaterialType(), GLOBAL_SETTINGS.GlobalBeamsCache);
-            CollectMissingTypesFromRepository(repo3);
+            CollectMissingTypesFromRepository(nonBearingWindowToWindowRepository);
             //door to window
             OpeningConfData.BearingTypeOf = BearingType.Bearing;
             OpeningConfData.OpeningToOpeningJoinType = OpeningOpeningJoinType.DoorToWindow;
-            var repo4 = JoinedOpeningConfigRepository<JoinedOpeningConfig>
+            var bearingDoorToWindowRepository = JoinedOpeningConfigRepository<JoinedOpeningConfig>
                 .GetRepository(OpeningConfData, GLOBAL_STATE.GetCurrentStructuralMaterialType(), GLOBAL_SETTINGS.GlobalBeamsCache);
-            CollectMissingTypesFromRepository(repo4);
+            CollectMissingTypesFromRepository(bearingDoorToWindowRepository);
 
             OpeningConfData.BearingTypeOf = BearingType.NonBearing;
             OpeningConfData.OpeningToOpeningJoinType = OpeningOpeningJoinType.DoorToWindow;
-            var repo5 = JoinedOpeningConfigRepository<JoinedOpeningConfig>
+            var nonBearingDoorToWindowRepository = JoinedOpeningConfigRepository<JoinedOpeningConfig>
                 .GetRepository(OpeningConfData, GLOBAL_STATE.GetCurrentStructuralMaterialType(), GLOBAL_SETTINGS.GlobalBeamsCache);
-            CollectMissingTypesFromRepository(repo5);
+            CollectMissingTypesFromRepository(nonBearingDoorToWindowRepository);
         }
 
     }
