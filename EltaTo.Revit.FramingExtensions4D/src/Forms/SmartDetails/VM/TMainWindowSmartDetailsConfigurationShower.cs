@@ -85,7 +85,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM
 
 
                     TreeConfigWindowHelper.SetTemplateDictionaries(shower.Form);
-                    var fram = new SmartDetailsTabDragDrop(shower.Form);
+                    var tabDragDrop = new SmartDetailsTabDragDrop(shower.Form);
 
                     shower.ConfigManager = DetailsConfigManagerFactory.Create(configType, uiApp, shower.Form, uiApp.ActiveUIDocument.Document, isUpdate, selectedElements, externalConfigFromElement, isOneUpdate, canBeModless, actionExecutor);
                     
