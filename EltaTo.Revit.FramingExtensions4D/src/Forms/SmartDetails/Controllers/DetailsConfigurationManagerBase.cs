@@ -1190,9 +1190,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
             // config (1)" and "New config (2)" sort in that order, so each match bumps the counter
             // before the next candidate comes up. Names stored out of that sequence can still
             // yield a duplicate.
-            const string retval = "New config";
+            const string newConfigBaseName = "New config";
 
-            var newConfig = SmartDetailsConfiguration.GetDefaultConfiguration(this._configType, retval);
+            var newConfig = SmartDetailsConfiguration.GetDefaultConfiguration(this._configType, newConfigBaseName);
 
             newConfig.IsPedefinedConfig = false;
 
