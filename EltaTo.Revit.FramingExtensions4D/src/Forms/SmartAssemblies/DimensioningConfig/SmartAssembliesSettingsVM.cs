@@ -460,11 +460,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningCon
 
       try
       {
-        var sett = AppDomainUtils.ApplicationData.DeserializeXmlFromPath(
+        return AppDomainUtils.ApplicationData.DeserializeXmlFromPath(
           typeof(SmartAssembliesSettingsVM),
           fileToPersist, false) as SmartAssembliesSettingsVM;
-
-        return sett;
       }
       catch
       {
@@ -875,11 +873,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningCon
 
       try
       {
-        var sett = AppDomainUtils.ApplicationData.DeserializeXmlFromPath(
+        return AppDomainUtils.ApplicationData.DeserializeXmlFromPath(
           typeof(SmartAssembliesSettingsVM),
           fileToPersist, false) as SmartAssembliesSettingsVM;
-
-        return sett;
       }
       catch
       {
