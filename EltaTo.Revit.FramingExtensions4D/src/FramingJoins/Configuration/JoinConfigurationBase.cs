@@ -401,11 +401,11 @@ namespace EltaTo.Revit.FramingExtensions4D.FramingJoins.Configuration
                     {
                         // The first Y token with ELC or ERC decides the side, and the shift is
                         // added to every X item.
-                        var aXY =
+                        var ySideItem =
                         subItems.Find( x => x.Axis == AxisType.Y && (x.ConfigurationType==ConfigType.ELC|| x.ConfigurationType == ConfigType.ERC));
-                        if (aXY != null)
+                        if (ySideItem != null)
                         {
-                            if(aXY.ConfigurationType==ConfigType.ELC)
+                            if(ySideItem.ConfigurationType==ConfigType.ELC)
                             {
                                 // Example: SidedWidth 0.5, RotatedH 0.2 and B 0.1 give (0.5 - 0.2)
                                 // / 2 - 0.05 = 0.1.
