@@ -8,9 +8,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensionMarks
         {
         }
 
-        public DimensionMarkMajorItem(DimensionMarkMajorItemType cBipp)
+        public DimensionMarkMajorItem(DimensionMarkMajorItemType parameter)
         {
-            Parameter = cBipp;
+            Parameter = parameter;
         }
 
         public int Spaces { get; set; }
