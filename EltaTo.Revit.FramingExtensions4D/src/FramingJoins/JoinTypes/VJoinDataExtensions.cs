@@ -7,8 +7,7 @@ public static class VJoinDataExtensions
   /// </summary>
   public static bool IsVJoinAndNonMittered(this VJoinData vJoinData)
   {
-    VJoinData vjoinData = vJoinData;
-    return vjoinData != null && vjoinData.MiterType == FrameJoinMiterType.NonMiter;
+    return vJoinData != null && vJoinData.MiterType == FrameJoinMiterType.NonMiter;
   }
 
   /// <summary>
@@ -16,7 +15,6 @@ public static class VJoinDataExtensions
   /// </summary>
   public static bool IsVJoinAndMittered(this VJoinData vJoinData)
   {
-    VJoinData vjoinData = vJoinData;
-    return vjoinData != null && vjoinData.MiterType == FrameJoinMiterType.Miter;
+    return vJoinData != null && vJoinData.MiterType == FrameJoinMiterType.Miter;
   }
 }
