@@ -464,8 +464,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies
         private MessageBoxExButton getEscapeButton()
         {
             var lButtons = new System.Windows.UIElement[buttonsPanel.Children.Count];
-            int t_return = 0;
-            buttonsPanel.Children.CopyTo(lButtons, t_return);
+            buttonsPanel.Children.CopyTo(lButtons, 0);
 
             IEnumerable<MessageBoxExButton> l_buttons = lButtons.Where(uiElement => uiElement is Button).Select(uiElement => (MessageBoxExButton)((Button)uiElement).Tag);
             MessageBoxExButton l_escapeButton = l_buttons.FirstOrDefault(i_button => i_button.Default == false) ?? l_buttons.FirstOrDefault(i_button => i_button.Default == null);
