@@ -895,7 +895,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningCon
     {
       try
       {
-        var newSett = new SmartAssembliesSettingsVM
+        return new SmartAssembliesSettingsVM
         {
           ConfigurationName = ConfigurationName,
           GUID = GUID,
@@ -915,7 +915,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningCon
           DistanceFromElementFactor = DistanceFromElementFactor,
           CutIsOpeningIfBiggerThen = CutIsOpeningIfBiggerThen
         };
-        return newSett;
       }
       catch
       {
