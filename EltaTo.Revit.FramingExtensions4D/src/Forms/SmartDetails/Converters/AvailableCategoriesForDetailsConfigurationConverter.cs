@@ -39,9 +39,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Converters
 
             // Use for combobox on tabs for ASSIGN hosts and POSITION
             // get host category of assigned detail to host
-            var result = GetSmartDetailsAvailableHostCategories();
-
-            return result;
+            return GetSmartDetailsAvailableHostCategories();
         }
 
         /// <summary>
