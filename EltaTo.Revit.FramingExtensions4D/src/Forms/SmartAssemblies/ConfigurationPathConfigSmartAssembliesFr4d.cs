@@ -13,12 +13,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies
         public static ConfigPaths GetSettings(bool initalizeIfEmpty = true, string initialPersonalPath = "",
             string pathToConfig = null, bool useNewConfigFile = false)
         {
-            var configSettings = ConfigurePathsController.Create()
+            return ConfigurePathsController.Create()
                                     .SetInitialPersonalPath(initialPersonalPath)
                                     .SetDirectoryPath(pathToConfig)
                                     .SetInitIfEmpty(initalizeIfEmpty)
                                     .GetSettings();
-            return configSettings;
         }
 
         public static string GetInitialPersonalPath()
