@@ -24,7 +24,6 @@ using EltaTo.Revit.FramingExtensions4D.Frame;
 using EltaTo.Revit.FramingExtensions4D.Properties;
 using Autodesk.Revit.DB;
 using HelixToolkit.Wpf;
-using HelixConfig = EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config.DefaultConfigurationName;
 using Point = System.Windows.Point;
 using Rectangle = System.Drawing.Rectangle;
 using FamilyInstance = Autodesk.Revit.DB.FamilyInstance;
@@ -276,7 +275,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
                     // default before saving.
                     if (_ConfigController is MultiConfigController || _ConfigController is DetailsMultiConfigController)
                     {
-                        var dfConf = HelixConfig.GetConfig();
+                        var dfConf = DefaultConfigurationName.GetConfig();
 
                         dfConf.ConfigurationName = _ConfigController.DefaultConfig;
 
@@ -520,7 +519,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
                 {
 
                     // сохраняем текущую конфигурацю по умолчанию
-                    var defConfConf = HelixConfig.GetConfig();
+                    var defConfConf = DefaultConfigurationName.GetConfig();
                     defConfConf.ConfigurationName = _ConfigController.DefaultConfig;
                     defConfConf.Persist(ProjectDocument);
                 }
