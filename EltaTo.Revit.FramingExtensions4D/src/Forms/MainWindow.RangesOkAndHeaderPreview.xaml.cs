@@ -275,11 +275,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
                     // default before saving.
                     if (_ConfigController is MultiConfigController || _ConfigController is DetailsMultiConfigController)
                     {
-                        var dfConf = DefaultConfigurationName.GetConfig();
+                        var defaultConfigurationName = DefaultConfigurationName.GetConfig();
 
-                        dfConf.ConfigurationName = _ConfigController.DefaultConfig;
+                        defaultConfigurationName.ConfigurationName = _ConfigController.DefaultConfig;
 
-                        dfConf.Persist(ProjectDocument);
+                        defaultConfigurationName.Persist(ProjectDocument);
 
                         btSave_Click(null,null);
                     }
@@ -519,9 +519,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
                 {
 
                     // сохраняем текущую конфигурацю по умолчанию
-                    var defConfConf = DefaultConfigurationName.GetConfig();
-                    defConfConf.ConfigurationName = _ConfigController.DefaultConfig;
-                    defConfConf.Persist(ProjectDocument);
+                    var defaultConfigurationName = DefaultConfigurationName.GetConfig();
+                    defaultConfigurationName.ConfigurationName = _ConfigController.DefaultConfig;
+                    defaultConfigurationName.Persist(ProjectDocument);
                 }
             }
             catch
