@@ -60,15 +60,15 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
         private void AddToolSettings(DefaultFrameInfo dfi, Document doc)
         {
             _doc = doc;
-            var own = Frame?.CommonWallFrameInfo?.ToolsSettings;
-            if (own == null)
+            var instanceToolSettings = Frame?.CommonWallFrameInfo?.ToolsSettings;
+            if (instanceToolSettings == null)
             {
                 dfi.DefaultWallFrame ??= new DefaultWallFrameInfo();
-                own = dfi.DefaultWallFrame.ToolsSettings ??= new ToolSettings();
+                instanceToolSettings = dfi.DefaultWallFrame.ToolsSettings ??= new ToolSettings();
             }
 
             typeToolSettingsVM = new ToolSettingsVM(ToolSettings.GetConfig(doc), doc, true, "ToolSettings");
-            instanceToolSettingsVM = new ToolSettingsVM(own, doc, false, "ToolSettings");
+            instanceToolSettingsVM = new ToolSettingsVM(instanceToolSettings, doc, false, "ToolSettings");
             TreeTabs.Add(new NameIRuleParameterProviderExtended(FramingLocalizationUtils.GetString("globalCaptionToolSettings", "Tool Settings"),
                 new ObservableCollectionEx<IRuleParameterExtendedProvider> { typeToolSettingsVM, instanceToolSettingsVM }, "ToolSettings"));
             _modelUpdaters.Add(instanceToolSettingsVM.UpdateFromRuleParameters);
