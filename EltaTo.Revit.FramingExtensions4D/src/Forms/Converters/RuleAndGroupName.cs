@@ -31,16 +31,16 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.Converters
                 // Only the rule is required. A non-string name becomes null.
                 if (values[0] != null)
                 {
-                    var rn = new SDRuleWithGroupName();
-                    rn.rule = values[0] as SDRule;
-                    rn.Name = values[1] as string;
+                    var ruleWithGroupName = new SDRuleWithGroupName();
+                    ruleWithGroupName.rule = values[0] as SDRule;
+                    ruleWithGroupName.Name = values[1] as string;
                     // The configuration is set only when a third value is bound.
                     if (values.Length > 2)
                     {
-                        rn.DetailsConfig = values[2] as SmartDetailsConfiguration;
+                        ruleWithGroupName.DetailsConfig = values[2] as SmartDetailsConfiguration;
                     }
 
-                    return rn;
+                    return ruleWithGroupName;
 
                 }
             }
