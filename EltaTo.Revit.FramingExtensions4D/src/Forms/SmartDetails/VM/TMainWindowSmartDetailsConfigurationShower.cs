@@ -222,7 +222,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM
 
         private static void Form_ResizeEnd(object sender, EventArgs e)
         {
-            ((Window)(sender as TreeConfigMainWindow)).SizeToContent = SizeToContent.Height;
+            (sender as TreeConfigMainWindow).SizeToContent = SizeToContent.Height;
         }
 
         private static void ListBox_Selectionchanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
