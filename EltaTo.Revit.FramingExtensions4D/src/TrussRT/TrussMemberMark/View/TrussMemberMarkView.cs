@@ -23,31 +23,31 @@ public class TrussMemberMarkView : TMainWindow2Shower<TrussMemberMarkTreeWindowV
     /// </summary>
     public static bool? ShowForm(UIApplication uiApp, string caption)
     {
-        var vClassObject = new TMainWindow2Shower<TrussMemberMarkTreeWindowVm>("F303A599-FD3A-4066-B4C3-1CCDA289093B");
+        var shower = new TMainWindow2Shower<TrussMemberMarkTreeWindowVm>("F303A599-FD3A-4066-B4C3-1CCDA289093B");
         try
         {
-            TreeConfigWindowHelper.SetTemplateDictionaries(vClassObject.Form);
-            TreeConfigWindowHelper.SetTrussNumberingTemplateDictionaries(vClassObject.Form);
+            TreeConfigWindowHelper.SetTemplateDictionaries(shower.Form);
+            TreeConfigWindowHelper.SetTrussNumberingTemplateDictionaries(shower.Form);
             // Needs an open document: with none, ActiveUIDocument is null and the exception path
             // runs.
-            vClassObject.ConfigManager = new TrussMemberMarkConfigurationManager(vClassObject.Form, uiApp.ActiveUIDocument.Document);
-            vClassObject.Form.DocHolder = new DocumentContainer(uiApp);
-            vClassObject.HideTreeView();
-            vClassObject.HideConfigurationControls(); 
+            shower.ConfigManager = new TrussMemberMarkConfigurationManager(shower.Form, uiApp.ActiveUIDocument.Document);
+            shower.Form.DocHolder = new DocumentContainer(uiApp);
+            shower.HideTreeView();
+            shower.HideConfigurationControls(); 
             // Must come after ConfigManager is assigned, because the current configuration VM is
             // taken from it.
-            vClassObject.Form.BindCurrentConfig(vClassObject.ConfigManager.GetCurentConfigVM());
-            vClassObject.Form.Width = 840;  
-            vClassObject.Form.Height = 200;
-            vClassObject.Form.HelpUrl = ConfigAppDomain.GetHelpUrl();
-            vClassObject.Form.Title = caption;
-            ConfigurabelWindowSettingsAutomatic.BindWindowSettingsToFile(vClassObject.Form, "TrussMemberMarkWindowSettings.xml");
-            return vClassObject.Form.ShowDialog();
+            shower.Form.BindCurrentConfig(shower.ConfigManager.GetCurentConfigVM());
+            shower.Form.Width = 840;  
+            shower.Form.Height = 200;
+            shower.Form.HelpUrl = ConfigAppDomain.GetHelpUrl();
+            shower.Form.Title = caption;
+            ConfigurabelWindowSettingsAutomatic.BindWindowSettingsToFile(shower.Form, "TrussMemberMarkWindowSettings.xml");
+            return shower.Form.ShowDialog();
         }
-        catch (Exception vE)
+        catch (Exception ex)
         {
-            Ac.Gui.Forms.ExceptionHandler.Show(vE);
-            vClassObject.WasAlreadyOpened = false;
+            Ac.Gui.Forms.ExceptionHandler.Show(ex);
+            shower.WasAlreadyOpened = false;
         }
         return null;
     }
