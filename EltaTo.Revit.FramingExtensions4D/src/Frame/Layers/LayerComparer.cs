@@ -87,12 +87,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Frame.Layers
 			return false;
 		}
 
-		internal static bool IsEqual(Document doc, CompoundStructureLayerInfo? csl1, CompoundStructureLayerInfo? cs2)
+		internal static bool IsEqual(Document doc, CompoundStructureLayerInfo? csl1, CompoundStructureLayerInfo? csl2)
 		{
 			try
 			{
 				// Layers match on material id and position only, with no name fallback.
-				if (csl1 != null && cs2 != null && csl1.Layer.MaterialId == cs2.Layer.MaterialId && csl1.IsExteriorFromCore == cs2.IsExteriorFromCore && csl1.IsInCoreBoundary == cs2.IsInCoreBoundary)
+				if (csl1 != null && csl2 != null && csl1.Layer.MaterialId == csl2.Layer.MaterialId && csl1.IsExteriorFromCore == csl2.IsExteriorFromCore && csl1.IsInCoreBoundary == csl2.IsInCoreBoundary)
 				{
 					return true;
 				}
