@@ -281,14 +281,14 @@ public static class FrameEndTypeUtils
         side = FrameSide.Undefined;
         try
         {
-            foreach (Match match1 in new Regex("_(?<YCount>\\d)YS").Matches(FrameEndTypeUtils.GetFrameEndTypeNameForParsing(endType)))
+            foreach (Match countMatch in new Regex("_(?<YCount>\\d)YS").Matches(FrameEndTypeUtils.GetFrameEndTypeNameForParsing(endType)))
             {
-                int countInYdirection = int.Parse(match1.Groups["YCount"].Value);
+                int countInYdirection = int.Parse(countMatch.Groups["YCount"].Value);
                 try
                 {
-                    foreach (Match match2 in new Regex("_\\dYS(?<YSide>.)").Matches(FrameEndTypeUtils.GetFrameEndTypeNameForParsing(endType)))
+                    foreach (Match sideMatch in new Regex("_\\dYS(?<YSide>.)").Matches(FrameEndTypeUtils.GetFrameEndTypeNameForParsing(endType)))
                     {
-                        string s = match2.Groups["YSide"].Value;
+                        string s = sideMatch.Groups["YSide"].Value;
                         side = FrameSideUtilities.GetSide(s);
                     }
                 }
@@ -319,14 +319,14 @@ public static class FrameEndTypeUtils
         side = FrameSide.Undefined;
         try
         {
-            foreach (Match match1 in new Regex("(?<YCount>\\d)YE").Matches(FrameEndTypeUtils.GetFrameEndTypeNameForParsing(endType)))
+            foreach (Match countMatch in new Regex("(?<YCount>\\d)YE").Matches(FrameEndTypeUtils.GetFrameEndTypeNameForParsing(endType)))
             {
-                int countInYdirection = int.Parse(match1.Groups["YCount"].Value);
+                int countInYdirection = int.Parse(countMatch.Groups["YCount"].Value);
                 try
                 {
-                    foreach (Match match2 in new Regex("\\dYE(?<YSide>.)").Matches(FrameEndTypeUtils.GetFrameEndTypeNameForParsing(endType)))
+                    foreach (Match sideMatch in new Regex("\\dYE(?<YSide>.)").Matches(FrameEndTypeUtils.GetFrameEndTypeNameForParsing(endType)))
                     {
-                        string s = match2.Groups["YSide"].Value;
+                        string s = sideMatch.Groups["YSide"].Value;
                         side = FrameSideUtilities.GetSide(s);
                     }
                 }
@@ -352,12 +352,12 @@ public static class FrameEndTypeUtils
         side = FrameSide.Undefined;
         try
         {
-            foreach (Match match1 in new Regex("(?<XCount>\\d)X").Matches(FrameEndTypeUtils.GetFrameEndTypeNameForParsing(endType)))
+            foreach (Match countMatch in new Regex("(?<XCount>\\d)X").Matches(FrameEndTypeUtils.GetFrameEndTypeNameForParsing(endType)))
             {
-                xCount = int.Parse(match1.Groups["XCount"].Value);
-                foreach (Match match2 in new Regex("\\dX(?<XSide>\\D*)").Matches(FrameEndTypeUtils.GetFrameEndTypeNameForParsing(endType)))
+                xCount = int.Parse(countMatch.Groups["XCount"].Value);
+                foreach (Match sideMatch in new Regex("\\dX(?<XSide>\\D*)").Matches(FrameEndTypeUtils.GetFrameEndTypeNameForParsing(endType)))
                 {
-                    string s = match2.Groups["XSide"].Value;
+                    string s = sideMatch.Groups["XSide"].Value;
                     side = FrameSideUtilities.GetSide(s);
                 }
                 return xCount;

@@ -87,14 +87,14 @@ public static class TJoinTypeUtilities
         side = FrameSide.Undefined;
         try
         {
-            foreach (Match match1 in new Regex("(?<XCount>\\d)X").Matches(Enum.GetName(typeof (TJoinType), type)))
+            foreach (Match countMatch in new Regex("(?<XCount>\\d)X").Matches(Enum.GetName(typeof (TJoinType), type)))
             {
-                xCount = int.Parse(match1.Groups["XCount"].Value);
+                xCount = int.Parse(countMatch.Groups["XCount"].Value);
                 // The side is one character after "X" here, unlike the FrameEndType version, e.g.
                 // 'S' in "1XSA".
-                foreach (Match match2 in new Regex("\\dX(?<XSide>.)").Matches(Enum.GetName(typeof (TJoinType), type)))
+                foreach (Match sideMatch in new Regex("\\dX(?<XSide>.)").Matches(Enum.GetName(typeof (TJoinType), type)))
                 {
-                    string s = match2.Groups["XSide"].Value;
+                    string s = sideMatch.Groups["XSide"].Value;
                     side = FrameSideUtilities.GetSide(s);
                 }
                 return xCount;
