@@ -288,8 +288,7 @@ public static class FrameEndTypeUtils
                 {
                     foreach (Match sideMatch in new Regex("_\\dYS(?<YSide>.)").Matches(FrameEndTypeUtils.GetFrameEndTypeNameForParsing(endType)))
                     {
-                        string s = sideMatch.Groups["YSide"].Value;
-                        side = FrameSideUtilities.GetSide(s);
+                        side = FrameSideUtilities.GetSide(sideMatch.Groups["YSide"].Value);
                     }
                 }
                 catch
@@ -326,8 +325,7 @@ public static class FrameEndTypeUtils
                 {
                     foreach (Match sideMatch in new Regex("\\dYE(?<YSide>.)").Matches(FrameEndTypeUtils.GetFrameEndTypeNameForParsing(endType)))
                     {
-                        string s = sideMatch.Groups["YSide"].Value;
-                        side = FrameSideUtilities.GetSide(s);
+                        side = FrameSideUtilities.GetSide(sideMatch.Groups["YSide"].Value);
                     }
                 }
                 catch
@@ -357,8 +355,7 @@ public static class FrameEndTypeUtils
                 xCount = int.Parse(countMatch.Groups["XCount"].Value);
                 foreach (Match sideMatch in new Regex("\\dX(?<XSide>\\D*)").Matches(FrameEndTypeUtils.GetFrameEndTypeNameForParsing(endType)))
                 {
-                    string s = sideMatch.Groups["XSide"].Value;
-                    side = FrameSideUtilities.GetSide(s);
+                    side = FrameSideUtilities.GetSide(sideMatch.Groups["XSide"].Value);
                 }
                 return xCount;
             }
