@@ -94,8 +94,7 @@ public static class TJoinTypeUtilities
                 // 'S' in "1XSA".
                 foreach (Match sideMatch in new Regex("\\dX(?<XSide>.)").Matches(Enum.GetName(typeof (TJoinType), type)))
                 {
-                    string s = sideMatch.Groups["XSide"].Value;
-                    side = FrameSideUtilities.GetSide(s);
+                    side = FrameSideUtilities.GetSide(sideMatch.Groups["XSide"].Value);
                 }
                 return xCount;
             }
