@@ -43,7 +43,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
 
         public static Document GetTemplateDocument(Document doc)
         {
-            Document docTemp = null;
+            Document templateDoc = null;
             try
             {
                 if (doc != null)
@@ -57,13 +57,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
                         // an upgrade on open; otherwise null is returned.
                         if (info?.IsSavedInCurrentVersion ?? false)
                         {
-                            docTemp = doc.Application.OpenDocumentFile(templateFileName);
+                            templateDoc = doc.Application.OpenDocumentFile(templateFileName);
                         }
                     }
                 }
             }
             catch { }
-            return docTemp;
+            return templateDoc;
         }
 
         public Element FindElementInTemplateDocumentAndLoadFamily(Document currentDoc, string typeUid, string familyName, string typeName, IEnumerable<BuiltInCategory> validCategories)
