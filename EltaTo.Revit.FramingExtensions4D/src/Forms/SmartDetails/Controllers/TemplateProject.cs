@@ -75,8 +75,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
             {
                 // Copying runs inside the shared global transaction when one exists, or with null
                 // otherwise.
-                var family = new TypesFromOtherDocumentProvider(templateDoc, Model.SmartConnectionsGlobalTransaction.Transaction?.Transaction);
-                return family.CopyTypeFamilyToCurrentDocument(currentDoc, typeUid, familyName, typeName, validCategories);
+                var typesProvider = new TypesFromOtherDocumentProvider(templateDoc, Model.SmartConnectionsGlobalTransaction.Transaction?.Transaction);
+                return typesProvider.CopyTypeFamilyToCurrentDocument(currentDoc, typeUid, familyName, typeName, validCategories);
             }
             return null;
         }
@@ -105,8 +105,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
             
             if (_templateDoc != null && !currentDoc.IsDocumentsEqual(_templateDoc))
             {
-                var family = new TypesFromOtherDocumentProvider(_templateDoc, Model.SmartConnectionsGlobalTransaction.Transaction?.Transaction);
-                return family.CopyTypeFamilyToCurrentDocument(currentDoc, typeUid, familyName, typeName, validCategories);
+                var typesProvider = new TypesFromOtherDocumentProvider(_templateDoc, Model.SmartConnectionsGlobalTransaction.Transaction?.Transaction);
+                return typesProvider.CopyTypeFamilyToCurrentDocument(currentDoc, typeUid, familyName, typeName, validCategories);
             }
             return null;
         }
