@@ -19,9 +19,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.PartConfiguration.View
         {
             DataTemplate? dt = null;
 
-            if (item is MouseMoveChangeImageTabBase base1)
+            if (item is MouseMoveChangeImageTabBase tab)
             {
-                switch (base1.Data)
+                switch (tab.Data)
                 {
                     case SheathingAdditionalOpeningOffset s:
 
