@@ -101,14 +101,14 @@ namespace EltaTo.Revit.FramingExtensions4D.FramingJoins.Configuration
                             distance = (H / 2 - B / 2);
                             break;
                     }
-                    XYZ transVec1 = transformationVector * distance;
+                    XYZ offsetVector = transformationVector * distance;
 
                     List<JoinConfigurationSubItemsSubItem> configSubitems = new List<JoinConfigurationSubItemsSubItem>();
-                    configSubitems.Add(new JoinConfigurationSubItemsSubItem(transVec1));
+                    configSubitems.Add(new JoinConfigurationSubItemsSubItem(offsetVector));
                     // A count of 2 adds a mirrored copy on the opposite side of the origin.
                     if (configurationItem.Count == 2)
                     {
-                        configSubitems.Add(new JoinConfigurationSubItemsSubItem(transVec1.Negate()));
+                        configSubitems.Add(new JoinConfigurationSubItemsSubItem(offsetVector.Negate()));
                     }
 
                     var configData = new JoinConfigurationData(configurationItem, configSubitems);
@@ -384,16 +384,16 @@ namespace EltaTo.Revit.FramingExtensions4D.FramingJoins.Configuration
                             }
                             break;
                     }
-                    XYZ transVec1 = transformationVector * distance;
+                    XYZ offsetVector = transformationVector * distance;
                     if(configurationItem.ConfigurationType==ConfigType.EL||configurationItem.ConfigurationType==ConfigType.ELC)
                     {
-                        transVec1 = transformationVector.Negate()*distance;
+                        offsetVector = transformationVector.Negate()*distance;
                     }
 
                     //Check if current configuration is ALLBEAMS_INCENTER for every axis and if the axis is X
                     if (TJoinTypeUtilities.IsAllBeamInCenterConfigurationType(ConfigurationString)&& configurationItem.Axis==AxisType.X)
                     {
-                        transVec1 = XYZ.Zero;
+                        offsetVector = XYZ.Zero;
                     }
 
                     XYZ sideShift = XYZ.Zero;
@@ -410,12 +410,12 @@ namespace EltaTo.Revit.FramingExtensions4D.FramingJoins.Configuration
                                 // Example: SidedWidth 0.5, RotatedH 0.2 and B 0.1 give (0.5 - 0.2)
                                 // / 2 - 0.05 = 0.1.
                                 sideShift = YDirection.Negate() * ((SidedWidth - RotatedH) / 2 - B / 2);
-                                transVec1 += sideShift;
+                                offsetVector += sideShift;
                             }
                             else
                             {
                                 sideShift = YDirection * ((SidedWidth - RotatedH) / 2 - B / 2);
-                                transVec1 += sideShift;
+                                offsetVector += sideShift;
                             }
                         }
                     }
@@ -427,15 +427,15 @@ namespace EltaTo.Revit.FramingExtensions4D.FramingJoins.Configuration
                         {
                             // Replaces every earlier Y offset, including the ones flipped by EL
                             // and ELC.
-                            transVec1 = YDirection * (RotatedH / 2 + B / 2);
+                            offsetVector = YDirection * (RotatedH / 2 + B / 2);
                         }
                     }
 
                     List<JoinConfigurationSubItemsSubItem> subItems_ = new List<JoinConfigurationSubItemsSubItem>();
-                    subItems_.Add(new JoinConfigurationSubItemsSubItem(transVec1));
+                    subItems_.Add(new JoinConfigurationSubItemsSubItem(offsetVector));
                     if (configurationItem.Count == 2)
                     {
-                        subItems_.Add(new JoinConfigurationSubItemsSubItem(sideShift * 2 - transVec1));
+                        subItems_.Add(new JoinConfigurationSubItemsSubItem(sideShift * 2 - offsetVector));
                     }
 
                     var configData = new JoinConfigurationData(configurationItem, subItems_);
