@@ -431,14 +431,14 @@ namespace EltaTo.Revit.FramingExtensions4D.FramingJoins.Configuration
                         }
                     }
 
-                    List<JoinConfigurationSubItemsSubItem> subItems_ = new List<JoinConfigurationSubItemsSubItem>();
-                    subItems_.Add(new JoinConfigurationSubItemsSubItem(offsetVector));
+                    List<JoinConfigurationSubItemsSubItem> configSubitems = new List<JoinConfigurationSubItemsSubItem>();
+                    configSubitems.Add(new JoinConfigurationSubItemsSubItem(offsetVector));
                     if (configurationItem.Count == 2)
                     {
-                        subItems_.Add(new JoinConfigurationSubItemsSubItem(sideShift * 2 - offsetVector));
+                        configSubitems.Add(new JoinConfigurationSubItemsSubItem(sideShift * 2 - offsetVector));
                     }
 
-                    var configData = new JoinConfigurationData(configurationItem, subItems_);
+                    var configData = new JoinConfigurationData(configurationItem, configSubitems);
                     joinConfigurationData.Add(configData);
 
                 }
