@@ -185,30 +185,30 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.FramingMissingTypes
         {
             try
             {
-                var saveFileDialog1 = new SaveFileDialog();
-                saveFileDialog1.FileName = "FramingMissingTypesReport";
-                saveFileDialog1.DefaultExt = ".pdf";
-                saveFileDialog1.Filter = "PDF Documents (.pdf)|*.pdf";
-                var result = saveFileDialog1.ShowDialog();
+                var saveFileDialog = new SaveFileDialog();
+                saveFileDialog.FileName = "FramingMissingTypesReport";
+                saveFileDialog.DefaultExt = ".pdf";
+                saveFileDialog.Filter = "PDF Documents (.pdf)|*.pdf";
+                var result = saveFileDialog.ShowDialog();
                 if (result == true)
                 {
-                    var pdfPath = saveFileDialog1.FileName;
+                    var pdfPath = saveFileDialog.FileName;
                     var xpsPath = AppDomainUtils.ApplicationData.GetFileNameInToolsFolder(
-                        saveFileDialog1.SafeFileName,
+                        saveFileDialog.SafeFileName,
                         true);
 
                     var fixedDoc = ReturnFixedDoc();
                     // The XPS package must be closed before Spire reads it, or the file is
                     // incomplete or locked.
-                    XpsDocument xpsd = new XpsDocument(xpsPath, FileAccess.Write);
-                    var xw = XpsDocument.CreateXpsDocumentWriter(xpsd);
-                    xw.Write(fixedDoc);
-                    xpsd.Close();
+                    XpsDocument xpsDocument = new XpsDocument(xpsPath, FileAccess.Write);
+                    var writer = XpsDocument.CreateXpsDocumentWriter(xpsDocument);
+                    writer.Write(fixedDoc);
+                    xpsDocument.Close();
 
-                    using (PdfDocument d = new PdfDocument())
+                    using (PdfDocument pdfDocument = new PdfDocument())
                     {
-                        d.LoadFromXPS(xpsPath);
-                        d.SaveToFile(pdfPath, Spire.Pdf.FileFormat.PDF);
+                        pdfDocument.LoadFromXPS(xpsPath);
+                        pdfDocument.SaveToFile(pdfPath, Spire.Pdf.FileFormat.PDF);
                     }
 
                     File.Delete(xpsPath);
