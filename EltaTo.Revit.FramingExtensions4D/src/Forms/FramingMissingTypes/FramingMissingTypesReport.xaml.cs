@@ -147,14 +147,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.FramingMissingTypes
             // output.
             var reportContainer = listView;
 
-            Label labelHeader1 = new Label();
-            labelHeader1.Content = this.Title;
-            labelHeader1.HorizontalContentAlignment = HorizontalAlignment.Center;
-            labelHeader1.HorizontalAlignment = HorizontalAlignment.Center;
-            labelHeader1.FontWeight = FontWeights.Bold;
-            labelHeader1.FontSize = 20;
-            labelHeader1.Margin = new Thickness(0, 50, 0, 20);
-            labelHeader1.UpdateLayout();
+            Label labelHeader = new Label();
+            labelHeader.Content = this.Title;
+            labelHeader.HorizontalContentAlignment = HorizontalAlignment.Center;
+            labelHeader.HorizontalAlignment = HorizontalAlignment.Center;
+            labelHeader.FontWeight = FontWeights.Bold;
+            labelHeader.FontSize = 20;
+            labelHeader.Margin = new Thickness(0, 50, 0, 20);
+            labelHeader.UpdateLayout();
 
             Label labelWarning = new Label();
             labelWarning.Content = "Related Warnings: ";
@@ -165,7 +165,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.FramingMissingTypes
             labelWarning.UpdateLayout();
 
             var reportContainerWithLabel = new StackPanel();
-            reportContainerWithLabel.Children.Add(labelHeader1);
+            reportContainerWithLabel.Children.Add(labelHeader);
 
             reportContainerWithLabel.Children.Add(labelWarning);
             reportContainerWithLabel.Children.Add(reportContainer);
