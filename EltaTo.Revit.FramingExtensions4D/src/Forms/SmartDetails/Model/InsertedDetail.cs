@@ -355,19 +355,19 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Model
         public static void UpdateRules(Document doc, string hostUid, ref InsertedSmartDetailsByConfig ih)
         {
             bool HostUidExists = false;
-            int cnt = 0;
+            int resolvedCount = 0;
             List<InsertedRulesList> toDelete = new List<InsertedRulesList>();
-            // cnt starts as the number of GUIDs and drops once per GUID that no longer resolves,
+            // resolvedCount starts at the GUID count and drops once per GUID that no longer resolves,
             // so it reaches 0 only when all components are gone.
             for (int i = ih.InsertedElementsToHost.Count - 1; i >= 0; i--)
             {
-                cnt = ih.InsertedElementsToHost[i].InsertedElementGUIDS.Count();
+                resolvedCount = ih.InsertedElementsToHost[i].InsertedElementGUIDS.Count();
                 foreach (var guid in ih.InsertedElementsToHost[i].InsertedElementGUIDS)
                 {
                     var insertedElem = CollectorUtils.GetElement(doc, guid);
                     if (insertedElem == null)
                     {
-                        cnt--;
+                        resolvedCount--;
                     }
                     IEInfo insertedInfo = IEInfo.GetPersisted(insertedElem);
                     if (insertedInfo != null && hostUid == insertedInfo.HostInfo.Guid)
@@ -376,7 +376,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Model
                     }
 
                 }
-                if (cnt == 0 || !HostUidExists)
+                if (resolvedCount == 0 || !HostUidExists)
                 {
                     toDelete.Add(ih.InsertedElementsToHost[i]);
                 }
