@@ -124,8 +124,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.MarkupExtensions
             {
                 // The caption is computed here only for the skip test and is looked up again for
                 // Description.
-                var str = GetMultilanguageString(enumValue);
-                if (SkipItemsWithNoTranslation && string.IsNullOrWhiteSpace(str))
+                var caption = GetMultilanguageString(enumValue);
+                if (SkipItemsWithNoTranslation && string.IsNullOrWhiteSpace(caption))
                 {
                     continue;
                 }
