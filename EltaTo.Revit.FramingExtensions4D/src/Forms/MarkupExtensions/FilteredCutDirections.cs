@@ -119,11 +119,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.MarkupExtensions
         {
             if (enumValue != null)
             {
-                var memberInfos = enumValue.GetType().GetField(enumValue.ToString());
+                var fieldInfo = enumValue.GetType().GetField(enumValue.ToString());
 
-                if (memberInfos != null)
+                if (fieldInfo != null)
                 {
-                    var nameAttributes = (LocalizationKeyAttribute[])memberInfos.GetCustomAttributes(typeof(LocalizationKeyAttribute), false);
+                    var nameAttributes = (LocalizationKeyAttribute[])fieldInfo.GetCustomAttributes(typeof(LocalizationKeyAttribute), false);
 
                     if (nameAttributes.Any() == true)
                     {
@@ -131,7 +131,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.MarkupExtensions
                         return nameAttributes[0].GetLocalizedString((key,defaultValue)=>FramingLocalizationUtils.GetString(key,defaultValue));
                     }
 
-                    var attributes = (EltaTo.Revit.Extentions.Common.Controls.Modify2MenuCommands.OrientationForm.LocalizedAttribute[])memberInfos.GetCustomAttributes(typeof(EltaTo.Revit.Extentions.Common.Controls.Modify2MenuCommands.OrientationForm.LocalizedAttribute), false);
+                    var attributes = (EltaTo.Revit.Extentions.Common.Controls.Modify2MenuCommands.OrientationForm.LocalizedAttribute[])fieldInfo.GetCustomAttributes(typeof(EltaTo.Revit.Extentions.Common.Controls.Modify2MenuCommands.OrientationForm.LocalizedAttribute), false);
                     if (attributes.Length != 0)
                     {
                         if (string.IsNullOrEmpty(attributes[0].Description) == false)
