@@ -83,11 +83,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.MarkupExtensions
         {
             if (enumValue != null)
             {
-                var memberInfos = enumValue.GetType().GetField(enumValue.ToString());
+                var fieldInfo = enumValue.GetType().GetField(enumValue.ToString());
 
-                if (memberInfos != null)
+                if (fieldInfo != null)
                 {
-                    var attributes = (EltaTo.Revit.Extentions.Common.Controls.Modify2MenuCommands.OrientationForm.LocalizedAttribute[])memberInfos.GetCustomAttributes(typeof(EltaTo.Revit.Extentions.Common.Controls.Modify2MenuCommands.OrientationForm.LocalizedAttribute), false);
+                    var attributes = (EltaTo.Revit.Extentions.Common.Controls.Modify2MenuCommands.OrientationForm.LocalizedAttribute[])fieldInfo.GetCustomAttributes(typeof(EltaTo.Revit.Extentions.Common.Controls.Modify2MenuCommands.OrientationForm.LocalizedAttribute), false);
                     // The resource string is used only if it is non-blank; otherwise the code
                     // falls back to the attribute's Description.
                     if (attributes.Any() && this.TryToGetLocalTranslation && string.IsNullOrWhiteSpace(Ac.Mui.Localization.GetString(attributes[0].Key)) == false)
