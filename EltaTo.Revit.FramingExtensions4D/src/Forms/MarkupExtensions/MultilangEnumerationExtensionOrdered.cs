@@ -58,11 +58,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.MarkupExtensions
         {
             if (enumValue != null)
             {
-                var memberInfos = enumValue.GetType().GetField(enumValue.ToString());
+                var fieldInfo = enumValue.GetType().GetField(enumValue.ToString());
 
-                if (memberInfos != null)
+                if (fieldInfo != null)
                 {
-                    var attributes = (EltaTo.Revit.Extentions.Common.Controls.Modify2MenuCommands.OrientationForm.LocalizedAttribute[])memberInfos.GetCustomAttributes(typeof(EltaTo.Revit.Extentions.Common.Controls.Modify2MenuCommands.OrientationForm.LocalizedAttribute), false);
+                    var attributes = (EltaTo.Revit.Extentions.Common.Controls.Modify2MenuCommands.OrientationForm.LocalizedAttribute[])fieldInfo.GetCustomAttributes(typeof(EltaTo.Revit.Extentions.Common.Controls.Modify2MenuCommands.OrientationForm.LocalizedAttribute), false);
                     // The member-name fallback means no caption is empty, so every member is
                     // listed.
                     if (attributes.Length == 0 || string.IsNullOrEmpty(attributes[0].Description))
