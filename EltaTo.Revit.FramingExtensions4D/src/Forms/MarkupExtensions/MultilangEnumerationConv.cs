@@ -46,18 +46,18 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.MarkupExtensions
             if (enumValue != null)
             {
                 // Non-enum values or undefined flag combinations find no field and return empty.
-                var memberInfos = enumValue.GetType().GetField(enumValue.ToString());
+                var fieldInfo = enumValue.GetType().GetField(enumValue.ToString());
 
-                if (memberInfos != null)
+                if (fieldInfo != null)
                 {
-                    var attributes = (EltaTo.Revit.Extentions.Common.Controls.Modify2MenuCommands.OrientationForm.LocalizedAttribute[])memberInfos.GetCustomAttributes(typeof(EltaTo.Revit.Extentions.Common.Controls.Modify2MenuCommands.OrientationForm.LocalizedAttribute), false);
+                    var attributes = (EltaTo.Revit.Extentions.Common.Controls.Modify2MenuCommands.OrientationForm.LocalizedAttribute[])fieldInfo.GetCustomAttributes(typeof(EltaTo.Revit.Extentions.Common.Controls.Modify2MenuCommands.OrientationForm.LocalizedAttribute), false);
                     if (attributes != null && attributes.Any())
                     {
                         //do nothing - search for the non legacy attribute instead
                     }
                     else
                     {
-                        var nameAttributes = (LocalizationKeyAttribute[])memberInfos.GetCustomAttributes(typeof(LocalizationKeyAttribute), false);
+                        var nameAttributes = (LocalizationKeyAttribute[])fieldInfo.GetCustomAttributes(typeof(LocalizationKeyAttribute), false);
 
                         if(nameAttributes.Any() == true)
                         {
