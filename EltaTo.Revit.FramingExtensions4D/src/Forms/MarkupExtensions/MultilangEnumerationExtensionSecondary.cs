@@ -31,11 +31,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.MarkupExtensions
         {
             if (enumValue != null)
             {
-                var memberInfos = enumValue.GetType().GetField(enumValue.ToString());
+                var fieldInfo = enumValue.GetType().GetField(enumValue.ToString());
 
-                if (memberInfos != null)
+                if (fieldInfo != null)
                 {
-                    var attributes = (EltaTo.Revit.Extentions.Common.Controls.Modify2MenuCommands.OrientationForm.LocalizedAttributeSecondary[]) memberInfos.GetCustomAttributes(
+                    var attributes = (EltaTo.Revit.Extentions.Common.Controls.Modify2MenuCommands.OrientationForm.LocalizedAttributeSecondary[]) fieldInfo.GetCustomAttributes(
                         typeof(EltaTo.Revit.Extentions.Common.Controls.Modify2MenuCommands.OrientationForm.LocalizedAttributeSecondary), false);
                     // Only the first attribute is read and TryToGetLocalTranslation is ignored
                     // here.
