@@ -23,11 +23,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.MarkupExtensions
         {
             if (enumValue != null)
             {
-                var memberInfos = enumValue.GetType().GetField(enumValue.ToString());
+                var fieldInfo = enumValue.GetType().GetField(enumValue.ToString());
 
-                if (memberInfos != null)
+                if (fieldInfo != null)
                 {
-                    var nameAttributes = (LocalizationKeyAttribute[])memberInfos.GetCustomAttributes(typeof(LocalizationKeyAttribute), false);
+                    var nameAttributes = (LocalizationKeyAttribute[])fieldInfo.GetCustomAttributes(typeof(LocalizationKeyAttribute), false);
 
                     if (nameAttributes.Any() == true)
                     {
