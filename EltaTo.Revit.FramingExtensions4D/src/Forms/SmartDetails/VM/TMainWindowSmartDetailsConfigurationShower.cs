@@ -142,7 +142,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM
                             _currentTabControlIndex = modifyOneRule.SelectedTabIndex;
                             Shower(shower);
                             shower.Form.listBox.SelectionChanged += ListBox_Selectionchanged;
-                            shower.Form.tc.SelectionChanged += Tc_SelectionChanged2;
+                            shower.Form.tc.SelectionChanged += Tc_SelectionChanged;
                         }
                     }
                     else
@@ -150,7 +150,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM
                         _currentShower = shower;
 
                         // In normal mode a node change always selects the first tab.
-                        shower.Form.tc.SelectionChanged += Tc_SelectionChanged2;
+                        shower.Form.tc.SelectionChanged += Tc_SelectionChanged;
                         shower.Form.listBox.SelectionChanged += ListBox_SelectionChanged2;
                     }
 
@@ -296,7 +296,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM
         /// <summary>
         /// Records the chosen tab on the current node's configuration.
         /// </summary>
-        private static void Tc_SelectionChanged2(object sender, SelectionChangedEventArgs e)
+        private static void Tc_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             try
             {
