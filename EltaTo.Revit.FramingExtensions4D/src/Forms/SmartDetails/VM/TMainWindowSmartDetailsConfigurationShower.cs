@@ -141,7 +141,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM
                         {
                             _currentTabControlIndex = modifyOneRule.SelectedTabIndex;
                             Shower(shower);
-                            shower.Form.listBox.SelectionChanged += ListBox_Selectionchanged;
+                            shower.Form.listBox.SelectionChanged += ListBox_SelectionChangedKeepingTab;
                             shower.Form.tc.SelectionChanged += Tc_SelectionChanged;
                         }
                     }
@@ -151,7 +151,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM
 
                         // In normal mode a node change always selects the first tab.
                         shower.Form.tc.SelectionChanged += Tc_SelectionChanged;
-                        shower.Form.listBox.SelectionChanged += ListBox_SelectionChanged2;
+                        shower.Form.listBox.SelectionChanged += ListBox_SelectionChangedToFirstTab;
                     }
 
 
@@ -225,7 +225,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM
             (sender as TreeConfigMainWindow).SizeToContent = SizeToContent.Height;
         }
 
-        private static void ListBox_Selectionchanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
+        private static void ListBox_SelectionChangedKeepingTab(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
             try
             {
@@ -262,7 +262,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM
 
         }
 
-        private static void ListBox_SelectionChanged2(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
+        private static void ListBox_SelectionChangedToFirstTab(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
             try
             {
