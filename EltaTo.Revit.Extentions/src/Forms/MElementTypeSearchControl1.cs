@@ -63,9 +63,9 @@ namespace EltaTo.Revit.Extentions.Forms
             set => _filterAssemblys = value;
         }
 
-        public void SetuiApp(UIApplication cd)
+        public void SetuiApp(UIApplication uiApp)
         {
-            _uiApp = cd;
+            _uiApp = uiApp;
         }
 
         public void SetDocument(Document doc)
@@ -73,9 +73,9 @@ namespace EltaTo.Revit.Extentions.Forms
             _document = doc;
         }
 
-        public void SetFamilyIdHash(HashSet<ElementId> fh)
+        public void SetFamilyIdHash(HashSet<ElementId> familyIdHash)
         {
-            _familyIdHash = fh;
+            _familyIdHash = familyIdHash;
         }
 
         private ElementId _assemblyCategoryId;

@@ -66,11 +66,11 @@ namespace EltaTo.Revit.Extentions.Forms
         UIApplication _uiApp;
         Document _document;
 
-        public void SetuiApp(UIApplication cd) => _uiApp = cd;
+        public void SetuiApp(UIApplication uiApp) => _uiApp = uiApp;
 
         public void SetDocument(Document doc) => _document = doc;
 
-        public void SetFamilyIdHash(HashSet<ElementId> fh) => _familyIdHash = fh;
+        public void SetFamilyIdHash(HashSet<ElementId> familyIdHash) => _familyIdHash = familyIdHash;
 
         ElementId _assemblyCategoryId;
         public void SetAssemblyCategoryId(ElementId categoryId) { _assemblyCategoryId = categoryId; }
@@ -210,7 +210,7 @@ namespace EltaTo.Revit.Extentions.Forms
         /// <returns>The list of family names</returns>
         public List<string> FormatFamilyNameList()
         {
-            var newList = new List<string>();
+            var familyNames = new List<string>();
 
             if (_familyIdHash is not null)
             {
@@ -218,16 +218,16 @@ namespace EltaTo.Revit.Extentions.Forms
                 // refer to the same document for ids to resolve.
                 Document doc = _uiApp.ActiveUIDocument.Document;
 
-                foreach (var line in _familyIdHash)            
+                foreach (var familyId in _familyIdHash)            
                 {
-                    if (line != null)
+                    if (familyId != null)
                     {
-                        var element = CollectorUtils.GetElement(doc, line);
+                        var element = CollectorUtils.GetElement(doc, familyId);
 
                         if (element != null && element is Family)
                         {
                             Family family = element as Family;
-                            newList.Add(family.Name);
+                            familyNames.Add(family.Name);
                         }
                     }
 
@@ -235,7 +235,7 @@ namespace EltaTo.Revit.Extentions.Forms
             }
             
 
-            return newList;
+            return familyNames;
         }
         /// <summary>
         /// Collects ids of window families that have at least one type with a width or height
@@ -263,12 +263,12 @@ namespace EltaTo.Revit.Extentions.Forms
                         {
                             var WidthF = ParameterUtilsAc.GetParameter(familySymbol, BuiltInParameter.GENERIC_WIDTH);
                             var HighF = ParameterUtilsAc.GetParameter(familySymbol, BuiltInParameter.GENERIC_HEIGHT);
-                            double ssWidth = WidthF?.AsDouble() ?? 0;
-                            double ssHigh = HighF?.AsDouble() ?? 0;
+                            double typeWidth = WidthF?.AsDouble() ?? 0;
+                            double typeHeight = HighF?.AsDouble() ?? 0;
                             // A missing width or height counts as 0 here. A type is skipped only
                             // when both are within 0.0001 of zero, e.g. width 0 and height 3.5
                             // passes this test.
-                            if (Math.Abs(ssWidth) <0.0001 && Math.Abs(ssHigh)<0.0001)
+                            if (Math.Abs(typeWidth) <0.0001 && Math.Abs(typeHeight)<0.0001)
                             { }
                             else
                             {

@@ -193,8 +193,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms {
                         // First throws when no assembly view is both creatable and dimensionable;
                         // the catch below swallows that, nothing is copied, and the change
                         // notification is still raised.
-                        var frst = ConfigManager.ASSEMBLY_VIEWS.First(x => x.IsCreateViewOrCreateFreeView() && x.IsViewDimensionable());
-                        if (frst != null)
+                        var firstDimensionableView = ConfigManager.ASSEMBLY_VIEWS.First(x => x.IsCreateViewOrCreateFreeView() && x.IsViewDimensionable());
+                        if (firstDimensionableView != null)
                         {
 
                             // The first matching view also receives its own GUID, so every
@@ -203,7 +203,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms {
                             {
                                 if (assembyConfigItem.IsCreateViewOrCreateFreeView() && assembyConfigItem.IsViewDimensionable())
                                 {
-                                    assembyConfigItem.DimensioningTemplate.DimensioningGUID.GUID = frst.DimensioningTemplate.DimensioningGUID.GUID;
+                                    assembyConfigItem.DimensioningTemplate.DimensioningGUID.GUID = firstDimensionableView.DimensioningTemplate.DimensioningGUID.GUID;
                                 }
                             }
 
@@ -238,20 +238,20 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms {
                 {
                     // Any failure while reading the frame, host type or layer keeps whatever parts
                     // were already appended, and the title is still set below.
-                    var frames = frame.CommonWallFrameInfo.GetFrameHost();
-                    if (frames != null)
+                    var frameHost = frame.CommonWallFrameInfo.GetFrameHost();
+                    if (frameHost != null)
                     {
-                        var hostType = HostObjectUtilities.GetHostObjectType(frames.ParentHost);
+                        var hostType = HostObjectUtilities.GetHostObjectType(frameHost.ParentHost);
                         if (hostType != null)
                         {
-                            var tn = ParameterUtilsAc.GetParameterValueString(hostType, BuiltInParameter.ALL_MODEL_FAMILY_NAME);
-                            if (!string.IsNullOrWhiteSpace(tn))
+                            var familyName = ParameterUtilsAc.GetParameterValueString(hostType, BuiltInParameter.ALL_MODEL_FAMILY_NAME);
+                            if (!string.IsNullOrWhiteSpace(familyName))
                             {
                                 // Example: a title of "Wall" with family "Basic Wall", layer
                                 // function "Structure", configuration type "Wood" and initial
                                 // configuration "Default" becomes "Wall. Basic Wall. Layer:
                                 // Structure. Framing Configuration: Wood: Default".
-                                title = title + ". " + tn;
+                                title = title + ". " + familyName;
                             }
                         }
                     }

@@ -66,15 +66,15 @@ namespace EltaTo.Revit.Extentions.Common.Controls
         /// Must be called before any search or name listing, since both read the active document
         /// through this field.
         /// </summary>
-        public void SetuiApp(UIApplication cd)
+        public void SetuiApp(UIApplication uiApp)
         {
-            _uiApp = cd;
+            _uiApp = uiApp;
         }
 
 
-        public void SetFamilyIdHash(HashSet<ElementId> fh)
+        public void SetFamilyIdHash(HashSet<ElementId> familyIdHash)
         {
-            _familyIdHash = fh;
+            _familyIdHash = familyIdHash;
         }
 
         public void SetAssemblyCategoryId(ElementId categoryId)

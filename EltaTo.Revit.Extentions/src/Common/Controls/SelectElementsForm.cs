@@ -215,21 +215,21 @@ namespace EltaTo.Revit.Extentions.Common.Controls
 
             foreach (ParameterInfo param in parameters)
             {
-                bool found = true;
+                bool isAvailable = true;
 
                 if (selectedParameters != null)
                 {
-                    foreach (ParameterInfo param1 in selectedParameters)
+                    foreach (ParameterInfo selectedParameter in selectedParameters)
                     {
-                        if (param1.Name == param.Name)
+                        if (selectedParameter.Name == param.Name)
                         {
-                            found = false;
+                            isAvailable = false;
                             break;
                         }
                     }
                 }
 
-                if (found)
+                if (isAvailable)
                 {
                     //Добавление parameterInfo с разбиением на Row
                     DataRow availableRow = available.NewRow();

@@ -161,8 +161,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop
         {
             try
             {
-                var temp = CollectorUtils.GetElement(doc, SheetTemplateId) as ViewSheet;
-                if (temp != null) return temp;
+                var sheetTemplate = CollectorUtils.GetElement(doc, SheetTemplateId) as ViewSheet;
+                if (sheetTemplate != null) return sheetTemplate;
                 else
                 {
                     // Falls back to matching by sheet number when the stored id no longer
@@ -188,12 +188,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop
             AllTemplates = GetAllSheetTemplates(doc, addNoTemplate);
             try
             {
-                var temp = GetTemplate(doc);
-                if (temp != null)
+                var sheetTemplate = GetTemplate(doc);
+                if (sheetTemplate != null)
                 {
                     // Storing the id again brings it up to date when the sheet was found only by
                     // number.
-                    SheetTemplateId = temp.Id;
+                    SheetTemplateId = sheetTemplate.Id;
                 }
             }
             catch { }
@@ -207,42 +207,42 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop
         private static List<ElementAndIdAndName> GetAllSheetTemplatesInner(Document doc, bool addNoTemplate = true)
         {
             var views = doc.GetElementsOfClass(typeof(ViewSheet));
-            List<ViewSheet> temps = new List<ViewSheet>();
+            List<ViewSheet> sheets = new List<ViewSheet>();
             if (views != null && views.Count > 0)
             {
-                try { temps = views.Cast<ViewSheet>().ToList(); }
+                try { sheets = views.Cast<ViewSheet>().ToList(); }
                 catch { }
             }
 
-            var allSchedules = new List<ElementAndIdAndName>();
-            if (temps.Count > 0)
+            var allSheets = new List<ElementAndIdAndName>();
+            if (sheets.Count > 0)
             {
-                foreach (var temp in temps)
+                foreach (var sheet in sheets)
                 {
                     if (!ONLY_TEMPLATE_SHEETS)
                     {
-                        if (AssemblyViewConfigItem.GetViewType(temp) == RevitAssemblyViewType.Sheet)
+                        if (AssemblyViewConfigItem.GetViewType(sheet) == RevitAssemblyViewType.Sheet)
                         {
-                            allSchedules.Add(new ElementAndIdAndName(temp));
+                            allSheets.Add(new ElementAndIdAndName(sheet));
                         }
                     }
                     else
                     {
                         // In template-only mode a sheet is listed only when it belongs to an
                         // assembly whose extended data has a non-blank configuration name.
-                        var assembly = temp.GetAssemblyInstance();
+                        var assembly = sheet.GetAssemblyInstance();
                         if (assembly != null)
                         {
-                            var _extendedAssemblyData = ExtendedData.AssemblyInfo.Get(assembly);
-                            if (_extendedAssemblyData != null)
+                            var extendedAssemblyData = ExtendedData.AssemblyInfo.Get(assembly);
+                            if (extendedAssemblyData != null)
                             {
-                                if (!string.IsNullOrWhiteSpace(_extendedAssemblyData.ConfigurationName))
+                                if (!string.IsNullOrWhiteSpace(extendedAssemblyData.ConfigurationName))
                                 {
-                                    var item = new ElementAndIdAndName(temp);
-                                    item.AditionalData = _extendedAssemblyData.ConfigurationName;
+                                    var item = new ElementAndIdAndName(sheet);
+                                    item.AditionalData = extendedAssemblyData.ConfigurationName;
                                     item.AssemblyName= assembly.Name;
 
-                                    allSchedules.Add(item);
+                                    allSheets.Add(item);
                                 }
                             }
                         }
@@ -257,12 +257,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop
             {
                 // The "no template" entry uses InvalidElementId and is sorted among the real
                 // sheets by its display name.
-                allSchedules.Add(new ElementAndIdAndName(null, ElementId.InvalidElementId, Localization.GetString("globalCaptionNoTemplate", "-- No Template --")));
+                allSheets.Add(new ElementAndIdAndName(null, ElementId.InvalidElementId, Localization.GetString("globalCaptionNoTemplate", "-- No Template --")));
             }
 
 
-            allSchedules = allSchedules.OrderBy(x => x.DisplayName).ToList();
-            return allSchedules;
+            return allSheets.OrderBy(x => x.DisplayName).ToList();
 
         }
 

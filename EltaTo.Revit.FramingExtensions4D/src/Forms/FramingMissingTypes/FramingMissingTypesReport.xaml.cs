@@ -147,14 +147,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.FramingMissingTypes
             // output.
             var reportContainer = listView;
 
-            Label labelHeader1 = new Label();
-            labelHeader1.Content = this.Title;
-            labelHeader1.HorizontalContentAlignment = HorizontalAlignment.Center;
-            labelHeader1.HorizontalAlignment = HorizontalAlignment.Center;
-            labelHeader1.FontWeight = FontWeights.Bold;
-            labelHeader1.FontSize = 20;
-            labelHeader1.Margin = new Thickness(0, 50, 0, 20);
-            labelHeader1.UpdateLayout();
+            Label labelHeader = new Label();
+            labelHeader.Content = this.Title;
+            labelHeader.HorizontalContentAlignment = HorizontalAlignment.Center;
+            labelHeader.HorizontalAlignment = HorizontalAlignment.Center;
+            labelHeader.FontWeight = FontWeights.Bold;
+            labelHeader.FontSize = 20;
+            labelHeader.Margin = new Thickness(0, 50, 0, 20);
+            labelHeader.UpdateLayout();
 
             Label labelWarning = new Label();
             labelWarning.Content = "Related Warnings: ";
@@ -165,7 +165,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.FramingMissingTypes
             labelWarning.UpdateLayout();
 
             var reportContainerWithLabel = new StackPanel();
-            reportContainerWithLabel.Children.Add(labelHeader1);
+            reportContainerWithLabel.Children.Add(labelHeader);
 
             reportContainerWithLabel.Children.Add(labelWarning);
             reportContainerWithLabel.Children.Add(reportContainer);
@@ -185,30 +185,30 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.FramingMissingTypes
         {
             try
             {
-                var saveFileDialog1 = new SaveFileDialog();
-                saveFileDialog1.FileName = "FramingMissingTypesReport";
-                saveFileDialog1.DefaultExt = ".pdf";
-                saveFileDialog1.Filter = "PDF Documents (.pdf)|*.pdf";
-                var result = saveFileDialog1.ShowDialog();
+                var saveFileDialog = new SaveFileDialog();
+                saveFileDialog.FileName = "FramingMissingTypesReport";
+                saveFileDialog.DefaultExt = ".pdf";
+                saveFileDialog.Filter = "PDF Documents (.pdf)|*.pdf";
+                var result = saveFileDialog.ShowDialog();
                 if (result == true)
                 {
-                    var pdfPath = saveFileDialog1.FileName;
+                    var pdfPath = saveFileDialog.FileName;
                     var xpsPath = AppDomainUtils.ApplicationData.GetFileNameInToolsFolder(
-                        saveFileDialog1.SafeFileName,
+                        saveFileDialog.SafeFileName,
                         true);
 
                     var fixedDoc = ReturnFixedDoc();
                     // The XPS package must be closed before Spire reads it, or the file is
                     // incomplete or locked.
-                    XpsDocument xpsd = new XpsDocument(xpsPath, FileAccess.Write);
-                    var xw = XpsDocument.CreateXpsDocumentWriter(xpsd);
-                    xw.Write(fixedDoc);
-                    xpsd.Close();
+                    XpsDocument xpsDocument = new XpsDocument(xpsPath, FileAccess.Write);
+                    var writer = XpsDocument.CreateXpsDocumentWriter(xpsDocument);
+                    writer.Write(fixedDoc);
+                    xpsDocument.Close();
 
-                    using (PdfDocument d = new PdfDocument())
+                    using (PdfDocument pdfDocument = new PdfDocument())
                     {
-                        d.LoadFromXPS(xpsPath);
-                        d.SaveToFile(pdfPath, Spire.Pdf.FileFormat.PDF);
+                        pdfDocument.LoadFromXPS(xpsPath);
+                        pdfDocument.SaveToFile(pdfPath, Spire.Pdf.FileFormat.PDF);
                     }
 
                     File.Delete(xpsPath);

@@ -411,11 +411,10 @@ namespace EltaTo.GeometryAnalyzer.Models
                 if (t != null)
                     searchDirection = t.Inverse.OfVector(searchDirection);
 
-                var searchDirectionTMP = searchDirection;
-                var searchDirectionNegate = searchDirectionTMP.Negate();
+                var searchDirectionNegate = searchDirection.Negate();
                 // Each normal is read through GetNormal(t, false), the same call
                 // FindFacesByDirection uses.
-                foundFaces = allFaces.FindAll(x => x.F.GetNormal(t, false).IsAlmostEqualTo(searchDirectionTMP) || x.F.GetNormal(t, false).IsAlmostEqualTo(searchDirectionNegate));
+                foundFaces = allFaces.FindAll(x => x.F.GetNormal(t, false).IsAlmostEqualTo(searchDirection) || x.F.GetNormal(t, false).IsAlmostEqualTo(searchDirectionNegate));
             }
             catch
             {
@@ -430,11 +429,11 @@ namespace EltaTo.GeometryAnalyzer.Models
 
             try
             {
-                var searchDirectionTMP = searchDirection;
+                var localSearchDirection = searchDirection;
                 if (t != null)
-                    searchDirectionTMP = t.Inverse.OfVector(searchDirectionTMP);
+                    localSearchDirection = t.Inverse.OfVector(localSearchDirection);
 
-                foundFaces = allFaces.FindAll(x => x.F.GetNormal(t, false).IsAlmostEqualTo(searchDirectionTMP));
+                foundFaces = allFaces.FindAll(x => x.F.GetNormal(t, false).IsAlmostEqualTo(localSearchDirection));
             }
             catch
             {
@@ -451,14 +450,14 @@ namespace EltaTo.GeometryAnalyzer.Models
         {
             try
             {
-                var tstLine = LineUtils.NewLineUnbound(startPoint, direction);
+                var directionLine = LineUtils.NewLineUnbound(startPoint, direction);
 
-                var tstP = startPoint + direction * 1000000;
+                var referencePoint = startPoint + direction * 1000000;
 
                 if (t == null)
-                    faces = faces.OrderBy(x => ProjectionUtils.GetPointProjected(tstLine as Curve, x.F.GetFaceCenter(null)).DistanceTo(tstP)).ToList();
+                    faces = faces.OrderBy(x => ProjectionUtils.GetPointProjected(directionLine, x.F.GetFaceCenter(null)).DistanceTo(referencePoint)).ToList();
                 else
-                    faces = faces.OrderBy(x => ProjectionUtils.GetPointProjected(tstLine as Curve, t.OfPoint(x.F.GetFaceCenter(null))).DistanceTo(tstP)).ToList();
+                    faces = faces.OrderBy(x => ProjectionUtils.GetPointProjected(directionLine, t.OfPoint(x.F.GetFaceCenter(null))).DistanceTo(referencePoint)).ToList();
             }
             catch
             {
@@ -475,14 +474,14 @@ namespace EltaTo.GeometryAnalyzer.Models
         {
             try
             {
-                var tstLine = LineUtils.NewLineUnbound(startPoint, direction);
+                var directionLine = LineUtils.NewLineUnbound(startPoint, direction);
 
-                var tstP = startPoint + direction.Negate() * 1000000;
+                var referencePoint = startPoint + direction.Negate() * 1000000;
 
                 if (t == null)
-                    faces = faces.OrderBy(x => ProjectionUtils.GetPointProjected(tstLine as Curve, x.F.GetFaceCenter(null)).DistanceTo(tstP)).ToList();
+                    faces = faces.OrderBy(x => ProjectionUtils.GetPointProjected(directionLine, x.F.GetFaceCenter(null)).DistanceTo(referencePoint)).ToList();
                 else
-                    faces = faces.OrderBy(x => ProjectionUtils.GetPointProjected(tstLine as Curve, t.OfPoint(x.F.GetFaceCenter(null))).DistanceTo(tstP)).ToList();
+                    faces = faces.OrderBy(x => ProjectionUtils.GetPointProjected(directionLine, t.OfPoint(x.F.GetFaceCenter(null))).DistanceTo(referencePoint)).ToList();
             }
             catch
             {
@@ -1093,7 +1092,7 @@ namespace EltaTo.GeometryAnalyzer.Models
             var cp1 = faceI.F.GetNotTransformedOrigin();
 
             //find where is right of 2nd normal when we are walking along curve
-            TriState v11 = VectorUtils.isOnTheLeft(null, startPoint, direction, new XYZ(0, 0, 1), startPoint + n1);
+            TriState firstNormalSide = VectorUtils.isOnTheLeft(null, startPoint, direction, new XYZ(0, 0, 1), startPoint + n1);
 
 
             //2nd face
@@ -1101,20 +1100,20 @@ namespace EltaTo.GeometryAnalyzer.Models
             var cp2 = connectedFI.F.GetNotTransformedOrigin();
 
             //find where is right of 2nd normal when we are walking along curve
-            TriState v22 = VectorUtils.isOnTheLeft(null, startPoint, direction, new XYZ(0, 0, 1), startPoint + n2);
+            TriState secondNormalSide = VectorUtils.isOnTheLeft(null, startPoint, direction, new XYZ(0, 0, 1), startPoint + n2);
 
 
             // The outputs are set only when the normals point to opposite sides; if both say the
             // same side or either is undetermined, leftFace and rightFace keep the values passed
             // in.
-            if (v11 == TriState.True && v22 == TriState.False)
+            if (firstNormalSide == TriState.True && secondNormalSide == TriState.False)
             {
                 leftFace = faceI;
                 rightFace = connectedFI;
             }
             else
             {
-                if (v11 == TriState.False && v22 == TriState.True)
+                if (firstNormalSide == TriState.False && secondNormalSide == TriState.True)
                 {
                     leftFace = connectedFI;
                     rightFace = faceI;
@@ -1520,7 +1519,7 @@ namespace EltaTo.GeometryAnalyzer.Models
                     // exactly one group.
                     if (!groupedFaces.Any(g => g.Any(gf => gf.GUID == fi.GUID)))
                     {
-                        List<FaceInfo> tmpGroup = new() { fi };
+                        List<FaceInfo> faceGroup = new() { fi };
 
                         for (int i = 0; i < faces.Count; i++)
                         {
@@ -1528,13 +1527,13 @@ namespace EltaTo.GeometryAnalyzer.Models
 
                             if (fi.GUID != fi1.GUID)
                             {
-                                if (!tmpGroup.Any(gf => gf.GUID == fi1.GUID))
+                                if (!faceGroup.Any(gf => gf.GUID == fi1.GUID))
                                 {
-                                    bool t1 = tmpGroup.Any(gf => IsConnectedToFaceFullyOrPartially(gf, fi1));
+                                    bool isConnectedToGroup = faceGroup.Any(gf => IsConnectedToFaceFullyOrPartially(gf, fi1));
 
-                                    if (t1)
+                                    if (isConnectedToGroup)
                                     {
-                                        tmpGroup.Add(fi1);
+                                        faceGroup.Add(fi1);
                                         //go back to stsrt of the loop
                                         i = -1;
                                     }
@@ -1542,7 +1541,7 @@ namespace EltaTo.GeometryAnalyzer.Models
                             }
                         }
 
-                        groupedFaces.Add(tmpGroup);
+                        groupedFaces.Add(faceGroup);
                     }
                 }
             }
@@ -1607,10 +1606,10 @@ namespace EltaTo.GeometryAnalyzer.Models
                         foreach (JoinedFacesInfo jfi in fi.JoinedFaces)
                         {
                             //check if on each face - all faces are connected to each other
-                            bool t1 = faces.All(f => f.JoinedFaces.Any(j => j.JoinedFace.GUID == jfi.JoinedFace.GUID));
-                            bool t2 = !commonFaces.Any(cf => cf.GUID == jfi.JoinedFace.GUID);
+                            bool isJoinedToAllFaces = faces.All(f => f.JoinedFaces.Any(j => j.JoinedFace.GUID == jfi.JoinedFace.GUID));
+                            bool isNewCommonFace = !commonFaces.Any(cf => cf.GUID == jfi.JoinedFace.GUID);
 
-                            if (t1 && t2)
+                            if (isJoinedToAllFaces && isNewCommonFace)
                                 commonFaces.Add(jfi.JoinedFace);
                         }
                     }
@@ -1674,7 +1673,7 @@ namespace EltaTo.GeometryAnalyzer.Models
                     {
                         if (!groupedFaces.Any(g => g.Any(gf => gf.GUID == fi.GUID)))
                         {
-                            List<FaceInfo> tmpGroup = new() { fi };
+                            List<FaceInfo> faceGroup = new() { fi };
 
                             foreach (FaceInfo fi1 in faces)
                             {
@@ -1683,19 +1682,19 @@ namespace EltaTo.GeometryAnalyzer.Models
                                     // Faces already in an earlier group are not taken again, so
                                     // groups stay disjoint.
                                     if (!groupedFaces.Any(g => g.Any(gf => gf.GUID == fi1.GUID)))
-                                        if (!tmpGroup.Any(gf => gf.GUID == fi1.GUID))
+                                        if (!faceGroup.Any(gf => gf.GUID == fi1.GUID))
                                         {
                                             //is coincided
                                             if ((mainCF.CylindricalFaceAxis().IsOnCurve((fi1.F as CylindricalFace).Origin, 0.001)) &&
                                                  mainCF.CylindricalFaceRadius().IsDoubleEqual((fi1.F as CylindricalFace).CylindricalFaceRadius()))
                                             {
-                                                tmpGroup.Add(fi1);
+                                                faceGroup.Add(fi1);
                                             }
                                         }
                                 }
                             }
 
-                            groupedFaces.Add(tmpGroup);
+                            groupedFaces.Add(faceGroup);
                         }
                     }
                 }

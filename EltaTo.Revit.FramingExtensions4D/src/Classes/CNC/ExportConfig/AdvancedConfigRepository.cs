@@ -111,33 +111,33 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
                 var allFromDisk = GetConfigBaseInfo();
                 if (!allFromDisk.IsNullOrEmptyIList())
                 {
-                    AdvancedConfigVM d = null;
+                    AdvancedConfigVM defaultConfig = null;
 
                     // Order of choice: the explicit name, then the name from the default file,
                     // then the first loaded entry.
                     if (!string.IsNullOrWhiteSpace(defaultConfigName))
                     {
-                        d = allFromDisk.Find(x => x.ConfigurationName == defaultConfigName);
+                        defaultConfig = allFromDisk.Find(x => x.ConfigurationName == defaultConfigName);
                     }
 
-                    if (d == null)
+                    if (defaultConfig == null)
                     {//the name in file with name:"_Default_Configuration.xml"
-                        d = allFromDisk.Find(x => x.ConfigurationName == _defaultConfigInfo.ConfigurationName);
+                        defaultConfig = allFromDisk.Find(x => x.ConfigurationName == _defaultConfigInfo.ConfigurationName);
                     }
 
-                    if (d != null)
+                    if (defaultConfig != null)
                     {
-                        d.AddMissingConfigItems();
-                        return d;
+                        defaultConfig.AddMissingConfigItems();
+                        return defaultConfig;
                     }
 
                     // First() cannot throw here because the list was checked non-empty above; this
                     // re-reads Configurations.
-                    d = GetConfigBaseInfo().First();
-                    if (d != null)
+                    defaultConfig = GetConfigBaseInfo().First();
+                    if (defaultConfig != null)
                     {
-                        d.AddMissingConfigItems();
-                        return d;
+                        defaultConfig.AddMissingConfigItems();
+                        return defaultConfig;
                     }
                 }
             }
@@ -151,7 +151,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
 
         public List<AdvancedConfigVM> GetConfigBaseInfo()
         {
-            List<AdvancedConfigVM> fd = new List<AdvancedConfigVM>();
+            List<AdvancedConfigVM> configurations = new List<AdvancedConfigVM>();
             try
             {
                 foreach (var item in Configurations)
@@ -161,7 +161,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
                         // Items are completed in place, so the cached objects change as a side
                         // effect of listing them.
                         item.Item.AddMissingConfigItems();
-                        fd.Add(item.Item);
+                        configurations.Add(item.Item);
                     }
                 }
             }
@@ -169,12 +169,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
             {
             }
 
-            return fd;
+            return configurations;
         }
 
         public List<AdvancedConfigVM> GetConfigBaseInfoWithoutDefault()
         {
-            List<AdvancedConfigVM> fd = new List<AdvancedConfigVM>();
+            List<AdvancedConfigVM> configurations = new List<AdvancedConfigVM>();
             try
             {
                 foreach (var item in Configurations)
@@ -183,7 +183,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
                     // unlike GetConfigBaseInfo, items are not completed.
                     if (item != null && item.Item != null && item.Item.ConfigurationName != "-- Select Configuration --")
                     {
-                        fd.Add(item.Item);
+                        configurations.Add(item.Item);
                     }
                 }
             }
@@ -191,7 +191,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
             {
             }
 
-            return fd;
+            return configurations;
         }
 
         /// <summary>

@@ -176,9 +176,9 @@ public class ConfigurationRanges : INotifyPropertyChanged
     {
         try
         {
-            var ed = (parameters as object[]);
-            var doc = ed[0] as Document;
-            var mtype = (StructuralMaterialType)ed[1];
+            var parameterArray = (parameters as object[]);
+            var doc = parameterArray[0] as Document;
+            var mtype = (StructuralMaterialType)parameterArray[1];
             string selectedConfigName = "";
             try
             {
@@ -193,24 +193,24 @@ public class ConfigurationRanges : INotifyPropertyChanged
             catch { }
 
             var confWindow = new MainWindow(GLOBAL_STATE.FRAME_HOST_TYPE);
-            var fccmtv = new EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Validation.FrameCongihurationMissingTypesValidator(confWindow, doc, CloseParentFormAction);
+            var missingTypesValidator = new EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Validation.FrameCongihurationMissingTypesValidator(confWindow, doc, CloseParentFormAction);
 
 
-            BearingType bearing = (BearingType)Enum.Parse(typeof(BearingType), ed[4].ToString());
-            var ctT = EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config.ConfigurationType.Wood;
+            BearingType bearing = (BearingType)Enum.Parse(typeof(BearingType), parameterArray[4].ToString());
+            var configType = EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config.ConfigurationType.Wood;
             // Wood is kept as the default when index 5 does not parse as a configuration type.
             try
             {
-                ctT = (EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config.ConfigurationType)Enum.Parse(typeof(EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config.ConfigurationType), ed[5].ToString());
+                configType = (EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config.ConfigurationType)Enum.Parse(typeof(EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config.ConfigurationType), parameterArray[5].ToString());
             }
             catch { }
-            CT = ctT;
-            string selectedConfName = ed[6].ToString();
+            CT = configType;
+            string selectedConfName = parameterArray[6].ToString();
             FrameConfigurationInfo frameInfo = null;
 
-            if (ed.Length > 7 && ed[7] is FrameConfigurationInfo)
+            if (parameterArray.Length > 7 && parameterArray[7] is FrameConfigurationInfo)
             {
-                frameInfo = ed[7] as FrameConfigurationInfo;
+                frameInfo = parameterArray[7] as FrameConfigurationInfo;
             }
 
 
@@ -227,8 +227,8 @@ public class ConfigurationRanges : INotifyPropertyChanged
             }
 
 
-            string st = (ed[2] as string) + ". " + ed[3]?.ToString();
-            confWindow.SetTitle(st, null, null, null);
+            string title = (parameterArray[2] as string) + ". " + parameterArray[3]?.ToString();
+            confWindow.SetTitle(title, null, null, null);
             confWindow.Width = 810;
             confWindow.Height = 750;
             confWindow.HideTreeView();
@@ -266,11 +266,11 @@ public class ConfigurationRanges : INotifyPropertyChanged
     {
         try
         {
-            var ed = (parameters as object[]);
-            var doc = ed[0] as Document;
-            BearingType bearing = (BearingType)Enum.Parse(typeof(BearingType), ed[1].ToString());
+            var parameterArray = (parameters as object[]);
+            var doc = parameterArray[0] as Document;
+            BearingType bearing = (BearingType)Enum.Parse(typeof(BearingType), parameterArray[1].ToString());
 
-            var du = doc?.DisplayUnitSystem;
+            var displayUnitSystem = doc?.DisplayUnitSystem;
 
             if (Ranges == null)
             {

@@ -17,15 +17,15 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs
     /// </summary>
     public class VerticalCustomElementUpdaterBase
     {
-        protected readonly WallFramingManager duq;
-        protected readonly CustomConnectionBase dur;
+        protected readonly WallFramingManager _frameManager;
+        protected readonly CustomConnectionBase _customConnection;
         protected readonly Document _doc;
         private RotateBySlopeAndPushToSideReCalculator _topBottomRotateBySlopeCalculator;
         public VerticalCustomElementUpdaterBase(WallFramingManager frameManager, CustomConnectionBase block)
         {
-            duq = frameManager;
-            dur = block;
-            _doc = duq.FrameHost.Document;
+            _frameManager = frameManager;
+            _customConnection = block;
+            _doc = _frameManager.FrameHost.Document;
             _topBottomRotateBySlopeCalculator = new RotateBySlopeAndPushToSideReCalculator(frameManager);
         }
         public void UpdateVertical(VerticalFrameSegment segment)
@@ -37,7 +37,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs
 
                 // Resizes the segment's beam list to the joint's total beam count, so the loop
                 // below can index FramingBeams by position.
-                UtilsWallPlus.RemoveAddSegmentFramingBeams(segment.ProfileCurve, dur.Definition.GetTotalBeamCount(), _doc);
+                UtilsWallPlus.RemoveAddSegmentFramingBeams(segment.ProfileCurve, _customConnection.Definition.GetTotalBeamCount(), _doc);
 
                 // The items are matched to FramingBeams by position, so item i always writes to
                 // slot i; the order of the analyzer output must stay stable between updates.
@@ -66,7 +66,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs
                     // position before any user move is applied.
                     IInsertLineData lineTranslatedXYZ = segLine.Transform(Transform.CreateTranslation(item.TranslationFromZeroXAxis));
 
-                    lineTranslatedXYZ.InsertLine = MoveStudService.MoveStudLineIfHasSettings(lineTranslatedXYZ.InsertLine, fb, duq.Frame.CommonWallFrameInfo.FrameV.LeftToRight);
+                    lineTranslatedXYZ.InsertLine = MoveStudService.MoveStudLineIfHasSettings(lineTranslatedXYZ.InsertLine, fb, _frameManager.Frame.CommonWallFrameInfo.FrameV.LeftToRight);
                     // The out segments found here are what the slope recalculation and
                     // UpdateParameters use for the top and bottom ends.
                     lineTranslatedXYZ = GetInsertLine(segment, lineTranslatedXYZ, out ProfileSegment joinsToTopSegment, out ProfileSegment joinsToBottomSegment);
@@ -117,7 +117,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs
 
                 // Runs only when the loop finishes; any exception above skips it because the empty
                 // catch swallows everything.
-                CustomJoinUpdaterUtils.SetBuildInPlaceParameter(segment, _doc, dur);
+                CustomJoinUpdaterUtils.SetBuildInPlaceParameter(segment, _doc, _customConnection);
 
             }
             catch { }
@@ -136,9 +136,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs
             XYZ topPic = XYZ.Zero;
             double topLength = 0;
 
-            var analyzer = new CustomJoinAnalyzer(dur, duq.Frame.GetCurrentLayerWidth(), doc);
+            var analyzer = new CustomJoinAnalyzer(_customConnection, _frameManager.Frame.GetCurrentLayerWidth(), doc);
             // The frame normal is passed twice, for both direction arguments.
-            return analyzer.AnalyzeT(topPic, duq.FrameHost.Fv.LeftToRight, duq.FrameHost.Fv.Normal, duq.FrameHost.Fv.Normal, topLength);
+            return analyzer.AnalyzeT(topPic, _frameManager.FrameHost.Fv.LeftToRight, _frameManager.FrameHost.Fv.Normal, _frameManager.FrameHost.Fv.Normal, topLength);
         }
         protected virtual bool IsAllowedToPlace(ref IInsertLineData insertLine, FamilySymbol fs)
         {
@@ -180,7 +180,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs
                                           insertLine.InsertLine,
                                           item.Symbol.Symbol,
                                           verticalSegment.ProfileCurve.FramingBeamsMngr,
-                                          duq.Frame.CommonWallFrameInfo.ToolsSettings.DissallowJoins.Value);
+                                          _frameManager.Frame.CommonWallFrameInfo.ToolsSettings.DissallowJoins.Value);
         }
     }
 }

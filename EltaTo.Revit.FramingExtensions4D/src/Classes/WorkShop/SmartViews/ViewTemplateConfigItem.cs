@@ -151,12 +151,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews
             catch { }
         }
 
-        private void SetDataFromElement(View fsReal)
+        private void SetDataFromElement(View viewTemplate)
         {
-            //set data members to fs real
-            ViewTemplateUID = fsReal.UniqueId;
-            ViewTemplateID = fsReal.Id.IntOrLong();
-            ViewTemplateName = fsReal.Name;
+            //set data members to the view template
+            ViewTemplateUID = viewTemplate.UniqueId;
+            ViewTemplateID = viewTemplate.Id.IntOrLong();
+            ViewTemplateName = viewTemplate.Name;
         }
         [XmlIgnore]
         public List<ElementAndIdAndName> AllViewTemplates
@@ -303,7 +303,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews
         /// </summary>
         public Element GetTemplate(Autodesk.Revit.DB.Document doc)
         {
-            Element vT;
             try
             {
                 Autodesk.Revit.DB.ViewSchedule viewTemplate = CollectorUtils.GetElement(doc, ViewTemplateId) as Autodesk.Revit.DB.ViewSchedule;
@@ -317,11 +316,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews
                 //search by name in project
                 if (!string.IsNullOrWhiteSpace(ViewTemplateName))
                 {
-                    var temp = AllViewTemplates.Find(x => x.Name == ViewTemplateName);
-                    if (temp != null)
+                    var templateByName = AllViewTemplates.Find(x => x.Name == ViewTemplateName);
+                    if (templateByName != null)
                     {
-                        vT = CollectorUtils.GetElement(doc, temp.ElementID);
-                        return vT;
+                        return CollectorUtils.GetElement(doc, templateByName.ElementID);
                     }
                 }
             }

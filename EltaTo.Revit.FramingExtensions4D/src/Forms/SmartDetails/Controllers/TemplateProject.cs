@@ -43,7 +43,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
 
         public static Document GetTemplateDocument(Document doc)
         {
-            Document docTemp = null;
+            Document templateDoc = null;
             try
             {
                 if (doc != null)
@@ -57,13 +57,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
                         // an upgrade on open; otherwise null is returned.
                         if (info?.IsSavedInCurrentVersion ?? false)
                         {
-                            docTemp = doc.Application.OpenDocumentFile(templateFileName);
+                            templateDoc = doc.Application.OpenDocumentFile(templateFileName);
                         }
                     }
                 }
             }
             catch { }
-            return docTemp;
+            return templateDoc;
         }
 
         public Element FindElementInTemplateDocumentAndLoadFamily(Document currentDoc, string typeUid, string familyName, string typeName, IEnumerable<BuiltInCategory> validCategories)
@@ -75,8 +75,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
             {
                 // Copying runs inside the shared global transaction when one exists, or with null
                 // otherwise.
-                var family = new TypesFromOtherDocumentProvider(templateDoc, Model.SmartConnectionsGlobalTransaction.Transaction?.Transaction);
-                return family.CopyTypeFamilyToCurrentDocument(currentDoc, typeUid, familyName, typeName, validCategories);
+                var typesProvider = new TypesFromOtherDocumentProvider(templateDoc, Model.SmartConnectionsGlobalTransaction.Transaction?.Transaction);
+                return typesProvider.CopyTypeFamilyToCurrentDocument(currentDoc, typeUid, familyName, typeName, validCategories);
             }
             return null;
         }
@@ -105,8 +105,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
             
             if (_templateDoc != null && !currentDoc.IsDocumentsEqual(_templateDoc))
             {
-                var family = new TypesFromOtherDocumentProvider(_templateDoc, Model.SmartConnectionsGlobalTransaction.Transaction?.Transaction);
-                return family.CopyTypeFamilyToCurrentDocument(currentDoc, typeUid, familyName, typeName, validCategories);
+                var typesProvider = new TypesFromOtherDocumentProvider(_templateDoc, Model.SmartConnectionsGlobalTransaction.Transaction?.Transaction);
+                return typesProvider.CopyTypeFamilyToCurrentDocument(currentDoc, typeUid, familyName, typeName, validCategories);
             }
             return null;
         }

@@ -85,7 +85,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM
 
 
                     TreeConfigWindowHelper.SetTemplateDictionaries(shower.Form);
-                    var fram = new SmartDetailsTabDragDrop(shower.Form);
+                    var tabDragDrop = new SmartDetailsTabDragDrop(shower.Form);
 
                     shower.ConfigManager = DetailsConfigManagerFactory.Create(configType, uiApp, shower.Form, uiApp.ActiveUIDocument.Document, isUpdate, selectedElements, externalConfigFromElement, isOneUpdate, canBeModless, actionExecutor);
                     
@@ -141,8 +141,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM
                         {
                             _currentTabControlIndex = modifyOneRule.SelectedTabIndex;
                             Shower(shower);
-                            shower.Form.listBox.SelectionChanged += ListBox_Selectionchanged;
-                            shower.Form.tc.SelectionChanged += Tc_SelectionChanged2;
+                            shower.Form.listBox.SelectionChanged += ListBox_SelectionChangedKeepingTab;
+                            shower.Form.tc.SelectionChanged += Tc_SelectionChanged;
                         }
                     }
                     else
@@ -150,8 +150,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM
                         _currentShower = shower;
 
                         // In normal mode a node change always selects the first tab.
-                        shower.Form.tc.SelectionChanged += Tc_SelectionChanged2;
-                        shower.Form.listBox.SelectionChanged += ListBox_SelectionChanged2;
+                        shower.Form.tc.SelectionChanged += Tc_SelectionChanged;
+                        shower.Form.listBox.SelectionChanged += ListBox_SelectionChangedToFirstTab;
                     }
 
 
@@ -222,10 +222,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM
 
         private static void Form_ResizeEnd(object sender, EventArgs e)
         {
-            ((Window)(sender as TreeConfigMainWindow)).SizeToContent = SizeToContent.Height;
+            (sender as TreeConfigMainWindow).SizeToContent = SizeToContent.Height;
         }
 
-        private static void ListBox_Selectionchanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
+        private static void ListBox_SelectionChangedKeepingTab(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
             try
             {
@@ -246,7 +246,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM
                             oneTabConfiguration.SelectedTreeNodeIndex = CurrentShower.Form.listBox.SelectedIndex;
                             oneTabConfiguration = _currentShower.Form.NodeData as SmartDetailsConfiguration;
                         }
-                        var dd = (CurrentShower.Form.listBox.SelectedItem as TreeViewNodeProvider).TabsProvider;
 
                         // The tab control shows a fresh copy holding only visible tabs, so hiding
                         // a tab later does not update the open list.
@@ -263,7 +262,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM
 
         }
 
-        private static void ListBox_SelectionChanged2(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
+        private static void ListBox_SelectionChangedToFirstTab(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
             try
             {
@@ -279,7 +278,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM
                         {
                             oneTabConfiguration.SelectedTreeNodeIndex = CurrentShower.Form.listBox.SelectedIndex;
                         }
-                        var dd = (CurrentShower.Form.listBox.SelectedItem as TreeViewNodeProvider).TabsProvider;
 
                         CurrentShower.Form.tc.ItemsSource  = new System.Collections.ObjectModel.ObservableCollection<EltaTo.CommonControls.UI.TreeConfiguration.Classes.Interfaces.ITreeViewTabProvider>((CurrentShower.Form.listBox.SelectedItem as TreeViewNodeProvider).TabsProvider.Where(x=>x.IsVisible));
                         
@@ -298,7 +296,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM
         /// <summary>
         /// Records the chosen tab on the current node's configuration.
         /// </summary>
-        private static void Tc_SelectionChanged2(object sender, SelectionChangedEventArgs e)
+        private static void Tc_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             try
             {

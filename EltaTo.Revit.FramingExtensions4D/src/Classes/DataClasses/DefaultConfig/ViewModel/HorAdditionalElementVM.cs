@@ -97,7 +97,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
         /// <summary>
         /// showReason must be set before this call. It is copied into _showReason, and it decides
         /// whether the number and delete rules are added. Order matters here: the inserts further
-        /// down find their position by the names of array rules, so they must run after g1 is
+        /// down find their position by the names of array rules, so they must run after arrayRules is
         /// added.
         /// </summary>
         public void CreateRuleParameters(Document doc, BeamTypesCahce beamCache, StructuralMaterialType mt)
@@ -179,19 +179,19 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
             _ruleParameters.Add(RuleParameterExtended.CreateBooleanParameter("rotateBySlope",
                 Ac.Mui.Localization.GetString("globalCaptionRotateBySlope"), _noggingSettings.RotateBySlope,
                 GLOBAL_STATE.FRAME_HOST_TYPE != FrameHostType.StandardDoor || GLOBAL_SETTINGS.OPEN_ALL_TREE));
-            // r02 is kept in a variable so the handler can be run once for it at the very end.
-            var r02 = RuleParameterExtended.CreateBooleanParameter("ruleUseShortNoggings",
+            // useShortNoggingsRule is kept in a variable so the handler can be run once for it at the very end.
+            var useShortNoggingsRule = RuleParameterExtended.CreateBooleanParameter("ruleUseShortNoggings",
                 Ac.Mui.Localization.GetString("globalCaptionUseShortNoggings"),
                 _noggingSettings.UseShortNoggings, false);
-            _ruleParameters.Add(r02);
+            _ruleParameters.Add(useShortNoggingsRule);
             _ruleParameters.Add(NoggingInfoVM.CreateUseShortNoggings(_noggingSettings.BayType));
 
 
             // The array rules come back as one group, and the number rule is added into this group
             // later, not to the top-level list.
-            var g1 = _noggingSettings.Array1.CreateRuleParameters(StudsType, _noggingSettings.RotateBySlope, doc,
+            var arrayRules = _noggingSettings.Array1.CreateRuleParameters(StudsType, _noggingSettings.RotateBySlope, doc,
                 groupNamePrefix, ct);
-            _ruleParameters.Add(g1);
+            _ruleParameters.Add(arrayRules);
 
 
             try
@@ -307,7 +307,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                         rule_number.Caption = Ac.Mui.Localization.GetString("globalCaptionNumberOfRows");
                     }
                     rule_number.SetDataType(typeof(int));
-                    g1.Add(rule_number);
+                    arrayRules.Add(rule_number);
                 }
                 catch
                 {
@@ -317,20 +317,20 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
             // Deleting the group is offered only when an existing instance is being modified.
             if (_createData != null && showReason == FormShowReason.ModifyInstanceConfiguration)
             {
-                var osfeRule = new RuleParameterExtended()
+                var deleteGroupRule = new RuleParameterExtended()
                 {
                     Name = "deledeGroupRule",
                     Caption = Ac.Mui.Localization.GetString("buttonDelete"),
                     ValueString = Convert.ToString(_createData.DeleteGroup)
                 };
-                osfeRule.SetDataType(typeof(bool));
+                deleteGroupRule.SetDataType(typeof(bool));
 
-                _ruleParameters.Add(osfeRule);
+                _ruleParameters.Add(deleteGroupRule);
             }
 
             // The handler is run once for the short noggings rule so the base handler applies its
             // dependent states for the initial value.
-            this.PropertyChangedMy(r02, null);
+            this.PropertyChangedMy(useShortNoggingsRule, null);
         }
 
         /// <summary>
@@ -580,7 +580,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                         var rule = RuleParameters.FindParameter("numberRule");
                         if (rule != null)
                         {
-                            var rule2 = RuleParameters.FindParameter("ruleArrayInRows1");
+                            var arrayInRowsRule = RuleParameters.FindParameter("ruleArrayInRows1");
 
                             // rp is swapped for ruleRotate90, so the row check below uses Rotate90
                             // and ArrayInRows, the same pair used when the rule was created.
@@ -590,13 +590,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
                             }
                             else
                             {
-                                rule2.ReadOnly = !AdditionalElementCreateData.IsRowSituation(rp.GetValueBoolean(), true);
+                                arrayInRowsRule.ReadOnly = !AdditionalElementCreateData.IsRowSituation(rp.GetValueBoolean(), true);
                             }
 
                             // In rows, the count means rows (1 to 500) and the spacing is locked.
                             // Otherwise it is a plain count (1 to 100) and the spacing is editable
                             // again.
-                            if (AdditionalElementCreateData.IsRowSituation(rp.GetValueBoolean(), rule2.GetValueBoolean()))
+                            if (AdditionalElementCreateData.IsRowSituation(rp.GetValueBoolean(), arrayInRowsRule.GetValueBoolean()))
                             {
                                 rule.Caption = Ac.Mui.Localization.GetString("globalCaptionNumberOfRows");
                                 rule.ToolTipDescription = "maximum500;minimum1";

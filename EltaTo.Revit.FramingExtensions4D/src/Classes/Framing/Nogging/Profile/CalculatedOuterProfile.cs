@@ -300,14 +300,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile
 
 			try
 			{
-				var tmp = new List<Tuple<XYZ, CurveAndSegmentInfo>>();
+				var intersectionsWithPoints = new List<Tuple<XYZ, CurveAndSegmentInfo>>();
 
 				foreach (var seg in _side)
 				{
 					var intersectPoint = seg.C.GetIntersectPointFirst(intersectionCurve);
 					if (intersectPoint != null)
 					{
-						tmp.Add(new Tuple<XYZ, CurveAndSegmentInfo>(intersectPoint,
+						intersectionsWithPoints.Add(new Tuple<XYZ, CurveAndSegmentInfo>(intersectPoint,
 							new CurveAndSegmentInfo(seg, new SegmentInfo(seg.Seg, null), intersectPoint,seg.ElementUsedToGenerateCurve,null,null)));
 					}
 				}
@@ -320,7 +320,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile
 					var intersectPoint = seg.C.GetIntersectPointFirst(intersectionCurve);
 					if (intersectPoint != null)
 					{
-						tmp.Add(new Tuple<XYZ, CurveAndSegmentInfo>(intersectPoint,
+						intersectionsWithPoints.Add(new Tuple<XYZ, CurveAndSegmentInfo>(intersectPoint,
 							new CurveAndSegmentInfo(seg, new SegmentInfo(seg.Seg.ProfileCurve, seg.Seg.UID, seg.Seg.TMP_TAG), intersectPoint,seg.ElementUsedToGenerateCurve,null,null)));
 					}
 				}
@@ -334,7 +334,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile
 
 					if (intersectPoint != null)
 					{
-						tmp.Add(new Tuple<XYZ, CurveAndSegmentInfo>(intersectPoint,
+						intersectionsWithPoints.Add(new Tuple<XYZ, CurveAndSegmentInfo>(intersectPoint,
 							new CurveAndSegmentInfo(seg, new SegmentInfo(seg.Seg.ProfileCurve, seg.Seg.UID, seg.Seg.TMP_TAG), intersectPoint,seg.ElementUsedToGenerateCurve,null,null)));
 				
 					}
@@ -348,7 +348,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile
 
 						if (intersection != null)
 						{
-							tmp.Add(new Tuple<XYZ, CurveAndSegmentInfo>(intersection,
+							intersectionsWithPoints.Add(new Tuple<XYZ, CurveAndSegmentInfo>(intersection,
 								new CurveAndSegmentInfo(seg, new SegmentInfo(seg.Seg, seg.Tag), intersection,seg.ElementUsedToGenerateCurve,seg.OpeningUid,seg.JoinedOpeningUid)));
 						}
 					}
@@ -359,7 +359,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile
 				var xyzDirComparer =
 					new TupleXYZCurveAndSegmentInfoByDirectionComparer(sortDir, _doc);
 
-				tmp.Sort(xyzDirComparer);
+				intersectionsWithPoints.Sort(xyzDirComparer);
 
 				// On curved frames, a second sort along the arc replaces the straight-direction
 				// order.
@@ -368,10 +368,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile
 					var xyzDirComparer2 =
 						new TupleXYZCurveAndSegmentInfoByArcComparer(datumPlane.CurrentArc, sortDir, _doc);
 
-					tmp.Sort(xyzDirComparer2);
+					intersectionsWithPoints.Sort(xyzDirComparer2);
 				}
 
-				all = tmp.Select(x => x.Item2).ToList();
+				all = intersectionsWithPoints.Select(x => x.Item2).ToList();
 
 			}
 			catch
@@ -767,17 +767,17 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile
 
 							var curve = headerBeam.GetLocationCurveCurve();
 
-							var tmi =
+							var headerCollected =
 								new Tuple<CurveAndFrameOpeningSegment, List<Tuple<XYZ,
 									CurveAndVerticalSegment>>>(
 									new CurveAndFrameOpeningSegment(curve, open, headerBeam),
 									new List<Tuple<XYZ, CurveAndVerticalSegment>>());
-							all.Add(tmi);
+							all.Add(headerCollected);
 
-							GetVerticalIntersections(curve, tmi.Item2, getMostTopBeam,
+							GetVerticalIntersections(curve, headerCollected.Item2, getMostTopBeam,
 								lengthenBiggerDistance);
 
-							tmi.Item2.Sort(xyzDirComparer);
+							headerCollected.Item2.Sort(xyzDirComparer);
 						}
 					}
 					catch
@@ -802,7 +802,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile
 				bool getMostTopBeam=true,
 				bool lengthenBiggerDistance=false)
 		{
-			var tmpLivingUpper =
+			var headerIntersections =
 				new List<Tuple<FamilyInstance,
                     List<Tuple<XYZ, CurveAndVerticalSegment>>>>();
 			try
@@ -835,7 +835,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile
 									? oc.GetLastHeaderBeam(doc, true)
 									: oc.GetFirstHeaderBeam(doc);
 
-							GetHeaderIntersections(getMostTopBeam, header, tmpLivingUpper, xyzDirComparer, lengthenBiggerDistance);
+							GetHeaderIntersections(getMostTopBeam, header, headerIntersections, xyzDirComparer, lengthenBiggerDistance);
 							continue;
 						}
 
@@ -843,7 +843,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile
 							getMostTopBeam
 								? oc.GetLastHeaderBeam(doc, true)
 								: oc.GetFirstHeaderBeam(doc);
-						GetHeaderIntersections(getMostTopBeam, f, tmpLivingUpper, xyzDirComparer, lengthenBiggerDistance);
+						GetHeaderIntersections(getMostTopBeam, f, headerIntersections, xyzDirComparer, lengthenBiggerDistance);
 					}
 					catch
 					{
@@ -857,18 +857,18 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile
 				// ignored
 			}
 
-			return tmpLivingUpper;
+			return headerIntersections;
 		}
 
 		private void GetHeaderIntersections(bool getMostTopBeam,
 			FamilyInstance headerBeam,
-			List<Tuple<FamilyInstance, List<Tuple<XYZ, CurveAndVerticalSegment>>>> tmp,
+			List<Tuple<FamilyInstance, List<Tuple<XYZ, CurveAndVerticalSegment>>>> headerIntersections,
 			TupleXYZVerticalCurveAndSegmentInfoByDirectionComparer xyzDirComparer, bool lengthenBiggerDistance = false)
 		{
 			var item = new Tuple<FamilyInstance, List<Tuple<XYZ, CurveAndVerticalSegment>>>(headerBeam,
                 new List<Tuple<XYZ, CurveAndVerticalSegment>>());
 
-			tmp.Add(item);
+			headerIntersections.Add(item);
 
 			var curve = headerBeam.GetLocationCurveCurve();
 

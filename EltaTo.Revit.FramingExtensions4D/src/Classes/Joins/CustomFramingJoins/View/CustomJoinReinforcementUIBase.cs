@@ -47,7 +47,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.View
             }
             // Fixed reference corner of each item's own shape; every render transform translates
             // by the offset from this point.
-            var spase = new Point(10d, 10d);
+            var defaultItemsTopLeftPoint = new Point(10d, 10d);
             var spacedLeftTop = _previewData.CanvasTopLeft;
             var groupLeftTop = _previewData.CanvasTopLeft;
             var withPrevious = _previewData.CanvasTopLeft;
@@ -84,7 +84,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.View
                     defLeftTop = _previewData.GetItemsTopLeftPoint(item, 
                         defLeftTop, items, j, dInfo);
                     cdc.OnYTranslationCalculated(item, ref defLeftTop);
-                    item.Round.RenderTransform = GetRenderTransform(defLeftTop, spase, item, join);
+                    item.Round.RenderTransform = GetRenderTransform(defLeftTop, defaultItemsTopLeftPoint, item, join);
                     canvas.Children.Add(item.Round);
                     cdc.OnNewGroupEnd(item, defLeftTop);
                     // After a group's last item the next start returns to the canvas top row; the
@@ -127,7 +127,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.View
                     defLeftTop = _previewData.GetItemsTopLeftPoint(item, 
                         defLeftTop, items, j, dInfo);
                     cdc.OnYTranslationCalculated(item, ref defLeftTop);
-                    item.Poly.RenderTransform = GetRenderTransform(defLeftTop, spase, item, join);
+                    item.Poly.RenderTransform = GetRenderTransform(defLeftTop, defaultItemsTopLeftPoint, item, join);
                     canvas.Children.Add(item.Poly);
                     cdc.OnNewGroupEnd(item, defLeftTop);
 
@@ -164,9 +164,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.View
             Point defaultItemsTopLeftPoint, BeamItemOnGrid item, CustomJoinVm join)
         {
             var tg = new TransformGroup();
-            var tt = new TranslateTransform(currentItemTopLeft.X - defaultItemsTopLeftPoint.X,
+            var placeTransform = new TranslateTransform(currentItemTopLeft.X - defaultItemsTopLeftPoint.X,
                 currentItemTopLeft.Y - defaultItemsTopLeftPoint.Y);
-            tg.Children.Add(tt);
+            tg.Children.Add(placeTransform);
             var rt = GetRotateTransfrom(currentItemTopLeft, item, join.Identity);
             tg.Children.Add(rt);
             if (join.IsWallReinforcementEnviroment)
@@ -223,8 +223,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.View
                         {
                             // Before squashing, these positions shift down a full item height so
                             // the half-height shape sits at the far side.
-                            var tt2 = new TranslateTransform(0, item.Height);
-                            tg.Children.Add(tt2);
+                            var farSideShift = new TranslateTransform(0, item.Height);
+                            tg.Children.Add(farSideShift);
                             var st = new ScaleTransform(1, 0.5, currentItemTopLeft.X, currentItemTopLeft.Y);
                             tg.Children.Add(st);
                         }

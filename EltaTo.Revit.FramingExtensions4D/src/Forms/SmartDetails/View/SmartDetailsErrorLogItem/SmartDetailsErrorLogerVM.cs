@@ -18,7 +18,7 @@ public class SmartDetailsErrorLogerVM
     /// These starting values are replaced whenever LogItems is non-null, which is the case unless
     /// the static list was set to null.
     /// </summary>
-    private int totalPredefinedRules = 6;
+    private int totalElementCount = 6;
     private int warningCount = 3;
     private int okCount = 1;
 
@@ -36,10 +36,10 @@ public class SmartDetailsErrorLogerVM
                 }
             }
 
-            var li = LogItems.FirstOrDefault(x => string.IsNullOrWhiteSpace(x.GetProjectName()) == false);
-            if (li != null)
+            var itemWithProjectName = LogItems.FirstOrDefault(x => string.IsNullOrWhiteSpace(x.GetProjectName()) == false);
+            if (itemWithProjectName != null)
             {
-                ProjectName = li.GetProjectName();
+                ProjectName = itemWithProjectName.GetProjectName();
             }
 
             var logItems = SmartDetailsErrorLoger.LogItems;
@@ -47,32 +47,32 @@ public class SmartDetailsErrorLogerVM
             var collection = logItems.FindAll(x =>
                 x.TypeOfLogItem == SDReportItemType.Error
                 || x.TypeOfLogItem == SDReportItemType.MassCalculatingError);
-            foreach (SmartDetailsErrorLogItem loggitem in logItems)
+            foreach (SmartDetailsErrorLogItem logItem in logItems)
             {
                 // Find returns 0 when nothing matches, so the check treats an id of 0 as already
                 // present and never counts it; an id of -1 is counted.
-                if (detailedInfoIds.Find(x => x == loggitem.ElementIdInteger) == 0)
+                if (detailedInfoIds.Find(x => x == logItem.ElementIdInteger) == 0)
                 {
-                    detailedInfoIds.Add(loggitem.ElementIdInteger);
+                    detailedInfoIds.Add(logItem.ElementIdInteger);
                 }
             }
 
-            // Despite the name, this holds the number of distinct elements across all items, e.g.
+            // Holds the number of distinct elements across all items, e.g.
             // 5 elements with 2 failing give 5 total, 2 warnings and 3 ok.
-            TotalPredefinedRules = detailedInfoIds.Count;
+            TotalElementCount = detailedInfoIds.Count;
 
             detailedInfoIds = new List<long>();
-            foreach (SmartDetailsErrorLogItem loggitem in collection)
+            foreach (SmartDetailsErrorLogItem logItem in collection)
             {
-                if (detailedInfoIds.Find(x => x == loggitem.ElementIdInteger) == 0)
+                if (detailedInfoIds.Find(x => x == logItem.ElementIdInteger) == 0)
                 {
-                    detailedInfoIds.Add(loggitem.ElementIdInteger);
+                    detailedInfoIds.Add(logItem.ElementIdInteger);
                 }
             }
 
             WarningCount = detailedInfoIds.Count;
 
-            OkCount = TotalPredefinedRules - WarningCount;
+            OkCount = TotalElementCount - WarningCount;
             // Success items are needed only for the counts above; removing them from the shared
             // list means a second view model would count fewer elements.
             LogItems.RemoveAll(x => x.TypeOfLogItem == SDReportItemType.SuccessfulyInserted);
@@ -106,16 +106,16 @@ public class SmartDetailsErrorLogerVM
         }
     }
 
-    public int TotalPredefinedRules
+    public int TotalElementCount
     {
         get
         {
-            return totalPredefinedRules;
+            return totalElementCount;
         }
 
         set
         {
-            totalPredefinedRules = value;
+            totalElementCount = value;
         }
     }
 

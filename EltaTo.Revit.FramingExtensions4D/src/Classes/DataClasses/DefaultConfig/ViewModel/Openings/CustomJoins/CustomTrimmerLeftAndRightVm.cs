@@ -60,10 +60,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
         private void TrimmersAreSymetricalChanged(object sender, PropertyChangedEventArgs propertyChangedEventArgs)
         {
             var rp = sender as RuleParameterExtended;
-            var thand = rp?.GetValueBoolean();
+            var areSymmetrical = rp?.GetValueBoolean();
             // Does nothing when the sender is not a RuleParameterExtended or it has no boolean
             // value.
-            if (thand != null) Sync(thand.Value);
+            if (areSymmetrical != null) Sync(areSymmetrical.Value);
         }
 
         public void CreateRuleParameters(Document doc, BeamTypesCahce beamCache, ConfigurationType ct, StructuralMaterialType mt,
@@ -129,14 +129,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vie
         {
             try
             {
-                foreach (var cc in LeftTrimmersVm.RuleParameters.Where(x => x.Name.StartsWith(LeftTrimmersVm.GroupName + "ruleBeamType")))
-                    cc.ValueString = cc.ValueString;
+                foreach (var beamTypeParameter in LeftTrimmersVm.RuleParameters.Where(x => x.Name.StartsWith(LeftTrimmersVm.GroupName + "ruleBeamType")))
+                    beamTypeParameter.ValueString = beamTypeParameter.ValueString;
             } catch { }
             // A failure on the left side does not stop the right side from being processed.
             try
             {
-                foreach (var cc in RightTrimmersVm.RuleParameters.Where(x => x.Name.StartsWith(RightTrimmersVm.GroupName + "ruleBeamType")))
-                    cc.ValueString = cc.ValueString;
+                foreach (var beamTypeParameter in RightTrimmersVm.RuleParameters.Where(x => x.Name.StartsWith(RightTrimmersVm.GroupName + "ruleBeamType")))
+                    beamTypeParameter.ValueString = beamTypeParameter.ValueString;
             } catch { }
         }
     }
