@@ -81,10 +81,11 @@ public partial class SmartTagsCreator : ISmartTags
                                            List<Element> elsToTag = null, List<Element> elsForParts = null)
     {
         // Builds a fresh creator per call, so tag groups, cached tag types and the selected
-        // configuration never carry over between calls on this instance. uiApp is dereferenced
-        // without a null check, so a UI application must be passed even though the parameter is
-        // optional.
-        new SmartTagsCreator().FindElementsToTagAndTag(allViewsOfHost, viewConfig, tr, uiApp.ActiveUIDocument,  elsToTag, elsForParts);
+        // configuration never carry over between calls on this instance; the selector window and
+        // the preset configuration set on this instance are handed on. Without a UI application
+        // the views are tagged in their own document, without switching the active view.
+        new SmartTagsCreator { _tagsConfigWindowSelector = _tagsConfigWindowSelector, _predefinedTagConfigGuid = _predefinedTagConfigGuid }
+            .FindElementsToTagAndTag(allViewsOfHost, viewConfig, tr, uiApp?.ActiveUIDocument,  elsToTag, elsForParts);
     }
 
     public void FindElementsToTagAndTag(List<View> views, IViewConfig viewConfig,
@@ -102,7 +103,10 @@ public partial class SmartTagsCreator : ISmartTags
     public void PrepareElementsToTagConfigCashedTagFamilies(List<View> views, IViewConfig viewConfig, UIDocument uiDoc, List<Element> elsToTag = null,
                                         List<Element> elsForParts = null, TaggingConfiguration customTaggingConfiguration = null)
     {
-        var doc = uiDoc.Document;
+        var doc = uiDoc?.Document ?? views.FirstOrDefault()?.Document;
+
+        if (doc == null)
+            return;
 
         TaggingRepository.SetTaggingConfigPath(doc);
 
@@ -300,7 +304,10 @@ public partial class SmartTagsCreator : ISmartTags
 
     public void TagPreparedTags(IViewConfig viewConfig, Transaction tr, UIDocument uiDoc)
     {
-        var doc = uiDoc.Document;
+        var doc = uiDoc?.Document ?? _tagGroups.FirstOrDefault()?.View.Document;
+
+        if (doc == null)
+            return;
 
         TaggingRepository.SetTaggingConfigPath(doc);
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
@@ -56,6 +57,26 @@ namespace Program.Tests.SmartTags
             IndependentTag tag = Assert.Single(model.Tags());
             Assert.Equal(model.AlongTag.Id, tag.GetTypeId());
             Assert.Equal(tag.Id.Value, Assert.Single(Assert.Single(new ViewTagGroupsPersister(model.View).Get()).Dimensions));
+        }
+
+        [Fact]
+        public void Tagging_views_from_a_view_configuration_call_keeps_the_preset_configuration_and_runs_without_a_ui_application()
+        {
+            TaggingConfiguration beams = model.Beams();
+            TaggingRepository.GetRepository().Save(beams);
+            TaggingRepository.GetRepository().Save(new TaggingConfiguration { Name = "Nothing", TaggingRules = new List<TaggingRule>() });
+            model.Beam(new XYZ(0, 0, 0), new XYZ(4, 0, 0));
+            var views = new List<View> { model.View };
+
+            var creator = new SmartTagsCreator();
+            creator.SetTaggingConfiguration(beams.ID);
+            creator.AddSmartTagsFromViewConfig(views, null, null, model.UiApp);
+
+            Assert.Equal(model.AlongTag.Id, Assert.Single(model.Tags()).GetTypeId());
+
+            creator.AddSmartTagsFromViewConfig(views, null, null);
+
+            Assert.Equal(new[] { model.AlongTag.Id, model.AlongTag.Id }, model.Tags().Select(t => t.GetTypeId()));
         }
 
         [Fact]
