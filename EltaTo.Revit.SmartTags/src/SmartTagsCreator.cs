@@ -94,8 +94,9 @@ public partial class SmartTagsCreator : ISmartTags
                                         TaggingConfiguration customTaggingConfiguration = null)
     {
         // Two phases: all views are scanned and grouped first, then every group is tagged.
-        // _tagGroups accumulates across calls on the same instance, so a second call also re-tags
-        // the groups from earlier calls.
+        // Groups from earlier calls on the same instance are dropped first, so each call tags
+        // only its own.
+        _tagGroups.Clear();
         PrepareElementsToTagConfigCashedTagFamilies(views, viewConfig, uiDoc, elsToTag, elsForParts, customTaggingConfiguration);
         TagPreparedTags(viewConfig, tr, uiDoc);
     }

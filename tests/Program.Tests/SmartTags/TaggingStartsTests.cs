@@ -80,6 +80,23 @@ namespace Program.Tests.SmartTags
         }
 
         [Fact]
+        public void Updating_the_view_s_tags_tags_each_saved_group_once()
+        {
+            TaggingConfiguration beams = model.Beams();
+            TaggingRepository.GetRepository().Save(beams);
+            foreach (FamilyInstance beam in new[] { model.Beam(new XYZ(0, 0, 0), new XYZ(4, 0, 0)), model.Beam(new XYZ(0, 5, 0), new XYZ(4, 5, 0)) })
+            {
+                model.UiApp.ActiveUIDocument.Selection.SetElementIds(new[] { beam.Id });
+                new TagSelectedElements().Start(model.UiApp);
+            }
+
+            TagsUpdater.UpdateTags(model.UiApp);
+
+            Assert.Equal(2, model.Tags().Count);
+            Assert.Equal(2, new ViewTagGroupsPersister(model.View).Get().Count);
+        }
+
+        [Fact]
         public void Updating_the_selected_tags_with_nothing_selected_and_the_pick_cancelled_changes_nothing()
         {
             TaggingConfiguration beams = model.Beams();
