@@ -74,15 +74,17 @@ namespace EltaTo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes
             return Type.ToString();
         }
         /// <summary>
-        /// Only Position is compared, so any two tongue-and-groove cuts on the same side count as
-        /// equal whatever their depth, distances or type.
+        /// Two cuts count as equal when they are on the same side with the same distances and depth.
         /// </summary>
         public bool AreEqual(ICut other)
         {
             if (other is TongueGrooveCut)
             {
                 var otherCut = other as TongueGrooveCut;
-                return this.Position == otherCut.Position;
+                return this.Position == otherCut.Position
+                    && this.DistanceFromStart1.IsDoublesEqual(otherCut.DistanceFromStart1)
+                    && this.DistanceFromEnd1.IsDoublesEqual(otherCut.DistanceFromEnd1)
+                    && this.Depth.IsDoublesEqual(otherCut.Depth);
             }
             return false;
         }

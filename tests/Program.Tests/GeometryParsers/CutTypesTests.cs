@@ -68,6 +68,17 @@ namespace Program.Tests.GeometryParsers
         }
 
         [Fact]
+        public void TongueGrooveCutsOnOneSideMatchOnlyWithTheSameDistancesAndDepth()
+        {
+            TongueGrooveCut Cut(double fromStart, double depth) =>
+                new TongueGrooveCut() { Position = CutPosition.Top, DistanceFromStart1 = fromStart, DistanceFromEnd1 = 1, Depth = depth };
+
+            Assert.True(Cut(0.5, 0.1).AreEqual(Cut(0.5, 0.1)));
+            Assert.False(Cut(0.5, 0.1).AreEqual(Cut(2, 0.1)));
+            Assert.False(Cut(0.5, 0.1).AreEqual(Cut(0.5, 0.3)));
+        }
+
+        [Fact]
         public void ContoursMatchCurveByCurveInAnyDirection()
         {
             List<Curve> Profile(params double[] ys) =>
