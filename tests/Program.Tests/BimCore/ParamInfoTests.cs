@@ -107,6 +107,21 @@ namespace Program.Tests.BimCore
             Assert.Equal("Width*", calculated.NameSource);
         }
 
+        [Fact]
+        public void TheOriginalBuiltInParameterStaysApartFromTheAttachedRealOne()
+        {
+            var real = ParamInfoOf(ElementWith(doc, "Width", StorageType.Double, 2.0).GetParameters("Width")[0], "width");
+            real.BiP = BuiltInParameter.FAMILY_WIDTH_PARAM;
+            var calculated = new ParamInfoCustom { Uid = "calculated-width", OriginalBiP = BuiltInParameter.GENERIC_WIDTH };
+
+            calculated.SetActualParamInfo(real);
+            Assert.Equal(BuiltInParameter.GENERIC_WIDTH, calculated.OriginalBiP);
+
+            calculated.OriginalBiP = BuiltInParameter.RBS_CURVE_WIDTH_PARAM;
+            Assert.Equal(BuiltInParameter.RBS_CURVE_WIDTH_PARAM, calculated.OriginalBiP);
+            Assert.Equal(BuiltInParameter.FAMILY_WIDTH_PARAM, real.BiP);
+        }
+
         private class Scale : IValueConverter<object, object>
         {
             private readonly double factor;

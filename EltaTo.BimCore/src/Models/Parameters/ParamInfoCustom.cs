@@ -278,16 +278,8 @@ namespace EltaTo.BimCore.Models.Parameters
 
         public BuiltInParameter OriginalBiP
         {
-            get => _paramInfo != null ? _paramInfo.BiP : _originalBiP;
-            set
-            {
-                _originalBiP = value;
-
-                if (_paramInfo != null)
-                {
-                    _paramInfo.BiP = value;
-                }
-            }
+            get => _originalBiP;
+            set => _originalBiP = value;
         }
         public ForgeTypeId Type
         {
