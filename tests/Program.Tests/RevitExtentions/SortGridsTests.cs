@@ -65,6 +65,14 @@ namespace Program.Tests.RevitExtentions
             Assert.Equal(new[] { "AA", "AB" }, new[] { first.Name, second.Name });
         }
 
+        [Fact]
+        public void ADocumentWithoutGridsIsSortedWithoutFailing()
+        {
+            StoreHorizontalStartMark("K1", true);
+
+            Assert.Null(Record.Exception(() => AutoSortGrids.AutomaticSort(_doc, new List<string> { "H" })));
+        }
+
         private static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();
 
         [Fact]

@@ -26,6 +26,9 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortGrids
             Dictionary<string, string> configurationCodes = new Dictionary<string, string> { { "A", "1" }, { "H", "A" }, { "V", "1" } };
 
             DataTable dtGridData = BuildDataTable(doc);
+            //a document without grids has nothing to sort
+            if (dtGridData == null)
+                return;
             FormProgressThread.ProgressStatus(Localization.GetString("messageSortingGrids"));
 
             //Deserizalize the setings
