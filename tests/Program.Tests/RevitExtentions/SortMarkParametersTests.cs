@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.DB.Structure;
 using EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Config;
 using EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers;
@@ -78,6 +79,20 @@ namespace Program.Tests.RevitExtentions
             Assert.Equal("3\"", inches.ValueProvider.Provide(rebar));
             Assert.Equal(5, feet.ValueToIntConverter(feet.ValueProvider.Provide(rebar)));
             Assert.Equal(3, inches.ValueToIntConverter(inches.ValueProvider.Provide(rebar)));
+        }
+
+        [Fact]
+        public void TheSpaceNameEntryReadsTheNameOfTheElementsSpaceAndTheSpaceNumberEntryItsNumber()
+        {
+            var space = new Space(_doc);
+            space.get_Parameter(BuiltInParameter.ROOM_NAME).Set("Office");
+            space.get_Parameter(BuiltInParameter.ROOM_NUMBER).Set("101");
+            var desk = InstanceOf(new Family(_doc) { Name = "Desk" });
+            desk.Space = space;
+            var predefined = new SMConfig().PredefinedParameters;
+
+            Assert.Equal("Office", predefined.ParameterSpaceName[desk, true, false, false].AsString());
+            Assert.Equal("101", predefined.ParameterSpaceNumber[desk, true, false, false].AsString());
         }
     }
 }

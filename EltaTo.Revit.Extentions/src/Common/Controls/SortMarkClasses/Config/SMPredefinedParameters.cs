@@ -400,7 +400,7 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Config
                 SMParameter.ParameterSource.Space,
                 SMParameter.ParameterStorageType.String,
                 SMParameter.ParameterStorageType.String,
-                ((DB.BuiltInParameter)(-1006900)).ToString(),
+                ((DB.BuiltInParameter)(-1006901)).ToString(),
                 null,
                 false);
 
@@ -410,7 +410,7 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortMarkClasses.Config
                 SMParameter.ParameterSource.Space,
                 SMParameter.ParameterStorageType.String,
                 SMParameter.ParameterStorageType.String,
-                ((DB.BuiltInParameter)(-1006901)).ToString(),
+                ((DB.BuiltInParameter)(-1006900)).ToString(),
                 null,
                 false);
 
