@@ -77,5 +77,24 @@ namespace Program.Tests.RevitExtentions
                 browser.FindForm().Close();
             }
         }
+
+        [Fact]
+        public void AParentListsTheRowsOfItsWholeBranchWhileNoCategoryIsSet()
+        {
+            var browser = Open(null);
+            try
+            {
+                browser.SelectedCategoryForFilter = null;
+                var table = browser.GetTmpTable();
+
+                browser.ViewGridRows(table, browser.treeView.Nodes[0]);
+
+                Assert.Equal(new[] { "A", "A10", "A1010" }, table.Rows.Cast<System.Data.DataRow>().Select(r => (string)r["Code"]).ToArray());
+            }
+            finally
+            {
+                browser.FindForm().Close();
+            }
+        }
     }
 }

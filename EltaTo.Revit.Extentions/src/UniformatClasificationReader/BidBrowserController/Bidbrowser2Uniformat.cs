@@ -336,14 +336,12 @@ namespace EltaTo.Revit.Extentions.UniformatClasificationReader.BidBrowserControl
             }
             // Descendant rows are added only when no category filter is active; with a filter, the
             // grid shows just this node's own matching rows.
-            if (!string.IsNullOrEmpty(SelectedCategoryForFilter))
+            if (string.IsNullOrEmpty(SelectedCategoryForFilter)
+                || SelectedCategoryForFilter.Equals(GlobalParameters.All_CategoryName) || !FilterDataByCategories)
             {
-                if (SelectedCategoryForFilter.Equals(GlobalParameters.All_CategoryName) || !FilterDataByCategories)
+                foreach (TreeNode childNode in node.Nodes)
                 {
-                    foreach (TreeNode childNode in node.Nodes)
-                    {
-                        ViewGridRows(t, childNode);
-                    }
+                    ViewGridRows(t, childNode);
                 }
             }
         }
