@@ -2,6 +2,7 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.AdditionalVerticalBlock;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Common;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using Program.Tests.Utilities;
 using Xunit;
@@ -41,6 +42,16 @@ namespace Program.Tests.RoofPlus
 
             Assert.Equal(members, Members().Length);
             Assert.Empty(StoredFrame(roof).AdditionalElementsManager.AdditionalVerticalBlocksManager.Blocks);
+        }
+
+        [Fact]
+        public void An_insert_direction_keeps_the_frames_left_to_right_axis_and_only_left_reverses_it()
+        {
+            var leftToRight = new XYZ(1, 0, 0);
+
+            Assert.True(InsertDirection.LeftToRight.PickDirection(leftToRight).IsAlmostEqualTo(leftToRight));
+            Assert.True(InsertDirection.Right.PickDirection(leftToRight).IsAlmostEqualTo(leftToRight));
+            Assert.True(InsertDirection.Left.PickDirection(leftToRight).IsAlmostEqualTo(leftToRight.Negate()));
         }
 
         /// <summary>The roof's one block has one member, in the place, and no other member stands there.</summary>
