@@ -175,6 +175,36 @@ namespace Program.Tests.RoofPlus
         }
 
         [Fact]
+        public void A_brace_group_laid_between_four_members_ends_as_done_and_one_bounded_by_a_single_rafter_as_cancelled()
+        {
+            FramedRoof();
+            var rafters = Rafters();
+            var plates = Plates();
+            var before = Members();
+            var creator = new BracingBetweenFourCreator(UiApp.ActiveUIDocument);
+
+            // The two sides, then the bottom and the top.
+            Click(rafters[0], 1);
+            Click(rafters[1], 1);
+            Click(plates[0], 1);
+            Click(plates[1], 1);
+            Assert.Equal(Result.Succeeded, creator.PromptToCreate());
+            Assert.NotEmpty(Members().Except(before));
+
+            // One rafter picked as both sides bounds no bay, so nothing is laid.
+            before = Members();
+            Click(rafters[2], 1);
+            Click(rafters[2], 1);
+            Click(plates[0], 1);
+            Click(plates[1], 1);
+            Assert.Equal(Result.Cancelled, creator.PromptToCreate());
+            Click(rafters[2], 1);
+            Click(rafters[2], 1);
+            Assert.Equal(Result.Cancelled, Run("cAutoAddBracesBetweenTwo"));
+            Assert.Equal(before.Length, Members().Length);
+        }
+
+        [Fact]
         public void Modifying_a_brace_lays_its_member_again_with_the_type_and_on_the_side_its_settings_now_name()
         {
             var roof = FramedRoof();

@@ -88,7 +88,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing
 
         /// <summary>
         /// The group is only registered, built, cut, marked and saved when the boundary yields at
-        /// least one brace item.
+        /// least one brace item. Returns false once the group is made; true when nothing is made,
+        /// creation fails or the user stops the frame update.
         /// </summary>
         private bool Create(TotalFrame frame, FramingHost frameHost, FamilyInstance side1, FamilyInstance side2, FamilyInstance bottom, FamilyInstance top)
         {
@@ -139,13 +140,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing
                     // result becomes the return value.
                     if (!GLOBAL_SETTINGS.UseShortUpdateWerePossible)
                         return FramingUpdater.GetUpdaterForFrame(frameHost, frame).UpdateFrame(frame);
+                    return false;
                 }
             }
             catch
             {
             }
 
-            return false;
+            return true;
         }
     }
 }

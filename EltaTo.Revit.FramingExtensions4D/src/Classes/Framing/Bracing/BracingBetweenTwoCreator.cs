@@ -58,7 +58,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing
 
         /// <summary>
         /// Public so other code can create a two-stud brace group without prompting. Returns false
-        /// when no items are produced or an exception is caught.
+        /// once the group is made; true when no items are produced, an exception is caught or the
+        /// user stops the frame update.
         /// </summary>
         public bool CreateBracingBetweenTwo(TotalFrame frame, FramingHost frameHost, FamilyInstance stud1, FamilyInstance stud2)
         {
@@ -95,17 +96,18 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing
                     // The frame is persisted after marks are set, so the saved state includes
                     // them.
                     frame.PersistOn(frameHost, frame.LayerInfo.MainLayer);
-                    // When the short update setting is on, the method falls through and returns
-                    // false.
+                    // When the short update setting is on, no frame update runs and false is
+                    // returned.
                     if (!GLOBAL_SETTINGS.UseShortUpdateWerePossible)
                         return FramingUpdater.GetUpdaterForFrame(frameHost, frame).UpdateFrame(frame);
+                    return false;
                 }
             }
             catch
             {
             }
 
-            return false;
+            return true;
         }
     }
 }
