@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
+using Autodesk.Revit.UI;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
@@ -95,6 +96,28 @@ namespace Program.Tests.FramingExtensions4D
             core.CreateWall = false;
             links.PersistOn(type);
             Assert.Equal(PreFrameValidationError.LayerFramingIsDisabled, Framed().ValidationResult);
+        }
+
+        [Fact]
+        public void Framing_several_walls_with_a_configuration_takes_the_linked_layer_of_each_wall()
+        {
+            var doc = new Document();
+            var type = WallType(doc, (0.3, MaterialFunctionAssignment.Structure, Material(doc, "Studs")));
+            var config = new FrameConfigurationInfo("Exterior");
+            config.DefaultCommonFramingSettings.ConfigType = ConfigurationType.Wood;
+            config.Persist();
+            var links = new HostObjectAttrbutesAndLayerInfo(type);
+            links.LayerInfo[0].FramingLayerType = FrameLayerType.Frame;
+            links.LayerInfo[0].CreateWall = true;
+            links.LayerInfo[0].ConfigurationName = config.ConfigurationName;
+            links.LayerInfo[0].ConfigurationGUID = config.GUID;
+            links.PersistOn(type);
+            var walls = new[] { 0.0, 5 }.Select(y => new FramingHost(Wall(doc, type, new XYZ(0, y, 0), new XYZ(10, y, 0), 8))).ToList();
+            var service = new FilteredFramingService(new UIDocument(doc), config, ConfigurationPickMode.ByFrameLayerType, null, ApplyFramingConfigurationSource.Frame);
+
+            var layers = service.GetValidatedLayersToFrame(walls, config, null);
+
+            Assert.Equal(walls.Select(x => x.ParentHost.Id), layers.Select(x => x.FrameHost.ParentHost.Id));
         }
 
         [Fact]

@@ -135,12 +135,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
                 }
 
                 Progress.SetStatus(FramingLocalizationUtils.GetString("messageCollectingData", ""));
-                layersToFrame = layerProvider.GetLayersToFrame(wall, framingConfiguration);
+                var hostLayersToFrame = layerProvider.GetLayersToFrame(wall, framingConfiguration);
+                layersToFrame.AddRange(hostLayersToFrame);
 
                 // Counts are per host, not per layer. A host with no layers counts as a warning.
                 valSummaryInfo.TotalCount++;
 
-                if (layersToFrame.Any() && layersToFrame.All(x => x.ValidationResult == PreFrameValidationError.Valid))
+                if (hostLayersToFrame.Any() && hostLayersToFrame.All(x => x.ValidationResult == PreFrameValidationError.Valid))
                 {
                     valSummaryInfo.OkCount++;
                 }
