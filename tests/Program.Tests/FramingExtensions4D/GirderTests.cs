@@ -49,5 +49,14 @@ namespace Program.Tests.FramingExtensions4D
             Assert.Equal(3, ridge.Origin.Z, 6);
             Assert.Equal(1, Math.Abs(ridge.Direction.X), 6);
         }
+
+        [Fact]
+        public void The_inline_search_box_of_a_rafter_reaches_along_its_line_past_both_ends()
+        {
+            var outline = new InlineSearchBoundigBoxOutlineProvider(new DocumentContainer()).Provide(Rafter(new XYZ(0, 2, 1.5), new XYZ(0, 4, 3)));
+
+            Assert.True(outline.Contains(XYZ.Zero, 1e-6));
+            Assert.True(outline.Contains(new XYZ(0, 6, 4.5), 1e-6));
+        }
     }
 }

@@ -10,7 +10,7 @@ using EltaTo.Geometry;
 namespace EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders.Providers.Boundary
 {
     /// <summary>
-    /// Same box as the sloped variant, but meant for flat beams.
+    /// The sloped variant's box, lengthened far along the beam's line; meant for flat beams.
     /// </summary>
     public class InlineSearchBoundigBoxOutlineProvider : IValueProvider<Element, Outline>
     {
@@ -39,12 +39,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Roof.Girders.Providers.Bounda
                 if (pv != null)
                 {
                     Curve c = LocationUtils.GetLocationCurveCurveAsCopy(item);
+                    // The curve is lengthened by 10000 at both ends before its endpoints are read,
+                    // so the box reaches along the beam's line past both its ends.
+                    c = CurveUtils.LenthenCurve(c, 10000, 10000); //for extraction girder insertion point
                     XYZ pStart = CurveUtils.GetEndPoint(c, 0);
                     XYZ pEnd = CurveUtils.GetEndPoint(c, 1);
-
-                    // The curve is lengthened by 10000 at both ends, but the endpoints were read
-                    // beforehand, so the box is not enlarged by this.
-                    CurveUtils.LenthenCurve(c, 10000, 10000); //for extraction girder insertion point
 
                     double B_2 = BeamUtils.GetB(item) / 2;
                     double H_2 = BeamUtils.GetH(item) / 2;
