@@ -19,10 +19,15 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.View
     public partial class CustomJoinInFraming : UserControl, INotifyPropertyChanged
     {
         private CustomConnectionBase _customConnectionWithTypes;
+        // One weak handler of each kind, made once, so that the one added can be taken off again.
+        private readonly PropertyChangedEventHandler _onCustomConnectionChangedWeak;
+        private readonly PropertyChangedEventHandler _isPossitionsValidWeak;
 
         public CustomJoinInFraming()
         {
             InitializeComponent();
+            _onCustomConnectionChangedWeak = EventHandlerUtils.MakeWeakSpecial<PropertyChangedEventHandler>(OnCustomConnectionChanged, null);
+            _isPossitionsValidWeak = EventHandlerUtils.MakeWeakSpecial<PropertyChangedEventHandler>(IsPossitionsValid, null);
         }
 
         public CustomConnectionBase CustomConnectionWithTypes
@@ -84,22 +89,22 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.View
                 // each applied layout) do not stack duplicate subscriptions.
                 if (_customConnectionWithTypes is not null)
                 {
-                    _customConnectionWithTypes.Definition.PropertyChanged -= EventHandlerUtils.MakeWeakSpecial<PropertyChangedEventHandler>(OnCustomConnectionChanged, handler => { _customConnectionWithTypes.Definition.PropertyChanged -= OnCustomConnectionChanged; });
+                    _customConnectionWithTypes.Definition.PropertyChanged -= _onCustomConnectionChangedWeak;
                     foreach (CustomJoinItemWithType item in _customConnectionWithTypes.Definition.Items)
                     {
-                        item.JoinItemDefinition.PropertyChanged -= EventHandlerUtils.MakeWeakSpecial<PropertyChangedEventHandler>(OnCustomConnectionChanged, handler => { item.JoinItemDefinition.PropertyChanged -= OnCustomConnectionChanged; });
+                        item.JoinItemDefinition.PropertyChanged -= _isPossitionsValidWeak;
                     }
 
-                    _customConnectionWithTypes.Definition.Items.PropertyChanged -= EventHandlerUtils.MakeWeakSpecial<PropertyChangedEventHandler>(IsPossitionsValid, handler => { _customConnectionWithTypes.Definition.Items.PropertyChanged -= IsPossitionsValid; });
-                    _customConnectionWithTypes.Definition.PropertyChanged += EventHandlerUtils.MakeWeakSpecial<PropertyChangedEventHandler>(OnCustomConnectionChanged, handler => { _customConnectionWithTypes.Definition.PropertyChanged -= OnCustomConnectionChanged; });
+                    _customConnectionWithTypes.Definition.Items.PropertyChanged -= _isPossitionsValidWeak;
+                    _customConnectionWithTypes.Definition.PropertyChanged += _onCustomConnectionChangedWeak;
                     // After a layout is applied the item list may hold different items, so each
                     // current item is subscribed again.
                     foreach (CustomJoinItemWithType item in _customConnectionWithTypes.Definition.Items)
                     {
-                        item.JoinItemDefinition.PropertyChanged += EventHandlerUtils.MakeWeakSpecial<PropertyChangedEventHandler>(IsPossitionsValid, handler => { item.JoinItemDefinition.PropertyChanged -= IsPossitionsValid; });
+                        item.JoinItemDefinition.PropertyChanged += _isPossitionsValidWeak;
                     }
 
-                    _customConnectionWithTypes.Definition.Items.PropertyChanged += EventHandlerUtils.MakeWeakSpecial<PropertyChangedEventHandler>(IsPossitionsValid, handler => { _customConnectionWithTypes.Definition.Items.PropertyChanged -= IsPossitionsValid; });
+                    _customConnectionWithTypes.Definition.Items.PropertyChanged += _isPossitionsValidWeak;
                 }
             }
             catch
