@@ -249,6 +249,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripp
                         else
                         {
                             fb?.RemoveAll(_doc);
+                            beam = null;
                         }
                         counter++;
 
