@@ -532,6 +532,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
                     endLengthenings[1] = -endLengthenings[1];
                 }
                 segment.ProfileCurve.SetCurve(CurveUtils.LenthenCurve(curve, endLengthenings[0], endLengthenings[1]));
+                segment.Length = segment.ProfileCurve.GetCurve().Length;
             }
             else
             {
@@ -564,8 +565,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Utils
                         segment.RightLengthen = new EndLengthen(startPlane, EndLengthenType.ExternallyLengthenedByOtherElements);
                     }
                 }
-                // Length is updated only on the line branch. After an arc change it keeps its old
-                // value.
                 segment.Length = segment.ProfileCurve.GetLength();
             }
         }
