@@ -2,9 +2,12 @@ using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using EltaTo.Common.Model;
 using EltaTo.Common.ValueProviders.Implementations;
+using EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Enumerations;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
+using EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Enumerations;
 using EltaTo.Revit.FramingDimensioning.DataAccess.EntityRepository;
 using EltaTo.Revit.FramingDimensioning.DataAccess.Repositories;
+using EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Converter.Text;
 using EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Models;
 using EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ModelWrappers;
 using EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewModels;
@@ -84,6 +87,19 @@ namespace Program.Tests.FramingExtensions4D
             wrapper.RejectChanges();
             Assert.True(filters.StyleStandard);
             Assert.False(filters.StyleStirrupTie);
+        }
+
+        [Fact]
+        public void ALengthPositionInThePointBasedPlainViewNamesItsSidesAsAHeight()
+        {
+            var converter = new EnumLengthMeasureConverter();
+            var rule = new MeasureRuleWrapper(new MeasureRule { IsPointBased = true });
+
+            string Caption(ElementViewType view) => (string)converter.Convert(
+                new object[] { MeasureSide.AllEdges, MeasurementType.LengthPosition, view, rule }, typeof(string), null, null);
+
+            Assert.Equal("Bottom and Top Edges.", Caption(ElementViewType.PointBasedPlain));
+            Assert.Equal("Left and Right Edges.", Caption(ElementViewType.PointBasedElevation));
         }
     }
 }

@@ -132,16 +132,16 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Converte
                 }
             }
 
-            // Checked before the LengthPosition override below, so as long as LengthPosition is in
-            // the map that override is never reached.
-            if (_textConvertionMap.ContainsKey(measurmentType))
-            {
-                return _textConvertionMap[measurmentType].Invoke(side, isPointBased);
-            }
-
+            // In the point-based plain view a length position is worded as a height, ahead of the
+            // map.
             if (measurmentType == MeasurementType.LengthPosition && viewType == ElementViewType.PointBasedPlain)
             {
                 return _textConvertionMap[MeasurementType.Height].Invoke(side, isPointBased);
+            }
+
+            if (_textConvertionMap.ContainsKey(measurmentType))
+            {
+                return _textConvertionMap[measurmentType].Invoke(side, isPointBased);
             }
 
             // Fallback for types without a table: the caption comes from the enum flag converter.
