@@ -112,8 +112,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewMode
         {
         }
 
-        public FilteringViewModelProxy(PersistedFilterWithBooleanOperation filter, long categoryId, bool booleanOperationIsVisible = true)
+        public FilteringViewModelProxy(PersistedFilterWithBooleanOperation filter, long categoryId, bool booleanOperationIsVisible = true,
+            IRepositoryGetForCategory<IFilterBy<Element, Parameter, object>> availableParameterFiltersRepository = null)
         {
+            _availableParameterFiltersRepository = availableParameterFiltersRepository;
             _categoryId = categoryId;
             _booleanOperationIsVisible = booleanOperationIsVisible;
             _filter = filter;
@@ -126,7 +128,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewMode
         public void Init(List<IFilterBy<Element, Parameter, object>> availableFilters = null)
         {
             // A caller-supplied list is used as is; otherwise the filters are fetched for the
-            // category given to the constructor.
+            // category from the repository given to the constructor.
             if (availableFilters != null)
             {
                 AvailableFilters = availableFilters;
