@@ -81,10 +81,11 @@ public partial class SmartTagsCreator : ISmartTags
                                            List<Element> elsToTag = null, List<Element> elsForParts = null)
     {
         // Builds a fresh creator per call, so tag groups, cached tag types and the selected
-        // configuration never carry over between calls on this instance. uiApp is dereferenced
-        // without a null check, so a UI application must be passed even though the parameter is
-        // optional.
-        new SmartTagsCreator().FindElementsToTagAndTag(allViewsOfHost, viewConfig, tr, uiApp.ActiveUIDocument,  elsToTag, elsForParts);
+        // configuration never carry over between calls on this instance; the selector window and
+        // the preset configuration set on this instance are handed on. Without a UI application
+        // the views are tagged in their own document, without switching the active view.
+        new SmartTagsCreator { _tagsConfigWindowSelector = _tagsConfigWindowSelector, _predefinedTagConfigGuid = _predefinedTagConfigGuid }
+            .FindElementsToTagAndTag(allViewsOfHost, viewConfig, tr, uiApp?.ActiveUIDocument,  elsToTag, elsForParts);
     }
 
     public void FindElementsToTagAndTag(List<View> views, IViewConfig viewConfig,
@@ -93,8 +94,9 @@ public partial class SmartTagsCreator : ISmartTags
                                         TaggingConfiguration customTaggingConfiguration = null)
     {
         // Two phases: all views are scanned and grouped first, then every group is tagged.
-        // _tagGroups accumulates across calls on the same instance, so a second call also re-tags
-        // the groups from earlier calls.
+        // Groups from earlier calls on the same instance are dropped first, so each call tags
+        // only its own.
+        _tagGroups.Clear();
         PrepareElementsToTagConfigCashedTagFamilies(views, viewConfig, uiDoc, elsToTag, elsForParts, customTaggingConfiguration);
         TagPreparedTags(viewConfig, tr, uiDoc);
     }
@@ -102,7 +104,10 @@ public partial class SmartTagsCreator : ISmartTags
     public void PrepareElementsToTagConfigCashedTagFamilies(List<View> views, IViewConfig viewConfig, UIDocument uiDoc, List<Element> elsToTag = null,
                                         List<Element> elsForParts = null, TaggingConfiguration customTaggingConfiguration = null)
     {
-        var doc = uiDoc.Document;
+        var doc = uiDoc?.Document ?? views.FirstOrDefault()?.Document;
+
+        if (doc == null)
+            return;
 
         TaggingRepository.SetTaggingConfigPath(doc);
 
@@ -300,7 +305,10 @@ public partial class SmartTagsCreator : ISmartTags
 
     public void TagPreparedTags(IViewConfig viewConfig, Transaction tr, UIDocument uiDoc)
     {
-        var doc = uiDoc.Document;
+        var doc = uiDoc?.Document ?? _tagGroups.FirstOrDefault()?.View.Document;
+
+        if (doc == null)
+            return;
 
         TaggingRepository.SetTaggingConfigPath(doc);
 
