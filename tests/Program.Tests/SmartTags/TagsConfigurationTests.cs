@@ -3,13 +3,12 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Autodesk.Revit.DB;
-using EltaTo.BimCore.Filtering.FiltersBy;
-using EltaTo.Common.Filtering.Interfaces;
 using EltaTo.CommonControls.Filtering.Implementations.Persistance;
-using EltaTo.Repository.Repositories.Interfaces;
 using EltaTo.Repository.Common;
 using EltaTo.Revit.FramingExtensions4D;
 using EltaTo.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Enumerations;
+using EltaTo.Revit.FramingDimensioning.BusinessLogic.Providers;
+using EltaTo.Revit.FramingDimensioning.DataAccess.Repositories;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags.Enums;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.VM;
@@ -64,24 +63,19 @@ namespace Program.Tests.SmartTags
             Assert.Equal(pointBased.ID, Assert.Single(Assert.Single(manager.Configurations).Item.TaggingRules).ID);
         }
 
-        private class FiltersOfCategory : IRepositoryGetForCategory<IFilterBy<Element, Parameter, object>>
-        {
-            public readonly Dictionary<long, List<IFilterBy<Element, Parameter, object>>> Filters = new Dictionary<long, List<IFilterBy<Element, Parameter, object>>>();
-
-            public List<IFilterBy<Element, Parameter, object>> GetForCatagory(long category) => Filters[category];
-        }
-
         [Fact]
         public void A_filter_row_given_no_list_takes_the_filters_of_its_category_from_its_repository()
         {
-            var saved = new EmptyFilterBy<Element, Parameter>();
-            var repository = new FiltersOfCategory();
-            repository.Filters[(long)BuiltInCategory.OST_Walls] = new List<IFilterBy<Element, Parameter, object>> { saved };
-            var row = new FilteringViewModelProxy(new PersistedFilterWithBooleanOperation { FilterByGuid = saved.Guid }, (long)BuiltInCategory.OST_Walls, true, repository);
+            var doc = new Document();
+            Program.Tests.BimCore.Model.ElementWith(doc, "Fire Rating", StorageType.String, "1h").Category = Category.GetCategory(doc, BuiltInCategory.OST_Walls);
+            long walls = (long)BuiltInCategory.OST_Walls;
+            var repository = new AvailableParameterFiltersRepository(SmartDimensionsAvailableParametersProvider.Create(doc), doc);
+            var saved = repository.GetForCatagory(walls).Last();
+            var row = new FilteringViewModelProxy(new PersistedFilterWithBooleanOperation { FilterByGuid = saved.Guid }, walls, true, repository);
 
             row.Init();
 
-            Assert.Same(saved, row.CurrentFilter);
+            Assert.Equal(saved.Guid, row.CurrentFilter.Guid);
         }
     }
 }
