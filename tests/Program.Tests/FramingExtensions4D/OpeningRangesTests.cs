@@ -36,5 +36,20 @@ namespace Program.Tests.FramingExtensions4D
             ranges.RemoveItem();
             Assert.Equal(new[] { (3.0, 6.0) }, Widths());
         }
+
+        [Fact]
+        public void Removing_every_range_at_once_keeps_them_all()
+        {
+            var ranges = new ConfigurationRanges
+            {
+                Ranges = new ObservableCollectionWithItemChangeEvent<CobnfigurationFromToItem>
+                {
+                    new CobnfigurationFromToItem(0, 2) { IsSelected = true }, new CobnfigurationFromToItem(2, 4) { IsSelected = true }
+                }
+            };
+
+            ranges.RemoveItem();
+            Assert.Equal(2, ranges.Ranges.Count);
+        }
     }
 }

@@ -103,15 +103,15 @@ public class ConfigurationRanges : INotifyPropertyChanged
     }
 
     /// <summary>
-    /// At least one range is always kept. When only one item exists, deleting does nothing, even if
-    /// it is selected. The remaining items are re-chained so that removing a middle range leaves no
-    /// gap.
+    /// At least one range is always kept. When only one item exists, or every item is selected,
+    /// deleting does nothing. The remaining items are re-chained so that removing a middle range
+    /// leaves no gap.
     /// </summary>
     public void RemoveItem()
     {
         try
         {
-            if (Ranges != null && Ranges.Count > 1)
+            if (Ranges != null && Ranges.Count > 1 && !Ranges.All(x => x.IsSelected))
             {
                 var list = Ranges.ToList();
                 list.RemoveAll(x => x.IsSelected);
