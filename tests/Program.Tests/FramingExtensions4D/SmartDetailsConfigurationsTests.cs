@@ -4,6 +4,7 @@ using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Converters;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Model;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Model.Configurations;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.SelectionFilters;
+using EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs;
 using Xunit;
 
 namespace Program.Tests.FramingExtensions4D
@@ -50,6 +51,20 @@ namespace Program.Tests.FramingExtensions4D
             Assert.Equal(1.5, new DetailsLayoutPrecisionManager(0.5).Apply(1.3), 9);
             Assert.Equal(1.0, new DetailsLayoutPrecisionManager(0.5).Apply(1.2), 9);
             Assert.Equal(1.3, new DetailsLayoutPrecisionManager(0).Apply(1.3), 9);
+        }
+
+        [Fact]
+        public void Each_detail_inserted_on_a_host_is_listed_once()
+        {
+            var host = new FamilyInstance(doc);
+            var first = new FamilyInstance(doc);
+            var second = new FamilyInstance(doc);
+            var info = new IHInfo { SmartDetailsConfiguration = new SmartDetailsConfiguration() };
+            info.InsertedElementsToHost.Add(new InsertedRulesList { InsertedElementGUIDS = new List<string> { first.UniqueId } });
+            info.InsertedElementsToHost.Add(new InsertedRulesList { InsertedElementGUIDS = new List<string> { second.UniqueId } });
+            info.PersistOn(host);
+
+            Assert.Equal(new Element[] { first, second }, InsertedDetailsUtils.GetInsertedElements(host));
         }
     }
 }

@@ -23,9 +23,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Converters
                     {
                         insertedConfig.InsertedElementsToHost.ForEach(rule =>
                         {
-                            // Runs once per entry in InsertedElementsToHost, so the details of one
-                            // configuration are appended that many times.
-                            insertedElements.AddRange(insertedConfig.GetInsertedDetails(element.Document));
+                            // Each entry adds the details of its own rule, so every detail of a
+                            // configuration is listed once.
+                            insertedElements.AddRange(rule.GetInsertedDetails(element.Document));
                         });
                     });
                 });
