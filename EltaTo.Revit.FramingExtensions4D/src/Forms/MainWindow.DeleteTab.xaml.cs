@@ -74,12 +74,13 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
                             // The noggings list, the manager list and the bindings are parallel
                             // lists addressed by the same tabIndex. All three must drop the same
                             // position or later tabs pair with the wrong manager.
-                            WPF.Frame.DefaultFrameInfo.NoggingsConfiguration.Noggings.RemoveAt(tabIndex);
                             // The beams must be fetched from the manager and deleted from the
-                            // project before the manager itself is removed on the next step.
+                            // project first, so that a failure there leaves all three lists as
+                            // they were.
                             WPF.Frame.NoggingManagers.Managers[tabIndex].
                                 GetAllBeams(ProjectDocument).
                                 DeleteElements(ProjectDocument);
+                            WPF.Frame.DefaultFrameInfo.NoggingsConfiguration.Noggings.RemoveAt(tabIndex);
                             WPF.Frame.NoggingManagers.Managers.RemoveAt(tabIndex);
                             var bindings = selectedCategory.RuleParamProvider;
                             bindings.RemoveAt(tabIndex);
