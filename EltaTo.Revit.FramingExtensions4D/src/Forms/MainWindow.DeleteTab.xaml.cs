@@ -125,10 +125,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms
                     {
                         try
                         {
-                            WPF.Frame.DefaultFrameInfo.VerticalNoggingsConfiguration.Noggings.RemoveAt(tabIndex);
                             WPF.Frame.VerticalNoggingManagers.Managers[tabIndex].
                                 GetAllBeams(ProjectDocument).
                                 DeleteElements(ProjectDocument);
+                            WPF.Frame.DefaultFrameInfo.VerticalNoggingsConfiguration.Noggings.RemoveAt(tabIndex);
                             WPF.Frame.VerticalNoggingManagers.Managers.RemoveAt(tabIndex);
                             var bindings = selectedCategory.RuleParamProvider;
                             bindings.RemoveAt(tabIndex);
