@@ -156,6 +156,26 @@ namespace Program.Tests.FramingExtensions4D
         }
 
         [Fact]
+        public void AnExportConfigurationThatCannotBeWrittenIsNotReportedAsSaved()
+        {
+            var config = new AdvancedConfigVM { ConfigurationName = "Walls" };
+            var notAFolder = Path.GetTempFileName();
+            var dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            try
+            {
+                Assert.False(config.Persist("", notAFolder));
+                Assert.True(config.Persist("", dir));
+                Assert.True(File.Exists(Path.Combine(dir, "Walls.xml")));
+            }
+            finally
+            {
+                File.Delete(notAFolder);
+                if (Directory.Exists(dir))
+                    Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
         public void AMarkingConfigurationWithItsPartNameFirstKeepsEveryNamingItemWhenUpgraded()
         {
             var config = new MarkingConfigVM();

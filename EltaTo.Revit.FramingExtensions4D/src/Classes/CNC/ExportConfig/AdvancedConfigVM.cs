@@ -219,9 +219,9 @@ public class AdvancedConfigVM: INotifyPropertyChanged, IXmlConfiguration
 
     /// <summary>
     /// Saves as "&lt;name&gt;.xml" in the folder, falling back to ConfigurationName when name is
-    /// blank. Failures are swallowed, so a save can fail silently.
+    /// blank. A failed save returns false.
     /// </summary>
-    public void Persist(string name, string configurationsFolder)
+    public bool Persist(string name, string configurationsFolder)
     {
         try
         {
@@ -239,8 +239,9 @@ public class AdvancedConfigVM: INotifyPropertyChanged, IXmlConfiguration
         }
         catch
         {
-            //ignored
+            return false;
         }
+        return true;
     }
 
     public static AdvancedConfigVM GetConfig()

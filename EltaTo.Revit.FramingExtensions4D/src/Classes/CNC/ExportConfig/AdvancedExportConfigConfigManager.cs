@@ -150,7 +150,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
                             // The first write uses the entered name. The copy loaded back is then
                             // changed and written again with an empty name argument, the same call
                             // Save and Rename use for an already named preset.
-                            CurCfg.Persist(newName, PathToConfigs);
+                            if (!CurCfg.Persist(newName, PathToConfigs))
+                            {
+                                System.Windows.MessageBox.Show(Ac.Mui.Localization.GetString("messageConfigurationNotSaved", "The configuration could not be saved."));
+                                return;
+                            }
                             var newCfg = AdvancedConfigVM.Get(newName, PathToConfigs);
                             if (newCfg != null)
                             {
@@ -173,9 +177,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
         }
 
         /// <summary>
-        /// The order matters: the file is deleted under the old name before the name is changed.
-        /// Once the name is reassigned, the old name is no longer known, so the old file would stay
-        /// as a duplicate.
+        /// The old name is kept until the preset is saved under the new one, so the old file can be
+        /// deleted after that save; a failed save keeps the old name and file.
         /// </summary>
         void btRename_Click(object sender, RoutedEventArgs e)
         {
@@ -196,12 +199,20 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
                     newName = nameDialog.tbValue.Text;
                     if (EltaTo.Revit.Extentions.Utilities.FileNameUtils.IsFileNameValid(newName, true))
                     {
-                        // The preset is deleted first and only then persisted under the new name.
-                        // If Persist throws, nothing is caught here, and the old file is already
-                        // gone.
-                        this.DeleteFile(CurCfg.ConfigurationName);
+                        // The preset is persisted under the new name first, and the old file is
+                        // deleted only after that save succeeded. If the name is unchanged, the
+                        // file is simply rewritten.
+                        string oldName = CurCfg.ConfigurationName;
                         CurCfg.ConfigurationName = newName;
-                        CurCfg.Persist("", PathToConfigs);
+                        if (!CurCfg.Persist("", PathToConfigs))
+                        {
+                            CurCfg.ConfigurationName = oldName;
+                            return;
+                        }
+                        if (!string.Equals(oldName, newName, StringComparison.OrdinalIgnoreCase))
+                        {
+                            this.DeleteFile(oldName);
+                        }
                         DefaultConfigName = newName;
                         // Reload(false) keeps the current bindings and only reselects the renamed
                         // entry through DefaultConfigName.
@@ -225,7 +236,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
                 {
                     if (cfg.ConfigurationName != "-- Select Configuration --")
                     {
-                        cfg.Persist("", PathToConfigs);
+                        if (!cfg.Persist("", PathToConfigs))
+                        {
+                            System.Windows.MessageBox.Show(Ac.Mui.Localization.GetString("messageConfigurationNotSaved", "The configuration could not be saved."));
+                        }
                     }
                     else
                     {
