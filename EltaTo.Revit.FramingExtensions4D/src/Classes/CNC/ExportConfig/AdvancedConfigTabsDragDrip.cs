@@ -78,8 +78,13 @@ public class AdvancedConfigTabsDragDrip: DefaultDropHandler
                     {
                         _advancedConfigTreeWindowVM.SAS.SidingNailingSettings.SwapIndexes(i, originalIndex.Value);
                         // The tab provider is swapped in step with the list so later passes of the
-                        // loop see both in the same order.
-                        currentNode.TabsProvider.SwapIndexes(i, originalIndex.Value);
+                        // loop see both in the same order, unless the tab control shows the node's
+                        // own list (after a tab was added or removed), which the drop has already
+                        // reordered.
+                        if (!ReferenceEquals(_advancedConfigTreeWindowVM.MainView.tc.ItemsSource, currentNode.TabsProvider))
+                        {
+                            currentNode.TabsProvider.SwapIndexes(i, originalIndex.Value);
+                        }
                     }
                 }
             }
@@ -110,7 +115,10 @@ public class AdvancedConfigTabsDragDrip: DefaultDropHandler
                     if (originalIndex is not null && originalIndex.Value != i)
                     {
                         _advancedConfigTreeWindowVM.SAS.SecondaryFramingConfig.Configurations.SwapIndexes(i, originalIndex.Value);
-                        currentNode.TabsProvider.SwapIndexes(i, originalIndex.Value);
+                        if (!ReferenceEquals(_advancedConfigTreeWindowVM.MainView.tc.ItemsSource, currentNode.TabsProvider))
+                        {
+                            currentNode.TabsProvider.SwapIndexes(i, originalIndex.Value);
+                        }
                     }
                 }
             }
