@@ -126,6 +126,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Parts.Copy
             }
             catch
             {
+                // The command reports the error and rolls back the half rebuilt target.
+                throw;
             }
             finally
             {
