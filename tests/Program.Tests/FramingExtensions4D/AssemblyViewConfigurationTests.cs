@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using Autodesk.Revit.DB;
 using EltaTo.Revit.FramingExtensions4D;
+using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.ExtendedData;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 using Xunit;
@@ -48,6 +49,24 @@ namespace Program.Tests.FramingExtensions4D
             {
                 File.Delete(Path.Combine(GLOBAL_PARAMETERS.GetWorkshopDrawingConfigurationPath(), name + ".xml"));
             }
+        }
+
+        /// <summary>A view the host refuses to rename, as it refuses a name another view has.</summary>
+        private class ViewOfAFixedName : View
+        {
+            public ViewOfAFixedName(Document doc) : base(doc) { }
+
+            public override string Name
+            {
+                get => "Section 1";
+                set => throw new Autodesk.Revit.Exceptions.ArgumentException("The name is in use.");
+            }
+        }
+
+        [Fact]
+        public void AViewNameTheHostRefusesIsNotReportedAsSet()
+        {
+            Assert.False(new ViewConfigItem().SetViewName(new ViewOfAFixedName(new Document()), "Front"));
         }
     }
 }

@@ -20,7 +20,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop
         public bool SetViewName(View view, string name, string viewNamePrefix = "", bool tryToSetOtherNameIfFailedToSetPassedOne = false, bool addErrorsToLog = true)
         {
             // Any exception thrown while renaming or logging is swallowed and the method returns
-            // true, so a false result only ever means the name check below failed.
+            // false, as when the name check below fails.
             try
             {
                 // A null view counts as success, so callers can pass an optional view without
@@ -104,6 +104,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.WorkShop
             }
             catch
             {
+                return false;
             }
 
             return true;
