@@ -82,7 +82,7 @@ namespace EltaTo.CommonControls.UI.TreeConfiguration.Configuration
 
         /// <summary>
         /// Renames the current configuration: its file is written under the new name and the old
-        /// file is deleted.
+        /// file is deleted; a failed save keeps the old name and file.
         /// </summary>
         public virtual void btRename_Click(object sender, RoutedEventArgs e)
         {
@@ -95,7 +95,11 @@ namespace EltaTo.CommonControls.UI.TreeConfiguration.Configuration
                     return;
 
                 current.ConfigurationName = name;
-                current.Persist(name);
+                if (!current.Persist(name))
+                {
+                    current.ConfigurationName = oldName;
+                    return;
+                }
                 DeleteFile(oldName);
 
                 var wasDefault = _defaultConfigName == oldName;
