@@ -73,6 +73,24 @@ namespace Program.Tests.RevitExtentions
             Assert.Null(Record.Exception(() => AutoSortGrids.AutomaticSort(_doc, new List<string> { "H" })));
         }
 
+        [Fact]
+        public void AStartMarkThatCannotBeNumberedSkipsOnlyItsOwnGroup()
+        {
+            var horizontal = GridFrom(0, 5, 30, 5, "h");
+            var right = GridFrom(10, 0, 10, 20, "x1");
+            var left = GridFrom(0, 0, 0, 20, "x2");
+            var settings = new SortGridsXmlObject();
+            settings.Add("H", new SortGridsSettings("H", "A1B", false, false, true));
+            settings.Add("V", new SortGridsSettings("V", "1", false, false, true));
+            string path = ApplicationData.GetFilePath(FormSortGrids.XmlFileName, product, "Sub");
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            Serializer.SerializeXml(settings, path);
+
+            AutoSortGrids.AutomaticSort(_doc, new List<string> { "H", "V" });
+
+            Assert.Equal(new[] { "h", "1", "2" }, new[] { horizontal.Name, left.Name, right.Name });
+        }
+
         private static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();
 
         [Fact]

@@ -65,7 +65,7 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortGrids
                     GetMarkAlgorithm(startMarkValue, ref prefixIndex, ref postfix);
 
                     if (prefixIndex == -2)
-                        return;
+                        continue;
 
                     //if we find index, prefix and postfix is going to be determined
                     string prefix = "";
