@@ -79,6 +79,25 @@ namespace Program.Tests.RevitExtentions
         }
 
         [Fact]
+        public void TurningTheCategoryOffShowsTheWholeTreeWithItsFirstNodeSelected()
+        {
+            var browser = Open("Doors");
+            try
+            {
+                browser.SelectedCategoryForFilter = null;
+
+                browser.UpdateTree();
+
+                Assert.Equal(new[] { "A - Substructure", "B - Shell" }, Texts(browser.treeView.Nodes));
+                Assert.Same(browser.treeView.Nodes[0], browser.treeView.SelectedNode);
+            }
+            finally
+            {
+                browser.FindForm().Close();
+            }
+        }
+
+        [Fact]
         public void AParentListsTheRowsOfItsWholeBranchWhileNoCategoryIsSet()
         {
             var browser = Open(null);

@@ -119,10 +119,8 @@ namespace EltaTo.Revit.Extentions.UniformatClasificationReader.BidBrowserControl
                     AddChildNodes(uniformatEntry, parentNode);
                     treeView.Nodes.Add(parentNode);
                 }
-                // Calls Equals on SelectedCategoryForFilter, so it must be set whenever
-                // FilterDataByCategories is true; otherwise the catch below aborts the rest of the
-                // build.
-                if (FilterDataByCategories && (!SelectedCategoryForFilter.Equals(GlobalParameters.All_CategoryName)))
+                // As in ViewGridRows, no category set counts as no filter.
+                if (FilterDataByCategories && !string.IsNullOrEmpty(SelectedCategoryForFilter) && (!SelectedCategoryForFilter.Equals(GlobalParameters.All_CategoryName)))
                 {
                     // Runs inside BeginUpdate, so removing nodes does not repaint the tree node by
                     // node.
