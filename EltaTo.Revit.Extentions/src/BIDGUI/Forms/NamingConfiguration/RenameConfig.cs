@@ -1,7 +1,10 @@
+using EltaTo.Revit.Extentions.Utilities;
 using EltaTo.Utilities.AppDomainUtils;
+using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using System.Windows.Forms;
 
 namespace EltaTo.Revit.Extentions.BIDGUI.Forms.NamingConfiguration
 {
@@ -41,7 +44,7 @@ namespace EltaTo.Revit.Extentions.BIDGUI.Forms.NamingConfiguration
 		
 		/// <summary>
 		/// Schemes are written sorted by name, so the file order does not follow insertion order.
-		/// Save errors are swallowed, so a caller cannot tell whether the file was written.
+		/// A save error is shown to the user.
 		/// </summary>
 		public void SaveConfiguration()
 		{
@@ -53,8 +56,9 @@ namespace EltaTo.Revit.Extentions.BIDGUI.Forms.NamingConfiguration
 				}
 				ApplicationData.SerializeXml(this, ConfigFilePath);
 			}
-			catch
+			catch (Exception ex)
             {
+				MessageBoxUtilities.ShowText(ex.Message, MessageBoxIcon.Error);
 			}
 		}
 
