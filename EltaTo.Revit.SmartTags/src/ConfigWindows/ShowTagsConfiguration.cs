@@ -40,8 +40,7 @@ namespace EltaTo.Revit.SmartTags.ConfigWindows
             var installationPath = InstallationPath.GetInstallationPath();
 
             // Dropping an item onto a configuration renames it: the configuration takes the
-            // dragged item's FullName. The casts assume the target is a tree item that wraps a
-            // tagging configuration; any other target fails with a null reference.
+            // dragged item's FullName. A drop on any other target, or on no item, does nothing.
             void moveItemAction(
                 UploadDetailOrTagSlotsViewModelBase sourceVm,
                 IRepositoryItemViewModel sourceItem,
@@ -49,8 +48,8 @@ namespace EltaTo.Revit.SmartTags.ConfigWindows
             {
                 
                 var targetItem = dropInfo.TargetItem as TreeViewItemModel;
-                var conf = targetItem.Value as EltaTo.Repository.Common.DeserializedObjectFromFile<TaggingConfiguration>;
-                conf.Item.ConfigurationName = sourceItem.FullName;
+                if (targetItem?.Value is EltaTo.Repository.Common.DeserializedObjectFromFile<TaggingConfiguration> conf)
+                    conf.Item.ConfigurationName = sourceItem.FullName;
             };
 
             frmUploadJointTypes.MoveItemAction =
