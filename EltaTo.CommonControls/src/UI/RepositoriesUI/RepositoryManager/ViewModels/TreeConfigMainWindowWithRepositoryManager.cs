@@ -145,7 +145,7 @@ public class TreeConfigMainWindowWithRepositoryManager<TConfiguration, TConfigur
     }
 
     /// <summary>
-    /// Always returns true, even when saving throws.
+    /// Returns false, after showing the error, when saving throws.
     /// </summary>
     public bool SaveAndSetDefaultConfig()
     {
@@ -153,7 +153,11 @@ public class TreeConfigMainWindowWithRepositoryManager<TConfiguration, TConfigur
         {
             _repository.SaveAndSetCurrentRepWithEvent();
         }
-        catch { }
+        catch (Exception e)
+        {
+            MessageBox.Show(e.Message);
+            return false;
+        }
         return true;
     }
 
@@ -180,6 +184,7 @@ public class TreeConfigMainWindowWithRepositoryManager<TConfiguration, TConfigur
         }
         catch (Exception e)
         {
+            MessageBox.Show(e.Message);
         }
     }
     
@@ -191,6 +196,7 @@ public class TreeConfigMainWindowWithRepositoryManager<TConfiguration, TConfigur
         }
         catch (Exception e)
         {
+            MessageBox.Show(e.Message);
         }
     }
 }
