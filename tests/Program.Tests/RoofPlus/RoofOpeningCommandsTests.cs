@@ -6,6 +6,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel.Configurations;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs.Services;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.VM;
 using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
 using EltaTo.Wpf.Extensions.ObservableCollections;
@@ -132,6 +133,18 @@ namespace Program.Tests.RoofPlus
             var over = new[] { rafters[2], rafters[3] }.OrderBy(Top).Last();
             Assert.Equal(new[] { 2.5839, 4.1829 }, new[] { Along(over, x => x.Y)[0], Along(over, x => x.Z)[0] });
             Assert.Equal("Window up to 1.5", StoredFrame(roof).FrameOpenings.Single().InitialConfigurationName);
+        }
+
+        [Fact]
+        public void Moved_cripples_over_and_under_a_roof_window_keep_their_move_when_their_frame_is_updated()
+        {
+            var roof = WindowRoof(new (double, double?)[] { (1.5, 0.9), (3, null) }, (1.8, 3.0));
+            Assert.Equal(Result.Succeeded, Run("cFrameAllLayers", roof));
+            var cripples = Rafters().Where(x => X(x) == 2.4225).ToArray();
+
+            Assert.Equal(Result.Succeeded, RunPastWindow(uiDoc => MoveStudService.MoveStuds(uiDoc, 0.1 * M), cripples));
+
+            Assert.Equal(new[] { 2.5225, 2.5225 }, cripples.Select(X));
         }
 
         [Fact]

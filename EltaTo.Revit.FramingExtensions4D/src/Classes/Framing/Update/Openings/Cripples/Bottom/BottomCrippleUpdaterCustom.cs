@@ -291,12 +291,15 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripp
         }
 
         /// <summary>
-        /// Ignores the incoming line and recomputes it from the given start point; the out segments
-        /// are looked up from the resulting top and bottom UIDs.
+        /// Recomputes the line from the given start point, taken along the wall to where the
+        /// incoming line stands (so a user move of the line is kept); the out segments are looked
+        /// up from the resulting top and bottom UIDs.
         /// </summary>
         public IInsertLineData GetInsertLine(VerticalFrameSegment segment, IInsertLineData line, XYZ originalStartPointOnOpeningProfile, out ProfileSegment joinsToTopSegment, out ProfileSegment joinsToBottomSegment)
         {
-            XYZ startPointOnOpeningProfile = originalStartPointOnOpeningProfile;
+            var leftToRight = _frame.CommonWallFrameInfo.FrameV.LeftToRight.Normalize();
+            XYZ startPointOnOpeningProfile = originalStartPointOnOpeningProfile +
+                leftToRight * (line.InsertLine.GetEndPoint(0) - originalStartPointOnOpeningProfile).DotProduct(leftToRight);
             CrippleInsertLineData bottomCrippleInsertLine = _topCrippleLineProvider.GetBottomCrippleInsertLine(ref startPointOnOpeningProfile);
 
             joinsToTopSegment = _frameManager.Frame.FindTopProfileSegment(bottomCrippleInsertLine.TopUID);

@@ -183,8 +183,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripp
                             ProfileSegment joinsToTopSegment;
                             ProfileSegment joinsToBottomSegment;
                             // The line is recalculated from the original start point shifted by
-                            // this item's X translation, so each item finds its own top and bottom
-                            // intersections. The joined segments are needed for the Y
+                            // this item's X translation and the user move, so each item finds its
+                            // own top and bottom intersections. The joined segments are needed for the Y
                             // recalculation and for the parameters.
                             move = GetInsertLine(verticalSegment, move, xTranslation.OfPoint(beforeCalculateInsertLine),
                                 out joinsToTopSegment, out joinsToBottomSegment) as CrippleInsertLineData;
@@ -279,14 +279,17 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripp
         }
 
         /// <summary>
-        /// Returns the insert line data for the given start point, plus the top and bottom profile
-        /// segments it joins. The segments are null when their UIDs are not found.
+        /// Returns the insert line data for the given start point, taken along the wall to where
+        /// the passed line stands (so a user move of the line is kept), plus the top and bottom
+        /// profile segments it joins. The segments are null when their UIDs are not found.
         /// </summary>
         public IInsertLineData GetInsertLine(
             VerticalFrameSegment segment, IInsertLineData line, XYZ originalStartPointOnOpeningProfile,
             out ProfileSegment joinsToTopSegment, out ProfileSegment joinsToBottomSegment)
         {
-            XYZ originalEndPointsOfGeneratingInsertLines = originalStartPointOnOpeningProfile;
+            var leftToRight = _frame.CommonWallFrameInfo.FrameV.LeftToRight.Normalize();
+            XYZ originalEndPointsOfGeneratingInsertLines = originalStartPointOnOpeningProfile +
+                leftToRight * (line.InsertLine.GetEndPoint(0) - originalStartPointOnOpeningProfile).DotProduct(leftToRight);
             var cripplelineData = _topCrippleLineProvider.GetTopCrippleInsertLineData(
                 ref originalEndPointsOfGeneratingInsertLines);
             joinsToTopSegment = _frameManager.Frame.FindTopProfileSegment(cripplelineData.TopUID);
