@@ -1,9 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
+using EltaTo.Revit.FramingExtensions4D.Classes.XmlConfigurations;
 using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
 using Program.Tests.FramingExtensions4D;
 using Program.Tests.Utilities;
@@ -39,6 +42,18 @@ namespace Program.Tests.RoofPlus
             Assert.All(rafters, x => Assert.True(x.Direction.IsAlmostEqualTo((Corners[2] - Corners[1]).Normalize())));
             Assert.Equal(new[] { 2.0, 2, 2 }, rafters.Skip(1).Select((x, i) => Math.Round(x.GetEndPoint(0).X - rafters[i].GetEndPoint(0).X, 6)));
             Assert.Single(new FramingHost(roof).GetTotalFramesFromElement());
+        }
+
+        [Fact]
+        public void Applying_a_configuration_from_an_opening_to_a_roof_without_a_layer_of_its_kind_reports_a_failure()
+        {
+            var roof = Roof(out _, (0.5, MaterialFunctionAssignment.Structure, FrameLayerType.Frame));
+            var config = WallPlusConfigRepository.GetConfigurationByName("Wood");
+            config.DefaultCommonFramingSettings.ConfigType = ConfigurationType.WoodNailer;
+            var service = new FilteredFramingService(UiApp.ActiveUIDocument, config, ConfigurationPickMode.ByFramingConfig, null, ApplyFramingConfigurationSource.Opening);
+
+            Assert.Equal(Result.Failed, service.FrameHostObjects(new List<FramingHost> { new FramingHost(roof) }, config, out var frames));
+            Assert.Empty(frames);
         }
 
         [Fact]

@@ -99,6 +99,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
             }
             catch
             {
+                result = Result.Failed;
             }
             finally
             {
