@@ -24,7 +24,7 @@ namespace Program.Tests.FramingExtensions4D
         public void JoinsAreMarkedByTheirModuleCodeAndSideAndMatchTheirMirror()
         {
             Assert.Equal("VLO", WallJoinType.V.GetFmModule());
-            Assert.Equal("VLO", WallJoinType.VI.GetFmModule());
+            Assert.Equal("VLI", WallJoinType.VI.GetFmModule());
             Assert.Equal("BI", WallJoinType.FLI.GetFmModule());
             Assert.Equal(string.Empty, WallJoinType.None.GetFmModule());
             Assert.Equal("I", WallJoinType.L.GetInternalExternalSymbol());

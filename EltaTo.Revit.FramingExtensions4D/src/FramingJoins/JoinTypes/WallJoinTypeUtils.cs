@@ -316,8 +316,8 @@ namespace EltaTo.Revit.FramingExtensions4D.FramingJoins.JoinTypes
         }
 
         /// <summary>
-        /// V and VI share the module code "VLO", so the code cannot be mapped back to a single join
-        /// type.
+        /// The V joins take the module code of their L or butt-L form with a "V" in front: V gives
+        /// "VLO" and VI "VLI", as VFE gives "VBO" and VFI "VBI".
         /// </summary>
         public static string GetFmModule(this WallJoinType joinType)
         {
@@ -348,7 +348,7 @@ namespace EltaTo.Revit.FramingExtensions4D.FramingJoins.JoinTypes
                 case WallJoinType.FTS:
                     return "FS";
                 case WallJoinType.VI:
-                    return "VLO";
+                    return "VLI";
                 case WallJoinType.VFE:
                     return "VBO";
                 case WallJoinType.VFI:
