@@ -2,6 +2,8 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using EltaTo.CompoundStructureExtensions.Classes;
 using EltaTo.CompoundStructureExtensions.Utilities;
+using EltaTo.Revit.FramingExtensions4D.Frame;
+using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
 using Xunit;
 using static Program.Tests.FramingExtensions4D.Walls;
 
@@ -26,6 +28,24 @@ namespace Program.Tests.FramingExtensions4D
             Assert.Equal(new[] { false, true, false }, layers.Select(l => l.IsInCoreBoundary));
             Assert.Equal("Studs", layers[1].GetMaterialName(doc));
             Assert.False(layers.Any(l => l.IsVirtualLayer()));
+        }
+
+        [Fact]
+        public void LayersOfOneMaterialOnBothSidesOfTheCoreAreFramedLayersOfTheirOwn()
+        {
+            var gypsum = Material(doc, "Gypsum");
+            var type = WallType(doc,
+                (0.04, MaterialFunctionAssignment.Finish1, gypsum),
+                (0.3, MaterialFunctionAssignment.Structure, Material(doc, "Studs")),
+                (0.04, MaterialFunctionAssignment.Finish2, gypsum));
+            var layers = HostObjectProfileUtilities.GetAllLayers(type);
+            var framed = new LayerFrames();
+
+            framed.AddUpdate(new HostObjectLayerForConfig(doc, layers[0]));
+            framed.AddUpdate(new HostObjectLayerForConfig(doc, layers[2]));
+            framed.AddUpdate(new HostObjectLayerForConfig(doc, layers[0]));
+
+            Assert.Equal(new[] { true, false }, framed.FramedLayers.Select(l => l.IsExteriorFromCore));
         }
 
         [Fact]

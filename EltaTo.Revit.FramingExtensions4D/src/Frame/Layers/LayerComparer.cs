@@ -13,12 +13,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Frame.Layers
 				if (x != null && layerConfig != null && x.PersistedMaterial != null && layerConfig.PersistedMaterial != null)
 				{
 					// Material id plus both position flags must all agree. Otherwise equal
-					// non-blank names count as a match even on a different side of the core.
+					// non-blank names count as a match, on the same side of the core only.
 					if (x.PersistedMaterial.MaterialElementId == layerConfig.PersistedMaterial.MaterialElementId && x.IsExteriorFromCore == layerConfig.IsExteriorFromCore && layerConfig.IsInCoreBoundary == x.IsInCoreBoundary)
 					{
 						return true;
 					}
-					if (!string.IsNullOrWhiteSpace(x.PersistedMaterial.Name) && !string.IsNullOrWhiteSpace(layerConfig.PersistedMaterial.Name) && x.PersistedMaterial.Name == layerConfig.PersistedMaterial.Name)
+					if (x.IsExteriorFromCore == layerConfig.IsExteriorFromCore && layerConfig.IsInCoreBoundary == x.IsInCoreBoundary && !string.IsNullOrWhiteSpace(x.PersistedMaterial.Name) && !string.IsNullOrWhiteSpace(layerConfig.PersistedMaterial.Name) && x.PersistedMaterial.Name == layerConfig.PersistedMaterial.Name)
 					{
 						return true;
 					}
