@@ -63,6 +63,30 @@ namespace Program.Tests.FramingExtensions4D
         }
 
         [Fact]
+        public void AnOpeningWhoseMembersUnderTheSillFailToNumberPartWayStillHandsOnTheNumbersItUsed()
+        {
+            var doc = new Document();
+            var sill = Member(doc, new XYZ(2, 0, 3), new XYZ(6, 0, 3));
+            var opening = new FrameOpening { OpeningSill = new OpeningSill(), BottomCrippleStudsManager = new CrippleStudManager() };
+            opening.OpeningSill.BottomSegment.ProfileCurve.FramingBeamsMngr.AddFramingBeam(new FramingBeam(sill));
+            foreach (var x in new[] { 3.0, 5.0 })
+            {
+                var cripple = new VerticalFrameSegment();
+                cripple.ProfileCurve.FramingBeamsMngr.AddFramingBeam(new FramingBeam(Member(doc, new XYZ(x, 0, 0), new XYZ(x, 0, 3))));
+                opening.BottomCrippleStudsManager.LeftStuds.Segments.Add(cripple);
+            }
+            // The frame's numberer has not gathered the frame's horizontals, so joining the first cripple's fails.
+            var frameNumberer = new OrcaFrameAssemblySequenceNumbering(new TotalFrame { FrameOpenings = { opening } }, doc, XYZ.BasisX, XYZ.BasisZ);
+            int next = 1;
+
+            var numbered = new OrcaFrameOpeningSequenceNumbering(opening, doc,
+                EltaTo.GeometryAnalyzer.ValueObjects.FrameVectorBase.Create(XYZ.BasisY, XYZ.BasisX, XYZ.BasisZ), frameNumberer).NumberOpening(ref next);
+
+            Assert.Equal(new[] { 1, 2 }, numbered.Select(x => x.NumberInt));
+            Assert.Equal(3, next);
+        }
+
+        [Fact]
         public void SortMarkingWithNoElementsGivenReportsAFailure()
         {
             Assert.Equal(Result.Failed, SortMarkHellper.SortMarkByXml(new Document(), new List<string> { "Sort Mark.xml" }));

@@ -163,10 +163,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort.Number
 						AddJoinedHorizontal(vert.SegmentBeam, ref number);
 					}
 				}
-				currentNumber = number;
 			}
 			catch { }
 
+			// This is written after the try, so numbers used before a failure are kept.
+			currentNumber = number;
 			return numberedElements;
 		}
 
@@ -224,10 +225,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort.Number
 						AddJoinedHorizontal(vert.SegmentBeam, ref number);
 					}
 				}
-				currentNumber = number;
 			}
 			catch { }
 
+			// This is written after the try, so numbers used before a failure are kept.
+			currentNumber = number;
 			return numberedElements;
 		}
 
