@@ -110,7 +110,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort.Number
 
 				sillBraceElements.Where(VolumeUtils.IsNonZeroVolume).ForEachExt(x => numberedElements.Add(new ElementAndNumber(x, number++)));
 
-				currentNumber = number;
 
 
 
@@ -118,6 +117,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort.Number
 			}
 			catch { }
 
+			// This is written after the try, so numbers used before a failure are kept.
+			currentNumber = number;
 			return numberedElements;
 
 			
