@@ -110,7 +110,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort.Number
 
 				sillBraceElements.Where(VolumeUtils.IsNonZeroVolume).ForEachExt(x => numberedElements.Add(new ElementAndNumber(x, number++)));
 
-				currentNumber = number;
 
 
 
@@ -118,6 +117,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort.Number
 			}
 			catch { }
 
+			// This is written after the try, so numbers used before a failure are kept.
+			currentNumber = number;
 			return numberedElements;
 
 			
@@ -163,10 +164,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort.Number
 						AddJoinedHorizontal(vert.SegmentBeam, ref number);
 					}
 				}
-				currentNumber = number;
 			}
 			catch { }
 
+			// This is written after the try, so numbers used before a failure are kept.
+			currentNumber = number;
 			return numberedElements;
 		}
 
@@ -224,10 +226,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Mark.Sort.Number
 						AddJoinedHorizontal(vert.SegmentBeam, ref number);
 					}
 				}
-				currentNumber = number;
 			}
 			catch { }
 
+			// This is written after the try, so numbers used before a failure are kept.
+			currentNumber = number;
 			return numberedElements;
 		}
 
