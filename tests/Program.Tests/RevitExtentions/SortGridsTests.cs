@@ -24,10 +24,12 @@ namespace Program.Tests.RevitExtentions
             return grid;
         }
 
-        private void StoreHorizontalStartMark(string startMark, bool changeLastSymbol)
+        private void StoreHorizontalStartMark(string startMark, bool changeLastSymbol, string verticalStartMark = null)
         {
             var settings = new SortGridsXmlObject();
             settings.Add("H", new SortGridsSettings("H", startMark, false, false, changeLastSymbol));
+            if (verticalStartMark != null)
+                settings.Add("V", new SortGridsSettings("V", verticalStartMark, false, false, changeLastSymbol));
             string path = ApplicationData.GetFilePath(FormSortGrids.XmlFileName, product, "Sub");
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             Serializer.SerializeXml(settings, path);
@@ -79,12 +81,7 @@ namespace Program.Tests.RevitExtentions
             var horizontal = GridFrom(0, 5, 30, 5, "h");
             var right = GridFrom(10, 0, 10, 20, "x1");
             var left = GridFrom(0, 0, 0, 20, "x2");
-            var settings = new SortGridsXmlObject();
-            settings.Add("H", new SortGridsSettings("H", "A1B", false, false, true));
-            settings.Add("V", new SortGridsSettings("V", "1", false, false, true));
-            string path = ApplicationData.GetFilePath(FormSortGrids.XmlFileName, product, "Sub");
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
-            Serializer.SerializeXml(settings, path);
+            StoreHorizontalStartMark("A1B", true, "1");
 
             AutoSortGrids.AutomaticSort(_doc, new List<string> { "H", "V" });
 
