@@ -128,7 +128,8 @@ namespace EltaTo.CommonControls.UI.DialogService.RevitTaskDialog {
                     result = MessageDialogResult.Ignore;
                     break;
                 case TaskDialogResult taskDialogResult when taskDialogResult == TaskDialogResult.Yes:
-                    result = MessageDialogResult.Yes;
+                    // A ticked verification box turns Yes into ApplyToAll.
+                    result = _taskDialog?.WasVerificationChecked() == true ? MessageDialogResult.ApplyToAll : MessageDialogResult.Yes;
                     break;
                 case TaskDialogResult taskDialogResult when taskDialogResult == TaskDialogResult.No:
                     result = MessageDialogResult.No;
@@ -260,8 +261,8 @@ namespace EltaTo.CommonControls.UI.DialogService.RevitTaskDialog {
             string text,
             MessageDialogResult defaultResult = MessageDialogResult.Yes,
             ImageSource? icon = null) {
-            // No id is passed, so a ticked box never suppresses anything here. Yes and No results
-            // ignore the box, so ApplyToAll cannot come back from this dialog.
+            // No id is passed, so a ticked box never suppresses anything here. Yes with the box
+            // ticked comes back as ApplyToAll; No ignores the box.
             return this.CreateDialog(title, text)
                 .SetCommonButtons(TaskDialogCommonButtons.Yes |
                                   TaskDialogCommonButtons.No)
