@@ -308,8 +308,13 @@ namespace EltaTo.CommonControls.UI.RepositoriesUI.RepositoryManager.ViewModels
 
         public void SaveAsItem(T item)
         {
+            // The edited item only feeds the copy; the source entry keeps its own item, so a
+            // cancelled name dialog leaves the source's file as it was.
+            var source = _currentConfig;
+            var sourceItem = source.Item;
             _currentConfig.Item = item;
             SaveAsItem();
+            source.Item = sourceItem;
             SetCurrentRep();
         }
 
