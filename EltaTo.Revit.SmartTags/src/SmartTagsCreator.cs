@@ -241,11 +241,9 @@ public partial class SmartTagsCreator : ISmartTags
 
             #region gather elements
 
-            // Part elements are appended to the caller's list itself, so the list passed in is
-            // changed. When more than one view is processed, they are appended again for each
-            // view.
-            if (elsToTag != null && elsForParts != null)
-                elsToTag.AddRange(elsForParts);
+            // Part elements are taken with the given elements in each view; the caller's list is
+            // left as it is.
+            List<Element> elsToTagWithParts = elsToTag != null && elsForParts != null ? elsToTag.Concat(elsForParts).ToList() : elsToTag;
 
             List<BuiltInCategory> configCategories = CollectTagConfigElementCategories(_tagConfig, _cashedTagFamilySymbols, doc, _cashedAnnotationSymbols);
 
@@ -286,7 +284,7 @@ public partial class SmartTagsCreator : ISmartTags
             }
             else
             {
-                categoryElements = elsToTag.OrderBy(x => configCategories.IndexOf((BuiltInCategory)x.Category.Id.IntOrLong())).ToList();
+                categoryElements = elsToTagWithParts.OrderBy(x => configCategories.IndexOf((BuiltInCategory)x.Category.Id.IntOrLong())).ToList();
             }
 
             // Host-document elements come after the linked elements in the combined list, so

@@ -80,6 +80,23 @@ namespace Program.Tests.SmartTags
         }
 
         [Fact]
+        public void Elements_given_with_their_parts_for_two_views_are_taken_once_in_each_view_and_the_given_list_is_kept()
+        {
+            TaggingConfiguration beams = model.Beams();
+            TaggingRepository.GetRepository().Save(beams);
+            FamilyInstance beam = model.Beam(new XYZ(0, 0, 0), new XYZ(4, 0, 0));
+            FamilyInstance part = model.Beam(new XYZ(0, 5, 0), new XYZ(4, 5, 0));
+            var elements = new List<Element> { beam };
+
+            var creator = new SmartTagsCreator();
+            creator.FindElementsToTagAndTag(new List<View> { model.View, new View(model.Doc) }, null, null, model.UiApp.ActiveUIDocument,
+                elements, new List<Element> { part });
+
+            Assert.Equal(new[] { beam.Id, part.Id, beam.Id, part.Id }, creator.GetTaggedElements().Select(e => e.Id));
+            Assert.Equal(new Element[] { beam }, elements);
+        }
+
+        [Fact]
         public void Updating_the_view_s_tags_tags_each_saved_group_once()
         {
             TaggingConfiguration beams = model.Beams();
