@@ -123,7 +123,8 @@ public partial class SmartTagsCreator : ISmartTags
         }
 
         // Default when neither a custom configuration nor a view config applies and only one
-        // configuration exists; it stays null if the repository returns no configurations.
+        // configuration exists; it stays null if the repository returns no configurations, and
+        // the views then get no tag group.
         _tagConfig = taggingConfigs.FirstOrDefault();
 
         foreach (View view in views)
@@ -225,6 +226,10 @@ public partial class SmartTagsCreator : ISmartTags
 
                 #endregion
             }
+
+            // With no configuration in the repository there is nothing to tag this view with.
+            if (_tagConfig == null)
+                continue;
 
             #region cash tag Family Symbols
 

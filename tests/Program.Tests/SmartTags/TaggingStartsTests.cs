@@ -97,6 +97,17 @@ namespace Program.Tests.SmartTags
         }
 
         [Fact]
+        public void Tagging_the_selected_elements_with_no_configuration_saved_tags_nothing()
+        {
+            FamilyInstance beam = model.Beam(new XYZ(0, 0, 0), new XYZ(4, 0, 0));
+            model.UiApp.ActiveUIDocument.Selection.SetElementIds(new[] { beam.Id });
+
+            Assert.Equal(Result.Succeeded, new TagSelectedElements().Start(model.UiApp));
+
+            Assert.Empty(model.Tags());
+        }
+
+        [Fact]
         public void Updating_the_view_s_tags_tags_each_saved_group_once()
         {
             TaggingConfiguration beams = model.Beams();
