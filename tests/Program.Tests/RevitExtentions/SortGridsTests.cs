@@ -24,6 +24,61 @@ namespace Program.Tests.RevitExtentions
             return grid;
         }
 
+        /// <summary>
+        /// A grid whose name, as in the host, must be free among the document's grids.
+        /// </summary>
+        private class HostGrid : Grid
+        {
+            public HostGrid(Document document) : base(document)
+            {
+            }
+
+            public override string Name
+            {
+                get => base.Name;
+                set
+                {
+                    if (new FilteredElementCollector(Document).OfClass(typeof(Grid)).ToElements().Any(g => g != this && string.Equals(g.Name, value, StringComparison.OrdinalIgnoreCase)))
+                        throw new Autodesk.Revit.Exceptions.ArgumentException("The name is already in use.");
+                    base.Name = value;
+                }
+            }
+        }
+
+        private HostGrid HostGridFrom(double x0, double y0, double x1, double y1, string name)
+        {
+            var grid = new HostGrid(_doc) { Curve = Line.CreateBound(new XYZ(x0, y0, 0), new XYZ(x1, y1, 0)), Category = Category.GetCategory(_doc, BuiltInCategory.OST_Grids) };
+            grid.Name = name;
+            return grid;
+        }
+
+        /// <summary>
+        /// Sorts while closing each message box that opens, and gives back how many opened.
+        /// </summary>
+        private int SortCountingMessages(List<string> settingsList)
+        {
+            int messages = 0;
+            var timer = new Timer { Interval = 20 };
+            timer.Tick += (sender, e) =>
+            {
+                foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList())
+                {
+                    messages++;
+                    form.Close();
+                }
+            };
+            timer.Start();
+            try
+            {
+                AutoSortGrids.AutomaticSort(_doc, settingsList);
+            }
+            finally
+            {
+                timer.Stop();
+            }
+            return messages;
+        }
+
         private void StoreHorizontalStartMark(string startMark, bool changeLastSymbol, string verticalStartMark = null)
         {
             var settings = new SortGridsXmlObject();
@@ -86,6 +141,20 @@ namespace Program.Tests.RevitExtentions
             AutoSortGrids.AutomaticSort(_doc, new List<string> { "H", "V" });
 
             Assert.Equal(new[] { "h", "1", "2" }, new[] { horizontal.Name, left.Name, right.Name });
+        }
+
+        [Fact]
+        public void ANameHeldByAGridOfAnotherGroupIsLeftQuotedAndTheUserIsWarnedOnce()
+        {
+            var bottom = HostGridFrom(0, 0, 30, 0, "x1");
+            var top = HostGridFrom(0, 10, 30, 10, "x2");
+            var vertical = HostGridFrom(5, 0, 5, 20, "K2");
+            StoreHorizontalStartMark("K1", true);
+
+            int messages = SortCountingMessages(new List<string> { "H" });
+
+            Assert.Equal(new[] { "K1", "K2'", "K2" }, new[] { bottom.Name, top.Name, vertical.Name });
+            Assert.Equal(1, messages);
         }
 
         private static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();

@@ -9,6 +9,7 @@ using System.Text;
 
 using EltaTo.ElementUtils;
 using EltaTo.Geometry;
+using EltaTo.Revit.Extentions.Utilities;
 using EltaTo.Utilities;
 using EltaTo.Utilities.Extensions;
 using AppDomainUtils = EltaTo.Utilities.AppDomainUtils;
@@ -391,10 +392,12 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortGrids
                     {
                         if (messageWritten == false)
                         {
-                            Localization.GetString("messageUnableChangeGridNames");
-                            Localization.GetString("messageNamesUseOtherGrids");
-                            Localization.GetString("messagePseudoMarks");
+                            string errors = Localization.GetString("messageUnableChangeGridNames");
+                            string reason = Localization.GetString("messageNamesUseOtherGrids");
+                            string solution = Localization.GetString("messagePseudoMarks");
                             Localization.GetString("messageBoxCaptionMessage");
+
+                            MessageBoxUtilities.ShowMessage1(errors + "\r\n" + reason + "\r\n" + solution, System.Windows.Forms.MessageBoxIcon.Warning, true, false);
 
                             messageWritten = true;
                         }
