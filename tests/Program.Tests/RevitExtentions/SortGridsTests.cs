@@ -33,11 +33,21 @@ namespace Program.Tests.RevitExtentions
             {
             }
 
+            /// <summary>
+            /// How many renames the host refuses next, as for a grid in a group.
+            /// </summary>
+            public int RenamesRefused;
+
             public override string Name
             {
                 get => base.Name;
                 set
                 {
+                    if (RenamesRefused > 0)
+                    {
+                        RenamesRefused--;
+                        throw new Autodesk.Revit.Exceptions.InvalidOperationException("The grid is in a group.");
+                    }
                     if (new FilteredElementCollector(Document).OfClass(typeof(Grid)).ToElements().Any(g => g != this && string.Equals(g.Name, value, StringComparison.OrdinalIgnoreCase)))
                         throw new Autodesk.Revit.Exceptions.ArgumentException("The name is already in use.");
                     base.Name = value;
@@ -154,6 +164,20 @@ namespace Program.Tests.RevitExtentions
             int messages = SortCountingMessages(new List<string> { "H" });
 
             Assert.Equal(new[] { "K1", "K2'", "K2" }, new[] { bottom.Name, top.Name, vertical.Name });
+            Assert.Equal(1, messages);
+        }
+
+        [Fact]
+        public void AGridTheHostWillNotRenameKeepsItsNameAndTheSortEndsWithTheWarning()
+        {
+            var grouped = HostGridFrom(0, 0, 30, 0, "x1");
+            var top = HostGridFrom(0, 10, 30, 10, "x2");
+            grouped.RenamesRefused = 1000;
+            StoreHorizontalStartMark("K1", true);
+
+            int messages = SortCountingMessages(new List<string> { "H" });
+
+            Assert.Equal(new[] { "x1", "K2" }, new[] { grouped.Name, top.Name });
             Assert.Equal(1, messages);
         }
 

@@ -356,7 +356,7 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortGrids
                     //temporalily sets esem names first
                     bool finished = false;
 
-                    //if error change
+                    //if error change - only while another grid holds the name
                     string incrementErrorName = "'";
                     while (finished == false)
                     {
@@ -369,7 +369,11 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortGrids
                         }
                         catch (Exception)
                         {
-                            incrementErrorName += "'";
+                            string triedName = r["NewName"].ToString() + incrementErrorName;
+                            if (CollectorUtils.GetElementsOfCategoryClass(doc, typeof(Grid)).Any(x => !x.Id.Equals(id) && string.Equals(x.Name, triedName, StringComparison.OrdinalIgnoreCase)))
+                                incrementErrorName += "'";
+                            else
+                                finished = true;
                         }
                     }
                 }
