@@ -98,6 +98,24 @@ namespace Program.Tests.RevitExtentions
         }
 
         [Fact]
+        public void AKeptNodeListsOnlyItsOwnRowsOfTheChosenCategory()
+        {
+            var browser = Open("Walls");
+            try
+            {
+                var table = browser.GetTmpTable();
+
+                browser.ViewGridRows(table, browser.treeView.Nodes[0].Nodes[0]);
+
+                Assert.Equal(new[] { "A10" }, table.Rows.Cast<System.Data.DataRow>().Select(r => (string)r["Code"]).ToArray());
+            }
+            finally
+            {
+                browser.FindForm().Close();
+            }
+        }
+
+        [Fact]
         public void AParentListsTheRowsOfItsWholeBranchWhileNoCategoryIsSet()
         {
             var browser = Open(null);

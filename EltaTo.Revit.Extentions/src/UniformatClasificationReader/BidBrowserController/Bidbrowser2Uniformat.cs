@@ -203,9 +203,9 @@ namespace EltaTo.Revit.Extentions.UniformatClasificationReader.BidBrowserControl
                 return true;
 
             bool remove = true;
-            List<DataRow> rows = _treeRows[node];
-            // Appends the descendants' rows to the node's own list in _treeRows, so the stored
-            // list grows on each call.
+            // A copy of the node's own list, so the descendants' rows appended here stay out of
+            // _treeRows.
+            List<DataRow> rows = new List<DataRow>(_treeRows[node]);
             CollectAllDataRowsFromChildren(node, rows);
 
             foreach (DataRow unRow in rows)
