@@ -1,5 +1,8 @@
+using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
 using Autodesk.Revit.DB;
+using EltaTo.Common.Excecutors.Interfaces;
 using EltaTo.ElementExtentions;
 using EltaTo.Revit.Extentions.BIDGUI.ElementViewController;
 using Xunit;
@@ -8,6 +11,11 @@ namespace Program.Tests.RevitExtentions
 {
     public class DynamicSectionBoxTests
     {
+        private class RunAtOnce : IExecutor<Action>
+        {
+            public void Execute(Action task) => task();
+        }
+
         [Fact]
         public void TheBoxSpansTheGridsLevelsUpToTheNextLevelAndIsPutBackOnReset()
         {
@@ -37,6 +45,32 @@ namespace Program.Tests.RevitExtentions
 
             creator.ResetSectionBox();
             Assert.Equal((-50.0, 50.0), (view.GetSectionBox().Min.Z, view.GetSectionBox().Max.Z));
+        }
+
+        [Fact]
+        public void ANewSelectionThatKeepsOneRowOfTheLastRefitsTheBoxToItsElements()
+        {
+            var doc = new Document();
+            var view = new View3D(doc);
+            doc.ActiveView = view;
+            FamilyInstance At(double x) => new FamilyInstance(doc) { BoundingBox = new BoundingBoxXYZ { Min = new XYZ(x, 0, 0), Max = new XYZ(x + 1, 1, 10) } };
+            var first = At(0);
+            var kept = At(10);
+            var added = At(20);
+            var creator = new DynamicSectionBoxCreatorExec(new DocumentContainer { Doc = doc })
+            {
+                TaskExecutor = new RunAtOnce(),
+                DynamicSectionBoxStatus = true,
+                _isLoaded = true
+            };
+
+            creator.PerformSelection(new List<Element> { first, kept });
+            creator.PerformSelection(new List<Element> { kept, added });
+            BoundingBoxXYZ box = view.GetSectionBox();
+
+            // X 10 to 21 and Y 0 to 1 widened by 5; Z 0 to 10 lowered by 0.5 at the top.
+            Assert.Equal((5.0, -5.0, 0.0), (box.Min.X, box.Min.Y, box.Min.Z));
+            Assert.Equal((26.0, 6.0, 9.5), (box.Max.X, box.Max.Y, box.Max.Z));
         }
 
         [Fact]

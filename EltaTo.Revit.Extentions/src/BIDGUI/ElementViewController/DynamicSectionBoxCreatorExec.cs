@@ -972,14 +972,14 @@ namespace EltaTo.Revit.Extentions.BIDGUI.ElementViewController
                 try
                 {
                     List<long> selectionIds = elements.Select(x => x.Id.IntOrLong()).ToList();
-                    // A new selection that shares any Id with the cached one is ignored. For
-                    // example, a cache of {5,7} followed by a selection of {7,9} causes no refit,
-                    // and the cache stays {5,7}.
+                    // A new selection with the same Ids as the cached one is ignored. For
+                    // example, a cache of {5,7} followed by a selection of {7,9} refits, and the
+                    // cache becomes {7,9}.
                     if (_selectedElementsIdCache == null)
                     {
                         _selectedElementsIdCache = selectionIds;
                     }
-                    else if (_selectedElementsIdCache.Any(x => selectionIds.Any(s => s == x)))
+                    else if (_selectedElementsIdCache.Count == selectionIds.Count && _selectedElementsIdCache.All(x => selectionIds.Any(s => s == x)))
                     {
                         return;
                     }
