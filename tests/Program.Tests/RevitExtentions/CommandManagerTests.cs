@@ -51,6 +51,25 @@ namespace Program.Tests.RevitExtentions
         }
 
         [Fact]
+        public void ARemovedMenuItemNoLongerRunsItsCommandAndCanBeBoundAgain()
+        {
+            var manager = new CommandManager();
+            manager.AddExecutor(typeof(ToolStripMenuItem).ToString(), new ToolStripMenuItemCommandExecutor());
+            int runs = 0;
+            var command = new Command("save", (sender, e) => runs++);
+            manager.Commands.Add(command);
+            var item = new ToolStripMenuItem { Name = "menuItemSave", Tag = "save" };
+            command.UIInstances.Add(item);
+
+            command.UIInstances.Remove(item);
+            item.PerformClick();
+            command.UIInstances.Add(item);
+            item.PerformClick();
+
+            Assert.Equal(1, runs);
+        }
+
+        [Fact]
         public void ACopiedMenuItemIsRenamedAndLeavesItsSubmenuWithoutTheArrow()
         {
             var source = new ToolStripMenuItem { Name = "menuItemSave", Text = "Save", Tag = "save" };

@@ -159,6 +159,16 @@ namespace EltaTo.Revit.Extentions.BIDGUI.CommandManager
 			
 		}
 
+		public override void InstanceRemoved(object item)
+		{
+			Button button = item as Button;
+			if( button != null)
+			{
+				button.Click -= new EventHandler(button_Click);
+				base.InstanceRemoved(item);
+			}
+		}
+
 		public override void Enable(object item, bool bEnable)
 		{
 			Button button = item as Button;
@@ -199,6 +209,10 @@ abstract public class CommandExecutor
 		{
 			hashInstances.Add(item, cmd);
 		}
+		public virtual void InstanceRemoved(object item)
+		{
+			hashInstances.Remove(item);
+		}
 		protected Command GetCommandForInstance(object item)
 		{
 			return hashInstances[item] as Command;
@@ -228,6 +242,16 @@ namespace EltaTo.Revit.Extentions.BIDGUI.CommandManager
 				base.InstanceAdded(item, cmd);
 			}
 			
+		}
+
+		public override void InstanceRemoved(object item)
+		{
+			ToolStripMenuItem menuItem = item as ToolStripMenuItem;
+			if( menuItem != null)
+			{
+				menuItem.Click -= new EventHandler(menuItem_Click);
+				base.InstanceRemoved(item);
+			}
 		}
 
 		public override void Enable(object item, bool bEnable)

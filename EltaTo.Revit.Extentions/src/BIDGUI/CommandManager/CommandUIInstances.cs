@@ -51,5 +51,14 @@ namespace EltaTo.Revit.Extentions.BIDGUI.CommandManager
         {
             this._command.Manager.GetExecutor( value).InstanceAdded(   value,  this._command);
         }
+
+        /// <summary>
+        /// Runs after each remove, so the control's executor lets go of it and its click no
+        /// longer runs the command.
+        /// </summary>
+        protected   override    void        OnRemoveComplete(   int     index,  object  value   )
+        {
+            this._command.Manager.GetExecutor( value).InstanceRemoved(   value);
+        }
     }
 }
