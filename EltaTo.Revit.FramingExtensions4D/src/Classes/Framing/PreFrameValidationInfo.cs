@@ -167,6 +167,19 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
                                 }
 
                                 break;
+                            case PreFrameValidationError.LayerHasNoMaterialAssigned:
+                                message += FramingLocalizationUtils.GetString(
+                                    "globalMessageLayerHasNoMaterialAssigned", "");
+                                if ( byType )
+                                {
+                                    pre.FrameHostTypes.ForEach(x => message = message + "\n        * " + x.Name);
+                                }
+                                else
+                                {
+                                    pre.FrameHosts.ForEach(x => message = message + "\n        * " + x.FrameHost.ParentHost.GetHostObjectType().Name);
+                                }
+
+                                break;
                             case PreFrameValidationError.NoLayerTypeInWallType:
                                 message += FramingLocalizationUtils.GetString(
                                     "globalMessageNoLayerTypeInWallType", "");
