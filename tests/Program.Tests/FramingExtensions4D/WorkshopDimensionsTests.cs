@@ -1,12 +1,16 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Autodesk.Revit.DB;
+using EltaTo.Revit.FramingExtensions4D;
 using EltaTo.Revit.FramingExtensions4D.Classes.Assembly.Manager;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.ExtendedData;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews;
 using EltaTo.Revit.FramingExtensions4D.Classes.WorkShop.VM;
+using EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies;
 using EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningConfig;
 using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
 using Xunit;
@@ -106,6 +110,23 @@ namespace Program.Tests.FramingExtensions4D
             back.InitAferDeserialized(new Document(), RevitAssemblyViewType.ElevationBack, FrameLayerType.Sheeting);
             Assert.True(back.ReadOnly);
             Assert.True(back.ViewGraphicsConfig.DimensionFrameAndSheetingVisible);
+        }
+
+        [Fact]
+        public void TagSettingsSavedUnderANameThatIsNoFileNameAreNotReportedAsSaved()
+        {
+            var settings = new TagSettingsVM { ConfigurationName = "Tags " + Guid.NewGuid().ToString("N") };
+            var file = Path.Combine(GLOBAL_PARAMETERS.GetDimensioningConfigPath(), settings.ConfigurationName + ".xml");
+            try
+            {
+                Assert.False(settings.Persist("Walls/North"));
+                Assert.True(settings.Persist());
+                Assert.True(File.Exists(file));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
         }
     }
 }

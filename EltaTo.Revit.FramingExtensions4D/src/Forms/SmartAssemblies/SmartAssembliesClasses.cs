@@ -890,12 +890,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies
 
         /// <summary>
         /// The file is named after the given name, or after ConfigurationName when the name is
-        /// blank; an existing file with that name is overwritten.
+        /// blank; an existing file with that name is overwritten. A failed save, such as an invalid
+        /// file name or no write access, returns false.
         /// </summary>
-        public void Persist(string name = "")
+        public bool Persist(string name = "")
         {
-            // Any failure here, such as an invalid file name or no write access, is swallowed, so
-            // the caller gets no sign that nothing was saved.
             try
             {
                 string presetsPath = FramingExtensions4D.GLOBAL_PARAMETERS.GetDimensioningConfigPath();
@@ -915,7 +914,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartAssemblies
             }
             catch
             {
+                return false;
             }
+            return true;
         }
     }
 
