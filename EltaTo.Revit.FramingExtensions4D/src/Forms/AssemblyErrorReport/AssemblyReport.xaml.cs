@@ -162,12 +162,14 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.AssemblyErrorReport
             spHead.Children.Add(listView);
 
             page.Children.Add(spHead);
+            // Everything sits on one fixed page, which is made as tall as the list, so rows beyond
+            // the paper height are not cut off.
+            spHead.Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
+            page.Height = Math.Max(doc.DocumentPaginator.PageSize.Height, spHead.DesiredSize.Height);
             // Add items to page
             ((IAddChild)pageContent).AddChild(page);
             // Add page to document
             doc.Pages.Add(pageContent);
-            // Everything sits on one fixed page, so rows beyond the page height are cut off rather
-            // than moved to another page.
             return doc;
         }
 
