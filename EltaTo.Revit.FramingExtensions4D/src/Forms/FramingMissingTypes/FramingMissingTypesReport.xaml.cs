@@ -143,8 +143,6 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.FramingMissingTypes
             {
             }
 
-            // Only one page is produced, so rows below the page height do not appear in the
-            // output.
             var reportContainer = listView;
 
             Label labelHeader = new Label();
@@ -171,6 +169,10 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.FramingMissingTypes
             reportContainerWithLabel.Children.Add(reportContainer);
 
             fixedPage.Children.Add(reportContainerWithLabel);
+            // Only one page is produced; it is made as tall as the list, so rows below the paper
+            // height still appear in the output.
+            reportContainerWithLabel.Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
+            fixedPage.Height = Math.Max(fixedDoc.DocumentPaginator.PageSize.Height, reportContainerWithLabel.DesiredSize.Height);
             ((IAddChild)pageContent).AddChild(fixedPage);
             fixedDoc.Pages.Add(pageContent);
             return fixedDoc;

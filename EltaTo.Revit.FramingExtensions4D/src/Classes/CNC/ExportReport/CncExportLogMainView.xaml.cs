@@ -204,6 +204,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.CNC.ExportReport
             stckPan.Children.Add(lblRelWarn);
             stckPan.Children.Add(detachedList);
             page.Children.Add(stckPan);
+            // The one page is made as tall as the list, so rows past the paper height are not cut off.
+            stckPan.Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
+            page.Height = Math.Max(doc.DocumentPaginator.PageSize.Height, stckPan.DesiredSize.Height);
             (pageContent as IAddChild).AddChild(page);
             doc.Pages.Add(pageContent);
             return doc;

@@ -91,7 +91,7 @@ public partial class SmartDetailsReport : Window
     }
     /// <summary>
     /// Builds a single-page document with the title, file label, a heading and a copy of the list;
-    /// rows past one page are not paginated.
+    /// rows past one page are not paginated, the page is made as tall as the list instead.
     /// </summary>
     public FixedDocument ReturnFixedDoc()
     {
@@ -154,6 +154,8 @@ public partial class SmartDetailsReport : Window
         myStackPanel.Children.Add(myRelated);
         myStackPanel.Children.Add(listView);
         myfixedPage.Children.Add(myStackPanel);
+        myStackPanel.Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
+        myfixedPage.Height = Math.Max(myfixedDocument.DocumentPaginator.PageSize.Height, myStackPanel.DesiredSize.Height);
 
         ((IAddChild)myPageContent).AddChild(myfixedPage);
         myfixedDocument.Pages.Add(myPageContent);
