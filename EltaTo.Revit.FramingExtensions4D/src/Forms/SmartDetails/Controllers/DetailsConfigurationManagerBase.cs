@@ -971,8 +971,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
                         // The folder is PathToConfigs plus a category-derived subfolder. The
                         // category is taken from the combo box first, so the file lands in the
                         // folder for the category chosen now.
-                        item.Persist(PathToConfigs + "\\" + folderName, "",
-                            Window?.Nodes?.TreeNodes);
+                        if (!item.Persist(PathToConfigs + "\\" + folderName, "",
+                            Window?.Nodes?.TreeNodes))
+                        {
+                            MessageBox.Show(Mui.Localization.GetString("messageConfigurationNotSaved", "The configuration could not be saved."));
+                            return;
+                        }
 
                         base.DefaultConfigName = item.ConfigurationName;
                         PersistDefault();
@@ -1059,8 +1063,11 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
                             // The flag is cleared before persisting, so a copy of a predefined
                             // config is saved as a user config that can be deleted.
                             item.IsPedefinedConfig = false;
-                            item.Persist(PathToConfigs + "\\" + folderName, "",
-                                Window?.Nodes?.TreeNodes);
+                            if (!item.Persist(PathToConfigs + "\\" + folderName, "",
+                                Window?.Nodes?.TreeNodes))
+                            {
+                                MessageBox.Show(Mui.Localization.GetString("messageConfigurationNotSaved", "The configuration could not be saved."));
+                            }
 
                             var newItem = SmartDetailsConfiguration.Get(retVal, folderName, this._configType);
 
@@ -1137,13 +1144,23 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
                         (string.Equals(name, item.ConfigurationName, StringComparison.OrdinalIgnoreCase) ||
                          !File.Exists(Path.Combine(this.PathToConfigs + "\\" + folderName, name) + ".xml")))
                     {
-                        // The old file is removed before the config is persisted under its new
-                        // name. If persisting then fails, no file remains for this config.
-                        DeleteRenamingFile(item.ConfigurationName, this.PathToConfigs + "\\" + folderName);
+                        // The config is persisted under its new name first, and the old file is
+                        // removed only after that save succeeded. If the name is unchanged, the
+                        // file is simply rewritten.
+                        var oldName = item.ConfigurationName;
 
                         item.ConfigurationName = name;
 
-                        item.Persist(PathToConfigs + "\\" + folderName, "", Window?.Nodes?.TreeNodes);
+                        if (!item.Persist(PathToConfigs + "\\" + folderName, "", Window?.Nodes?.TreeNodes))
+                        {
+                            item.ConfigurationName = oldName;
+                            MessageBox.Show(Mui.Localization.GetString("messageConfigurationNotSaved", "The configuration could not be saved."));
+                            return;
+                        }
+                        if (!string.Equals(oldName, name, StringComparison.OrdinalIgnoreCase))
+                        {
+                            DeleteRenamingFile(oldName, this.PathToConfigs + "\\" + folderName);
+                        }
 
                         base.DefaultConfigName = name;
                         PersistDefault();

@@ -429,16 +429,12 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs
         }
         /// <summary>
         /// Saves the configuration as "&lt;name&gt;.xml" in folder, creating the folder if needed.
-        /// Any exception is swallowed, so the caller cannot tell that nothing was written.
+        /// A failed save returns false.
         /// </summary>
-        internal void Persist(string folder="",string name="", ObservableCollectionEx<TreeViewNodeProvider> treeNodes = null)
+        internal bool Persist(string folder="",string name="", ObservableCollectionEx<TreeViewNodeProvider> treeNodes = null)
         {
             try
             {
-                // This must run before the new file is written. It deletes the file saved under
-                // the category in use before the host category was changed, and otherwise that
-                // file would stay behind in the other category's folder.
-                _changedHostCategory.RemoveFilesOfOldOriginalCategory(folder);
                 foreach (var rule in GetAllConfigRules())
                 {
                     // For rules that insert details and lay out by gravity point, the side offset
@@ -462,10 +458,18 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs
                     AppDomainUtils.ApplicationData.SerializeXmlWithPath(this,Path.Combine(folder, ConfigurationName + ".xml"));
                 else
                     AppDomainUtils.ApplicationData.SerializeXmlWithPath(this, Path.Combine(folder, name + ".xml"));
+
+                // This runs only after the new file is written, so a failed save keeps the old
+                // file. It deletes the file saved under the category in use before the host
+                // category was changed, and otherwise that file would stay behind in the other
+                // category's folder.
+                _changedHostCategory.RemoveFilesOfOldOriginalCategory(folder);
             }
             catch(Exception)
             {
+                return false;
             }
+            return true;
         }
 
         /// <summary>
@@ -1400,7 +1404,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs
                     var parent = InputOutputUtilities.GetParentDirectory(folder);
                     //parent contains many folders of names "xxxHostCategory", we remove the oldCategoryFolder and its containng file, now we no longer crash when loading configs 
                     var oldCategoryFolder = Path.Combine(parent, folderName);
-                    if (!string.IsNullOrWhiteSpace(oldCategoryFolder))
+                    // A category changed back to the one saved to keeps its file, the one just written.
+                    if (!string.IsNullOrWhiteSpace(oldCategoryFolder) &&
+                        !string.Equals(folderName, Path.GetFileName(folder.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar)), StringComparison.OrdinalIgnoreCase))
                     {
                         AppDomainUtils.ApplicationData.DeleteFileByFullPath(Path.Combine(oldCategoryFolder,_originalConfigurationName + ".xml"));
                     }
