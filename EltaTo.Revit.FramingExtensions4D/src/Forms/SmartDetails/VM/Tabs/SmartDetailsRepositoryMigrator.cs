@@ -60,9 +60,11 @@ public class SmartDetailsRepositoryMigrator
                                                      DetailsConfigurationManagerBase.SplitsRepositoryFolderName,
                                                      folderName);
 
-                    splitConfig?.Item?.Persist(splitRepoPath, "");
-                    // The source file is deleted only after Persist returns. A failure skips this
-                    // configuration and moves on to the next.
+                    // The source file is deleted only after the configuration was saved in the
+                    // splits folder. A failure keeps it, skips this configuration and moves on to
+                    // the next.
+                    if (splitConfig?.Item?.Persist(splitRepoPath, "") == false)
+                        continue;
                     splitConfig?.FileInformation?.Delete();
                 }
                 catch {}
