@@ -28,6 +28,20 @@ namespace Program.Tests.RoofPlus
         }
 
         [Fact]
+        public void A_moved_rafter_whose_member_was_deleted_by_hand_is_laid_again_moved_and_keeps_its_move_on_later_updates()
+        {
+            var roof = FramedRoof();
+            var rafter = Rafters()[1];
+            Assert.Equal(Result.Succeeded, RunPastWindow(uiDoc => MoveStudService.MoveStuds(uiDoc, 0.5), rafter));
+            Doc.Delete(rafter.Id);
+
+            Assert.Equal(Result.Succeeded, Run("cUpdateFrame", roof));
+            Assert.Equal(Result.Succeeded, Run("cUpdateFrame", roof));
+
+            Assert.Equal(new[] { 2.075, 4.575, 6.075, 8.075 }, Rafters().Select(x => System.Math.Round(Start(x).X, 6)));
+        }
+
+        [Fact]
         public void Splitting_a_stud_stores_a_split_of_its_member_with_the_settings_given_in_place_of_its_earlier_split()
         {
             var roof = FramedRoof();

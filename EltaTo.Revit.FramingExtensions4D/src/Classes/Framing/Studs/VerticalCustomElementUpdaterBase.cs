@@ -95,10 +95,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs
                         else
                         {
                             beam =  CreateBeam(item, lineTranslatedXYZ);
-                            // Replaces the slot with a wrapper for the new beam; fb still refers
-                            // to the old wrapper, so the setting below is written to the old
-                            // object.
-                            segment.ProfileCurve.FramingBeamsMngr.FramingBeams[i] = new FramingBeam(beam);
+                            // A new beam takes the slot in a wrapper that keeps the old one's
+                            // tag, settings and split pieces.
+                            segment.ProfileCurve.FramingBeamsMngr.FramingBeams[i] = new FramingBeam(beam, fb);
                         }
                         fb.SetSetting("ElementIsMovedWhenIntersectsWithOtherElement", lineTranslatedXYZ.ElementIsMovedWhenIntersectsWithOtherElement);
 
