@@ -114,12 +114,16 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs
                     i++;
                 }
 
-                // Runs only when the loop finishes; any exception above skips it because the empty
-                // catch swallows everything.
+                // Runs only when the loop finishes; any exception above skips it.
                 CustomJoinUpdaterUtils.SetBuildInPlaceParameter(segment, _doc, _customConnection);
 
             }
-            catch { }
+            catch
+            {
+                // Passed on, so the framing that asked for this segment fails instead of keeping
+                // it half laid.
+                throw;
+            }
         }
         protected IInsertLineData ReCalculateYTranslatedLine(IInsertLineData line, XYZ yTranslation, ProfileSegment joinsToTopSegment, ProfileSegment joinsToBottomSegment)
         {
@@ -148,8 +152,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs
             return true;
         }
         /// <summary>
-        /// The base returns null, so UpdateVertical fails on segLine.Transform and does nothing
-        /// unless this is overridden.
+        /// The base returns null, so UpdateVertical fails on segLine.Transform unless this is
+        /// overridden.
         /// </summary>
         protected virtual IInsertLineData GetSegmentCenterLine(VerticalFrameSegment verticalSegment)
         {
