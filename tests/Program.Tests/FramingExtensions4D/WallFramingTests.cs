@@ -10,6 +10,7 @@ using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Opening
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Bracing;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
+using EltaTo.Revit.FramingExtensions4D.Classes.Framing.Update;
 using EltaTo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using EltaTo.Utilities.AppDomainUtils;
 using Program.Tests.Utilities;
@@ -82,6 +83,19 @@ namespace Program.Tests.FramingExtensions4D
             Assert.All(braces, x => Assert.Equal(new[] { 2.075, 4.075 }, Xs(x).OrderBy(v => v).ToArray(), new Tolerance()));
             Assert.Equal(new[] { 0.15, 2.075, 4.0, 5.925, 7.85 }, braces.SelectMany(Zs).Distinct(new Tolerance()).OrderBy(z => z).ToArray(), new Tolerance());
             Assert.Single(TotalFrameUtils.GetTotalFrameFromElement(host, frame.LayerInfo.MainLayer).BracingGroupManager.Groups);
+        }
+
+        [Fact]
+        public void An_update_whose_framing_fails_passes_the_error_on_and_does_not_finish()
+        {
+            var (host, stored) = FramedWall();
+            // Framing can't rebuild a frame whose axes are lost.
+            stored.CommonWallFrameInfo.FrameV = null;
+            bool finished = false;
+
+            Assert.Throws<NullReferenceException>(() => FramingUpdater.GetUpdaterForFrame(host, stored).UpdateFrame(stored, false, null, false, () => finished = true));
+
+            Assert.False(finished);
         }
 
         private class Tolerance : System.Collections.Generic.IEqualityComparer<double>

@@ -3,6 +3,7 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations;
+using EltaTo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel.Configurations;
 using EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EltaTo.Revit.FramingExtensions4D.Frame.Layers;
 using Program.Tests.Utilities;
@@ -30,7 +31,11 @@ namespace Program.Tests.RoofPlus
             Assert.Equal(Result.Succeeded, Run("cFrameAllLayers", roof));
             var changed = StoredFrame(roof).FrameOpenings[0];
             changed.InitialConfigurationName = "Skylight";
-            changed.OpeningSettings = new FrameInfoOpeningConfig { HeaderIsSkylightLike = true };
+            changed.OpeningSettings = new FrameInfoOpeningConfig
+            {
+                HeaderIsSkylightLike = true,
+                CustomTrimmerType = { CustomTypeLeft = new CustomTrimmerConnection(), CustomTypeRight = new CustomTrimmerConnection() },
+            };
 
             new OpeningModifyer(UiApp.ActiveUIDocument).ChangeOpenings(changed, openings);
 

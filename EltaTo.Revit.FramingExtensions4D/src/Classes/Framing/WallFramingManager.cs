@@ -563,8 +563,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing
 			}
 			catch
 			{
+				// Passed on so the caller rolls the half-built frame back and reports the failure.
+				throw;
 			}
-			// Any exception ends framing as not stopped. Errors are not reported to the caller.
 			return false;
 		}
 
