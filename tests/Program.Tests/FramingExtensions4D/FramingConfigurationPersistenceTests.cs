@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Autodesk.Revit.DB;
@@ -118,6 +119,33 @@ namespace Program.Tests.FramingExtensions4D
             var layers = service.GetValidatedLayersToFrame(walls, config, null);
 
             Assert.Equal(walls.Select(x => x.ParentHost.Id), layers.Select(x => x.FrameHost.ParentHost.Id));
+        }
+
+        /// <summary>The framing service applying a configuration from an opening, its filter of the layers to frame open to the test.</summary>
+        private class FromOpening : FilteredFramingService
+        {
+            public FromOpening(Document doc, FrameConfigurationInfo config)
+                : base(new UIDocument(doc), config, ConfigurationPickMode.ByFramingConfig, null, ApplyFramingConfigurationSource.Opening)
+            {
+            }
+
+            public List<FrameLayerData> Filter(List<FrameLayerData> layers) => ApplyAdditionalFilters(layers, WallPlusConfigRepository.GetConfigurationsRepository());
+        }
+
+        [Fact]
+        public void Applying_from_an_opening_to_a_wall_without_a_layer_of_the_configurations_kind_keeps_the_wall_for_the_validation_report()
+        {
+            var doc = new Document();
+            var type = WallType(doc, (0.3, MaterialFunctionAssignment.Structure, Material(doc, "Studs")));
+            var wall = new FramingHost(Wall(doc, type, XYZ.Zero, new XYZ(10, 0, 0), 8));
+            var config = new FrameConfigurationInfo("Nailer");
+            config.DefaultCommonFramingSettings.ConfigType = ConfigurationType.WoodNailer;
+            var layers = new ApplyLayersToFrameProvider(doc, WallPlusConfigRepository.GetConfigurationsRepository(), null).GetLayersToFrame(wall, config);
+
+            var kept = Assert.Single(new FromOpening(doc, config).Filter(layers));
+
+            Assert.Equal(PreFrameValidationError.NoLayerTypeInWallType, kept.ValidationResult);
+            Assert.Same(wall, kept.FrameHost);
         }
 
         [Fact]

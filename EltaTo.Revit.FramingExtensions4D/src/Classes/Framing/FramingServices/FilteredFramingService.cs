@@ -240,7 +240,7 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
                                 // named configuration and it is a Frame-type layer. Other runtime
                                 // types pass through without asking.
                                 var configNotFound = string.IsNullOrWhiteSpace(configurationsRepository.GetConfiguration(layer.LayerLinkInfo)?.ConfigurationName);
-                                var layerNotFraming = layer.LayerLinkInfo.FramingLayerType != FrameLayerType.Frame;
+                                var layerNotFraming = layer.LayerLinkInfo?.FramingLayerType != FrameLayerType.Frame;
                                 if (configNotFound && !layerNotFraming)
                                 {
                                     confirmed = true;
