@@ -123,7 +123,8 @@ public partial class SmartTagsCreator : ISmartTags
         }
 
         // Default when neither a custom configuration nor a view config applies and only one
-        // configuration exists; it stays null if the repository returns no configurations.
+        // configuration exists; it stays null if the repository returns no configurations, and
+        // the views then get no tag group.
         _tagConfig = taggingConfigs.FirstOrDefault();
 
         foreach (View view in views)
@@ -226,6 +227,10 @@ public partial class SmartTagsCreator : ISmartTags
                 #endregion
             }
 
+            // With no configuration in the repository there is nothing to tag this view with.
+            if (_tagConfig == null)
+                continue;
+
             #region cash tag Family Symbols
 
             #region prepare family symbols
@@ -241,11 +246,9 @@ public partial class SmartTagsCreator : ISmartTags
 
             #region gather elements
 
-            // Part elements are appended to the caller's list itself, so the list passed in is
-            // changed. When more than one view is processed, they are appended again for each
-            // view.
-            if (elsToTag != null && elsForParts != null)
-                elsToTag.AddRange(elsForParts);
+            // Part elements are taken with the given elements in each view; the caller's list is
+            // left as it is.
+            List<Element> elsToTagWithParts = elsToTag != null && elsForParts != null ? elsToTag.Concat(elsForParts).ToList() : elsToTag;
 
             List<BuiltInCategory> configCategories = CollectTagConfigElementCategories(_tagConfig, _cashedTagFamilySymbols, doc, _cashedAnnotationSymbols);
 
@@ -286,7 +289,7 @@ public partial class SmartTagsCreator : ISmartTags
             }
             else
             {
-                categoryElements = elsToTag.OrderBy(x => configCategories.IndexOf((BuiltInCategory)x.Category.Id.IntOrLong())).ToList();
+                categoryElements = elsToTagWithParts.OrderBy(x => configCategories.IndexOf((BuiltInCategory)x.Category.Id.IntOrLong())).ToList();
             }
 
             // Host-document elements come after the linked elements in the combined list, so

@@ -80,6 +80,34 @@ namespace Program.Tests.SmartTags
         }
 
         [Fact]
+        public void Elements_given_with_their_parts_for_two_views_are_taken_once_in_each_view_and_the_given_list_is_kept()
+        {
+            TaggingConfiguration beams = model.Beams();
+            TaggingRepository.GetRepository().Save(beams);
+            FamilyInstance beam = model.Beam(new XYZ(0, 0, 0), new XYZ(4, 0, 0));
+            FamilyInstance part = model.Beam(new XYZ(0, 5, 0), new XYZ(4, 5, 0));
+            var elements = new List<Element> { beam };
+
+            var creator = new SmartTagsCreator();
+            creator.FindElementsToTagAndTag(new List<View> { model.View, new View(model.Doc) }, null, null, model.UiApp.ActiveUIDocument,
+                elements, new List<Element> { part });
+
+            Assert.Equal(new[] { beam.Id, part.Id, beam.Id, part.Id }, creator.GetTaggedElements().Select(e => e.Id));
+            Assert.Equal(new Element[] { beam }, elements);
+        }
+
+        [Fact]
+        public void Tagging_the_selected_elements_with_no_configuration_saved_tags_nothing()
+        {
+            FamilyInstance beam = model.Beam(new XYZ(0, 0, 0), new XYZ(4, 0, 0));
+            model.UiApp.ActiveUIDocument.Selection.SetElementIds(new[] { beam.Id });
+
+            Assert.Equal(Result.Succeeded, new TagSelectedElements().Start(model.UiApp));
+
+            Assert.Empty(model.Tags());
+        }
+
+        [Fact]
         public void Updating_the_view_s_tags_tags_each_saved_group_once()
         {
             TaggingConfiguration beams = model.Beams();

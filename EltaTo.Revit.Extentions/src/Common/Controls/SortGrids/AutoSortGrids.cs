@@ -9,6 +9,7 @@ using System.Text;
 
 using EltaTo.ElementUtils;
 using EltaTo.Geometry;
+using EltaTo.Revit.Extentions.Utilities;
 using EltaTo.Utilities;
 using EltaTo.Utilities.Extensions;
 using AppDomainUtils = EltaTo.Utilities.AppDomainUtils;
@@ -355,7 +356,7 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortGrids
                     //temporalily sets esem names first
                     bool finished = false;
 
-                    //if error change
+                    //if error change - only while another grid holds the name
                     string incrementErrorName = "'";
                     while (finished == false)
                     {
@@ -368,7 +369,11 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortGrids
                         }
                         catch (Exception)
                         {
-                            incrementErrorName += "'";
+                            string triedName = r["NewName"].ToString() + incrementErrorName;
+                            if (CollectorUtils.GetElementsOfCategoryClass(doc, typeof(Grid)).Any(x => !x.Id.Equals(id) && string.Equals(x.Name, triedName, StringComparison.OrdinalIgnoreCase)))
+                                incrementErrorName += "'";
+                            else
+                                finished = true;
                         }
                     }
                 }
@@ -391,10 +396,12 @@ namespace EltaTo.Revit.Extentions.Common.Controls.SortGrids
                     {
                         if (messageWritten == false)
                         {
-                            Localization.GetString("messageUnableChangeGridNames");
-                            Localization.GetString("messageNamesUseOtherGrids");
-                            Localization.GetString("messagePseudoMarks");
+                            string errors = Localization.GetString("messageUnableChangeGridNames");
+                            string reason = Localization.GetString("messageNamesUseOtherGrids");
+                            string solution = Localization.GetString("messagePseudoMarks");
                             Localization.GetString("messageBoxCaptionMessage");
+
+                            MessageBoxUtilities.ShowMessage1(errors + "\r\n" + reason + "\r\n" + solution, System.Windows.Forms.MessageBoxIcon.Warning, true, false);
 
                             messageWritten = true;
                         }

@@ -95,10 +95,9 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs
                         else
                         {
                             beam =  CreateBeam(item, lineTranslatedXYZ);
-                            // Replaces the slot with a wrapper for the new beam; fb still refers
-                            // to the old wrapper, so the setting below is written to the old
-                            // object.
-                            segment.ProfileCurve.FramingBeamsMngr.FramingBeams[i] = new FramingBeam(beam);
+                            // A new beam takes the slot in a wrapper that keeps the old one's
+                            // tag, settings and split pieces.
+                            segment.ProfileCurve.FramingBeamsMngr.FramingBeams[i] = new FramingBeam(beam, fb);
                         }
                         fb.SetSetting("ElementIsMovedWhenIntersectsWithOtherElement", lineTranslatedXYZ.ElementIsMovedWhenIntersectsWithOtherElement);
 
@@ -115,12 +114,16 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs
                     i++;
                 }
 
-                // Runs only when the loop finishes; any exception above skips it because the empty
-                // catch swallows everything.
+                // Runs only when the loop finishes; any exception above skips it.
                 CustomJoinUpdaterUtils.SetBuildInPlaceParameter(segment, _doc, _customConnection);
 
             }
-            catch { }
+            catch
+            {
+                // Passed on, so the framing that asked for this segment fails instead of keeping
+                // it half laid.
+                throw;
+            }
         }
         protected IInsertLineData ReCalculateYTranslatedLine(IInsertLineData line, XYZ yTranslation, ProfileSegment joinsToTopSegment, ProfileSegment joinsToBottomSegment)
         {
@@ -149,8 +152,8 @@ namespace EltaTo.Revit.FramingExtensions4D.Classes.Framing.Studs
             return true;
         }
         /// <summary>
-        /// The base returns null, so UpdateVertical fails on segLine.Transform and does nothing
-        /// unless this is overridden.
+        /// The base returns null, so UpdateVertical fails on segLine.Transform unless this is
+        /// overridden.
         /// </summary>
         protected virtual IInsertLineData GetSegmentCenterLine(VerticalFrameSegment verticalSegment)
         {
